@@ -1,0 +1,487 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using Lorrorio.Core.Extensions;
+using Lorrorio.Core.Networking;
+using Lorrorio.Events;
+using Lorrorio.Localization;
+using PRIDEREN;
+using PRIDEREN.Controller;
+using PRIDEREN.Data;
+using PRIDEREN.Events;
+using PRIDEREN.Model;
+using PRIDEREN.Service;
+using PRIDEREN.Service.Enhancers.EventV2;
+using PRIDEREN.Utilities;
+using PRIDEREN.View;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+/// <summary>
+/// Builds the main-menu feed and inbox from the activity log. It streams widget content in and out
+/// by scroll position and keeps the inbox and vault badge counts.
+/// </summary>
+public class ActivityLogController : MonoBehaviour
+{
+  private readonly List<ActivityLogWidgetViewBase> _widgets = new List<ActivityLogWidgetViewBase>();
+  private readonly List<ActivityLogWidgetViewBase> _inboxWidgets = new List<ActivityLogWidgetViewBase>();
+  private readonly List<ActivityLogWidgetToJoinEvent> _widgetsToJoinEvent = new List<ActivityLogWidgetToJoinEvent>();
+  private bool _isRefreshingWidgetsToJoinEvent;
+  public GameObject _prefabVIPBanner;
+  private bool bVIPBannerIsInstanciated;
+  private bool isAfterPlayMultipleview;
+  private GameObject pVIPBanner;
+  private bool bVIPBannerIsActived;
+
+  public Canvas MainCanvas { get; set; }
+
+  public ActivityLogView ActivityLogView { get; set; }
+
+  public InboxView InboxView { get; set; }
+
+  public ActivityLogButtonsView ButtonsView { get; set; }
+
+  public LoadingIndicator LoadingView { get; set; }
+
+  public ActivityLogWidgetFactory WidgetFactory { get; set; }
+
+  public ActivityLogTutorial ActivityLogTutorial { get; set; }
+
+  public UGUIConvertDuplicatesView ConvertDuplicatesView { get; set; }
+
+  public UGUINewFeatureView NewFewatureView { get; set; }
+
+  private IEnumerator Start()
+  {
+    // The main menu stays non-interactable until the log has loaded. After that, either the
+    // tutorial starts or the menu is enabled.
+    this.ActivityLogTutorial.ActivityLogSetMainMenuInteractable(false);
+    yield return this.StartCoroutine(this.RequestActivityLog());
+    if (!ApplicationContextProxy.UserProfile.Tutorials.CompletedMenuTutorialFTUE)
+      this.ActivityLogTutorial.ActivityLogTutorialStart();
+    else
+      this.ActivityLogTutorial.ActivityLogSetMainMenuInteractable(true);
+    ApplicationContextProxy.ShowLoadingScreen(true);
+    // Migration and the duplicate check need the profile and its collection, so this waits for
+    // both behind the loading screen.
+    while (!ApplicationContextProxy.UserProfile.Initialized || !ApplicationContextProxy.UserProfile.HasCollection)
+      yield return (object) null;
+    ApplicationContextProxy.ShowLoadingScreen(false);
+    if (ApplicationContextProxy.UserProfile.IsLevelMigrationNeeded())
+      yield return this.StartCoroutine(this.DoLevelMigration());
+    GameUtility.CheckDuplicates(this.ConvertDuplicatesView);
+    // Clearing listeners first keeps a handler from being registered twice.
+    this.ButtonsView.InboxToggle.onValueChanged.RemoveAllListeners();
+    this.ButtonsView.InboxToggle.onValueChanged.AddListener(new UnityAction<bool>(this.ToggleInbox));
+    this.ButtonsView.VaultButton.onClick.RemoveAllListeners();
+    this.ButtonsView.VaultButton.onClick.AddListener(new UnityAction(this.OpenVault));
+    if (!((UnityEngine.Object) this.NewFewatureView != (UnityEngine.Object) null))
+      yield break;
+    bool enableNewFeatureBanner = false;
+    enableNewFeatureBanner = UGUINewFeatureView.IsNewVersion();
+    this.NewFewatureView.gameObject.SetActive(enableNewFeatureBanner);
+  }
+
+  /// <summary>
+  /// Asks the backend to level the player and polls until the request completes. The progression
+  /// screen appears only when the start level is above 1. The response reaches it through the
+  /// dispatcher's ParameterObject.
+  /// </summary>
+  public IEnumerator DoLevelMigration()
+  {
+    UserProfile pUserProfile = ApplicationContextProxy.UserProfile;
+    BackendServiceRequestRepo backendServiceRequestRepo = ApplicationContextProxy.BackendServiceRequestRepo;
+    int requestId = backendServiceRequestRepo.QueueBackendServiceRequest(Localization.GetString("Service_Profile_Retrieve"), ServiceRequestFactory.CreateFactory((Func<IEnumerator<IServiceRequestStatus>>) (() => ProfileService.LevelUpPlayer(pUserProfile.ProfileId))), new BackendServiceRequestSettings(true, false, -1, (Func<IRequestErrorHandler, Action, Action>) null, false, false)
+    {
+      AllowCancelOnError = false,
+      ShowWaitingPopup = true
+    });
+    while (!backendServiceRequestRepo.IsBackendServiceRequestCompleted(requestId))
+      yield return (object) null;
+    if (pUserProfile.GetStartLevel() > 1)
+    {
+      PlayerProgressParameters progressParameters = new PlayerProgressParameters()
+      {
+        m_pLevelupContext = backendServiceRequestRepo.GetBackendServiceRequestPayload<MagicContext>(requestId)
+      };
+      ApplicationContextProxy.ApplicationEventDispatcher.ParameterObject = (object) progressParameters;
+      ApplicationContextProxy.ApplicationEventDispatcher.TriggerEvent(ApplicationEvents.ShowPlayerProgression);
+      yield return (object) new WaitForPlayerProgress();
+    }
+    else
+      Debug.Log((object) "Nothing changed.");
+  }
+
+  public void OnStateFocusChanged(bool focused)
+  {
+    this.MainCanvas.enabled = focused;
+  }
+
+  private IEnumerator RequestActivityLog()
+  {
+    // Views and badges stay hidden until the log has arrived and the widgets are built.
+    this.ActivityLogView.gameObject.SetActive(false);
+    this.InboxView.gameObject.SetActive(false);
+    this.ButtonsView.InboxNotification.SetActive(false);
+    this.ButtonsView.VaultNotification.SetActive(false);
+    this.LoadingView.gameObject.SetActive(true);
+    this.LoadingView.SetSpinning(true);
+    this.LoadingView.SetText("Sending Request...");
+    IEnumerator<ServiceRequestStatus> request = ActivityLogService.GetActivityLog(Application.systemLanguage, 0);
+    yield return (object) this.StartCoroutine((IEnumerator) request);
+    // Once the inner coroutine finishes, Current holds the final status and its payload.
+    ActivityLog payload = (ActivityLog) request.Current.Payload;
+    this.LoadingView.SetSpinning(false);
+    this.LoadingView.SetText("Received.");
+    this.LoadingView.gameObject.SetActive(false);
+    this.PopulateWidgets(payload);
+    this.UpdateVaultNotification();
+    this.ActivityLogView.gameObject.SetActive(true);
+  }
+
+  public IEnumerator RefreshActivityLog()
+  {
+    // The profile is reloaded first, one step per frame, so the rebuilt widgets read current
+    // profile data.
+    IEnumerator<IServiceRequestStatus> profileRequest = ProfileService.LoadProfile();
+    while (profileRequest.MoveNext())
+      yield return (object) null;
+    IEnumerator<ServiceRequestStatus> request = ActivityLogService.GetActivityLog(Application.systemLanguage, 0);
+    if (this == null)
+    {
+      Debug.LogError((object) "this is null!");
+    }
+    else
+    {
+      yield return (object) this.StartCoroutine((IEnumerator) request);
+      // The logged number shows how many of the steps below had started before the exception.
+      int iCrash = 0;
+      try
+      {
+        ++iCrash;
+        ServiceRequestStatus current = request.Current;
+        ++iCrash;
+        ActivityLog payload = (ActivityLog) current.Payload;
+        ++iCrash;
+        // Immediate destruction keeps old widgets from sitting beside the new ones during this
+        // frame.
+        this.ActivityLogView.WidgetList.DestroyAllChildrenImmediate();
+        ++iCrash;
+        this.InboxView.WidgetList.DestroyAllChildrenImmediate();
+        ++iCrash;
+        this.PopulateWidgets(payload);
+        // Event timers update again only after the list has been rebuilt.
+        this._isRefreshingWidgetsToJoinEvent = false;
+      }
+      catch (Exception)
+      {
+        Debug.LogError((object) ("null at " + (object) iCrash));
+      }
+    }
+  }
+
+  /// <summary>
+  /// Routes each entry to the inbox or the feed and counts unread inbox entries for the badge. All
+  /// three lists are cleared first, so a second call replaces the earlier build.
+  /// </summary>
+  private void PopulateWidgets(ActivityLog activityLog)
+  {
+    this._widgets.Clear();
+    this._inboxWidgets.Clear();
+    this._widgetsToJoinEvent.Clear();
+    this.bVIPBannerIsInstanciated = false;
+    if ((UnityEngine.Object) this.pVIPBanner != (UnityEngine.Object) null)
+      UnityEngine.Object.Destroy((UnityEngine.Object) this.pVIPBanner);
+    int num1 = 0;
+    string[] strArray;
+    // lastViewedMessages holds the comma-separated message ids that MarkMessagesAsSeen wrote.
+    if (!string.IsNullOrEmpty(PlayerPrefs.GetString("lastViewedMessages")))
+      strArray = PlayerPrefs.GetString("lastViewedMessages").Split(',');
+    else
+      strArray = new string[0];
+    for (int index = 0; index < activityLog.Entries.Count; ++index)
+    {
+      PRIDEREN.Data.Entity entry = activityLog.Entries[index];
+      RectTransform widget1 = this.WidgetFactory.CreateWidget(entry);
+      // Entries for which the factory returns null are skipped.
+      if (!((UnityEngine.Object) widget1 == (UnityEngine.Object) null))
+      {
+        ActivityLogWidgetMessageGeneric component1 = widget1.GetComponent<ActivityLogWidgetMessageGeneric>();
+        AcitvityLogWidgetExpiredEvent component2 = widget1.GetComponent<AcitvityLogWidgetExpiredEvent>();
+        AcitvityLogWidgetExpiredEventV2 component3 = widget1.GetComponent<AcitvityLogWidgetExpiredEventV2>();
+        // The inbox takes generic messages that are neither alerts nor story-mode links, plus both
+        // kinds of expired-event widget. Everything else goes to the feed.
+        if ((UnityEngine.Object) component1 != (UnityEngine.Object) null && component1.GetData().Category != WidgetCategory.Alert && component1.GetData().CallToAction1.Type != CallToActionType.GoToStoryMode || ((UnityEngine.Object) component2 != (UnityEngine.Object) null || (UnityEngine.Object) component3 != (UnityEngine.Object) null))
+        {
+          widget1.SetParent((Transform) this.InboxView.WidgetList, false);
+          ActivityLogWidgetViewBase component4 = widget1.GetComponent<ActivityLogWidgetViewBase>();
+          this._inboxWidgets.Add(component4);
+          // Expired-event widgets always count as unread. A message stops counting once its id is
+          // in the seen list or a RemoveWidget_ key exists for it.
+          bool flag = true;
+          if ((UnityEngine.Object) component1 != (UnityEngine.Object) null)
+          {
+            ActivityLogMessageData data = component1.GetData();
+            if (PlayerPrefs.HasKey("RemoveWidget_" + data.Id))
+            {
+              flag = false;
+            }
+            else
+            {
+              for (int index1 = 0; index1 < strArray.Length; ++index1)
+              {
+                if (data.Id == strArray[index1])
+                {
+                  flag = false;
+                  break;
+                }
+              }
+            }
+          }
+          if (flag)
+            ++num1;
+        }
+        else
+        {
+          widget1.SetParent((Transform) this.ActivityLogView.WidgetList, false);
+          ActivityLogWidgetViewBase component4 = widget1.GetComponent<ActivityLogWidgetViewBase>();
+          ActivityLogWidgetPlayMultipleView component5 = widget1.GetComponent<ActivityLogWidgetPlayMultipleView>();
+          // This flag is never reset, so once a play-multiple widget has appeared, later builds
+          // also try to place the banner.
+          if ((UnityEngine.Object) component5 != (UnityEngine.Object) null)
+            this.isAfterPlayMultipleview = true;
+          this._widgets.Add(component4);
+          // The banner goes in right after the widget being added, at most once per build. It is
+          // placed only when VIP is inactive or not auto-renewing, and Update activates it on the
+          // next frame.
+          if (this.isAfterPlayMultipleview && !this.bVIPBannerIsInstanciated)
+          {
+            Vip vip = ApplicationContextProxy.UserProfile.Vip;
+            if (!vip.IsActive())
+            {
+              this.pVIPBanner = UnityEngine.Object.Instantiate<GameObject>(this._prefabVIPBanner);
+              this.pVIPBanner.transform.SetParent((Transform) this.ActivityLogView.WidgetList, false);
+              this.bVIPBannerIsInstanciated = true;
+              this.bVIPBannerIsActived = false;
+            }
+            else if (vip.IsActive() && !vip.IsAutoRenew())
+            {
+              this.pVIPBanner = UnityEngine.Object.Instantiate<GameObject>(this._prefabVIPBanner);
+              this.pVIPBanner.transform.SetParent((Transform) this.ActivityLogView.WidgetList, false);
+              this.bVIPBannerIsInstanciated = true;
+              this.bVIPBannerIsActived = false;
+            }
+          }
+          ActivityLogWidgetToJoinEvent component6 = widget1.GetComponent<ActivityLogWidgetToJoinEvent>();
+          if ((UnityEngine.Object) component6 != (UnityEngine.Object) null)
+            this._widgetsToJoinEvent.Add(component6);
+          // Vertical drags that start on a nested scroll view are forwarded to the feed's
+          // ScrollRect and view, so the feed still scrolls.
+          ScrollRect componentInChildren = widget1.GetComponentInChildren<ScrollRect>();
+          if ((UnityEngine.Object) componentInChildren != (UnityEngine.Object) null)
+          {
+            ForwardDragEvents forwardDragEvents = ((Component) componentInChildren).gameObject.AddComponent<ForwardDragEvents>();
+            forwardDragEvents.AddHandler(((Component) this.ActivityLogView).GetComponent<ScrollRect>());
+            forwardDragEvents.AddHandler((IEndDragHandler) this.ActivityLogView);
+            forwardDragEvents.verticalOnly = true;
+          }
+        }
+      }
+    }
+    Resources.UnloadUnusedAssets();
+    this.ButtonsView.InboxNotification.SetActive(num1 > 0);
+    this.ButtonsView.InboxNotificationText.text = num1.ToString();
+  }
+
+  public void UpdateVaultNotification()
+  {
+    this.StartCoroutine(this.DoUpdateVaultNotification());
+  }
+
+  /// <summary>
+  /// Badge count is the number of free products off cooldown plus all claimable rewards. Each
+  /// category is awaited until its products have loaded.
+  /// </summary>
+  private IEnumerator DoUpdateVaultNotification()
+  {
+    List<PRIDEREN.Data.Entity> productCategories = ApplicationContextProxy.StaticDatabaseLocator.Get<ICategoryDatabase>().GetCategories();
+    PRIDEREN.Model.Collection playerCollection = ApplicationContextProxy.UserProfile.Collection;
+    List<ClaimableRewardInfo> allClaimableRewards = playerCollection.GetClaimableRewards();
+    int totalClaimCount = 0;
+    foreach (PRIDEREN.Data.Entity category in productCategories)
+    {
+      ProductCategory productCategory = new ProductCategory(category);
+      while (!productCategory.ProductsLoaded)
+        yield return (object) null;
+      bool isInDateRanges = true;
+      if (productCategory.Dates != null && productCategory.Dates.Count > 0)
+        isInDateRanges = NetworkTime.IsInDateRangeList(productCategory.Dates);
+      foreach (Product product in productCategory.GetProducts())
+      {
+        Product currentProduct = product;
+        int num = allClaimableRewards.Where<ClaimableRewardInfo>((Func<ClaimableRewardInfo, bool>) (info => info.StaticId == currentProduct.Id)).Count<ClaimableRewardInfo>();
+        // A product outside its sale conditions still counts when it has claimable rewards.
+        if ((!productCategory.Purchasable || !isInDateRanges || !currentProduct.Enabled) && num == 0)
+          continue;
+        else
+        {
+          PurchaseHistoryInfo purchaseHistoryInfo = ApplicationContextProxy.UserProfile.PurchaseHistory.Purchases.Find((Predicate<PurchaseHistoryInfo>) (history => history.Id == currentProduct.Id));
+          long num1 = purchaseHistoryInfo != null ? purchaseHistoryInfo.LastPurchaseTime : -1L;
+          // Ticks since the Unix epoch. LastPurchaseTime is scaled as milliseconds (×10,000 ticks)
+          // and Timer as seconds (×10,000,000 ticks).
+          long num2 = NetworkTime.UtcTime().Subtract(new DateTime(1970, 1, 1, 0, 0, 0, 0)).Ticks;
+          long num3 = num1 * 10000L;
+          long num4 = currentProduct.Timer * 10000000L;
+          // Example: a purchase at 1,000 ms with a 60 s timer is free again after 10,000,000 +
+          // 600,000,000 = 610,000,000 ticks.
+          long num5 = num3 + num4;
+          bool flag1 = currentProduct.HardCurrencyPrice == 0 && currentProduct.SoftCurrencyPrice == 0 && currentProduct.EliteCurrencyPrice == 0 && productCategory.Purchasable && currentProduct.Enabled;
+          // A product never bought (time 0 or below) has no cooldown.
+          bool flag2 = num1 <= 0L || num2 > num5;
+          if (flag1 && flag2)
+            ++totalClaimCount;
+          totalClaimCount += num;
+        }
+      }
+    }
+    this.ButtonsView.VaultNotification.SetActive(totalClaimCount > 0);
+    this.ButtonsView.VaultNotificationText.text = totalClaimCount.ToString();
+  }
+
+  /// <summary>
+  /// Content loads within kActivityLogLoadDistance of the list's parent and unloads beyond
+  /// kActivityLogUnloadDistance, both measured vertically. Widgets destroyed elsewhere stay in the
+  /// lists until the next build and are skipped by the Unity null check.
+  /// </summary>
+  private void Update()
+  {
+    foreach (ActivityLogWidgetViewBase widget in this._widgets)
+    {
+      if (!((UnityEngine.Object) widget == (UnityEngine.Object) null) && widget.Entity != null)
+      {
+        float num = Mathf.Abs(((Component) widget).transform.position.y - ((Transform) this.ActivityLogView.WidgetList).parent.position.y);
+        if ((double) num > (double) Constants.kActivityLogUnloadDistance && widget.IsContentLoaded)
+          widget.UnloadContent();
+        else if ((double) num < (double) Constants.kActivityLogLoadDistance && !widget.IsContentLoaded)
+          widget.LoadContent();
+      }
+    }
+    if (this.bVIPBannerIsInstanciated && !this.bVIPBannerIsActived)
+    {
+      this.bVIPBannerIsActived = true;
+      this.pVIPBanner.SetActive(true);
+    }
+    // Inbox widgets are streamed only while the inbox is open.
+    if (this.InboxView.gameObject.activeSelf)
+    {
+      foreach (ActivityLogWidgetViewBase inboxWidget in this._inboxWidgets)
+      {
+        if (!((UnityEngine.Object) inboxWidget == (UnityEngine.Object) null) && inboxWidget.Entity != null)
+        {
+          float num = Mathf.Abs(((Component) inboxWidget).transform.position.y - ((Transform) this.ActivityLogView.WidgetList).parent.position.y);
+          if ((double) num > (double) Constants.kActivityLogUnloadDistance && inboxWidget.IsContentLoaded)
+            inboxWidget.UnloadContent();
+          else if ((double) num < (double) Constants.kActivityLogLoadDistance && !inboxWidget.IsContentLoaded)
+            inboxWidget.LoadContent();
+        }
+      }
+    }
+    // While a refresh is pending, the join-event widgets are left alone.
+    if (this._isRefreshingWidgetsToJoinEvent)
+      return;
+    foreach (ActivityLogWidgetToJoinEvent widgetToJoinEvent in this._widgetsToJoinEvent)
+    {
+      if (!widgetToJoinEvent.GameEvent.IsFinished() && !((UnityEngine.Object) widgetToJoinEvent.Timer == (UnityEngine.Object) null))
+      {
+        // Events that end on time, and joinable events not yet started, show a countdown. Events
+        // that end on health show the percent remaining.
+        if (widgetToJoinEvent.GameEvent.DisplayData.EventEnd == EventEndType.Time || widgetToJoinEvent.GameEvent.IsJoinable() && !widgetToJoinEvent.GameEvent.IsStarted())
+          TimerUI.SetTimer(widgetToJoinEvent.GameEvent, widgetToJoinEvent.Timer, false);
+        else if (widgetToJoinEvent.GameEvent.DisplayData.EventEnd == EventEndType.Health)
+          widgetToJoinEvent.Timer.text = string.Format(Localization.GetString("Event_HealthRemaining"), (object) widgetToJoinEvent.GameEvent.ScorePercentRemaining);
+      }
+      else
+      {
+        this.RemoveWidgetToJoinEventAndRefreshList(widgetToJoinEvent);
+        // The list was just changed, so the loop has to stop. The remaining widgets are checked
+        // again after the rebuild.
+        break;
+      }
+    }
+  }
+
+  private void RemoveWidgetToJoinEventAndRefreshList(ActivityLogWidgetToJoinEvent widgetToJoinEvent)
+  {
+    this._isRefreshingWidgetsToJoinEvent = true;
+    this._widgetsToJoinEvent.Remove(widgetToJoinEvent);
+    this.StartCoroutine(this.RefreshActivityLog());
+  }
+
+  public void OnClaimEventReward(ActivityLogWidgetViewBase widget)
+  {
+    UnityEngine.Object.FindObjectOfType<ActivityLogContext>().ActivityLogDispatcher.TriggerEvent(ActivityLogEvents.ClaimEventReward);
+    UnityEngine.Object.Destroy((UnityEngine.Object) ((Component) widget).gameObject);
+  }
+
+  public void OnClaimEventV2Reward(ActivityLogWidgetViewBase widget)
+  {
+    UnityEngine.Object.FindObjectOfType<ActivityLogContext>().ActivityLogDispatcher.TriggerEvent(ActivityLogEvents.ClaimEventV2Reward);
+    UnityEngine.Object.Destroy((UnityEngine.Object) ((Component) widget).gameObject);
+  }
+
+  public void ToggleInbox(bool value)
+  {
+    if (value)
+      this.ShowInbox();
+    else
+      this.HideInbox();
+  }
+
+  public void ShowInbox()
+  {
+    // Marking comes first, so the badge then counts only entries that stay unread.
+    int num = this.MarkMessagesAsSeen();
+    this.InboxView.gameObject.SetActive(true);
+    this.ButtonsView.InboxNotification.SetActive(num > 0);
+    this.ButtonsView.InboxNotificationText.text = num.ToString();
+    UGUIMainMenuView objectOfType = UnityEngine.Object.FindObjectOfType<UGUIMainMenuView>();
+    if (!((UnityEngine.Object) objectOfType != (UnityEngine.Object) null))
+      return;
+    objectOfType.UpdateNotifications();
+  }
+
+  /// <summary>
+  /// Replaces the seen list with the ids of the messages now in the inbox, which drops ids no
+  /// longer listed. Returns the number of inbox widgets that are not messages, since these can
+  /// never be marked seen.
+  /// </summary>
+  public int MarkMessagesAsSeen()
+  {
+    string str = string.Empty;
+    int num = 0;
+    for (int index = 0; index < this._inboxWidgets.Count; ++index)
+    {
+      ActivityLogWidgetMessageGeneric component = ((Component) this._inboxWidgets[index]).GetComponent<ActivityLogWidgetMessageGeneric>();
+      if ((UnityEngine.Object) component != (UnityEngine.Object) null)
+        str = str + component.GetData().Id + ",";
+      else
+        ++num;
+    }
+    PlayerPrefs.SetString("lastViewedMessages", str);
+    PlayerPrefs.Save();
+    return num;
+  }
+
+  public void HideInbox()
+  {
+    this.InboxView.gameObject.SetActive(false);
+  }
+
+  public void OpenVault()
+  {
+    UnityEngine.Object.FindObjectOfType<ActivityLogContext>().ActivityLogDispatcher.TriggerEvent("UpgradeVaultBooster");
+  }
+}

@@ -1,0 +1,42 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps the main content's top and bottom offsets equal to the canvas pixel rect's y, so the
+/// content stays inside the letterboxed area.
+/// </summary>
+public class ExtraBackgroundLimiter : MonoBehaviour
+{
+    private const float MinWidthRatio = .5625f;
+
+    [SerializeField]
+    private Canvas m_pDummyCanvas;
+
+    [SerializeField]
+    private RectTransform m_tMainContentRect;
+
+    /// <summary>
+    /// Runs every frame, so changes to the camera rect are picked up.
+    /// </summary>
+    private void Update()
+    {
+        UpdateBorderPosition();
+    }
+
+    protected void UpdateBorderPosition()
+    {
+        if (null != m_tMainContentRect &&
+            null != m_pDummyCanvas)
+        {
+            Rect screenRect = m_pDummyCanvas.pixelRect;
+            float answer = screenRect.y;
+
+            Vector2 offsetMax = m_tMainContentRect.offsetMax;
+            offsetMax.y = -answer;
+            m_tMainContentRect.offsetMax = offsetMax;
+
+            Vector2 offsetMin = m_tMainContentRect.offsetMin;
+            offsetMin.y = answer;
+            m_tMainContentRect.offsetMin = offsetMin;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Lorrorio.Unity.BuildTools
+{
+    /// <summary>
+    /// An empty placeholder type.
+    /// </summary>
+    public class BuildInfoBase
+    {
+
+    }
+}

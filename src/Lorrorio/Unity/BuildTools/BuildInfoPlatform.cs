@@ -1,0 +1,17 @@
+using Facebook.Unity;
+using Lorrorio.Unity.ContentBuilder;
+using UnityEngine;
+using UnityEngine.UI;
+using System.Xml.XPath;
+using System.Xml.Serialization;
+
+namespace Lorrorio.Unity.BuildTools
+{
+	/// <summary>
+	/// An empty placeholder type.
+	/// </summary>
+	public class BuildInfoPlatform
+	{
+	
+	}
+}

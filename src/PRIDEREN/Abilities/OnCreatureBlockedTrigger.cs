@@ -1,0 +1,62 @@
+using PRIDEREN.Data;
+using PRIDEREN.Model;
+using System.Text;
+using UnityEngine;
+
+namespace PRIDEREN.Abilities
+{
+    [TriggerResolver(TriggerType.OnCreatureBlocked)]
+    public class OnCreatureBlockedTrigger : TriggerBase
+    {
+        public OnCreatureBlockedTrigger()
+       : base()
+        { }
+
+        protected override bool CheckThis(AbilityEventData abilityEventData, AbilityData abilityData)
+        { return true; }
+
+        /// <summary>
+        /// Every "becomes blocked" event passes, whatever the filter says.
+        /// </summary>
+        protected override bool CheckAny(AbilityEventData abilityEventData, AbilityData abilityData)
+        {
+            return true;
+        }
+
+        protected override string GetDescriptionThis(CardData card, AbilityData abilityData)
+        {
+            StringBuilder stringBuilder = new StringBuilder();
+            stringBuilder.AppendFormat("Whenever {0} becomes blocked,", card.Title);
+            if (abilityData.Conditions != null && abilityData.Conditions.Count > 0)
+            {
+                stringBuilder.AppendFormat(" {0},", DescriptionGenerator.GetConditions(card, abilityData.Conditions));
+            }
+
+            return stringBuilder.ToString();
+        }
+
+        protected override string GetDescriptionAny(CardData card, AbilityData abilityData)
+        {
+            StringBuilder stringBuilder = new StringBuilder();
+            var filter = abilityData.Filter;
+            stringBuilder.AppendFormat("Whenever {0}", DescriptionGenerator.GetSubject(filter, "card"));
+            stringBuilder.AppendFormat(" becomes blocked,");
+
+            if (abilityData.Conditions != null && abilityData.Conditions.Count > 0)
+            {
+                stringBuilder.AppendFormat(" {0},", DescriptionGenerator.GetConditions(card, abilityData.Conditions));
+            }
+
+            return stringBuilder.ToString();
+        }
+
+        /// <summary>
+        /// The trigger card is the attacker that was blocked, and the context card is its blocker.
+        /// </summary>
+        public override string GetTriggerSubject(CardData card, AbilityData abilityData)
+        { return string.Format("the blocked creature"); }
+
+        public override string GetContextSubject(CardData card, AbilityData abilityData)
+        { return string.Format("the blocking creature"); }
+    }
+}

@@ -1,0 +1,9 @@
+namespace PRIDEREN.Effects
+{
+    /// <summary>
+    /// Marker type; all behavior is inherited from AdditionalTriggerBase.
+    /// </summary>
+    public class AdditionalCreatureAttackPostActionTrigger : AdditionalTriggerBase
+    {
+    }
+}

@@ -1,0 +1,20 @@
+using PRIDEREN.Actions;
+using PRIDEREN.Abilities;
+using Lorrorio.Core;
+using PRIDEREN.Data;
+using PRIDEREN.Utilities;
+using PRIDEREN.Model;
+using PRIDEREN.Controller;
+using MTGPQ.Visuals;
+
+namespace PRIDEREN.Effects
+{
+	/// <summary>
+	/// Flags a card with Delirium by setting its evergreen type on Awake.
+	/// </summary>
+	public class Delirium : EvergreenBase {
+		private void Awake() {
+			SetEvergreenType(EvergreenType.Delirium);
+		}
+	}
+}

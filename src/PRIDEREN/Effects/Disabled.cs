@@ -1,0 +1,13 @@
+using PRIDEREN.Actions;
+using PRIDEREN.Abilities;
+using Lorrorio.Core;
+using PRIDEREN.Data;
+
+namespace PRIDEREN.Effects
+{
+	/// <summary>
+	/// Marker effect with no members; its presence on an object is the whole signal.
+	/// </summary>
+	public class Disabled : EffectBase {
+	}
+}

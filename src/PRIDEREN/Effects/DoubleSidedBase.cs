@@ -1,0 +1,18 @@
+using PRIDEREN.Actions;
+using PRIDEREN.Abilities;
+using Lorrorio.Core;
+using PRIDEREN.Data;
+using PRIDEREN.Utilities;
+using PRIDEREN.Model;
+using UnityEngine;
+using MTGPQ.Resource.Config;
+using PRIDEREN.Controller;
+using MTGPQ.Visuals;
+
+namespace PRIDEREN.Effects
+{
+	/// <summary>
+	/// Shared base for two-sided cards; it adds nothing to EvergreenBase.
+	/// </summary>
+	public class DoubleSidedBase : EvergreenBase {}
+}

@@ -1,0 +1,9 @@
+namespace PRIDEREN.Effects
+{
+    /// <summary>
+    /// Marker component that removes Hexproof.
+    /// </summary>
+    public class LoseHexproof : EffectBase
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace PRIDEREN.Effects
+{
+    /// <summary>
+    /// Marker component that removes Indestructible.
+    /// </summary>
+    public class LoseIndestructible : EffectBase
+    {
+    }
+}

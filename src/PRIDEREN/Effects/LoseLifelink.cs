@@ -1,0 +1,11 @@
+using PRIDEREN.Data;
+
+namespace PRIDEREN.Effects
+{
+    /// <summary>
+    /// Marker component that removes Lifelink.
+    /// </summary>
+    public class LoseLifelink : EffectBase
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace PRIDEREN.Effects
+{
+    /// <summary>
+    /// Marker component that removes Protection.
+    /// </summary>
+    public class LoseProtection : EffectBase
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace PRIDEREN.Effects
+{
+    /// <summary>
+    /// Marker component that removes Trample.
+    /// </summary>
+    public class LoseTrample : EffectBase
+    {
+    }
+}

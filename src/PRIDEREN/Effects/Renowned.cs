@@ -1,0 +1,23 @@
+using UnityEngine;
+using PRIDEREN.Controller;
+using MTGPQ.Med;
+using PRIDEREN.Data;
+using PRIDEREN.View.Dialogue;
+using PRIDEREN.Model;
+using PRIDEREN.View;
+using Lorrorio.Core;
+
+namespace PRIDEREN.Effects
+{
+    /// <summary>
+    /// Sets the Renowned evergreen type when the component wakes.
+    /// </summary>
+    public class Renowned : EvergreenBase
+    {
+        private void Awake()
+        {
+            SetEvergreenType(EvergreenType.Renowned);
+        }
+    }
+
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+using PRIDEREN.Controller;
+using MTGPQ.Med;
+using PRIDEREN.Data;
+using PRIDEREN.View;
+using PRIDEREN.Model;
+using PRIDEREN.Data.Parsing;
+
+namespace PRIDEREN.Effects
+{
+    /// <summary>
+    /// Sets the Unblockable evergreen type when the component wakes.
+    /// </summary>
+    public class Unblockable : EvergreenBase
+    {
+        private void Awake()
+        {
+            SetEvergreenType(EvergreenType.Unblockable);
+        }
+    }
+}

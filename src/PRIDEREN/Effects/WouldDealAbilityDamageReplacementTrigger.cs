@@ -1,0 +1,9 @@
+namespace PRIDEREN.Effects
+{
+    /// <summary>
+    /// Replacement trigger with no extra behaviour of its own.
+    /// </summary>
+    public class WouldDealAbilityDamageReplacementTrigger : ReplacementTriggerBase
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using PRIDEREN.Data;
+
+namespace PRIDEREN.Effects
+{
+    /// <summary>
+    /// Replacement trigger with no extra behaviour of its own.
+    /// </summary>
+    public class WouldUpkeepReplacementTrigger : ReplacementTriggerBase
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace PRIDEREN.Events
+{
+    /// <summary>
+    /// Signals raised by the social screen.
+    /// </summary>
+    public enum SocialEvent
+    {
+        Close = 0,
+        ValidateReferralCode = 1
+    }
+}

@@ -1,0 +1,6 @@
+using Lorrorio.Unity.PresentationManager;
+
+namespace PRIDEREN.Events
+{
+	public class UserProfileEventDispatcher : EventDispatcher<UserProfileEvents> { }
+}

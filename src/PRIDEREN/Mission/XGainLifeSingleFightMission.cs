@@ -1,0 +1,15 @@
+using UnityEngine;
+using PRIDEREN.Data;
+
+namespace PRIDEREN.Mission
+{
+    [MissionResolver(new[] { ObjectiveType.XGainLifeSingleFight })]
+    public class XGainLifeSingleFightMission : XGainLifeBaseMission
+    {
+        // Returns the sum over all turns. IsComplete still reads MaxProgress.
+        protected override int GetProgressValue(MissionProgress pMissionProgress)
+        {
+            return pMissionProgress.GetTotalProgress();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using PRIDEREN.Data;
+
+namespace PRIDEREN.Model
+{
+    public class Evergreen : DataModelBase<EvergreenData>
+    {
+
+    }
+}

@@ -1,0 +1,10 @@
+namespace PlatformSupport.Collections.Specialized
+{
+    /// <summary>
+    /// Raises CollectionChanged when the collection changes.
+    /// </summary>
+    public interface INotifyCollectionChanged
+    {
+        event NotifyCollectionChangedEventHandler CollectionChanged;
+    }
+}
