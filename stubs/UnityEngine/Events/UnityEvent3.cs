@@ -1,0 +1,12 @@
+// Stand-in for Unity's UnityEngine.Events.UnityEvent<T0, T1, T2> (not the engine).
+using System;
+namespace UnityEngine.Events
+{
+    [Serializable]
+    public class UnityEvent<T0, T1, T2> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0, T1, T2> call) { Add(call); }
+        public void RemoveListener(UnityAction<T0, T1, T2> call) { Remove(call); }
+        public void Invoke(T0 arg0, T1 arg1, T2 arg2) { foreach (Delegate d in Listeners) ((UnityAction<T0, T1, T2>)d)(arg0, arg1, arg2); }
+    }
+}

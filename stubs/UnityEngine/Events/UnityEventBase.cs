@@ -1,0 +1,16 @@
+// Stand-in for Unity's UnityEngine.Events.UnityEventBase (not the engine): the listeners of an event, called in the order added.
+using System;
+using System.Collections.Generic;
+namespace UnityEngine.Events
+{
+    [Serializable]
+    public abstract class UnityEventBase
+    {
+        [NonSerialized] readonly List<Delegate> m_Listeners = new List<Delegate>();
+        internal void Add(Delegate d) { if (d != null) m_Listeners.Add(d); }
+        internal void Remove(Delegate d) { int i = m_Listeners.LastIndexOf(d); if (i >= 0) m_Listeners.RemoveAt(i); }
+        public void RemoveAllListeners() { m_Listeners.Clear(); }
+        // A snapshot: listeners added while the event runs wait for the next Invoke.
+        internal Delegate[] Listeners { get { return m_Listeners.ToArray(); } }
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for Unity's UnityEngine.ExecuteInEditMode (not the engine): runs a script in the editor; no effect headless.
+using System;
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ExecuteInEditMode : Attribute { }
+}

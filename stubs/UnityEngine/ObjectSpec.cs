@@ -1,0 +1,19 @@
+// Stand-in (not the engine): one object of a scene or prefab as the start's table describes it, in place of a scene or prefab file.
+using System.Collections.Generic;
+namespace UnityEngine
+{
+    public sealed class ObjectSpec
+    {
+        public string Name;
+        public bool Active = true;
+        // Component type names (full or short); a type not in the build is reported and left out.
+        public List<string> Components = new List<string>();
+        // What the inspector would set: "field" (any component holding it) or "Type.field" -> value.
+        // A string given to a field of an engine-object type names an object of the same scene or prefab.
+        public Dictionary<string, object> Values = new Dictionary<string, object>();
+        public List<ObjectSpec> Children = new List<ObjectSpec>();
+
+        public ObjectSpec() { }
+        public ObjectSpec(string name, params string[] components) { Name = name; Components.AddRange(components); }
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for Unity's UnityEngine.RangeAttribute (not the engine): an inspector slider range; no effect headless.
+using System;
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
+    public sealed class RangeAttribute : PropertyAttribute
+    {
+        public readonly float min, max;
+        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+    }
+}
