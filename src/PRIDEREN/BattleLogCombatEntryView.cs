@@ -1,7 +1,6 @@
 using Lorrorio.Localization;
 using TMPro;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 
 namespace PRIDEREN

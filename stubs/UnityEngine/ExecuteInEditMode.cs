@@ -2,6 +2,5 @@
 using System;
 namespace UnityEngine
 {
-    [AttributeUsage(AttributeTargets.Class)]
     public sealed class ExecuteInEditMode : Attribute { }
 }

@@ -10,7 +10,6 @@ using PRIDEREN.LoopPrevention;
 using PRIDEREN.Model;
 using Newtonsoft.Json;
 using P31.ObjectModel;
-using UnityEngine.Assertions;
 
 namespace PRIDEREN.Actions
 {

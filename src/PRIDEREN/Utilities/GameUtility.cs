@@ -19,7 +19,6 @@ using PathologicalGames;
 using UnityEngine;
 using Mixpanel;
 using Lorrorio.UI;
-using UnityEngine.Assertions;
 using UnityEngine.SceneManagement;
 using MTGPQ.Presentation;
 using Object = UnityEngine.Object;

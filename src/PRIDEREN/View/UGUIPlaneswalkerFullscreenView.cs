@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using PRIDEREN.Events;
 using PRIDEREN.Effects;
-using UnityEngine.Rendering;
 using UnityEngine.Events;
 using TMPro;
 using System.Collections;

@@ -1,0 +1,28 @@
+// Stand-in for Unity's UnityEngine.EventSystems.ExecuteEvents (not the engine): sends a UI event to the handlers on an object (or up its parents).
+using System.Collections.Generic;
+namespace UnityEngine.EventSystems
+{
+    public static class ExecuteEvents
+    {
+        public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
+        public static EventFunction<IPointerClickHandler> pointerClickHandler { get { return (h, d) => h.OnPointerClick((PointerEventData)d); } }
+        public static EventFunction<IPointerDownHandler> pointerDownHandler { get { return (h, d) => h.OnPointerDown((PointerEventData)d); } }
+        public static EventFunction<IPointerUpHandler> pointerUpHandler { get { return (h, d) => h.OnPointerUp((PointerEventData)d); } }
+
+        public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
+        {
+            if (target == null || !target.activeInHierarchy) return false;
+            var handlers = new List<T>();
+            foreach (Component c in target.GetComponents<Component>())
+                if (c is T && (!(c is Behaviour) || ((Behaviour)c).isActiveAndEnabled)) handlers.Add((T)(object)c);
+            foreach (T h in handlers) functor(h, eventData);
+            return handlers.Count > 0;
+        }
+        public static GameObject ExecuteHierarchy<T>(GameObject root, BaseEventData eventData, EventFunction<T> callbackFunction) where T : IEventSystemHandler
+        {
+            for (Transform t = root == null ? null : root.transform; t != null; t = t.parent)
+                if (Execute(t.gameObject, eventData, callbackFunction)) return t.gameObject;
+            return null;
+        }
+    }
+}

@@ -1,0 +1,38 @@
+// Stand-in for Unity's UnityEngine.UI.InputField (not the engine): holds typed text; the start's "type" command fills it and ends the edit.
+using System;
+using UnityEngine.Events;
+namespace UnityEngine.UI
+{
+    public class InputField : Selectable
+    {
+        [Serializable] public class SubmitEvent : UnityEvent<string> { }
+        [Serializable] public class OnChangeEvent : UnityEvent<string> { }
+        [SerializeField] protected string m_Text = "";
+        [SerializeField] protected Text m_TextComponent;
+        [SerializeField] protected Graphic m_Placeholder;
+        [SerializeField] int m_CharacterLimit;
+        [SerializeField] SubmitEvent m_OnEndEdit = new SubmitEvent();
+        [SerializeField] OnChangeEvent m_OnValueChanged = new OnChangeEvent();
+        public SubmitEvent onEndEdit { get { return m_OnEndEdit; } set { m_OnEndEdit = value; } }
+        public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+        public Text textComponent { get { return m_TextComponent; } set { m_TextComponent = value; } }
+        public Graphic placeholder { get { return m_Placeholder; } set { m_Placeholder = value; } }
+        public int characterLimit { get { return m_CharacterLimit; } set { m_CharacterLimit = value; } }
+        public bool isFocused { get; private set; }
+        public string text
+        {
+            get { return m_Text; }
+            set
+            {
+                string v = value ?? "";
+                if (m_CharacterLimit > 0 && v.Length > m_CharacterLimit) v = v.Substring(0, m_CharacterLimit);
+                if (m_Text == v) return;
+                m_Text = v;
+                if (m_TextComponent != null) m_TextComponent.text = v;
+                m_OnValueChanged.Invoke(v);
+            }
+        }
+        public void ActivateInputField() { isFocused = true; }
+        public void DeactivateInputField() { if (!isFocused) return; isFocused = false; m_OnEndEdit.Invoke(m_Text); }
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for Unity's UnityEngine.UI.MaskableGraphic (not the engine): a graphic a Mask can clip.
+namespace UnityEngine.UI
+{
+    public abstract class MaskableGraphic : Graphic
+    {
+        [SerializeField] bool m_Maskable = true;
+        public bool maskable { get { return m_Maskable; } set { m_Maskable = value; } }
+    }
+}

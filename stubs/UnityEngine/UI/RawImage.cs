@@ -1,0 +1,12 @@
+// Stand-in for Unity's UnityEngine.UI.RawImage (not the engine): shows a texture (kept, not drawn).
+namespace UnityEngine.UI
+{
+    public class RawImage : MaskableGraphic
+    {
+        [SerializeField] Texture m_Texture;
+        [SerializeField] Rect m_UVRect = new Rect(0f, 0f, 1f, 1f);
+        public Texture texture { get { return m_Texture; } set { m_Texture = value; } }
+        public Rect uvRect { get { return m_UVRect; } set { m_UVRect = value; } }
+        public override Texture mainTexture { get { return m_Texture; } }
+    }
+}
