@@ -16,11 +16,14 @@ namespace UnityEngine
 
         internal AsyncOperation(Action work) { m_Work = work; EngineLoop.s_Operations.Add(this); }
 
+        // Still waiting on outside work (a web request): the operation finishes on a later frame.
+        internal virtual bool Pending { get { return false; } }
         internal virtual void Work() { if (m_Work != null) m_Work(); }
 
         // Runs the work at the start of the next frame.
         internal void Step()
         {
+            if (Pending) return;
             EngineLoop.s_Operations.Remove(this);
             Work();
             progress = 1f; isDone = true;

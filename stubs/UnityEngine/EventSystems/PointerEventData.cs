@@ -19,5 +19,6 @@ namespace UnityEngine.EventSystems
         public GameObject pointerDrag { get; set; }
         public RaycastResult pointerCurrentRaycast { get; set; }
         public RaycastResult pointerPressRaycast { get; set; }
+        public Camera pressEventCamera { get { return null; } }
     }
 }
