@@ -9,6 +9,7 @@ namespace UnityEngine
         public void Call(string methodName, params object[] args) { }
         public T Call<T>(string methodName, params object[] args) { return default(T); }
         public void CallStatic(string methodName, params object[] args) { }
+        public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
         public T GetStatic<T>(string fieldName) { return default(T); }
         public void Dispose() { }
     }

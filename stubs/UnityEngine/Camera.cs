@@ -5,6 +5,13 @@ namespace UnityEngine
     {
         [SerializeField] float m_Depth;
         [SerializeField] float m_OrthographicSize = 5f;
+        [SerializeField] float m_NearClipPlane = 0.3f;
+        [SerializeField] Rect m_Rect = new Rect(0f, 0f, 1f, 1f);
+        public float nearClipPlane { get { return m_NearClipPlane; } set { m_NearClipPlane = value; } }
+        // The viewport part of the screen this camera covers.
+        public Rect rect { get { return m_Rect; } set { m_Rect = value; } }
+        public int pixelWidth { get { return Mathf.RoundToInt(m_Rect.width * Screen.width); } }
+        public int pixelHeight { get { return Mathf.RoundToInt(m_Rect.height * Screen.height); } }
         public float depth { get { return m_Depth; } set { m_Depth = value; } }
         public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
         // The enabled camera tagged MainCamera.
@@ -19,6 +26,10 @@ namespace UnityEngine
         public Vector3 ViewportToWorldPoint(Vector3 v)
         {
             return transform.position + transform.rotation * new Vector3((v.x - 0.5f) * 2f * HalfWidth, (v.y - 0.5f) * 2f * HalfHeight, v.z);
+        }
+        public Ray ViewportPointToRay(Vector3 v)
+        {
+            return new Ray(ViewportToWorldPoint(new Vector3(v.x, v.y, m_NearClipPlane)), transform.forward);
         }
         public Vector3 WorldToViewportPoint(Vector3 p)
         {

@@ -12,6 +12,7 @@ namespace UnityEngine
         {
             get { Canvas root = this; for (Transform t = transform.parent; t != null; t = t.parent) { var c = t.GetComponent<Canvas>(); if (c != null) root = c; } return root; }
         }
+        public Rect pixelRect { get { return new Rect(0f, 0f, Screen.width, Screen.height); } }
         public static void ForceUpdateCanvases() { }
     }
 }

@@ -31,12 +31,5 @@ namespace UnityEngine
         public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
         public T[] GetComponentsInParent<T>(bool includeInactive) { return m_GameObject.GetComponentsInParent<T>(includeInactive); }
 
-        // Calls the named method on every component of this object that has it.
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            bool found = false;
-            foreach (Component c in m_GameObject.m_Components.ToArray()) if (!c.m_Destroyed && EngineLoop.CallByName(c, methodName)) found = true;
-            if (!found && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
     }
 }

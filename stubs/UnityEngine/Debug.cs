@@ -23,6 +23,8 @@ namespace UnityEngine
         public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
         public static void LogException(Exception exception) { Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? ""); }
         public static void LogException(Exception exception, Object context) { LogException(exception); }
+        // Draws in the editor's scene view: nothing to draw headless.
+        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
         // Pauses the editor; nothing to pause headless.
         public static void Break() { }
     }

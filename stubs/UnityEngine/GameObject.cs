@@ -114,6 +114,14 @@ namespace UnityEngine
             if (children) foreach (Transform ch in m_Transform.m_Children) ch.gameObject.Collect(type, into, true, includeInactive);
         }
 
+        // Calls the named method on every component of this object that has it.
+        public void SendMessage(string methodName, SendMessageOptions options)
+        {
+            bool found = false;
+            foreach (Component c in m_Components.ToArray()) if (!c.m_Destroyed && EngineLoop.CallByName(c, methodName)) found = true;
+            if (!found && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+
         // Finds an active object by name, or by path "a/b/c" from a root.
         public static GameObject Find(string name)
         {

@@ -6,6 +6,7 @@ namespace UnityEngine
     {
         readonly UnityWebRequest m_Request;
         public WWW(string url) { m_Request = UnityWebRequest.Get(url); m_Request.Send(); }
+        public static string EscapeURL(string s) { return System.Net.WebUtility.UrlEncode(s); }
         public bool isDone { get { return m_Request.isDone; } }
         public override bool keepWaiting { get { return !isDone; } }
         public string error { get { return isDone ? m_Request.error : null; } }

@@ -5,5 +5,6 @@ namespace TMPro
     public static class TMP_TextUtilities
     {
         public static int FindIntersectingLink(TMP_Text text, Vector3 position, Camera camera) { return -1; }
+        public static int FindIntersectingLink(TMP_Text text, Vector3 position, Camera camera, out Rect linkRect) { linkRect = new Rect(); return -1; }
     }
 }
