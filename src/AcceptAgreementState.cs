@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Lorrorio.Unity.Flow;
 using Lorrorio.Unity.PresentationManager;
 using Lorrorio.Core;
-using Pathfinding.Serialization.JsonFx;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Lorrorio.Unity.NotificationCenter;

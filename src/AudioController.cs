@@ -1,5 +1,4 @@
 using UnityEngine;
-using Logiciel.StateMachine;
 using Lorrorio.Core;
 using DarkTonic.MasterAudio;
 using Lorrorio.Presentation;

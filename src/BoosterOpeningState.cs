@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Lorrorio.Unity.Flow;
 using Lorrorio.Unity.PresentationManager;
 using PRIDEREN.Events;
-using Pastel;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using PRIDEREN.Model;
 using PRIDEREN.Service;
-using Opencoding.CommandHandlers;
 using PRIDEREN.Data;
 using Lorrorio.Core;
 using UnityEngine.Events;

@@ -1,9 +1,6 @@
-using FullSerializer;
 using UnityEngine;
 using DarkTonic.MasterAudio;
-using Spine.Unity;
 using PRIDEREN.Model;
-using Spine;
 using Lorrorio.Core;
 using MTGPQ.Services;
 

@@ -9,7 +9,6 @@ using PRIDEREN.Data.Model;
 using PRIDEREN.LoopPrevention;
 using PRIDEREN.Model;
 using Newtonsoft.Json;
-using P31.ObjectModel;
 using UnityEngine.Assertions;
 
 namespace PRIDEREN.Actions

@@ -11,7 +11,6 @@ using PRIDEREN.Events;
 using PRIDEREN.Model;
 using PRIDEREN.View;
 using PRIDEREN.View.UGUI;
-using P31;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using PRIDEREN.Model;
 using PRIDEREN.View;
-using Foundation.Tasks;
 using Lorrorio.UI;
 using PRIDEREN.Events;
 using Lorrorio.Core.Generic;

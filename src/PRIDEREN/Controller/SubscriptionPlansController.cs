@@ -12,7 +12,6 @@ using PRIDEREN.Utilities;
 using PRIDEREN.View;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityStandardAssets.Utility;
 
 namespace PRIDEREN.Controller
 {

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Lorrorio.Core;
 using PRIDEREN.Abilities;
 using PRIDEREN.Data;
-using Boomlagoon.JSON;
 
 namespace PRIDEREN.Model
 {

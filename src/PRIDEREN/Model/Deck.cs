@@ -6,7 +6,6 @@ using Lorrorio.Localization;
 
 using PRIDEREN.Data;
 
-using P31;
 
 
 namespace PRIDEREN.Model

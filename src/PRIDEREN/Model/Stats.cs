@@ -5,7 +5,6 @@ using Lorrorio.Core;
 using PRIDEREN.Effects;
 using PRIDEREN.Model;
 using Opencoding.Console;
-using Opencoding.CommandHandlers;
 
 namespace PRIDEREN.Model
 {

@@ -13,7 +13,6 @@ using PRIDEREN.Model;
 using PRIDEREN.Service.Generic;
 using Newtonsoft.Json;
 using Solmevio.Utils;
-using Pathfinding.Serialization.JsonFx;
 using UnityEngine;
 
 namespace PRIDEREN.Service

@@ -7,7 +7,6 @@ using PRIDEREN.Model;
 using PRIDEREN.Service;
 using PRIDEREN.Service.Statistics;
 using PRIDEREN.UI;
-using P31.DatadogSdk;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using System.Collections;
 using MTGPQ.Analytics;
 using PRIDEREN.Service;
-using P31.DatadogSdk;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
