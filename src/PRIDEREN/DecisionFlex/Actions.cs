@@ -6,7 +6,6 @@ using PRIDEREN.Model;
 using PRIDEREN.View;
 
 using RalvoTo.DecisionFlex;
-using Context = RalvoTo.DecisionFlex.Context;
 
 namespace PRIDEREN.DecisionFlex
 {

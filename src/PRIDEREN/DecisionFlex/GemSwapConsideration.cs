@@ -4,7 +4,6 @@ using PRIDEREN.Controller;
 using PRIDEREN.Model;
 
 using RalvoTo.DecisionFlex;
-using Context = RalvoTo.DecisionFlex.Context;
 
 namespace PRIDEREN.DecisionFlex
 {
