@@ -265,7 +265,12 @@ namespace UnityEngine
             var map = new Dictionary<object, object>();
             var pairs = new List<KeyValuePair<Component, Component>>();
             GameObject root = CloneTree(src, map, pairs);
-            foreach (var p in pairs) FieldCopier.CopySerialized(p.Key, p.Value, map);
+            foreach (var p in pairs)
+            {
+                if (p.Key is ISerializationCallbackReceiver) ((ISerializationCallbackReceiver)p.Key).OnBeforeSerialize();
+                FieldCopier.CopySerialized(p.Key, p.Value, map);
+                if (p.Value is ISerializationCallbackReceiver) ((ISerializationCallbackReceiver)p.Value).OnAfterDeserialize();
+            }
             root.name = src.name + "(Clone)";
             if (parent != null) root.transform.SetParent(parent, worldPositionStays);
             if (hasPose) { root.transform.position = position; root.transform.rotation = rotation; }

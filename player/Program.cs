@@ -1,0 +1,215 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Player
+{
+    // The host's part: sets the table, loads the first scene, runs frames, prints the states entered and takes typed commands:
+    //   screen | click NAME | type NAME TEXT | wait N | quit
+    public static class Program
+    {
+        // The game server's address; the table hands it to the game.
+        public static string ServerUrl;
+        static readonly Dictionary<Component, string> s_States = new Dictionary<Component, string>();
+
+        public static int Main(string[] args)
+        {
+            string root = FindRoot();
+            int startFrames = 300;
+            EngineLoop.DataFolder = Path.Combine(root, "player", "Data");
+            EngineLoop.PersistentFolder = Path.Combine(root, ".work", "persistent");
+            for (int i = 0; i + 1 < args.Length; i += 2)
+            {
+                if (args[i] == "--server") ServerUrl = args[i + 1];
+                else if (args[i] == "--frames") startFrames = int.Parse(args[i + 1]);
+                else if (args[i] == "--data") EngineLoop.DataFolder = Path.GetFullPath(args[i + 1]);
+                else if (args[i] == "--persistent") EngineLoop.PersistentFolder = Path.GetFullPath(args[i + 1]);
+            }
+            Process server = ServerUrl == null ? StartServer(root) : null;
+            try
+            {
+                ContentTable.Report = m => Console.WriteLine("[player] " + m);
+                Table.Fill();
+                string first = ContentTable.Scenes[0].Key;
+                foreach (ObjectSpec spec in ContentTable.Scenes[0].Value)
+                    foreach (string type in spec.Components)
+                        if (ContentTable.FindType(type) == null)
+                            Console.WriteLine("[player] " + type + " is not in the build yet (build/left-out.txt lists it); scene '" + first + "' loads without it.");
+                Console.WriteLine("[player] loading scene " + first);
+                SceneManager.LoadScene(first);
+                Frames(1);
+                RunInitializeOnLoadMethods();
+                Frames(startFrames - 1);
+                string line;
+                while (!EngineLoop.QuitRequested && (line = Console.ReadLine()) != null)
+                {
+                    line = line.Trim();
+                    if (line.Length == 0) continue;
+                    if (line == "quit") break;
+                    Command(line);
+                }
+                Console.WriteLine("[player] stopped after frame " + Time.frameCount);
+                return 0;
+            }
+            finally
+            {
+                if (server != null && !server.HasExited) { server.Kill(true); server.WaitForExit(); }
+            }
+        }
+
+        static void Command(string line)
+        {
+            string[] parts = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            switch (parts[0])
+            {
+                case "screen": Screen(); break;
+                case "wait": Frames(parts.Length > 1 ? int.Parse(parts[1]) : 1); break;
+                case "click":
+                    if (parts.Length < 2) { Console.WriteLine("[player] click NAME"); break; }
+                    Click(line.Substring(line.IndexOf(' ') + 1).Trim());
+                    Frames(1);
+                    break;
+                case "type":
+                    if (parts.Length < 3) { Console.WriteLine("[player] type NAME TEXT"); break; }
+                    TypeInto(parts[1], parts[2]);
+                    Frames(1);
+                    break;
+                default: Console.WriteLine("[player] commands: screen | click NAME | type NAME TEXT | wait N | quit"); break;
+            }
+        }
+
+        static void Frames(int n)
+        {
+            for (int i = 0; i < n && !EngineLoop.QuitRequested; i++)
+            {
+                EngineLoop.RunFrame();
+                ReportStates();
+            }
+        }
+
+        // Prints each presentation state entered: the current state of every presentation host (found by type name).
+        static void ReportStates()
+        {
+            foreach (MonoBehaviour host in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
+            {
+                if (host.GetType().Name != "PresentationHostComponent") continue;
+                object presentation = host.GetType().GetProperty("Presentation").GetValue(host, null);
+                if (presentation == null) continue;
+                MethodInfo m = presentation.GetType().GetMethod("GetCurrentStateName", Type.EmptyTypes);
+                string state;
+                try { state = m == null ? null : (string)m.Invoke(presentation, null); }
+                catch (TargetInvocationException) { state = null; }
+                string last;
+                s_States.TryGetValue(host, out last);
+                if (state != null && state != last) Console.WriteLine("[state] " + state);
+                s_States[host] = state;
+            }
+        }
+
+        // Unity calls these after the first scene has loaded.
+        static void RunInitializeOnLoadMethods()
+        {
+            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies().Where(x => x.GetName().Name == "Assembly-CSharp"))
+                foreach (Type t in a.GetTypes())
+                    foreach (MethodInfo m in t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                        if (m.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute), false)) m.Invoke(null, null);
+        }
+
+        static IEnumerable<GameObject> Active()
+        {
+            return UnityEngine.Object.FindObjectsOfType<GameObject>();
+        }
+
+        // The active objects with what a player sees: texts, buttons, toggles, input fields.
+        static void Screen()
+        {
+            foreach (GameObject root in Active().Where(g => g.transform.parent == null)) Print(root, 0);
+        }
+        static void Print(GameObject go, int depth)
+        {
+            if (!go.activeInHierarchy) return;
+            var sb = new StringBuilder();
+            foreach (Component c in go.GetComponents<Component>())
+            {
+                if (c is Text) sb.Append(" text=\"" + ((Text)c).text + "\"");
+                else if (c is TMP_Text) sb.Append(" text=\"" + ((TMP_Text)c).text + "\"");
+                else if (c is Button) sb.Append(((Button)c).IsInteractable() ? " [button]" : " [button, disabled]");
+                else if (c is Toggle) sb.Append(((Toggle)c).isOn ? " [x]" : " [ ]");
+                else if (c is InputField) sb.Append(" [input \"" + ((InputField)c).text + "\"]");
+                else if (c is TMP_InputField) sb.Append(" [input \"" + ((TMP_InputField)c).text + "\"]");
+            }
+            if (sb.Length > 0 || depth == 0) Console.WriteLine(new string(' ', depth * 2) + go.name + sb);
+            foreach (Transform t in go.transform) Print(t.gameObject, depth + 1);
+        }
+
+        static GameObject Find(string name, Func<GameObject, bool> fits)
+        {
+            GameObject go = Active().FirstOrDefault(g => g.name == name && fits(g)) ?? Active().FirstOrDefault(g => g.name == name);
+            if (go == null) Console.WriteLine("[player] no active object named '" + name + "'");
+            return go;
+        }
+
+        // A tap: pointer down, up and click go to the object's handlers (or its parents'), as Unity's input module sends them.
+        static void Click(string name)
+        {
+            GameObject go = Find(name, g => g.GetComponent<IPointerClickHandler>() != null);
+            if (go == null) return;
+            var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, clickCount = 1, eligibleForClick = true };
+            GameObject down = ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler);
+            data.pointerPress = down ?? go;
+            ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerUpHandler);
+            if (ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerClickHandler) == null)
+                Console.WriteLine("[player] '" + name + "' takes no clicks");
+        }
+
+        // Typing into a field and pressing enter: the text changes, then the edit ends (and TMP's submit fires).
+        static void TypeInto(string name, string text)
+        {
+            GameObject go = Find(name, g => g.GetComponent<InputField>() != null || g.GetComponent<TMP_InputField>() != null);
+            if (go == null) return;
+            var field = go.GetComponent<InputField>();
+            var tmp = go.GetComponent<TMP_InputField>();
+            if (field != null) { field.ActivateInputField(); field.text = text; field.DeactivateInputField(); }
+            else if (tmp != null) { tmp.ActivateInputField(); tmp.text = text; tmp.DeactivateInputField(); tmp.onSubmit.Invoke(tmp.text); }
+            else Console.WriteLine("[player] '" + name + "' is no input field");
+        }
+
+        // Starts the game server's stand-in (stubs/GameServer) on a free port of 127.0.0.1; it takes its URL as first argument.
+        static Process StartServer(string root)
+        {
+            string dir = Path.Combine(root, "stubs", "GameServer");
+            string project = Directory.Exists(dir) ? Directory.GetFiles(dir, "*.csproj").FirstOrDefault() : null;
+            if (project == null) { Console.WriteLine("[player] no game server stand-in at stubs/GameServer; give --server URL to use one"); return null; }
+            var listener = new TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            ServerUrl = "http://127.0.0.1:" + port + "/";
+            var p = Process.Start(new ProcessStartInfo("dotnet", "run --project \"" + project + "\" -- " + ServerUrl) { UseShellExecute = false });
+            for (int i = 0; i < 600; i++)
+            {
+                try { using (var c = new TcpClient()) { c.Connect("127.0.0.1", port); break; } }
+                catch (SocketException) { if (p.HasExited) break; System.Threading.Thread.Sleep(100); }
+            }
+            Console.WriteLine("[player] game server at " + ServerUrl);
+            return p;
+        }
+
+        static string FindRoot()
+        {
+            for (string d = AppContext.BaseDirectory; d != null; d = Path.GetDirectoryName(d))
+                if (File.Exists(Path.Combine(d, "Game.csproj"))) return d;
+            return Directory.GetCurrentDirectory();
+        }
+    }
+}
