@@ -1,0 +1,11 @@
+// Stand-in for Unity's UnityEngine.GradientColorKey (not the engine).
+using System;
+namespace UnityEngine
+{
+    [Serializable]
+    public struct GradientColorKey
+    {
+        public Color color; public float time;
+        public GradientColorKey(Color col, float time) { color = col; this.time = time; }
+    }
+}
