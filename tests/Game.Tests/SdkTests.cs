@@ -1,9 +1,12 @@
 using System.Collections.Generic;
 using System.IO;
+using Helpshift;
 using Lorrorio.Unity.Serialization;
+using PathologicalGames;
 using PRIDEREN.Data;
 using PRIDEREN.Guilds;
 using PRIDEREN.Service;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -55,6 +58,39 @@ namespace Game.Tests
             {
                 File.Delete(path);
             }
+        }
+    
+        // ScaleOnDespawned (first commit) on a pooled instance: despawning through the pool resets its scale and
+        // hides it, and the next spawn of the same prefab reuses that instance.
+        [Fact]
+        public void PoolDespawnsAndReusesInstances()
+        {
+            var pool = new GameObject("SdkTestsPool").AddComponent<SpawnPool>();
+            var prefab = new GameObject("Icon");
+            prefab.AddComponent<ScaleOnDespawned>();
+            Transform first = PoolManager.Pools["SdkTests"].Spawn(prefab);
+            Assert.NotSame(prefab.transform, first);
+            first.localScale = new Vector3(2f, 2f, 2f);
+            PoolManager.Pools["SdkTests"].Despawn(first);
+            Assert.Equal(Vector3.one, first.localScale);
+            Assert.False(first.gameObject.activeSelf);
+            Assert.False(pool.IsSpawned(first));
+            Assert.Same(first, pool.Spawn("Icon"));
+            Assert.True(first.gameObject.activeSelf);
+            Object.DestroyImmediate(pool.gameObject);
+            Assert.False(PoolManager.Pools.ContainsKey("SdkTests"));
+        }
+
+        // Helpshift's JSON utility (first commit) reads through the MiniJSON reader: numbers come as whole numbers,
+        // a JSON null as an empty string.
+        [Fact]
+        public void HelpshiftJsonUtilityReadsThroughMiniJson()
+        {
+            Assert.Equal(HelpshiftAuthFailureReason.AUTH_TOKEN_NOT_PROVIDED, HelpshiftJSONUtility.getAuthFailureReason("{\"authFailureReason\": 0}"));
+            HelpshiftUser user = HelpshiftJSONUtility.getHelpshiftUser("{\"identifier\":\"u1\",\"email\":\"a@b.c\",\"authToken\":null,\"name\":\"N\"}");
+            Assert.Equal("u1", user.identifier);
+            Assert.Equal("", user.authToken);
+            Assert.Equal("N", user.name);
         }
     }
 }
