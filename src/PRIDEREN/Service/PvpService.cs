@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Lorrorio.Data;
-using Lorrorio.JsonFx;
 using Magic.Backend;
 using PRIDEREN.Data;
 using PRIDEREN.Model;
