@@ -1,6 +1,8 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using Helpshift;
+using Lorrorio.Core;
 using Lorrorio.Unity.Serialization;
 using PathologicalGames;
 using PRIDEREN.Data;
@@ -91,6 +93,44 @@ namespace Game.Tests
             Assert.Equal("u1", user.identifier);
             Assert.Equal("", user.authToken);
             Assert.Equal("N", user.name);
+        }
+
+        // Lorrorio.Core.Task (first commit) over TaskManager: the coroutine advances a step a frame, pauses, and
+        // tells Finished(false) at its end; a stopped task tells Finished(true).
+        [Fact]
+        public void TaskRunsItsCoroutineOverFrames()
+        {
+            int steps = 0;
+            bool? manual = null;
+            var task = new Task(Count(() => steps++, 3));
+            task.Finished += m => manual = m;
+            Assert.Equal(0, steps);
+            EngineLoop.RunFrame();
+            Assert.Equal(1, steps);
+            task.Pause();
+            EngineLoop.RunFrame();
+            Assert.Equal(1, steps);
+            task.Unpause();
+            for (int i = 0; i < 5; i++) EngineLoop.RunFrame();
+            Assert.Equal(3, steps);
+            Assert.False(task.Running);
+            Assert.Equal(false, manual);
+
+            var stopped = new Task(Count(() => steps++, 100));
+            stopped.Finished += m => manual = m;
+            EngineLoop.RunFrame();
+            stopped.Stop();
+            EngineLoop.RunFrame();
+            Assert.Equal(true, manual);
+        }
+
+        private static IEnumerator Count(System.Action step, int times)
+        {
+            for (int i = 0; i < times; i++)
+            {
+                step();
+                yield return null;
+            }
         }
     }
 }
