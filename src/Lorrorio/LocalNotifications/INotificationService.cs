@@ -3,8 +3,6 @@ using System;
 using System.Collections.Generic;
 
 using Object = UnityEngine.Object;
-using Lorrorio.Unity.Debugging;
-using Lorrorio.Unity.Timing;
 
 namespace Lorrorio.LocalNotifications
 {

@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 
 using Object = UnityEngine.Object;
-using Lorrorio.Unity.Debugging;
-using Lorrorio.Unity.Timing;
 
 namespace Lorrorio.LocalNotifications
 {

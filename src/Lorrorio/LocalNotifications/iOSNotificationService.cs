@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 using Object = UnityEngine.Object;
 using System.Linq;
-using Lorrorio.Unity.Debugging;
-using Lorrorio.Unity.Timing;
 using Newtonsoft.Json;
 
 namespace Lorrorio.LocalNotifications

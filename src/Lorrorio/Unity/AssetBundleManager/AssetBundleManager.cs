@@ -9,7 +9,6 @@ using BestHTTP;
 using Lorrorio.Core;
 using Lorrorio.Unity.AssetBundleManager.Promises;
 using Lorrorio.Unity.BuildTools;
-using Lorrorio.Unity.Deeplinking;
 using PRIDEREN.Service;
 using PRIDEREN.Service.Generic;
 using UnityEngine;

@@ -1,3 +1,4 @@
+using System;
 using Lorrorio.Core;
 using UnityEngine;
 

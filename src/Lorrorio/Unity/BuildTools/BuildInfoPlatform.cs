@@ -1,5 +1,4 @@
 using Facebook.Unity;
-using Lorrorio.Unity.ContentBuilder;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Xml.XPath;

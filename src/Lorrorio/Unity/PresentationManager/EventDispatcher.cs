@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.Events;
 using System.Linq;
-using Lorrorio.Unity.Debugging;
 
 namespace Lorrorio.Unity.PresentationManager
 {

@@ -109,6 +109,11 @@ namespace Lorrorio.Unity.PresentationManager
             return this;
         }
 
+        public RelativeTarget SetPath(PathReferenceMode mode, IDictionary<string, string> statesGuid, params string[] newStatesName)
+        {
+            return SetPath(mode == PathReferenceMode.FromTopOfStack, statesGuid, newStatesName);
+        }
+
         public RelativeTarget AddData<T>(string key, T t)
         {
             if (_data == null)

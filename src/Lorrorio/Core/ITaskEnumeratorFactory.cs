@@ -1,0 +1,7 @@
+namespace Lorrorio.Core
+{
+    public interface ITaskEnumeratorFactory
+    {
+        TaskEnumerator GetTaskEnumerator();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Lorrorio.Localization.Transcoder
+{
+    public interface IExternalSourceTranscoder : ITranscoder
+    {
+        bool Transcode(string outputPath);
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine.EventSystems;
+
+namespace Lorrorio.UI
+{
+    /// <summary>
+    /// The list that an item reports its clicks to.
+    /// </summary>
+    public interface IListViewController
+    {
+        void OnItemClicked(ListViewItemBase item, PointerEventData eventData);
+    }
+}

@@ -1,0 +1,9 @@
+namespace Lorrorio.Unity.BuildTools
+{
+    public enum BuildConfiguration
+    {
+        Debug,
+        Release,
+        Profile,
+    }
+}

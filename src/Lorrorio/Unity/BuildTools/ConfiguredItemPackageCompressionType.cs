@@ -1,0 +1,7 @@
+namespace Lorrorio.Unity.BuildTools
+{
+    public enum ConfiguredItemPackageCompressionType
+    {
+        none,
+    }
+}

@@ -1,0 +1,9 @@
+namespace Lorrorio.Unity.BuildTools
+{
+    public enum StoreId
+    {
+        None,
+        GooglePlay,
+        Amazon,
+    }
+}

@@ -1,0 +1,9 @@
+namespace Lorrorio.Unity.BuildTools
+{
+    public enum TargetPlatform
+    {
+        None,
+        Android,
+        iOS,
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Lorrorio.Unity.Debugger
+{
+    /// <summary>
+    /// The debugger's panel of command buttons.
+    /// </summary>
+    public class GUIButtons : GUIScrollWindowBase
+    {
+    }
+}

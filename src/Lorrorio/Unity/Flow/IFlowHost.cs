@@ -1,0 +1,7 @@
+namespace Lorrorio.Unity.Flow
+{
+    public interface IFlowHost : IHost
+    {
+        IFlow Flow { get; }
+    }
+}

@@ -1,0 +1,14 @@
+namespace Lorrorio.Unity.PresentationManager
+{
+    public enum PresentationStep
+    {
+        Cache,
+        Preload,
+        Resolve,
+        CheckTransition,
+        GainFocus,
+        LoseFocus,
+        Exit,
+        Length,
+    }
+}

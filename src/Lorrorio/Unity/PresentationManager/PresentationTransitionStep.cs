@@ -1,0 +1,10 @@
+namespace Lorrorio.Unity.PresentationManager
+{
+    public enum PresentationTransitionStep
+    {
+        Init,
+        StateResolved,
+        Done,
+        Length,
+    }
+}
