@@ -25,6 +25,14 @@ namespace Lorrorio.Core
 
         public bool Done { get; private set; }
 
+        /// <summary>
+        /// False when there is nothing to run.
+        /// </summary>
+        public bool IsValid()
+        {
+            return _enumerator != null;
+        }
+
         public object Current { get { return _current; } }
 
         /// <summary>

@@ -129,7 +129,7 @@ namespace Lorrorio.Unity.Flow
         public bool IsWaitFrame { get { return _type == StateType.WaitFrame; } }
         public bool IsRestart { get { return _type == StateType.Restart; } }
         public Lorrorio.Core.CoreTask Wait { get { return _wait; } }
-        public FlowExecutionStatus SetWaitFrame(object current)
+        public FlowExecutionStatus SetWaitFrame(object current = null)
         {
             Reset();
             _current = current;

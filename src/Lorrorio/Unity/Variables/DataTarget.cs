@@ -1,4 +1,4 @@
-namespace Lorrorio.Unity.PresentationManager
+namespace Lorrorio.Unity.Variables
 {
     /// <summary>
     /// Builds a path of state names for RunSubPresentation.Run.

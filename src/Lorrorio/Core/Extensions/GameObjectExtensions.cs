@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Lorrorio.Core.Extensions
+{
+    public static class GameObjectExtensions
+    {
+        public static void DestroyAllChildren(this GameObject self)
+        {
+            self.transform.DestroyAllChildren();
+        }
+
+        public static void DestroyAllChildrenImmediate(this GameObject self)
+        {
+            self.transform.DestroyAllChildrenImmediate();
+        }
+
+        /// <summary>
+        /// Puts the object and everything under it on the layer.
+        /// </summary>
+        public static void SetLayerRecursively(this GameObject self, int layer)
+        {
+            self.layer = layer;
+            foreach (Transform child in self.transform)
+            {
+                child.gameObject.SetLayerRecursively(layer);
+            }
+        }
+
+        public static void SetAllActive(this IEnumerable<GameObject> self, bool active)
+        {
+            foreach (var gameObject in self)
+            {
+                if (gameObject != null)
+                {
+                    gameObject.SetActive(active);
+                }
+            }
+        }
+    }
+}
