@@ -1,0 +1,338 @@
+using System.Collections.Generic;
+
+namespace PRIDEREN.Service {
+	/// <summary>
+	/// A player's standing in an event.
+	/// </summary>
+	[System.Serializable]
+	public class ServerUserEventV2 : Thrift.Protocol.TBase, Thrift.Protocol.TAbstractBase {
+		private int _eventId;
+
+		private bool _isRewardClaimed;
+
+		private int _wins;
+
+		private int _loss;
+
+		private int _winStreak;
+
+		private int _score;
+
+		private int _tier;
+
+		private int _team;
+
+		public PRIDEREN.Service.ServerUserEventV2.Isset __isset;
+
+		[System.Serializable]
+		public struct Isset {
+			public bool eventId;
+			public bool isRewardClaimed;
+			public bool wins;
+			public bool loss;
+			public bool winStreak;
+			public bool score;
+			public bool tier;
+			public bool team;
+		}
+
+		public int EventId {
+			get {
+				return _eventId;
+			}
+			set {
+				__isset.eventId = true;
+				_eventId = value;
+			}
+		}
+
+		public bool IsRewardClaimed {
+			get {
+				return _isRewardClaimed;
+			}
+			set {
+				__isset.isRewardClaimed = true;
+				_isRewardClaimed = value;
+			}
+		}
+
+		public int Wins {
+			get {
+				return _wins;
+			}
+			set {
+				__isset.wins = true;
+				_wins = value;
+			}
+		}
+
+		public int Loss {
+			get {
+				return _loss;
+			}
+			set {
+				__isset.loss = true;
+				_loss = value;
+			}
+		}
+
+		public int WinStreak {
+			get {
+				return _winStreak;
+			}
+			set {
+				__isset.winStreak = true;
+				_winStreak = value;
+			}
+		}
+
+		public int Score {
+			get {
+				return _score;
+			}
+			set {
+				__isset.score = true;
+				_score = value;
+			}
+		}
+
+		public int Tier {
+			get {
+				return _tier;
+			}
+			set {
+				__isset.tier = true;
+				_tier = value;
+			}
+		}
+
+		public int Team {
+			get {
+				return _team;
+			}
+			set {
+				__isset.team = true;
+				_team = value;
+			}
+		}
+
+		public ServerUserEventV2() {
+		}
+
+		public void Read(Thrift.Protocol.TProtocol iprot) {
+			iprot.ReadStructBegin();
+			while (true) {
+				Thrift.Protocol.TField field = iprot.ReadFieldBegin();
+				if (Thrift.Protocol.TType.Stop == field.Type) {
+					break;
+				}
+				switch (field.ID) {
+				case 1:
+					if (field.Type == Thrift.Protocol.TType.I32) {
+						EventId = iprot.ReadI32();
+					} else {
+						Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
+				case 2:
+					if (field.Type == Thrift.Protocol.TType.Bool) {
+						IsRewardClaimed = iprot.ReadBool();
+					} else {
+						Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
+				case 3:
+					if (field.Type == Thrift.Protocol.TType.I32) {
+						Wins = iprot.ReadI32();
+					} else {
+						Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
+				case 4:
+					if (field.Type == Thrift.Protocol.TType.I32) {
+						Loss = iprot.ReadI32();
+					} else {
+						Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
+				case 5:
+					if (field.Type == Thrift.Protocol.TType.I32) {
+						WinStreak = iprot.ReadI32();
+					} else {
+						Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
+				case 6:
+					if (field.Type == Thrift.Protocol.TType.I32) {
+						Score = iprot.ReadI32();
+					} else {
+						Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
+				case 7:
+					if (field.Type == Thrift.Protocol.TType.I32) {
+						Tier = iprot.ReadI32();
+					} else {
+						Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
+				case 8:
+					if (field.Type == Thrift.Protocol.TType.I32) {
+						Team = iprot.ReadI32();
+					} else {
+						Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
+				default:
+					Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+					break;
+				}
+				iprot.ReadFieldEnd();
+			}
+			iprot.ReadStructEnd();
+		}
+
+		public void Write(Thrift.Protocol.TProtocol oprot, bool forceIsSet = false) {
+			Thrift.Protocol.TStruct struc = new Thrift.Protocol.TStruct("ServerUserEventV2");
+			oprot.WriteStructBegin(struc);
+			Thrift.Protocol.TField field = new Thrift.Protocol.TField();
+			if (__isset.eventId || forceIsSet) {
+				field.Name = "eventId";
+				field.Type = Thrift.Protocol.TType.I32;
+				field.ID = 1;
+				oprot.WriteFieldBegin(field);
+				oprot.WriteI32(EventId);
+				oprot.WriteFieldEnd();
+			}
+			if (__isset.isRewardClaimed || forceIsSet) {
+				field.Name = "isRewardClaimed";
+				field.Type = Thrift.Protocol.TType.Bool;
+				field.ID = 2;
+				oprot.WriteFieldBegin(field);
+				oprot.WriteBool(IsRewardClaimed);
+				oprot.WriteFieldEnd();
+			}
+			if (__isset.wins || forceIsSet) {
+				field.Name = "wins";
+				field.Type = Thrift.Protocol.TType.I32;
+				field.ID = 3;
+				oprot.WriteFieldBegin(field);
+				oprot.WriteI32(Wins);
+				oprot.WriteFieldEnd();
+			}
+			if (__isset.loss || forceIsSet) {
+				field.Name = "loss";
+				field.Type = Thrift.Protocol.TType.I32;
+				field.ID = 4;
+				oprot.WriteFieldBegin(field);
+				oprot.WriteI32(Loss);
+				oprot.WriteFieldEnd();
+			}
+			if (__isset.winStreak || forceIsSet) {
+				field.Name = "winStreak";
+				field.Type = Thrift.Protocol.TType.I32;
+				field.ID = 5;
+				oprot.WriteFieldBegin(field);
+				oprot.WriteI32(WinStreak);
+				oprot.WriteFieldEnd();
+			}
+			if (__isset.score || forceIsSet) {
+				field.Name = "score";
+				field.Type = Thrift.Protocol.TType.I32;
+				field.ID = 6;
+				oprot.WriteFieldBegin(field);
+				oprot.WriteI32(Score);
+				oprot.WriteFieldEnd();
+			}
+			if (__isset.tier || forceIsSet) {
+				field.Name = "tier";
+				field.Type = Thrift.Protocol.TType.I32;
+				field.ID = 7;
+				oprot.WriteFieldBegin(field);
+				oprot.WriteI32(Tier);
+				oprot.WriteFieldEnd();
+			}
+			if (__isset.team || forceIsSet) {
+				field.Name = "team";
+				field.Type = Thrift.Protocol.TType.I32;
+				field.ID = 8;
+				oprot.WriteFieldBegin(field);
+				oprot.WriteI32(Team);
+				oprot.WriteFieldEnd();
+			}
+			oprot.WriteFieldStop();
+			oprot.WriteStructEnd();
+		}
+
+		public override string ToString() {
+			var sb = new System.Text.StringBuilder("ServerUserEventV2(");
+			bool firstPass = true;
+			if (__isset.eventId) {
+				if (!firstPass) {
+					sb.Append(", ");
+				}
+				firstPass = false;
+				sb.Append("EventId: ");
+				sb.Append(EventId);
+			}
+			if (__isset.isRewardClaimed) {
+				if (!firstPass) {
+					sb.Append(", ");
+				}
+				firstPass = false;
+				sb.Append("IsRewardClaimed: ");
+				sb.Append(IsRewardClaimed);
+			}
+			if (__isset.wins) {
+				if (!firstPass) {
+					sb.Append(", ");
+				}
+				firstPass = false;
+				sb.Append("Wins: ");
+				sb.Append(Wins);
+			}
+			if (__isset.loss) {
+				if (!firstPass) {
+					sb.Append(", ");
+				}
+				firstPass = false;
+				sb.Append("Loss: ");
+				sb.Append(Loss);
+			}
+			if (__isset.winStreak) {
+				if (!firstPass) {
+					sb.Append(", ");
+				}
+				firstPass = false;
+				sb.Append("WinStreak: ");
+				sb.Append(WinStreak);
+			}
+			if (__isset.score) {
+				if (!firstPass) {
+					sb.Append(", ");
+				}
+				firstPass = false;
+				sb.Append("Score: ");
+				sb.Append(Score);
+			}
+			if (__isset.tier) {
+				if (!firstPass) {
+					sb.Append(", ");
+				}
+				firstPass = false;
+				sb.Append("Tier: ");
+				sb.Append(Tier);
+			}
+			if (__isset.team) {
+				if (!firstPass) {
+					sb.Append(", ");
+				}
+				firstPass = false;
+				sb.Append("Team: ");
+				sb.Append(Team);
+			}
+			sb.Append(")");
+			return sb.ToString();
+		}
+	}
+}

@@ -1,0 +1,182 @@
+using System.Collections.Generic;
+
+namespace PRIDEREN.Service {
+	/// <summary>
+	/// The player's state after an event encounter.
+	/// </summary>
+	[System.Serializable]
+	public class ServiceResponseEndBattle : Thrift.Protocol.TBase, Thrift.Protocol.TAbstractBase {
+		private MagicContext _context;
+
+		private List<string> _masteredCardIds;
+
+		private List<ServerExpItem> _xpChanges;
+
+		public PRIDEREN.Service.ServiceResponseEndBattle.Isset __isset;
+
+		[System.Serializable]
+		public struct Isset {
+			public bool context;
+			public bool masteredCardIds;
+			public bool xpChanges;
+		}
+
+		public MagicContext Context {
+			get {
+				return _context;
+			}
+			set {
+				__isset.context = true;
+				_context = value;
+			}
+		}
+
+		public List<string> MasteredCardIds {
+			get {
+				return _masteredCardIds;
+			}
+			set {
+				__isset.masteredCardIds = true;
+				_masteredCardIds = value;
+			}
+		}
+
+		public List<ServerExpItem> XpChanges {
+			get {
+				return _xpChanges;
+			}
+			set {
+				__isset.xpChanges = true;
+				_xpChanges = value;
+			}
+		}
+
+		public ServiceResponseEndBattle() {
+		}
+
+		public void Read(Thrift.Protocol.TProtocol iprot) {
+			iprot.ReadStructBegin();
+			while (true) {
+				Thrift.Protocol.TField field = iprot.ReadFieldBegin();
+				if (Thrift.Protocol.TType.Stop == field.Type) {
+					break;
+				}
+				switch (field.ID) {
+				case 1:
+					if (field.Type == Thrift.Protocol.TType.Struct) {
+						Context = new MagicContext();
+						Context.Read(iprot);
+					} else {
+						Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
+				case 2:
+					if (field.Type == Thrift.Protocol.TType.List) {
+						MasteredCardIds = new List<string>();
+						Thrift.Protocol.TList _list107 = iprot.ReadListBegin();
+						for (int _i107 = 0; _i107 < _list107.Count; ++_i107) {
+							string _elem107;
+							_elem107 = iprot.ReadString();
+							MasteredCardIds.Add(_elem107);
+						}
+						iprot.ReadListEnd();
+					} else {
+						Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
+				case 3:
+					if (field.Type == Thrift.Protocol.TType.List) {
+						XpChanges = new List<ServerExpItem>();
+						Thrift.Protocol.TList _list109 = iprot.ReadListBegin();
+						for (int _i109 = 0; _i109 < _list109.Count; ++_i109) {
+							ServerExpItem _elem109;
+							_elem109 = new ServerExpItem();
+							_elem109.Read(iprot);
+							XpChanges.Add(_elem109);
+						}
+						iprot.ReadListEnd();
+					} else {
+						Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
+				default:
+					Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+					break;
+				}
+				iprot.ReadFieldEnd();
+			}
+			iprot.ReadStructEnd();
+		}
+
+		public void Write(Thrift.Protocol.TProtocol oprot, bool forceIsSet = false) {
+			Thrift.Protocol.TStruct struc = new Thrift.Protocol.TStruct("ServiceResponseEndBattle");
+			oprot.WriteStructBegin(struc);
+			Thrift.Protocol.TField field = new Thrift.Protocol.TField();
+			if (Context != null && __isset.context || forceIsSet) {
+				field.Name = "context";
+				field.Type = Thrift.Protocol.TType.Struct;
+				field.ID = 1;
+				oprot.WriteFieldBegin(field);
+				Context.Write(oprot);
+				oprot.WriteFieldEnd();
+			}
+			if (MasteredCardIds != null && __isset.masteredCardIds || forceIsSet) {
+				field.Name = "masteredCardIds";
+				field.Type = Thrift.Protocol.TType.List;
+				field.ID = 2;
+				oprot.WriteFieldBegin(field);
+				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.String, MasteredCardIds.Count));
+				foreach (string _iter107 in MasteredCardIds) {
+					oprot.WriteString(_iter107);
+				}
+				oprot.WriteListEnd();
+				oprot.WriteFieldEnd();
+			}
+			if (XpChanges != null && __isset.xpChanges || forceIsSet) {
+				field.Name = "xpChanges";
+				field.Type = Thrift.Protocol.TType.List;
+				field.ID = 3;
+				oprot.WriteFieldBegin(field);
+				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, XpChanges.Count));
+				foreach (ServerExpItem _iter109 in XpChanges) {
+					_iter109.Write(oprot);
+				}
+				oprot.WriteListEnd();
+				oprot.WriteFieldEnd();
+			}
+			oprot.WriteFieldStop();
+			oprot.WriteStructEnd();
+		}
+
+		public override string ToString() {
+			var sb = new System.Text.StringBuilder("ServiceResponseEndBattle(");
+			bool firstPass = true;
+			if (Context != null && __isset.context) {
+				if (!firstPass) {
+					sb.Append(", ");
+				}
+				firstPass = false;
+				sb.Append("Context: ");
+				sb.Append(Context);
+			}
+			if (MasteredCardIds != null && __isset.masteredCardIds) {
+				if (!firstPass) {
+					sb.Append(", ");
+				}
+				firstPass = false;
+				sb.Append("MasteredCardIds: ");
+				sb.Append(MasteredCardIds);
+			}
+			if (XpChanges != null && __isset.xpChanges) {
+				if (!firstPass) {
+					sb.Append(", ");
+				}
+				firstPass = false;
+				sb.Append("XpChanges: ");
+				sb.Append(XpChanges);
+			}
+			sb.Append(")");
+			return sb.ToString();
+		}
+	}
+}
