@@ -1,0 +1,39 @@
+using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json;
+
+namespace GameServer
+{
+	/// <summary>
+	/// The small data set made for this stand-in (data/gamedata.json): versions, the starting
+	/// profile, cards of each colour, planeswalkers, encounters, store products, daily rewards and
+	/// events.
+	/// </summary>
+	public class GameData
+	{
+		public class StartData { public int Soft; public int Hard; public int Elite; public int Basic; public List<string> Planeswalkers; public List<string> Cards; }
+		public class CardEntry { public string Id; public string Color; public string Rarity; }
+		public class PlaneswalkerEntry { public string Id; public string Color; public int Number; }
+		public class EncounterEntry { public string Id; public int RewardSoft; public int Xp; }
+		public class Grant { public string Currency; public int Amount; }
+		public class ProductEntry { public string Id; public string Currency; public int Price; public int Cards; public List<string> Colors; public bool RealMoney; public Grant Gives; }
+		public class EventEntry { public int Id; public string StaticId; public int Cost; public string Currency; public int WinScore; public int Days; }
+
+		public string ClientVersion;
+		public string MinimumClientVersion;
+		public string DataVersion;
+		public int OverrideDataVersion;
+		public StartData Start;
+		public List<CardEntry> Cards;
+		public List<PlaneswalkerEntry> Planeswalkers;
+		public List<EncounterEntry> Encounters;
+		public List<ProductEntry> Products;
+		public List<Grant> DailyRewards;
+		public List<EventEntry> Events;
+
+		public static GameData Load(string path)
+		{
+			return JsonConvert.DeserializeObject<GameData>(File.ReadAllText(path));
+		}
+	}
+}

@@ -1,0 +1,443 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using PRIDEREN.Data;
+using PRIDEREN.Guilds;
+using PRIDEREN.Service;
+using Thrift.Protocol;
+
+namespace GameServer
+{
+	/// <summary>
+	/// The routes of LorrorioBackend, each applied to the world it keeps.
+	/// </summary>
+	public class Routes
+	{
+		delegate TBase Handler(Call call, Match route);
+
+		readonly World _world;
+		readonly List<Tuple<string, Regex, Handler>> _routes = new List<Tuple<string, Regex, Handler>>();
+
+		void On(string method, string pattern, Handler handler)
+		{
+			_routes.Add(Tuple.Create(method, new Regex("^" + pattern + "$"), handler));
+		}
+
+		public TBase Handle(Call call)
+		{
+			foreach (Tuple<string, Regex, Handler> route in _routes)
+			{
+				Match match = route.Item2.Match(call.Route);
+				if (route.Item1 == call.Method && match.Success)
+				{
+					return route.Item3(call, match);
+				}
+			}
+			throw new ServerError(404, "No route " + call.Method + " " + call.Route);
+		}
+
+		Player Me(Call call)
+		{
+			Player player;
+			if (call.Token == null || _world.ByToken.TryGetValue(call.Token, out player) == false)
+			{
+				throw new ServerError(401, "Not logged in");
+			}
+			return player;
+		}
+
+		static ServiceResponseEmpty Empty()
+		{
+			return new ServiceResponseEmpty();
+		}
+
+		public Routes(World world)
+		{
+			_world = world;
+			GameData data = world.Data;
+
+			// Versions and time
+			On("GET", @"v1/version/([^/]*)/platform/([^/]*)", (c, m) => new VersionResponse()
+			{
+				Latest_client_version = data.ClientVersion,
+				Latest_data_version = data.DataVersion,
+				Current_server_version = "stand-in",
+				Mandatory_update = new Version(Clean(m.Groups[1].Value)) < new Version(Clean(data.MinimumClientVersion)),
+			});
+			On("GET", @"v2/current/overridepush", (c, m) => new ServiceResponseOverrideDataVersion() { Version = data.OverrideDataVersion });
+			On("GET", @"v2/overridepush/(\d+)/sdchanges", (c, m) => new ServiceResponseGetSdChanges() { Version = data.OverrideDataVersion, Changes = new List<string>() });
+			On("GET", @"v1/date", (c, m) => new ServiceQaGetTime() { Timestamp = World.NowMs() });
+			// The PIN check stays in force: the stand-in knows no PIN.
+			On("GET", @"v1/qa/pins/(.*)", (c, m) => { throw new ServerError(403, "Wrong PIN"); });
+
+			// Accounts
+			On("POST", @"v1/player/generateCredential", (c, m) =>
+			{
+				string identifier = Guid.NewGuid().ToString();
+				world.CreatePlayer(identifier, world.Secret());
+				return new ServiceResponseGenerateCredential() { Identifier = identifier, Password = world.ByIdentifier[identifier].Password };
+			});
+			On("POST", @"v1/player/init", (c, m) =>
+			{
+				ServiceRequestInit request = c.Body<ServiceRequestInit>();
+				if (string.IsNullOrEmpty(request.Password))
+				{
+					throw new ServerError(401, "Facebook sign-in is not available");
+				}
+				Player player;
+				bool isNew = false;
+				if (world.ByIdentifier.TryGetValue(request.Identifier ?? string.Empty, out player) == false || player.Password != request.Password)
+				{
+					throw new ServerError(401, "Unknown identifier or wrong password");
+				}
+				isNew = player.Token == null;
+				world.NewToken(player);
+				return new ServiceResponseInit()
+				{
+					Account = new ServerAccount() { Account_id = player.AccountId, Token = player.Token, Identifier = player.Identifier, Is_new = isNew },
+					Profile = world.Profile(player),
+					Inventory = world.Inventory(player),
+				};
+			});
+			On("POST", @"v1/player/fakeInit", (c, m) =>
+			{
+				ServiceRequestInit request = c.Body<ServiceRequestInit>();
+				Player player;
+				if (world.ByIdentifier.TryGetValue(request.Identifier ?? string.Empty, out player) && player.Password == request.Password)
+				{
+					return new ServiceResponseFakeInit() { Created_at = player.CreatedAt };
+				}
+				return new ServiceResponseFakeInit();
+			});
+			On("POST", @"v1/player/generateToken", (c, m) =>
+			{
+				ServiceRequestInit request = c.Body<ServiceRequestInit>();
+				Player player;
+				if (world.ByIdentifier.TryGetValue(request.Identifier ?? string.Empty, out player) == false || player.Password != request.Password)
+				{
+					throw new ServerError(401, "Unknown identifier or wrong password");
+				}
+				world.NewToken(player);
+				return new ServerAccount() { Account_id = player.AccountId, Token = player.Token, Identifier = player.Identifier, Is_new = false };
+			});
+			On("PUT", @"v1/player/migrate", (c, m) => { Me(c); throw new ServerError(412, "Facebook is not available"); });
+
+			// Profile
+			On("GET", @"v1/player/show", (c, m) => world.RetrieveProfile(Me(c)));
+			On("GET", @"v1/player/other/profile/(\d+)", (c, m) =>
+			{
+				Me(c);
+				Player other;
+				if (world.ById.TryGetValue(int.Parse(m.Groups[1].Value), out other) == false) throw new ServerError(404, "Unknown player");
+				return world.RetrieveProfile(other);
+			});
+			On("GET", @"v1/player/other/profile/name/(.*)", (c, m) =>
+			{
+				Me(c);
+				string name = m.Groups[1].Value;
+				return new ServiceResponsePlayerList() { Players = world.ById.Values.Where(p => p.Name.IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0).Select(p => world.Profile(p)).ToList() };
+			});
+			On("GET", @"v1/player/segment", (c, m) => { Me(c); return new ServiceUserSegmentResponse() { Segments = new List<PlayerSegmentTagData>() }; });
+			On("GET", @"v2/player/vipperiods", (c, m) => new ServiceResponseProfile() { Profile = world.Profile(Me(c)) });
+			On("PUT", @"v1/player/name", (c, m) =>
+			{
+				Player player = Me(c);
+				string name = c.Body<ServiceRequestChangeName>().Name;
+				if (string.IsNullOrEmpty(name) || name.Length > 20) throw new ServerError(406, "This name is not allowed");
+				player.Name = name;
+				return Empty();
+			});
+			On("PUT", @"v1/player/tutorial", (c, m) => { Me(c).Tutorials = c.Body<ServiceRequestTutorial>().Tutorial ?? new TutorialInfo(); return Empty(); });
+			On("PUT", @"v1/player/customizations", (c, m) => { Player p = Me(c); p.CustomData = c.Body<ServiceRequestUpdatePlayerCustomData>().CustomData; return world.RetrieveProfile(p); });
+			On("PUT", @"v1/player/agreement", (c, m) => world.RetrieveProfile(Me(c)));
+			On("DELETE", @"v1/qa/reset", (c, m) =>
+			{
+				Player player = Me(c);
+				Player fresh = world.CreatePlayer(player.Identifier, player.Password);
+				world.ById.Remove(fresh.AccountId);
+				fresh.AccountId = player.AccountId;
+				world.ById[player.AccountId] = fresh;
+				world.NewToken(fresh);
+				world.ByToken.Remove(fresh.Token);
+				world.ByToken[player.Token] = fresh;
+				fresh.Token = player.Token;
+				return Empty();
+			});
+			On("PUT", @"v1/qa/currency", (c, m) => { ServiceAddCurrency request = c.Body<ServiceAddCurrency>(); world.Add(Me(c), request.Currency, request.Operation); return Empty(); });
+			On("PUT", @"v1/qa/unlockAllCards", (c, m) => { Player p = Me(c); foreach (GameData.CardEntry card in data.Cards) if (p.Cards.ContainsKey(card.Id) == false) world.AddCard(p, card.Id); return Empty(); });
+			On("PUT", @"v1/player/level_up/(.*)", (c, m) => { Player p = Me(c); p.Level = p.Level + 1; return world.Context(p); });
+			On("GET", @"v1/messages/users", (c, m) => { Me(c); return new MessageResponse() { Messages = new List<string>() }; });
+			On("GET", @"v1/customevents/(\d+)/(.*)", (c, m) => { Me(c); return new ServiceResponseGetCustomEvent(); });
+
+			// Decks and planeswalkers
+			On("PUT", @"v1/decks", (c, m) =>
+			{
+				Player player = Me(c);
+				DeckInfo deck = c.Body<ServiceRequestUpdateDeck>().Deck;
+				if (deck == null) throw new ServerError(400, "No deck");
+				if (string.IsNullOrEmpty(deck.Id)) deck.Id = world.NextItemId();
+				foreach (string card in deck.Cards ?? new List<string>())
+				{
+					if (player.Cards.ContainsKey(card) == false) throw new ServerError(406, "Card " + card + " is not in the collection");
+				}
+				player.Decks[deck.Id] = deck;
+				return new ServiceResponseUpdateDeck() { Deck = deck };
+			});
+			On("PUT", @"v1/player/favorite-deck", (c, m) => { Me(c); return Empty(); });
+			On("PUT", @"v1/planeswalker/regenerate", (c, m) =>
+			{
+				Player player = Me(c);
+				string id = c.Body<ServiceRequestRegeneratePlaneswalker>().PlaneswalkerId.ToString();
+				PlaneswalkerInfo pw = player.Planeswalkers.Values.FirstOrDefault(p => p.Id == id);
+				if (pw == null) throw new ServerError(404, "Unknown planeswalker " + id);
+				pw.DamageTaken = 0;
+				return new ServiceResponseRegeneratePlaneswalker() { Profile = world.Profile(player), Planeswalker = world.PlaneswalkerItem(pw) };
+			});
+
+			// Store and rewards
+			On("POST", @"v2/store/buy", (c, m) =>
+			{
+				Player player = Me(c);
+				ServiceRequestBuy request = c.Body<ServiceRequestBuy>();
+				GameData.ProductEntry product = data.Products.Find(p => p.Id == request.Item_id);
+				if (product == null) throw new ServerError(404, "Unknown product " + request.Item_id);
+				if (product.RealMoney) throw new ServerError(402, "This product is bought with real money through the store");
+				int quantity = Math.Max(1, request.Quantity);
+				world.Spend(player, product.Currency, product.Price * quantity);
+				for (int i = 0; i < quantity; i++)
+				{
+					world.OpenBooster(player, product);
+				}
+				player.Purchases++;
+				return world.Context(player);
+			});
+			// Real-money purchases: the stand-in validates no receipt, so each answers unpaid.
+			On("POST", @"v2/store/(apple|google|solmevio)", (c, m) => { Me(c); throw new ServerError(402, "Unpaid: no receipt is validated"); });
+			On("POST", @"v2/store/restore/(apple|google|solmevio)", (c, m) => world.Context(Me(c)));
+			On("GET", @"v2/reward/daily", (c, m) =>
+			{
+				Player player = Me(c);
+				long today = World.NowMs() / 86400000L;
+				if (player.DailyRewardLastClaimed != 0 && player.DailyRewardLastClaimed / 86400000L == today)
+				{
+					throw new ServerError(409, "The daily reward was claimed today");
+				}
+				GameData.Grant reward = data.DailyRewards[player.DailyRewardIndex % data.DailyRewards.Count];
+				world.Add(player, reward.Currency, reward.Amount);
+				player.DailyRewardIndex++;
+				player.DailyRewardLastClaimed = World.NowMs();
+				return world.Context(player);
+			});
+			On("GET", @"v2/reward/claim/(.*)", (c, m) => { Me(c); throw new ServerError(404, "No reward " + m.Groups[1].Value); });
+			On("POST", @"v2/themedeck/(.*)/claim", (c, m) => { Me(c); throw new ServerError(404, "No theme deck " + m.Groups[1].Value); });
+			On("POST", @"v1/messages/(.*)/users/claim", (c, m) => { Me(c); throw new ServerError(404, "No message " + m.Groups[1].Value); });
+			On("DELETE", @"v1/messages/(.*)/users", (c, m) => { Me(c); return Empty(); });
+			On("PUT", @"v1/salvage/salvagewithsoft", (c, m) => { Player p = Me(c); return new ServiceResponseConvertDuplicateCards() { Profile = world.Profile(p), Inventory = world.Inventory(p) }; });
+			On("POST", @"v1/player/referral/(.*)", (c, m) => { Me(c); return new ServiceResponseReferralCodeValidation() { Valid = false }; });
+
+			// Story encounters
+			On("POST", @"v1/encounters/([^/]+)", (c, m) =>
+			{
+				Player player = Me(c);
+				ServiceRequestStartGame request = c.Body<ServiceRequestStartGame>();
+				if (data.Encounters.Exists(e => e.Id == m.Groups[1].Value) == false) throw new ServerError(404, "Unknown encounter " + m.Groups[1].Value);
+				PlaneswalkerInfo pw = player.Planeswalkers.Values.FirstOrDefault(p => p.Id == request.PlaneswalkerId.ToString());
+				if (pw == null) throw new ServerError(404, "Unknown planeswalker " + request.PlaneswalkerId);
+				player.Encounter = m.Groups[1].Value;
+				return new ServiceResponseStartGame() { Profile = world.Profile(player), Planeswalker = world.PlaneswalkerItem(pw) };
+			});
+			On("DELETE", @"v1/encounters/abandon", (c, m) => { Player p = Me(c); p.Encounter = null; return Empty(); });
+			On("DELETE", @"v1/encounters/([^/]+)", (c, m) =>
+			{
+				Player player = Me(c);
+				ServiceRequestEndGame request = c.Body<ServiceRequestEndGame>();
+				if (player.Encounter != m.Groups[1].Value) throw new ServerError(409, "Encounter " + m.Groups[1].Value + " was not started");
+				player.Encounter = null;
+				GameData.EncounterEntry encounter = data.Encounters.Find(e => e.Id == m.Groups[1].Value);
+				PlaneswalkerInfo pw = player.Planeswalkers.Values.FirstOrDefault(p => p.Id == request.PlaneswalkerId.ToString());
+				if (pw != null) pw.DamageTaken = request.DamagesTaken;
+				if (request.Win)
+				{
+					world.Add(player, "soft", encounter.RewardSoft);
+					player.Xp += encounter.Xp;
+				}
+				return new ServiceResponseEndGame() { Profile = world.Profile(player), Inventory = world.Inventory(player), MasteredCardIds = new List<string>(), XpChanges = new List<ServerExpItem>() };
+			});
+
+			// Events
+			On("GET", @"v1/events", (c, m) => { Me(c); return new ServiceResponseGetEvents() { EventList = world.Events }; });
+			On("GET", @"v2/userevents", (c, m) =>
+			{
+				Player player = Me(c);
+				return new ServerExtendedUserEvents() { ExtendedUserEvents = player.Events.Keys.Select(id => world.UserEvent(player, world.Event(id.ToString()))).ToList() };
+			});
+			On("GET", @"v2/userevents/(\d+)", (c, m) => { Player p = Me(c); return world.UserEvent(p, world.Event(m.Groups[1].Value)); });
+			On("POST", @"v2/events/(\d+)", (c, m) =>
+			{
+				Player player = Me(c);
+				ServerEvent serverEvent = world.Event(m.Groups[1].Value);
+				if (player.Events.ContainsKey(serverEvent.Id)) throw new ServerError(409, "Event already joined");
+				if (serverEvent.Cost > 0) world.Spend(player, serverEvent.Currency, serverEvent.Cost);
+				player.Events[serverEvent.Id] = new ServerUserEventV2() { EventId = serverEvent.Id, IsRewardClaimed = false, Wins = 0, Loss = 0, WinStreak = 0, Score = 0, Tier = 0, Team = 0 };
+				serverEvent.NbUsers = serverEvent.NbUsers + 1;
+				return world.UserEvent(player, serverEvent);
+			});
+			On("POST", @"v2/events/(\d+)/battle", (c, m) =>
+			{
+				Player player = Me(c);
+				ServerEvent serverEvent = world.Event(m.Groups[1].Value);
+				world.UserEvent(player, serverEvent);
+				if (World.NowMs() > serverEvent.EndDate) throw new ServerError(412, "The event is over");
+				ServiceRequestStartBattle request = c.Body<ServiceRequestStartBattle>();
+				PlaneswalkerInfo pw = player.Planeswalkers.Values.FirstOrDefault(p => p.Id == request.PlaneswalkerId.ToString());
+				player.EventBattle = serverEvent.Id;
+				return new ServiceResponseStartBattle() { Profile = world.Profile(player), Planeswalker = pw == null ? null : world.PlaneswalkerItem(pw) };
+			});
+			On("DELETE", @"v2/events/battle", (c, m) =>
+			{
+				Player player = Me(c);
+				if (player.EventBattle == 0) throw new ServerError(409, "No event battle was started");
+				ServerEvent serverEvent = world.Event(player.EventBattle.ToString());
+				player.EventBattle = 0;
+				ServerUserEventV2 userEvent = player.Events[serverEvent.Id];
+				GameStats stats = c.Body<ServiceRequestEndBattle>().GameStats;
+				List<RewardLog> rewards = new List<RewardLog>();
+				if (stats != null && stats.Win)
+				{
+					int score = data.Events.Find(e => e.Id == serverEvent.Id).WinScore;
+					userEvent.Wins = userEvent.Wins + 1;
+					userEvent.WinStreak = userEvent.WinStreak + 1;
+					userEvent.Score = userEvent.Score + score;
+					rewards.Add(new RewardLog() { RewardType = RewardType.EventScore, RewardId = serverEvent.StaticId, Amount = score, IsBonus = false });
+				}
+				else
+				{
+					userEvent.Loss = userEvent.Loss + 1;
+					userEvent.WinStreak = 0;
+				}
+				MagicContext context = world.Context(player);
+				context.ExtendedUserEvent = world.UserEvent(player, serverEvent);
+				context.ObjectiveRewardLogList.Add(new ObjectiveRewardLog() { ObjectiveId = serverEvent.StaticId, RewardLogList = rewards });
+				return new ServiceResponseEndBattle() { Context = context, MasteredCardIds = new List<string>(), XpChanges = new List<ServerExpItem>() };
+			});
+			On("DELETE", @"v2/events/battle/abandon", (c, m) => { Player p = Me(c); if (p.EventBattle != 0) p.Events[p.EventBattle].Loss = p.Events[p.EventBattle].Loss + 1; p.EventBattle = 0; return Empty(); });
+			On("POST", @"v2/events/(\d+)/activity", (c, m) => { Me(c); return Empty(); });
+			On("GET", @"v2/events/(\d+)/getscores", (c, m) => { Me(c); world.Event(m.Groups[1].Value); return new ServiceResponseLeaderboardTeams() { Teams = new List<LeaderboardTeamItem>() }; });
+			On("PUT", @"v2/userevents/(\d+)", (c, m) =>
+			{
+				Player player = Me(c);
+				ServerUserEventV2 userEvent = world.UserEvent(player, world.Event(m.Groups[1].Value)).UserEvent;
+				userEvent.Team = c.Body<ServiceRequestUpdateTeam>().Team;
+				return new ServiceResponseUpdateTeam() { UserEvent = userEvent };
+			});
+			On("DELETE", @"v2/userevents/(\d+)", (c, m) =>
+			{
+				Player player = Me(c);
+				ServerEvent serverEvent = world.Event(m.Groups[1].Value);
+				ServerExtendedUserEvent userEvent = world.UserEvent(player, serverEvent);
+				player.Events.Remove(serverEvent.Id);
+				MagicContext context = world.Context(player);
+				context.ExtendedUserEvent = userEvent;
+				return new ServiceResponseEndEvent() { Context = context };
+			});
+			On("POST", @"v2/userevents/(\d+)/claim", (c, m) =>
+			{
+				Player player = Me(c);
+				ServerExtendedUserEvent userEvent = world.UserEvent(player, world.Event(m.Groups[1].Value));
+				if (userEvent.UserEvent.IsRewardClaimed) throw new ServerError(409, "The event reward was claimed");
+				userEvent.UserEvent.IsRewardClaimed = true;
+				MagicContext context = world.Context(player);
+				context.ExtendedUserEvent = userEvent;
+				return new ServiceResponseEndEvent() { Context = context };
+			});
+
+			// Guilds
+			On("POST", @"v2/guilds", (c, m) =>
+			{
+				CreateGuildRequest request = c.Body<CreateGuildRequest>();
+				return new CreateGuildResponse() { Guild = world.CreateGuild(Me(c), request.Name, request.IsPrivate, request.IconId) };
+			});
+			On("GET", @"v2/guilds", (c, m) =>
+			{
+				Me(c);
+				string name = c.Query["name"];
+				IEnumerable<Guild> guilds = world.Guilds.Values;
+				if (name != null) guilds = guilds.Where(g => g.Name.IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0);
+				else if (c.Query["sortBy"] == "rank") guilds = guilds.OrderByDescending(g => g.Score).Skip(int.Parse(c.Query["start"] ?? "0"));
+				else guilds = guilds.Where(g => g.IsPrivate == false);
+				return new SearchGuildsResponse() { Guilds = guilds.ToList() };
+			});
+			On("GET", @"v2/guilds/(\d+)", (c, m) => { Me(c); return new GetGuildDataResponse() { Guild = world.Guild(int.Parse(m.Groups[1].Value)) }; });
+			On("PUT", @"v2/guilds/(\d+)", (c, m) =>
+			{
+				Player player = Me(c);
+				Guild guild = world.Guild(int.Parse(m.Groups[1].Value));
+				if (guild.Members.Exists(g => g.Id == player.AccountId && g.Role == GuildRole.leader) == false) throw new ServerError(403, "Only the leader changes the guild");
+				ModifyGuildRequest request = c.Body<ModifyGuildRequest>();
+				guild.Name = request.Name;
+				guild.IsPrivate = request.IsPrivate;
+				guild.IconId = request.IconId;
+				return new ModifyGuildResponse() { Guild = guild };
+			});
+			On("POST", @"v2/guilds/(\d+)/join", (c, m) =>
+			{
+				Player player = Me(c);
+				Guild guild = world.Guild(int.Parse(m.Groups[1].Value));
+				if (player.GuildId != 0) throw new ServerError(406, "Already in a guild");
+				if (guild.IsPrivate) throw new ServerError(403, "The guild is private");
+				guild.Members.Add(new GuildMember() { Id = player.AccountId, Name = player.Name, Score = 0, Role = GuildRole.member, Rank = guild.Members.Count + 1 });
+				player.GuildId = guild.Id;
+				return new JoinGuildResponse() { Guild = guild };
+			});
+			On("POST", @"v2/guilds/(\d+)/leave", (c, m) =>
+			{
+				Player player = Me(c);
+				Guild guild = world.Guild(int.Parse(m.Groups[1].Value));
+				int leaving = c.Body<LeaveGuildRequest>().PlayerId;
+				if (leaving != player.AccountId && guild.Members.Exists(g => g.Id == player.AccountId && g.Role == GuildRole.leader) == false) throw new ServerError(403, "Only the leader removes a member");
+				if (guild.Members.RemoveAll(g => g.Id == leaving) == 0) throw new ServerError(404, "Not a member");
+				Player left;
+				if (world.ById.TryGetValue(leaving, out left)) left.GuildId = 0;
+				return new LeaveGuildResponse() { Guild = guild };
+			});
+			On("PUT", @"v2/guilds/(\d+)/changeleader", (c, m) =>
+			{
+				Player player = Me(c);
+				Guild guild = world.Guild(int.Parse(m.Groups[1].Value));
+				GuildMember next = guild.Members.Find(g => g.Id == c.Body<ModifyGuildLeaderRequest>().PlayerId);
+				GuildMember leader = guild.Members.Find(g => g.Id == player.AccountId && g.Role == GuildRole.leader);
+				if (leader == null || next == null) throw new ServerError(403, "Only the leader names a member leader");
+				leader.Role = GuildRole.member;
+				next.Role = GuildRole.leader;
+				return new ModifyGuildResponse() { Guild = guild };
+			});
+			On("GET", @"v2/guilds/(\d+)/logs", (c, m) => { Me(c); world.Guild(int.Parse(m.Groups[1].Value)); return new GetGuildLogResponse() { Logs = new List<LogEntry>() }; });
+			On("GET", @"v2/player-guild", (c, m) =>
+			{
+				Player player = Me(c);
+				return player.GuildId == 0 ? new GetPlayerGuildResponse() : new GetPlayerGuildResponse() { Guild = world.Guild(player.GuildId) };
+			});
+			On("GET", @"v2/player-guild/leaderboard", (c, m) =>
+			{
+				Me(c);
+				List<ServerLeaderboardItem> top = world.Guilds.Values.OrderByDescending(g => g.Score).Select((g, i) => new ServerLeaderboardItem() { AccountId = g.Id, Name = g.Name, Rank = i + 1, Score = g.Score }).ToList();
+				return new ServerUserLeaderboard() { Top = top, AroundUser = top };
+			});
+			On("GET", @"v2/player-guild/event-leaderboard/(\d+)", (c, m) => { Me(c); return new ServerUserLeaderboard() { Top = new List<ServerLeaderboardItem>(), AroundUser = new List<ServerLeaderboardItem>() }; });
+			On("GET", @"v2/player-guild/(\d+)", (c, m) =>
+			{
+				Me(c);
+				Player other;
+				if (world.ById.TryGetValue(int.Parse(m.Groups[1].Value), out other) == false) throw new ServerError(404, "Unknown player");
+				return other.GuildId == 0 ? new GetPlayerGuildResponse() : new GetPlayerGuildResponse() { Guild = world.Guild(other.GuildId) };
+			});
+		}
+
+		static string Clean(string version)
+		{
+			string digits = new string((version ?? "0").TakeWhile(ch => char.IsDigit(ch) || ch == '.').ToArray()).Trim('.');
+			return digits.Contains(".") ? digits : (digits.Length == 0 ? "0" : digits) + ".0";
+		}
+	}
+}

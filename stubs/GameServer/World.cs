@@ -1,0 +1,300 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using PRIDEREN.Data;
+using PRIDEREN.Guilds;
+using PRIDEREN.Service;
+
+namespace GameServer
+{
+	/// <summary>
+	/// One player as the stand-in keeps it for the run.
+	/// </summary>
+	public class Player
+	{
+		public int AccountId;
+		public string Identifier;
+		public string Password;
+		public string Token;
+		public string CreatedAt;
+		public string Name;
+		public int Xp;
+		public int Level = 1;
+		public CurrencyInfo Currency = new CurrencyInfo();
+		public Dictionary<string, CardInfo> Cards = new Dictionary<string, CardInfo>();
+		public Dictionary<string, PlaneswalkerInfo> Planeswalkers = new Dictionary<string, PlaneswalkerInfo>();
+		public Dictionary<string, DeckInfo> Decks = new Dictionary<string, DeckInfo>();
+		public TutorialInfo Tutorials = new TutorialInfo();
+		public PlayerCustomData CustomData;
+		public int DailyRewardIndex;
+		public long DailyRewardLastClaimed;
+		public int GuildId;
+		public int Purchases;
+		public string Encounter;
+		public int EventBattle;
+		public Dictionary<int, ServerUserEventV2> Events = new Dictionary<int, ServerUserEventV2>();
+	}
+
+	/// <summary>
+	/// Everything the stand-in keeps: players, guilds and the events of the data set, and the
+	/// conversions of a player to the client's response classes.
+	/// </summary>
+	public class World
+	{
+		public readonly GameData Data;
+		public readonly Dictionary<string, Player> ByIdentifier = new Dictionary<string, Player>();
+		public readonly Dictionary<string, Player> ByToken = new Dictionary<string, Player>();
+		public readonly Dictionary<int, Player> ById = new Dictionary<int, Player>();
+		public readonly Dictionary<int, Guild> Guilds = new Dictionary<int, Guild>();
+		public readonly List<ServerEvent> Events = new List<ServerEvent>();
+		readonly Random _random = new Random(1);
+		int _nextAccountId = 1000;
+		int _nextGuildId = 1;
+		int _nextItemId = 1;
+
+		static readonly JsonSerializer _json = JsonSerializer.Create(new JsonSerializerSettings() { NullValueHandling = NullValueHandling.Ignore });
+
+		public World(GameData data)
+		{
+			Data = data;
+			long now = NowMs();
+			foreach (GameData.EventEntry entry in data.Events)
+			{
+				Events.Add(new ServerEvent() { Id = entry.Id, StaticId = entry.StaticId, StartDate = now - 3600000L, EndDate = now + entry.Days * 86400000L, OptInDate = 0, Cost = entry.Cost, Currency = entry.Currency, PayToJoin = entry.Cost > 0, NbUsers = 0, ShowInActivityHUB = true, VisibleSegments = new List<SegmentData>() });
+			}
+		}
+
+		public static long NowMs()
+		{
+			return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+		}
+
+		public string Secret()
+		{
+			byte[] bytes = new byte[16];
+			System.Security.Cryptography.RandomNumberGenerator.Fill(bytes);
+			return BitConverter.ToString(bytes).Replace("-", string.Empty).ToLowerInvariant();
+		}
+
+		public string NextItemId()
+		{
+			return (_nextItemId++).ToString();
+		}
+
+		public Player CreatePlayer(string identifier, string password)
+		{
+			Player player = new Player() { AccountId = _nextAccountId++, Identifier = identifier, Password = password, CreatedAt = DateTimeOffset.UtcNow.ToString("o") };
+			player.Name = "Guest" + player.AccountId;
+			player.Currency.Soft = Data.Start.Soft;
+			player.Currency.Hard = Data.Start.Hard;
+			player.Currency.Elite = Data.Start.Elite;
+			player.Currency.Basic = Data.Start.Basic;
+			foreach (string pw in Data.Start.Planeswalkers)
+			{
+				player.Planeswalkers[pw] = new PlaneswalkerInfo() { Id = Data.Planeswalkers.Find(p => p.Id == pw).Number.ToString(), StaticId = pw, Xp = 0, DamageTaken = 0, ThemeDecks = new List<string>(), CustomDecks = new List<string>() };
+			}
+			foreach (string card in Data.Start.Cards)
+			{
+				AddCard(player, card);
+			}
+			ByIdentifier[identifier] = player;
+			ById[player.AccountId] = player;
+			return player;
+		}
+
+		public void NewToken(Player player)
+		{
+			if (player.Token != null)
+			{
+				ByToken.Remove(player.Token);
+			}
+			player.Token = Secret();
+			ByToken[player.Token] = player;
+		}
+
+		public void AddCard(Player player, string staticId)
+		{
+			CardInfo card;
+			if (player.Cards.TryGetValue(staticId, out card))
+			{
+				card.Quantity = card.Quantity + 1;
+			}
+			else
+			{
+				player.Cards[staticId] = new CardInfo() { Id = NextItemId(), StaticId = staticId, Quantity = 1, Xp = 0, BoosterIds = new List<string>() };
+			}
+		}
+
+		/// <summary>
+		/// Takes an amount of a currency off the player, or refuses when the player has too little.
+		/// </summary>
+		public void Spend(Player player, string currency, int amount)
+		{
+			if (Balance(player, currency) < amount)
+			{
+				throw new ServerError(406, "Not enough " + currency + " currency");
+			}
+			Add(player, currency, -amount);
+		}
+
+		public int Balance(Player player, string currency)
+		{
+			switch ((currency ?? string.Empty).ToLowerInvariant())
+			{
+			case "soft": return player.Currency.Soft;
+			case "hard": return player.Currency.Hard;
+			case "elite": return player.Currency.Elite;
+			case "basic": return player.Currency.Basic;
+			}
+			throw new ServerError(400, "Unknown currency " + currency);
+		}
+
+		public void Add(Player player, string currency, int amount)
+		{
+			switch ((currency ?? string.Empty).ToLowerInvariant())
+			{
+			case "soft": player.Currency.Soft = player.Currency.Soft + amount; return;
+			case "hard": player.Currency.Hard = player.Currency.Hard + amount; return;
+			case "elite": player.Currency.Elite = player.Currency.Elite + amount; return;
+			case "basic": player.Currency.Basic = player.Currency.Basic + amount; return;
+			}
+			throw new ServerError(400, "Unknown currency " + currency);
+		}
+
+		/// <summary>
+		/// Draws the cards of a booster from the product's colours (all colours when it names none).
+		/// </summary>
+		public List<string> OpenBooster(Player player, GameData.ProductEntry product)
+		{
+			List<GameData.CardEntry> pool = Data.Cards.FindAll(c => product.Colors == null || product.Colors.Count == 0 || product.Colors.Contains(c.Color));
+			List<string> drawn = new List<string>();
+			for (int i = 0; i < product.Cards; i++)
+			{
+				string card = pool[_random.Next(pool.Count)].Id;
+				AddCard(player, card);
+				drawn.Add(card);
+			}
+			return drawn;
+		}
+
+		/// <summary>
+		/// Client classes as JSON, the form ServerProfile.properties and ServerItem.properties take;
+		/// only the fields their Thrift set flags mark go out.
+		/// </summary>
+		public static string Json(object value)
+		{
+			JToken token = JToken.FromObject(value, _json);
+			foreach (JObject flags in token.SelectTokens("$..__isset").OfType<JObject>().ToList())
+			{
+				JObject owner = (JObject)flags.Parent.Parent;
+				foreach (JProperty field in owner.Properties().ToList())
+				{
+					JToken isSet = flags.Properties().FirstOrDefault(f => string.Equals(f.Name, field.Name, StringComparison.OrdinalIgnoreCase));
+					if (field.Name == "__isset" || (isSet != null && ((JProperty)isSet).Value.Type == JTokenType.Boolean && (bool)((JProperty)isSet).Value == false))
+					{
+						field.Remove();
+					}
+				}
+			}
+			return token.ToString(Formatting.None);
+		}
+
+		public ServerProfile Profile(Player player)
+		{
+			UserProfileInfo info = new UserProfileInfo();
+			info.Username = player.Name;
+			info.Currency = player.Currency;
+			info.Tutorials = player.Tutorials;
+			info.DailyRewardIndex = player.DailyRewardIndex;
+			info.DailyRewardLastClaimed = player.DailyRewardLastClaimed;
+			if (player.CustomData != null)
+			{
+				info.PlayerCustomData = player.CustomData;
+			}
+			return new ServerProfile() { Account_id = player.AccountId, Display_name = player.Name, Xp_points = player.Xp, Level = player.Level, Start_level = 1, Properties = Json(info) };
+		}
+
+		public ServerItem Item(string type, string staticId, object info)
+		{
+			return new ServerItem() { Id = NextItemId(), Type = type, Static_id = staticId, Properties = Json(info) };
+		}
+
+		public ServerItem PlaneswalkerItem(PlaneswalkerInfo planeswalker)
+		{
+			return Item("planeswalker", planeswalker.StaticId, planeswalker);
+		}
+
+		public List<ServerItem> Inventory(Player player)
+		{
+			List<ServerItem> items = new List<ServerItem>();
+			foreach (CardInfo card in player.Cards.Values) items.Add(Item("card", card.StaticId, card));
+			foreach (PlaneswalkerInfo pw in player.Planeswalkers.Values) items.Add(PlaneswalkerItem(pw));
+			foreach (DeckInfo deck in player.Decks.Values) items.Add(Item("deck", deck.StaticId ?? deck.Id, deck));
+			return items;
+		}
+
+		public MagicContext Context(Player player)
+		{
+			MagicContext context = new MagicContext() { Profile = Profile(player), Inventory = Inventory(player), ObjectiveRewardLogList = new List<ObjectiveRewardLog>() };
+			return context;
+		}
+
+		public ServiceResponseRetrieveProfile RetrieveProfile(Player player)
+		{
+			return new ServiceResponseRetrieveProfile() { Profile = Profile(player), Inventory = Inventory(player) };
+		}
+
+		public ServerEvent Event(string id)
+		{
+			ServerEvent serverEvent = Events.Find(e => e.Id.ToString() == id);
+			if (serverEvent == null)
+			{
+				throw new ServerError(404, "Unknown event " + id);
+			}
+			return serverEvent;
+		}
+
+		public ServerExtendedUserEvent UserEvent(Player player, ServerEvent serverEvent)
+		{
+			ServerUserEventV2 userEvent;
+			if (player.Events.TryGetValue(serverEvent.Id, out userEvent) == false)
+			{
+				throw new ServerError(404, "Event " + serverEvent.Id + " not joined");
+			}
+			return new ServerExtendedUserEvent() { UserEvent = userEvent, Progression = new UserGameEventInfo(), TotalGuildScore = 0 };
+		}
+
+		public Guild Guild(int id)
+		{
+			Guild guild;
+			if (Guilds.TryGetValue(id, out guild) == false)
+			{
+				throw new ServerError(404, "Unknown guild " + id);
+			}
+			return guild;
+		}
+
+		public Guild CreateGuild(Player player, string name, bool isPrivate, string iconId)
+		{
+			if (string.IsNullOrEmpty(name))
+			{
+				throw new ServerError(400, "A guild needs a name");
+			}
+			if (Guilds.Values.Any(g => string.Equals(g.Name, name, StringComparison.OrdinalIgnoreCase)))
+			{
+				throw new ServerError(409, "A guild with this name exists");
+			}
+			if (player.GuildId != 0)
+			{
+				throw new ServerError(406, "Already in a guild");
+			}
+			Guild guild = new Guild() { Id = _nextGuildId++, Name = name, IsPrivate = isPrivate, IconId = iconId, Score = 0, Rank = 0, CreatedAt = DateTimeOffset.UtcNow.ToString("o"), Members = new List<GuildMember>() };
+			guild.Members.Add(new GuildMember() { Id = player.AccountId, Name = player.Name, Score = 0, Role = GuildRole.leader, Rank = 1 });
+			Guilds[guild.Id] = guild;
+			player.GuildId = guild.Id;
+			return guild;
+		}
+	}
+}
