@@ -7,8 +7,6 @@ using Lorrorio.Core;
 using PRIDEREN.Abilities;
 using MTGPQ.Assets;
 using PRIDEREN.Controller;
-using PRIDEREN.Controller.Actions;
-using PRIDEREN.Controller.Presentation.Abilities;
 using PRIDEREN.Data;
 using MTGPQ.Foundation;
 using PRIDEREN.Model;

@@ -4,7 +4,6 @@ using PRIDEREN.Abilities;
 using PRIDEREN.Data;
 using PRIDEREN.Model;
 using PRIDEREN.Service;
-using PRIDEREN.Service.HumanInterfaceI18N;
 using PRIDEREN.View;
 
 namespace PRIDEREN.Actions

@@ -5,7 +5,6 @@ using PRIDEREN.Abilities;
 using PRIDEREN.Conditions;
 using PRIDEREN.Controller;
 using PRIDEREN.Data;
-using PRIDEREN.Data.Model;
 using PRIDEREN.LoopPrevention;
 using PRIDEREN.Model;
 using Newtonsoft.Json;

@@ -12,7 +12,6 @@ using PRIDEREN.Actions;
 using PRIDEREN.Conditions;
 using PRIDEREN.Data;
 using PRIDEREN.Effects;
-using PRIDEREN.Generated;
 using PRIDEREN.LoopPrevention;
 using PRIDEREN.Model;
 using PRIDEREN.Selectors;

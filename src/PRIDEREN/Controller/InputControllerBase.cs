@@ -1,6 +1,5 @@
 using UnityEngine;
 using PRIDEREN.Abilities;
-using PRIDEREN.Views;
 using PRIDEREN.Model;
 using PRIDEREN.Data;
 using PRIDEREN.Events;

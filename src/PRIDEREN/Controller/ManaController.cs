@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using PRIDEREN.Model;
 using PRIDEREN.Effects;
 using PRIDEREN.Abilities;
-using PRIDEREN.Abilities.Consequences;
-using PRIDEREN.Views;
 using PRIDEREN.Conditions;
 using PRIDEREN.Data;
 using PRIDEREN.Utilities;

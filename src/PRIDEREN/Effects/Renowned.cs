@@ -2,7 +2,6 @@ using UnityEngine;
 using PRIDEREN.Controller;
 using MTGPQ.Med;
 using PRIDEREN.Data;
-using PRIDEREN.View.Dialogue;
 using PRIDEREN.Model;
 using PRIDEREN.View;
 using Lorrorio.Core;

@@ -4,7 +4,6 @@ using MTGPQ.Med;
 using PRIDEREN.Data;
 using PRIDEREN.View;
 using PRIDEREN.Model;
-using PRIDEREN.Data.Parsing;
 
 namespace PRIDEREN.Effects
 {

@@ -1,7 +1,6 @@
 using PRIDEREN.Controller;
 using PRIDEREN.Data;
 using MTGPQ.Med;
-using PRIDEREN.View.Dialogue;
 using Newtonsoft.Json;
 using UnityEngine;
 
