@@ -8,7 +8,6 @@ using PRIDEREN.Data;
 using PRIDEREN.Events;
 using PRIDEREN.Model;
 using PRIDEREN.View;
-using P31;
 using System;
 using System.Collections;
 using System.Collections.Generic;
