@@ -7,7 +7,6 @@ using Lorrorio.Unity.PresentationManager;
 using Lorrorio.Core;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Lorrorio.Unity.NotificationCenter;
 using PRIDEREN.Data;
 using PRIDEREN.Controller;
 using PRIDEREN.Model;
@@ -15,7 +14,6 @@ using PRIDEREN.Events;
 using PRIDEREN.Service;
 using Lorrorio.Localization;
 using Solmevio.Trigger;
-using Lorrorio.Core.RestKit;
 using UnityEngine.EventSystems;
 
 /// <summary>

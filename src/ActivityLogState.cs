@@ -5,7 +5,6 @@ using Lorrorio.Core;
 using Lorrorio.Localization;
 using Lorrorio.Unity.Flow;
 using Lorrorio.Unity.PresentationManager;
-using Lorrorio.Unity.SceneLoader;
 using System;
 using System.Collections;
 using System.Collections.Generic;

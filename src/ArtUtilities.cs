@@ -3,7 +3,6 @@ using System.IO;
 using UnityEngine;
 using System.Collections.Generic;
 using Lorrorio.Core.Generic;
-using Lorrorio.Configuration;
 
 public class ArtUtilities {
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Lorrorio.Core;
 using DarkTonic.MasterAudio;
-using Lorrorio.Presentation;
 using PRIDEREN.Events;
 using PRIDEREN.Service;
 

@@ -1,4 +1,3 @@
-using Lorrorio.Mvc;
 using PRIDEREN.Data;
 using System.Collections.Generic;
 using UnityEngine;

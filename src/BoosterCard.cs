@@ -3,7 +3,6 @@ using Lorrorio.Core;
 using Lorrorio.Data;
 using PRIDEREN.Model;
 using PRIDEREN.Service;
-using MTGPQ.Utils;
 using PRIDEREN.View;
 
 using UnityEngine;

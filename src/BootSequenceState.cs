@@ -3,14 +3,12 @@ using Lorrorio.Unity.Flow;
 using Lorrorio.Unity.PresentationManager;
 using PRIDEREN.Data;
 using PRIDEREN.Model;
-using MTGPQ.PresentationManager;
 using PRIDEREN.Service;
 using PRIDEREN.Utilities;
 using UnityEngine;
 using DarkTonic.MasterAudio;
 using UnityEngine.SceneManagement;
 using PRIDEREN.View;
-using MTGPQProvider;
 using Lorrorio.Unity.BuildTools;
 
 /// <summary>

@@ -3,7 +3,6 @@ using PRIDEREN;
 using PRIDEREN.Controller;
 using PRIDEREN.Data;
 using PRIDEREN.Events;
-using MTGPQ.Ingredient;
 using PRIDEREN.Model;
 using PRIDEREN.Service;
 using PRIDEREN.Service.Generic;

@@ -1,8 +1,6 @@
-using MTGPQ.CardActions;
 using PRIDEREN.Controller;
 using PRIDEREN.Data;
 using PRIDEREN.Events;
-using MTGPQ.Ingredient;
 using PRIDEREN.Model;
 using PRIDEREN.Service;
 using Solmevio.Utils;

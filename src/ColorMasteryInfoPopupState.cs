@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Lorrorio.Unity.Flow;
 using Lorrorio.Unity.PresentationManager;
-using MTGPQ.Constant;
 using PRIDEREN.Events;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-using Solmevio.DataCollection;
-using Solmevio.DataCollection.Data;
 using PRIDEREN.Service;
-using PRIDEREN.Service.MTR.Network;
 using PRIDEREN.Utilities;
 public class ErrorController : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Lorrorio.Unity.EventManager;
 using Lorrorio.Unity.PresentationManager;
 using System.Collections;
 using System.Collections.Generic;
@@ -7,7 +6,6 @@ using PRIDEREN.Controller;
 using PRIDEREN.Model;
 using PRIDEREN.Data;
 using PRIDEREN.Events;
-using MTGPQ.Network.Protocol;
 
 /// <summary>
 /// Event screen context. It wires its controllers to each other, loads the event list, then shows

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Lorrorio.Unity.EventManager;
 using Lorrorio.Unity.PresentationManager;
 using PRIDEREN.Controller;
 

@@ -5,7 +5,6 @@ using Lorrorio.Unity.Flow;
 using Lorrorio.Unity.PresentationManager;
 using PRIDEREN;
 using PRIDEREN.Controller;
-using MTGPQ.ControlScript;
 using PRIDEREN.Events;
 using PRIDEREN.Service;
 using System.Collections;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Lorrorio.Localization;
 using PRIDEREN;
 using PRIDEREN.Data;
-using MTGPQ.TCN;
 using PRIDEREN.Utilities;
 using TMPro;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Lorrorio.Core.Extensions;
-using Lorrorio.Core.View;
 using PRIDEREN.Controller;
 using PRIDEREN.Data;
 using PRIDEREN.Effects;

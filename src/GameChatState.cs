@@ -9,7 +9,6 @@ using Lorrorio.Unity.Flow;
 using Lorrorio.Core;
 
 using PRIDEREN.Context;
-using MTGPQ.Assets;
 using PRIDEREN.Model;
 using PRIDEREN.Events;
 

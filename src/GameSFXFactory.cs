@@ -2,7 +2,6 @@ using UnityEngine;
 using DarkTonic.MasterAudio;
 using PRIDEREN.Model;
 using Lorrorio.Core;
-using MTGPQ.Services;
 
 /// <summary>
 /// Scene-wide singleton that maps game events to Master Audio sounds; every method here fires a

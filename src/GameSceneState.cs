@@ -15,7 +15,6 @@ using PRIDEREN.Service;
 using PRIDEREN.Events;
 using PRIDEREN.Context;
 using PRIDEREN.Effects;
-using MTGPQ.Analytics;
 using UnityEngine.SceneManagement;
 
 using Lorrorio.Localization;

@@ -3,7 +3,6 @@ using Lorrorio.Unity.Flow;
 using Lorrorio.Unity.PresentationManager;
 using Lorrorio.Unity.Variables;
 using PRIDEREN.Events;
-using MTGPQ.PresentationHelpers;
 using PRIDEREN.View;
 using System;
 using Solmevio.Utils;

@@ -7,8 +7,6 @@ using Lorrorio.Unity.Flow;
 using Lorrorio.Unity.PresentationManager;
 using PRIDEREN.Events;
 using PRIDEREN.Service;
-using ServerParameter;
-using UI.Client;
 using UnityEngine;
 
 /// <summary>

@@ -1,11 +1,8 @@
 using Lorrorio.Core;
 using Lorrorio.Localization;
-using Lorrorio.Menu.ArtMaterials;
 using PRIDEREN;
 using MTGPQ.ArtManager;
-using MTGPQ.Chest;
 using PRIDEREN.Data;
-using MTGPQ.Facebook;
 using PRIDEREN.Guilds;
 using PRIDEREN.Service;
 using PRIDEREN.View;

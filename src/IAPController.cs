@@ -14,8 +14,6 @@ using PRIDEREN.Controller;
 
 using Lorrorio.GST;
 using Lorrorio.IAP;
-using Lorrorio.Abstractions;
-using Store;
 using Lorrorio.Unity.BuildTools;
 using Lorrorio.Core;
 

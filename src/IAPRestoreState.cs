@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using System.IO;
+using Path = System.IO.Path;
 using Lorrorio.Core;
 using Lorrorio.GST;
 using Lorrorio.IAP;

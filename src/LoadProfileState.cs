@@ -7,7 +7,6 @@ using Lorrorio.Localization;
 
 using PRIDEREN;
 using PRIDEREN.Service;
-using Lorrorio.Unity.Application;
 
 /// <summary>
 /// Loads the player profile through the backend service request presentation, then returns to the

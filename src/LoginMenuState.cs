@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-using Lorrorio.Unity.Application;
 using Lorrorio.Unity.Flow;
 using Lorrorio.Unity.PresentationManager;
 using PRIDEREN.Events;

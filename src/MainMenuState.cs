@@ -7,7 +7,6 @@ using Lorrorio.Unity;
 using Lorrorio.Localization;
 using Lorrorio.Unity.Flow;
 using Lorrorio.Unity.PresentationManager;
-using Lorrorio.Unity.Services;
 using Facebook.Unity;
 
 using PRIDEREN.Service;

@@ -7,7 +7,6 @@ using PRIDEREN.Context;
 using PRIDEREN.Events;
 using PRIDEREN.Service;
 using PRIDEREN.View;
-using UGUI.Button;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

@@ -10,7 +10,6 @@ using PRIDEREN.Data;
 using PRIDEREN.Events;
 using PRIDEREN.Service;
 using PRIDEREN.View;
-using UGUI.ProgressiveTooltip;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

@@ -8,7 +8,6 @@ using PRIDEREN.Events;
 using PRIDEREN.Model;
 using PRIDEREN.Service;
 using PRIDEREN.View;
-using UGUI.Popup;
 using UnityEngine;
 
 public class SubscriptionPlanPoupParameters

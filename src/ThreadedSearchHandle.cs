@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using Lorrorio.Core;
 using PRIDEREN;
-using MTGPQ.Abstraction;
 using PRIDEREN.Data;
 using PRIDEREN.Model;
 using UnityEngine;
-using Source.Tools;
 
 
 /// <summary> A search struct for threads to use </summary>

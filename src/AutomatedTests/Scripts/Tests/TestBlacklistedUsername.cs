@@ -1,5 +1,4 @@
 using System.Collections;
-using MTGPQ.Analytics;
 using PRIDEREN.Service;
 using UnityEngine;
 using UnityEngine.SceneManagement;

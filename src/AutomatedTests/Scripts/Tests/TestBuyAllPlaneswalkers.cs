@@ -2,11 +2,9 @@ using System;
 using System.Collections;
 using System.Linq;
 using Lorrorio.Core;
-using Lorrorio.Unity.Logging;
 using PRIDEREN.Model;
 using PRIDEREN.Service;
 using PRIDEREN.Service.Generic;
-using MTGPQ.StaticDatabase;
 using UnityEngine;
 
 namespace AutomatedTests.Scripts.Tests

@@ -50,6 +50,9 @@ namespace Lorrorio.Unity.PresentationManager
             }
         }
 
+        /// The presentation's state names mapped to their guids, as the states' paths name them
+        public IDictionary<string, string> StatesGuid { get { return Presentation.StatesGuid; } }
+
         /// Specifies whether a state implementation takes focus
         /// \see Lorrorio.Unity.PresentationManager.PresentationState.GainFocus()
         /// \see Lorrorio.Unity.PresentationManager.PresentationState.LoseFocus()

@@ -1,0 +1,7 @@
+/// <summary>
+/// Tabs of the event rewards screen that EventRewardsParameters.SelectedTab opens on.
+/// </summary>
+public enum RewardTab
+{
+	PlayerProgression,
+}
