@@ -1,0 +1,136 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using Helpshift;
+using Lorrorio.Core;
+using Lorrorio.Unity.Serialization;
+using PathologicalGames;
+using PRIDEREN.Data;
+using PRIDEREN.Guilds;
+using PRIDEREN.Service;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class SdkTests
+    {
+        // TutorialInfo (generated against the old Thrift library) through TBaseExtension: written with the binary
+        // protocol to a stream transport, read back from a memory transport, every set field comes back.
+        [Fact]
+        public void ThriftStructRoundTripsThroughBinaryProtocol()
+        {
+            var info = new TutorialInfo
+            {
+                TutorialFailureCount = -3,
+                AlreadyStartedTutorials = new List<string> { "deck", "bo\u00f6ster" },
+                CompletedNissaTrials = true,
+                UnlockedBFZ = false,
+            };
+            byte[] bytes = info.ToByteArray();
+            var back = new TutorialInfo().FromByteArray(bytes);
+            Assert.Equal(-3, back.TutorialFailureCount);
+            Assert.Equal(info.AlreadyStartedTutorials, back.AlreadyStartedTutorials);
+            Assert.True(back.CompletedNissaTrials);
+            Assert.True(back.__isset.unlockedBFZ);
+            Assert.False(back.__isset.completedContextualTutorials);
+            Assert.Equal(info.ToString(), back.ToString());
+        }
+
+        // ThriftHelper's JSON path (saved profile collections, guild icons): a nested struct saved as Thrift JSON
+        // to a file and read back is equal, escapes included.
+        [Fact]
+        public void ThriftStructRoundTripsThroughJsonFile()
+        {
+            var entry = new GuildMemberLeaderboard
+            {
+                Member = new GuildMember { Id = 7, Name = "Zo\u00eb \"q\"\n\\", Score = int.MinValue },
+                Rank = 2,
+            };
+            string path = Path.Combine(Path.GetTempPath(), "sdktests-" + System.Guid.NewGuid() + ".json");
+            try
+            {
+                ThriftHelper.SaveAsJSONTo(path, entry);
+                var back = ThriftHelper.DeserializeFromJSONFile<GuildMemberLeaderboard>(path);
+                Assert.Equal(entry.ToString(), back.ToString());
+                Assert.Equal("Zo\u00eb \"q\"\n\\", back.Member.Name);
+                Assert.False(back.__isset.score);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+    
+        // ScaleOnDespawned (first commit) on a pooled instance: despawning through the pool resets its scale and
+        // hides it, and the next spawn of the same prefab reuses that instance.
+        [Fact]
+        public void PoolDespawnsAndReusesInstances()
+        {
+            var pool = new GameObject("SdkTestsPool").AddComponent<SpawnPool>();
+            var prefab = new GameObject("Icon");
+            prefab.AddComponent<ScaleOnDespawned>();
+            Transform first = PoolManager.Pools["SdkTests"].Spawn(prefab);
+            Assert.NotSame(prefab.transform, first);
+            first.localScale = new Vector3(2f, 2f, 2f);
+            PoolManager.Pools["SdkTests"].Despawn(first);
+            Assert.Equal(Vector3.one, first.localScale);
+            Assert.False(first.gameObject.activeSelf);
+            Assert.False(pool.IsSpawned(first));
+            Assert.Same(first, pool.Spawn("Icon"));
+            Assert.True(first.gameObject.activeSelf);
+            Object.DestroyImmediate(pool.gameObject);
+            Assert.False(PoolManager.Pools.ContainsKey("SdkTests"));
+        }
+
+        // Helpshift's JSON utility (first commit) reads through the MiniJSON reader: numbers come as whole numbers,
+        // a JSON null as an empty string.
+        [Fact]
+        public void HelpshiftJsonUtilityReadsThroughMiniJson()
+        {
+            Assert.Equal(HelpshiftAuthFailureReason.AUTH_TOKEN_NOT_PROVIDED, HelpshiftJSONUtility.getAuthFailureReason("{\"authFailureReason\": 0}"));
+            HelpshiftUser user = HelpshiftJSONUtility.getHelpshiftUser("{\"identifier\":\"u1\",\"email\":\"a@b.c\",\"authToken\":null,\"name\":\"N\"}");
+            Assert.Equal("u1", user.identifier);
+            Assert.Equal("", user.authToken);
+            Assert.Equal("N", user.name);
+        }
+
+        // Lorrorio.Core.Task (first commit) over TaskManager: the coroutine advances a step a frame, pauses, and
+        // tells Finished(false) at its end; a stopped task tells Finished(true).
+        [Fact]
+        public void TaskRunsItsCoroutineOverFrames()
+        {
+            int steps = 0;
+            bool? manual = null;
+            var task = new Task(Count(() => steps++, 3));
+            task.Finished += m => manual = m;
+            Assert.Equal(0, steps);
+            EngineLoop.RunFrame();
+            Assert.Equal(1, steps);
+            task.Pause();
+            EngineLoop.RunFrame();
+            Assert.Equal(1, steps);
+            task.Unpause();
+            for (int i = 0; i < 5; i++) EngineLoop.RunFrame();
+            Assert.Equal(3, steps);
+            Assert.False(task.Running);
+            Assert.Equal(false, manual);
+
+            var stopped = new Task(Count(() => steps++, 100));
+            stopped.Finished += m => manual = m;
+            EngineLoop.RunFrame();
+            stopped.Stop();
+            EngineLoop.RunFrame();
+            Assert.Equal(true, manual);
+        }
+
+        private static IEnumerator Count(System.Action step, int times)
+        {
+            for (int i = 0; i < times; i++)
+            {
+                step();
+                yield return null;
+            }
+        }
+    }
+}
