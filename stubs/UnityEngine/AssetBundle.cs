@@ -6,7 +6,7 @@ namespace UnityEngine
     {
         public static AssetBundle LoadFromMemory(byte[] binary) { return binary == null ? null : new AssetBundle(); }
         public Object LoadAsset(string name) { return null; }
-        public T LoadAsset<T>(string name) where T : Object { return null; }
+        public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object { return new AssetBundleRequest(); }
         public void Unload(bool unloadAllLoadedObjects) { Object.DestroyImmediate(this); }
     }
 }

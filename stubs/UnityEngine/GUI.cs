@@ -13,5 +13,6 @@ namespace UnityEngine
         public static void Label(Rect position, string text) { }
         public static void DrawTexture(Rect position, Texture image) { }
         public static void FocusControl(string name) { }
+        public static void SetNextControlName(string name) { }
     }
 }

@@ -11,6 +11,8 @@ namespace UnityEngine
         public int fontSize { get; set; }
         public GUIStyle() { }
         public GUIStyle(GUIStyle other) { normal = other.normal; alignment = other.alignment; fontStyle = other.fontStyle; wordWrap = other.wordWrap; fontSize = other.fontSize; }
+        // A style named by the skin ("box", "label", ...).
+        public static implicit operator GUIStyle(string str) { return GUI.skin.FindStyle(str) ?? new GUIStyle(); }
         public static GUIStyle none { get { return new GUIStyle(); } }
         float Size { get { return fontSize > 0 ? fontSize : 13; } }
         public Vector2 CalcSize(GUIContent content)

@@ -34,7 +34,7 @@ namespace UnityEngine.Networking
             return new UnityWebRequest(uri, "POST", formData.data, "application/x-www-form-urlencoded", new DownloadHandlerBuffer());
         }
         public static UnityWebRequest GetAssetBundle(string uri, uint crc) { return new UnityWebRequest(uri, "GET", null, null, new DownloadHandlerAssetBundle()); }
-        public static UnityWebRequest GetAssetBundle(string uri, uint version, uint crc) { return GetAssetBundle(uri, crc); }
+        public static UnityWebRequest GetAssetBundle(string uri, Hash128 hash, uint crc) { return GetAssetBundle(uri, crc); }
 
         public void SetRequestHeader(string name, string value) { m_Headers[name] = value; }
 
