@@ -13,7 +13,6 @@ namespace UnityEngine
         public int pixelWidth { get { return Mathf.RoundToInt(m_Rect.width * Screen.width); } }
         public int pixelHeight { get { return Mathf.RoundToInt(m_Rect.height * Screen.height); } }
         public float depth { get { return m_Depth; } set { m_Depth = value; } }
-        public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
         // The enabled camera tagged MainCamera.
         public static Camera main
         {

@@ -8,7 +8,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(SceneData data) { m_Data = data; }
         public string name { get { return m_Data == null ? null : m_Data.name; } }
         public bool isLoaded { get { return m_Data != null && m_Data.isLoaded; } }
-        public int buildIndex { get { return m_Data == null ? -1 : m_Data.buildIndex; } }
         public bool IsValid() { return m_Data != null; }
         public GameObject[] GetRootGameObjects()
         {

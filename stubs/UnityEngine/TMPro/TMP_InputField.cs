@@ -18,8 +18,6 @@ namespace TMPro
         public SubmitEvent onEndEdit { get { return m_OnEndEdit; } set { m_OnEndEdit = value; } }
         public SubmitEvent onSubmit { get { return m_OnSubmit; } set { m_OnSubmit = value; } }
         public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-        public TMP_Text textComponent { get { return m_TextComponent; } set { m_TextComponent = value; } }
-        public int characterLimit { get { return m_CharacterLimit; } set { m_CharacterLimit = value; } }
         public bool isFocused { get; private set; }
         public string text
         {

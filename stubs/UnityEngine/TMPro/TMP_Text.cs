@@ -10,14 +10,12 @@ namespace TMPro
         [SerializeField] protected float m_fontSize = 36f;
         [SerializeField] protected FontStyles m_fontStyle;
         [SerializeField] protected TextAlignmentOptions m_textAlignment = TextAlignmentOptions.TopLeft;
-        [SerializeField] protected bool m_enableAutoSizing;
         [SerializeField] protected Vector4 m_margin;
         public virtual string text { get { return m_text; } set { m_text = value ?? ""; } }
         public TMP_FontAsset font { get { return m_fontAsset; } set { m_fontAsset = value; } }
         public float fontSize { get { return m_fontSize; } set { m_fontSize = value; } }
         public FontStyles fontStyle { get { return m_fontStyle; } set { m_fontStyle = value; } }
         public TextAlignmentOptions alignment { get { return m_textAlignment; } set { m_textAlignment = value; } }
-        public bool enableAutoSizing { get { return m_enableAutoSizing; } set { m_enableAutoSizing = value; } }
         public Vector4 margin { get { return m_margin; } set { m_margin = value; } }
         public TMP_TextInfo textInfo { get { return new TMP_TextInfo(m_text); } }
 

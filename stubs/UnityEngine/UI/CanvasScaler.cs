@@ -6,8 +6,6 @@ namespace UnityEngine.UI
     public class CanvasScaler : UIBehaviour
     {
         [SerializeField] Vector2 m_ReferenceResolution = new Vector2(800, 600);
-        [SerializeField] float m_MatchWidthOrHeight;
         public Vector2 referenceResolution { get { return m_ReferenceResolution; } set { m_ReferenceResolution = value; } }
-        public float matchWidthOrHeight { get { return m_MatchWidthOrHeight; } set { m_MatchWidthOrHeight = value; } }
     }
 }

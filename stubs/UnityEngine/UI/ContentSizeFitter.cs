@@ -1,13 +1,8 @@
-// Stand-in for Unity's UnityEngine.UI.ContentSizeFitter (not the engine): sizes its rectangle to the content when laid out.
+// Stand-in for Unity's UnityEngine.UI.ContentSizeFitter (not the engine): sizes its rectangle to the content when laid out; no layout
+// pass runs headless.
 using UnityEngine.EventSystems;
 namespace UnityEngine.UI
 {
     [RequireComponent(typeof(RectTransform))]
-    public class ContentSizeFitter : UIBehaviour
-    {
-        public enum FitMode { Unconstrained, MinSize, PreferredSize }
-        [SerializeField] FitMode m_HorizontalFit, m_VerticalFit;
-        public FitMode horizontalFit { get { return m_HorizontalFit; } set { m_HorizontalFit = value; } }
-        public FitMode verticalFit { get { return m_VerticalFit; } set { m_VerticalFit = value; } }
-    }
+    public class ContentSizeFitter : UIBehaviour { }
 }

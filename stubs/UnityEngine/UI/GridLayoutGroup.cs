@@ -4,7 +4,6 @@ namespace UnityEngine.UI
     public class GridLayoutGroup : LayoutGroup
     {
         [SerializeField] Vector2 m_CellSize = new Vector2(100, 100), m_Spacing;
-        public Vector2 cellSize { get { return m_CellSize; } set { m_CellSize = value; } }
         public Vector2 spacing { get { return m_Spacing; } set { m_Spacing = value; } }
         public override void CalculateLayoutInputVertical() { }
         public override void SetLayoutHorizontal() { }

@@ -7,11 +7,9 @@ namespace UnityEngine.UI
         [SerializeField] Sprite m_Sprite;
         [SerializeField] Type m_Type;
         [SerializeField] float m_FillAmount = 1f;
-        [SerializeField] bool m_PreserveAspect;
         public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
         public Type type { get { return m_Type; } set { m_Type = value; } }
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
-        public bool preserveAspect { get { return m_PreserveAspect; } set { m_PreserveAspect = value; } }
         public override Texture mainTexture { get { return m_Sprite == null ? null : m_Sprite.texture; } }
         public virtual void SetNativeSize()
         {

@@ -15,9 +15,7 @@ namespace UnityEngine.UI
         [SerializeField] OnChangeEvent m_OnValueChanged = new OnChangeEvent();
         public SubmitEvent onEndEdit { get { return m_OnEndEdit; } set { m_OnEndEdit = value; } }
         public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-        public Text textComponent { get { return m_TextComponent; } set { m_TextComponent = value; } }
         public Graphic placeholder { get { return m_Placeholder; } set { m_Placeholder = value; } }
-        public int characterLimit { get { return m_CharacterLimit; } set { m_CharacterLimit = value; } }
         public bool isFocused { get; private set; }
         public string text
         {

@@ -5,7 +5,5 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(RectTransform))]
     public class Mask : UIBehaviour
     {
-        [SerializeField] bool m_ShowMaskGraphic = true;
-        public bool showMaskGraphic { get { return m_ShowMaskGraphic; } set { m_ShowMaskGraphic = value; } }
     }
 }
