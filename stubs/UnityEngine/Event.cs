@@ -10,7 +10,7 @@ namespace UnityEngine
         public KeyCode keyCode { get; set; }
         public int button { get; set; }
         public bool control { get; set; }
-        public Vector2 mousePosition { get; set; }
+        public Vector2 delta { get; set; }
         public void Use() { type = EventType.Used; }
     }
 }

@@ -10,7 +10,9 @@ namespace UnityEngine
         public static Color color { get; set; } = Color.white;
         public static Color contentColor { get; set; } = Color.white;
         public static bool Button(Rect position, string text) { return false; }
+        public static bool Button(Rect position, GUIContent content, GUIStyle style) { return false; }
         public static void Label(Rect position, string text) { }
+        public static void Label(Rect position, string text, GUIStyle style) { }
         public static void DrawTexture(Rect position, Texture image) { }
         public static void FocusControl(string name) { }
         public static void SetNextControlName(string name) { }
