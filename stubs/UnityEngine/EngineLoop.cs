@@ -12,7 +12,8 @@ namespace UnityEngine
         public static float FrameStep = 1f / 30f;
         // Application.dataPath and Application.persistentDataPath (PlayerPrefs live there).
         public static string DataFolder = System.IO.Directory.GetCurrentDirectory();
-        public static string PersistentFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "unity-standin");
+        // Unless the start sets it: a folder of this run, so each run starts with no saved prefs.
+        public static string PersistentFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "unity-standin-" + System.Environment.ProcessId);
         // Set by Application.Quit; the start stops running frames.
         public static bool QuitRequested { get; private set; }
 
