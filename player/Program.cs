@@ -184,7 +184,7 @@ namespace Player
             else Console.WriteLine("[player] '" + name + "' is no input field");
         }
 
-        // Starts the game server's stand-in (stubs/GameServer) on a free port of 127.0.0.1; it takes its URL as first argument.
+        // Starts the game server's stand-in (stubs/GameServer) on a free port of 127.0.0.1 (its --port option).
         static Process StartServer(string root)
         {
             string dir = Path.Combine(root, "stubs", "GameServer");
@@ -195,12 +195,13 @@ namespace Player
             int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
             ServerUrl = "http://127.0.0.1:" + port + "/";
-            var p = Process.Start(new ProcessStartInfo("dotnet", "run --project \"" + project + "\" -- " + ServerUrl) { UseShellExecute = false });
+            var p = Process.Start(new ProcessStartInfo("dotnet", "run --project \"" + project + "\" -- --port " + port) { UseShellExecute = false });
             for (int i = 0; i < 600; i++)
             {
                 try { using (var c = new TcpClient()) { c.Connect("127.0.0.1", port); break; } }
                 catch (SocketException) { if (p.HasExited) break; System.Threading.Thread.Sleep(100); }
             }
+            if (p.HasExited) { Console.WriteLine("[player] the game server stand-in did not start (exit code " + p.ExitCode + ")"); ServerUrl = null; return null; }
             Console.WriteLine("[player] game server at " + ServerUrl);
             return p;
         }
