@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using Helpshift;
 using Lorrorio.Core;
+using Lorrorio.Tween;
 using Lorrorio.Unity.Serialization;
 using PathologicalGames;
 using PRIDEREN.Data;
@@ -131,6 +132,32 @@ namespace Game.Tests
                 step();
                 yield return null;
             }
+        }
+
+        // LeanTweenWrapper (first commit) over LeanTween: the value moves from its start to its end over the
+        // tween's duration, a frame at a time; a cancelled tween stops where it is.
+        [Fact]
+        public void TweenMovesValueOverFrames()
+        {
+            Transform target = new GameObject("Tweened").transform;
+            var data = ScriptableObject.CreateInstance<TweenData>();
+            data.duration = 0.5f;
+            data.ease = EaseType.linear;
+            float value = -1f;
+            LeanTweenWrapper.TweenValue<float>(target, v => value = v, 0f, 10f, data);
+            EngineLoop.RunFrame();
+            Assert.InRange(value, 0.6f, 0.7f);
+            for (int i = 0; i < 6; i++) EngineLoop.RunFrame();
+            Assert.InRange(value, 4.6f, 4.7f);
+            for (int i = 0; i < 10; i++) EngineLoop.RunFrame();
+            Assert.Equal(10f, value);
+
+            LeanTweenWrapper.TweenValue<float>(target, v => value = v, 0f, 10f, data);
+            EngineLoop.RunFrame();
+            LeanTweenWrapper.Cancel(target);
+            float stopped = value;
+            EngineLoop.RunFrame();
+            Assert.Equal(stopped, value);
         }
     }
 }

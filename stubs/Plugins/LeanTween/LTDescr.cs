@@ -10,6 +10,7 @@ public class LTDescr
 	internal float passed;
 	internal bool useEstimatedTime;
 	internal Action<float> apply;
+	public AnimationCurve animationCurve;
 	private Func<float, float> ease = t => t;
 
 	public LTDescr setUseEstimatedTime(bool useEstimatedTime)
@@ -37,6 +38,11 @@ public class LTDescr
 		{
 			family = name.Substring(7);
 			mode = f => t => 1f - f(1f - t);
+		}
+		if (easeType == LeanTweenType.animationCurve)
+		{
+			ease = t => animationCurve.Evaluate(t);
+			return this;
 		}
 		Func<float, float> easeIn = family == null ? null : EaseIn(family);
 		// linear, and the kinds that are not a curve from 0 to 1 (spring, shake, punch, once, clamp, pingPong), run linear.
