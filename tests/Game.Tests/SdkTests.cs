@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using Helpshift;
 using Lorrorio.Core;
+using Lorrorio.GST;
+using Lorrorio.IAP;
 using Lorrorio.Tween;
 using Lorrorio.Unity.Serialization;
 using PathologicalGames;
@@ -158,6 +160,22 @@ namespace Game.Tests
             float stopped = value;
             EngineLoop.RunFrame();
             Assert.Equal(stopped, value);
+        }
+
+        // ApplePurchaseService (first commit) over the StoreKit stand-in: a purchase answers cancelled, unpaid, and
+        // its handlers are taken off again; there are no products to list.
+        [Fact]
+        public void ApplePurchaseAnswersUnpaid()
+        {
+            var service = new ApplePurchaseService();
+            ResultStatus? status = null;
+            PurchaseInfo purchase = new PurchaseInfo();
+            service.Purchase("gems_100", (s, p) => { status = s; purchase = p; });
+            Assert.Equal(ResultStatus.UserCancelled, status);
+            Assert.Null(purchase);
+            Assert.Null(Prime31.StoreKitManager.purchaseCancelledEvent);
+            service.QueryInventory(new[] { "gems_100" }, (s, products, purchases) => status = s);
+            Assert.Equal(ResultStatus.Failure, status);
         }
     }
 }
