@@ -1,15 +1,15 @@
 namespace Lorrorio.Tween
 {
     /// <summary>
-    /// Easing of a tween: none, then Interpolate's curves one value higher than
-    /// Interpolate.EaseType (linear = Linear + 1), then a curve of the tween's own.
+    /// Easing of a tween, value for value as LeanTweenType (none where it has notUsed), which
+    /// TweenParameter casts it to.
     /// </summary>
     public enum EaseType
     {
         none,
         linear,
-        easeInQuad,
         easeOutQuad,
+        easeInQuad,
         easeInOutQuad,
         easeInCubic,
         easeOutCubic,
@@ -29,15 +29,21 @@ namespace Lorrorio.Tween
         easeInCirc,
         easeOutCirc,
         easeInOutCirc,
+        easeInBounce,
+        easeOutBounce,
+        easeInOutBounce,
         easeInBack,
         easeOutBack,
         easeInOutBack,
         easeInElastic,
         easeOutElastic,
         easeInOutElastic,
-        easeInBounce,
-        easeOutBounce,
-        easeInOutBounce,
+        easeSpring,
+        easeShake,
+        punch,
+        once,
+        clamp,
+        pingPong,
         animationCurve,
     }
 }
