@@ -1,0 +1,9 @@
+namespace GALROTEC.Flow
+{
+    public enum UISelectionMode
+    {
+        NoSelection,
+        SingleSelection,
+        MultiSelection,
+    }
+}
