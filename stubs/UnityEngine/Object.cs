@@ -11,6 +11,7 @@ namespace UnityEngine
         string m_Name = "";
 
         public virtual string name { get { return m_Name; } set { m_Name = value; } }
+        public HideFlags hideFlags { get; set; }
 
         static bool IsNull(Object o) { return (object)o == null || o.m_Destroyed; }
         public static bool operator ==(Object x, Object y)

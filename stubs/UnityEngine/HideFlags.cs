@@ -1,0 +1,17 @@
+// Stand-in for Unity's UnityEngine.HideFlags (not the engine): editor visibility and saving of an object; kept, nothing reads it headless.
+namespace UnityEngine
+{
+    [System.Flags]
+    public enum HideFlags
+    {
+        None = 0,
+        HideInHierarchy = 1,
+        HideInInspector = 2,
+        DontSaveInEditor = 4,
+        NotEditable = 8,
+        DontSaveInBuild = 16,
+        DontUnloadUnusedAsset = 32,
+        DontSave = 52,
+        HideAndDontSave = 61,
+    }
+}
