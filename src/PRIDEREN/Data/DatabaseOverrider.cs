@@ -1,5 +1,4 @@
 using MiniJSON;
-using PRIDEREN.API;
 using PRIDEREN.Service;
 using PRIDEREN.Utilities;
 using System;
@@ -51,7 +50,7 @@ namespace PRIDEREN.Data
             foreach (RestoreData pRestoreData in m_lRestoreData)
             {
                 TBase pTBase = ComponentManager.Instance.GetComponent(pRestoreData.m_sComponentId) as TBase;
-                pTBase.FromByteArrayGeneric(pRestoreData.m_vBytes);
+                TBaseExtension.FromByteArrayGeneric(pTBase, pRestoreData.m_vBytes);
             }
 
             m_lRestoreData.Clear();

@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using DorveLia.Export;
-using DorveLia;
+using Export;
 
 namespace PRIDEREN.Data
 {

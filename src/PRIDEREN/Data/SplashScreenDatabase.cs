@@ -2,8 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Linq;
-using DorveLia.Export;
-using DorveLia;
+using Export;
 
 namespace PRIDEREN.Data
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using DorveLia.Export;
 
 namespace PRIDEREN.Data
 {
@@ -57,6 +56,19 @@ namespace PRIDEREN.Data
 
         protected StaticDB()
         {
+        }
+
+        public bool Initialized { get { return _initialized; } }
+
+        public IEnumerator<PRIDEREN.Service.IServiceRequestStatus> Initialize()
+        {
+            Init();
+            yield return PRIDEREN.Service.ServiceRequestStatus.Success;
+        }
+
+        public void Reset()
+        {
+            _initialized = false;
         }
 
         public void Init(bool force = false, bool registerComponents = true)

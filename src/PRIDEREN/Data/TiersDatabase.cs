@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using DorveLia.Export;
-using DorveLia;
+using Export;
 using PRIDEREN.Service;
 
 namespace PRIDEREN.Data

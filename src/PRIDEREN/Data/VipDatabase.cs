@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using DorveLia.Export;
-using DorveLia;
+using Export;
 
 namespace PRIDEREN.Data
 {

@@ -1,0 +1,9 @@
+namespace PRIDEREN.Data
+{
+  public enum ActionConsiderationType
+  {
+    Friendly,
+    Hostile,
+    Neutral,
+  }
+}

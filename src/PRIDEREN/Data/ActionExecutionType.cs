@@ -1,0 +1,11 @@
+namespace PRIDEREN.Data
+{
+  public enum ActionExecutionType
+  {
+    ForceSequence,
+    ForceParallel,
+    SequenceStopsOnSucess,
+    Sequence,
+    Parallel,
+  }
+}

@@ -1,0 +1,34 @@
+namespace PRIDEREN.Data
+{
+  public enum ActionVariableCount
+  {
+    None,
+    ActivatedGemsOnMatchCount,
+    CreatureBattlefieldCount,
+    CreatureGraveyardCount,
+    NonTokenCreatureGraveyardCount,
+    CreaturePower,
+    CreatureToughness,
+    CreatureDamageTaken,
+    ConvergeColorCount,
+    ValidMatchesCount,
+    SupportBattlefieldCount,
+    SourceSupportBattlefieldCount,
+    EnergizedGemsCount,
+    SourceCreaturePower,
+    SourceCreatureToughness,
+    SourceCreatureDamageTaken,
+    CardHandCount,
+    OpponentCardHandCount,
+    CreatureBasePower,
+    CreatureBaseToughness,
+    CreaturePowerToughnessDifference,
+    CreaturePowerBuff,
+    CreatureAdaptedCount,
+    CreatureToughnessBuff,
+    ProliferateLoyaltyBonus,
+    ProliferatePowerBonus,
+    ProliferateToughnessBonus,
+    ProliferateShieldBonus,
+  }
+}

@@ -1,0 +1,37 @@
+namespace PRIDEREN.Data
+{
+  public enum AdditionalTriggerType
+  {
+    AdditionalAwaken,
+    AdditionalBeginCombat,
+    AdditionalBeginEndStep,
+    AdditionalBeginUpkeep,
+    AdditionalCastCard,
+    AdditionalCreatureAttack,
+    AdditionalCreatureBlock,
+    AdditionalCreatureBlocked,
+    AdditionalCreatureDie,
+    AdditionalDealAbilityDamage,
+    AdditionalDealCombatDamage,
+    AdditionalDiscardCard,
+    AdditionalPostDiscardCard,
+    AdditionalDrawCard,
+    AdditionalEnterBattlefield,
+    AdditionalEnterGraveyard,
+    AdditionalGainLife,
+    AdditionalMatch,
+    AdditionalPreventDamage,
+    AdditionalReinforced,
+    AdditionalSacrificeCard,
+    AdditionalTakeDamage,
+    AdditionalCycle,
+    AdditionalExiled,
+    AdditionalSupportDestroyed,
+    AdditionalCreatureAttackPost,
+    AdditionalOnCastCard,
+    AdditionalPreEnterBattlefield,
+    AdditionalGainMana,
+    AdditionalStatic,
+    AdditionalPreCastCard,
+  }
+}

@@ -1,0 +1,8 @@
+namespace PRIDEREN.Data
+{
+  public enum AutoCastFilterType
+  {
+    Enabled,
+    Disabled,
+  }
+}

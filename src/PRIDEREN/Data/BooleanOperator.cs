@@ -1,0 +1,10 @@
+namespace PRIDEREN.Data
+{
+  public enum BooleanOperator
+  {
+    None,
+    Or,
+    And,
+    Non,
+  }
+}

@@ -1,0 +1,10 @@
+namespace PRIDEREN.Data
+{
+  public enum BuffedFilterType
+  {
+    Buffed,
+    NotBuffed,
+    Nerfed,
+    NotNerfed,
+  }
+}

@@ -1,0 +1,32 @@
+namespace PRIDEREN.Data
+{
+  public enum CallToActionType
+  {
+    None,
+    GoToStoryMode,
+    InboxGoToStoryMode,
+    GoToEvent,
+    GoToStoreFeatured,
+    GoToVaultBooster,
+    GoToVaultPlaneswalker,
+    GoToInventory,
+    GoToSettings,
+    GoToDeckBuilding,
+    GoToIAPStore,
+    OpenExternalLink,
+    CollectReward,
+    BuyProduct,
+    GoToStoryModeBFZ,
+    GoToStoryModeHeroic,
+    GoToColorMasteryInfoPopup,
+    GoToColorMasteryPlatinumInfoPopup,
+    GoToTrainingSOI,
+    Dismiss,
+    UpdateApp,
+    OpenZendesk,
+    GoToSocial,
+    ShowFacebookLoginPopup,
+    GoToSubscriptionsStore,
+    OpenHelpCenterSingleFaq,
+  }
+}

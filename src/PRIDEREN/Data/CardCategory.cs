@@ -1,0 +1,11 @@
+namespace PRIDEREN.Data
+{
+  public enum CardCategory
+  {
+    None,
+    Creature,
+    Spell,
+    Support,
+    Land,
+  }
+}

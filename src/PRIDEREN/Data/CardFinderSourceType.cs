@@ -1,0 +1,10 @@
+namespace PRIDEREN.Data
+{
+  public enum CardFinderSourceType
+  {
+    Booster,
+    Event,
+    Promo,
+    Story,
+  }
+}

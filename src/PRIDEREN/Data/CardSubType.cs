@@ -1,0 +1,9 @@
+namespace PRIDEREN.Data
+{
+  public enum CardSubType
+  {
+    Saga,
+    Artifact,
+    Treasure,
+  }
+}

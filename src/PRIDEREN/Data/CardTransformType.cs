@@ -1,0 +1,10 @@
+namespace PRIDEREN.Data
+{
+  public enum CardTransformType
+  {
+    None,
+    DoubleSidedBack,
+    DoubleSidedFront,
+    SingleSided,
+  }
+}

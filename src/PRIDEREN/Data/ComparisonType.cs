@@ -1,0 +1,16 @@
+namespace PRIDEREN.Data
+{
+  public enum ComparisonType
+  {
+    None,
+    Equal,
+    Range,
+    DifferenceGreaterEqual,
+    NotCheck,
+    GreaterEqual,
+    LessEqual,
+    Less,
+    Greater,
+    Any,
+  }
+}

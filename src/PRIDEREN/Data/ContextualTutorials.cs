@@ -1,0 +1,17 @@
+namespace PRIDEREN.Data
+{
+  public enum ContextualTutorials
+  {
+    None,
+    BerserkerAttackTutorial,
+    DefenderTutorial,
+    MeldTutorial,
+    SupportGemMatched,
+    SupportOwnershipTutorial,
+    AutoCastOffTutorial,
+    GraveyardCardTab,
+    GraveyardCardItem,
+    LoopPreventionSystem,
+    CardVisualAid,
+  }
+}

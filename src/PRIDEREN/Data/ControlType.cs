@@ -1,0 +1,12 @@
+namespace PRIDEREN.Data
+{
+  public enum ControlType
+  {
+    None,
+    Control,
+    DontControl,
+    Any,
+    DontCare,
+    All,
+  }
+}

@@ -1,0 +1,14 @@
+namespace PRIDEREN.Data
+{
+  public enum CurrencyType
+  {
+    Soft,
+    Hard,
+    Elite,
+    Basic,
+    Premium,
+    ELITE = Elite,
+    HARD = Hard,
+    SOFT = Soft,
+  }
+}

@@ -1,0 +1,13 @@
+namespace PRIDEREN.Data
+{
+  public enum DurationType
+  {
+    Permanent,
+    UntilBeginningOfTurn,
+    UntilEndOfTurn,
+    Active,
+    OnlyOnce,
+    Immediate,
+    OnlyThisAbility,
+  }
+}

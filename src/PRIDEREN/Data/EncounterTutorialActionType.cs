@@ -1,0 +1,10 @@
+namespace PRIDEREN.Data
+{
+  public enum EncounterTutorialActionType
+  {
+    ShowHandPlayer,
+    ShowHandOpponent,
+    HideHand,
+    ShowGraveyardPlayer,
+  }
+}

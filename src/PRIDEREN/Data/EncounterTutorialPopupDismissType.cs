@@ -1,0 +1,9 @@
+namespace PRIDEREN.Data
+{
+  public enum EncounterTutorialPopupDismissType
+  {
+    Instant,
+    Approval,
+    Delay,
+  }
+}

@@ -1,0 +1,11 @@
+namespace PRIDEREN.Data
+{
+  public enum EventEndType
+  {
+    None,
+    NoEnd,
+    Health,
+    Time,
+    Null,
+  }
+}

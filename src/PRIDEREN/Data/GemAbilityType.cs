@@ -1,0 +1,12 @@
+namespace PRIDEREN.Data
+{
+  public enum GemAbilityType
+  {
+    Energized,
+    Support,
+    Vanguard,
+    Basic,
+    Adapted,
+    Activate,
+  }
+}

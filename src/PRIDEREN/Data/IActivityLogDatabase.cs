@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace PRIDEREN.Data
+{
+    public interface IActivityLogDatabase : IDatabase
+    {
+        List<Entity> GetActivityLogEntries();
+        Entity GetStaticActivityLog();
+        Entity GetActivityLogEntry(string id);
+    }
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace PRIDEREN.Data
+{
+    public interface IBotParameterDatabase : IDatabase
+    {
+        List<Entity> GetGameBotParameters();
+        BotParameterData GetGameBotParameterByPlayerLevel(int playerLevel);
+    }
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace PRIDEREN.Data
+{
+    public interface IDailyRewardsDatabase : IDatabase
+    {
+        List<Entity> GetDailyRewards(int year, int month);
+        Entity GetDailyRewards(string id);
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace PRIDEREN.Data
+{
+    public interface IFutureReleaseDatabase : IDatabase
+    {
+        List<Entity> GetFutureReleases();
+    }
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace PRIDEREN.Data
+{
+    public interface IIAPDatabase : IDatabase
+    {
+        string GetFormattedPrice(string sku);
+        double GetRevenuePrice(string sku);
+    }
+}

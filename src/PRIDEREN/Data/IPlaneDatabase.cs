@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace PRIDEREN.Data
+{
+    public interface IPlaneDatabase : IDatabase
+    {
+        IEnumerable<Entity> GetPlanes();
+        Entity GetPlane(string id);
+    }
+}

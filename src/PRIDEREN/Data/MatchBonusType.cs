@@ -1,0 +1,10 @@
+namespace PRIDEREN.Data
+{
+  public enum MatchBonusType
+  {
+    UntilBeginTurn,
+    UntilEndTurn,
+    Permanent,
+    End_Of_Turn,
+  }
+}

@@ -1,0 +1,18 @@
+namespace PRIDEREN.Data
+{
+  public enum PlaneswalkerLevelBonusType
+  {
+    LevelAbility,
+    UnlockAbility,
+    Hp,
+    Regenerate,
+    White,
+    Blue,
+    Black,
+    Red,
+    Green,
+    Creature,
+    Spell,
+    Support,
+  }
+}

@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using Thrift;
+using Thrift.Collections;
+using Thrift.Protocol;
+using Thrift.Transport;
+
+namespace PRIDEREN.Data
+{
+[Serializable]
+public class PlayerVipInfo : TBase
+{
+  private string _planId;
+  private long _expireAt;
+
+  public string PlanId
+  {
+    get
+    {
+      return _planId;
+    }
+    set
+    {
+      __isset.planId = true;
+      this._planId = value;
+    }
+  }
+
+  public long ExpireAt
+  {
+    get
+    {
+      return _expireAt;
+    }
+    set
+    {
+      __isset.expireAt = true;
+      this._expireAt = value;
+    }
+  }
+
+
+  public Isset __isset;
+  [Serializable]
+  public struct Isset {
+    public bool planId;
+    public bool expireAt;
+  }
+
+  public PlayerVipInfo() {
+  }
+
+  public void Read (TProtocol iprot)
+  {
+    iprot.ReadStructBegin();
+    while (true)
+    {
+      TField field = iprot.ReadFieldBegin();
+      if (field.Type == TType.Stop) { 
+        break;
+      }
+      switch (field.ID)
+      {
+        case 1:
+          if (field.Type == TType.String) {
+            PlanId = iprot.ReadString();
+          } else { 
+            TProtocolUtil.Skip(iprot, field.Type);
+          }
+          break;
+        case 2:
+          if (field.Type == TType.I64) {
+            ExpireAt = iprot.ReadI64();
+          } else { 
+            TProtocolUtil.Skip(iprot, field.Type);
+          }
+          break;
+        default: 
+          TProtocolUtil.Skip(iprot, field.Type);
+          break;
+      }
+      iprot.ReadFieldEnd();
+    }
+    iprot.ReadStructEnd();
+  }
+
+  public void Write(TProtocol oprot, bool forceIsSet = false) {
+    TStruct struc = new TStruct("PlayerVipInfo");
+    oprot.WriteStructBegin(struc);
+    TField field = new TField();
+    if (PlanId != null && __isset.planId || forceIsSet) {
+      field.Name = "planId";
+      field.Type = TType.String;
+      field.ID = 1;
+      oprot.WriteFieldBegin(field);
+      oprot.WriteString(PlanId);
+      oprot.WriteFieldEnd();
+    }
+    if (__isset.expireAt || forceIsSet) {
+      field.Name = "expireAt";
+      field.Type = TType.I64;
+      field.ID = 2;
+      oprot.WriteFieldBegin(field);
+      oprot.WriteI64(ExpireAt);
+      oprot.WriteFieldEnd();
+    }
+    oprot.WriteFieldStop();
+    oprot.WriteStructEnd();
+  }
+
+  public override string ToString() {
+    StringBuilder __sb = new StringBuilder("PlayerVipInfo(");
+    bool __first = true;
+    if (PlanId != null && __isset.planId) {
+      if(!__first) { __sb.Append(", "); }
+      __first = false;
+      __sb.Append("PlanId: ");
+      __sb.Append(PlanId);
+    }
+    if (__isset.expireAt) {
+      if(!__first) { __sb.Append(", "); }
+      __first = false;
+      __sb.Append("ExpireAt: ");
+      __sb.Append(ExpireAt);
+    }
+    __sb.Append(")");
+    return __sb.ToString();
+  }
+}
+}

@@ -1,0 +1,13 @@
+namespace PRIDEREN.Data
+{
+  public enum ProductVaultType
+  {
+    None,
+    Legacy,
+    Basic,
+    Super,
+    Premium,
+    Elite1,
+    Elite2,
+  }
+}

@@ -1,0 +1,11 @@
+namespace PRIDEREN.Data
+{
+  public enum Rarity
+  {
+    Common,
+    Uncommon,
+    Rare,
+    Mythic,
+    Masterpiece,
+  }
+}

@@ -1,0 +1,33 @@
+namespace PRIDEREN.Data
+{
+  public enum ReplacementTriggerType
+  {
+    OnWouldActivate,
+    OnWouldConvertGem,
+    OnWouldAttack,
+    OnWouldBeginCombat,
+    OnWouldBlock,
+    OnWouldBlocked,
+    OnWouldCastCard,
+    OnWouldDealAbilityDamage,
+    OnWouldDealCombatDamage,
+    OnWouldDie,
+    OnWouldDiscardCard,
+    OnWouldDrawCard,
+    OnWouldEndStep,
+    OnWouldEnterBattlefield,
+    OnWouldEnterGraveyard,
+    OnWouldGainLife,
+    OnWouldMatch,
+    OnWouldPreventDamage,
+    OnWouldReinforce,
+    OnWouldSacrificeCard,
+    OnWouldStatic,
+    OnWouldTakeDamage,
+    OnWouldUpKeep,
+    OnWouldEnterExile,
+    OnWouldPreEnterBattlefield,
+    OnWouldGainMana,
+    OnWouldSupportDestroyed,
+  }
+}

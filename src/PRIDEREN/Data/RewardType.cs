@@ -1,0 +1,30 @@
+namespace PRIDEREN.Data
+{
+  public enum RewardType
+  {
+    None,
+    Planeswalker,
+    CurrencySoft,
+    CurrencyHard,
+    CurrencyElite,
+    ClaimableReward,
+    UniqueCard,
+    BoxProduct,
+    FavoriteDeckSlot,
+    EventScore,
+    GuildEventScore,
+    UnlockStar,
+    CurrencyBasic,
+    CardXP,
+    JoinSegment,
+    LeaveSegment,
+    RemovePlaneswalker,
+    UnlockObjective,
+    UnlockEncounter,
+    Xp,
+    EditGuildToken,
+    Potion,
+    VipPlan,
+    CurrencyPremium,
+  }
+}

@@ -1,0 +1,37 @@
+namespace PRIDEREN.Data
+{
+  public enum SeriesType
+  {
+    None,
+    Origins,
+    BFZ,
+    Gatewatch,
+    SOI,
+    EMN,
+    KLD,
+    AER,
+    AKH,
+    HOU,
+    XLN,
+    RIX,
+    DOM,
+    M19,
+    DuelDecks_NissaVsEldrazi,
+    GRN,
+    Holidays,
+    RNA,
+    WAR,
+    Tokens,
+    Development,
+    TransformKLD,
+    TransformsEMN,
+    TransformsSOI,
+    TransformsHOU,
+    TransformsXLN,
+    TransformsRIX,
+    TransformsGRN,
+    TransformsRNA,
+    All,
+    Test,
+  }
+}

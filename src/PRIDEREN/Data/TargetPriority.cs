@@ -1,0 +1,9 @@
+namespace PRIDEREN.Data
+{
+  public enum TargetPriority
+  {
+    LastToFirst,
+    FirstToLast,
+    Random,
+  }
+}

@@ -1,0 +1,34 @@
+namespace PRIDEREN.Data
+{
+  public enum TargetType
+  {
+    Another,
+    PickOne,
+    PickMultiple,
+    One,
+    Chain,
+    ChainResult,
+    TriggerCard,
+    AbilityController,
+    Opponent,
+    ContextController,
+    ContextCard,
+    AbilityCard,
+    TriggerController,
+    Each,
+    Other,
+    FirstCount,
+    RandomCount,
+    LastCount,
+    LastPickOneTarget,
+    LastSelectOneTarget,
+    PickOneRest,
+    SelectOneRest,
+    PreviousAbilityTargets,
+    Gems,
+    CardOwnerController,
+    TurnController,
+    ChainController,
+    Self,
+  }
+}

@@ -1,0 +1,100 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using Thrift;
+using Thrift.Collections;
+using Thrift.Protocol;
+using Thrift.Transport;
+
+namespace PRIDEREN.Data
+{
+[Serializable]
+public class VipTierData : TBase, IComponent, ICloneable
+{
+  private string _id;
+
+  public string Id
+  {
+    get
+    {
+      return _id;
+    }
+    set
+    {
+      __isset.id = true;
+      this._id = value;
+    }
+  }
+
+
+  public Isset __isset;
+  [Serializable]
+  public struct Isset {
+    public bool id;
+  }
+
+  public VipTierData() {
+  }
+
+  public void Read (TProtocol iprot)
+  {
+    iprot.ReadStructBegin();
+    while (true)
+    {
+      TField field = iprot.ReadFieldBegin();
+      if (field.Type == TType.Stop) { 
+        break;
+      }
+      switch (field.ID)
+      {
+        case 1:
+          if (field.Type == TType.String) {
+            Id = iprot.ReadString();
+          } else { 
+            TProtocolUtil.Skip(iprot, field.Type);
+          }
+          break;
+        default: 
+          TProtocolUtil.Skip(iprot, field.Type);
+          break;
+      }
+      iprot.ReadFieldEnd();
+    }
+    iprot.ReadStructEnd();
+  }
+
+  public void Write(TProtocol oprot, bool forceIsSet = false) {
+    TStruct struc = new TStruct("VipTierData");
+    oprot.WriteStructBegin(struc);
+    TField field = new TField();
+    if (Id != null && __isset.id || forceIsSet) {
+      field.Name = "id";
+      field.Type = TType.String;
+      field.ID = 1;
+      oprot.WriteFieldBegin(field);
+      oprot.WriteString(Id);
+      oprot.WriteFieldEnd();
+    }
+    oprot.WriteFieldStop();
+    oprot.WriteStructEnd();
+  }
+
+  public override string ToString() {
+    StringBuilder __sb = new StringBuilder("VipTierData(");
+    bool __first = true;
+    if (Id != null && __isset.id) {
+      if(!__first) { __sb.Append(", "); }
+      __first = false;
+      __sb.Append("Id: ");
+      __sb.Append(Id);
+    }
+    __sb.Append(")");
+    return __sb.ToString();
+  }
+
+  public object Clone()
+  {
+    return MemberwiseClone();
+  }
+}
+}

@@ -1,0 +1,6 @@
+namespace PRIDEREN.Data
+{
+  public enum WidgetPromotionLayout
+  {
+  }
+}
