@@ -349,5 +349,25 @@ public class Entity : TBase
     }
     return components;
   }
+
+  /// <summary>
+  /// Every component this entity lists that the component manager holds, in list order.
+  /// </summary>
+  public IEnumerable<IComponent> GetComponents()
+  {
+    List<IComponent> components = new List<IComponent>();
+    if (Components != null)
+    {
+      for (int i = 0; i < Components.Count; i++)
+      {
+        IComponent component = ComponentManager.Instance.GetComponent(Components[i]);
+        if (component != null)
+        {
+          components.Add(component);
+        }
+      }
+    }
+    return components;
+  }
 }
 }
