@@ -416,7 +416,8 @@ namespace GameServer
 			On("GET", @"v2/player-guild", (c, m) =>
 			{
 				Player player = Me(c);
-				return player.GuildId == 0 ? new GetPlayerGuildResponse() : new GetPlayerGuildResponse() { Guild = world.Guild(player.GuildId) };
+				if (player.GuildId == 0) throw new ServerError(404, "Not in a guild");
+				return new GetPlayerGuildResponse() { Guild = world.Guild(player.GuildId) };
 			});
 			On("GET", @"v2/player-guild/leaderboard", (c, m) =>
 			{
@@ -430,7 +431,8 @@ namespace GameServer
 				Me(c);
 				Player other;
 				if (world.ById.TryGetValue(int.Parse(m.Groups[1].Value), out other) == false) throw new ServerError(404, "Unknown player");
-				return other.GuildId == 0 ? new GetPlayerGuildResponse() : new GetPlayerGuildResponse() { Guild = world.Guild(other.GuildId) };
+				if (other.GuildId == 0) throw new ServerError(404, "Not in a guild");
+				return new GetPlayerGuildResponse() { Guild = world.Guild(other.GuildId) };
 			});
 		}
 

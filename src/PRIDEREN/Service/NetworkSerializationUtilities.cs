@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using Newtonsoft.Json;
+using PRIDEREN.Data;
+using PRIDEREN.Service.Generic;
+
+namespace PRIDEREN.Service
+{
+    /// <summary>
+    /// Turns what the server sends into the client's data: inventory items by their type into the
+    /// collection's infos, the profile's JSON properties onto the profile info, and its dates.
+    /// </summary>
+    public static class NetworkSerializationUtilities
+    {
+        public static InfoItems ConvertServerItemsToInfoItems(List<ServerItem> lItems)
+        {
+            InfoItems items = new InfoItems();
+            if (lItems == null)
+            {
+                return items;
+            }
+
+            foreach (ServerItem item in lItems)
+            {
+                switch (item.Type)
+                {
+                case LorrorioBackend.kInventoryItemTypeCard:
+                    items.Cards.Add(JsonConvert.DeserializeObject<CardInfo>(item.Properties));
+                    break;
+                case LorrorioBackend.kInventoryItemTypePlaneswalker:
+                    items.Planeswalkers.Add(JsonConvert.DeserializeObject<PlaneswalkerInfo>(item.Properties));
+                    break;
+                case LorrorioBackend.kInventoryItemTypeClaimableReward:
+                    items.ClaimableRewards.Add(JsonConvert.DeserializeObject<ClaimableRewardInfo>(item.Properties));
+                    break;
+                case LorrorioBackend.kInventoryItemTypeEditGuildToken:
+                    items.EditGuildTokenIds.Add(item.Id);
+                    break;
+                case LorrorioBackend.kInventoryItemTypeDeck:
+                    items.Decks.Add(JsonConvert.DeserializeObject<DeckInfo>(item.Properties));
+                    break;
+                case LorrorioBackend.kInventoryItemTypeFavoriteDeck:
+                    items.FavoriteDecks.Add(JsonConvert.DeserializeObject<FavoriteDeckInfo>(item.Properties));
+                    break;
+                default:
+                    UnityEngine.Debug.LogWarning("Unknown inventory item type: " + item.Type);
+                    break;
+                }
+            }
+            return items;
+        }
+
+        /// <summary>
+        /// The server's profile properties are the profile info's fields as JSON; only those sent
+        /// change.
+        /// </summary>
+        public static void DeserializeProperties(string sProperties, UserProfileInfo info)
+        {
+            if (string.IsNullOrEmpty(sProperties) == false)
+            {
+                JsonConvert.PopulateObject(sProperties, info);
+            }
+        }
+
+        public static string SerializeProperties(UserProfileInfo info)
+        {
+            return JsonConvert.SerializeObject(info);
+        }
+
+        /// <summary>
+        /// The server's dates are ISO 8601 strings, read as UTC; an empty one is DateTime.MinValue.
+        /// </summary>
+        public static DateTime DeserializeDateValue(string sDate)
+        {
+            if (string.IsNullOrEmpty(sDate))
+            {
+                return DateTime.MinValue;
+            }
+            return DateTimeOffset.Parse(sDate, CultureInfo.InvariantCulture).UtcDateTime;
+        }
+    }
+}

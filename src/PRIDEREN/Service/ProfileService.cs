@@ -1,0 +1,287 @@
+using System;
+using System.Collections.Generic;
+using Magic.Backend;
+using Lorrorio.Unity.AssetBundleManager.Promises;
+using PRIDEREN.Data;
+using PRIDEREN.Model;
+using UnityEngine;
+
+namespace PRIDEREN.Service
+{
+    /// <summary>
+    /// The player's profile on the server: each request is a coroutine that yields Active until the
+    /// backend answers, applies the answer to the user profile, then yields Success or Error once.
+    /// </summary>
+    public static class ProfileService
+    {
+        /// <summary>
+        /// The inventory as the server last sent it.
+        /// </summary>
+        static InfoItems s_inventory = new InfoItems();
+
+        internal static IEnumerator<IServiceRequestStatus> Wait<T>(GenericPromise<T, ServiceRequestError> promise, Action<T> onFulfilled)
+        {
+            ServiceRequestStatus status = ServiceRequestStatus.Active;
+            promise.AddFulfilled((payload) =>
+            {
+                if (onFulfilled != null)
+                {
+                    onFulfilled(payload);
+                }
+                status = ServiceRequestStatus.CreateSuccess(payload);
+            });
+            promise.AddFailed((reason) =>
+            {
+                Debug.LogError(reason);
+                status = ServiceRequestStatus.CreateError(reason);
+            });
+
+            while (status.IsActive)
+            {
+                yield return status;
+            }
+            yield return status;
+        }
+
+        static IEnumerator<IServiceRequestStatus> Done()
+        {
+            yield return ServiceRequestStatus.Success;
+        }
+
+        static void ApplyContext(MagicContext context)
+        {
+            SetProfile(context.Profile);
+            UpdateInventory(context.Inventory);
+        }
+
+        #region Applying answers
+
+        public static void SetProfile(ServerProfile profile)
+        {
+            if (profile != null)
+            {
+                ApplicationContextProxy.UserProfile.UpdateInfo(profile);
+            }
+        }
+
+        public static void SetInventory(List<ServerItem> inventory)
+        {
+            s_inventory = NetworkSerializationUtilities.ConvertServerItemsToInfoItems(inventory);
+            ApplicationContextProxy.UserProfile.UpdateInfoCollection(s_inventory);
+        }
+
+        /// <summary>
+        /// The tutorial progress travels in the profile's properties.
+        /// </summary>
+        public static void SetTutorialInfo(ServerProfile profile)
+        {
+            UserProfileInfo info = new UserProfileInfo();
+            NetworkSerializationUtilities.DeserializeProperties(profile.Properties, info);
+            ApplicationContextProxy.UserProfile.UpdateInfoTutorial(info.Tutorials);
+        }
+
+        public static void UpdateInventory(InfoItems items)
+        {
+            s_inventory = items;
+            ApplicationContextProxy.UserProfile.UpdateInfoCollection(items);
+            ApplicationContextProxy.UserProfile.RebuildModels();
+        }
+
+        public static void UpdateInventory(List<ServerItem> inventory)
+        {
+            if (inventory != null)
+            {
+                UpdateInventory(NetworkSerializationUtilities.ConvertServerItemsToInfoItems(inventory));
+            }
+        }
+
+        /// <summary>
+        /// One item (a planeswalker after a fight) replaces its entry in the last inventory the
+        /// server sent.
+        /// </summary>
+        public static void UpdateInventory(ServerItem item)
+        {
+            InfoItems changed = NetworkSerializationUtilities.ConvertServerItemsToInfoItems(new List<ServerItem>() { item });
+            foreach (PlaneswalkerInfo planeswalker in changed.Planeswalkers)
+            {
+                s_inventory.Planeswalkers.RemoveAll(p => p.Id == planeswalker.Id);
+                s_inventory.Planeswalkers.Add(planeswalker);
+            }
+            foreach (CardInfo card in changed.Cards)
+            {
+                s_inventory.Cards.RemoveAll(c => c.Id == card.Id);
+                s_inventory.Cards.Add(card);
+            }
+            UpdateInventory(s_inventory);
+        }
+
+        #endregion
+
+        #region Requests
+
+        public static IEnumerator<IServiceRequestStatus> LoadProfile()
+        {
+            return Wait(ApplicationContextProxy.Backend.RetrieveProfile(), (payload) =>
+            {
+                SetProfile(payload.Profile);
+                SetInventory(payload.Inventory);
+                SetTutorialInfo(payload.Profile);
+                ApplicationContextProxy.UserProfile.RebuildModels();
+            });
+        }
+
+        public static IEnumerator<IServiceRequestStatus> SearchPlayerById(string sId)
+        {
+            return Wait(ApplicationContextProxy.Backend.SearchPlayerById(sId), (payload) =>
+            {
+                ApplicationContextProxy.OtherProfile.UpdateInfo(payload.Profile);
+                ApplicationContextProxy.OtherProfile.UpdateInfoCollection(NetworkSerializationUtilities.ConvertServerItemsToInfoItems(payload.Inventory));
+            });
+        }
+
+        public static IEnumerator<IServiceRequestStatus> GetServerDate()
+        {
+            return Wait(ApplicationContextProxy.Backend.GetDate(), null);
+        }
+
+        public static IEnumerator<IServiceRequestStatus> SetPlayerName(string name)
+        {
+            return Wait(ApplicationContextProxy.Backend.SetPlayerName(name), null);
+        }
+
+        public static IEnumerator<IServiceRequestStatus> SetTutorial()
+        {
+            return Wait(ApplicationContextProxy.Backend.SetTutorial(ApplicationContextProxy.UserProfile.Tutorials), null);
+        }
+
+        public static IEnumerator<IServiceRequestStatus> AcceptTerms(bool bAccept)
+        {
+            return Wait(ApplicationContextProxy.Backend.AcceptTerms(bAccept), (payload) => SetProfile(payload.Profile));
+        }
+
+        public static IEnumerator<IServiceRequestStatus> UpdatePlayerCustomData(PlayerCustomData pCustomData)
+        {
+            return Wait(ApplicationContextProxy.Backend.UpdatePlayerCustomData(pCustomData), (payload) => SetProfile(payload.Profile));
+        }
+
+        public static IEnumerator<IServiceRequestStatus> UpdateProfileSegment()
+        {
+            return Wait(ApplicationContextProxy.Backend.RetrieveProfileSegment(), (payload) => ApplicationContextProxy.UserProfile.UpdateSetSegmentTag(payload.Segments));
+        }
+
+        public static IEnumerator<IServiceRequestStatus> UpdateVipPeriods()
+        {
+            return Wait(ApplicationContextProxy.Backend.RetrieveVipPeriods(), (payload) => SetProfile(payload.Profile));
+        }
+
+        public static IEnumerator<IServiceRequestStatus> LevelUpPlayer(string sId)
+        {
+            return Wait(ApplicationContextProxy.Backend.LevelUpPlayer(sId), ApplyContext);
+        }
+
+        public static IEnumerator<IServiceRequestStatus> ValidateReferralCode(string code)
+        {
+            return Wait(ApplicationContextProxy.Backend.ValidateReferralCode(code), null);
+        }
+
+        public static IEnumerator<IServiceRequestStatus> ReferralInvite()
+        {
+            return Wait(ApplicationContextProxy.Backend.ValidateReferralInvite(), null);
+        }
+
+        /// <summary>
+        /// Saves the deck of a planeswalker; the server's copy of the deck replaces the local one.
+        /// </summary>
+        public static IEnumerator<IServiceRequestStatus> SaveDeck(Planeswalker planeswalker, Deck deck)
+        {
+            return Wait(ApplicationContextProxy.Backend.UpdateDeck(int.Parse(planeswalker.Id), deck.Info), (payload) =>
+            {
+                s_inventory.Decks.RemoveAll(d => d.Id == payload.Deck.Id || d.Id == deck.Info.Id);
+                s_inventory.Decks.Add(payload.Deck);
+                deck.Info.Id = payload.Deck.Id;
+                UpdateInventory(s_inventory);
+            });
+        }
+
+        /// <summary>
+        /// Deck edits are kept on the deck until SaveDeck sends it.
+        /// </summary>
+        public static IEnumerator<IServiceRequestStatus> AddCardToDeck(string cardId, Deck deck)
+        {
+            return Done();
+        }
+
+        public static IEnumerator<IServiceRequestStatus> RemoveCardFromDeck(string cardId, Deck deck)
+        {
+            return Done();
+        }
+
+        public static IEnumerator<IServiceRequestStatus> ClearDeck(Deck deck)
+        {
+            return Done();
+        }
+
+        public static IEnumerator<IServiceRequestStatus> RegeneratePlaneswalker(string planeswalkerId)
+        {
+            return Wait(ApplicationContextProxy.Backend.RegeneratePlaneswalker(planeswalkerId), (payload) =>
+            {
+                SetProfile(payload.Profile);
+                UpdateInventory(payload.Planeswalker);
+            });
+        }
+
+        public static IEnumerator<IServiceRequestStatus> ClaimDailyReward()
+        {
+            return Wait(ApplicationContextProxy.Backend.ClaimDailyReward(), ApplyContext);
+        }
+
+        public static IEnumerator<IServiceRequestStatus> ClaimThemedDeck(string deckId)
+        {
+            return Wait(ApplicationContextProxy.Backend.ClaimThemeDeck(deckId), ApplyContext);
+        }
+
+        public static IEnumerator<IServiceRequestStatus> ClaimGiftReward(string messageId)
+        {
+            return Wait(ApplicationContextProxy.Backend.ClaimGiftReward(messageId), (payload) => ApplyContext(payload.Context));
+        }
+
+        public static IEnumerator<IServiceRequestStatus> GetMessages()
+        {
+            return Wait(ApplicationContextProxy.Backend.GetMessages(), null);
+        }
+
+        public static IEnumerator<IServiceRequestStatus> DeleteMessage(string messageId)
+        {
+            return Wait(ApplicationContextProxy.Backend.DeleteMessage(messageId), null);
+        }
+
+        /// <summary>
+        /// Adds currency on the server (QA), then reloads the profile that holds it.
+        /// </summary>
+        public static IEnumerator<IServiceRequestStatus> AddCurrency(int amount, string currencyType)
+        {
+            IEnumerator<IServiceRequestStatus> add = Wait(ApplicationContextProxy.Backend.AddCurrency(amount, currencyType), null);
+            while (add.MoveNext())
+            {
+                if (add.Current.State == ServiceRequestStatusState.Error)
+                {
+                    yield return add.Current;
+                    yield break;
+                }
+                if (add.Current.State == ServiceRequestStatusState.Success)
+                {
+                    break;
+                }
+                yield return add.Current;
+            }
+
+            IEnumerator<IServiceRequestStatus> load = LoadProfile();
+            while (load.MoveNext())
+            {
+                yield return load.Current;
+            }
+        }
+
+        #endregion
+    }
+}
