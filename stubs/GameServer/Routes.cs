@@ -165,7 +165,7 @@ namespace GameServer
 				return Empty();
 			});
 			On("PUT", @"v1/qa/currency", (c, m) => { ServiceAddCurrency request = c.Body<ServiceAddCurrency>(); world.Add(Me(c), request.Currency, request.Operation); return Empty(); });
-			On("PUT", @"v1/qa/unlockAllCards", (c, m) => { Player p = Me(c); foreach (GameData.CardEntry card in data.Cards) if (p.Cards.ContainsKey(card.Id) == false) world.AddCard(p, card.Id); return Empty(); });
+			On("PUT", @"v1/qa/unlockAllCards", (c, m) => { Player p = Me(c); foreach (GameData.CardEntry card in data.Cards) { if (p.Cards.ContainsKey(card.Id) == false) world.AddCard(p, card.Id); } return Empty(); });
 			On("PUT", @"v1/player/level_up/(.*)", (c, m) => { Player p = Me(c); p.Level = p.Level + 1; return world.Context(p); });
 			On("GET", @"v1/messages/users", (c, m) => { Me(c); return new MessageResponse() { Messages = new List<string>() }; });
 			On("GET", @"v1/customevents/(\d+)/(.*)", (c, m) => { Me(c); return new ServiceResponseGetCustomEvent(); });
@@ -205,12 +205,13 @@ namespace GameServer
 				if (product.RealMoney) throw new ServerError(402, "This product is bought with real money through the store");
 				int quantity = Math.Max(1, request.Quantity);
 				world.Spend(player, product.Currency, product.Price * quantity);
+				List<List<string>> boosters = new List<List<string>>();
 				for (int i = 0; i < quantity; i++)
 				{
-					world.OpenBooster(player, product);
+					boosters.Add(world.OpenBooster(player, product));
 				}
 				player.Purchases++;
-				return world.Context(player);
+				return world.Context(player, world.BoosterItems(player, boosters));
 			});
 			// Real-money purchases: the stand-in validates no receipt, so each answers unpaid.
 			On("POST", @"v2/store/(apple|google|solmevio)", (c, m) => { Me(c); throw new ServerError(402, "Unpaid: no receipt is validated"); });
@@ -233,8 +234,9 @@ namespace GameServer
 			On("POST", @"v2/themedeck/(.*)/claim", (c, m) => { Me(c); throw new ServerError(404, "No theme deck " + m.Groups[1].Value); });
 			On("POST", @"v1/messages/(.*)/users/claim", (c, m) => { Me(c); throw new ServerError(404, "No message " + m.Groups[1].Value); });
 			On("DELETE", @"v1/messages/(.*)/users", (c, m) => { Me(c); return Empty(); });
-			On("PUT", @"v1/salvage/salvagewithsoft", (c, m) => { Player p = Me(c); return new ServiceResponseConvertDuplicateCards() { Profile = world.Profile(p), Inventory = world.Inventory(p) }; });
-			On("POST", @"v1/player/referral/(.*)", (c, m) => { Me(c); return new ServiceResponseReferralCodeValidation() { Valid = false }; });
+			On("PUT", @"v1/salvage/salvagewithsoft", (c, m) => { Player p = Me(c); return new ServiceResponseConvertDuplicateCards() { Profile = world.Profile(p), Inventory = new List<ServerItem>() }; });
+			On("POST", @"v1/player/referral/invite", (c, m) => { Me(c); return new ServiceResponseReferralInvite() { RewardedInviteCount = 0 }; });
+			On("POST", @"v1/player/referral/(.*)", (c, m) => { Me(c); throw new ServerError(404, "Unknown referral code " + m.Groups[1].Value); });
 
 			// Story encounters
 			On("POST", @"v1/encounters/([^/]+)", (c, m) =>
@@ -262,7 +264,7 @@ namespace GameServer
 					world.Add(player, "soft", encounter.RewardSoft);
 					player.Xp += encounter.Xp;
 				}
-				return new ServiceResponseEndGame() { Profile = world.Profile(player), Inventory = world.Inventory(player), MasteredCardIds = new List<string>(), XpChanges = new List<ServerExpItem>() };
+				return new ServiceResponseEndGame() { Profile = world.Profile(player), Inventory = pw == null ? new List<ServerItem>() : new List<ServerItem>() { world.PlaneswalkerItem(pw) }, MasteredCardIds = new List<string>(), XpChanges = new List<ServerExpItem>() };
 			});
 
 			// Events

@@ -235,10 +235,35 @@ namespace GameServer
 			return items;
 		}
 
-		public MagicContext Context(Player player)
+		/// <summary>
+		/// The player's state after a change: the profile, and the inventory items the change made.
+		/// </summary>
+		public MagicContext Context(Player player, List<ServerItem> changed = null)
 		{
-			MagicContext context = new MagicContext() { Profile = Profile(player), Inventory = Inventory(player), ObjectiveRewardLogList = new List<ObjectiveRewardLog>() };
-			return context;
+			return new MagicContext() { Profile = Profile(player), Inventory = changed ?? new List<ServerItem>(), ObjectiveRewardLogList = new List<ObjectiveRewardLog>() };
+		}
+
+		/// <summary>
+		/// The cards boosters gave, each with its collection count and the boosters it came from.
+		/// </summary>
+		public List<ServerItem> BoosterItems(Player player, List<List<string>> boosters)
+		{
+			Dictionary<string, List<string>> from = new Dictionary<string, List<string>>();
+			for (int i = 0; i < boosters.Count; i++)
+			{
+				foreach (string card in boosters[i])
+				{
+					if (from.ContainsKey(card) == false) from[card] = new List<string>();
+					from[card].Add(i.ToString());
+				}
+			}
+			List<ServerItem> items = new List<ServerItem>();
+			foreach (KeyValuePair<string, List<string>> card in from)
+			{
+				CardInfo owned = player.Cards[card.Key];
+				items.Add(Item("card", card.Key, new CardInfo() { Id = owned.Id, StaticId = owned.StaticId, Quantity = owned.Quantity, Xp = owned.Xp, BoosterIds = card.Value }));
+			}
+			return items;
 		}
 
 		public ServiceResponseRetrieveProfile RetrieveProfile(Player player)

@@ -39,11 +39,11 @@ namespace PRIDEREN.Service {
 				case 1:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						Messages = new List<string>();
-						Thrift.Protocol.TList _list202 = iprot.ReadListBegin();
-						for (int _i202 = 0; _i202 < _list202.Count; ++_i202) {
-							string _elem202;
-							_elem202 = iprot.ReadString();
-							Messages.Add(_elem202);
+						Thrift.Protocol.TList _list205 = iprot.ReadListBegin();
+						for (int _i205 = 0; _i205 < _list205.Count; ++_i205) {
+							string _elem205;
+							_elem205 = iprot.ReadString();
+							Messages.Add(_elem205);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -69,8 +69,8 @@ namespace PRIDEREN.Service {
 				field.ID = 1;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.String, Messages.Count));
-				foreach (string _iter202 in Messages) {
-					oprot.WriteString(_iter202);
+				foreach (string _iter205 in Messages) {
+					oprot.WriteString(_iter205);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();

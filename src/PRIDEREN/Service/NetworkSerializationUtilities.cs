@@ -79,5 +79,53 @@ namespace PRIDEREN.Service
             }
             return DateTimeOffset.Parse(sDate, CultureInfo.InvariantCulture).UtcDateTime;
         }
+
+        /// <summary>
+        /// Rewards to show for items the server added: each card, planeswalker and claimable
+        /// reward, by its static id.
+        /// </summary>
+        public static List<RewardData> ConvertServerItemsToRewards(List<ServerItem> lItems)
+        {
+            List<RewardData> rewards = new List<RewardData>();
+            InfoItems items = ConvertServerItemsToInfoItems(lItems);
+            foreach (CardInfo card in items.Cards)
+            {
+                rewards.Add(new RewardData() { Id = card.StaticId, RewardType = RewardType.UniqueCard, Amount = 1 });
+            }
+            foreach (PlaneswalkerInfo planeswalker in items.Planeswalkers)
+            {
+                rewards.Add(new RewardData() { Id = planeswalker.StaticId, RewardType = RewardType.Planeswalker, Amount = 1 });
+            }
+            foreach (ClaimableRewardInfo reward in items.ClaimableRewards)
+            {
+                rewards.Add(new RewardData() { Id = reward.Id, RewardType = RewardType.ClaimableReward, Amount = 1 });
+            }
+            return rewards;
+        }
+
+        /// <summary>
+        /// The rewards of a purchase: the currencies it earned and the items it added.
+        /// </summary>
+        public static RewardsData PurchaseResultToRewardsData(PurchaseResult purchaseResult)
+        {
+            RewardsData rewards = new RewardsData() { Rewards = new List<RewardData>() };
+            AddCurrencyReward(rewards, RewardType.CurrencySoft, purchaseResult.SoftCurrencyEarned);
+            AddCurrencyReward(rewards, RewardType.CurrencyHard, purchaseResult.HardCurrencyEarned);
+            AddCurrencyReward(rewards, RewardType.CurrencyElite, purchaseResult.EliteCurrencyEarned);
+            AddCurrencyReward(rewards, RewardType.CurrencyBasic, purchaseResult.BasicCurrencyEarned);
+            if (purchaseResult.Payload != null)
+            {
+                rewards.Rewards.AddRange(ConvertServerItemsToRewards(purchaseResult.Payload.Inventory));
+            }
+            return rewards;
+        }
+
+        static void AddCurrencyReward(RewardsData rewards, RewardType eType, int iAmount)
+        {
+            if (iAmount > 0)
+            {
+                rewards.Rewards.Add(new RewardData() { RewardType = eType, Amount = iAmount });
+            }
+        }
     }
 }

@@ -80,10 +80,32 @@ namespace PRIDEREN.Service
             ApplicationContextProxy.UserProfile.UpdateInfoTutorial(info.Tutorials);
         }
 
+        /// <summary>
+        /// The items an answer carries are the ones the request changed: each replaces its entry
+        /// in the last full inventory (or joins it), and the collection is rebuilt from that.
+        /// </summary>
         public static void UpdateInventory(InfoItems items)
         {
-            s_inventory = items;
-            ApplicationContextProxy.UserProfile.UpdateInfoCollection(items);
+            foreach (CardInfo card in items.Cards)
+            {
+                s_inventory.Cards.RemoveAll(c => c.StaticId == card.StaticId);
+                s_inventory.Cards.Add(card);
+            }
+            foreach (PlaneswalkerInfo planeswalker in items.Planeswalkers)
+            {
+                s_inventory.Planeswalkers.RemoveAll(p => p.Id == planeswalker.Id);
+                s_inventory.Planeswalkers.Add(planeswalker);
+            }
+            foreach (DeckInfo deck in items.Decks)
+            {
+                s_inventory.Decks.RemoveAll(d => d.Id == deck.Id);
+                s_inventory.Decks.Add(deck);
+            }
+            s_inventory.ClaimableRewards.AddRange(items.ClaimableRewards);
+            s_inventory.FavoriteDecks.AddRange(items.FavoriteDecks);
+            s_inventory.EditGuildTokenIds.AddRange(items.EditGuildTokenIds);
+
+            ApplicationContextProxy.UserProfile.UpdateInfoCollection(s_inventory);
             ApplicationContextProxy.UserProfile.RebuildModels();
         }
 
@@ -95,24 +117,9 @@ namespace PRIDEREN.Service
             }
         }
 
-        /// <summary>
-        /// One item (a planeswalker after a fight) replaces its entry in the last inventory the
-        /// server sent.
-        /// </summary>
         public static void UpdateInventory(ServerItem item)
         {
-            InfoItems changed = NetworkSerializationUtilities.ConvertServerItemsToInfoItems(new List<ServerItem>() { item });
-            foreach (PlaneswalkerInfo planeswalker in changed.Planeswalkers)
-            {
-                s_inventory.Planeswalkers.RemoveAll(p => p.Id == planeswalker.Id);
-                s_inventory.Planeswalkers.Add(planeswalker);
-            }
-            foreach (CardInfo card in changed.Cards)
-            {
-                s_inventory.Cards.RemoveAll(c => c.Id == card.Id);
-                s_inventory.Cards.Add(card);
-            }
-            UpdateInventory(s_inventory);
+            UpdateInventory(new List<ServerItem>() { item });
         }
 
         #endregion
@@ -196,10 +203,11 @@ namespace PRIDEREN.Service
         {
             return Wait(ApplicationContextProxy.Backend.UpdateDeck(int.Parse(planeswalker.Id), deck.Info), (payload) =>
             {
-                s_inventory.Decks.RemoveAll(d => d.Id == payload.Deck.Id || d.Id == deck.Info.Id);
-                s_inventory.Decks.Add(payload.Deck);
+                s_inventory.Decks.RemoveAll(d => d.Id == deck.Info.Id);
                 deck.Info.Id = payload.Deck.Id;
-                UpdateInventory(s_inventory);
+                InfoItems saved = new InfoItems();
+                saved.Decks.Add(payload.Deck);
+                UpdateInventory(saved);
             });
         }
 

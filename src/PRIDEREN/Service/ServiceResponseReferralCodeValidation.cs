@@ -2,26 +2,52 @@ using System.Collections.Generic;
 
 namespace PRIDEREN.Service {
 	/// <summary>
-	/// Whether a referral code is valid.
+	/// A referral code accepted: who referred the player and the rewards added.
 	/// </summary>
 	[System.Serializable]
 	public class ServiceResponseReferralCodeValidation : Thrift.Protocol.TBase, Thrift.Protocol.TAbstractBase {
-		private bool _valid;
+		private string _referrerId;
+
+		private string _primaryReferrerId;
+
+		private List<ServerItem> _addedRewards;
 
 		public PRIDEREN.Service.ServiceResponseReferralCodeValidation.Isset __isset;
 
 		[System.Serializable]
 		public struct Isset {
-			public bool valid;
+			public bool referrerId;
+			public bool primaryReferrerId;
+			public bool addedRewards;
 		}
 
-		public bool Valid {
+		public string ReferrerId {
 			get {
-				return _valid;
+				return _referrerId;
 			}
 			set {
-				__isset.valid = true;
-				_valid = value;
+				__isset.referrerId = true;
+				_referrerId = value;
+			}
+		}
+
+		public string PrimaryReferrerId {
+			get {
+				return _primaryReferrerId;
+			}
+			set {
+				__isset.primaryReferrerId = true;
+				_primaryReferrerId = value;
+			}
+		}
+
+		public List<ServerItem> AddedRewards {
+			get {
+				return _addedRewards;
+			}
+			set {
+				__isset.addedRewards = true;
+				_addedRewards = value;
 			}
 		}
 
@@ -37,8 +63,30 @@ namespace PRIDEREN.Service {
 				}
 				switch (field.ID) {
 				case 1:
-					if (field.Type == Thrift.Protocol.TType.Bool) {
-						Valid = iprot.ReadBool();
+					if (field.Type == Thrift.Protocol.TType.String) {
+						ReferrerId = iprot.ReadString();
+					} else {
+						Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
+				case 2:
+					if (field.Type == Thrift.Protocol.TType.String) {
+						PrimaryReferrerId = iprot.ReadString();
+					} else {
+						Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
+				case 3:
+					if (field.Type == Thrift.Protocol.TType.List) {
+						AddedRewards = new List<ServerItem>();
+						Thrift.Protocol.TList _list202 = iprot.ReadListBegin();
+						for (int _i202 = 0; _i202 < _list202.Count; ++_i202) {
+							ServerItem _elem202;
+							_elem202 = new ServerItem();
+							_elem202.Read(iprot);
+							AddedRewards.Add(_elem202);
+						}
+						iprot.ReadListEnd();
 					} else {
 						Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
 					}
@@ -56,12 +104,32 @@ namespace PRIDEREN.Service {
 			Thrift.Protocol.TStruct struc = new Thrift.Protocol.TStruct("ServiceResponseReferralCodeValidation");
 			oprot.WriteStructBegin(struc);
 			Thrift.Protocol.TField field = new Thrift.Protocol.TField();
-			if (__isset.valid || forceIsSet) {
-				field.Name = "valid";
-				field.Type = Thrift.Protocol.TType.Bool;
+			if (ReferrerId != null && __isset.referrerId || forceIsSet) {
+				field.Name = "referrerId";
+				field.Type = Thrift.Protocol.TType.String;
 				field.ID = 1;
 				oprot.WriteFieldBegin(field);
-				oprot.WriteBool(Valid);
+				oprot.WriteString(ReferrerId);
+				oprot.WriteFieldEnd();
+			}
+			if (PrimaryReferrerId != null && __isset.primaryReferrerId || forceIsSet) {
+				field.Name = "primaryReferrerId";
+				field.Type = Thrift.Protocol.TType.String;
+				field.ID = 2;
+				oprot.WriteFieldBegin(field);
+				oprot.WriteString(PrimaryReferrerId);
+				oprot.WriteFieldEnd();
+			}
+			if (AddedRewards != null && __isset.addedRewards || forceIsSet) {
+				field.Name = "addedRewards";
+				field.Type = Thrift.Protocol.TType.List;
+				field.ID = 3;
+				oprot.WriteFieldBegin(field);
+				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, AddedRewards.Count));
+				foreach (ServerItem _iter202 in AddedRewards) {
+					_iter202.Write(oprot);
+				}
+				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();
 			}
 			oprot.WriteFieldStop();
@@ -71,13 +139,29 @@ namespace PRIDEREN.Service {
 		public override string ToString() {
 			var sb = new System.Text.StringBuilder("ServiceResponseReferralCodeValidation(");
 			bool firstPass = true;
-			if (__isset.valid) {
+			if (ReferrerId != null && __isset.referrerId) {
 				if (!firstPass) {
 					sb.Append(", ");
 				}
 				firstPass = false;
-				sb.Append("Valid: ");
-				sb.Append(Valid);
+				sb.Append("ReferrerId: ");
+				sb.Append(ReferrerId);
+			}
+			if (PrimaryReferrerId != null && __isset.primaryReferrerId) {
+				if (!firstPass) {
+					sb.Append(", ");
+				}
+				firstPass = false;
+				sb.Append("PrimaryReferrerId: ");
+				sb.Append(PrimaryReferrerId);
+			}
+			if (AddedRewards != null && __isset.addedRewards) {
+				if (!firstPass) {
+					sb.Append(", ");
+				}
+				firstPass = false;
+				sb.Append("AddedRewards: ");
+				sb.Append(AddedRewards);
 			}
 			sb.Append(")");
 			return sb.ToString();
