@@ -167,7 +167,12 @@ namespace GameServer
 			On("PUT", @"v1/qa/currency", (c, m) => { ServiceAddCurrency request = c.Body<ServiceAddCurrency>(); world.Add(Me(c), request.Currency, request.Operation); return Empty(); });
 			On("PUT", @"v1/qa/unlockAllCards", (c, m) => { Player p = Me(c); foreach (GameData.CardEntry card in data.Cards) { if (p.Cards.ContainsKey(card.Id) == false) world.AddCard(p, card.Id); } return Empty(); });
 			On("PUT", @"v1/player/level_up/(.*)", (c, m) => { Player p = Me(c); p.Level = p.Level + 1; return world.Context(p); });
-			On("GET", @"v1/messages/users", (c, m) => { Me(c); return new MessageResponse() { Messages = new List<string>() }; });
+			On("GET", @"v1/messages/users", (c, m) =>
+			{
+				Me(c);
+				ActivityLogResponse log = new ActivityLogResponse() { Entries = new List<Entity>(), EntriesData = new List<ActivityLogEntryData>(), Messages = new List<ActivityLogMessageData>(), Results = new List<ActivityLogResultData>(), Pack = new ActivityLogCustomPackData(), Dates = new List<ActivityLogDateData>() };
+				return new MessageResponse() { Messages = new List<Message>(), ActivityLog = log };
+			});
 			On("GET", @"v1/customevents/(\d+)/(.*)", (c, m) => { Me(c); return new ServiceResponseGetCustomEvent(); });
 
 			// Decks and planeswalkers

@@ -39,12 +39,12 @@ namespace PRIDEREN.Guilds {
 				case 1:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						Logs = new List<PRIDEREN.Guilds.LogEntry>();
-						Thrift.Protocol.TList _list234 = iprot.ReadListBegin();
-						for (int _i234 = 0; _i234 < _list234.Count; ++_i234) {
-							PRIDEREN.Guilds.LogEntry _elem234;
-							_elem234 = new PRIDEREN.Guilds.LogEntry();
-							_elem234.Read(iprot);
-							Logs.Add(_elem234);
+						Thrift.Protocol.TList _list249 = iprot.ReadListBegin();
+						for (int _i249 = 0; _i249 < _list249.Count; ++_i249) {
+							PRIDEREN.Guilds.LogEntry _elem249;
+							_elem249 = new PRIDEREN.Guilds.LogEntry();
+							_elem249.Read(iprot);
+							Logs.Add(_elem249);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -70,8 +70,8 @@ namespace PRIDEREN.Guilds {
 				field.ID = 1;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, Logs.Count));
-				foreach (PRIDEREN.Guilds.LogEntry _iter234 in Logs) {
-					_iter234.Write(oprot);
+				foreach (PRIDEREN.Guilds.LogEntry _iter249 in Logs) {
+					_iter249.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();

@@ -158,12 +158,12 @@ namespace PRIDEREN.Guilds {
 				case 5:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						Members = new List<PRIDEREN.Guilds.GuildMember>();
-						Thrift.Protocol.TList _list215 = iprot.ReadListBegin();
-						for (int _i215 = 0; _i215 < _list215.Count; ++_i215) {
-							PRIDEREN.Guilds.GuildMember _elem215;
-							_elem215 = new PRIDEREN.Guilds.GuildMember();
-							_elem215.Read(iprot);
-							Members.Add(_elem215);
+						Thrift.Protocol.TList _list230 = iprot.ReadListBegin();
+						for (int _i230 = 0; _i230 < _list230.Count; ++_i230) {
+							PRIDEREN.Guilds.GuildMember _elem230;
+							_elem230 = new PRIDEREN.Guilds.GuildMember();
+							_elem230.Read(iprot);
+							Members.Add(_elem230);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -242,8 +242,8 @@ namespace PRIDEREN.Guilds {
 				field.ID = 5;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, Members.Count));
-				foreach (PRIDEREN.Guilds.GuildMember _iter215 in Members) {
-					_iter215.Write(oprot);
+				foreach (PRIDEREN.Guilds.GuildMember _iter230 in Members) {
+					_iter230.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();

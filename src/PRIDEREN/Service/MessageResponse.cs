@@ -2,26 +2,39 @@ using System.Collections.Generic;
 
 namespace PRIDEREN.Service {
 	/// <summary>
-	/// The player's messages.
+	/// The player's messages and the activity log built from them.
 	/// </summary>
 	[System.Serializable]
 	public class MessageResponse : Thrift.Protocol.TBase, Thrift.Protocol.TAbstractBase {
-		private List<string> _messages;
+		private List<Message> _messages;
+
+		private ActivityLogResponse _activityLog;
 
 		public PRIDEREN.Service.MessageResponse.Isset __isset;
 
 		[System.Serializable]
 		public struct Isset {
 			public bool messages;
+			public bool activityLog;
 		}
 
-		public List<string> Messages {
+		public List<Message> Messages {
 			get {
 				return _messages;
 			}
 			set {
 				__isset.messages = true;
 				_messages = value;
+			}
+		}
+
+		public ActivityLogResponse ActivityLog {
+			get {
+				return _activityLog;
+			}
+			set {
+				__isset.activityLog = true;
+				_activityLog = value;
 			}
 		}
 
@@ -38,14 +51,23 @@ namespace PRIDEREN.Service {
 				switch (field.ID) {
 				case 1:
 					if (field.Type == Thrift.Protocol.TType.List) {
-						Messages = new List<string>();
-						Thrift.Protocol.TList _list205 = iprot.ReadListBegin();
-						for (int _i205 = 0; _i205 < _list205.Count; ++_i205) {
-							string _elem205;
-							_elem205 = iprot.ReadString();
-							Messages.Add(_elem205);
+						Messages = new List<Message>();
+						Thrift.Protocol.TList _list219 = iprot.ReadListBegin();
+						for (int _i219 = 0; _i219 < _list219.Count; ++_i219) {
+							Message _elem219;
+							_elem219 = new Message();
+							_elem219.Read(iprot);
+							Messages.Add(_elem219);
 						}
 						iprot.ReadListEnd();
+					} else {
+						Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
+				case 2:
+					if (field.Type == Thrift.Protocol.TType.Struct) {
+						ActivityLog = new ActivityLogResponse();
+						ActivityLog.Read(iprot);
 					} else {
 						Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
 					}
@@ -68,11 +90,19 @@ namespace PRIDEREN.Service {
 				field.Type = Thrift.Protocol.TType.List;
 				field.ID = 1;
 				oprot.WriteFieldBegin(field);
-				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.String, Messages.Count));
-				foreach (string _iter205 in Messages) {
-					oprot.WriteString(_iter205);
+				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, Messages.Count));
+				foreach (Message _iter219 in Messages) {
+					_iter219.Write(oprot);
 				}
 				oprot.WriteListEnd();
+				oprot.WriteFieldEnd();
+			}
+			if (ActivityLog != null && __isset.activityLog || forceIsSet) {
+				field.Name = "activityLog";
+				field.Type = Thrift.Protocol.TType.Struct;
+				field.ID = 2;
+				oprot.WriteFieldBegin(field);
+				ActivityLog.Write(oprot);
 				oprot.WriteFieldEnd();
 			}
 			oprot.WriteFieldStop();
@@ -89,6 +119,14 @@ namespace PRIDEREN.Service {
 				firstPass = false;
 				sb.Append("Messages: ");
 				sb.Append(Messages);
+			}
+			if (ActivityLog != null && __isset.activityLog) {
+				if (!firstPass) {
+					sb.Append(", ");
+				}
+				firstPass = false;
+				sb.Append("ActivityLog: ");
+				sb.Append(ActivityLog);
 			}
 			sb.Append(")");
 			return sb.ToString();

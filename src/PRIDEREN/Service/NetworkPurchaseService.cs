@@ -10,7 +10,6 @@ using Lorrorio.IAP;
 using Lorrorio.Localization;
 using Lorrorio.Unity.BuildTools;
 using Magic.Backend;
-using Magic.Common.Infrastructure;
 using PRIDEREN.Data;
 using PRIDEREN.Model;
 using PRIDEREN.Utilities;

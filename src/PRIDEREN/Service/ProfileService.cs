@@ -253,9 +253,30 @@ namespace PRIDEREN.Service
             return Wait(ApplicationContextProxy.Backend.ClaimGiftReward(messageId), (payload) => ApplyContext(payload.Context));
         }
 
+        /// <summary>
+        /// The player's messages go to the user profile; the payload is the activity log built
+        /// from them.
+        /// </summary>
         public static IEnumerator<IServiceRequestStatus> GetMessages()
         {
-            return Wait(ApplicationContextProxy.Backend.GetMessages(), null);
+            ServiceRequestStatus status = ServiceRequestStatus.Active;
+            Backend.ServerPromise<MessageResponse> promise = ApplicationContextProxy.Backend.GetMessages();
+            promise.AddFulfilled((payload) =>
+            {
+                ApplicationContextProxy.UserProfile.UpdateSetMessages(payload.Messages ?? new List<Message>());
+                status = ServiceRequestStatus.CreateSuccess(payload.ActivityLog);
+            });
+            promise.AddFailed((reason) =>
+            {
+                Debug.LogError(reason);
+                status = ServiceRequestStatus.CreateError(reason);
+            });
+
+            while (status.IsActive)
+            {
+                yield return status;
+            }
+            yield return status;
         }
 
         public static IEnumerator<IServiceRequestStatus> DeleteMessage(string messageId)
