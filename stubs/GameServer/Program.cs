@@ -33,26 +33,52 @@ namespace GameServer
 				if (args[i] == "--data") data = args[i + 1];
 			}
 
-			Routes routes = new Routes(new World(GameData.Load(data)));
+			HttpListener listener = Start(port, data);
+			Console.WriteLine("GameServer listening on http://127.0.0.1:" + port + "/");
+			Console.Out.Flush();
+			while (listener.IsListening)
+			{
+				System.Threading.Thread.Sleep(200);
+			}
+			return 0;
+		}
+
+		/// <summary>
+		/// Starts serving on 127.0.0.1 at the port, with the data set at dataPath, on a background
+		/// thread; Stop on the listener ends it.
+		/// </summary>
+		public static HttpListener Start(string port, string dataPath)
+		{
+			Routes routes = new Routes(new World(GameData.Load(dataPath)));
 			HttpListener listener = new HttpListener();
 			listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 			listener.Start();
-			Console.WriteLine("GameServer listening on http://127.0.0.1:" + port + "/");
-			Console.Out.Flush();
-
-			while (listener.IsListening)
+			System.Threading.Thread loop = new System.Threading.Thread(() =>
 			{
-				HttpListenerContext context = listener.GetContext();
-				try
+				while (listener.IsListening)
 				{
-					Serve(routes, context);
+					HttpListenerContext context;
+					try
+					{
+						context = listener.GetContext();
+					}
+					catch (Exception)
+					{
+						break;
+					}
+					try
+					{
+						Serve(routes, context);
+					}
+					catch (Exception e)
+					{
+						Console.WriteLine("GameServer: " + e);
+					}
 				}
-				catch (Exception e)
-				{
-					Console.WriteLine("GameServer: " + e);
-				}
-			}
-			return 0;
+			});
+			loop.IsBackground = true;
+			loop.Start();
+			return listener;
 		}
 
 		static void Serve(Routes routes, HttpListenerContext context)
