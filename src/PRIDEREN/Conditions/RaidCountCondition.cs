@@ -9,7 +9,7 @@ namespace PRIDEREN.Conditions
     /// Only SourceType.This is handled: the source controller's raids in the previous turn against
     /// Count. Anything else logs a warning and is false.
     /// </summary>
-    [ConditionResolver(ConditionType.RaidCount)]
+    [ConditionResolver(Data.ConditionType.RaidCount)]
     public class RaidCountCondition : ConditionBase
     {
         public override bool Check(AbilityEventData pAbilityEventData, Data.ConditionData conditionData)

@@ -8,7 +8,6 @@ using PRIDEREN.Model;
 using PRIDEREN.Service;
 using PRIDEREN.Utilities;
 using PRIDEREN.View;
-using Rewards.View;
 using System;
 using System.Collections;
 using System.Collections.Generic;
