@@ -1,6 +1,5 @@
 using System;
 using Lorrorio.Core;
-using MTGPQ.Logic;
 using UnityEngine;
 
 namespace PRIDEREN.AI

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using PRIDEREN.Abilities;
 using PRIDEREN.Controller;
 using PRIDEREN.Data;
-using MTGPQ.Loaders;
 using PRIDEREN.Model;
 using UnityEngine;
 

@@ -4,17 +4,13 @@ using PRIDEREN.Controller;
 using PRIDEREN.View;
 using PRIDEREN.Model;
 using PRIDEREN.Data;
-using MTGPQ.Views;
 using Lorrorio.Core;
 using PRIDEREN.Service;
-using MTGPQ.API;
 using System.Collections.Generic;
 using PRIDEREN.Effects;
-using MTGPQ.Animation;
 using PRIDEREN.UI;
 using PRIDEREN.Abilities;
 using System;
-using MTGPQ.Statistics;
 using Newtonsoft.Json;
 
 namespace PRIDEREN.Actions

@@ -2,12 +2,10 @@ using System.Collections;
 using System.Collections.Generic;
 using Lorrorio.Core;
 using PRIDEREN.Abilities;
-using MTGPQ.API;
 using PRIDEREN.Data;
 using PRIDEREN.Model;
 using PRIDEREN.Service;
 using PRIDEREN.View;
-using MTGPQ.Views;
 using UnityEngine;
 
 namespace PRIDEREN.Actions

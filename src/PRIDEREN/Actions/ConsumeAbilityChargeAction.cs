@@ -3,7 +3,6 @@ using PRIDEREN.Controller;
 using PRIDEREN.Data;
 using PRIDEREN.Model;
 using PRIDEREN.View;
-using MTGPQ.Views;
 
 namespace PRIDEREN.Actions
 {

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using MTGPQ.Animation;
 using PRIDEREN.Data;
 
 namespace PRIDEREN.Actions

@@ -2,8 +2,6 @@ using Lorrorio.Core;
 using Lorrorio.Data.Model;
 using Lorrorio.UI;
 using PRIDEREN.AI;
-using MTGPQ.Core;
-using MTGPQ.Core.UGUI;
 using PRIDEREN.Data;
 using PRIDEREN.Events;
 using PRIDEREN.Model;

@@ -1,7 +1,6 @@
 using PRIDEREN.Effects;
 using PRIDEREN.LoopPrevention;
 using PRIDEREN.Model;
-using MTGPQ.ModelView;
 using PRIDEREN.Utilities;
 using TMPro;
 using UnityEngine;

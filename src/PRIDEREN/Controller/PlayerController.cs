@@ -9,13 +9,9 @@ using Lorrorio.Localization;
 
 using PRIDEREN.Abilities;
 using PRIDEREN.Actions;
-using MTGPQ.Application;
-using MTGPQ.Application.Online;
-using MTGPQ.Challenges;
 using PRIDEREN.Conditions;
 using PRIDEREN.Data;
 using PRIDEREN.Effects;
-using MTGPQ.Handler;
 using PRIDEREN.Model;
 using PRIDEREN.Selectors;
 using PRIDEREN.View;

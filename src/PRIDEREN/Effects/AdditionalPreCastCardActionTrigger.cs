@@ -9,7 +9,6 @@ using PRIDEREN.Controller;
 using Lorrorio.Core;
 using PRIDEREN.Utilities;
 using PRIDEREN.View;
-using MTGPQ.Contexts;
 
 namespace PRIDEREN.Effects
 {

@@ -7,7 +7,6 @@ using PRIDEREN.Model;
 using PRIDEREN.View;
 using PRIDEREN.Events;
 using UnityEngine;
-using MTGPQ.Contexts;
 using PRIDEREN.Controller;
 
 namespace PRIDEREN.Effects

@@ -5,7 +5,6 @@ using PRIDEREN.Data;
 using PRIDEREN.Utilities;
 using PRIDEREN.Model;
 using PRIDEREN.Controller;
-using MTGPQ.Visuals;
 
 namespace PRIDEREN.Effects
 {

@@ -5,9 +5,7 @@ using PRIDEREN.Data;
 using PRIDEREN.Utilities;
 using PRIDEREN.Model;
 using UnityEngine;
-using MTGPQ.Resource.Config;
 using PRIDEREN.Controller;
-using MTGPQ.Visuals;
 
 namespace PRIDEREN.Effects
 {

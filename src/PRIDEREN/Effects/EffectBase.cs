@@ -6,7 +6,6 @@ using PRIDEREN.Data;
 using PRIDEREN.Model;
 using PRIDEREN.Utilities;
 using UnityEngine;
-using MTGPQ.Visuals;
 
 namespace PRIDEREN.Effects
 {

@@ -7,7 +7,6 @@ using PRIDEREN.Context;
 using PRIDEREN.Model;
 using PRIDEREN.View;
 using PRIDEREN.Data;
-using MTGPQ.Animation;
 using PRIDEREN.Abilities;
 using Lorrorio.Core;
 using Lorrorio.Core.Extensions;

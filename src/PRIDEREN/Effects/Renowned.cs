@@ -1,6 +1,5 @@
 using UnityEngine;
 using PRIDEREN.Controller;
-using MTGPQ.Med;
 using PRIDEREN.Data;
 using PRIDEREN.Model;
 using PRIDEREN.View;

@@ -1,7 +1,6 @@
 using System.Collections;
 using PRIDEREN.Controller;
 using PRIDEREN.Data;
-using MTGPQ.Med;
 using PRIDEREN.Model;
 using PRIDEREN.View;
 using UnityEngine;

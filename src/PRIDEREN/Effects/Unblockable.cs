@@ -1,6 +1,5 @@
 using UnityEngine;
 using PRIDEREN.Controller;
-using MTGPQ.Med;
 using PRIDEREN.Data;
 using PRIDEREN.View;
 using PRIDEREN.Model;

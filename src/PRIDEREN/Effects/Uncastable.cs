@@ -1,6 +1,5 @@
 using PRIDEREN.Controller;
 using PRIDEREN.Data;
-using MTGPQ.Med;
 using Newtonsoft.Json;
 using UnityEngine;
 
