@@ -15,6 +15,7 @@ namespace UnityEngine
         public override string name { get { return m_GameObject == null ? base.name : m_GameObject.name; } set { if (m_GameObject == null) base.name = value; else m_GameObject.name = value; } }
         public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
         public bool CompareTag(string t) { return m_GameObject.CompareTag(t); }
+        public void SendMessage(string methodName, SendMessageOptions options) { m_GameObject.SendMessage(methodName, options); }
 
         public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
@@ -31,12 +32,5 @@ namespace UnityEngine
         public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
         public T[] GetComponentsInParent<T>(bool includeInactive) { return m_GameObject.GetComponentsInParent<T>(includeInactive); }
 
-        // Calls the named method on every component of this object that has it.
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            bool found = false;
-            foreach (Component c in m_GameObject.m_Components.ToArray()) if (!c.m_Destroyed && EngineLoop.CallByName(c, methodName)) found = true;
-            if (!found && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
     }
 }

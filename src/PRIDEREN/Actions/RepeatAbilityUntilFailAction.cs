@@ -8,7 +8,6 @@ using PRIDEREN.Data;
 using PRIDEREN.LoopPrevention;
 using PRIDEREN.Model;
 using Newtonsoft.Json;
-using UnityEngine.Assertions;
 
 namespace PRIDEREN.Actions
 {

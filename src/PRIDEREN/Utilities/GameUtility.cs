@@ -17,7 +17,6 @@ using Solmevio.Utils;
 using PathologicalGames;
 using UnityEngine;
 using Lorrorio.UI;
-using UnityEngine.Assertions;
 using UnityEngine.SceneManagement;
 using MTGPQ.Presentation;
 using Object = UnityEngine.Object;
