@@ -1,0 +1,10 @@
+using System;
+using PRIDEREN.Data;
+
+namespace PRIDEREN.View
+{
+	[Serializable]
+	public class ToggleRarityObjects : ToggleObjects<Rarity>
+	{
+	}
+}
