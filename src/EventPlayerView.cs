@@ -136,7 +136,7 @@ public class EventPlayerView : MonoBehaviour
 			PRIDEREN.Data.SeriesType series = planeswalker.Data.Series;
 			// Tries the "_alpha" variant of the art first. OnAlphaImageLoaded falls back to the
 			// plain art id if that one is missing.
-			_artRequest = new ArtManager.Texture2DRequest(artId + "_alpha", ArtManager.GetPlaneswalkerArtPath(series, artId + "_alpha"), waitForPortrait: false, delegate(Texture2D sprite)
+			_artRequest = new ArtManager.Texture2DRequest(artId + "_alpha", ArtManager.GetPlaneswalkerArtPath(series, artId + "_alpha"), loadMissing: false, delegate(Texture2D sprite)
 			{
 				OnAlphaImageLoaded(sprite, artId, series);
 			});
@@ -199,7 +199,7 @@ public class EventPlayerView : MonoBehaviour
 		}
 		if (texture == null)
 		{
-			_artRequest = new ArtManager.Texture2DRequest(artId, ArtManager.GetPlaneswalkerArtPath(series, artId), waitForPortrait: false, OnImageLoaded);
+			_artRequest = new ArtManager.Texture2DRequest(artId, ArtManager.GetPlaneswalkerArtPath(series, artId), loadMissing: false, OnImageLoaded);
 			return;
 		}
 		_unknownPlaneswalkerImage.gameObject.SetActive(value: false);

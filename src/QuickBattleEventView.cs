@@ -1,5 +1,5 @@
 using PRIDEREN;
-using MTGPQ.ArtManager;
+using Texture2DRequest = PRIDEREN.ArtManager.Texture2DRequest;
 using PRIDEREN.Model;
 using TMPro;
 using UnityEngine;

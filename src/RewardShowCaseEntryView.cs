@@ -1,4 +1,3 @@
-using MTGPQ.ArtManager;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,5 @@
-using MTGPQ.ArtManager;
+using PRIDEREN;
+using Texture2DRequest = PRIDEREN.ArtManager.Texture2DRequest;
 using PRIDEREN.Data;
 using TMPro;
 using UnityEngine;

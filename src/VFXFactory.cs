@@ -7,7 +7,6 @@ using PRIDEREN.Context;
 using PRIDEREN.Data;
 using PRIDEREN.Model;
 using System.Linq;
-using PRIDEREN.UI.Interfaces;
 using PathologicalGames;
 using PRIDEREN;
 using PRIDEREN.Controller;

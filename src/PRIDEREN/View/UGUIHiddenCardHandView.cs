@@ -1,6 +1,7 @@
 using System.Collections;
 
 using PRIDEREN.Model;
+using PRIDEREN.Service;
 
 using Lorrorio.Core;
 using Lorrorio.Tween;

@@ -5,7 +5,6 @@ using Lorrorio.Data;
 using Lorrorio.Localization;
 using Lorrorio.Tween;
 using Lorrorio.UI;
-using MTGDice;
 using PRIDEREN.Data;
 using PRIDEREN.Events;
 using PRIDEREN.Model;

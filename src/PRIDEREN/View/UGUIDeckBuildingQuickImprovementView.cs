@@ -1,0 +1,20 @@
+using UnityEngine;
+
+namespace PRIDEREN.View
+{
+	/// <summary>
+	/// The deck builder's quick-improvement panel.
+	/// </summary>
+	public class UGUIDeckBuildingQuickImprovementView : MonoBehaviour
+	{
+		public void Show()
+		{
+			gameObject.SetActive(true);
+		}
+
+		public void Hide()
+		{
+			gameObject.SetActive(false);
+		}
+	}
+}
