@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Events.UnityEventBase (not the engine): the listeners of an event, called in the order added.
+// Stand-in for Unity's UnityEngine.Events.UnityEventBase (not the engine): the listeners of an event, called in the order added, after the calls set up in the inspector.
 using System;
 using System.Collections.Generic;
 namespace UnityEngine.Events
@@ -7,6 +7,9 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         [NonSerialized] readonly List<Delegate> m_Listeners = new List<Delegate>();
+        // The calls the inspector set up, made before the listeners added in code.
+        [SerializeField] List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+        internal void InvokePersistent() { foreach (PersistentCall c in m_PersistentCalls.ToArray()) c.Invoke(); }
         internal void Add(Delegate d) { if (d != null) m_Listeners.Add(d); }
         internal void Remove(Delegate d) { int i = m_Listeners.LastIndexOf(d); if (i >= 0) m_Listeners.RemoveAt(i); }
         public void RemoveAllListeners() { m_Listeners.Clear(); }
