@@ -76,6 +76,11 @@ namespace PathologicalGames
 			return Spawn(prefab.transform, pos, rot, null);
 		}
 
+		public Transform Spawn(GameObject prefab, Transform parent)
+		{
+			return Spawn(prefab.transform, Vector3.zero, Quaternion.identity, parent);
+		}
+
 		public Transform Spawn(GameObject prefab)
 		{
 			return Spawn(prefab.transform);
