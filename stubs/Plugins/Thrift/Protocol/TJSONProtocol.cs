@@ -224,7 +224,8 @@ namespace Thrift.Protocol
 		public override void WriteBinary(byte[] b)
 		{
 			context.Write();
-			WriteRaw("\"" + Convert.ToBase64String(b) + "\"");
+			// Base64 without padding, as Thrift writes it.
+			WriteRaw("\"" + Convert.ToBase64String(b).TrimEnd('=') + "\"");
 		}
 
 		// Reading
@@ -427,7 +428,8 @@ namespace Thrift.Protocol
 
 		public override byte[] ReadBinary()
 		{
-			return Convert.FromBase64String(Encoding.ASCII.GetString(ReadJSONString(false)));
+			string base64 = Encoding.ASCII.GetString(ReadJSONString(false)).TrimEnd('=');
+			return Convert.FromBase64String(base64.PadRight(base64.Length + (4 - base64.Length % 4) % 4, '='));
 		}
 
 		// The separators between values: none at the top, commas in a list, and colon/comma by turns in an object.

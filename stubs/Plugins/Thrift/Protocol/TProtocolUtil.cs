@@ -13,7 +13,8 @@ namespace Thrift.Protocol
 				case TType.I32: prot.ReadI32(); break;
 				case TType.I64: prot.ReadI64(); break;
 				case TType.Double: prot.ReadDouble(); break;
-				case TType.String: prot.ReadBinary(); break;
+				// Read as a string: in JSON a skipped string need not be base64.
+				case TType.String: prot.ReadString(); break;
 				case TType.Struct:
 					prot.ReadStructBegin();
 					while (true)
