@@ -177,5 +177,29 @@ namespace Game.Tests
             service.QueryInventory(new[] { "gems_100" }, (s, products, purchases) => status = s);
             Assert.Equal(ResultStatus.Failure, status);
         }
+
+        // Fields a reader does not know, or knows with another type, are skipped whole (a nested struct with its
+        // strings included) and the reader goes on to the end of the struct.
+        [Fact]
+        public void ThriftReaderSkipsFieldsItDoesNotKnow()
+        {
+            var entry = new GuildMemberLeaderboard { Member = new GuildMember { Id = 1, Name = "a b" }, Rank = 2, Score = 3 };
+            string path = Path.Combine(Path.GetTempPath(), "sdktests-" + System.Guid.NewGuid() + ".json");
+            try
+            {
+                ThriftHelper.SaveAsJSONTo(path, entry);
+                byte[] bytes = File.ReadAllBytes(path);
+                var other = ThriftHelper.DeserializeFromByteArray<TutorialInfo, Thrift.Protocol.TJSONProtocol>(bytes);
+                Assert.False(other.__isset.tutorialFailureCount);
+                Assert.False(other.__isset.alreadyStartedTutorials);
+                Assert.False(other.__isset.completedNissaTrials);
+                var binary = new TutorialInfo().FromByteArray(entry.ToByteArray());
+                Assert.False(binary.__isset.tutorialFailureCount);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
     }
 }
