@@ -54,5 +54,10 @@ namespace BestHTTP
 			}
 			return this;
 		}
+
+		// Send has already answered by the time anyone can abort: nothing is left to abort.
+		public void Abort()
+		{
+		}
 	}
 }
