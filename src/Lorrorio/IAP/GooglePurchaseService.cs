@@ -5,6 +5,7 @@ using System.Collections.Generic;
 
 using Lorrorio.Unity.BuildTools;
 using Lorrorio.GST;
+using Solmevio.Utils;
 
 namespace Lorrorio.IAP
 {

@@ -547,7 +547,7 @@ namespace Lorrorio.Tween
 				}
 				else
 				{
-				v = ease (0f, 1f, time, data.duration);
+				v = ease (time / data.duration);
 				}
 				target.localPosition = MotionCurve (data.motionCurve, FromVector3, ToVector3, data.amplitude, v);
 				yield return 0;

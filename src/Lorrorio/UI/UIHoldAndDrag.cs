@@ -5,6 +5,7 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using System;
 using Lorrorio.Core.Extensions;
+using GALROTEC.Flow.TransformExtensions;
 
 namespace Lorrorio.UI
 {

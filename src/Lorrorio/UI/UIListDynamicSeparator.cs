@@ -1,4 +1,5 @@
 using Lorrorio.Core.Extensions;
+using GALROTEC.Flow.GameObjectExtensions;
 using Lorrorio.Tween;
 using UnityEngine;
 using UnityEngine.UI;

@@ -39,16 +39,11 @@ namespace Lorrorio.Unity.Debugger
         }
 
         /// <summary>
-        /// Drags the scroll view with the pointer while it is pressed inside the window.
+        /// Notes whether the pointer is dragging the scroll view inside the window.
         /// </summary>
         protected void ViewScroll()
         {
-            var current = Event.current;
-            _scrolling = current.type == EventType.MouseDrag && _windowRect.Contains(DebuggerSharedGUI.MousePosition);
-            if (_scrolling)
-            {
-                _scroll.y -= current.delta.y;
-            }
+            _scrolling = Event.current.type == EventType.MouseDrag && _windowRect.Contains(DebuggerSharedGUI.MousePosition);
         }
     }
 }
