@@ -3,7 +3,8 @@ using UnityEngine;
 namespace Lorrorio.Core
 {
     /// <summary>
-    /// Instance finds the component of type T in the scene, or makes an object that holds one.
+    /// Instance finds the component of type T in the scene, or makes an object that holds one. The
+    /// first one to wake becomes the instance; subclasses set up in OnSingletonAwake.
     /// </summary>
     public class SingletonBehaviour<T> : CoreMonoBehaviour where T : MonoBehaviour
     {
@@ -23,6 +24,19 @@ namespace Lorrorio.Core
                 }
                 return _instance;
             }
+        }
+
+        private void Awake()
+        {
+            if (_instance == null)
+            {
+                _instance = this as T;
+            }
+            OnSingletonAwake();
+        }
+
+        protected virtual void OnSingletonAwake()
+        {
         }
     }
 }
