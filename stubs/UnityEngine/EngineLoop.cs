@@ -12,7 +12,8 @@ namespace UnityEngine
         public static float FrameStep = 1f / 30f;
         // Application.dataPath and Application.persistentDataPath (PlayerPrefs live there).
         public static string DataFolder = System.IO.Directory.GetCurrentDirectory();
-        public static string PersistentFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "unity-standin");
+        // Unless the start sets it: a folder of this run, so each run starts with no saved prefs.
+        public static string PersistentFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "unity-standin-" + System.Environment.ProcessId);
         // Set by Application.Quit; the start stops running frames.
         public static bool QuitRequested { get; private set; }
 
@@ -265,7 +266,12 @@ namespace UnityEngine
             var map = new Dictionary<object, object>();
             var pairs = new List<KeyValuePair<Component, Component>>();
             GameObject root = CloneTree(src, map, pairs);
-            foreach (var p in pairs) FieldCopier.CopySerialized(p.Key, p.Value, map);
+            foreach (var p in pairs)
+            {
+                if (p.Key is ISerializationCallbackReceiver) ((ISerializationCallbackReceiver)p.Key).OnBeforeSerialize();
+                FieldCopier.CopySerialized(p.Key, p.Value, map);
+                if (p.Value is ISerializationCallbackReceiver) ((ISerializationCallbackReceiver)p.Value).OnAfterDeserialize();
+            }
             root.name = src.name + "(Clone)";
             if (parent != null) root.transform.SetParent(parent, worldPositionStays);
             if (hasPose) { root.transform.position = position; root.transform.rotation = rotation; }
