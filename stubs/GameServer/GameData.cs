@@ -23,6 +23,7 @@ namespace GameServer
 		public string MinimumClientVersion;
 		public string DataVersion;
 		public int OverrideDataVersion;
+		public Newtonsoft.Json.Linq.JObject KillSwitch;
 		public StartData Start;
 		public List<CardEntry> Cards;
 		public List<PlaneswalkerEntry> Planeswalkers;

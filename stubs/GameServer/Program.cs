@@ -98,9 +98,17 @@ namespace GameServer
 			try
 			{
 				Call call = new Call(request.HttpMethod, request.Url, request.Headers["Authorization"], body, json);
-				TBase result = routes.Handle(call);
-				answer = json ? ThriftHelper.Serialize<TJSONProtocol>(result) : ThriftHelper.Serialize<TBinaryProtocol>(result);
-				response.ContentType = json ? "application/json" : "application/x-thrift";
+				if (call.Method == "GET" && call.Route == "killswitch")
+				{
+					answer = System.Text.Encoding.UTF8.GetBytes(routes.KillSwitch);
+					response.ContentType = "application/json";
+				}
+				else
+				{
+					TBase result = routes.Handle(call);
+					answer = json ? ThriftHelper.Serialize<TJSONProtocol>(result) : ThriftHelper.Serialize<TBinaryProtocol>(result);
+					response.ContentType = json ? "application/json" : "application/x-thrift";
+				}
 			}
 			catch (ServerError e)
 			{

@@ -24,6 +24,14 @@ namespace GameServer
 			_routes.Add(Tuple.Create(method, new Regex("^" + pattern + "$"), handler));
 		}
 
+		/// <summary>
+		/// The kill switch document, served as the JSON the client reads.
+		/// </summary>
+		public string KillSwitch
+		{
+			get { return _world.Data.KillSwitch.ToString(Newtonsoft.Json.Formatting.None); }
+		}
+
 		public TBase Handle(Call call)
 		{
 			foreach (Tuple<string, Regex, Handler> route in _routes)
