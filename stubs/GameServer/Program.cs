@@ -2,7 +2,7 @@
 // src/PRIDEREN/Service/Generic/LorrorioBackend.cs calls. It reads and writes the client's own
 // request and response classes (Thrift JSON or binary, as the request's content type says), keeps
 // each player's profile in memory for the run and answers from it.
-// Usage: GameServer [--port N] [--data FILE]   (or GAMESERVER_PORT / GAMESERVER_DATA)
+// Usage: GameServer [http://127.0.0.1:PORT/ | --port N] [--data FILE]   (or GAMESERVER_PORT / GAMESERVER_DATA)
 using System;
 using System.IO;
 using System.Net;
@@ -27,10 +27,11 @@ namespace GameServer
 		{
 			string port = Environment.GetEnvironmentVariable("GAMESERVER_PORT") ?? "8090";
 			string data = Environment.GetEnvironmentVariable("GAMESERVER_DATA") ?? Path.Combine(AppContext.BaseDirectory, "data", "gamedata.json");
-			for (int i = 0; i + 1 < args.Length; i++)
+			for (int i = 0; i < args.Length; i++)
 			{
-				if (args[i] == "--port") port = args[i + 1];
-				if (args[i] == "--data") data = args[i + 1];
+				if (args[i] == "--port" && i + 1 < args.Length) port = args[++i];
+				else if (args[i] == "--data" && i + 1 < args.Length) data = args[++i];
+				else if (args[i].StartsWith("http://", StringComparison.Ordinal)) port = new Uri(args[i]).Port.ToString();
 			}
 
 			HttpListener listener = Start(port, data);

@@ -16,7 +16,7 @@ namespace PRIDEREN.Service {
 
 		private PRIDEREN.Data.ActivityLogCustomPackData _pack;
 
-		private List<PRIDEREN.Data.ActivityLogDateData> _dates;
+		private List<ActivityLogDateData> _dates;
 
 		public PRIDEREN.Service.ActivityLogResponse.Isset __isset;
 
@@ -80,7 +80,7 @@ namespace PRIDEREN.Service {
 			}
 		}
 
-		public List<PRIDEREN.Data.ActivityLogDateData> Dates {
+		public List<ActivityLogDateData> Dates {
 			get {
 				return _dates;
 			}
@@ -171,11 +171,11 @@ namespace PRIDEREN.Service {
 					break;
 				case 6:
 					if (field.Type == Thrift.Protocol.TType.List) {
-						Dates = new List<PRIDEREN.Data.ActivityLogDateData>();
+						Dates = new List<ActivityLogDateData>();
 						Thrift.Protocol.TList _list217 = iprot.ReadListBegin();
 						for (int _i217 = 0; _i217 < _list217.Count; ++_i217) {
-							PRIDEREN.Data.ActivityLogDateData _elem217;
-							_elem217 = new PRIDEREN.Data.ActivityLogDateData();
+							ActivityLogDateData _elem217;
+							_elem217 = new ActivityLogDateData();
 							_elem217.Read(iprot);
 							Dates.Add(_elem217);
 						}
@@ -259,7 +259,7 @@ namespace PRIDEREN.Service {
 				field.ID = 6;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, Dates.Count));
-				foreach (PRIDEREN.Data.ActivityLogDateData _iter217 in Dates) {
+				foreach (ActivityLogDateData _iter217 in Dates) {
 					_iter217.Write(oprot);
 				}
 				oprot.WriteListEnd();
