@@ -1,8 +1,5 @@
 using Lorrorio.Core;
-using Lorrorio.Presentation;
-using Lorrorio.Service;
 using Lorrorio.UI;
-using Lorrorio.UI.Popup;
 using PRIDEREN.Events;
 using PRIDEREN.Service;
 using PRIDEREN.View;

@@ -1,5 +1,4 @@
 using Lorrorio.Core;
-using Lorrorio.Data.Model;
 using Lorrorio.UI;
 using PRIDEREN.AI;
 using PRIDEREN.Data;

@@ -2,7 +2,6 @@ using Lorrorio.Core;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Lorrorio.Deckbuilder;
 using PRIDEREN.Data;
 using PRIDEREN.Model;
 using PRIDEREN.View;

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using Lorrorio.Core;
-using Lorrorio.Util;
 using Lorrorio.Localization;
 
 using PRIDEREN.Abilities;

@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
-using ActionUtility = Lorrorio.Core.ActionUtility;
 
 namespace PRIDEREN.Events
 {
