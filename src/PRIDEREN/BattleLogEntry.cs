@@ -2,11 +2,8 @@ using System.Collections.Generic;
 using System.Collections;
 using PRIDEREN.Model;
 using PRIDEREN.Data;
-using MTGPQ.Med;
-using Lorrorio.Tools;
 using UnityEngine;
 using PRIDEREN.Effects;
-using MTGPQ.Tools;
 
 namespace PRIDEREN
 {
