@@ -108,8 +108,8 @@ public class BoosterDeckProgressionView : MonoBehaviour
             completedDecks.Add(deck);
         }
 
-        _completedDeckListView.ShowDecks(completedDecks);
-        _updatedDeckListView.ShowDecks(updatedDecks);
+        _completedDeckListView.ShowDecks(completedDecks, null);
+        _updatedDeckListView.ShowDecks(updatedDecks, null);
         _completedDecks.CountText.text = completedDecks.Count.ToString();
         _updatedDecks.CountText.text = updatedDecks.Count.ToString();
 

@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using PRIDEREN;
 using PRIDEREN.Data;
+using PRIDEREN.View;
 using PRIDEREN.Model;
 using System;
 using TMPro;

@@ -351,7 +351,7 @@ public class UGUIMainMenuView : MonoBehaviour, IMainMenuView
             yield break;
         }
 
-        IEnumerator<ServiceRequestStatus> request = ActivityLogService.GetActivityLog(Application.systemLanguage);
+        IEnumerator<ServiceRequestStatus> request = ActivityLogService.GetActivityLog(Application.systemLanguage, 0);
         yield return StartCoroutine(request);
         ServiceRequestStatus status = request.Current;
 

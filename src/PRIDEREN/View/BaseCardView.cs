@@ -12,6 +12,7 @@ using System;
 using Lorrorio;
 using Lorrorio.Core;
 using Lorrorio.Core.Extensions;
+using Lorrorio.Localization;
 using Lorrorio.Tween;
 using Lorrorio.Logging.Runtime;
 using Solmevio.Utils;

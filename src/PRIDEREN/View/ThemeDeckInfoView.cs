@@ -71,7 +71,7 @@ namespace PRIDEREN.View
             Planeswalker planeswalker = deck.GetPlaneswalker();
 
             _planeswalkerHeader.Setup(planeswalker);
-            _deckHeader.Setup(deck, cards, showRename);
+            _deckHeader.Setup(deck, cards, showRename, 0);
             // Clears earlier listeners before adding the forwarder, so calling Setup again on the
             // same view doesn't raise OnDeckChanged more than once per change.
             _deckHeader.OnDeckDataChanged.RemoveAllListeners();

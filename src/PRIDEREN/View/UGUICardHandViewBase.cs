@@ -263,7 +263,7 @@ namespace PRIDEREN.View
         /// </summary>
         public virtual System.Collections.IEnumerator DoAnimateEnrage(PRIDEREN.Model.Card pCard, PRIDEREN.Service.CardVisualAidSettings pCardVisualAidSettings)
         {
-            Lorrorio.Core.SingletonBehaviour<PRIDEREN.View.GameSFXFactory>.Instance.PlayEnragedRoar();
+            Lorrorio.Core.SingletonBehaviour<GameSFXFactory>.Instance.PlayEnragedRoar();
             yield return StartCoroutine(VFXFactory.Instance.CreateEnrageAnimation(pCard, 0f));
 
             UGUICardView pCardView = _cardViews.Find(cv => cv.Card == pCard);
@@ -329,7 +329,7 @@ namespace PRIDEREN.View
             PRIDEREN.View.UGUICreatureView pCreatureView = pCard.Controller.BattlefieldController.BattlefieldView.GetCreatureView(pCard);
             yield return StartCoroutine(_clone.GoToCreatureSizeAndWait(pCreatureView.transform));
 
-            PRIDEREN.View.VFXFactory.Instance.StopOnCastCardEffect(pVfx);
+            VFXFactory.Instance.StopOnCastCardEffect(pVfx);
 
             pCardView.SetMaskOpacity(1f);
 
@@ -439,7 +439,7 @@ namespace PRIDEREN.View
                     _clone.ShowTapToContinue();
                     yield return StartCoroutine(CoroutineUtility.WaitForUserInput());
                 }
-                else if (eCardVisualAidType == PRIDEREN.Service.CardVisualAidType.Normal)
+                else if (eCardVisualAidType == PRIDEREN.Service.CardVisualAidType.Auto)
                 {
                     yield return StartCoroutine(CoroutineUtility.WaitForUserInput(0f, PRIDEREN.Constants.kUserWaitForInputPlayerCast));
                 }
@@ -479,8 +479,8 @@ namespace PRIDEREN.View
             pClone.ShowAbility();
 
             {
-                PRIDEREN.View.CardArt pCardArt = null;
-                if (Lorrorio.Core.Extensions.ComponentExtensions.TryGetComponent<PRIDEREN.View.CardArt>(card, ref pCardArt) == true)
+                CardArt pCardArt = null;
+                if (Lorrorio.Core.Extensions.ComponentExtensions.TryGetComponent<CardArt>(card, ref pCardArt) == true)
                 {
                     pClone.SetBackground(pCardArt.Data, card.Data.Series);
                 }
@@ -630,9 +630,9 @@ namespace PRIDEREN.View
                 creatureView.SetOverlayVFX(false);
                 if (creature.IsHexproofActive)
                 {
-                    if (PRIDEREN.View.VFXFactory.Instance != null)
+                    if (VFXFactory.Instance != null)
                     {
-                        PRIDEREN.View.VFXFactory.Instance.StartCoroutine(PRIDEREN.View.VFXFactory.Instance.CreateHexproofActivated(card));
+                        VFXFactory.Instance.StartCoroutine(VFXFactory.Instance.CreateHexproofActivated(card));
                     }
                 }
             }
@@ -658,9 +658,9 @@ namespace PRIDEREN.View
                 creatureView.SetOverlayVFX(false);
                 if (creature.IsHexproofActive)
                 {
-                    if (PRIDEREN.View.VFXFactory.Instance != null)
+                    if (VFXFactory.Instance != null)
                     {
-                        PRIDEREN.View.VFXFactory.Instance.StartCoroutine(PRIDEREN.View.VFXFactory.Instance.CreateHexproofActivated(card));
+                        VFXFactory.Instance.StartCoroutine(VFXFactory.Instance.CreateHexproofActivated(card));
                     }
                 }
             }
@@ -783,7 +783,7 @@ namespace PRIDEREN.View
 
             if (Dispatcher != null)
             {
-                Dispatcher.OnSwapCardSlots(playerId, id, index);
+                Dispatcher.OnSwapCardSlots.Invoke(playerId, id, index);
             }
         }
 
@@ -1003,7 +1003,7 @@ namespace PRIDEREN.View
                             lCards.Add(pSubCard);
                         }
                     }
-                    ApplicationContextProxy.ApplicationEventDispatcher.ParameterObject = new PRIDEREN.View.CardFullscreenParameters
+                    ApplicationContextProxy.ApplicationEventDispatcher.ParameterObject = new CardFullscreenParameters
                     {
                         CardIDs = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(lCards, x => x.StaticID)),
                         FocusedIndex = lCards.IndexOf(pCard),

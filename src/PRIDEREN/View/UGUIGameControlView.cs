@@ -13,14 +13,14 @@ namespace PRIDEREN.View
 
 		public void OnClickEndTurn() {
 			if(dispatcher != null) {
-				dispatcher.onEndTurn();
+				dispatcher.onEndTurn.Invoke();
 			}
 		}
 
 		public void OnExitGame() {
 			if(dispatcher != null && dispatcher.OnQuitGame != null) {
 				// true is passed on every call from this button.
-				dispatcher.OnQuitGame(true);
+				dispatcher.OnQuitGame.Invoke(true);
 			}
 		}
 	}

@@ -130,13 +130,13 @@ namespace PRIDEREN.View
 		#region Animations
 		public IEnumerator DoAnimatePreCast(Card card)
 		{
-			fullscreenEventDispatcher.OnShowCastedCardFullscreenEvent(_playerId, card.Id);
+			fullscreenEventDispatcher.OnShowCastedCardFullscreenEvent.Invoke(_playerId, card.Id);
 
 			// Holds the fullscreen card until user input or timeout, as decided by
 			// WaitForUserInput with these values, then dismisses it.
 			yield return StartCoroutine(CoroutineUtility.WaitForUserInput(0.15f, 5));
 
-			fullscreenEventDispatcher.OnDismissFullscreenEvent();
+			fullscreenEventDispatcher.OnDismissFullscreenEvent.Invoke();
 			yield break;
 		}
 

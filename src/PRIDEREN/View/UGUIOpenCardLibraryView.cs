@@ -126,10 +126,10 @@ namespace PRIDEREN.View
 
 		public IEnumerator DoAnimatePreCast(Card card)
 		{
-			fullscreenEventDispatcher.OnShowCastedCardFullscreenEvent(_playerId, card.Id);
+			fullscreenEventDispatcher.OnShowCastedCardFullscreenEvent.Invoke(_playerId, card.Id);
 			// Holds the cast preview until user input or the time limit passes, then dismisses it.
 			yield return StartCoroutine(CoroutineUtility.WaitForUserInput(0.15f, 5.0f));
-			fullscreenEventDispatcher.OnDismissFullscreenEvent();
+			fullscreenEventDispatcher.OnDismissFullscreenEvent.Invoke();
 		}
 
 		public IEnumerator DoAnimateCast()

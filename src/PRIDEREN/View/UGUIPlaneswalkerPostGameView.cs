@@ -253,7 +253,7 @@ namespace PRIDEREN.View
                 yield return null;
             }
 
-            _progressionEventDispatcher.SetPlaneswalker(Planeswalker);
+            _progressionEventDispatcher.SetPlaneswalker.Invoke(Planeswalker);
 
             if (_transformButtonContainer != null)
                 _transformButtonContainer.SetActive(false);

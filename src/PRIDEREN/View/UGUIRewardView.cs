@@ -163,7 +163,7 @@ namespace PRIDEREN.View
                             ProductStoreData data = product.GetComponent<ProductStoreData>();
                             txt.text = Localization.GetString(data.NameLocKey);
 
-                            UGUIBoosterRewardView boosterView = rewardIcon.GetComponent<UGUIBoosterRewardView>();
+                            BoosterView boosterView = rewardIcon.GetComponent<BoosterView>();
                             if (!string.IsNullOrEmpty(data.BoosterBackground))
                             {
                                 ArtManager.RequestRawImageSprite(data.BoosterBackground, boosterView.Background, Constants.kBoosterIngredientsSubPath + data.BoosterBackground);

@@ -4,12 +4,7 @@ using PRIDEREN.Data;
 using PRIDEREN.Model;
 using PRIDEREN.Context;
 using PRIDEREN.Service;
-using PRIDEREN.Interaction;
-using PRIDEREN.Message;
-using PRIDEREN.Action;
-using PRIDEREN.Text;
 using PRIDEREN.View;
-using PRIDEREN.ALT.UI;
 
 namespace PRIDEREN.View
 {

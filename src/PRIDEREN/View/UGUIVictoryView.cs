@@ -5,7 +5,6 @@ using PRIDEREN.Controller;
 using UnityEngine.UI;
 using PRIDEREN.Data;
 using PRIDEREN.Service;
-using PRIDEREN.Text;
 using PRIDEREN.Events;
 
 namespace PRIDEREN.View

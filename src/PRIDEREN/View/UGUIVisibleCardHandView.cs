@@ -422,7 +422,7 @@ namespace PRIDEREN.View
             tapRecognizer.OnGestureValid.RemoveAllListeners();
 
             string cardInstanceId = _clone.Card.Id;
-            Dispatcher.OnCastCard(_playerId, cardInstanceId);
+            Dispatcher.OnCastCard.Invoke(_playerId, cardInstanceId);
         }
 
         /// <summary>
@@ -437,7 +437,7 @@ namespace PRIDEREN.View
             }
 
             EffectController.ShowEffectHelpPopup(false, null, null);
-            FullscreenEventDispatcher.OnDismissFullscreenEvent();
+            FullscreenEventDispatcher.OnDismissFullscreenEvent.Invoke();
         }
 
         /// <summary>
