@@ -29,5 +29,8 @@ namespace UnityEngine
         }
         public byte[] EncodeToPNG() { return m_Data; }
         public void Apply() { }
+        Color[] m_Pixels;
+        public void SetPixel(int x, int y, Color color) { if (m_Pixels == null) m_Pixels = new Color[m_Width * m_Height]; m_Pixels[y * m_Width + x] = color; }
+        public Color GetPixel(int x, int y) { return m_Pixels == null ? Color.clear : m_Pixels[y * m_Width + x]; }
     }
 }

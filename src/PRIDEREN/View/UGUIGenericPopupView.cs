@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using Lorrorio.Localization;
 using PRIDEREN.Events;
-using MTGPQ.PresentationHelpers;
+using PRIDEREN.PresentationHelpers;
 using Lorrorio.Core.Extensions;
 using TMPro;
 using System;
