@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Lorrorio.Localization;
 using Lorrorio.Unity.Flow;
 using Lorrorio.Unity.PresentationManager;
+using Events = PRIDEREN.Events;
 
 /// <summary>
 /// Error state for the backend request flow: shows a retry popup, or a retry/cancel popup, then

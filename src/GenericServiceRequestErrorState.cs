@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Lorrorio.Localization;
 using Lorrorio.Unity.Flow;
 using Lorrorio.Unity.PresentationManager;
+using Events = PRIDEREN.Events;
 
 /// <summary>
 /// Retry/cancel popup for the plain request flow; Button0 is always Retry and Button1 is always

@@ -7,6 +7,7 @@ using Lorrorio.Unity;
 using Lorrorio.Localization;
 using Lorrorio.Unity.Flow;
 using Lorrorio.Unity.PresentationManager;
+using PresentationManager = Lorrorio.Unity.PresentationManager;
 using Facebook.Unity;
 
 using PRIDEREN.Service;

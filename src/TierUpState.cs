@@ -7,7 +7,6 @@ using UnityEngine.SceneManagement;
 using Lorrorio.Unity.Flow;
 using Lorrorio.Unity.PresentationManager;
 using PRIDEREN.Events;
-using IEnumeratorUtils = Lorrorio.Core.IEnumeratorUtils;
 
 /// <summary>
 /// Tier-up screen, loaded additively. The Continue event returns to the parent state.
