@@ -163,7 +163,7 @@ public class ActivityLogWidgetFactory : MonoBehaviour {
                             Instance.ContinueEvent(joinedEvent);
                         }
                         else {
-                            ApplicationContextProxy.MainMenuEventDispatcher.TriggerEvent<MainMenuEvents>(MainMenuEvents.Events);
+                            ApplicationContextProxy.MainMenuEventDispatcher.TriggerEvent(MainMenuEvents.Events);
                         }
                     };
                     break;
@@ -258,10 +258,10 @@ public class ActivityLogWidgetFactory : MonoBehaviour {
                         }
                         else if (ApplicationContextProxy.UserProfile.Currency.Hard < cost.HardCurrency) {
                             SingletonBehaviour<MixpanelManager>.Instance.OpenStoreMethod = MixpanelManager.StoreMethod.OutOfCoins;
-                            _mainMenuDispatcher.TriggerEvent<MainMenuEvents>(MainMenuEvents.HardCurrencyStore);
+                            _mainMenuDispatcher.TriggerEvent(MainMenuEvents.HardCurrencyStore);
                         }
                         else {
-                            _mainMenuDispatcher.TriggerEvent<MainMenuEvents>(MainMenuEvents.OutOfCurrency);
+                            _mainMenuDispatcher.TriggerEvent(MainMenuEvents.OutOfCurrency);
                         }
                     };
                     break;
@@ -488,7 +488,7 @@ public class ActivityLogWidgetFactory : MonoBehaviour {
             }
 
             var context = FindObjectOfType<ApplicationContext>();
-            context.ApplicationDispatcher.TriggerEvent<ApplicationEvents>(ApplicationEvents.OnClaimReward);
+            context.ApplicationDispatcher.TriggerEvent(ApplicationEvents.OnClaimReward);
 
             ActivityLogController controller = FindObjectOfType<ActivityLogController>();
             if (controller != null) {
@@ -540,7 +540,7 @@ public class ActivityLogWidgetFactory : MonoBehaviour {
             switch (gameEvent.CostCurrency) {
                 case "softCurrency":
                     if (ApplicationContextProxy.UserProfile.Currency.Soft < gameEvent.Cost) {
-                        _mainMenuDispatcher.TriggerEvent<MainMenuEvents>(MainMenuEvents.OutOfCurrency);
+                        _mainMenuDispatcher.TriggerEvent(MainMenuEvents.OutOfCurrency);
                         yield break;
                     }
                     break;
@@ -853,7 +853,7 @@ public class ActivityLogWidgetFactory : MonoBehaviour {
     /// </summary>
     public void OpenRules(GameEvent gameEvent) {
         _mainMenuDispatcher.Parameter = new GenericPopupParameters { Layout = "EventRulesPopup", GameEvent = gameEvent, OnClose = CloseRulesPopup };
-        _mainMenuDispatcher.TriggerEvent<MainMenuEvents>(MainMenuEvents.DisplayGenericPopup);
+        _mainMenuDispatcher.TriggerEvent(MainMenuEvents.DisplayGenericPopup);
 
         var widgets = Object.FindObjectsOfType<ActivityLogWidgetMultipleViewBase>();
         for (int i = 0; i < widgets.Length; i++) {

@@ -179,7 +179,7 @@ public class ApplicationContext : MonoBehaviour
 		// Low background loading priority slows async asset loads in favour of frame rate.
 		Application.backgroundLoadingPriority = ThreadPriority.Low;
 
-		_gradientProvider.InitializeCache();
+		_gradientProvider.InitializeCache(false);
 
 		// The locator picked by the build flag is activated here; the other one keeps its
 		// serialized active state.

@@ -186,7 +186,7 @@ public class ApplicationContextProxy : MonoBehaviour
 	/// The controller is found lazily and cached. Unity's null check on a destroyed object makes
 	/// the cache look for it again after a scene unload.
 	/// </summary>
-	public static void ShowLoadingScreen(bool show)
+	public static void ShowLoadingScreen(bool show = true)
 	{
 		if (!_loadingScreen)
 		{

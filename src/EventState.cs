@@ -272,7 +272,7 @@ public class EventState : PresentationStateImplementation
                     switch ((GameEventEvent) gateId)
                     {
 
-                        case GameEventEvent.ReloadEvent:
+                        case GameEventEvent.Reload:
                             relativeTarget.SetPath(false, Presentation.StatesGuid, "..", "~EventState");
                             break;
                         // Without a controller the id stays empty, which Resolve treats the same

@@ -62,7 +62,7 @@ public class FacebookPopupLoginState : PresentationStateImplementation {
 
 				RelativeTarget target = new RelativeTarget();
 				switch ((FacebookLoginEvent)gateId) {
-				case FacebookLoginEvent.Cancel:
+				case FacebookLoginEvent.Close:
 					// ".." targets the parent state; cancelling returns there without touching the
 					// profile.
 					target.SetPath(false, Presentation.StatesGuid, "..");

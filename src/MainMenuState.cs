@@ -427,7 +427,7 @@ public class MainMenuState : PresentationStateImplementation
 
                         if (_genericPopupPrensentation.Presentation.ActiveTargetName == GenericPopupEvents.Button1.ToString())
                         {
-                            _eventDispatcher.OnFeedbackResolution();
+                            _eventDispatcher.OnFeedbackResolution.Invoke();
                         }
                         break;
 

@@ -59,7 +59,7 @@ public class PasswordState : PresentationStateImplementation
             {
                 switch ((PasswordEvent)gateId)
                 {
-                    case PasswordEvent.Cleared:
+                    case PasswordEvent.VerifyPin:
                         newTarget.SetPath(false, Presentation.StatesGuid, "VerifyPasswordState");
                         break;
                     default:

@@ -305,7 +305,7 @@ public class ProcessProductTransactionState : PresentationStateImplementation
         {
             yield return status.SetReady();
             // Always returns to the parent state as soon as processing ends.
-            relativeTarget.SetPath(relativeToRoot: false, Presentation.StatesGuid, "..");
+            relativeTarget.SetPath(fromTopOfStack: false, Presentation.StatesGuid, "..");
             yield return status.SetReturn(relativeTarget);
             yield return status.SetBreak();
         }

@@ -63,6 +63,7 @@ namespace PRIDEREN.Events
         /// Add new entries with new values and never reuse a gap, so existing numeric values keep
         /// their meaning.
         /// </summary>
-        DisplaySubscriptionPlanInfo = 53
+        DisplaySubscriptionPlanInfo = 53,
+        QuickLinkEvents = 54
     }
 }

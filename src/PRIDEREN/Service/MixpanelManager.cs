@@ -135,7 +135,10 @@ namespace PRIDEREN.Service
     {
       MainMenu,
       Widget,
-      QuickLink
+      QuickLink,
+      TAB,
+      TAB_NAV,
+      BUTTON
     }
 
     public enum StoreMethod
