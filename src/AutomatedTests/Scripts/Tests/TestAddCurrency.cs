@@ -17,7 +17,7 @@ namespace AutomatedTests.Scripts.Tests
         private IEnumerator Start()
         {
             // The request state is never checked, so this passes once the enumerator finishes.
-            var request = ProfileService.AddCurrency(_amount, _currencyType);
+            var request = ProfileService.AddCurrency(_amount, _currencyType.ToString());
             while (request.MoveNext())
             {
                 yield return null;
