@@ -92,7 +92,7 @@ public class ActivityLogController : MonoBehaviour
   {
     UserProfile pUserProfile = ApplicationContextProxy.UserProfile;
     BackendServiceRequestRepo backendServiceRequestRepo = ApplicationContextProxy.BackendServiceRequestRepo;
-    int requestId = backendServiceRequestRepo.QueueBackendServiceRequest(Localization.GetString("Service_Profile_Retrieve"), ServiceRequestFactory.CreateFactory((Func<IEnumerator<IServiceRequestStatus>>) (() => ProfileService.LevelUpPlayer(pUserProfile.ProfileId))), new BackendServiceRequestSettings(true, false, -1, (Func<IRequestErrorHandler, Action, Action>) null, false, false)
+    int requestId = backendServiceRequestRepo.QueueBackendServiceRequest(Localization.GetString("Service_Profile_Retrieve"), ServiceRequestFactory.CreateFactory((Func<IEnumerator<IServiceRequestStatus>>) (() => ProfileService.LevelUpPlayer(pUserProfile.ProfileId))), new BackendServiceRequestSettings(true, false, -1, (List<int>) null, false, false)
     {
       AllowCancelOnError = false,
       ShowWaitingPopup = true

@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+using Solmevio.DataCollection;
+using Solmevio.DataCollection.Data;
+
 using PRIDEREN.Service;
 using PRIDEREN.Utilities;
 public class ErrorController : MonoBehaviour

@@ -57,7 +57,7 @@ public class TierUpState : PresentationStateImplementation
 			{
 				switch( (TierUpEvent)gateId )
 				{
-					case TierUpEvent.Continue:
+					case TierUpEvent.Exit:
 					{
 						gotoRT.SetPath( false, Presentation.StatesGuid, ".." );
 						
