@@ -11,12 +11,14 @@ namespace TMPro
         [SerializeField] protected FontStyles m_fontStyle;
         [SerializeField] protected TextAlignmentOptions m_textAlignment = TextAlignmentOptions.TopLeft;
         [SerializeField] protected Vector4 m_margin;
+        [SerializeField] protected VertexGradient m_fontColorGradient = new VertexGradient { topLeft = Color.white, topRight = Color.white, bottomLeft = Color.white, bottomRight = Color.white };
         public virtual string text { get { return m_text; } set { m_text = value ?? ""; } }
         public TMP_FontAsset font { get { return m_fontAsset; } set { m_fontAsset = value; } }
         public float fontSize { get { return m_fontSize; } set { m_fontSize = value; } }
         public FontStyles fontStyle { get { return m_fontStyle; } set { m_fontStyle = value; } }
         public TextAlignmentOptions alignment { get { return m_textAlignment; } set { m_textAlignment = value; } }
         public Vector4 margin { get { return m_margin; } set { m_margin = value; } }
+        public VertexGradient colorGradient { get { return m_fontColorGradient; } set { m_fontColorGradient = value; } }
         public TMP_TextInfo textInfo { get { return new TMP_TextInfo(m_text); } }
 
         public void SetText(string sourceText) { text = sourceText; }
