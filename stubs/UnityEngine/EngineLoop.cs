@@ -35,9 +35,10 @@ namespace UnityEngine
 
         sealed class InvokeEntry { public MonoBehaviour target; public string method; public float at, repeat; }
 
-        // One frame: time advances, pending operations finish, Start, Update, Invoke, coroutines, LateUpdate, end-of-frame coroutines, Destroy.
+        // One frame: web requests sent before it answer, time advances, pending operations finish, Start, Update, Invoke, coroutines, LateUpdate, end-of-frame coroutines, Destroy.
         public static void RunFrame()
         {
+            Networking.UnityWebRequest.AwaitInFlight();
             Time.Advance(FrameStep);
             foreach (AsyncOperation op in s_Operations.ToArray()) op.Step();
             RunStarts();

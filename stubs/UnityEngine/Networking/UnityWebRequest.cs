@@ -9,6 +9,7 @@ namespace UnityEngine.Networking
     public class UnityWebRequest : IDisposable
     {
         static readonly HttpClient s_Client = new HttpClient();
+        static readonly List<Task> s_InFlight = new List<Task>();
         readonly string m_Url, m_Method;
         readonly byte[] m_Body;
         readonly string m_ContentType;
@@ -69,7 +70,17 @@ namespace UnityEngine.Networking
                 catch (Exception e) { error = e is FileNotFoundException || e is DirectoryNotFoundException ? "Cannot open " + m_Url : e.Message; }
                 finally { m_Done = true; }
             });
+            lock (s_InFlight) s_InFlight.Add(m_Task);
             return new WebRequestOperation(this);
+        }
+
+        // Frames run faster than the network: the next frame starts once the requests sent before it have answered, so a request
+        // takes one frame whatever the network's speed (deterministic; a game-time timeout never beats the answer).
+        internal static void AwaitInFlight()
+        {
+            Task[] pending;
+            lock (s_InFlight) { pending = s_InFlight.ToArray(); s_InFlight.Clear(); }
+            if (pending.Length > 0) Task.WaitAll(pending);
         }
 
         public void Abort() { if (!m_Done) { error = "Request aborted"; m_Done = true; } }
