@@ -1,24 +1,16 @@
-// Stand-in for the UniAndroidPermission plugin (Android's runtime permissions, not rebuilt): as the plugin
-// answers off Android, every permission is granted, and a request is allowed at once.
+// Stand-in for the UniAndroidPermission plugin (not that plugin): Android's runtime permissions on a device that has none to ask
+// for; storage is writable, so every permission is held and a request is granted at once.
 using System;
-
-public enum AndroidPermission
-{
-	WRITE_EXTERNAL_STORAGE
-}
 
 public static class UniAndroidPermission
 {
-	public static bool IsPermitted(AndroidPermission permission)
-	{
-		return true;
-	}
+    public static bool IsPermitted(AndroidPermission permission)
+    {
+        return true;
+    }
 
-	public static void RequestPremission(AndroidPermission permission, Action onAllow = null, Action onDeny = null)
-	{
-		if (onAllow != null)
-		{
-			onAllow();
-		}
-	}
+    public static void RequestPremission(AndroidPermission permission, Action onAllow = null, Action onDeny = null)
+    {
+        if (onAllow != null) onAllow();
+    }
 }
