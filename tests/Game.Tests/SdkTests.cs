@@ -18,26 +18,29 @@ namespace Game.Tests
 {
     public class SdkTests
     {
-        // TutorialInfo (generated against the old Thrift library) through TBaseExtension: written with the binary
-        // protocol to a stream transport, read back from a memory transport, every set field comes back.
+        // ServiceResponseRetrieveProfile (generated against the old Thrift library) through TBaseExtension: written
+        // with the binary protocol to a stream transport and read back from a memory transport, it is equal: the
+        // nested profile, the list of items, and which fields were set.
         [Fact]
         public void ThriftStructRoundTripsThroughBinaryProtocol()
         {
-            var info = new TutorialInfo
+            var response = new ServiceResponseRetrieveProfile
             {
-                TutorialFailureCount = -3,
-                AlreadyStartedTutorials = new List<string> { "deck", "bo\u00f6ster" },
-                CompletedNissaTrials = true,
-                UnlockedBFZ = false,
+                Profile = new ServerProfile { Account_id = -3, Display_name = "Zo\u00eb", Level = 7 },
+                Inventory = new List<ServerItem>
+                {
+                    new ServerItem { Id = "a", Type = "card" },
+                    new ServerItem { Id = "b", Static_id = "s1", Properties = "{\"n\":2}" },
+                },
             };
-            byte[] bytes = info.ToByteArray();
-            var back = new TutorialInfo().FromByteArray(bytes);
-            Assert.Equal(-3, back.TutorialFailureCount);
-            Assert.Equal(info.AlreadyStartedTutorials, back.AlreadyStartedTutorials);
-            Assert.True(back.CompletedNissaTrials);
-            Assert.True(back.__isset.unlockedBFZ);
-            Assert.False(back.__isset.completedContextualTutorials);
-            Assert.Equal(info.ToString(), back.ToString());
+            byte[] bytes = response.ToByteArray();
+            var back = new ServiceResponseRetrieveProfile().FromByteArray(bytes);
+            Assert.Equal(response.Profile.ToString(), back.Profile.ToString());
+            Assert.Equal(2, back.Inventory.Count);
+            Assert.Equal(response.Inventory[0].ToString(), back.Inventory[0].ToString());
+            Assert.Equal(response.Inventory[1].ToString(), back.Inventory[1].ToString());
+            Assert.False(back.Profile.__isset.xp_points);
+            Assert.Equal(bytes, back.ToByteArray());
         }
 
         // ThriftHelper's JSON path (saved profile collections, guild icons): a nested struct saved as Thrift JSON
