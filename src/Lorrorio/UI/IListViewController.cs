@@ -7,6 +7,7 @@ namespace Lorrorio.UI
     /// </summary>
     public interface IListViewController
     {
+        UnityEngine.Object[] CustomData { get; }
         void OnItemClicked(ListViewItemBase item, PointerEventData eventData);
     }
 }
