@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Lorrorio.Core
 {
     /// <summary>
-    /// A singleton whose object is kept across scene loads.
+    /// A singleton whose object is kept across scene loads, from its waking or its first use.
     /// </summary>
     public class IndestructibleSingletonBehaviour<T> : SingletonBehaviour<T> where T : MonoBehaviour
     {
@@ -15,6 +15,11 @@ namespace Lorrorio.Core
                 DontDestroyOnLoad(instance.gameObject);
                 return instance;
             }
+        }
+
+        protected override void OnSingletonAwake()
+        {
+            DontDestroyOnLoad(gameObject);
         }
     }
 }
