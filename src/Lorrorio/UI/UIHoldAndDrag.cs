@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using System;
 using Lorrorio.Core.Extensions;
-using GALROTEC.Flow.TransformExtensions;
 
 namespace Lorrorio.UI
 {

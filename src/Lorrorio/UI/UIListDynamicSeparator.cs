@@ -1,5 +1,4 @@
 using Lorrorio.Core.Extensions;
-using GALROTEC.Flow.GameObjectExtensions;
 using Lorrorio.Tween;
 using UnityEngine;
 using UnityEngine.UI;

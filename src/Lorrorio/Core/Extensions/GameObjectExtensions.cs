@@ -27,6 +27,14 @@ namespace Lorrorio.Core.Extensions
             }
         }
 
+        /// <summary>
+        /// GALROTEC's GetOrAddComponent, for the callers that look for it here.
+        /// </summary>
+        public static T GetOrAddComponent<T>(this GameObject self) where T : Component
+        {
+            return GALROTEC.Flow.GameObjectExtensions.GameObjectExtensions.GetOrAddComponent<T>(self);
+        }
+
         public static void SetAllActive(this IEnumerable<GameObject> self, bool active)
         {
             foreach (var gameObject in self)

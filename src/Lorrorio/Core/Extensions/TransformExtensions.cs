@@ -16,6 +16,14 @@ namespace Lorrorio.Core.Extensions
         }
 
         /// <summary>
+        /// GALROTEC's GetOrAddComponent, for the callers that look for it here.
+        /// </summary>
+        public static T GetOrAddComponent<T>(this Transform self) where T : Component
+        {
+            return GALROTEC.Flow.TransformExtensions.TransformExtensions.GetOrAddComponent<T>(self);
+        }
+
+        /// <summary>
         /// Destroys every child now.
         /// </summary>
         public static void DestroyAllChildrenImmediate(this Transform self)
