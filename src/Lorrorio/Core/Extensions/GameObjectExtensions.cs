@@ -35,6 +35,31 @@ namespace Lorrorio.Core.Extensions
             return GALROTEC.Flow.GameObjectExtensions.GameObjectExtensions.GetOrAddComponent<T>(self);
         }
 
+        /// <summary>
+        /// Sets the component to the object's T, and tells whether it has one.
+        /// </summary>
+        public static bool TryGetComponent<T>(this GameObject self, ref T component) where T : Component
+        {
+            component = self.GetComponent<T>();
+            return component != null;
+        }
+
+        /// <summary>
+        /// The objects under this one (not itself) that carry the tag, inactive ones included.
+        /// </summary>
+        public static GameObject[] FindChildrenWithTag(this GameObject self, string tag)
+        {
+            var found = new List<GameObject>();
+            foreach (var child in self.GetComponentsInChildren<Transform>(true))
+            {
+                if (child.gameObject != self && child.CompareTag(tag))
+                {
+                    found.Add(child.gameObject);
+                }
+            }
+            return found.ToArray();
+        }
+
         public static void SetAllActive(this IEnumerable<GameObject> self, bool active)
         {
             foreach (var gameObject in self)
