@@ -921,5 +921,20 @@ public class CardData : TBase, IComponent, ICloneable
   {
     return MemberwiseClone();
   }
+
+  /// <summary>
+  /// A number CardSerializer stored in PreProcessedData (e.g. "VanguardShieldModify2"), or
+  /// defaultValue when the key is missing or not a number.
+  /// </summary>
+  public int GetPreProcessedDataInt(string key, int defaultValue)
+  {
+    string value;
+    int result;
+    if (PreProcessedData != null && PreProcessedData.TryGetValue(key, out value) && int.TryParse(value, out result))
+    {
+      return result;
+    }
+    return defaultValue;
+  }
 }
 }

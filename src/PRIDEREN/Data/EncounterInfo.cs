@@ -13,7 +13,7 @@ public class EncounterInfo : TBase
 {
   private string _id;
   private bool _unlocked;
-  private bool _completed;
+  private int _completed;
   private List<ObjectiveInfo> _objectives;
   private DeckInfo _deck;
   private string _planeswalkerColors;
@@ -46,7 +46,7 @@ public class EncounterInfo : TBase
     }
   }
 
-  public bool Completed
+  public int Completed
   {
     get
     {
@@ -167,8 +167,8 @@ public class EncounterInfo : TBase
           }
           break;
         case 3:
-          if (field.Type == TType.Bool) {
-            Completed = iprot.ReadBool();
+          if (field.Type == TType.I32) {
+            Completed = iprot.ReadI32();
           } else { 
             TProtocolUtil.Skip(iprot, field.Type);
           }
@@ -251,10 +251,10 @@ public class EncounterInfo : TBase
     }
     if (__isset.completed || forceIsSet) {
       field.Name = "completed";
-      field.Type = TType.Bool;
+      field.Type = TType.I32;
       field.ID = 3;
       oprot.WriteFieldBegin(field);
-      oprot.WriteBool(Completed);
+      oprot.WriteI32(Completed);
       oprot.WriteFieldEnd();
     }
     if (Objectives != null && __isset.objectives || forceIsSet) {

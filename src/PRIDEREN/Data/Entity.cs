@@ -279,11 +279,11 @@ public class Entity : TBase
   /// <summary>
   /// The first of this entity's components that the component manager holds under T, or null.
   /// </summary>
-  public T GetComponent<T>() where T : class, IComponent
+  public T GetComponent<T>() where T : IComponent
   {
     if (Components == null)
     {
-      return null;
+      return default(T);
     }
     for (int i = 0; i < Components.Count; i++)
     {
@@ -293,7 +293,7 @@ public class Entity : TBase
         return component;
       }
     }
-    return null;
+    return default(T);
   }
 
   public IList<IComponent> GetComponents(Type type)
@@ -313,7 +313,7 @@ public class Entity : TBase
     return components;
   }
 
-  public T AddComponent<T>() where T : class, IComponent, new()
+  public T AddComponent<T>() where T : IComponent, new()
   {
     T component = new T();
     AddComponent(component, true);
@@ -333,7 +333,7 @@ public class Entity : TBase
     Components.Add(component.Id);
   }
 
-  public List<T> GetComponents<T>() where T : class, IComponent
+  public List<T> GetComponents<T>() where T : IComponent
   {
     List<T> components = new List<T>();
     if (Components != null)

@@ -13,7 +13,7 @@ public class FacebookInfo : TBase
 {
   private string _id;
   private string _token;
-  private long _tokenExpireAt;
+  private string _tokenExpireAt;
 
   public string Id
   {
@@ -41,7 +41,7 @@ public class FacebookInfo : TBase
     }
   }
 
-  public long TokenExpireAt
+  public string TokenExpireAt
   {
     get
     {
@@ -92,8 +92,8 @@ public class FacebookInfo : TBase
           }
           break;
         case 3:
-          if (field.Type == TType.I64) {
-            TokenExpireAt = iprot.ReadI64();
+          if (field.Type == TType.String) {
+            TokenExpireAt = iprot.ReadString();
           } else { 
             TProtocolUtil.Skip(iprot, field.Type);
           }
@@ -127,12 +127,12 @@ public class FacebookInfo : TBase
       oprot.WriteString(Token);
       oprot.WriteFieldEnd();
     }
-    if (__isset.tokenExpireAt || forceIsSet) {
+    if (TokenExpireAt != null && __isset.tokenExpireAt || forceIsSet) {
       field.Name = "tokenExpireAt";
-      field.Type = TType.I64;
+      field.Type = TType.String;
       field.ID = 3;
       oprot.WriteFieldBegin(field);
-      oprot.WriteI64(TokenExpireAt);
+      oprot.WriteString(TokenExpireAt);
       oprot.WriteFieldEnd();
     }
     oprot.WriteFieldStop();
@@ -154,7 +154,7 @@ public class FacebookInfo : TBase
       __sb.Append("Token: ");
       __sb.Append(Token);
     }
-    if (__isset.tokenExpireAt) {
+    if (TokenExpireAt != null && __isset.tokenExpireAt) {
       if(!__first) { __sb.Append(", "); }
       __first = false;
       __sb.Append("TokenExpireAt: ");

@@ -37,7 +37,7 @@ namespace PRIDEREN.Data
                 if(eventFile.Contains(".bytes") && !eventFile.Contains(".meta"))
                 {
                 	DB db = SerializationFrontEnd.Accept<DB>(eventFile);
-	                db.Init(bFreeze: false, bMakeFrozenDeepCopies: true);
+	                db.Init();
 
 	                for (int i = 0; i < db.Entities.Count; ++i)
 	                {

@@ -18,7 +18,7 @@ namespace PRIDEREN.Data
         public IEnumerator<IServiceRequestStatus> Initialize()
         {
             DB db = ThriftHelper.DeserializeFromJSONFile<DB>(ResourcePaths.GuildIcons);
-            db.Init(bFreeze: false, bMakeFrozenDeepCopies: true);
+            db.Init();
 
             for (int i = 0; i < db.Entities.Count; ++i)
             {

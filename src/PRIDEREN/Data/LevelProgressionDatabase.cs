@@ -15,7 +15,7 @@ namespace PRIDEREN.Data
         public IEnumerator<IServiceRequestStatus> Initialize()
         {
             DB db = SerializationFrontEnd.Accept<DB>(ResourcePaths.LevelProgression);
-            db.Init(bFreeze: false, bMakeFrozenDeepCopies: true);
+            db.Init();
 
             for (int i = 0; i < db.Entities.Count; ++i)
             {

@@ -16,7 +16,7 @@ namespace PRIDEREN.Data
 		public IEnumerator<IServiceRequestStatus> Initialize()
   		{
             DB db = SerializationFrontEnd.Accept<DB>(ResourcePaths.Planes);
-            db.Init(bFreeze: false, bMakeFrozenDeepCopies: true);
+            db.Init();
             
 			for (int i = 0; i < db.Entities.Count; ++i)
 			{

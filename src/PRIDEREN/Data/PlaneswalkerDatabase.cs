@@ -32,7 +32,7 @@ namespace PRIDEREN.Data
                     if (planeswalkerFile.Contains(".bytes") && !planeswalkerFile.Contains(".meta"))
                     {
                         var db = SerializationFrontEnd.Accept<DB>(planeswalkerFile);
-                        db.Init(bFreeze: false, bMakeFrozenDeepCopies: true);
+                        db.Init();
 
                         for (int i = 0; i < db.Entities.Count; ++i)
                         {
@@ -59,7 +59,7 @@ namespace PRIDEREN.Data
                 if (File.Exists (ResourcePaths.Planeswalkers))
                 {
                     var db = SerializationFrontEnd.Accept<DB>(ResourcePaths.Planeswalkers);
-                    db.Init(bFreeze: false, bMakeFrozenDeepCopies: true);
+                    db.Init();
 
                     List<Entity> lPlayablePlaneswalkers = new List<Entity>();
                     for (int i = 0; i < db.Entities.Count; ++i)

@@ -12,7 +12,10 @@ namespace PRIDEREN.Data
 public class PlayerVipInfo : TBase
 {
   private string _planId;
+  private int _tier;
+  private long _startAt;
   private long _expireAt;
+  private bool _autoRenew;
 
   public string PlanId
   {
@@ -24,6 +27,32 @@ public class PlayerVipInfo : TBase
     {
       __isset.planId = true;
       this._planId = value;
+    }
+  }
+
+  public int Tier
+  {
+    get
+    {
+      return _tier;
+    }
+    set
+    {
+      __isset.tier = true;
+      this._tier = value;
+    }
+  }
+
+  public long StartAt
+  {
+    get
+    {
+      return _startAt;
+    }
+    set
+    {
+      __isset.startAt = true;
+      this._startAt = value;
     }
   }
 
@@ -40,12 +69,28 @@ public class PlayerVipInfo : TBase
     }
   }
 
+  public bool AutoRenew
+  {
+    get
+    {
+      return _autoRenew;
+    }
+    set
+    {
+      __isset.autoRenew = true;
+      this._autoRenew = value;
+    }
+  }
+
 
   public Isset __isset;
   [Serializable]
   public struct Isset {
     public bool planId;
+    public bool tier;
+    public bool startAt;
     public bool expireAt;
+    public bool autoRenew;
   }
 
   public PlayerVipInfo() {
@@ -70,8 +115,29 @@ public class PlayerVipInfo : TBase
           }
           break;
         case 2:
+          if (field.Type == TType.I32) {
+            Tier = iprot.ReadI32();
+          } else { 
+            TProtocolUtil.Skip(iprot, field.Type);
+          }
+          break;
+        case 3:
+          if (field.Type == TType.I64) {
+            StartAt = iprot.ReadI64();
+          } else { 
+            TProtocolUtil.Skip(iprot, field.Type);
+          }
+          break;
+        case 4:
           if (field.Type == TType.I64) {
             ExpireAt = iprot.ReadI64();
+          } else { 
+            TProtocolUtil.Skip(iprot, field.Type);
+          }
+          break;
+        case 5:
+          if (field.Type == TType.Bool) {
+            AutoRenew = iprot.ReadBool();
           } else { 
             TProtocolUtil.Skip(iprot, field.Type);
           }
@@ -97,12 +163,36 @@ public class PlayerVipInfo : TBase
       oprot.WriteString(PlanId);
       oprot.WriteFieldEnd();
     }
+    if (__isset.tier || forceIsSet) {
+      field.Name = "tier";
+      field.Type = TType.I32;
+      field.ID = 2;
+      oprot.WriteFieldBegin(field);
+      oprot.WriteI32(Tier);
+      oprot.WriteFieldEnd();
+    }
+    if (__isset.startAt || forceIsSet) {
+      field.Name = "startAt";
+      field.Type = TType.I64;
+      field.ID = 3;
+      oprot.WriteFieldBegin(field);
+      oprot.WriteI64(StartAt);
+      oprot.WriteFieldEnd();
+    }
     if (__isset.expireAt || forceIsSet) {
       field.Name = "expireAt";
       field.Type = TType.I64;
-      field.ID = 2;
+      field.ID = 4;
       oprot.WriteFieldBegin(field);
       oprot.WriteI64(ExpireAt);
+      oprot.WriteFieldEnd();
+    }
+    if (__isset.autoRenew || forceIsSet) {
+      field.Name = "autoRenew";
+      field.Type = TType.Bool;
+      field.ID = 5;
+      oprot.WriteFieldBegin(field);
+      oprot.WriteBool(AutoRenew);
       oprot.WriteFieldEnd();
     }
     oprot.WriteFieldStop();
@@ -118,11 +208,29 @@ public class PlayerVipInfo : TBase
       __sb.Append("PlanId: ");
       __sb.Append(PlanId);
     }
+    if (__isset.tier) {
+      if(!__first) { __sb.Append(", "); }
+      __first = false;
+      __sb.Append("Tier: ");
+      __sb.Append(Tier);
+    }
+    if (__isset.startAt) {
+      if(!__first) { __sb.Append(", "); }
+      __first = false;
+      __sb.Append("StartAt: ");
+      __sb.Append(StartAt);
+    }
     if (__isset.expireAt) {
       if(!__first) { __sb.Append(", "); }
       __first = false;
       __sb.Append("ExpireAt: ");
       __sb.Append(ExpireAt);
+    }
+    if (__isset.autoRenew) {
+      if(!__first) { __sb.Append(", "); }
+      __first = false;
+      __sb.Append("AutoRenew: ");
+      __sb.Append(AutoRenew);
     }
     __sb.Append(")");
     return __sb.ToString();

@@ -19,7 +19,7 @@ namespace PRIDEREN.Data
         public IEnumerator<IServiceRequestStatus> Initialize()
         {
             var db = SerializationFrontEnd.Accept<DB>(ResourcePaths.ProfileCustomizationItem);
-            db.Init(bFreeze: false, bMakeFrozenDeepCopies: true);
+            db.Init();
 
             m_lProfileCustomizationItems = new List<Entity>();
             for (var i = 0; i < db.Entities.Count; ++i)

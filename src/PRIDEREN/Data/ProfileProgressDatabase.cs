@@ -18,7 +18,7 @@ namespace PRIDEREN.Data
         public IEnumerator<IServiceRequestStatus> Initialize()
         {
             var db = SerializationFrontEnd.Accept<DB>(ResourcePaths.ProfileProgressRewards);
-            db.Init(bFreeze: false, bMakeFrozenDeepCopies: true);
+            db.Init();
 
             m_lProfileProgressItems = new List<Entity>();
             for (var i = 0; i < db.Entities.Count; ++i)

@@ -20,7 +20,7 @@ namespace PRIDEREN.Data
 		public IEnumerator<IServiceRequestStatus> Initialize()
 		{
 			_db = SerializationFrontEnd.Accept<DB>(ResourcePaths.Products);
-			_db.Init(bFreeze: false, bMakeFrozenDeepCopies: true);
+			_db.Init();
 
 			for(int i = 0; i < _db.Entities.Count; ++i)
 			{

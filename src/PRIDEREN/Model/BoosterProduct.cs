@@ -32,6 +32,47 @@ namespace PRIDEREN.Model
             return Data.NoDuplicatedCard;
         }
 
+        /// <summary>
+        /// True when the booster can give cards of a Legacy-format card set: a series it weighs, or
+        /// the series of a card it weighs.
+        /// </summary>
+        public bool IsLegacy
+        {
+            get
+            {
+                List<SeriesType> series = new List<SeriesType>();
+                if (Data.SeriesWeights != null)
+                {
+                    foreach (KeyValuePair<SeriesType, double> weight in Data.SeriesWeights)
+                    {
+                        if (weight.Value > 0)
+                        {
+                            series.Add(weight.Key);
+                        }
+                    }
+                }
+                ICardDatabase cardDatabase = ApplicationContextProxy.StaticDatabaseLocator.Get<ICardDatabase>();
+                foreach (CardWeightData weight in GetCardWeights())
+                {
+                    Entity card = cardDatabase.GetCard(weight.CardId);
+                    if (card != null && card.GetComponent<CardData>() != null)
+                    {
+                        series.Add(card.GetComponent<CardData>().Series);
+                    }
+                }
+                ICardSetDatabase cardSetDatabase = ApplicationContextProxy.StaticDatabaseLocator.Get<ICardSetDatabase>();
+                foreach (SeriesType serie in series)
+                {
+                    CardSetData cardSet = cardSetDatabase.GetCardSetBySeries(serie);
+                    if (cardSet != null && cardSet.Format == FormatType.Legacy)
+                    {
+                        return true;
+                    }
+                }
+                return false;
+            }
+        }
+
         public IEnumerable<CardWeightData> GetCardWeights()
         {
             return Data.Weights ?? new List<CardWeightData>();

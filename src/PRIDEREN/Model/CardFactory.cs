@@ -8,7 +8,6 @@ using Lorrorio.Unity.Network.Services;
 using PRIDEREN.Data;
 using PRIDEREN.Effects;
 using UnityEngine;
-using DeckConstructionHelpers = PRIDEREN.Model.DeckConstructionHelpers;
 namespace PRIDEREN.Model
 {
     public class CardFactory : SingletonBehaviour<CardFactory>

@@ -111,7 +111,7 @@ namespace PRIDEREN.Model
         /// Null means undecided; the second pass below only runs when the first pass left it unset,
         /// and unset returns false.
         /// </summary>
-        public bool HasAbility(GemAbilityType ability, ControlType control, PlayerController controller)
+        public bool HasAbility(GemAbilityType ability, ControlType control = ControlType.DontCare, PlayerController controller = null)
         {
 			bool? bAbilityMatch = null;
 			
@@ -190,7 +190,7 @@ namespace PRIDEREN.Model
         /// Or: true if any matches. And: false on first miss. Non: false if any matches. An empty
         /// list gives false for Or and true for And and Non; an unknown operator gives false.
         /// </summary>
-        public bool CheckAbilitiesWithOperator(List<GemAbilityType> gemAbilities, BooleanOperator bOperator, ControlType control, PlayerController controller)
+        public bool CheckAbilitiesWithOperator(List<GemAbilityType> gemAbilities, BooleanOperator bOperator, ControlType control = ControlType.DontCare, PlayerController controller = null)
         {
             int iListCount = gemAbilities.Count;
 			

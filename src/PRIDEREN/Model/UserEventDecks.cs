@@ -76,6 +76,16 @@ namespace PRIDEREN.Model
             }
         }
 
+        public List<string> GetEventsList()
+        {
+            return new List<string>(_decks.Keys);
+        }
+
+        public void RemoveEvent(string eventId)
+        {
+            _decks.Remove(eventId);
+        }
+
         public void Clear()
         {
             _decks.Clear();
