@@ -6,7 +6,6 @@ using UnityEngine;
 
 using Lorrorio.Unity.PresentationManager;
 
-using PRIDEREN.Analytics;
 using PRIDEREN.Controller;
 using PRIDEREN.Utilities;
 

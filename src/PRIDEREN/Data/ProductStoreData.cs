@@ -5,7 +5,6 @@ using Thrift;
 using Thrift.Collections;
 using Thrift.Protocol;
 using Thrift.Transport;
-using MTGPQ.Util;
 
 namespace PRIDEREN.Data
 {

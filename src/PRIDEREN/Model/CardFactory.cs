@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Lorrorio.Config;
 using Lorrorio.Core;
 using Lorrorio.UI;
-using Lorrorio.Unity.Network.ServerDataStructures;
-using Lorrorio.Unity.Network.Services;
 using PRIDEREN.Data;
 using PRIDEREN.Effects;
 using UnityEngine;

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
-using Lorrorio.Cards;
 using Lorrorio.Core;
 using PRIDEREN.Data;
 using PRIDEREN.Service;
-using PRIDEREN.Service.API.Responses;
-using PRIDEREN.Service.Services;
 using PRIDEREN.View;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -1,8 +1,6 @@
 using System;
 using PRIDEREN.Data;
 using Random = UnityEngine.Random;
-using MTGPQ.Database;
-using MTGPQ.Security;
 
 namespace PRIDEREN.Model
 {

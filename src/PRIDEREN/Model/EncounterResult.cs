@@ -1,4 +1,5 @@
 using PRIDEREN.Controller;
+using PRIDEREN.Service;
 using System.Collections.Generic;
 
 namespace PRIDEREN.Model

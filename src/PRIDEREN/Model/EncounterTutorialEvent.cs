@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using Lorrorio.Core;
-using Lorrorio.Threading;
 using PRIDEREN.Data;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Lorrorio.Library.Loading;
-using Lorrorio.Cards;
 using PRIDEREN.Controller;
 using PRIDEREN.Context;
 using PRIDEREN.Data;

@@ -1,4 +1,3 @@
-using Lorrorio.Interfaces;
 
 namespace PRIDEREN.Model
 {

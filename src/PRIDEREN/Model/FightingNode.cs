@@ -1,12 +1,6 @@
-using Lorrorio.Cards;
-using Lorrorio.Data;
-using Lorrorio.Service;
-using MTGPQ.Client.Data.Networking.Payload;
 using PRIDEREN.Controller;
 using PRIDEREN.Data;
 using PRIDEREN.Service;
-using PRIDEREN.Service.API.Responses;
-using PRIDEREN.Service.Services;
 using PRIDEREN.View;
 using UnityEngine;
 

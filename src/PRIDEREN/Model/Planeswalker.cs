@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using PRIDEREN.Data;
-using MTGPQ.Legacy;
 using Lorrorio.Localization;
 
 namespace PRIDEREN.Model

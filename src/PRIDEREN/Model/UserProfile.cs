@@ -4,7 +4,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
-using Lorrorio.Extensions;
 using Lorrorio.Unity.Serialization;
 using PRIDEREN.Controller;
 using PRIDEREN.Data;

@@ -12,13 +12,11 @@ using PRIDEREN.Mission;
 using PRIDEREN.Model;
 using PRIDEREN.Service;
 using PRIDEREN.View;
-using Solmevio.Presentation;
 using Solmevio.Utils;
 using PathologicalGames;
 using UnityEngine;
 using Lorrorio.UI;
 using UnityEngine.SceneManagement;
-using MTGPQ.Presentation;
 using Object = UnityEngine.Object;
 
 using EntityDiscountMap = System.Collections.Generic.Dictionary<PRIDEREN.Data.SegmentData, PRIDEREN.Utilities.GameUtility.DiscountItem>;
