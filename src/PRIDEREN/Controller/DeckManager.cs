@@ -9,7 +9,6 @@ using PRIDEREN.Model;
 using PRIDEREN.Service;
 using UnityEngine;
 using UnityEngine.Events;
-using ApplicationContextProxy = Lorrorio.Proxy.ApplicationContextProxy;
 
 namespace PRIDEREN.Controller
 {

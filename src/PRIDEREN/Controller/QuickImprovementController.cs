@@ -4,9 +4,7 @@ using PRIDEREN.Data;
 using PRIDEREN.Model;
 using PRIDEREN.Events;
 using PRIDEREN.Service;
-using PRIDEREN.Service.Handlers;
 using Lorrorio.Core;
-using MTGDuel.Model;
 using UnityEngine.UI;
 
 namespace PRIDEREN.Controller

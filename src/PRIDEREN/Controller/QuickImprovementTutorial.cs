@@ -1,5 +1,4 @@
 using Lorrorio.Core;
-using MTGDuel.Model;
 using PRIDEREN.Service;
 using UnityEngine;
 using UnityEngine.Events;

@@ -8,7 +8,6 @@ using System;
 using System.Linq;
 using UnityEngine;
 using PRIDEREN.Model;
-using PRIDEREN.Model.Services;
 using PRIDEREN.Service;
 
 namespace PRIDEREN.Service
