@@ -74,7 +74,7 @@ namespace GameServer
 				Mandatory_update = new Version(Clean(m.Groups[1].Value)) < new Version(Clean(data.MinimumClientVersion)),
 			});
 			On("GET", @"v2/current/overridepush", (c, m) => new ServiceResponseOverrideDataVersion() { Version = data.OverrideDataVersion });
-			On("GET", @"v2/overridepush/(\d+)/sdchanges", (c, m) => new ServiceResponseGetSdChanges() { Version = data.OverrideDataVersion, Changes = new List<string>() });
+			On("GET", @"v2/overridepush/(\d+)/sdchanges", (c, m) => new ServiceResponseGetSdChanges() { Json = data.Overrides.ToString(Newtonsoft.Json.Formatting.None) });
 			On("GET", @"v1/date", (c, m) => new ServiceQaGetTime() { Timestamp = World.NowMs() });
 			// The PIN check stays in force: the stand-in knows no PIN.
 			On("GET", @"v1/qa/pins/(.*)", (c, m) => { throw new ServerError(403, "Wrong PIN"); });

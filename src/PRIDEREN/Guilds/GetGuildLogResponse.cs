@@ -39,12 +39,12 @@ namespace PRIDEREN.Guilds {
 				case 1:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						Logs = new List<PRIDEREN.Guilds.LogEntry>();
-						Thrift.Protocol.TList _list251 = iprot.ReadListBegin();
-						for (int _i251 = 0; _i251 < _list251.Count; ++_i251) {
-							PRIDEREN.Guilds.LogEntry _elem251;
-							_elem251 = new PRIDEREN.Guilds.LogEntry();
-							_elem251.Read(iprot);
-							Logs.Add(_elem251);
+						Thrift.Protocol.TList _list249 = iprot.ReadListBegin();
+						for (int _i249 = 0; _i249 < _list249.Count; ++_i249) {
+							PRIDEREN.Guilds.LogEntry _elem249;
+							_elem249 = new PRIDEREN.Guilds.LogEntry();
+							_elem249.Read(iprot);
+							Logs.Add(_elem249);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -70,8 +70,8 @@ namespace PRIDEREN.Guilds {
 				field.ID = 1;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, Logs.Count));
-				foreach (PRIDEREN.Guilds.LogEntry _iter251 in Logs) {
-					_iter251.Write(oprot);
+				foreach (PRIDEREN.Guilds.LogEntry _iter249 in Logs) {
+					_iter249.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();

@@ -158,12 +158,12 @@ namespace PRIDEREN.Guilds {
 				case 5:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						Members = new List<PRIDEREN.Guilds.GuildMember>();
-						Thrift.Protocol.TList _list232 = iprot.ReadListBegin();
-						for (int _i232 = 0; _i232 < _list232.Count; ++_i232) {
-							PRIDEREN.Guilds.GuildMember _elem232;
-							_elem232 = new PRIDEREN.Guilds.GuildMember();
-							_elem232.Read(iprot);
-							Members.Add(_elem232);
+						Thrift.Protocol.TList _list230 = iprot.ReadListBegin();
+						for (int _i230 = 0; _i230 < _list230.Count; ++_i230) {
+							PRIDEREN.Guilds.GuildMember _elem230;
+							_elem230 = new PRIDEREN.Guilds.GuildMember();
+							_elem230.Read(iprot);
+							Members.Add(_elem230);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -242,8 +242,8 @@ namespace PRIDEREN.Guilds {
 				field.ID = 5;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, Members.Count));
-				foreach (PRIDEREN.Guilds.GuildMember _iter232 in Members) {
-					_iter232.Write(oprot);
+				foreach (PRIDEREN.Guilds.GuildMember _iter230 in Members) {
+					_iter230.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();

@@ -39,12 +39,12 @@ namespace PRIDEREN.Guilds {
 				case 1:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						Guilds = new List<PRIDEREN.Guilds.Guild>();
-						Thrift.Protocol.TList _list249 = iprot.ReadListBegin();
-						for (int _i249 = 0; _i249 < _list249.Count; ++_i249) {
-							PRIDEREN.Guilds.Guild _elem249;
-							_elem249 = new PRIDEREN.Guilds.Guild();
-							_elem249.Read(iprot);
-							Guilds.Add(_elem249);
+						Thrift.Protocol.TList _list247 = iprot.ReadListBegin();
+						for (int _i247 = 0; _i247 < _list247.Count; ++_i247) {
+							PRIDEREN.Guilds.Guild _elem247;
+							_elem247 = new PRIDEREN.Guilds.Guild();
+							_elem247.Read(iprot);
+							Guilds.Add(_elem247);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -70,8 +70,8 @@ namespace PRIDEREN.Guilds {
 				field.ID = 1;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, Guilds.Count));
-				foreach (PRIDEREN.Guilds.Guild _iter249 in Guilds) {
-					_iter249.Write(oprot);
+				foreach (PRIDEREN.Guilds.Guild _iter247 in Guilds) {
+					_iter247.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();

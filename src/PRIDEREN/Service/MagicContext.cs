@@ -86,12 +86,12 @@ namespace PRIDEREN.Service {
 				case 2:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						Inventory = new List<ServerItem>();
-						Thrift.Protocol.TList _list42 = iprot.ReadListBegin();
-						for (int _i42 = 0; _i42 < _list42.Count; ++_i42) {
-							ServerItem _elem42;
-							_elem42 = new ServerItem();
-							_elem42.Read(iprot);
-							Inventory.Add(_elem42);
+						Thrift.Protocol.TList _list40 = iprot.ReadListBegin();
+						for (int _i40 = 0; _i40 < _list40.Count; ++_i40) {
+							ServerItem _elem40;
+							_elem40 = new ServerItem();
+							_elem40.Read(iprot);
+							Inventory.Add(_elem40);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -101,12 +101,12 @@ namespace PRIDEREN.Service {
 				case 3:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						ObjectiveRewardLogList = new List<ObjectiveRewardLog>();
-						Thrift.Protocol.TList _list44 = iprot.ReadListBegin();
-						for (int _i44 = 0; _i44 < _list44.Count; ++_i44) {
-							ObjectiveRewardLog _elem44;
-							_elem44 = new ObjectiveRewardLog();
-							_elem44.Read(iprot);
-							ObjectiveRewardLogList.Add(_elem44);
+						Thrift.Protocol.TList _list42 = iprot.ReadListBegin();
+						for (int _i42 = 0; _i42 < _list42.Count; ++_i42) {
+							ObjectiveRewardLog _elem42;
+							_elem42 = new ObjectiveRewardLog();
+							_elem42.Read(iprot);
+							ObjectiveRewardLogList.Add(_elem42);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -148,8 +148,8 @@ namespace PRIDEREN.Service {
 				field.ID = 2;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, Inventory.Count));
-				foreach (ServerItem _iter42 in Inventory) {
-					_iter42.Write(oprot);
+				foreach (ServerItem _iter40 in Inventory) {
+					_iter40.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();
@@ -160,8 +160,8 @@ namespace PRIDEREN.Service {
 				field.ID = 3;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, ObjectiveRewardLogList.Count));
-				foreach (ObjectiveRewardLog _iter44 in ObjectiveRewardLogList) {
-					_iter44.Write(oprot);
+				foreach (ObjectiveRewardLog _iter42 in ObjectiveRewardLogList) {
+					_iter42.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();

@@ -52,12 +52,12 @@ namespace PRIDEREN.Service {
 				case 1:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						Messages = new List<Message>();
-						Thrift.Protocol.TList _list221 = iprot.ReadListBegin();
-						for (int _i221 = 0; _i221 < _list221.Count; ++_i221) {
-							Message _elem221;
-							_elem221 = new Message();
-							_elem221.Read(iprot);
-							Messages.Add(_elem221);
+						Thrift.Protocol.TList _list219 = iprot.ReadListBegin();
+						for (int _i219 = 0; _i219 < _list219.Count; ++_i219) {
+							Message _elem219;
+							_elem219 = new Message();
+							_elem219.Read(iprot);
+							Messages.Add(_elem219);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -91,8 +91,8 @@ namespace PRIDEREN.Service {
 				field.ID = 1;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, Messages.Count));
-				foreach (Message _iter221 in Messages) {
-					_iter221.Write(oprot);
+				foreach (Message _iter219 in Messages) {
+					_iter219.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();

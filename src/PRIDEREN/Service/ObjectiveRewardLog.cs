@@ -59,12 +59,12 @@ namespace PRIDEREN.Service {
 				case 2:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						RewardLogList = new List<RewardLog>();
-						Thrift.Protocol.TList _list48 = iprot.ReadListBegin();
-						for (int _i48 = 0; _i48 < _list48.Count; ++_i48) {
-							RewardLog _elem48;
-							_elem48 = new RewardLog();
-							_elem48.Read(iprot);
-							RewardLogList.Add(_elem48);
+						Thrift.Protocol.TList _list46 = iprot.ReadListBegin();
+						for (int _i46 = 0; _i46 < _list46.Count; ++_i46) {
+							RewardLog _elem46;
+							_elem46 = new RewardLog();
+							_elem46.Read(iprot);
+							RewardLogList.Add(_elem46);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -98,8 +98,8 @@ namespace PRIDEREN.Service {
 				field.ID = 2;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, RewardLogList.Count));
-				foreach (RewardLog _iter48 in RewardLogList) {
-					_iter48.Write(oprot);
+				foreach (RewardLog _iter46 in RewardLogList) {
+					_iter46.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();

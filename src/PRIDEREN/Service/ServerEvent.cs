@@ -359,12 +359,12 @@ namespace PRIDEREN.Service {
 				case 17:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						VisibleSegments = new List<PRIDEREN.Data.SegmentData>();
-						Thrift.Protocol.TList _list151 = iprot.ReadListBegin();
-						for (int _i151 = 0; _i151 < _list151.Count; ++_i151) {
-							PRIDEREN.Data.SegmentData _elem151;
-							_elem151 = new PRIDEREN.Data.SegmentData();
-							_elem151.Read(iprot);
-							VisibleSegments.Add(_elem151);
+						Thrift.Protocol.TList _list149 = iprot.ReadListBegin();
+						for (int _i149 = 0; _i149 < _list149.Count; ++_i149) {
+							PRIDEREN.Data.SegmentData _elem149;
+							_elem149 = new PRIDEREN.Data.SegmentData();
+							_elem149.Read(iprot);
+							VisibleSegments.Add(_elem149);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -518,8 +518,8 @@ namespace PRIDEREN.Service {
 				field.ID = 17;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, VisibleSegments.Count));
-				foreach (PRIDEREN.Data.SegmentData _iter151 in VisibleSegments) {
-					_iter151.Write(oprot);
+				foreach (PRIDEREN.Data.SegmentData _iter149 in VisibleSegments) {
+					_iter149.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();

@@ -59,12 +59,12 @@ namespace PRIDEREN.Service {
 				case 2:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						Sources = new List<ServerExpSourceItem>();
-						Thrift.Protocol.TList _list92 = iprot.ReadListBegin();
-						for (int _i92 = 0; _i92 < _list92.Count; ++_i92) {
-							ServerExpSourceItem _elem92;
-							_elem92 = new ServerExpSourceItem();
-							_elem92.Read(iprot);
-							Sources.Add(_elem92);
+						Thrift.Protocol.TList _list90 = iprot.ReadListBegin();
+						for (int _i90 = 0; _i90 < _list90.Count; ++_i90) {
+							ServerExpSourceItem _elem90;
+							_elem90 = new ServerExpSourceItem();
+							_elem90.Read(iprot);
+							Sources.Add(_elem90);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -98,8 +98,8 @@ namespace PRIDEREN.Service {
 				field.ID = 2;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, Sources.Count));
-				foreach (ServerExpSourceItem _iter92 in Sources) {
-					_iter92.Write(oprot);
+				foreach (ServerExpSourceItem _iter90 in Sources) {
+					_iter90.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();

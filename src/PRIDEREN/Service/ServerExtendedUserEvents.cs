@@ -39,12 +39,12 @@ namespace PRIDEREN.Service {
 				case 1:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						ExtendedUserEvents = new List<ServerExtendedUserEvent>();
-						Thrift.Protocol.TList _list176 = iprot.ReadListBegin();
-						for (int _i176 = 0; _i176 < _list176.Count; ++_i176) {
-							ServerExtendedUserEvent _elem176;
-							_elem176 = new ServerExtendedUserEvent();
-							_elem176.Read(iprot);
-							ExtendedUserEvents.Add(_elem176);
+						Thrift.Protocol.TList _list174 = iprot.ReadListBegin();
+						for (int _i174 = 0; _i174 < _list174.Count; ++_i174) {
+							ServerExtendedUserEvent _elem174;
+							_elem174 = new ServerExtendedUserEvent();
+							_elem174.Read(iprot);
+							ExtendedUserEvents.Add(_elem174);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -70,8 +70,8 @@ namespace PRIDEREN.Service {
 				field.ID = 1;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, ExtendedUserEvents.Count));
-				foreach (ServerExtendedUserEvent _iter176 in ExtendedUserEvents) {
-					_iter176.Write(oprot);
+				foreach (ServerExtendedUserEvent _iter174 in ExtendedUserEvents) {
+					_iter174.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();

@@ -105,11 +105,11 @@ namespace PRIDEREN.Service {
 				case 3:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						CompletedObjectivesId = new List<string>();
-						Thrift.Protocol.TList _list80 = iprot.ReadListBegin();
-						for (int _i80 = 0; _i80 < _list80.Count; ++_i80) {
-							string _elem80;
-							_elem80 = iprot.ReadString();
-							CompletedObjectivesId.Add(_elem80);
+						Thrift.Protocol.TList _list78 = iprot.ReadListBegin();
+						for (int _i78 = 0; _i78 < _list78.Count; ++_i78) {
+							string _elem78;
+							_elem78 = iprot.ReadString();
+							CompletedObjectivesId.Add(_elem78);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -165,8 +165,8 @@ namespace PRIDEREN.Service {
 				field.ID = 3;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.String, CompletedObjectivesId.Count));
-				foreach (string _iter80 in CompletedObjectivesId) {
-					oprot.WriteString(_iter80);
+				foreach (string _iter78 in CompletedObjectivesId) {
+					oprot.WriteString(_iter78);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();

@@ -59,11 +59,11 @@ namespace PRIDEREN.Service {
 				case 2:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						OpponentTeam = new List<int>();
-						Thrift.Protocol.TList _list131 = iprot.ReadListBegin();
-						for (int _i131 = 0; _i131 < _list131.Count; ++_i131) {
-							int _elem131;
-							_elem131 = iprot.ReadI32();
-							OpponentTeam.Add(_elem131);
+						Thrift.Protocol.TList _list129 = iprot.ReadListBegin();
+						for (int _i129 = 0; _i129 < _list129.Count; ++_i129) {
+							int _elem129;
+							_elem129 = iprot.ReadI32();
+							OpponentTeam.Add(_elem129);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -97,8 +97,8 @@ namespace PRIDEREN.Service {
 				field.ID = 2;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.I32, OpponentTeam.Count));
-				foreach (int _iter131 in OpponentTeam) {
-					oprot.WriteI32(_iter131);
+				foreach (int _iter129 in OpponentTeam) {
+					oprot.WriteI32(_iter129);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();

@@ -60,12 +60,12 @@ namespace PRIDEREN.Service {
 				case 2:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						Inventory = new List<ServerItem>();
-						Thrift.Protocol.TList _list71 = iprot.ReadListBegin();
-						for (int _i71 = 0; _i71 < _list71.Count; ++_i71) {
-							ServerItem _elem71;
-							_elem71 = new ServerItem();
-							_elem71.Read(iprot);
-							Inventory.Add(_elem71);
+						Thrift.Protocol.TList _list69 = iprot.ReadListBegin();
+						for (int _i69 = 0; _i69 < _list69.Count; ++_i69) {
+							ServerItem _elem69;
+							_elem69 = new ServerItem();
+							_elem69.Read(iprot);
+							Inventory.Add(_elem69);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -99,8 +99,8 @@ namespace PRIDEREN.Service {
 				field.ID = 2;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, Inventory.Count));
-				foreach (ServerItem _iter71 in Inventory) {
-					_iter71.Write(oprot);
+				foreach (ServerItem _iter69 in Inventory) {
+					_iter69.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();

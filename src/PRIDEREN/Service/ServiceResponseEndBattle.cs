@@ -73,11 +73,11 @@ namespace PRIDEREN.Service {
 				case 2:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						MasteredCardIds = new List<string>();
-						Thrift.Protocol.TList _list107 = iprot.ReadListBegin();
-						for (int _i107 = 0; _i107 < _list107.Count; ++_i107) {
-							string _elem107;
-							_elem107 = iprot.ReadString();
-							MasteredCardIds.Add(_elem107);
+						Thrift.Protocol.TList _list105 = iprot.ReadListBegin();
+						for (int _i105 = 0; _i105 < _list105.Count; ++_i105) {
+							string _elem105;
+							_elem105 = iprot.ReadString();
+							MasteredCardIds.Add(_elem105);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -87,12 +87,12 @@ namespace PRIDEREN.Service {
 				case 3:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						XpChanges = new List<ServerExpItem>();
-						Thrift.Protocol.TList _list109 = iprot.ReadListBegin();
-						for (int _i109 = 0; _i109 < _list109.Count; ++_i109) {
-							ServerExpItem _elem109;
-							_elem109 = new ServerExpItem();
-							_elem109.Read(iprot);
-							XpChanges.Add(_elem109);
+						Thrift.Protocol.TList _list107 = iprot.ReadListBegin();
+						for (int _i107 = 0; _i107 < _list107.Count; ++_i107) {
+							ServerExpItem _elem107;
+							_elem107 = new ServerExpItem();
+							_elem107.Read(iprot);
+							XpChanges.Add(_elem107);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -126,8 +126,8 @@ namespace PRIDEREN.Service {
 				field.ID = 2;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.String, MasteredCardIds.Count));
-				foreach (string _iter107 in MasteredCardIds) {
-					oprot.WriteString(_iter107);
+				foreach (string _iter105 in MasteredCardIds) {
+					oprot.WriteString(_iter105);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();
@@ -138,8 +138,8 @@ namespace PRIDEREN.Service {
 				field.ID = 3;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, XpChanges.Count));
-				foreach (ServerExpItem _iter109 in XpChanges) {
-					_iter109.Write(oprot);
+				foreach (ServerExpItem _iter107 in XpChanges) {
+					_iter107.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();

@@ -86,12 +86,12 @@ namespace PRIDEREN.Service {
 				case 2:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						Inventory = new List<ServerItem>();
-						Thrift.Protocol.TList _list85 = iprot.ReadListBegin();
-						for (int _i85 = 0; _i85 < _list85.Count; ++_i85) {
-							ServerItem _elem85;
-							_elem85 = new ServerItem();
-							_elem85.Read(iprot);
-							Inventory.Add(_elem85);
+						Thrift.Protocol.TList _list83 = iprot.ReadListBegin();
+						for (int _i83 = 0; _i83 < _list83.Count; ++_i83) {
+							ServerItem _elem83;
+							_elem83 = new ServerItem();
+							_elem83.Read(iprot);
+							Inventory.Add(_elem83);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -101,11 +101,11 @@ namespace PRIDEREN.Service {
 				case 3:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						MasteredCardIds = new List<string>();
-						Thrift.Protocol.TList _list87 = iprot.ReadListBegin();
-						for (int _i87 = 0; _i87 < _list87.Count; ++_i87) {
-							string _elem87;
-							_elem87 = iprot.ReadString();
-							MasteredCardIds.Add(_elem87);
+						Thrift.Protocol.TList _list85 = iprot.ReadListBegin();
+						for (int _i85 = 0; _i85 < _list85.Count; ++_i85) {
+							string _elem85;
+							_elem85 = iprot.ReadString();
+							MasteredCardIds.Add(_elem85);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -115,12 +115,12 @@ namespace PRIDEREN.Service {
 				case 4:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						XpChanges = new List<ServerExpItem>();
-						Thrift.Protocol.TList _list89 = iprot.ReadListBegin();
-						for (int _i89 = 0; _i89 < _list89.Count; ++_i89) {
-							ServerExpItem _elem89;
-							_elem89 = new ServerExpItem();
-							_elem89.Read(iprot);
-							XpChanges.Add(_elem89);
+						Thrift.Protocol.TList _list87 = iprot.ReadListBegin();
+						for (int _i87 = 0; _i87 < _list87.Count; ++_i87) {
+							ServerExpItem _elem87;
+							_elem87 = new ServerExpItem();
+							_elem87.Read(iprot);
+							XpChanges.Add(_elem87);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -154,8 +154,8 @@ namespace PRIDEREN.Service {
 				field.ID = 2;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, Inventory.Count));
-				foreach (ServerItem _iter85 in Inventory) {
-					_iter85.Write(oprot);
+				foreach (ServerItem _iter83 in Inventory) {
+					_iter83.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();
@@ -166,8 +166,8 @@ namespace PRIDEREN.Service {
 				field.ID = 3;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.String, MasteredCardIds.Count));
-				foreach (string _iter87 in MasteredCardIds) {
-					oprot.WriteString(_iter87);
+				foreach (string _iter85 in MasteredCardIds) {
+					oprot.WriteString(_iter85);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();
@@ -178,8 +178,8 @@ namespace PRIDEREN.Service {
 				field.ID = 4;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, XpChanges.Count));
-				foreach (ServerExpItem _iter89 in XpChanges) {
-					_iter89.Write(oprot);
+				foreach (ServerExpItem _iter87 in XpChanges) {
+					_iter87.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();

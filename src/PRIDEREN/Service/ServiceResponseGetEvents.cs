@@ -39,12 +39,12 @@ namespace PRIDEREN.Service {
 				case 1:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						EventList = new List<ServerEvent>();
-						Thrift.Protocol.TList _list153 = iprot.ReadListBegin();
-						for (int _i153 = 0; _i153 < _list153.Count; ++_i153) {
-							ServerEvent _elem153;
-							_elem153 = new ServerEvent();
-							_elem153.Read(iprot);
-							EventList.Add(_elem153);
+						Thrift.Protocol.TList _list151 = iprot.ReadListBegin();
+						for (int _i151 = 0; _i151 < _list151.Count; ++_i151) {
+							ServerEvent _elem151;
+							_elem151 = new ServerEvent();
+							_elem151.Read(iprot);
+							EventList.Add(_elem151);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -70,8 +70,8 @@ namespace PRIDEREN.Service {
 				field.ID = 1;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, EventList.Count));
-				foreach (ServerEvent _iter153 in EventList) {
-					_iter153.Write(oprot);
+				foreach (ServerEvent _iter151 in EventList) {
+					_iter151.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();

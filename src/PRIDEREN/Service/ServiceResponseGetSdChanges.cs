@@ -2,39 +2,26 @@ using System.Collections.Generic;
 
 namespace PRIDEREN.Service {
 	/// <summary>
-	/// The static data changes since a version.
+	/// The static data overrides of a version, as JSON ({"components": [...]}).
 	/// </summary>
 	[System.Serializable]
 	public class ServiceResponseGetSdChanges : Thrift.Protocol.TBase, Thrift.Protocol.TAbstractBase {
-		private int _version;
-
-		private List<string> _changes;
+		private string _json;
 
 		public PRIDEREN.Service.ServiceResponseGetSdChanges.Isset __isset;
 
 		[System.Serializable]
 		public struct Isset {
-			public bool version;
-			public bool changes;
+			public bool json;
 		}
 
-		public int Version {
+		public string Json {
 			get {
-				return _version;
+				return _json;
 			}
 			set {
-				__isset.version = true;
-				_version = value;
-			}
-		}
-
-		public List<string> Changes {
-			get {
-				return _changes;
-			}
-			set {
-				__isset.changes = true;
-				_changes = value;
+				__isset.json = true;
+				_json = value;
 			}
 		}
 
@@ -50,22 +37,8 @@ namespace PRIDEREN.Service {
 				}
 				switch (field.ID) {
 				case 1:
-					if (field.Type == Thrift.Protocol.TType.I32) {
-						Version = iprot.ReadI32();
-					} else {
-						Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
-				case 2:
-					if (field.Type == Thrift.Protocol.TType.List) {
-						Changes = new List<string>();
-						Thrift.Protocol.TList _list38 = iprot.ReadListBegin();
-						for (int _i38 = 0; _i38 < _list38.Count; ++_i38) {
-							string _elem38;
-							_elem38 = iprot.ReadString();
-							Changes.Add(_elem38);
-						}
-						iprot.ReadListEnd();
+					if (field.Type == Thrift.Protocol.TType.String) {
+						Json = iprot.ReadString();
 					} else {
 						Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
 					}
@@ -83,24 +56,12 @@ namespace PRIDEREN.Service {
 			Thrift.Protocol.TStruct struc = new Thrift.Protocol.TStruct("ServiceResponseGetSdChanges");
 			oprot.WriteStructBegin(struc);
 			Thrift.Protocol.TField field = new Thrift.Protocol.TField();
-			if (__isset.version || forceIsSet) {
-				field.Name = "version";
-				field.Type = Thrift.Protocol.TType.I32;
+			if (Json != null && __isset.json || forceIsSet) {
+				field.Name = "json";
+				field.Type = Thrift.Protocol.TType.String;
 				field.ID = 1;
 				oprot.WriteFieldBegin(field);
-				oprot.WriteI32(Version);
-				oprot.WriteFieldEnd();
-			}
-			if (Changes != null && __isset.changes || forceIsSet) {
-				field.Name = "changes";
-				field.Type = Thrift.Protocol.TType.List;
-				field.ID = 2;
-				oprot.WriteFieldBegin(field);
-				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.String, Changes.Count));
-				foreach (string _iter38 in Changes) {
-					oprot.WriteString(_iter38);
-				}
-				oprot.WriteListEnd();
+				oprot.WriteString(Json);
 				oprot.WriteFieldEnd();
 			}
 			oprot.WriteFieldStop();
@@ -110,21 +71,13 @@ namespace PRIDEREN.Service {
 		public override string ToString() {
 			var sb = new System.Text.StringBuilder("ServiceResponseGetSdChanges(");
 			bool firstPass = true;
-			if (__isset.version) {
+			if (Json != null && __isset.json) {
 				if (!firstPass) {
 					sb.Append(", ");
 				}
 				firstPass = false;
-				sb.Append("Version: ");
-				sb.Append(Version);
-			}
-			if (Changes != null && __isset.changes) {
-				if (!firstPass) {
-					sb.Append(", ");
-				}
-				firstPass = false;
-				sb.Append("Changes: ");
-				sb.Append(Changes);
+				sb.Append("Json: ");
+				sb.Append(Json);
 			}
 			sb.Append(")");
 			return sb.ToString();

@@ -39,12 +39,12 @@ namespace PRIDEREN.Service {
 				case 1:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						Players = new List<ServerProfile>();
-						Thrift.Protocol.TList _list197 = iprot.ReadListBegin();
-						for (int _i197 = 0; _i197 < _list197.Count; ++_i197) {
-							ServerProfile _elem197;
-							_elem197 = new ServerProfile();
-							_elem197.Read(iprot);
-							Players.Add(_elem197);
+						Thrift.Protocol.TList _list195 = iprot.ReadListBegin();
+						for (int _i195 = 0; _i195 < _list195.Count; ++_i195) {
+							ServerProfile _elem195;
+							_elem195 = new ServerProfile();
+							_elem195.Read(iprot);
+							Players.Add(_elem195);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -70,8 +70,8 @@ namespace PRIDEREN.Service {
 				field.ID = 1;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, Players.Count));
-				foreach (ServerProfile _iter197 in Players) {
-					_iter197.Write(oprot);
+				foreach (ServerProfile _iter195 in Players) {
+					_iter195.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();

@@ -262,11 +262,11 @@ namespace PRIDEREN.Service {
 				case 5:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						PlayerCardStaticIds = new List<string>();
-						Thrift.Protocol.TList _list116 = iprot.ReadListBegin();
-						for (int _i116 = 0; _i116 < _list116.Count; ++_i116) {
-							string _elem116;
-							_elem116 = iprot.ReadString();
-							PlayerCardStaticIds.Add(_elem116);
+						Thrift.Protocol.TList _list114 = iprot.ReadListBegin();
+						for (int _i114 = 0; _i114 < _list114.Count; ++_i114) {
+							string _elem114;
+							_elem114 = iprot.ReadString();
+							PlayerCardStaticIds.Add(_elem114);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -276,11 +276,11 @@ namespace PRIDEREN.Service {
 				case 6:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						OpponentCardStaticIds = new List<string>();
-						Thrift.Protocol.TList _list118 = iprot.ReadListBegin();
-						for (int _i118 = 0; _i118 < _list118.Count; ++_i118) {
-							string _elem118;
-							_elem118 = iprot.ReadString();
-							OpponentCardStaticIds.Add(_elem118);
+						Thrift.Protocol.TList _list116 = iprot.ReadListBegin();
+						for (int _i116 = 0; _i116 < _list116.Count; ++_i116) {
+							string _elem116;
+							_elem116 = iprot.ReadString();
+							OpponentCardStaticIds.Add(_elem116);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -410,8 +410,8 @@ namespace PRIDEREN.Service {
 				field.ID = 5;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.String, PlayerCardStaticIds.Count));
-				foreach (string _iter116 in PlayerCardStaticIds) {
-					oprot.WriteString(_iter116);
+				foreach (string _iter114 in PlayerCardStaticIds) {
+					oprot.WriteString(_iter114);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();
@@ -422,8 +422,8 @@ namespace PRIDEREN.Service {
 				field.ID = 6;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.String, OpponentCardStaticIds.Count));
-				foreach (string _iter118 in OpponentCardStaticIds) {
-					oprot.WriteString(_iter118);
+				foreach (string _iter116 in OpponentCardStaticIds) {
+					oprot.WriteString(_iter116);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();

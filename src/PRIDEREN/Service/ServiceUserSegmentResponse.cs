@@ -39,12 +39,12 @@ namespace PRIDEREN.Service {
 				case 1:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						Segments = new List<PRIDEREN.Data.PlayerSegmentTagData>();
-						Thrift.Protocol.TList _list194 = iprot.ReadListBegin();
-						for (int _i194 = 0; _i194 < _list194.Count; ++_i194) {
-							PRIDEREN.Data.PlayerSegmentTagData _elem194;
-							_elem194 = new PRIDEREN.Data.PlayerSegmentTagData();
-							_elem194.Read(iprot);
-							Segments.Add(_elem194);
+						Thrift.Protocol.TList _list192 = iprot.ReadListBegin();
+						for (int _i192 = 0; _i192 < _list192.Count; ++_i192) {
+							PRIDEREN.Data.PlayerSegmentTagData _elem192;
+							_elem192 = new PRIDEREN.Data.PlayerSegmentTagData();
+							_elem192.Read(iprot);
+							Segments.Add(_elem192);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -70,8 +70,8 @@ namespace PRIDEREN.Service {
 				field.ID = 1;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, Segments.Count));
-				foreach (PRIDEREN.Data.PlayerSegmentTagData _iter194 in Segments) {
-					_iter194.Write(oprot);
+				foreach (PRIDEREN.Data.PlayerSegmentTagData _iter192 in Segments) {
+					_iter192.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();
