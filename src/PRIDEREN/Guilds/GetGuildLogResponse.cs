@@ -39,12 +39,12 @@ namespace PRIDEREN.Guilds {
 				case 1:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						Logs = new List<PRIDEREN.Guilds.LogEntry>();
-						Thrift.Protocol.TList _list249 = iprot.ReadListBegin();
-						for (int _i249 = 0; _i249 < _list249.Count; ++_i249) {
-							PRIDEREN.Guilds.LogEntry _elem249;
-							_elem249 = new PRIDEREN.Guilds.LogEntry();
-							_elem249.Read(iprot);
-							Logs.Add(_elem249);
+						Thrift.Protocol.TList _list255 = iprot.ReadListBegin();
+						for (int _i255 = 0; _i255 < _list255.Count; ++_i255) {
+							PRIDEREN.Guilds.LogEntry _elem255;
+							_elem255 = new PRIDEREN.Guilds.LogEntry();
+							_elem255.Read(iprot);
+							Logs.Add(_elem255);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -70,8 +70,8 @@ namespace PRIDEREN.Guilds {
 				field.ID = 1;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, Logs.Count));
-				foreach (PRIDEREN.Guilds.LogEntry _iter249 in Logs) {
-					_iter249.Write(oprot);
+				foreach (PRIDEREN.Guilds.LogEntry _iter255 in Logs) {
+					_iter255.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();

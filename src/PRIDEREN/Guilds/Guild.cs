@@ -158,12 +158,12 @@ namespace PRIDEREN.Guilds {
 				case 5:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						Members = new List<PRIDEREN.Guilds.GuildMember>();
-						Thrift.Protocol.TList _list230 = iprot.ReadListBegin();
-						for (int _i230 = 0; _i230 < _list230.Count; ++_i230) {
-							PRIDEREN.Guilds.GuildMember _elem230;
-							_elem230 = new PRIDEREN.Guilds.GuildMember();
-							_elem230.Read(iprot);
-							Members.Add(_elem230);
+						Thrift.Protocol.TList _list236 = iprot.ReadListBegin();
+						for (int _i236 = 0; _i236 < _list236.Count; ++_i236) {
+							PRIDEREN.Guilds.GuildMember _elem236;
+							_elem236 = new PRIDEREN.Guilds.GuildMember();
+							_elem236.Read(iprot);
+							Members.Add(_elem236);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -242,8 +242,8 @@ namespace PRIDEREN.Guilds {
 				field.ID = 5;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, Members.Count));
-				foreach (PRIDEREN.Guilds.GuildMember _iter230 in Members) {
-					_iter230.Write(oprot);
+				foreach (PRIDEREN.Guilds.GuildMember _iter236 in Members) {
+					_iter236.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();

@@ -39,12 +39,12 @@ namespace PRIDEREN.Guilds {
 				case 1:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						Guilds = new List<PRIDEREN.Guilds.Guild>();
-						Thrift.Protocol.TList _list247 = iprot.ReadListBegin();
-						for (int _i247 = 0; _i247 < _list247.Count; ++_i247) {
-							PRIDEREN.Guilds.Guild _elem247;
-							_elem247 = new PRIDEREN.Guilds.Guild();
-							_elem247.Read(iprot);
-							Guilds.Add(_elem247);
+						Thrift.Protocol.TList _list253 = iprot.ReadListBegin();
+						for (int _i253 = 0; _i253 < _list253.Count; ++_i253) {
+							PRIDEREN.Guilds.Guild _elem253;
+							_elem253 = new PRIDEREN.Guilds.Guild();
+							_elem253.Read(iprot);
+							Guilds.Add(_elem253);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -70,8 +70,8 @@ namespace PRIDEREN.Guilds {
 				field.ID = 1;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, Guilds.Count));
-				foreach (PRIDEREN.Guilds.Guild _iter247 in Guilds) {
-					_iter247.Write(oprot);
+				foreach (PRIDEREN.Guilds.Guild _iter253 in Guilds) {
+					_iter253.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();

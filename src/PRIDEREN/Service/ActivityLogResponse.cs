@@ -104,12 +104,12 @@ namespace PRIDEREN.Service {
 				case 1:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						Entries = new List<PRIDEREN.Data.Entity>();
-						Thrift.Protocol.TList _list206 = iprot.ReadListBegin();
-						for (int _i206 = 0; _i206 < _list206.Count; ++_i206) {
-							PRIDEREN.Data.Entity _elem206;
-							_elem206 = new PRIDEREN.Data.Entity();
-							_elem206.Read(iprot);
-							Entries.Add(_elem206);
+						Thrift.Protocol.TList _list212 = iprot.ReadListBegin();
+						for (int _i212 = 0; _i212 < _list212.Count; ++_i212) {
+							PRIDEREN.Data.Entity _elem212;
+							_elem212 = new PRIDEREN.Data.Entity();
+							_elem212.Read(iprot);
+							Entries.Add(_elem212);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -119,12 +119,12 @@ namespace PRIDEREN.Service {
 				case 2:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						EntriesData = new List<PRIDEREN.Data.ActivityLogEntryData>();
-						Thrift.Protocol.TList _list208 = iprot.ReadListBegin();
-						for (int _i208 = 0; _i208 < _list208.Count; ++_i208) {
-							PRIDEREN.Data.ActivityLogEntryData _elem208;
-							_elem208 = new PRIDEREN.Data.ActivityLogEntryData();
-							_elem208.Read(iprot);
-							EntriesData.Add(_elem208);
+						Thrift.Protocol.TList _list214 = iprot.ReadListBegin();
+						for (int _i214 = 0; _i214 < _list214.Count; ++_i214) {
+							PRIDEREN.Data.ActivityLogEntryData _elem214;
+							_elem214 = new PRIDEREN.Data.ActivityLogEntryData();
+							_elem214.Read(iprot);
+							EntriesData.Add(_elem214);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -134,12 +134,12 @@ namespace PRIDEREN.Service {
 				case 3:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						Messages = new List<PRIDEREN.Data.ActivityLogMessageData>();
-						Thrift.Protocol.TList _list210 = iprot.ReadListBegin();
-						for (int _i210 = 0; _i210 < _list210.Count; ++_i210) {
-							PRIDEREN.Data.ActivityLogMessageData _elem210;
-							_elem210 = new PRIDEREN.Data.ActivityLogMessageData();
-							_elem210.Read(iprot);
-							Messages.Add(_elem210);
+						Thrift.Protocol.TList _list216 = iprot.ReadListBegin();
+						for (int _i216 = 0; _i216 < _list216.Count; ++_i216) {
+							PRIDEREN.Data.ActivityLogMessageData _elem216;
+							_elem216 = new PRIDEREN.Data.ActivityLogMessageData();
+							_elem216.Read(iprot);
+							Messages.Add(_elem216);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -149,12 +149,12 @@ namespace PRIDEREN.Service {
 				case 4:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						Results = new List<PRIDEREN.Data.ActivityLogResultData>();
-						Thrift.Protocol.TList _list212 = iprot.ReadListBegin();
-						for (int _i212 = 0; _i212 < _list212.Count; ++_i212) {
-							PRIDEREN.Data.ActivityLogResultData _elem212;
-							_elem212 = new PRIDEREN.Data.ActivityLogResultData();
-							_elem212.Read(iprot);
-							Results.Add(_elem212);
+						Thrift.Protocol.TList _list218 = iprot.ReadListBegin();
+						for (int _i218 = 0; _i218 < _list218.Count; ++_i218) {
+							PRIDEREN.Data.ActivityLogResultData _elem218;
+							_elem218 = new PRIDEREN.Data.ActivityLogResultData();
+							_elem218.Read(iprot);
+							Results.Add(_elem218);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -172,12 +172,12 @@ namespace PRIDEREN.Service {
 				case 6:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						Dates = new List<ActivityLogDateData>();
-						Thrift.Protocol.TList _list215 = iprot.ReadListBegin();
-						for (int _i215 = 0; _i215 < _list215.Count; ++_i215) {
-							ActivityLogDateData _elem215;
-							_elem215 = new ActivityLogDateData();
-							_elem215.Read(iprot);
-							Dates.Add(_elem215);
+						Thrift.Protocol.TList _list221 = iprot.ReadListBegin();
+						for (int _i221 = 0; _i221 < _list221.Count; ++_i221) {
+							ActivityLogDateData _elem221;
+							_elem221 = new ActivityLogDateData();
+							_elem221.Read(iprot);
+							Dates.Add(_elem221);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -203,8 +203,8 @@ namespace PRIDEREN.Service {
 				field.ID = 1;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, Entries.Count));
-				foreach (PRIDEREN.Data.Entity _iter206 in Entries) {
-					_iter206.Write(oprot);
+				foreach (PRIDEREN.Data.Entity _iter212 in Entries) {
+					_iter212.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();
@@ -215,8 +215,8 @@ namespace PRIDEREN.Service {
 				field.ID = 2;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, EntriesData.Count));
-				foreach (PRIDEREN.Data.ActivityLogEntryData _iter208 in EntriesData) {
-					_iter208.Write(oprot);
+				foreach (PRIDEREN.Data.ActivityLogEntryData _iter214 in EntriesData) {
+					_iter214.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();
@@ -227,8 +227,8 @@ namespace PRIDEREN.Service {
 				field.ID = 3;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, Messages.Count));
-				foreach (PRIDEREN.Data.ActivityLogMessageData _iter210 in Messages) {
-					_iter210.Write(oprot);
+				foreach (PRIDEREN.Data.ActivityLogMessageData _iter216 in Messages) {
+					_iter216.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();
@@ -239,8 +239,8 @@ namespace PRIDEREN.Service {
 				field.ID = 4;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, Results.Count));
-				foreach (PRIDEREN.Data.ActivityLogResultData _iter212 in Results) {
-					_iter212.Write(oprot);
+				foreach (PRIDEREN.Data.ActivityLogResultData _iter218 in Results) {
+					_iter218.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();
@@ -259,8 +259,8 @@ namespace PRIDEREN.Service {
 				field.ID = 6;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, Dates.Count));
-				foreach (ActivityLogDateData _iter215 in Dates) {
-					_iter215.Write(oprot);
+				foreach (ActivityLogDateData _iter221 in Dates) {
+					_iter221.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();

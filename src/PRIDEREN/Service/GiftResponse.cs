@@ -2,26 +2,39 @@ using System.Collections.Generic;
 
 namespace PRIDEREN.Service {
 	/// <summary>
-	/// The player's state after a gift is claimed.
+	/// The player's profile after a gift is claimed, and the items the gift added.
 	/// </summary>
 	[System.Serializable]
 	public class GiftResponse : Thrift.Protocol.TBase, Thrift.Protocol.TAbstractBase {
-		private MagicContext _context;
+		private ServerProfile _profile;
+
+		private List<ServerItem> _inventory;
 
 		public PRIDEREN.Service.GiftResponse.Isset __isset;
 
 		[System.Serializable]
 		public struct Isset {
-			public bool context;
+			public bool profile;
+			public bool inventory;
 		}
 
-		public MagicContext Context {
+		public ServerProfile Profile {
 			get {
-				return _context;
+				return _profile;
 			}
 			set {
-				__isset.context = true;
-				_context = value;
+				__isset.profile = true;
+				_profile = value;
+			}
+		}
+
+		public List<ServerItem> Inventory {
+			get {
+				return _inventory;
+			}
+			set {
+				__isset.inventory = true;
+				_inventory = value;
 			}
 		}
 
@@ -38,8 +51,23 @@ namespace PRIDEREN.Service {
 				switch (field.ID) {
 				case 1:
 					if (field.Type == Thrift.Protocol.TType.Struct) {
-						Context = new MagicContext();
-						Context.Read(iprot);
+						Profile = new ServerProfile();
+						Profile.Read(iprot);
+					} else {
+						Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
+				case 2:
+					if (field.Type == Thrift.Protocol.TType.List) {
+						Inventory = new List<ServerItem>();
+						Thrift.Protocol.TList _list207 = iprot.ReadListBegin();
+						for (int _i207 = 0; _i207 < _list207.Count; ++_i207) {
+							ServerItem _elem207;
+							_elem207 = new ServerItem();
+							_elem207.Read(iprot);
+							Inventory.Add(_elem207);
+						}
+						iprot.ReadListEnd();
 					} else {
 						Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
 					}
@@ -57,12 +85,24 @@ namespace PRIDEREN.Service {
 			Thrift.Protocol.TStruct struc = new Thrift.Protocol.TStruct("GiftResponse");
 			oprot.WriteStructBegin(struc);
 			Thrift.Protocol.TField field = new Thrift.Protocol.TField();
-			if (Context != null && __isset.context || forceIsSet) {
-				field.Name = "context";
+			if (Profile != null && __isset.profile || forceIsSet) {
+				field.Name = "profile";
 				field.Type = Thrift.Protocol.TType.Struct;
 				field.ID = 1;
 				oprot.WriteFieldBegin(field);
-				Context.Write(oprot);
+				Profile.Write(oprot);
+				oprot.WriteFieldEnd();
+			}
+			if (Inventory != null && __isset.inventory || forceIsSet) {
+				field.Name = "inventory";
+				field.Type = Thrift.Protocol.TType.List;
+				field.ID = 2;
+				oprot.WriteFieldBegin(field);
+				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, Inventory.Count));
+				foreach (ServerItem _iter207 in Inventory) {
+					_iter207.Write(oprot);
+				}
+				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();
 			}
 			oprot.WriteFieldStop();
@@ -72,13 +112,21 @@ namespace PRIDEREN.Service {
 		public override string ToString() {
 			var sb = new System.Text.StringBuilder("GiftResponse(");
 			bool firstPass = true;
-			if (Context != null && __isset.context) {
+			if (Profile != null && __isset.profile) {
 				if (!firstPass) {
 					sb.Append(", ");
 				}
 				firstPass = false;
-				sb.Append("Context: ");
-				sb.Append(Context);
+				sb.Append("Profile: ");
+				sb.Append(Profile);
+			}
+			if (Inventory != null && __isset.inventory) {
+				if (!firstPass) {
+					sb.Append(", ");
+				}
+				firstPass = false;
+				sb.Append("Inventory: ");
+				sb.Append(Inventory);
 			}
 			sb.Append(")");
 			return sb.ToString();

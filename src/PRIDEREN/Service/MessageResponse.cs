@@ -52,12 +52,12 @@ namespace PRIDEREN.Service {
 				case 1:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						Messages = new List<Message>();
-						Thrift.Protocol.TList _list219 = iprot.ReadListBegin();
-						for (int _i219 = 0; _i219 < _list219.Count; ++_i219) {
-							Message _elem219;
-							_elem219 = new Message();
-							_elem219.Read(iprot);
-							Messages.Add(_elem219);
+						Thrift.Protocol.TList _list225 = iprot.ReadListBegin();
+						for (int _i225 = 0; _i225 < _list225.Count; ++_i225) {
+							Message _elem225;
+							_elem225 = new Message();
+							_elem225.Read(iprot);
+							Messages.Add(_elem225);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -91,8 +91,8 @@ namespace PRIDEREN.Service {
 				field.ID = 1;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, Messages.Count));
-				foreach (Message _iter219 in Messages) {
-					_iter219.Write(oprot);
+				foreach (Message _iter225 in Messages) {
+					_iter225.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();

@@ -4,6 +4,7 @@ using Magic.Backend;
 using Lorrorio.Unity.AssetBundleManager.Promises;
 using PRIDEREN.Data;
 using PRIDEREN.Model;
+using PRIDEREN.Service.Generic;
 using UnityEngine;
 
 namespace PRIDEREN.Service
@@ -248,9 +249,30 @@ namespace PRIDEREN.Service
             return Wait(ApplicationContextProxy.Backend.ClaimThemeDeck(deckId), ApplyContext);
         }
 
+        /// <summary>
+        /// Yields the typed status: the activity log reads the items a gift added from it.
+        /// </summary>
         public static IEnumerator<IServiceRequestStatus> ClaimGiftReward(string messageId)
         {
-            return Wait(ApplicationContextProxy.Backend.ClaimGiftReward(messageId), (payload) => ApplyContext(payload.Context));
+            ServiceRequestStatus<GiftResponse> status = ServiceRequestStatus<GiftResponse>.Active;
+            Backend.ServerPromise<GiftResponse> promise = ApplicationContextProxy.Backend.ClaimGiftReward(messageId);
+            promise.AddFulfilled((payload) =>
+            {
+                SetProfile(payload.Profile);
+                UpdateInventory(payload.Inventory);
+                status = ServiceRequestStatus<GiftResponse>.CreateSuccess(payload);
+            });
+            promise.AddFailed((reason) =>
+            {
+                Debug.LogError(reason);
+                status = ServiceRequestStatus<GiftResponse>.CreateError(reason);
+            });
+
+            while (status.IsActive)
+            {
+                yield return status;
+            }
+            yield return status;
         }
 
         /// <summary>

@@ -39,12 +39,12 @@ namespace PRIDEREN.Service {
 				case 1:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						ExtendedUserEvents = new List<ServerExtendedUserEvent>();
-						Thrift.Protocol.TList _list174 = iprot.ReadListBegin();
-						for (int _i174 = 0; _i174 < _list174.Count; ++_i174) {
-							ServerExtendedUserEvent _elem174;
-							_elem174 = new ServerExtendedUserEvent();
-							_elem174.Read(iprot);
-							ExtendedUserEvents.Add(_elem174);
+						Thrift.Protocol.TList _list178 = iprot.ReadListBegin();
+						for (int _i178 = 0; _i178 < _list178.Count; ++_i178) {
+							ServerExtendedUserEvent _elem178;
+							_elem178 = new ServerExtendedUserEvent();
+							_elem178.Read(iprot);
+							ExtendedUserEvents.Add(_elem178);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -70,8 +70,8 @@ namespace PRIDEREN.Service {
 				field.ID = 1;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, ExtendedUserEvents.Count));
-				foreach (ServerExtendedUserEvent _iter174 in ExtendedUserEvents) {
-					_iter174.Write(oprot);
+				foreach (ServerExtendedUserEvent _iter178 in ExtendedUserEvents) {
+					_iter178.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace PRIDEREN.Service {
 	/// <summary>
-	/// A player's standing in an event (first form).
+	/// A player's standing in an event (first form), with the objectives it completed and its room.
 	/// </summary>
 	[System.Serializable]
 	public class ServerUserEvent : Thrift.Protocol.TBase, Thrift.Protocol.TAbstractBase {
@@ -18,9 +18,15 @@ namespace PRIDEREN.Service {
 
 		private int _score;
 
-		private int _tier;
+		private List<string> _completedObjectivesId;
 
-		private int _team;
+		private int _rank;
+
+		private bool _isRoomExpired;
+
+		private int _eventRewardIndex;
+
+		private int _numberOfPlayerInRoom;
 
 		public PRIDEREN.Service.ServerUserEvent.Isset __isset;
 
@@ -32,8 +38,11 @@ namespace PRIDEREN.Service {
 			public bool loss;
 			public bool winStreak;
 			public bool score;
-			public bool tier;
-			public bool team;
+			public bool completedObjectivesId;
+			public bool rank;
+			public bool isRoomExpired;
+			public bool eventRewardIndex;
+			public bool numberOfPlayerInRoom;
 		}
 
 		public int EventId {
@@ -96,23 +105,53 @@ namespace PRIDEREN.Service {
 			}
 		}
 
-		public int Tier {
+		public List<string> CompletedObjectivesId {
 			get {
-				return _tier;
+				return _completedObjectivesId;
 			}
 			set {
-				__isset.tier = true;
-				_tier = value;
+				__isset.completedObjectivesId = true;
+				_completedObjectivesId = value;
 			}
 		}
 
-		public int Team {
+		public int Rank {
 			get {
-				return _team;
+				return _rank;
 			}
 			set {
-				__isset.team = true;
-				_team = value;
+				__isset.rank = true;
+				_rank = value;
+			}
+		}
+
+		public bool IsRoomExpired {
+			get {
+				return _isRoomExpired;
+			}
+			set {
+				__isset.isRoomExpired = true;
+				_isRoomExpired = value;
+			}
+		}
+
+		public int EventRewardIndex {
+			get {
+				return _eventRewardIndex;
+			}
+			set {
+				__isset.eventRewardIndex = true;
+				_eventRewardIndex = value;
+			}
+		}
+
+		public int NumberOfPlayerInRoom {
+			get {
+				return _numberOfPlayerInRoom;
+			}
+			set {
+				__isset.numberOfPlayerInRoom = true;
+				_numberOfPlayerInRoom = value;
 			}
 		}
 
@@ -170,15 +209,43 @@ namespace PRIDEREN.Service {
 					}
 					break;
 				case 7:
-					if (field.Type == Thrift.Protocol.TType.I32) {
-						Tier = iprot.ReadI32();
+					if (field.Type == Thrift.Protocol.TType.List) {
+						CompletedObjectivesId = new List<string>();
+						Thrift.Protocol.TList _list167 = iprot.ReadListBegin();
+						for (int _i167 = 0; _i167 < _list167.Count; ++_i167) {
+							string _elem167;
+							_elem167 = iprot.ReadString();
+							CompletedObjectivesId.Add(_elem167);
+						}
+						iprot.ReadListEnd();
 					} else {
 						Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
 					}
 					break;
 				case 8:
 					if (field.Type == Thrift.Protocol.TType.I32) {
-						Team = iprot.ReadI32();
+						Rank = iprot.ReadI32();
+					} else {
+						Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
+				case 9:
+					if (field.Type == Thrift.Protocol.TType.Bool) {
+						IsRoomExpired = iprot.ReadBool();
+					} else {
+						Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
+				case 10:
+					if (field.Type == Thrift.Protocol.TType.I32) {
+						EventRewardIndex = iprot.ReadI32();
+					} else {
+						Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
+				case 11:
+					if (field.Type == Thrift.Protocol.TType.I32) {
+						NumberOfPlayerInRoom = iprot.ReadI32();
 					} else {
 						Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
 					}
@@ -244,20 +311,48 @@ namespace PRIDEREN.Service {
 				oprot.WriteI32(Score);
 				oprot.WriteFieldEnd();
 			}
-			if (__isset.tier || forceIsSet) {
-				field.Name = "tier";
-				field.Type = Thrift.Protocol.TType.I32;
+			if (CompletedObjectivesId != null && __isset.completedObjectivesId || forceIsSet) {
+				field.Name = "completedObjectivesId";
+				field.Type = Thrift.Protocol.TType.List;
 				field.ID = 7;
 				oprot.WriteFieldBegin(field);
-				oprot.WriteI32(Tier);
+				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.String, CompletedObjectivesId.Count));
+				foreach (string _iter167 in CompletedObjectivesId) {
+					oprot.WriteString(_iter167);
+				}
+				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();
 			}
-			if (__isset.team || forceIsSet) {
-				field.Name = "team";
+			if (__isset.rank || forceIsSet) {
+				field.Name = "rank";
 				field.Type = Thrift.Protocol.TType.I32;
 				field.ID = 8;
 				oprot.WriteFieldBegin(field);
-				oprot.WriteI32(Team);
+				oprot.WriteI32(Rank);
+				oprot.WriteFieldEnd();
+			}
+			if (__isset.isRoomExpired || forceIsSet) {
+				field.Name = "isRoomExpired";
+				field.Type = Thrift.Protocol.TType.Bool;
+				field.ID = 9;
+				oprot.WriteFieldBegin(field);
+				oprot.WriteBool(IsRoomExpired);
+				oprot.WriteFieldEnd();
+			}
+			if (__isset.eventRewardIndex || forceIsSet) {
+				field.Name = "eventRewardIndex";
+				field.Type = Thrift.Protocol.TType.I32;
+				field.ID = 10;
+				oprot.WriteFieldBegin(field);
+				oprot.WriteI32(EventRewardIndex);
+				oprot.WriteFieldEnd();
+			}
+			if (__isset.numberOfPlayerInRoom || forceIsSet) {
+				field.Name = "numberOfPlayerInRoom";
+				field.Type = Thrift.Protocol.TType.I32;
+				field.ID = 11;
+				oprot.WriteFieldBegin(field);
+				oprot.WriteI32(NumberOfPlayerInRoom);
 				oprot.WriteFieldEnd();
 			}
 			oprot.WriteFieldStop();
@@ -315,21 +410,45 @@ namespace PRIDEREN.Service {
 				sb.Append("Score: ");
 				sb.Append(Score);
 			}
-			if (__isset.tier) {
+			if (CompletedObjectivesId != null && __isset.completedObjectivesId) {
 				if (!firstPass) {
 					sb.Append(", ");
 				}
 				firstPass = false;
-				sb.Append("Tier: ");
-				sb.Append(Tier);
+				sb.Append("CompletedObjectivesId: ");
+				sb.Append(CompletedObjectivesId);
 			}
-			if (__isset.team) {
+			if (__isset.rank) {
 				if (!firstPass) {
 					sb.Append(", ");
 				}
 				firstPass = false;
-				sb.Append("Team: ");
-				sb.Append(Team);
+				sb.Append("Rank: ");
+				sb.Append(Rank);
+			}
+			if (__isset.isRoomExpired) {
+				if (!firstPass) {
+					sb.Append(", ");
+				}
+				firstPass = false;
+				sb.Append("IsRoomExpired: ");
+				sb.Append(IsRoomExpired);
+			}
+			if (__isset.eventRewardIndex) {
+				if (!firstPass) {
+					sb.Append(", ");
+				}
+				firstPass = false;
+				sb.Append("EventRewardIndex: ");
+				sb.Append(EventRewardIndex);
+			}
+			if (__isset.numberOfPlayerInRoom) {
+				if (!firstPass) {
+					sb.Append(", ");
+				}
+				firstPass = false;
+				sb.Append("NumberOfPlayerInRoom: ");
+				sb.Append(NumberOfPlayerInRoom);
 			}
 			sb.Append(")");
 			return sb.ToString();

@@ -65,12 +65,12 @@ namespace PRIDEREN.Service {
 				case 1:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						Top = new List<ServerLeaderboardItem>();
-						Thrift.Protocol.TList _list180 = iprot.ReadListBegin();
-						for (int _i180 = 0; _i180 < _list180.Count; ++_i180) {
-							ServerLeaderboardItem _elem180;
-							_elem180 = new ServerLeaderboardItem();
-							_elem180.Read(iprot);
-							Top.Add(_elem180);
+						Thrift.Protocol.TList _list184 = iprot.ReadListBegin();
+						for (int _i184 = 0; _i184 < _list184.Count; ++_i184) {
+							ServerLeaderboardItem _elem184;
+							_elem184 = new ServerLeaderboardItem();
+							_elem184.Read(iprot);
+							Top.Add(_elem184);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -80,12 +80,12 @@ namespace PRIDEREN.Service {
 				case 2:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						AroundUser = new List<ServerLeaderboardItem>();
-						Thrift.Protocol.TList _list182 = iprot.ReadListBegin();
-						for (int _i182 = 0; _i182 < _list182.Count; ++_i182) {
-							ServerLeaderboardItem _elem182;
-							_elem182 = new ServerLeaderboardItem();
-							_elem182.Read(iprot);
-							AroundUser.Add(_elem182);
+						Thrift.Protocol.TList _list186 = iprot.ReadListBegin();
+						for (int _i186 = 0; _i186 < _list186.Count; ++_i186) {
+							ServerLeaderboardItem _elem186;
+							_elem186 = new ServerLeaderboardItem();
+							_elem186.Read(iprot);
+							AroundUser.Add(_elem186);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -119,8 +119,8 @@ namespace PRIDEREN.Service {
 				field.ID = 1;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, Top.Count));
-				foreach (ServerLeaderboardItem _iter180 in Top) {
-					_iter180.Write(oprot);
+				foreach (ServerLeaderboardItem _iter184 in Top) {
+					_iter184.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();
@@ -131,8 +131,8 @@ namespace PRIDEREN.Service {
 				field.ID = 2;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, AroundUser.Count));
-				foreach (ServerLeaderboardItem _iter182 in AroundUser) {
-					_iter182.Write(oprot);
+				foreach (ServerLeaderboardItem _iter186 in AroundUser) {
+					_iter186.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();

@@ -39,12 +39,12 @@ namespace PRIDEREN.Service {
 				case 1:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						Teams = new List<LeaderboardTeamItem>();
-						Thrift.Protocol.TList _list189 = iprot.ReadListBegin();
-						for (int _i189 = 0; _i189 < _list189.Count; ++_i189) {
-							LeaderboardTeamItem _elem189;
-							_elem189 = new LeaderboardTeamItem();
-							_elem189.Read(iprot);
-							Teams.Add(_elem189);
+						Thrift.Protocol.TList _list193 = iprot.ReadListBegin();
+						for (int _i193 = 0; _i193 < _list193.Count; ++_i193) {
+							LeaderboardTeamItem _elem193;
+							_elem193 = new LeaderboardTeamItem();
+							_elem193.Read(iprot);
+							Teams.Add(_elem193);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -70,8 +70,8 @@ namespace PRIDEREN.Service {
 				field.ID = 1;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, Teams.Count));
-				foreach (LeaderboardTeamItem _iter189 in Teams) {
-					_iter189.Write(oprot);
+				foreach (LeaderboardTeamItem _iter193 in Teams) {
+					_iter193.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();

@@ -39,12 +39,12 @@ namespace PRIDEREN.Service {
 				case 1:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						Players = new List<ServerProfile>();
-						Thrift.Protocol.TList _list195 = iprot.ReadListBegin();
-						for (int _i195 = 0; _i195 < _list195.Count; ++_i195) {
-							ServerProfile _elem195;
-							_elem195 = new ServerProfile();
-							_elem195.Read(iprot);
-							Players.Add(_elem195);
+						Thrift.Protocol.TList _list199 = iprot.ReadListBegin();
+						for (int _i199 = 0; _i199 < _list199.Count; ++_i199) {
+							ServerProfile _elem199;
+							_elem199 = new ServerProfile();
+							_elem199.Read(iprot);
+							Players.Add(_elem199);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -70,8 +70,8 @@ namespace PRIDEREN.Service {
 				field.ID = 1;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, Players.Count));
-				foreach (ServerProfile _iter195 in Players) {
-					_iter195.Write(oprot);
+				foreach (ServerProfile _iter199 in Players) {
+					_iter199.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();

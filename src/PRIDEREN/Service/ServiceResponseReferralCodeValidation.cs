@@ -79,12 +79,12 @@ namespace PRIDEREN.Service {
 				case 3:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						AddedRewards = new List<ServerItem>();
-						Thrift.Protocol.TList _list200 = iprot.ReadListBegin();
-						for (int _i200 = 0; _i200 < _list200.Count; ++_i200) {
-							ServerItem _elem200;
-							_elem200 = new ServerItem();
-							_elem200.Read(iprot);
-							AddedRewards.Add(_elem200);
+						Thrift.Protocol.TList _list204 = iprot.ReadListBegin();
+						for (int _i204 = 0; _i204 < _list204.Count; ++_i204) {
+							ServerItem _elem204;
+							_elem204 = new ServerItem();
+							_elem204.Read(iprot);
+							AddedRewards.Add(_elem204);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -126,8 +126,8 @@ namespace PRIDEREN.Service {
 				field.ID = 3;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, AddedRewards.Count));
-				foreach (ServerItem _iter200 in AddedRewards) {
-					_iter200.Write(oprot);
+				foreach (ServerItem _iter204 in AddedRewards) {
+					_iter204.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();

@@ -39,12 +39,12 @@ namespace PRIDEREN.Service {
 				case 1:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						Segments = new List<PRIDEREN.Data.PlayerSegmentTagData>();
-						Thrift.Protocol.TList _list192 = iprot.ReadListBegin();
-						for (int _i192 = 0; _i192 < _list192.Count; ++_i192) {
-							PRIDEREN.Data.PlayerSegmentTagData _elem192;
-							_elem192 = new PRIDEREN.Data.PlayerSegmentTagData();
-							_elem192.Read(iprot);
-							Segments.Add(_elem192);
+						Thrift.Protocol.TList _list196 = iprot.ReadListBegin();
+						for (int _i196 = 0; _i196 < _list196.Count; ++_i196) {
+							PRIDEREN.Data.PlayerSegmentTagData _elem196;
+							_elem196 = new PRIDEREN.Data.PlayerSegmentTagData();
+							_elem196.Read(iprot);
+							Segments.Add(_elem196);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -70,8 +70,8 @@ namespace PRIDEREN.Service {
 				field.ID = 1;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, Segments.Count));
-				foreach (PRIDEREN.Data.PlayerSegmentTagData _iter192 in Segments) {
-					_iter192.Write(oprot);
+				foreach (PRIDEREN.Data.PlayerSegmentTagData _iter196 in Segments) {
+					_iter196.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();
