@@ -24,6 +24,8 @@ namespace UnityEngine
         public MainModule main { get { return new MainModule(this); } }
         public EmissionModule emission { get { return new EmissionModule(this); } }
         public void Play(bool withChildren) { m_Played = true; m_StartedAt = Time.time; if (withChildren) foreach (var c in GetComponentsInChildren<ParticleSystem>()) if (c != this) c.Play(false); }
+        // Removes the particles shown: a system that does not loop has none left to live.
+        public void Clear() { if (!m_Loop) m_Played = false; foreach (var c in GetComponentsInChildren<ParticleSystem>()) if (c != this) c.Clear(); }
         // Alive while looping or within its duration since it played (or since its object woke, when it plays on awake).
         public bool IsAlive(bool withChildren)
         {

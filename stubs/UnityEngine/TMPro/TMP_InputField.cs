@@ -19,6 +19,9 @@ namespace TMPro
         public SubmitEvent onSubmit { get { return m_OnSubmit; } set { m_OnSubmit = value; } }
         public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
         public bool isFocused { get; private set; }
+        // The owner's check of each character typed; text set as a whole does not pass through it.
+        public delegate char OnValidateInput(string text, int charIndex, char addedChar);
+        public OnValidateInput onValidateInput { get; set; }
         public string text
         {
             get { return m_Text; }

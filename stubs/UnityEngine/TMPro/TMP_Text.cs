@@ -17,6 +17,11 @@ namespace TMPro
         public FontStyles fontStyle { get { return m_fontStyle; } set { m_fontStyle = value; } }
         public TextAlignmentOptions alignment { get { return m_textAlignment; } set { m_textAlignment = value; } }
         public Vector4 margin { get { return m_margin; } set { m_margin = value; } }
+        [SerializeField] protected float m_lineSpacing;
+        public float lineSpacing { get { return m_lineSpacing; } set { m_lineSpacing = value; } }
+        public float alpha { get { return color.a; } set { Color c = color; c.a = value; color = c; } }
+        // Masking only matters when drawn; nothing is drawn headless.
+        public virtual void RecalculateMasking() { }
         public TMP_TextInfo textInfo { get { return new TMP_TextInfo(m_text); } }
 
         public void SetText(string sourceText) { text = sourceText; }

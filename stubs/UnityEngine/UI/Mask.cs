@@ -5,5 +5,6 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(RectTransform))]
     public class Mask : UIBehaviour
     {
+        public RectTransform rectTransform { get { return transform as RectTransform; } }
     }
 }

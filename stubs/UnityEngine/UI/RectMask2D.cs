@@ -3,5 +3,8 @@ using UnityEngine.EventSystems;
 namespace UnityEngine.UI
 {
     [RequireComponent(typeof(RectTransform))]
-    public class RectMask2D : UIBehaviour { }
+    public class RectMask2D : UIBehaviour
+    {
+        public RectTransform rectTransform { get { return transform as RectTransform; } }
+    }
 }
