@@ -1,4 +1,3 @@
-using EventTier = PRIDEREN.Model.EventTier;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -14,7 +14,6 @@ using Lorrorio.Core;
 using Lorrorio.Core.Extensions;
 using Lorrorio.Localization;
 using Lorrorio.Tween;
-using Lorrorio.Logging.Runtime;
 using Solmevio.Utils;
 
 namespace PRIDEREN.View

@@ -4,14 +4,12 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 using Lorrorio.Core;
-using MTGPQ.Mana;
 using PRIDEREN;
 using PRIDEREN.Model;
 using PRIDEREN.Events;
 using Lorrorio.Tween;
 using PRIDEREN.Controller;
 using PathologicalGames;
-using Lorrorio.Event;
 
 namespace PRIDEREN.View
 {

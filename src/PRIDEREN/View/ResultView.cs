@@ -10,7 +10,6 @@ using PRIDEREN.Events;
 using PRIDEREN.Controller;
 using Lorrorio.Core;
 using PRIDEREN;
-using MTGPQ.Event;
 
 namespace PRIDEREN.View
 {

@@ -1,7 +1,4 @@
 using Lorrorio.Localization;
-using Lorrorio.Mvc;
-using MTGPQ.Assets.Scripts;
-using MTGPQ.AssetScripts.View;
 using PRIDEREN.Data;
 using PRIDEREN.Model;
 using PRIDEREN.UI;

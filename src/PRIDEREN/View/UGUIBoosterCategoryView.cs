@@ -1,10 +1,6 @@
 using Lorrorio;
 using Lorrorio.Core;
-using Lorrorio.Core.Data;
 using Lorrorio.Core.Extensions;
-using Lorrorio.Core.ResourceManagement;
-using Lorrorio.Core.Utilities;
-using Lorrorio.Data.Events;
 using Lorrorio.Localization;
 using PRIDEREN.Data;
 using PRIDEREN.Events;

@@ -1,6 +1,5 @@
 using Lorrorio;
 using Lorrorio.Core.Extensions;
-using Lorrorio.Data.Events;
 using PRIDEREN.Data;
 using PRIDEREN.Events;
 using PRIDEREN.Model;

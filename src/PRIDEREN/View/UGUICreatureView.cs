@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Lorrorio.Context;
 using Lorrorio.Core;
 using Lorrorio.Core.Extensions;
 using Lorrorio.Tween;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Lorrorio.Localization;
 using PRIDEREN.Events;
 using PRIDEREN.Model;
-using Solmevio.DeckBuilder.Filtering;
 using Solmevio.UGUI;
 using UnityEngine;
 using UnityEngine.UI;

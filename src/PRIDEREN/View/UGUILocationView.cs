@@ -1,5 +1,4 @@
 using Lorrorio.Core;
-using Lorrorio.Core.Concurrent;
 using Lorrorio.Localization;
 using PRIDEREN.Data;
 using PRIDEREN.Model;

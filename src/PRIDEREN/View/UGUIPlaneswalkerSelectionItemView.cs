@@ -11,7 +11,6 @@ using UnityEngine.UI;
 using PRIDEREN.Utilities;
 using Lorrorio.Localization;
 using Lorrorio.Utils;
-using MTGPQ.Sharing;
 
 namespace PRIDEREN.View
 {

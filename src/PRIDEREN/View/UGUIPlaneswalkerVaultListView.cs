@@ -1,12 +1,10 @@
 using Lorrorio.Core.Extensions;
 using Lorrorio.Localization;
-using MTGPQ.Components.Tutorial;
 using PRIDEREN.Controller;
 using PRIDEREN.Data;
 using PRIDEREN.Events;
 using PRIDEREN.Model;
 using PRIDEREN.Utilities;
-using Solmevio.FireBase;
 using Solmevio.Utils;
 using TMPro;
 using UnityEngine;

@@ -1,16 +1,12 @@
 using Lorrorio.Core;
 using Lorrorio.Core.Extensions;
-using Lorrorio.Core.Serialization;
-using Lorrorio.Data;
 using Lorrorio.Localization;
 using Lorrorio.Tween;
 using Lorrorio.UI;
 using PRIDEREN.Data;
 using PRIDEREN.Events;
 using PRIDEREN.Model;
-using MTGPQ.Net;
 using PRIDEREN.Service;
-using MTGPQ.Scenes;
 using PRIDEREN.Utilities;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using Lorrorio.Analytics;
 using Lorrorio.Core;
 using PRIDEREN.Service;
 using PRIDEREN.Utilities;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Lorrorio.Core;
-using Lorrorio.Analytics;
 using PRIDEREN.Service;
 
 namespace PRIDEREN.View

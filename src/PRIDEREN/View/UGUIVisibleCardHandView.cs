@@ -1,11 +1,9 @@
 using Lorrorio.Core;
 using Lorrorio.Tween;
 using Lorrorio.UI;
-using Lorrorio.UI.DragAndDrop;
 using PRIDEREN.Controller;
 using PRIDEREN.Data;
 using PRIDEREN.Effects;
-using MTGPQ.ManaAnimations;
 using PRIDEREN.Model;
 using PRIDEREN.Service;
 using PRIDEREN.Utilities;
