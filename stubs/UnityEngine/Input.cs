@@ -1,11 +1,14 @@
-// Stand-in for Unity's UnityEngine.Input (not the engine): no keyboard, mouse or touch headless; the start's commands press the UI instead.
+// Stand-in for Unity's UnityEngine.Input (not the engine): no keyboard or touch headless; the start's commands press the UI instead, and hold the mouse button through a drag.
 namespace UnityEngine
 {
     public static class Input
     {
         public static bool GetKey(KeyCode key) { return false; }
         public static bool GetKeyDown(KeyCode key) { return false; }
-        public static bool GetMouseButton(int button) { return false; }
+        // The buttons the start's input holds down (e.g. through a drag across the board); none otherwise.
+        static readonly bool[] s_MouseButtons = new bool[3];
+        public static bool GetMouseButton(int button) { return button >= 0 && button < s_MouseButtons.Length && s_MouseButtons[button]; }
+        public static void SetMouseButton(int button, bool down) { s_MouseButtons[button] = down; }
         public static bool anyKey { get { return false; } }
         public static bool anyKeyDown { get { return false; } }
         public static Vector3 mousePosition { get { return Vector3.zero; } }
