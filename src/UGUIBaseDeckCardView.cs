@@ -338,7 +338,7 @@ public class UGUIBaseDeckCardView : MonoBehaviour, IUISelectionListShowDataCallb
 
 		_cardView.CardBackground.texture = ApplicationContextProxy.PlaceholderArtProvider.PlaceholderCardArt;
 
-		int seriesIndex = cardData.Series;
+		SeriesType seriesIndex = cardData.Series;
 		string resourceFile = ArtManager.GetCardArtPath( seriesIndex.ToString(), cardArtData.ArtId );
 
 		// Slim cards crop the art with SlimRect, full cards with HandFullRect.

@@ -26,6 +26,8 @@ namespace UnityEngine
         public Transform transform { get { return m_Transform; } }
         public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return m_ActiveSelf; } }
+        // The engine's older name for activeSelf.
+        public bool active { get { return activeSelf; } set { SetActive(value); } }
         public bool activeInHierarchy
         {
             get { return !m_Destroyed && !m_IsAsset && m_ActiveSelf && (m_Transform == null || m_Transform.parent == null || m_Transform.parent.gameObject.activeInHierarchy); }

@@ -12,7 +12,7 @@ using System;
 using Lorrorio;
 using Lorrorio.Core;
 using Lorrorio.Core.Extensions;
-using Lorrorio.Localization;
+using Localization = Lorrorio.Localization;
 using Lorrorio.Tween;
 using Solmevio.Utils;
 
