@@ -12,9 +12,8 @@ using System;
 using Lorrorio;
 using Lorrorio.Core;
 using Lorrorio.Core.Extensions;
-using Lorrorio.Localization;
+using Localization = Lorrorio.Localization;
 using Lorrorio.Tween;
-using Lorrorio.Logging.Runtime;
 using Solmevio.Utils;
 
 namespace PRIDEREN.View
