@@ -6,6 +6,7 @@ using Lorrorio.Core;
 using Lorrorio.GST;
 using Lorrorio.IAP;
 using Lorrorio.Tween;
+using Lorrorio.Unity.BuildTools;
 using Lorrorio.Unity.Serialization;
 using PathologicalGames;
 using PRIDEREN.Data;
@@ -203,6 +204,19 @@ namespace Game.Tests
             {
                 File.Delete(path);
             }
+        }
+
+        // BuildInfo (first commit) reads its configuration through LitJson's JsonMapper: a list comes back as a
+        // list its readers enumerate, a whole number as an int.
+        [Fact]
+        public void BuildInfoReadsListsThroughJsonMapper()
+        {
+            var parse = typeof(BuildInfo).GetMethod("CreateFromJson", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .MakeGenericMethod(typeof(Dictionary<string, object>));
+            var data = (Dictionary<string, object>)parse.Invoke(null, new object[] { "{\"service.lorrorio-game-gateway.app.CacheRouteList\": [\"profile\", \"cards\"], \"sdk.count\": 3}" });
+            BuildInfo.UpdateData(data);
+            Assert.Equal(new[] { "profile", "cards" }, BuildInfo.CacheRouteList);
+            Assert.Equal(3, data["sdk.count"]);
         }
     }
 }
