@@ -12,6 +12,7 @@ namespace PRIDEREN.Data
 public class AnimationCurveData : TBase, IComponent, ICloneable
 {
   private string _id;
+  private List<AnimationCurveKeyData> _keys;
 
   public string Id
   {
@@ -26,11 +27,25 @@ public class AnimationCurveData : TBase, IComponent, ICloneable
     }
   }
 
+  public List<AnimationCurveKeyData> Keys
+  {
+    get
+    {
+      return _keys;
+    }
+    set
+    {
+      __isset.keys = true;
+      this._keys = value;
+    }
+  }
+
 
   public Isset __isset;
   [Serializable]
   public struct Isset {
     public bool id;
+    public bool keys;
   }
 
   public AnimationCurveData() {
@@ -50,6 +65,24 @@ public class AnimationCurveData : TBase, IComponent, ICloneable
         case 1:
           if (field.Type == TType.String) {
             Id = iprot.ReadString();
+          } else { 
+            TProtocolUtil.Skip(iprot, field.Type);
+          }
+          break;
+        case 2:
+          if (field.Type == TType.List) {
+            {
+              Keys = new List<AnimationCurveKeyData>();
+              TList _list1 = iprot.ReadListBegin();
+              for( int _i2 = 0; _i2 < _list1.Count; ++_i2)
+              {
+                AnimationCurveKeyData _elem3 = null;
+                _elem3 = new AnimationCurveKeyData();
+                _elem3.Read(iprot);
+                Keys.Add(_elem3);
+              }
+              iprot.ReadListEnd();
+            }
           } else { 
             TProtocolUtil.Skip(iprot, field.Type);
           }
@@ -75,6 +108,21 @@ public class AnimationCurveData : TBase, IComponent, ICloneable
       oprot.WriteString(Id);
       oprot.WriteFieldEnd();
     }
+    if (Keys != null && __isset.keys || forceIsSet) {
+      field.Name = "keys";
+      field.Type = TType.List;
+      field.ID = 2;
+      oprot.WriteFieldBegin(field);
+      {
+        oprot.WriteListBegin(new TList(TType.Struct, Keys.Count));
+        foreach (AnimationCurveKeyData _iter4 in Keys)
+        {
+          _iter4.Write(oprot);
+        }
+        oprot.WriteListEnd();
+      }
+      oprot.WriteFieldEnd();
+    }
     oprot.WriteFieldStop();
     oprot.WriteStructEnd();
   }
@@ -88,6 +136,12 @@ public class AnimationCurveData : TBase, IComponent, ICloneable
       __sb.Append("Id: ");
       __sb.Append(Id);
     }
+    if (Keys != null && __isset.keys) {
+      if(!__first) { __sb.Append(", "); }
+      __first = false;
+      __sb.Append("Keys: ");
+      __sb.Append(Keys);
+    }
     __sb.Append(")");
     return __sb.ToString();
   }
@@ -95,6 +149,27 @@ public class AnimationCurveData : TBase, IComponent, ICloneable
   public object Clone()
   {
     return MemberwiseClone();
+  }
+
+  /// <summary>
+  /// Sets the curve's keys to the data's keys (the curve is returned for chaining); a null data
+  /// leaves the curve as it is.
+  /// </summary>
+  public static UnityEngine.AnimationCurve ConvertDataToAnimationCurve(AnimationCurveData data, UnityEngine.AnimationCurve curve)
+  {
+    if (data == null || data.Keys == null)
+    {
+      return curve;
+    }
+    UnityEngine.Keyframe[] keys = new UnityEngine.Keyframe[data.Keys.Count];
+    for (int i = 0; i < keys.Length; i++)
+    {
+      keys[i] = new UnityEngine.Keyframe((float)data.Keys[i].Time, (float)data.Keys[i].Value);
+      keys[i].inTangent = (float)data.Keys[i].InTangent;
+      keys[i].outTangent = (float)data.Keys[i].OutTangent;
+    }
+    curve.keys = keys;
+    return curve;
   }
 }
 }

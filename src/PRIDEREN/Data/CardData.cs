@@ -32,6 +32,7 @@ public class CardData : TBase, IComponent, ICloneable
   private List<string> _localizationVariables;
   private List<string> _tags;
   private bool _cantReinforce;
+  private int _cardPower;
 
   public string Id
   {
@@ -306,6 +307,19 @@ public class CardData : TBase, IComponent, ICloneable
     }
   }
 
+  public int CardPower
+  {
+    get
+    {
+      return _cardPower;
+    }
+    set
+    {
+      __isset.cardPower = true;
+      this._cardPower = value;
+    }
+  }
+
 
   public Isset __isset;
   [Serializable]
@@ -331,6 +345,7 @@ public class CardData : TBase, IComponent, ICloneable
     public bool localizationVariables;
     public bool tags;
     public bool cantReinforce;
+    public bool cardPower;
   }
 
   public CardData() {
@@ -552,6 +567,13 @@ public class CardData : TBase, IComponent, ICloneable
         case 21:
           if (field.Type == TType.Bool) {
             CantReinforce = iprot.ReadBool();
+          } else { 
+            TProtocolUtil.Skip(iprot, field.Type);
+          }
+          break;
+        case 22:
+          if (field.Type == TType.I32) {
+            CardPower = iprot.ReadI32();
           } else { 
             TProtocolUtil.Skip(iprot, field.Type);
           }
@@ -780,6 +802,14 @@ public class CardData : TBase, IComponent, ICloneable
       oprot.WriteBool(CantReinforce);
       oprot.WriteFieldEnd();
     }
+    if (__isset.cardPower || forceIsSet) {
+      field.Name = "cardPower";
+      field.Type = TType.I32;
+      field.ID = 22;
+      oprot.WriteFieldBegin(field);
+      oprot.WriteI32(CardPower);
+      oprot.WriteFieldEnd();
+    }
     oprot.WriteFieldStop();
     oprot.WriteStructEnd();
   }
@@ -912,6 +942,12 @@ public class CardData : TBase, IComponent, ICloneable
       __first = false;
       __sb.Append("CantReinforce: ");
       __sb.Append(CantReinforce);
+    }
+    if (__isset.cardPower) {
+      if(!__first) { __sb.Append(", "); }
+      __first = false;
+      __sb.Append("CardPower: ");
+      __sb.Append(CardPower);
     }
     __sb.Append(")");
     return __sb.ToString();

@@ -7,10 +7,10 @@ namespace PRIDEREN.Data
     Range,
     DifferenceGreaterEqual,
     NotCheck,
-    GreaterEqual,
-    LessEqual,
-    Less,
     Greater,
+    GreaterEqual,
+    Less,
+    LessEqual,
     Any,
   }
 }

@@ -14,6 +14,7 @@ public class EnvironmentData : TBase, IComponent, ICloneable
   private string _id;
   private string _name;
   private string _background;
+  private string _particles;
 
   public string Id
   {
@@ -54,6 +55,19 @@ public class EnvironmentData : TBase, IComponent, ICloneable
     }
   }
 
+  public string Particles
+  {
+    get
+    {
+      return _particles;
+    }
+    set
+    {
+      __isset.particles = true;
+      this._particles = value;
+    }
+  }
+
 
   public Isset __isset;
   [Serializable]
@@ -61,6 +75,7 @@ public class EnvironmentData : TBase, IComponent, ICloneable
     public bool id;
     public bool name;
     public bool background;
+    public bool particles;
   }
 
   public EnvironmentData() {
@@ -94,6 +109,13 @@ public class EnvironmentData : TBase, IComponent, ICloneable
         case 3:
           if (field.Type == TType.String) {
             Background = iprot.ReadString();
+          } else { 
+            TProtocolUtil.Skip(iprot, field.Type);
+          }
+          break;
+        case 4:
+          if (field.Type == TType.String) {
+            Particles = iprot.ReadString();
           } else { 
             TProtocolUtil.Skip(iprot, field.Type);
           }
@@ -135,6 +157,14 @@ public class EnvironmentData : TBase, IComponent, ICloneable
       oprot.WriteString(Background);
       oprot.WriteFieldEnd();
     }
+    if (Particles != null && __isset.particles || forceIsSet) {
+      field.Name = "particles";
+      field.Type = TType.String;
+      field.ID = 4;
+      oprot.WriteFieldBegin(field);
+      oprot.WriteString(Particles);
+      oprot.WriteFieldEnd();
+    }
     oprot.WriteFieldStop();
     oprot.WriteStructEnd();
   }
@@ -159,6 +189,12 @@ public class EnvironmentData : TBase, IComponent, ICloneable
       __first = false;
       __sb.Append("Background: ");
       __sb.Append(Background);
+    }
+    if (Particles != null && __isset.particles) {
+      if(!__first) { __sb.Append(", "); }
+      __first = false;
+      __sb.Append("Particles: ");
+      __sb.Append(Particles);
     }
     __sb.Append(")");
     return __sb.ToString();

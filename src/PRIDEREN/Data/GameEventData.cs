@@ -31,6 +31,7 @@ public class GameEventData : TBase, IComponent, ICloneable
   private string _showcaseSubtitle;
   private string _showcaseMoreInfoURL;
   private List<ShowcaseElementData> _showcase;
+  private bool _sendEncounterStatistics;
 
   public string Id
   {
@@ -292,6 +293,19 @@ public class GameEventData : TBase, IComponent, ICloneable
     }
   }
 
+  public bool SendEncounterStatistics
+  {
+    get
+    {
+      return _sendEncounterStatistics;
+    }
+    set
+    {
+      __isset.sendEncounterStatistics = true;
+      this._sendEncounterStatistics = value;
+    }
+  }
+
 
   public Isset __isset;
   [Serializable]
@@ -316,6 +330,7 @@ public class GameEventData : TBase, IComponent, ICloneable
     public bool showcaseSubtitle;
     public bool showcaseMoreInfoURL;
     public bool showcase;
+    public bool sendEncounterStatistics;
   }
 
   public GameEventData() {
@@ -536,6 +551,13 @@ public class GameEventData : TBase, IComponent, ICloneable
             TProtocolUtil.Skip(iprot, field.Type);
           }
           break;
+        case 21:
+          if (field.Type == TType.Bool) {
+            SendEncounterStatistics = iprot.ReadBool();
+          } else { 
+            TProtocolUtil.Skip(iprot, field.Type);
+          }
+          break;
         default: 
           TProtocolUtil.Skip(iprot, field.Type);
           break;
@@ -751,6 +773,14 @@ public class GameEventData : TBase, IComponent, ICloneable
       }
       oprot.WriteFieldEnd();
     }
+    if (__isset.sendEncounterStatistics || forceIsSet) {
+      field.Name = "sendEncounterStatistics";
+      field.Type = TType.Bool;
+      field.ID = 21;
+      oprot.WriteFieldBegin(field);
+      oprot.WriteBool(SendEncounterStatistics);
+      oprot.WriteFieldEnd();
+    }
     oprot.WriteFieldStop();
     oprot.WriteStructEnd();
   }
@@ -877,6 +907,12 @@ public class GameEventData : TBase, IComponent, ICloneable
       __first = false;
       __sb.Append("Showcase: ");
       __sb.Append(Showcase);
+    }
+    if (__isset.sendEncounterStatistics) {
+      if(!__first) { __sb.Append(", "); }
+      __first = false;
+      __sb.Append("SendEncounterStatistics: ");
+      __sb.Append(SendEncounterStatistics);
     }
     __sb.Append(")");
     return __sb.ToString();

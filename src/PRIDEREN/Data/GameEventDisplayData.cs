@@ -15,6 +15,7 @@ public class GameEventDisplayData : TBase
   private string _backgroundSmall;
   private string _rules;
   private EventEndType _eventEnd;
+  private GameEventDisplayType _type;
 
   public string Background
   {
@@ -68,6 +69,19 @@ public class GameEventDisplayData : TBase
     }
   }
 
+  public GameEventDisplayType Type
+  {
+    get
+    {
+      return _type;
+    }
+    set
+    {
+      __isset.type = true;
+      this._type = value;
+    }
+  }
+
 
   public Isset __isset;
   [Serializable]
@@ -76,6 +90,7 @@ public class GameEventDisplayData : TBase
     public bool backgroundSmall;
     public bool rules;
     public bool eventEnd;
+    public bool type;
   }
 
   public GameEventDisplayData() {
@@ -116,6 +131,13 @@ public class GameEventDisplayData : TBase
         case 4:
           if (field.Type == TType.I32) {
             EventEnd = (EventEndType)iprot.ReadI32();
+          } else { 
+            TProtocolUtil.Skip(iprot, field.Type);
+          }
+          break;
+        case 5:
+          if (field.Type == TType.I32) {
+            Type = (GameEventDisplayType)iprot.ReadI32();
           } else { 
             TProtocolUtil.Skip(iprot, field.Type);
           }
@@ -165,6 +187,14 @@ public class GameEventDisplayData : TBase
       oprot.WriteI32((int)EventEnd);
       oprot.WriteFieldEnd();
     }
+    if (__isset.type || forceIsSet) {
+      field.Name = "type";
+      field.Type = TType.I32;
+      field.ID = 5;
+      oprot.WriteFieldBegin(field);
+      oprot.WriteI32((int)Type);
+      oprot.WriteFieldEnd();
+    }
     oprot.WriteFieldStop();
     oprot.WriteStructEnd();
   }
@@ -195,6 +225,12 @@ public class GameEventDisplayData : TBase
       __first = false;
       __sb.Append("EventEnd: ");
       __sb.Append(EventEnd);
+    }
+    if (__isset.type) {
+      if(!__first) { __sb.Append(", "); }
+      __first = false;
+      __sb.Append("Type: ");
+      __sb.Append(Type);
     }
     __sb.Append(")");
     return __sb.ToString();

@@ -16,6 +16,7 @@ public class GemFilterData : TBase
   private bool _completeWithOtherColor;
   private GemDestroyPattern _destroyPattern;
   private bool _excludeItSelfInTarget;
+  private bool _giveMana;
 
   public List<GemAbilityType> GemAbilityTypes
   {
@@ -82,6 +83,19 @@ public class GemFilterData : TBase
     }
   }
 
+  public bool GiveMana
+  {
+    get
+    {
+      return _giveMana;
+    }
+    set
+    {
+      __isset.giveMana = true;
+      this._giveMana = value;
+    }
+  }
+
 
   public Isset __isset;
   [Serializable]
@@ -91,6 +105,7 @@ public class GemFilterData : TBase
     public bool completeWithOtherColor;
     public bool destroyPattern;
     public bool excludeItSelfInTarget;
+    public bool giveMana;
   }
 
   public GemFilterData() {
@@ -148,6 +163,13 @@ public class GemFilterData : TBase
         case 5:
           if (field.Type == TType.Bool) {
             ExcludeItSelfInTarget = iprot.ReadBool();
+          } else { 
+            TProtocolUtil.Skip(iprot, field.Type);
+          }
+          break;
+        case 6:
+          if (field.Type == TType.Bool) {
+            GiveMana = iprot.ReadBool();
           } else { 
             TProtocolUtil.Skip(iprot, field.Type);
           }
@@ -212,6 +234,14 @@ public class GemFilterData : TBase
       oprot.WriteBool(ExcludeItSelfInTarget);
       oprot.WriteFieldEnd();
     }
+    if (__isset.giveMana || forceIsSet) {
+      field.Name = "giveMana";
+      field.Type = TType.Bool;
+      field.ID = 6;
+      oprot.WriteFieldBegin(field);
+      oprot.WriteBool(GiveMana);
+      oprot.WriteFieldEnd();
+    }
     oprot.WriteFieldStop();
     oprot.WriteStructEnd();
   }
@@ -248,6 +278,12 @@ public class GemFilterData : TBase
       __first = false;
       __sb.Append("ExcludeItSelfInTarget: ");
       __sb.Append(ExcludeItSelfInTarget);
+    }
+    if (__isset.giveMana) {
+      if(!__first) { __sb.Append(", "); }
+      __first = false;
+      __sb.Append("GiveMana: ");
+      __sb.Append(GiveMana);
     }
     __sb.Append(")");
     return __sb.ToString();

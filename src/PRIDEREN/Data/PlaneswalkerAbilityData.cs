@@ -16,6 +16,7 @@ public class PlaneswalkerAbilityData : TBase
   private int _cost;
   private AbilityData _data;
   private string _descriptionKey;
+  private string _titleKey;
 
   public int AbilityID
   {
@@ -82,6 +83,19 @@ public class PlaneswalkerAbilityData : TBase
     }
   }
 
+  public string TitleKey
+  {
+    get
+    {
+      return _titleKey;
+    }
+    set
+    {
+      __isset.titleKey = true;
+      this._titleKey = value;
+    }
+  }
+
 
   public Isset __isset;
   [Serializable]
@@ -91,6 +105,7 @@ public class PlaneswalkerAbilityData : TBase
     public bool cost;
     public bool data;
     public bool descriptionKey;
+    public bool titleKey;
   }
 
   public PlaneswalkerAbilityData() {
@@ -139,6 +154,13 @@ public class PlaneswalkerAbilityData : TBase
         case 5:
           if (field.Type == TType.String) {
             DescriptionKey = iprot.ReadString();
+          } else { 
+            TProtocolUtil.Skip(iprot, field.Type);
+          }
+          break;
+        case 6:
+          if (field.Type == TType.String) {
+            TitleKey = iprot.ReadString();
           } else { 
             TProtocolUtil.Skip(iprot, field.Type);
           }
@@ -196,6 +218,14 @@ public class PlaneswalkerAbilityData : TBase
       oprot.WriteString(DescriptionKey);
       oprot.WriteFieldEnd();
     }
+    if (TitleKey != null && __isset.titleKey || forceIsSet) {
+      field.Name = "titleKey";
+      field.Type = TType.String;
+      field.ID = 6;
+      oprot.WriteFieldBegin(field);
+      oprot.WriteString(TitleKey);
+      oprot.WriteFieldEnd();
+    }
     oprot.WriteFieldStop();
     oprot.WriteStructEnd();
   }
@@ -232,6 +262,12 @@ public class PlaneswalkerAbilityData : TBase
       __first = false;
       __sb.Append("DescriptionKey: ");
       __sb.Append(DescriptionKey);
+    }
+    if (TitleKey != null && __isset.titleKey) {
+      if(!__first) { __sb.Append(", "); }
+      __first = false;
+      __sb.Append("TitleKey: ");
+      __sb.Append(TitleKey);
     }
     __sb.Append(")");
     return __sb.ToString();

@@ -21,6 +21,7 @@ public class ProfileCustomizationItemData : TBase, IComponent, ICloneable
   private TextureSizeType _textureSizeType;
   private string _displayTitleKeyName;
   private string _displayTitleKeyDesc;
+  private CardType _cardType;
 
   public string Id
   {
@@ -152,6 +153,19 @@ public class ProfileCustomizationItemData : TBase, IComponent, ICloneable
     }
   }
 
+  public CardType CardType
+  {
+    get
+    {
+      return _cardType;
+    }
+    set
+    {
+      __isset.cardType = true;
+      this._cardType = value;
+    }
+  }
+
 
   public Isset __isset;
   [Serializable]
@@ -166,6 +180,7 @@ public class ProfileCustomizationItemData : TBase, IComponent, ICloneable
     public bool textureSizeType;
     public bool displayTitleKeyName;
     public bool displayTitleKeyDesc;
+    public bool cardType;
   }
 
   public ProfileCustomizationItemData() {
@@ -261,6 +276,13 @@ public class ProfileCustomizationItemData : TBase, IComponent, ICloneable
         case 10:
           if (field.Type == TType.String) {
             DisplayTitleKeyDesc = iprot.ReadString();
+          } else { 
+            TProtocolUtil.Skip(iprot, field.Type);
+          }
+          break;
+        case 11:
+          if (field.Type == TType.I32) {
+            CardType = (CardType)iprot.ReadI32();
           } else { 
             TProtocolUtil.Skip(iprot, field.Type);
           }
@@ -365,6 +387,14 @@ public class ProfileCustomizationItemData : TBase, IComponent, ICloneable
       oprot.WriteString(DisplayTitleKeyDesc);
       oprot.WriteFieldEnd();
     }
+    if (__isset.cardType || forceIsSet) {
+      field.Name = "cardType";
+      field.Type = TType.I32;
+      field.ID = 11;
+      oprot.WriteFieldBegin(field);
+      oprot.WriteI32((int)CardType);
+      oprot.WriteFieldEnd();
+    }
     oprot.WriteFieldStop();
     oprot.WriteStructEnd();
   }
@@ -431,6 +461,12 @@ public class ProfileCustomizationItemData : TBase, IComponent, ICloneable
       __first = false;
       __sb.Append("DisplayTitleKeyDesc: ");
       __sb.Append(DisplayTitleKeyDesc);
+    }
+    if (__isset.cardType) {
+      if(!__first) { __sb.Append(", "); }
+      __first = false;
+      __sb.Append("CardType: ");
+      __sb.Append(CardType);
     }
     __sb.Append(")");
     return __sb.ToString();

@@ -152,5 +152,18 @@ public class SalvageConversionData : TBase, IComponent, ICloneable
   {
     return MemberwiseClone();
   }
+
+  /// <summary>
+  /// The currency a duplicate of the card converts to, by its rarity; 0 for a rarity not listed.
+  /// </summary>
+  public int GetValueForCard(PRIDEREN.Model.CollectionCard card)
+  {
+    int value;
+    if (Values != null && card != null && card.Data != null && Values.TryGetValue(card.Data.Rarity, out value))
+    {
+      return value;
+    }
+    return 0;
+  }
 }
 }

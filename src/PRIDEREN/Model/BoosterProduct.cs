@@ -17,6 +17,11 @@ namespace PRIDEREN.Model
             Data = entity.GetComponent<BoosterProductData>();
         }
 
+        public string StaticId
+        {
+            get { return Entity.Id; }
+        }
+
         public bool HideCardCount
         {
             get { return Data.HideCardCount; }

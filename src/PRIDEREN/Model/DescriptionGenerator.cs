@@ -241,7 +241,7 @@ namespace PRIDEREN.Model
 
         public static string GetAbilityTitleLocalized(PlaneswalkerAbilityData ability)
         {
-            return Localization.GetString(ability.DescriptionKey + "_Title");
+            return Localization.GetString(ability.TitleKey);
         }
 
         public static string GetAbilityDescLocalized(PlaneswalkerAbilityData ability)

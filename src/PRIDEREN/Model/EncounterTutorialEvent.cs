@@ -145,7 +145,7 @@ namespace PRIDEREN.Model
                     else if (_data.DismissType == EncounterTutorialPopupDismissType.Delay)
                     {
                         _completedPopupSequence = false;
-                        yield return CoroutineHelper.Instance.StartCoroutine(CoroutineUtility.WaitForUserInput(0, _data.DismissDelay));
+                        yield return CoroutineHelper.Instance.StartCoroutine(CoroutineUtility.WaitForUserInput(0, (float)_data.DismissDelay));
 
                         // Started without yielding, so the wait below polls the flag instead of
                         // nesting the coroutine.

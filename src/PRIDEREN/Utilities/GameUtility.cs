@@ -1464,7 +1464,7 @@ namespace PRIDEREN.Utilities
                 // the main half first.
                 if (pSplitcard.IsBackSide())
                 {
-                    LanbeRo.Swap( ref pMainSide, ref pBackSide);
+                    OktGeneralUtility.Swap( ref pMainSide, ref pBackSide);
                 }
 
                 // The main side takes what it can. Only the remainder goes to the other side, and
@@ -1784,7 +1784,7 @@ namespace PRIDEREN.Utilities
 
             foreach (ExpDataProgression progression in m_pExpData.progression)
             {
-                if (iLevel.IsValueInValidation(progression.level))
+                if (OktGeneralUtility.IsValueInValidation(iLevel, progression.level))
                 {
                     exp = progression.xp;
                     break;

@@ -1,0 +1,7 @@
+namespace PRIDEREN.Data
+{
+  public enum GameEventDisplayType
+  {
+    DuelDecks,
+  }
+}
