@@ -1,0 +1,122 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using Lorrorio.Unity.BuildTools;
+using PRIDEREN.Service;
+using PRIDEREN.Service.Generic;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class ServicesTests
+    {
+        // The game server's stand-in, started once in this process on a free port of 127.0.0.1.
+        static readonly int ServerPort = StartServer();
+
+        static int StartServer()
+        {
+            int port = FreePort();
+            GameServer.Program.Start(port.ToString(), Path.Combine(AppContext.BaseDirectory, "data", "gamedata.json"));
+            return port;
+        }
+
+        static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        // The build settings' address of the kill switch, as the player's settings give it.
+        static void KillSwitchAt(int port, string rootPath)
+        {
+            const string killSwitch = "service.lorrorio-game-killswitch.app.connect.";
+            BuildInfo.UpdateData(new Dictionary<string, object>
+            {
+                { killSwitch + "IdList", new List<object> { "default" } },
+                { killSwitch + "default.Protocol", "http" },
+                { killSwitch + "default.HostId", "127.0.0.1" },
+                { killSwitch + "default.HostPort", port.ToString() },
+                { killSwitch + "default.RootPath", rootPath },
+            });
+        }
+
+        static IKillSwitchService KillSwitchService()
+        {
+            var go = new GameObject("Services");
+            var locator = go.AddComponent<ServiceLocator>();
+            go.AddComponent<KillSwitchService>();
+            return locator.Get<IKillSwitchService>();
+        }
+
+        static ServiceRequestStatus<KillSwitchStatus> Run(IEnumerator<IServiceRequestStatus> request)
+        {
+            var end = DateTime.UtcNow.AddSeconds(20);
+            while (request.MoveNext() && request.Current.State == ServiceRequestStatusState.Active && DateTime.UtcNow < end)
+            {
+                System.Threading.Thread.Sleep(5);
+            }
+            return (ServiceRequestStatus<KillSwitchStatus>)request.Current;
+        }
+
+        // The kill switch as ConfigurationState and AlertState read it: the service beside ServiceLocator fetches the
+        // server's document at the settings' address; it is off, so nothing is blocked, and the check time is kept.
+        [Fact]
+        public void KillSwitchIsReadFromTheServer()
+        {
+            KillSwitchAt(ServerPort, "/killswitch");
+            IKillSwitchService service = KillSwitchService();
+
+            ServiceRequestStatus<KillSwitchStatus> status = Run(service.KillSwitch());
+
+            Assert.Equal(ServiceRequestStatusState.Success, status.State);
+            Assert.False(status.Payload.NeedsBlock());
+            Assert.NotEqual(default(DateTime), service.LastCheck);
+        }
+
+        // A server that takes the connection and never answers: the check fails with "No response" once the request
+        // timeout has passed, and the last check time stays unset.
+        [Fact]
+        public void KillSwitchFailsWhenTheServerDoesNotAnswer()
+        {
+            var silent = new TcpListener(IPAddress.Loopback, 0);
+            silent.Start();
+            var held = new List<Socket>();
+            silent.BeginAcceptSocket(r => held.Add(silent.EndAcceptSocket(r)), null);
+            TimeSpan timeout = LorrorioBackendBase.RequestTimeout;
+            LorrorioBackendBase.RequestTimeout = TimeSpan.FromMilliseconds(300);
+            try
+            {
+                KillSwitchAt(((IPEndPoint)silent.LocalEndpoint).Port, "/killswitch");
+                IKillSwitchService service = KillSwitchService();
+
+                ServiceRequestStatus<KillSwitchStatus> status = Run(service.KillSwitch());
+
+                Assert.Equal(ServiceRequestStatusState.Error, status.State);
+                Assert.Contains("No response", status.Error.StatusMessage);
+                Assert.Equal(default(DateTime), service.LastCheck);
+            }
+            finally
+            {
+                LorrorioBackendBase.RequestTimeout = timeout;
+                silent.Stop();
+            }
+        }
+
+        // The server answers with an error status (no document at that address): the check fails with that status.
+        [Fact]
+        public void KillSwitchFailsOnAnErrorStatus()
+        {
+            KillSwitchAt(ServerPort, "/no-such-document");
+            ServiceRequestStatus<KillSwitchStatus> status = Run(KillSwitchService().KillSwitch());
+
+            Assert.Equal(ServiceRequestStatusState.Error, status.State);
+            Assert.Equal(404, status.Error.StatusCode);
+        }
+    }
+}
