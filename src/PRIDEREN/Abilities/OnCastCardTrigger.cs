@@ -62,7 +62,7 @@ namespace PRIDEREN.Abilities
             if (abilityEventData.TriggerCard.Data.TransformType == CardTransformType.DoubleSidedBack)
             {
                 if (!abilityEventData.TriggerCard.ContainsAnyEvergreenType(new System.Collections.Generic.List<EvergreenType>
-                        { EvergreenType.SplitCard }, includeItValue:false))
+                        { EvergreenType.SplitCard }, false))
                 { return false; }
             }
 

@@ -67,7 +67,7 @@ namespace PRIDEREN.Abilities{
             // The target clause appears only when the filter names at least one card type.
             if(abilityData.Filter.CardTypeFilter != null && abilityData.Filter.CardTypeFilter.CardTypes.Count > 0)
             {
-                builder.AppendFormat(" to a {0}", DescriptionGenerator.GetCollection<CardType>(abilityData.Filter.CardTypeFilter.CardTypes, useParenteteses: true, booleanOperatorType : BooleanOperator.Or));
+                builder.AppendFormat(" to a {0}", DescriptionGenerator.GetCollection<CardType>(abilityData.Filter.CardTypeFilter.CardTypes, true, BooleanOperator.Or));
             }
 
             // The comma closes the trigger clause; conditions follow with their own trailing

@@ -63,7 +63,7 @@ namespace PRIDEREN.Abilities
             // As in the This check, a non-empty type list turns into a "to a ..." target clause.
             if(abilityData.Filter.CardTypeFilter != null && abilityData.Filter.CardTypeFilter.CardTypes.Count > 0)
             {
-                builder.AppendFormat(" to a {0}", DescriptionGenerator.GetCollection<CardType>(abilityData.Filter.CardTypeFilter.CardTypes, useParenteteses: true, booleanOperatorType : BooleanOperator.Or));
+                builder.AppendFormat(" to a {0}", DescriptionGenerator.GetCollection<CardType>(abilityData.Filter.CardTypeFilter.CardTypes, true, BooleanOperator.Or));
             }
 
             builder.Append(",");

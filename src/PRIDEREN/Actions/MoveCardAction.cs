@@ -71,7 +71,7 @@ namespace PRIDEREN.Actions
 							if (actionData.LocationType == LocationType.Graveyard)
 							{
 								lMoveData.Add(new MoveCardAction.MoveData(card, LocationType.Graveyard));
-								task2 = CoreTask.Wrap(playerController.CardController.DoMoveCardToGraveyard(card, actionData.PositionInStack, bCheckDied: true, sendMovedEvent: true));
+								task2 = CoreTask.Wrap(playerController.CardController.DoMoveCardToGraveyard(card, actionData.PositionInStack, true, true));
 								if (task2.Prime())
 								{
 									yield return CoroutineHelper.Instance.StartCoroutine(task2);
@@ -190,7 +190,7 @@ namespace PRIDEREN.Actions
 						else if (actionData.LocationType == LocationType.Graveyard)
 						{
 							lMoveData.Add(new MoveCardAction.MoveData(card, LocationType.Graveyard));
-							task = CoreTask.Wrap(playerController.CardController.DoMoveCardToGraveyard(card, actionData.PositionInStack, bCheckDied: true, sendMovedEvent: true));
+							task = CoreTask.Wrap(playerController.CardController.DoMoveCardToGraveyard(card, actionData.PositionInStack, true, true));
 							if (task.Prime())
 							{
 								yield return CoroutineHelper.Instance.StartCoroutine(task);
@@ -239,7 +239,7 @@ namespace PRIDEREN.Actions
 					UGUIMiniCardView cardView = card2.Controller.CardController.MiniCardHandView.GetMiniCardView(card2);
 					if (cardView != null)
 					{
-						cardView.Hide(bHide: true);
+						cardView.Hide(true);
 					}
 					CoreTask task = CoreTask.Wrap(VFXFactory.Instance.DoDiscardVFX(card2, 0f));
 					if (task.Prime())
@@ -248,7 +248,7 @@ namespace PRIDEREN.Actions
 					}
 					if (cardView != null)
 					{
-						cardView.Hide(bHide: false);
+						cardView.Hide(false);
 					}
 				}
 				// Every non-battlefield target is parked in its owner's staging zone before any
@@ -267,7 +267,7 @@ namespace PRIDEREN.Actions
 						UGUIMiniCardView cardView = pCard.Controller.CardController.MiniCardHandView.GetMiniCardView(pCard);
 						if (cardView != null)
 						{
-							cardView.Hide(bHide: true);
+							cardView.Hide(true);
 						}
 						CoreTask task = CoreTask.Wrap(VFXFactory.Instance.DoDiscardVFX(pCard, 0f));
 						if (task.Prime())
@@ -276,7 +276,7 @@ namespace PRIDEREN.Actions
 						}
 						if (cardView != null)
 						{
-							cardView.Hide(bHide: false);
+							cardView.Hide(false);
 						}
 					}
 					pCard.Owner.Player.Staging.AddCard(pCard);
@@ -318,7 +318,7 @@ namespace PRIDEREN.Actions
 							continue;
 						}
 						lMoveData.Add(new MoveCardAction.MoveData(card2, LocationType.Exile));
-						pMoveCardTask = CoreTask.Wrap(card2.Owner.CardController.DoMoveCardToExile(card2, null, bSendMovedEvent: false, bClearTokenOnExile: true));
+						pMoveCardTask = CoreTask.Wrap(card2.Owner.CardController.DoMoveCardToExile(card2, null, false, true));
 						if (pMoveCardTask.Prime())
 						{
 							yield return CoroutineHelper.Instance.StartCoroutine(pMoveCardTask);
@@ -327,7 +327,7 @@ namespace PRIDEREN.Actions
 					else if (actionData.LocationType == LocationType.Graveyard)
 					{
 						lMoveData.Add(new MoveCardAction.MoveData(card2, LocationType.Graveyard));
-						pMoveCardTask = CoreTask.Wrap(card2.Owner.CardController.DoMoveCardToGraveyard(card2, actionData.PositionInStack, bCheckDied: true, sendMovedEvent: true));
+						pMoveCardTask = CoreTask.Wrap(card2.Owner.CardController.DoMoveCardToGraveyard(card2, actionData.PositionInStack, true, true));
 						if (pMoveCardTask.Prime())
 						{
 							yield return CoroutineHelper.Instance.StartCoroutine(pMoveCardTask);
@@ -396,13 +396,13 @@ namespace PRIDEREN.Actions
 							// only after the card is in hand.
 							if (actionData.TargetFilter.LocationType == LocationType.Library && actionData.TriggerDraw)
 							{
-								pMoveCardTask = CoreTask.Wrap(GameController.Instance.DoTriggeredAbilities(abilityEventData, TriggerType.OnDrawCard, bCheckActivated: true));
+								pMoveCardTask = CoreTask.Wrap(GameController.Instance.DoTriggeredAbilities(abilityEventData, TriggerType.OnDrawCard, true));
 								if (pMoveCardTask.Prime())
 								{
 									yield return CoroutineHelper.Instance.StartCoroutine(pMoveCardTask);
 								}
 							}
-							ownerCardController.UpdateView(bAnimated: true);
+							ownerCardController.UpdateView(true);
 						}
 						else if (card2.IsSupport && card2.Location == LocationType.Battlefield)
 						{
@@ -412,7 +412,7 @@ namespace PRIDEREN.Actions
 							}
 							lMoveData.Add(new MoveCardAction.MoveData(card2, LocationType.Battlefield));
 							yield return VFXFactory.CreateDestroyTrail(GetTrailOrigin(abilityEventData), VFXFactory.GetCardPosition(card2));
-							pMoveCardTask = CoreTask.Wrap(card2.Controller.CardController.DoMoveCardToGraveyard(card2, StackPosition.Last, bCheckDied: true, sendMovedEvent: true));
+							pMoveCardTask = CoreTask.Wrap(card2.Controller.CardController.DoMoveCardToGraveyard(card2, StackPosition.Last, true, true));
 							if (pMoveCardTask.Prime())
 							{
 								yield return CoroutineHelper.Instance.StartCoroutine(pMoveCardTask);
@@ -457,7 +457,7 @@ namespace PRIDEREN.Actions
 							}
 						}
 						card2.Owner.CardController.LoadCardArt(card2);
-						pMoveCardTask = CoreTask.Wrap(card2.Owner.CardController.DoCastCard(card2, bAutoClear: true, doCastAbility, bEnterBattlefield: true, actionData.GetReinforcementCountParameter()));
+						pMoveCardTask = CoreTask.Wrap(card2.Owner.CardController.DoCastCard(card2, true, doCastAbility, true, actionData.GetReinforcementCountParameter()));
 						if (pMoveCardTask.Prime())
 						{
 							yield return CoroutineHelper.Instance.StartCoroutine(pMoveCardTask);
@@ -470,7 +470,7 @@ namespace PRIDEREN.Actions
 					{
 						AbilityEventData pTriggerEvent = abilityEventData.Clone();
 						pTriggerEvent.TriggerCard = card2;
-						pMoveCardTask = CoreTask.Wrap(GameController.Instance.DoTriggeredAbilities(pTriggerEvent, TriggerType.OnLeaveGraveyard, bCheckActivated: true));
+						pMoveCardTask = CoreTask.Wrap(GameController.Instance.DoTriggeredAbilities(pTriggerEvent, TriggerType.OnLeaveGraveyard, true));
 						if (pMoveCardTask.Prime())
 						{
 							yield return CoroutineHelper.Instance.StartCoroutine(pMoveCardTask);
@@ -506,7 +506,7 @@ namespace PRIDEREN.Actions
 				{
 					AbilityEventData pTriggerEvent = abilityEventData.Clone();
 					pTriggerEvent.TriggerCard = pCard;
-					CoreTask task = CoreTask.Wrap(GameController.Instance.DoTriggeredAbilities(pTriggerEvent, TriggerType.OnLeaveGraveyard, bCheckActivated: true));
+					CoreTask task = CoreTask.Wrap(GameController.Instance.DoTriggeredAbilities(pTriggerEvent, TriggerType.OnLeaveGraveyard, true));
 					if (task.Prime())
 					{
 						yield return CoroutineHelper.Instance.StartCoroutine(task);
@@ -521,7 +521,7 @@ namespace PRIDEREN.Actions
 						continue;
 					}
 					lMoveData.Add(new MoveCardAction.MoveData(pCard, LocationType.Exile));
-					pMoveCardTask = CoreTask.Wrap(pCard.Owner.CardController.DoMoveCardToExile(pCard, null, bSendMovedEvent: false, bClearTokenOnExile: true));
+					pMoveCardTask = CoreTask.Wrap(pCard.Owner.CardController.DoMoveCardToExile(pCard, null, false, true));
 					if (pMoveCardTask.Prime())
 					{
 						yield return CoroutineHelper.Instance.StartCoroutine(pMoveCardTask);
@@ -530,7 +530,7 @@ namespace PRIDEREN.Actions
 				}
 				case LocationType.Graveyard:
 					lMoveData.Add(new MoveCardAction.MoveData(pCard, LocationType.Graveyard));
-					pMoveCardTask = CoreTask.Wrap(pCard.Owner.CardController.DoMoveCardToGraveyard(pCard, actionData.PositionInStack, bCheckDied: true, sendMovedEvent: true));
+					pMoveCardTask = CoreTask.Wrap(pCard.Owner.CardController.DoMoveCardToGraveyard(pCard, actionData.PositionInStack, true, true));
 					if (pMoveCardTask.Prime())
 					{
 						yield return CoroutineHelper.Instance.StartCoroutine(pMoveCardTask);
@@ -538,12 +538,12 @@ namespace PRIDEREN.Actions
 					break;
 				case LocationType.OutOfGame:
 					pCard.Controller.CardController.Player.MoveCardToOutOfGame(pCard);
-					pCard.Controller.CardController.UpdateView(bAnimated: false);
+					pCard.Controller.CardController.UpdateView(false);
 					break;
 				case LocationType.Swap:
 					lMoveData.Add(new MoveCardAction.MoveData(pCard, LocationType.Swap));
 					pCard.Controller.CardController.Player.MoveCardToSwap(pCard);
-					pCard.Controller.CardController.UpdateView(bAnimated: false);
+					pCard.Controller.CardController.UpdateView(false);
 					break;
 				case LocationType.Hand:
 				{
@@ -621,7 +621,7 @@ namespace PRIDEREN.Actions
 					// cast ability.
 					if (actionData.DontActivateEnterBattlefield)
 					{
-						pMoveCardTask = CoreTask.Wrap(pCard.Owner.CardController.DoCastCard(pCard, bAutoClear: false, bDoAbility: false, bEnterBattlefield: false, actionData.GetReinforcementCountParameter()));
+						pMoveCardTask = CoreTask.Wrap(pCard.Owner.CardController.DoCastCard(pCard, false, false, false, actionData.GetReinforcementCountParameter()));
 						if (pMoveCardTask.Prime())
 						{
 							yield return CoroutineHelper.Instance.StartCoroutine(pMoveCardTask);
@@ -634,7 +634,7 @@ namespace PRIDEREN.Actions
 						{
 							yield return CoroutineHelper.Instance.StartCoroutine(pMoveCardTask);
 						}
-						pMoveCardTask = CoreTask.Wrap(pCard.Owner.CardController.DoCastCard(pCard, bAutoClear: true, bDoAbility: false, bEnterBattlefield: true, actionData.GetReinforcementCountParameter()));
+						pMoveCardTask = CoreTask.Wrap(pCard.Owner.CardController.DoCastCard(pCard, true, false, true, actionData.GetReinforcementCountParameter()));
 						if (pMoveCardTask.Prime())
 						{
 							yield return CoroutineHelper.Instance.StartCoroutine(pMoveCardTask);
@@ -767,7 +767,7 @@ namespace PRIDEREN.Actions
 				AbilityEventData pOnSurveyEventData = abilityEventData.Clone();
 				pOnSurveyEventData.TriggerCard = abilityEventData.SourceCard;
 				pOnSurveyEventData.SourceCard = null;
-				CoreTask task = CoreTask.Wrap(GameController.Instance.DoTriggeredAbilities(pOnSurveyEventData, TriggerType.OnSurveil, bCheckActivated: true));
+				CoreTask task = CoreTask.Wrap(GameController.Instance.DoTriggeredAbilities(pOnSurveyEventData, TriggerType.OnSurveil, true));
 				if (task.Prime())
 				{
 					yield return CoroutineHelper.Instance.StartCoroutine(task);

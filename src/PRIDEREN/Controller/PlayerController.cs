@@ -1115,7 +1115,7 @@ namespace PRIDEREN.Controller
 
 					this.Player.MoveCardToGraveyard(card);
 					CoreTask clearCardTask;
-					clearCardTask = CoreTask.Wrap(this.CardController.DoClearCard(card, animated: false, playMovementSFX: true));
+					clearCardTask = CoreTask.Wrap(this.CardController.DoClearCard(card, false, true));
 					if (clearCardTask.Prime())
 					{
 						yield return this.StartCoroutine(clearCardTask);
@@ -1144,7 +1144,7 @@ namespace PRIDEREN.Controller
 						CoreTask castTokenTask;
 						// Tokens are always cast free and always enter the battlefield. For other
 						// cards, the isCast and shouldEnterBattlefield arguments decide this.
-						castTokenTask = CoreTask.Wrap(this.CardController.DoCastCard(sourceCard, animated: true, costsMana: false, shouldEnterBattlefield: true));
+						castTokenTask = CoreTask.Wrap(this.CardController.DoCastCard(sourceCard, true, false, true));
 						if (castTokenTask.Prime())
 						{
 							yield return this.StartCoroutine(castTokenTask);
@@ -1153,7 +1153,7 @@ namespace PRIDEREN.Controller
 					else
 					{
 						CoreTask castCardTask;
-						castCardTask = CoreTask.Wrap(this.CardController.DoCastCard(sourceCard, animated: true, costsMana: isCast, shouldEnterBattlefield: shouldEnterBattlefield));
+						castCardTask = CoreTask.Wrap(this.CardController.DoCastCard(sourceCard, true, isCast, shouldEnterBattlefield));
 						if (castCardTask.Prime())
 						{
 							yield return this.StartCoroutine(castCardTask);

@@ -176,11 +176,15 @@ namespace PRIDEREN.Effects
         /// Generic version of the method above. Unlike it, it handles OnlyOnce but not
         /// OnlyThisAbility, which here falls through to UntilBeginningOfTurn.
         /// </summary>
-        public T GetOrAddEffect<T>(PlayerController sourceController, Card sourceCard, object sourceAction, DurationType duration, int iNumTurnsDuration, bool staticTrigger) where T : UnityEngine.Component, IEffect
+        public T GetOrAddEffect<T>(PlayerController optionalContext1, Card optionalContext2, object context, DurationType durationType, int duration = 0, bool bStaticEffect = false) where T : UnityEngine.Component, IEffect
         {
+            PlayerController sourceController = optionalContext1;
+            Card sourceCard = optionalContext2;
+            object sourceAction = context;
+            bool staticTrigger = bStaticEffect;
             IEffect effect;
 
-            if (DurationType.Permanent == duration)
+            if (DurationType.Permanent == durationType)
             {
                 if (null == sourceCard)
                 {
@@ -215,15 +219,15 @@ namespace PRIDEREN.Effects
                 effect.DurationType = DurationType.Permanent;
                 ((EffectBase)effect).IsStaticPermanent = staticTrigger;
             }
-            else if (DurationType.UntilEndOfTurn == duration)
+            else if (DurationType.UntilEndOfTurn == durationType)
             {
                 effect = gameObject.AddComponent<T>();
                 ((EffectBase)effect).ShownIconAnimation = true;
                 RegisterUntilEndOfTurnEffect(effect);
                 effect.DurationType = DurationType.UntilEndOfTurn;
-                effect.NumTurnsDuration = iNumTurnsDuration;
+                effect.NumTurnsDuration = duration;
             }
-            else if (DurationType.OnlyOnce == duration)
+            else if (DurationType.OnlyOnce == durationType)
             {
                 effect = gameObject.AddComponent<T>();
                 ((EffectBase)effect).ShownIconAnimation = false;
@@ -235,7 +239,7 @@ namespace PRIDEREN.Effects
                 ((EffectBase)effect).ShownIconAnimation = true;
                 RegisterUntilBeginningOfTurnEffect(effect);
                 effect.DurationType = DurationType.UntilBeginningOfTurn;
-                effect.NumTurnsDuration = iNumTurnsDuration;
+                effect.NumTurnsDuration = duration;
             }
 
             effect.SourceController = sourceController;

@@ -1009,7 +1009,7 @@ public abstract class SelectorBase: CoreMonoBehaviour {
 						bool shouldReplenishLibrary = playerController.Player.Library.ShouldReplenishLibrary(filterData, filterData.Count.Value, excludedCard, GetAbilityEventData());
 						if (shouldReplenishLibrary)
 						{
-							playerController.Player.GenerateLibraryCards (replenish: false);
+							playerController.Player.GenerateLibraryCards (false);
 						}
 					}
 
