@@ -71,6 +71,12 @@ namespace PRIDEREN.Abilities
             set { _triggerController = value; }
         }
 
+        public ActivatedAbility SourceActivatedAbility { get; set; }
+
+        public Ability SourceAbility { get; set; }
+
+        public ActivatedAbility TriggerActivatedAbility { get; set; }
+
         public Card ContextCard
         {
             get { return _contextCard; }

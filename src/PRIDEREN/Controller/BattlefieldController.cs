@@ -1589,7 +1589,7 @@ namespace PRIDEREN.Controller
                 string.Empty, true);
 
             // The coroutine polls every frame until the player has answered the selection.
-            while ( SelectionStatus.Pending == request.Status )
+            while ( SelectionStatus.Active == request.Status )
             {
                 yield return null;
             }

@@ -1130,7 +1130,7 @@ namespace PRIDEREN.Controller {
                 // skips the usage count and cooldown below.
                 WouldActivateReplacementTrigger replacementTrigger = ability.GetComponent<WouldActivateReplacementTrigger> ();
                 if (replacementTrigger != null) {
-                    List<ActionData> replacementActions = replacementTrigger.Data.ReplacementAction;
+                    List<ActionData> replacementActions = replacementTrigger.Instead;
                     foreach (ActionData data in replacementActions) {
                         if (PRIDEREN.Conditions.ConditionRunner.Check (abilityEventData, data.Conditions, data.HasOptionalConditions)) {
                             CoreTask pTask = CoreTask.Wrap (new ActionRunner (abilityEventData, data).DoExecute (ability.Controller.Selector));

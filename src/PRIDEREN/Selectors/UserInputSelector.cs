@@ -327,7 +327,7 @@ namespace PRIDEREN.Selectors
             }
 
             // Canceled takes precedence; otherwise the request completes, even with zero targets.
-            pRequest.Status = pRequest.Canceled ? SelectionStatus.Canceled : SelectionStatus.Completed;
+            pRequest.Status = pRequest.Canceled ? SelectionStatus.Canceled : SelectionStatus.Success;
             this.Hide();
         }
         #endregion
@@ -445,7 +445,7 @@ namespace PRIDEREN.Selectors
                 yield return StartCoroutine(PickOneView.DoHide());
                 yield return StartCoroutine(Wait());
 
-                pRequest.Status = pRequest.Canceled ? SelectionStatus.Canceled : SelectionStatus.Completed;
+                pRequest.Status = pRequest.Canceled ? SelectionStatus.Canceled : SelectionStatus.Success;
                 this.Hide();
             }
 
