@@ -42,7 +42,7 @@ namespace PRIDEREN.Abilities
 		protected override string GetDescriptionThis(CardData card, AbilityData abilityData)
 		{
 			// A self draw trigger has no valid wording, so the shared error text is shown instead.
-			return base.kLogicErrorString;
+			return kLogicErrorString;
 		}
 
 		protected override string GetDescriptionAny(CardData card, AbilityData abilityData)

@@ -219,7 +219,7 @@ namespace PRIDEREN.Actions
         /// </summary>
         IEnumerator TriggerManaDrain(AbilityEventData pAbilityEventData, Card pCardContext)
         {
-            AbilityEventData pTriggerData = ActionBase.CreateTriggerAbilityData(pAbilityEventData);
+            AbilityEventData pTriggerData = CreateTriggerAbilityData(pAbilityEventData);
             pTriggerData.TriggerCard = pAbilityEventData.SourceCard;
             pTriggerData.SourceCard = null;
             pTriggerData.SourceController = pAbilityEventData.SourceController;

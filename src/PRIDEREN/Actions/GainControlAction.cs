@@ -61,7 +61,7 @@ namespace PRIDEREN.Actions
                         // it moves.
                         Model.ActivatedAbility[] activatedAbilities = creature.Card.GetComponents<Model.ActivatedAbility>();
                         for (int j = 0; j < activatedAbilities.Length; j++) {
-                            Destroy(activatedAbilities[j]);
+                            UnityEngine.Object.Destroy(activatedAbilities[j]);
                         }
                         effectPermanent = true;
                     } 

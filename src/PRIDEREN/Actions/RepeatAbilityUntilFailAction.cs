@@ -92,7 +92,7 @@ namespace PRIDEREN.Actions
             {
                 LoopPreventionSystem loopPreventionSystem = GameController.LoopPreventionSystem;
                 AbilityRunner abilityRunner = new AbilityRunner(pAbilityEventData, null, pTargetAbility.Data.TriggerTiming, pTargetAbility.Data.SourceType);
-                CoreTask pRepeatTask = CoreTask.Wrap(abilityRunner.DoExecute(loopPreventionSystem, pPlayerController.Selector, new List<Ability>() { pTargetAbility}, global::LocationType.None));
+                CoreTask pRepeatTask = CoreTask.Wrap(abilityRunner.DoExecute(loopPreventionSystem, pPlayerController.Selector, new List<Ability>() { pTargetAbility}, LocationType.None));
                 if (pRepeatTask != null && pRepeatTask.IsValid())
                 {
                     if(pRepeatTask.Prime())

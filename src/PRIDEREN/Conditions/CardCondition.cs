@@ -112,7 +112,7 @@ namespace PRIDEREN.Conditions
 							bSatisfied = false;
 
 						} 
-						else if (false == PRIDEREN.Abilities.AbilityUtils.CheckCard (cards [index] ,filterData, pAbilityEventData.SourceController, pAbilityEventData))
+						else if (false == PRIDEREN.AbilityUtils.CheckCard (cards [index] ,filterData, pAbilityEventData.SourceController, pAbilityEventData))
 						{
 
 							bSatisfied = false;

@@ -53,7 +53,7 @@ namespace PRIDEREN.Conditions
 				{
 					lCards.RemoveAt (index--);
 				} 
-				else if (false == PRIDEREN.Abilities.AbilityUtils.CheckCard (card ,pFilterData, pAbilityEventData.SourceController, pAbilityEventData)) 
+				else if (false == PRIDEREN.AbilityUtils.CheckCard (card ,pFilterData, pAbilityEventData.SourceController, pAbilityEventData)) 
 				{
 					lCards.RemoveAt (index--);
 				}

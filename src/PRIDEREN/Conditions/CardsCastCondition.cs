@@ -64,7 +64,7 @@ namespace PRIDEREN.Conditions
 				{
                     lListCardToCheck.RemoveAt(index--);
 				} 
-				else if (false == PRIDEREN.Abilities.AbilityUtils.CheckCard (card, pFilterData, pAbilityEventData.SourceController, pAbilityEventData)) 
+				else if (false == PRIDEREN.AbilityUtils.CheckCard (card, pFilterData, pAbilityEventData.SourceController, pAbilityEventData)) 
 				{
 
                     lListCardToCheck.RemoveAt(index--);

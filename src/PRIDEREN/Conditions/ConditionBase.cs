@@ -52,7 +52,7 @@ namespace PRIDEREN.Conditions
 				{
 					lCards.RemoveAt (index--);
 				} 
-				else if (false == PRIDEREN.Abilities.AbilityUtils.CheckCard (lCards[index] ,pFilterData, pAbilityEventData.SourceController, pAbilityEventData)) 
+				else if (false == PRIDEREN.AbilityUtils.CheckCard (lCards[index] ,pFilterData, pAbilityEventData.SourceController, pAbilityEventData)) 
 				{
 					lCards.RemoveAt (index--);
 				}

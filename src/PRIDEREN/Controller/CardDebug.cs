@@ -1,3 +1,4 @@
+using PRIDEREN.Data;
 using PRIDEREN.Effects;
 using PRIDEREN.LoopPrevention;
 using PRIDEREN.Model;

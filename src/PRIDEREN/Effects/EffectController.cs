@@ -382,7 +382,7 @@ namespace PRIDEREN.Effects
             }          
         }
 
-        public IEnumerator DoDestroyUntilEndOfTurnEffects(PlayerController sourceController, bool bForceDestroy)
+        public IEnumerator DoDestroyUntilEndOfTurnEffects(PlayerController sourceController, bool bForceDestroy = false)
         {
             return DoDestroyEffects(_untilEndOfTurnEffects, sourceController, bForceDestroy);
         }
