@@ -39,12 +39,12 @@ namespace PRIDEREN.Service {
 				case 1:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						Players = new List<ServerProfile>();
-						Thrift.Protocol.TList _list197 = iprot.ReadListBegin();
-						for (int _i197 = 0; _i197 < _list197.Count; ++_i197) {
-							ServerProfile _elem197;
-							_elem197 = new ServerProfile();
-							_elem197.Read(iprot);
-							Players.Add(_elem197);
+						Thrift.Protocol.TList _list199 = iprot.ReadListBegin();
+						for (int _i199 = 0; _i199 < _list199.Count; ++_i199) {
+							ServerProfile _elem199;
+							_elem199 = new ServerProfile();
+							_elem199.Read(iprot);
+							Players.Add(_elem199);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -70,8 +70,8 @@ namespace PRIDEREN.Service {
 				field.ID = 1;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, Players.Count));
-				foreach (ServerProfile _iter197 in Players) {
-					_iter197.Write(oprot);
+				foreach (ServerProfile _iter199 in Players) {
+					_iter199.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();
