@@ -20,7 +20,7 @@ namespace PRIDEREN.DecisionFlex
         {
             var playerController = context.GetContext<PlayerController>("Player");
             var card = context.GetContext<Card>("Card");
-            playerController.GetComponent<InputControllerBase>().Dispatcher.OnCastCard(playerController.Player.Id, card.Id);
+            playerController.GetComponent<InputControllerBase>().Dispatcher.OnCastCard.Invoke(playerController.Player.Id, card.Id);
         }
     }
 
@@ -44,7 +44,7 @@ namespace PRIDEREN.DecisionFlex
         {
             var playerController = context.GetContext<PlayerController>("Player");
             var card = context.GetContext<Card>("Card");
-            playerController.GetComponent<InputControllerBase>().Dispatcher.OnSwapCardSlots(playerController.Player.Id, card.Id, 0);
+            playerController.GetComponent<InputControllerBase>().Dispatcher.OnSwapCardSlots.Invoke(playerController.Player.Id, card.Id, 0);
         }
     }
 
@@ -63,7 +63,7 @@ namespace PRIDEREN.DecisionFlex
             var a = new Vector2(gemSwap.A.X, gemSwap.A.Y);
             var b = new Vector2(gemSwap.B.X, gemSwap.B.Y);
 
-            playerController.GetComponent<InputControllerBase>().Dispatcher.OnSwapGems(a, b, true);
+            playerController.GetComponent<InputControllerBase>().Dispatcher.OnSwapGems.Invoke(a, b, true);
         }
     }
     public class TargetAction : Action
@@ -135,7 +135,7 @@ namespace PRIDEREN.DecisionFlex
             // Otherwise the action does nothing.
             if (view != null && view.OnClickAbilityEvent != null)
             {
-               view.OnClickAbilityEvent(index, currentPW.Planeswalker);
+               view.OnClickAbilityEvent.Invoke(index, currentPW.Planeswalker);
             }
         }
     }

@@ -34,7 +34,7 @@ namespace PRIDEREN.DecisionFlex
             {
                 var playerController = a.Context.GetContext<PlayerController>("Player");
                 var card = a.Context.GetContext<Card>("Card");
-                playerController.GetComponent<InputControllerBase>().Dispatcher.OnSwapCardSlots(playerController.Player.Id, card.Id, startSlot);
+                playerController.GetComponent<InputControllerBase>().Dispatcher.OnSwapCardSlots.Invoke(playerController.Player.Id, card.Id, startSlot);
                 startSlot++;
             }
             return ActionSelection.Invalid;
