@@ -185,7 +185,7 @@ namespace PRIDEREN
             private Lorrorio.Unity.AssetBundleManager.Promises.GenericPromise<Texture2D> _assetPromise;
             private readonly string _stacktrace;
 
-            public Texture2DRequest(String assetId, String bundleName, bool loadMissing, Action<Texture2D> onDone = null)
+            public Texture2DRequest(String assetId, String bundleName, bool loadMissing = true, Action<Texture2D> onDone = null)
             {
                 // Lower-cases the bundle name before it is used in the key, so keys that differ
                 // only in case collapse to one entry.
