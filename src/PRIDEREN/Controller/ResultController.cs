@@ -336,7 +336,7 @@ namespace PRIDEREN.Controller
                     IServiceRequestFactory factoryCompleteTut   = ServiceRequestFactory.CreateFactory(ProfileService.SetTutorial);
                     // This is queued with AllowCancelOnError false and awaited synchronously, so
                     // the result flow cannot continue until the tutorial save is acknowledged.
-                    int requestIdTutorial                       = repo.QueueBackendServiceRequest(Localization.GetString("Service_Profile_SetTutorial"), factoryCompleteTut, new BackendServiceRequestSettings(true, false, false) { AllowCancelOnError = false, ShowWaitingPopup = true });
+                    int requestIdTutorial                       = repo.QueueBackendServiceRequest(Localization.GetString("Service_Profile_SetTutorial"), factoryCompleteTut, new BackendServiceRequestSettings(true, false) { AllowCancelOnError = false, ShowWaitingPopup = true });
 
                     while (!repo.IsBackendServiceRequestCompleted(requestIdTutorial))
                     {
@@ -424,12 +424,12 @@ namespace PRIDEREN.Controller
                 playerGameStat.XRound           = CombatLog.Instance.RoundsCount;
 
                 IServiceRequestFactory factory  = ServiceRequestFactory.CreateFactory(() => EventService.EndEventEncounter(playerGameStat, ApplicationContextProxy.Encounter.DoNotConsiderPlaneswalker));
-                iEndEncounterRequestId          = repo.QueueBackendServiceRequest(Localization.GetString("Service_Game_EndEventEncounter"), factory, new BackendServiceRequestSettings(true, false, false) { AllowCancelOnError = true, ShowWaitingPopup = true, TreatErrorAsSuccess = kEndEcounterClientTimeOutErrorCode });
+                iEndEncounterRequestId          = repo.QueueBackendServiceRequest(Localization.GetString("Service_Game_EndEventEncounter"), factory, new BackendServiceRequestSettings(true, false) { AllowCancelOnError = true, ShowWaitingPopup = true, TreatErrorAsSuccess = kEndEcounterClientTimeOutErrorCode });
             }
             else
             {
                 IServiceRequestFactory factory  = ServiceRequestFactory.CreateFactory(() => GameService.EndEncounter(ApplicationContextProxy.Encounter, _planeswalker, completedObjectives, win));
-                iEndEncounterRequestId          = repo.QueueBackendServiceRequest(Localization.GetString("Service_Game_EndEncounter"), factory, new BackendServiceRequestSettings(true, false, false) { AllowCancelOnError = true, ShowWaitingPopup = true, TreatErrorAsSuccess = kEndEcounterClientTimeOutErrorCode });
+                iEndEncounterRequestId          = repo.QueueBackendServiceRequest(Localization.GetString("Service_Game_EndEncounter"), factory, new BackendServiceRequestSettings(true, false) { AllowCancelOnError = true, ShowWaitingPopup = true, TreatErrorAsSuccess = kEndEcounterClientTimeOutErrorCode });
             }
 
             while (!repo.IsBackendServiceRequestCompleted(iEndEncounterRequestId))
@@ -458,7 +458,7 @@ namespace PRIDEREN.Controller
                     if (bRequireUpdateSegment)
                     {
                         IServiceRequestFactory factorySegment   = ServiceRequestFactory.CreateFactory(ProfileService.UpdateProfileSegment);
-                        int iSegmentRequestId                   = repo.QueueBackendServiceRequest(Localization.GetString("Service_Game_EndEncounter"), factorySegment, new BackendServiceRequestSettings(true, false, false) { AllowCancelOnError = true, ShowWaitingPopup = true });
+                        int iSegmentRequestId                   = repo.QueueBackendServiceRequest(Localization.GetString("Service_Game_EndEncounter"), factorySegment, new BackendServiceRequestSettings(true, false) { AllowCancelOnError = true, ShowWaitingPopup = true });
 
                         while (!repo.IsBackendServiceRequestCompleted(iSegmentRequestId))
                         {
