@@ -7,6 +7,7 @@ using Lorrorio.Unity;
 using Lorrorio.Localization;
 using Lorrorio.Unity.Flow;
 using Lorrorio.Unity.PresentationManager;
+using PresentationManager = Lorrorio.Unity.PresentationManager;
 using Facebook.Unity;
 
 using PRIDEREN.Service;
@@ -426,7 +427,7 @@ public class MainMenuState : PresentationStateImplementation
 
                         if (_genericPopupPrensentation.Presentation.ActiveTargetName == GenericPopupEvents.Button1.ToString())
                         {
-                            _eventDispatcher.OnFeedbackResolution();
+                            _eventDispatcher.OnFeedbackResolution.Invoke();
                         }
                         break;
 

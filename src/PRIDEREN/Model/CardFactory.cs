@@ -1,14 +1,10 @@
 using System;
 using System.Collections.Generic;
-using Lorrorio.Config;
 using Lorrorio.Core;
 using Lorrorio.UI;
-using Lorrorio.Unity.Network.ServerDataStructures;
-using Lorrorio.Unity.Network.Services;
 using PRIDEREN.Data;
 using PRIDEREN.Effects;
 using UnityEngine;
-using DeckConstructionHelpers = PRIDEREN.Model.DeckConstructionHelpers;
 namespace PRIDEREN.Model
 {
     public class CardFactory : SingletonBehaviour<CardFactory>
