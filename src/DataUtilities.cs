@@ -14,7 +14,7 @@ public class DataUtilities
 		{
 			return new Rect();
 		}
-		return new Rect(data.X, data.Y, data.W, data.H);
+		return new Rect((float)data.X, (float)data.Y, (float)data.W, (float)data.H);
 	}
 
 	/// <summary>

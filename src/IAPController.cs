@@ -158,7 +158,7 @@ public class IAPController : MonoBehaviour
 
             var lProduct = lGetProduct.Current.Payload;
             Debug.Log("Start Restore SKU: \"" + lProduct.Sku + "\" ...");
-            var lRequestFactory = NetworkPurchaseService.ValidatePurchase(lProduct, lPurchaseInfo, isManualRestore: true);
+            var lRequestFactory = NetworkPurchaseService.ValidatePurchase(lProduct, lPurchaseInfo, bManualRestore: true);
             while (lRequestFactory.MoveNext())
             {
                 yield return null;

@@ -179,7 +179,7 @@ public class PlayerProfileState : PresentationStateImplementation
 				{
 					switch ((PlayerProfileEvents)gateId)
 					{
-						case PlayerProfileEvents.Back:
+						case PlayerProfileEvents.Close:
 							PlayerProfileController pController = FindObjectOfType<PlayerProfileController>();
 
 							// Back first closes the info panel if it is open; only a second Back

@@ -67,7 +67,7 @@ public class PotionPopupState : PresentationStateImplementation
 			{
 				switch ((GenericStateEvents)gateId)
 				{
-					case GenericStateEvents.Cancel:
+					case GenericStateEvents.Close:
 						relativeTarget.SetPath(false, Presentation.StatesGuid, "..");
 						break;
 				}

@@ -140,7 +140,7 @@ public class PrefightTutorial : MonoBehaviour
 		IEnumerator<IServiceRequestStatus> request = ProfileService.SetTutorial();
 		// Advances the request until it stops reporting Processing or the enumerator ends,
 		// yielding one frame per step.
-		while (request.MoveNext() && request.Current.State == ServiceRequestStatus.StatusCode.Processing)
+		while (request.MoveNext() && request.Current.State == ServiceRequestStatusState.Active)
 		{
 			yield return null;
 		}

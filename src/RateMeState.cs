@@ -77,8 +77,8 @@ public class RateMeState : PresentationStateImplementation
                 var relativeTarget = new RelativeTarget();
                 switch ((GenericStateEvents)gateId)
                 {
-                    case GenericStateEvents.Back:
-                        relativeTarget.SetPath(relativeToRoot: false, Presentation.StatesGuid, "..");
+                    case GenericStateEvents.Close:
+                        relativeTarget.SetPath(fromTopOfStack: false, Presentation.StatesGuid, "..");
                         yield return status.SetReturn(relativeTarget);
                         yield return status.SetBreak();
                         break;

@@ -65,7 +65,7 @@ public class RewardState : PresentationStateImplementation
             {
                 switch ((RewardEvent)gateId)
                 {
-                    case RewardEvent.ClaimReward:
+                    case RewardEvent.Exit:
                         relativeTarget.SetPath(false, Presentation.StatesGuid, "..");
                         // Gates are reset only when a claim is handled; other events stay set
                         // until a claim arrives.

@@ -112,7 +112,7 @@ public class SalvageState : PresentationStateImplementation
                 switch ((GenericStateEvents)gateId) {
                     // Back sets no path here, so relativeTarget stays unset and no transition is
                     // returned for it.
-                    case GenericStateEvents.Back:
+                    case GenericStateEvents.Close:
                         break;
                 }
 

@@ -96,7 +96,7 @@ public class SocialState : PresentationStateImplementation
             if ((gateId = eventGates.FirstGateId()) != -1)
                 switch ((SocialEvent)gateId)
                 {
-                    case SocialEvent.Back:
+                    case SocialEvent.Close:
                         relativeTarget.SetPath(false, Presentation.StatesGuid, new[] { ".." });
                         break;
 

@@ -315,7 +315,7 @@ namespace PRIDEREN.Model
             return _info.Cards.Remove(cardId);
         }
 
-        public bool ContainsCard(string id, bool includeWishlist)
+        public bool ContainsCard(string id, bool includeWishlist = false)
         {
             // Card ids can repeat in the lists; Remove drops only the first occurrence.
             if (includeWishlist && _info.Wishlist.Contains(id)) return true;
