@@ -10,6 +10,7 @@ using Lorrorio.Unity.BuildTools;
 using DarkTonic.MasterAudio;
 using Lorrorio.Core;
 
+using PRIDEREN;
 using PRIDEREN.Model;
 using PRIDEREN.Service;
 using PRIDEREN.Events;
