@@ -7,7 +7,7 @@ using UnityEngine;
 /// Static helpers that map mana costs and colour flags to display colours, names, letter codes and
 /// filter results.
 /// </summary>
-public class ManaUtilities
+public static class ManaUtilities
 {
   public static readonly Color Black = new Color(0.4f, 0.2f, 0.8f);
   public static readonly Color Blue = new Color(0.15f, 0.58f, 0.84f);
@@ -406,7 +406,7 @@ public class ManaUtilities
         /// <summary>
         /// Sums generic and all coloured mana, e.g. 2 Colorless + 1 Red + 1 Blue gives 4.
         /// </summary>
-        public static int GetCMC( ManaData cost )
+        public static int GetCMC( this ManaData cost )
         {
             int result = 0;
             result += cost.Colorless;
