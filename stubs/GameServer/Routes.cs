@@ -336,6 +336,33 @@ namespace GameServer
 				context.ObjectiveRewardLogList.Add(new ObjectiveRewardLog() { ObjectiveId = serverEvent.StaticId, RewardLogList = rewards });
 				return new ServiceResponseEndBattle() { Context = context, MasteredCardIds = new List<string>(), XpChanges = new List<ServerExpItem>() };
 			});
+			On("GET", @"v2/events/(\d+)/([^/]+)/match", (c, m) =>
+			{
+				Player player = Me(c);
+				ServerEvent serverEvent = world.Event(m.Groups[1].Value);
+				int score = world.UserEvent(player, serverEvent).UserEvent.Score;
+				Player opponent = world.ById.Values.Where(p => p != player && p.Events.ContainsKey(serverEvent.Id)).OrderBy(p => Math.Abs(p.Events[serverEvent.Id].Score - score)).FirstOrDefault();
+				if (opponent == null) throw new ServerError(404, "No opponent in the event yet");
+				return new ServiceResponseEventMatch() { LeaderboardEntry = new ServerLeaderboardItem() { AccountId = opponent.AccountId, Name = opponent.Name, Rank = 0, Score = opponent.Events[serverEvent.Id].Score } };
+			});
+			On("PUT", @"v2/events/(\d+)/\[(.*)\]/deck", (c, m) =>
+			{
+				Player player = Me(c);
+				world.UserEvent(player, world.Event(m.Groups[1].Value));
+				DeckInfo deck = c.Body<ServiceRequestEventAssignDeck>().Deck;
+				if (deck == null) throw new ServerError(400, "No deck");
+				foreach (string node in m.Groups[2].Value.Split(',')) player.EventDecks[m.Groups[1].Value + "/" + node.Trim('"')] = deck;
+				return Empty();
+			});
+			On("PUT", @"v2/events/(\d+)/([^/]+)/planeswalker", (c, m) =>
+			{
+				Player player = Me(c);
+				world.UserEvent(player, world.Event(m.Groups[1].Value));
+				string planeswalker = c.Body<ServiceRequestEventAssignPlaneswalker>().StaticPlaneswalkerId;
+				if (player.Planeswalkers.ContainsKey(planeswalker ?? string.Empty) == false) throw new ServerError(404, "Unknown planeswalker " + planeswalker);
+				player.EventPlaneswalkers[m.Groups[1].Value + "/" + m.Groups[2].Value] = planeswalker;
+				return Empty();
+			});
 			On("DELETE", @"v2/events/battle/abandon", (c, m) => { Player p = Me(c); if (p.EventBattle != 0) p.Events[p.EventBattle].Loss = p.Events[p.EventBattle].Loss + 1; p.EventBattle = 0; return Empty(); });
 			On("POST", @"v2/events/(\d+)/activity", (c, m) => { Me(c); return Empty(); });
 			On("GET", @"v2/events/(\d+)/getscores", (c, m) => { Me(c); world.Event(m.Groups[1].Value); return new ServiceResponseLeaderboardTeams() { Teams = new List<LeaderboardTeamItem>() }; });

@@ -35,6 +35,8 @@ namespace GameServer
 		public string Encounter;
 		public int EventBattle;
 		public Dictionary<int, ServerUserEventV2> Events = new Dictionary<int, ServerUserEventV2>();
+		public Dictionary<string, DeckInfo> EventDecks = new Dictionary<string, DeckInfo>();
+		public Dictionary<string, string> EventPlaneswalkers = new Dictionary<string, string>();
 	}
 
 	/// <summary>
