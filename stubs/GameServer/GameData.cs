@@ -31,6 +31,7 @@ namespace GameServer
 		public List<EncounterEntry> Encounters;
 		public List<ProductEntry> Products;
 		public List<Grant> DailyRewards;
+		public ProductEntry Craft;
 		public List<EventEntry> Events;
 
 		public static GameData Load(string path)

@@ -226,6 +226,18 @@ namespace GameServer
 				player.Purchases++;
 				return world.Context(player, world.BoosterItems(player, boosters));
 			});
+			// Crafting: a booster of one colour and rarity, paid with the crafting currency.
+			On("POST", @"v1/salvage/craft", (c, m) =>
+			{
+				Player player = Me(c);
+				CraftRequest request = c.Body<CraftRequest>();
+				List<GameData.CardEntry> pool = data.Cards.FindAll(card => card.Color == request.Color.ToString() && card.Rarity == request.Rarity.ToString());
+				if (request.NoDuplicates) pool = pool.FindAll(card => player.Cards.ContainsKey(card.Id) == false);
+				if (pool.Count == 0) throw new ServerError(406, "No card to craft of that colour and rarity");
+				world.Spend(player, data.Craft.Currency, data.Craft.Price);
+				List<string> drawn = world.Draw(player, pool, data.Craft.Cards);
+				return world.Context(player, world.BoosterItems(player, new List<List<string>>() { drawn }));
+			});
 			// Real-money purchases: the stand-in validates no receipt, so each answers unpaid.
 			On("POST", @"v2/store/(apple|google|solmevio)", (c, m) => { Me(c); throw new ServerError(402, "Unpaid: no receipt is validated"); });
 			On("POST", @"v2/store/restore/(apple|google|solmevio)", (c, m) => world.Context(Me(c)));

@@ -171,8 +171,16 @@ namespace GameServer
 		public List<string> OpenBooster(Player player, GameData.ProductEntry product)
 		{
 			List<GameData.CardEntry> pool = Data.Cards.FindAll(c => product.Colors == null || product.Colors.Count == 0 || product.Colors.Contains(c.Color));
+			return Draw(player, pool, product.Cards);
+		}
+
+		/// <summary>
+		/// Draws cards from a pool into the player's collection.
+		/// </summary>
+		public List<string> Draw(Player player, List<GameData.CardEntry> pool, int count)
+		{
 			List<string> drawn = new List<string>();
-			for (int i = 0; i < product.Cards; i++)
+			for (int i = 0; i < count; i++)
 			{
 				string card = pool[_random.Next(pool.Count)].Id;
 				AddCard(player, card);
