@@ -226,6 +226,18 @@ namespace GameServer
 				player.Purchases++;
 				return world.Context(player, world.BoosterItems(player, boosters));
 			});
+			// Crafting: a booster of one colour and rarity, paid with the crafting currency.
+			On("POST", @"v1/salvage/craft", (c, m) =>
+			{
+				Player player = Me(c);
+				CraftRequest request = c.Body<CraftRequest>();
+				List<GameData.CardEntry> pool = data.Cards.FindAll(card => card.Color == request.Color.ToString() && card.Rarity == request.Rarity.ToString());
+				if (request.NoDuplicates) pool = pool.FindAll(card => player.Cards.ContainsKey(card.Id) == false);
+				if (pool.Count == 0) throw new ServerError(406, "No card to craft of that colour and rarity");
+				world.Spend(player, data.Craft.Currency, data.Craft.Price);
+				List<string> drawn = world.Draw(player, pool, data.Craft.Cards);
+				return world.Context(player, world.BoosterItems(player, new List<List<string>>() { drawn }));
+			});
 			// Real-money purchases: the stand-in validates no receipt, so each answers unpaid.
 			On("POST", @"v2/store/(apple|google|solmevio)", (c, m) => { Me(c); throw new ServerError(402, "Unpaid: no receipt is validated"); });
 			On("POST", @"v2/store/restore/(apple|google|solmevio)", (c, m) => world.Context(Me(c)));
@@ -335,6 +347,33 @@ namespace GameServer
 				context.ExtendedUserEvent = world.UserEvent(player, serverEvent);
 				context.ObjectiveRewardLogList.Add(new ObjectiveRewardLog() { ObjectiveId = serverEvent.StaticId, RewardLogList = rewards });
 				return new ServiceResponseEndBattle() { Context = context, MasteredCardIds = new List<string>(), XpChanges = new List<ServerExpItem>() };
+			});
+			On("GET", @"v2/events/(\d+)/([^/]+)/match", (c, m) =>
+			{
+				Player player = Me(c);
+				ServerEvent serverEvent = world.Event(m.Groups[1].Value);
+				int score = world.UserEvent(player, serverEvent).UserEvent.Score;
+				Player opponent = world.ById.Values.Where(p => p != player && p.Events.ContainsKey(serverEvent.Id)).OrderBy(p => Math.Abs(p.Events[serverEvent.Id].Score - score)).FirstOrDefault();
+				if (opponent == null) throw new ServerError(404, "No opponent in the event yet");
+				return new ServiceResponseEventMatch() { LeaderboardEntry = new ServerLeaderboardItem() { AccountId = opponent.AccountId, Name = opponent.Name, Rank = 0, Score = opponent.Events[serverEvent.Id].Score } };
+			});
+			On("PUT", @"v2/events/(\d+)/\[(.*)\]/deck", (c, m) =>
+			{
+				Player player = Me(c);
+				world.UserEvent(player, world.Event(m.Groups[1].Value));
+				DeckInfo deck = c.Body<ServiceRequestEventAssignDeck>().Deck;
+				if (deck == null) throw new ServerError(400, "No deck");
+				foreach (string node in m.Groups[2].Value.Split(',')) player.EventDecks[m.Groups[1].Value + "/" + node.Trim('"')] = deck;
+				return Empty();
+			});
+			On("PUT", @"v2/events/(\d+)/([^/]+)/planeswalker", (c, m) =>
+			{
+				Player player = Me(c);
+				world.UserEvent(player, world.Event(m.Groups[1].Value));
+				string planeswalker = c.Body<ServiceRequestEventAssignPlaneswalker>().StaticPlaneswalkerId;
+				if (player.Planeswalkers.ContainsKey(planeswalker ?? string.Empty) == false) throw new ServerError(404, "Unknown planeswalker " + planeswalker);
+				player.EventPlaneswalkers[m.Groups[1].Value + "/" + m.Groups[2].Value] = planeswalker;
+				return Empty();
 			});
 			On("DELETE", @"v2/events/battle/abandon", (c, m) => { Player p = Me(c); if (p.EventBattle != 0) p.Events[p.EventBattle].Loss = p.Events[p.EventBattle].Loss + 1; p.EventBattle = 0; return Empty(); });
 			On("POST", @"v2/events/(\d+)/activity", (c, m) => { Me(c); return Empty(); });
