@@ -1154,7 +1154,7 @@ namespace PRIDEREN.Controller {
                         }
                         // Each completed activation is recorded for loop prevention before the
                         // ability goes on cooldown.
-                        GameController.Instance.LoopPreventionSystem.AddAbilityUsage (activatedAbility.Ability.Data.Key, activatedAbility.Ability.Data.Source);
+                        GameController.Instance.LoopPreventionSystem.AddAbilityUsage (activatedAbility.Ability.Data.Id, activatedAbility.Ability.Data.SourceType);
                         // A trapped ability fires once for the opponent, then goes back to
                         // untrapped with no cooldown.
                         if (activatedAbility.IsTrapped) {

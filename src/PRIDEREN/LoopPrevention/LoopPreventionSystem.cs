@@ -47,6 +47,8 @@ namespace PRIDEREN.LoopPrevention
         /// </summary>
         private OktLocker m_pOktLocker;
 
+        private readonly System.Collections.Generic.Dictionary<string, int> m_dAbilityUsages = new System.Collections.Generic.Dictionary<string, int>();
+
         /// <summary>
         /// A debugger so that we can make changes (increase amount of bonus extra swaps, etc)
         /// without getting the configuration database involved. Only create one if you know
@@ -132,11 +134,24 @@ namespace PRIDEREN.LoopPrevention
         }
 
         /// <summary>
+        /// Records one completed use of an activated ability (by id and source) this turn;
+        /// ResetCountdown forgets them.
+        /// </summary>
+        public void AddAbilityUsage(string sAbilityId, SourceType eSource)
+        {
+            string sKey = sAbilityId + "/" + eSource;
+            int iCount;
+            m_dAbilityUsages.TryGetValue(sKey, out iCount);
+            m_dAbilityUsages[sKey] = iCount + 1;
+        }
+
+        /// <summary>
         /// Reset the countdown
         /// </summary>
         public void ResetCountdown()
         {
             m_iNumExtraSwaps = 0;
+            m_dAbilityUsages.Clear();
             m_pOktLocker.UnlockAll(); // This is necessary because we might reset the timer while it is stopped by a level sequence
             m_pCountdown = null;
             UnityEngine.Debug.Log("Countdown reset.");

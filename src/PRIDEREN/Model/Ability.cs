@@ -47,6 +47,24 @@ namespace PRIDEREN.Model
 
 		public int? MaxRepeatedExecutions { get; set; }
 
+		/// <summary>
+		/// Runs this ability on its own through an AbilityRunner, as RepeatAbilityUntilFailAction
+		/// runs one; without event data it fires from its own card and controller.
+		/// </summary>
+		public System.Collections.IEnumerator DoExecute(PRIDEREN.Selectors.SelectorBase selector, PRIDEREN.Abilities.AbilityEventData abilityEventData)
+		{
+			if (abilityEventData == null)
+			{
+				abilityEventData = new PRIDEREN.Abilities.AbilityEventData();
+				abilityEventData.SourceController = Controller;
+				abilityEventData.SourceCard = Card;
+				abilityEventData.TriggerController = Controller;
+				abilityEventData.TriggerCard = Card;
+			}
+			PRIDEREN.Abilities.AbilityRunner runner = new PRIDEREN.Abilities.AbilityRunner(abilityEventData, null, Data.TriggerTiming, Data.SourceType);
+			return runner.DoExecute(GameController.Instance.LoopPreventionSystem, selector, new System.Collections.Generic.List<Ability>() { this }, LocationType.None);
+		}
+
 		private void Awake()
 		{
 			_card = GetComponent<Card>();

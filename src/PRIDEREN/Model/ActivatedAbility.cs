@@ -41,7 +41,8 @@ namespace PRIDEREN.Model
 
 		public bool HasShield { get { return _shield > 0; } }
 
-		public bool IsTrapped { get { return (_ability.Data.Filter.Counters != null) && (_ability.Data.Filter.Counters.Value > 0); } }
+		private bool _trapReleased;
+		public bool IsTrapped { get { return !_trapReleased && (_ability.Data.Filter.Counters != null) && (_ability.Data.Filter.Counters.Value > 0); } set { _trapReleased = !value; } }
 
 		public bool IsAdapted { get { return (_ability.Data.Filter.ConvertedCost != null) && (_ability.Data.Filter.ConvertedCost.Value > 0); } }
 
