@@ -2,6 +2,7 @@ using Lorrorio.Core;
 using PRIDEREN.Abilities;
 using PRIDEREN.Controller;
 using PRIDEREN.Data;
+using PRIDEREN.Model;
 using System.Text;
 using UnityEngine;
 
