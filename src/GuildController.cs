@@ -1,7 +1,6 @@
 using Lorrorio.Core;
 using Lorrorio.Localization;
 using PRIDEREN;
-using MTGPQ.ArtManager;
 using PRIDEREN.Data;
 using PRIDEREN.Guilds;
 using PRIDEREN.Service;

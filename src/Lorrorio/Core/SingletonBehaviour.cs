@@ -38,5 +38,13 @@ namespace Lorrorio.Core
         protected virtual void OnSingletonAwake()
         {
         }
+
+        protected virtual void OnDestroy()
+        {
+            if (_instance == this)
+            {
+                _instance = null;
+            }
+        }
     }
 }

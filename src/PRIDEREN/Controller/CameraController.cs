@@ -1,9 +1,7 @@
 using Lorrorio.Core;
 using PRIDEREN.Data;
 using PRIDEREN.Data.Config;
-using PRIDEREN.Data.Model;
 using PRIDEREN.Model;
-using PRIDEREN.View.UGUI;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,8 +9,6 @@ using System.Linq;
 using UnityEngine;
 using Lorrorio.Tween;
 using Lorrorio.UI;
-using MTGPQ.Core;
-using MTGPQ.Core.UGUI;
 using PRIDEREN.Events;
 using PRIDEREN.View;
 using TMPro;

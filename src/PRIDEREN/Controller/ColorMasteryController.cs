@@ -1,7 +1,6 @@
 using UnityEngine;
 using PRIDEREN.Model;
 using PRIDEREN.Events;
-using MTGPQ.Core.Presentation;
 using PRIDEREN.View;
 using PRIDEREN.Data;
 

@@ -1,12 +1,9 @@
 using UnityEngine;
 
-using MTGPQ.Shared;
 using PRIDEREN.Model;
 using PRIDEREN.View;
 using PRIDEREN.Data;
-using MTGPQ.Operations;
 using Opencoding.Console;
-using Lorrorio.Core.Mobile.UI;
 
 namespace PRIDEREN.Controller
 {

@@ -5,7 +5,6 @@ using Lorrorio.Core;
 using Lorrorio.Localization;
 using PRIDEREN.Data;
 using Lorrorio.Tween;
-using Lorrorio.Audio;
 
 namespace PRIDEREN.Controller
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Lorrorio.Core;
 using PRIDEREN.Data;
 using Lorrorio.Localization;
-using Lorrorio.Logging;
 
 namespace PRIDEREN.Controller
 {

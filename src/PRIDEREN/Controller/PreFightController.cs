@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Lorrorio.Localization;
 using Lorrorio.UI;
-using Lorrorio.Utilities.Extensions;
 using PRIDEREN.Data;
 using PRIDEREN.Events;
 using PRIDEREN.Model;

@@ -2,7 +2,6 @@ using Lorrorio.Core;
 using PRIDEREN.Service;
 using UnityEngine;
 using UnityEngine.Events;
-using MTGPQ.Util;
 
 namespace PRIDEREN.Controller
 {

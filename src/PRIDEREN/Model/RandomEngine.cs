@@ -29,7 +29,7 @@ namespace PRIDEREN.Model
             return list[Range(0, list.Count)];
         }
 
-        public static void Shuffle<T>(List<T> list)
+        public static void Shuffle<T>(this List<T> list)
         {
             for (int i = list.Count - 1; i > 0; i--)
             {

@@ -5,7 +5,6 @@ using System.Linq;
 using Lorrorio.Core;
 using Lorrorio.LocalNotifications;
 using Lorrorio.Localization;
-using Lorrorio.Providers;
 using Magic.Backend;
 using PRIDEREN.Data;
 using PRIDEREN.Guilds;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Facebook.Unity;
 using Lorrorio.Core;
-using Lorrorio.Core.Utilities;
 using Lorrorio.Mixpanel;
 using PRIDEREN.Context;
 using PRIDEREN.Controller;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Lorrorio.Core;
-using Lorrorio.Features;
 using Lorrorio.GST;
 using Lorrorio.IAP;
 using Lorrorio.Localization;

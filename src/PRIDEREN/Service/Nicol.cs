@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Solmevio.Utils.UnityPrefs;
 using Lorrorio.Localization;
 using PRIDEREN.Data;
 using PRIDEREN.Events;

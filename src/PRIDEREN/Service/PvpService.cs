@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Lorrorio.Data;
 using Magic.Backend;
 using PRIDEREN.Data;
 using PRIDEREN.Model;
