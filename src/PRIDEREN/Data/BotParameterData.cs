@@ -15,7 +15,7 @@ public class BotParameterData : TBase, IComponent, ICloneable
   private int _playerMinLevel;
   private int _playerMaxLevel;
   private int _botToPLayerLevelDifference;
-  private List<string> _availablePlaneswalker;
+  private List<PlaneswalkerInfo> _availablePlaneswalker;
   private List<RarityDistributionData> _cardRarityDistribution;
 
   public string Id
@@ -70,7 +70,7 @@ public class BotParameterData : TBase, IComponent, ICloneable
     }
   }
 
-  public List<string> AvailablePlaneswalker
+  public List<PlaneswalkerInfo> AvailablePlaneswalker
   {
     get
     {
@@ -153,12 +153,12 @@ public class BotParameterData : TBase, IComponent, ICloneable
         case 5:
           if (field.Type == TType.List) {
             {
-              AvailablePlaneswalker = new List<string>();
+              AvailablePlaneswalker = new List<PlaneswalkerInfo>();
               TList _list1 = iprot.ReadListBegin();
               for( int _i2 = 0; _i2 < _list1.Count; ++_i2)
               {
-                string _elem3 = null;
-                _elem3 = iprot.ReadString();
+                PlaneswalkerInfo _elem3 = new PlaneswalkerInfo();
+                _elem3.Read(iprot);
                 AvailablePlaneswalker.Add(_elem3);
               }
               iprot.ReadListEnd();
@@ -236,10 +236,10 @@ public class BotParameterData : TBase, IComponent, ICloneable
       field.ID = 5;
       oprot.WriteFieldBegin(field);
       {
-        oprot.WriteListBegin(new TList(TType.String, AvailablePlaneswalker.Count));
-        foreach (string _iter7 in AvailablePlaneswalker)
+        oprot.WriteListBegin(new TList(TType.Struct, AvailablePlaneswalker.Count));
+        foreach (PlaneswalkerInfo _iter7 in AvailablePlaneswalker)
         {
-          oprot.WriteString(_iter7);
+          _iter7.Write(oprot);
         }
         oprot.WriteListEnd();
       }

@@ -51,6 +51,10 @@ public class ClampVariableData : TBase
   public ClampVariableData() {
   }
 
+  public int Clamp(int count) {
+    return EnableMaxValue && count > MaxValue ? MaxValue : count;
+  }
+
   public void Read (TProtocol iprot)
   {
     iprot.ReadStructBegin();

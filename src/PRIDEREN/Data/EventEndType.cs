@@ -7,5 +7,6 @@ namespace PRIDEREN.Data
     Health,
     Time,
     Null,
+    FinalHours,
   }
 }

@@ -29,7 +29,7 @@ namespace PRIDEREN.Data
 			_initialized = false;
 
 			IProductDatabase database = ApplicationContextProxy.StaticDatabaseLocator.Get<IProductDatabase>();
-			IServiceRequestStatus request = ServiceRequestStatus.Active;			
+			ServiceRequestStatus request = ServiceRequestStatus.Active;			
 
 			// SKUs are read from the product database, so this waits for it before anything else.
 			while(!database.Initialized)

@@ -15,7 +15,7 @@ public class ShowcaseElementData : TBase
   private string _showcaseSubtitleTop;
   private string _showcaseSubtitleMiddle;
   private string _showcaseSubtitleBottom;
-  private List<string> _rewardShowcase;
+  private RewardData _rewardShowcase;
 
   public string Background
   {
@@ -69,7 +69,7 @@ public class ShowcaseElementData : TBase
     }
   }
 
-  public List<string> RewardShowcase
+  public RewardData RewardShowcase
   {
     get
     {
@@ -136,18 +136,9 @@ public class ShowcaseElementData : TBase
           }
           break;
         case 5:
-          if (field.Type == TType.List) {
-            {
-              RewardShowcase = new List<string>();
-              TList _list1 = iprot.ReadListBegin();
-              for( int _i2 = 0; _i2 < _list1.Count; ++_i2)
-              {
-                string _elem3 = null;
-                _elem3 = iprot.ReadString();
-                RewardShowcase.Add(_elem3);
-              }
-              iprot.ReadListEnd();
-            }
+          if (field.Type == TType.Struct) {
+            RewardShowcase = new RewardData();
+            RewardShowcase.Read(iprot);
           } else { 
             TProtocolUtil.Skip(iprot, field.Type);
           }
@@ -199,17 +190,10 @@ public class ShowcaseElementData : TBase
     }
     if (RewardShowcase != null && __isset.rewardShowcase || forceIsSet) {
       field.Name = "rewardShowcase";
-      field.Type = TType.List;
+      field.Type = TType.Struct;
       field.ID = 5;
       oprot.WriteFieldBegin(field);
-      {
-        oprot.WriteListBegin(new TList(TType.String, RewardShowcase.Count));
-        foreach (string _iter4 in RewardShowcase)
-        {
-          oprot.WriteString(_iter4);
-        }
-        oprot.WriteListEnd();
-      }
+      RewardShowcase.Write(oprot);
       oprot.WriteFieldEnd();
     }
     oprot.WriteFieldStop();

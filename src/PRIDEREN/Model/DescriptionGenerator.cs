@@ -53,6 +53,11 @@ namespace PRIDEREN.Model
             {
                 return _sagaValue;
             }
+
+            public bool HasSaga(int sagaIndex)
+            {
+                return System.Array.IndexOf(_sagaValue, sagaIndex) >= 0;
+            }
         }
 
         private static readonly string[] RomanNumbers = { "I", "II", "III", "IV", "V", "VI", "VII", "VIII", "IX", "X" };
