@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using PRIDEREN.Data;
+using PRIDEREN.Service;
 using Xunit;
 
 namespace Game.Tests
@@ -39,6 +41,25 @@ namespace Game.Tests
 
             Assert.Same(first, ComponentManager.Instance.GetComponent<CardData>("data-test-duplicate"));
             Assert.Null(ComponentManager.Instance.GetComponent<CardData>("data-test-missing"));
+        }
+
+        // Generated structs read what they write, field by field: an event's reward showcase element
+        // keeps its reward (type, amount, product) and the bot parameters keep their planeswalkers.
+        [Fact]
+        public void GeneratedStructsReadBackWhatTheyWrite()
+        {
+            var element = new ShowcaseElementData();
+            element.RewardShowcase = new RewardData { RewardType = RewardType.BoxProduct, Amount = 3, ProductId = "box_1" };
+            var back = new ShowcaseElementData().FromByteArray(element.ToByteArray());
+            Assert.Equal(RewardType.BoxProduct, back.RewardShowcase.RewardType);
+            Assert.Equal(3, back.RewardShowcase.Amount);
+            Assert.Equal("box_1", back.RewardShowcase.ProductId);
+
+            var bot = new BotParameterData { BotToPLayerLevelDifference = 2 };
+            bot.AvailablePlaneswalker = new List<PlaneswalkerInfo> { new PlaneswalkerInfo { StaticId = "pw_chandra" } };
+            var botBack = new BotParameterData().FromByteArray(bot.ToByteArray());
+            Assert.Equal("pw_chandra", botBack.AvailablePlaneswalker[0].StaticId);
+            Assert.Equal(2, botBack.BotToPLayerLevelDifference);
         }
     }
 }
