@@ -23,5 +23,6 @@ namespace PRIDEREN.Data
     Token,
     Banding,
     Never,
+    Count,
   }
 }
