@@ -289,7 +289,7 @@ namespace GameServer
 					world.Add(player, "soft", encounter.RewardSoft);
 					player.Xp += encounter.Xp;
 				}
-				return new ServiceResponseEndGame() { Profile = world.Profile(player), Inventory = pw == null ? new List<ServerItem>() : new List<ServerItem>() { world.PlaneswalkerItem(pw) }, MasteredCardIds = new List<string>(), XpChanges = new List<ServerExpItem>() };
+				return new ServiceResponseEndGame() { Profile = world.Profile(player), Inventory = pw == null ? new List<ServerItem>() : new List<ServerItem>() { world.PlaneswalkerItem(pw) }, MasteredCardIds = new List<int>(), XpChanges = new List<ServerExpItem>() };
 			});
 
 			// Events
@@ -346,7 +346,7 @@ namespace GameServer
 				MagicContext context = world.Context(player);
 				context.ExtendedUserEvent = world.UserEvent(player, serverEvent);
 				context.ObjectiveRewardLogList.Add(new ObjectiveRewardLog() { ObjectiveId = serverEvent.StaticId, RewardLogList = rewards });
-				return new ServiceResponseEndBattle() { Context = context, MasteredCardIds = new List<string>(), XpChanges = new List<ServerExpItem>() };
+				return new ServiceResponseEndBattle() { Context = context, MasteredCardIds = new List<int>(), XpChanges = new List<ServerExpItem>() };
 			});
 			On("GET", @"v2/events/(\d+)/([^/]+)/match", (c, m) =>
 			{
@@ -355,7 +355,11 @@ namespace GameServer
 				int score = world.UserEvent(player, serverEvent).UserEvent.Score;
 				Player opponent = world.ById.Values.Where(p => p != player && p.Events.ContainsKey(serverEvent.Id)).OrderBy(p => Math.Abs(p.Events[serverEvent.Id].Score - score)).FirstOrDefault();
 				if (opponent == null) throw new ServerError(404, "No opponent in the event yet");
-				return new ServiceResponseEventMatch() { LeaderboardEntry = new ServerLeaderboardItem() { AccountId = opponent.AccountId, Name = opponent.Name, Rank = 0, Score = opponent.Events[serverEvent.Id].Score } };
+				string node = m.Groups[1].Value + "/" + m.Groups[2].Value, pw;
+				DeckInfo deck;
+				PlaneswalkerInfo planeswalker = opponent.EventPlaneswalkers.TryGetValue(node, out pw) ? opponent.Planeswalkers[pw] : opponent.Planeswalkers.Values.First();
+				if (opponent.EventDecks.TryGetValue(node, out deck) == false) deck = opponent.Decks.Values.FirstOrDefault();
+				return new ServiceResponseEventMatch() { LeaderboardEntry = new ServerLeaderboardItem() { AccountId = opponent.AccountId, Name = opponent.Name, Rank = 0, Score = opponent.Events[serverEvent.Id].Score }, PlayerPlaneswalker = player.EventPlaneswalkers.TryGetValue(node, out pw) ? player.Planeswalkers[pw] : null, Planeswalker = planeswalker, Deck = deck };
 			});
 			On("PUT", @"v2/events/(\d+)/\[(.*)\]/deck", (c, m) =>
 			{

@@ -14,6 +14,7 @@ namespace Game.Tests
         {
             public ServiceRequestStatusState State { get { return ServiceRequestStatusState.Error; } }
             public ServiceRequestError Error { get { return new ServiceRequestError("/profile", 500, "Internal Server Error", "Service_Error_Generic"); } }
+            public bool IsActive { get { return false; } }
         }
 
         static IEnumerator<IServiceRequestStatus> FailingRequest()

@@ -313,7 +313,7 @@ namespace PRIDEREN.Controller
 
             cardFilter.Colors = planeswalker.Data.Mana;
             cardFilter.CardTypes = categories;
-            FilterUtilities.ApplyFilterOnCollectionCards(cartesWithoutDuplicates, cardFilter);
+            FilterUtilities.ApplyFilterOnCollectionCards(cartesWithoutDuplicates, cardFilter, true);
 
             foreach (var currentCollectionCard in deck)
             {
@@ -390,7 +390,7 @@ namespace PRIDEREN.Controller
             cardFilter.Colors = planeswalker.Data.Mana;
             cardFilter.CardTypes = categories;
 
-            FilterUtilities.ApplyFilterOnCollectionCards(collectionWithoutDuplicates, cardFilter);
+            FilterUtilities.ApplyFilterOnCollectionCards(collectionWithoutDuplicates, cardFilter, true);
 
             // Drops every entry sharing the card's name, including the card itself.
             collectionWithoutDuplicates.RemoveAll((CollectionCard st) => st.Entity.Name == card.Entity.Name);

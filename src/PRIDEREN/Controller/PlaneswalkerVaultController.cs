@@ -119,7 +119,7 @@ namespace PRIDEREN.Controller
         private void RefreshView(string deeplinkedPlaneswalkerId = null)
         {
             var inventoryPlaneswalkers = ApplicationContextProxy.UserProfile.Collection.GetPlaneswalkers();
-            var planeswalkers = ApplicationContextProxy.UserProfile.Collection.GetPlaneswalkers(byProducts: true);
+            var planeswalkers = ApplicationContextProxy.UserProfile.Collection.GetPlaneswalkers(bIncludeLocked: true);
 
             _listView.Clear();
             _comingSoonView.Clear();
@@ -344,7 +344,7 @@ namespace PRIDEREN.Controller
             var pw = ApplicationContextProxy.UserProfile.Collection.GetPlaneswalkerByStaticId(product.PlaneswalkerIds[0]);
 
             _planeswalkerDetailView.gameObject.SetActive(true);
-            _planeswalkerDetailView.ShowDetail(pw);
+            _planeswalkerDetailView.ShowDetail(pw, true);
             _planeswalkerDetailView.HeaderView.OnBuy.RemoveAllListeners();
             // Listeners are cleared first because the detail view is shared by every tile, which
             // prevents one Buy press from buying several products.
@@ -467,7 +467,7 @@ namespace PRIDEREN.Controller
                 _planeswalkerDetailView.gameObject.SetActive(true);
 
                 var planeswalker = ApplicationContextProxy.UserProfile.Collection.GetPlaneswalkerByStaticId(planeswalkerId);
-                _planeswalkerDetailView.ShowDetail(planeswalker);
+                _planeswalkerDetailView.ShowDetail(planeswalker, true);
 
                 // Listeners from an earlier purchase are removed first, so progression events only
                 // update the hero just bought.
@@ -565,7 +565,7 @@ namespace PRIDEREN.Controller
         void OnLevelUpdated(Planeswalker planeswalker)
         {
             _planeswalkerDetailView.HeaderView.Setup(planeswalker);
-            _planeswalkerDetailView.ShowDetail(planeswalker);
+            _planeswalkerDetailView.ShowDetail(planeswalker, true);
         }
 
         void OnHoldGainExperience(Planeswalker planeswalker)
@@ -588,7 +588,7 @@ namespace PRIDEREN.Controller
             if (ApplicationContextProxy.UserProfile.Currency.Soft > 0)
             {
                 _progressionEventDispatcher.TriggerEvent(ProgressionEvents.DisableExperienceGain);
-                _planeswalkerDetailView.ShowDetail(planeswalker);
+                _planeswalkerDetailView.ShowDetail(planeswalker, true);
             }
         }
 

@@ -58,7 +58,7 @@ namespace PRIDEREN.Controller
 			_listView.Clean();
 			_widgets.Clear();
 			_listView.Setup();
-			IEnumerator<ServiceRequestStatus> request = ActivityLogService.GetPromotions(Application.systemLanguage);
+			IEnumerator<ServiceRequestStatus> request = ActivityLogService.GetPromotions(Application.systemLanguage, 0);
 			yield return StartCoroutine(request);
 			ServiceRequestStatus status = request.Current;
 			ActivityLog activityLog = (ActivityLog)status.Payload;

@@ -10,6 +10,7 @@ namespace PRIDEREN.Service
     using UnityEngine;
     using Magic.Backend;
     using PRIDEREN.View;
+    using PRIDEREN.Utilities;
 
 
     /// <summary>

@@ -8,5 +8,7 @@ namespace PRIDEREN.Service
         ServiceRequestStatusState State { get; }
 
         ServiceRequestError Error { get; }
+
+        bool IsActive { get; }
     }
 }

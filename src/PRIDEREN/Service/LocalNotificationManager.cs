@@ -159,7 +159,7 @@ namespace PRIDEREN.Service
 				if (int.TryParse(userProfile.ProfileId, out playerId))
 				{
 					var member = userProfile.PlayerGuild.Members.Find(obj => obj.Id == playerId);
-					if (member != null && member.Role == GuildMember.MemberRole.Leader)
+					if (member != null && member.Role == GuildRole.leader)
 					{
 						var configDb = ApplicationContextProxy.StaticDatabaseLocator.Get<IGameConfigurationDatabase>();
 						if (configDb != null)
@@ -314,7 +314,7 @@ namespace PRIDEREN.Service
 				}
 
 				//If player didn't reach goal for final hours event
-				if (gameEvent.DisplayData.EventEnd == GameEvent.GameEventType.FinalHours)
+				if (gameEvent.DisplayData.EventEnd == EventEndType.Time)
 				{
 					if (gameEvent.GetCompetitionObjectives().Count > 0 || gameEvent.GetGuildCompetitionObjectives().Count > 0)
 					{

@@ -27,6 +27,11 @@ namespace PRIDEREN.Service
     [LocalTestParamString("FakeData", "Data to purchase in Google. When empty, uses Apple instead.")]
     public class NetworkPurchaseService : BasePurchaseService
     {
+        private static bool ReturnedFromPurchase;
+        private static IProductDatabase ProductDatabase { get { return ApplicationContextProxy.StaticDatabaseLocator.Get<IProductDatabase>(); } }
+        private static IIAPDatabase IapDatabase { get { return ApplicationContextProxy.StaticDatabaseLocator.Get<IIAPDatabase>(); } }
+        private static IBoxDatabase BoxDatabase { get { return ApplicationContextProxy.StaticDatabaseLocator.Get<IBoxDatabase>(); } }
+        private static IBoosterDatabase BoosterDatabase { get { return ApplicationContextProxy.StaticDatabaseLocator.Get<IBoosterDatabase>(); } }
 
         private static string GetAndroidTransactionPath()
         {

@@ -41,7 +41,7 @@ namespace PRIDEREN.Service
             }
 
             Debug.Log("[ProfileSegmentService] RescheduleSegmentUpdate");
-            PlayerSegmentTag[] tags = ApplicationContextProxy.UserProfile.GetPlayerSegmentTags();
+            var tags = ApplicationContextProxy.UserProfile.GetPlayerSegmentTags();
             foreach (var tag in tags)
             {
                 var str = tag.GetSegment();

@@ -10,6 +10,8 @@ namespace PRIDEREN.Service
 
         public MagicContext Payload { get; set; }
 
+        public Lorrorio.GST.ResultStatus Result { get; set; }
+
         public int SoftCurrencyEarned { get; private set; }
 
         public int HardCurrencyEarned { get; private set; }

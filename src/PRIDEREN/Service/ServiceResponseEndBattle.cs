@@ -8,7 +8,7 @@ namespace PRIDEREN.Service {
 	public class ServiceResponseEndBattle : Thrift.Protocol.TBase, Thrift.Protocol.TAbstractBase {
 		private MagicContext _context;
 
-		private List<string> _masteredCardIds;
+		private List<int> _masteredCardIds;
 
 		private List<ServerExpItem> _xpChanges;
 
@@ -31,7 +31,7 @@ namespace PRIDEREN.Service {
 			}
 		}
 
-		public List<string> MasteredCardIds {
+		public List<int> MasteredCardIds {
 			get {
 				return _masteredCardIds;
 			}
@@ -72,11 +72,11 @@ namespace PRIDEREN.Service {
 					break;
 				case 2:
 					if (field.Type == Thrift.Protocol.TType.List) {
-						MasteredCardIds = new List<string>();
+						MasteredCardIds = new List<int>();
 						Thrift.Protocol.TList _list105 = iprot.ReadListBegin();
 						for (int _i105 = 0; _i105 < _list105.Count; ++_i105) {
-							string _elem105;
-							_elem105 = iprot.ReadString();
+							int _elem105;
+							_elem105 = iprot.ReadI32();
 							MasteredCardIds.Add(_elem105);
 						}
 						iprot.ReadListEnd();
@@ -125,9 +125,9 @@ namespace PRIDEREN.Service {
 				field.Type = Thrift.Protocol.TType.List;
 				field.ID = 2;
 				oprot.WriteFieldBegin(field);
-				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.String, MasteredCardIds.Count));
-				foreach (string _iter105 in MasteredCardIds) {
-					oprot.WriteString(_iter105);
+				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.I32, MasteredCardIds.Count));
+				foreach (int _iter105 in MasteredCardIds) {
+					oprot.WriteI32(_iter105);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();

@@ -10,7 +10,7 @@ namespace PRIDEREN.Service {
 
 		private List<ServerItem> _inventory;
 
-		private List<string> _masteredCardIds;
+		private List<int> _masteredCardIds;
 
 		private List<ServerExpItem> _xpChanges;
 
@@ -44,7 +44,7 @@ namespace PRIDEREN.Service {
 			}
 		}
 
-		public List<string> MasteredCardIds {
+		public List<int> MasteredCardIds {
 			get {
 				return _masteredCardIds;
 			}
@@ -100,11 +100,11 @@ namespace PRIDEREN.Service {
 					break;
 				case 3:
 					if (field.Type == Thrift.Protocol.TType.List) {
-						MasteredCardIds = new List<string>();
+						MasteredCardIds = new List<int>();
 						Thrift.Protocol.TList _list85 = iprot.ReadListBegin();
 						for (int _i85 = 0; _i85 < _list85.Count; ++_i85) {
-							string _elem85;
-							_elem85 = iprot.ReadString();
+							int _elem85;
+							_elem85 = iprot.ReadI32();
 							MasteredCardIds.Add(_elem85);
 						}
 						iprot.ReadListEnd();
@@ -165,9 +165,9 @@ namespace PRIDEREN.Service {
 				field.Type = Thrift.Protocol.TType.List;
 				field.ID = 3;
 				oprot.WriteFieldBegin(field);
-				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.String, MasteredCardIds.Count));
-				foreach (string _iter85 in MasteredCardIds) {
-					oprot.WriteString(_iter85);
+				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.I32, MasteredCardIds.Count));
+				foreach (int _iter85 in MasteredCardIds) {
+					oprot.WriteI32(_iter85);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();

@@ -10,12 +10,18 @@ namespace PRIDEREN.Service {
 
 		private PRIDEREN.Data.PlaneswalkerInfo _playerPlaneswalker;
 
+		private PRIDEREN.Data.PlaneswalkerInfo _planeswalker;
+
+		private PRIDEREN.Data.DeckInfo _deck;
+
 		public PRIDEREN.Service.ServiceResponseEventMatch.Isset __isset;
 
 		[System.Serializable]
 		public struct Isset {
 			public bool leaderboardEntry;
 			public bool playerPlaneswalker;
+			public bool planeswalker;
+			public bool deck;
 		}
 
 		public ServerLeaderboardItem LeaderboardEntry {
@@ -35,6 +41,26 @@ namespace PRIDEREN.Service {
 			set {
 				__isset.playerPlaneswalker = true;
 				_playerPlaneswalker = value;
+			}
+		}
+
+		public PRIDEREN.Data.PlaneswalkerInfo Planeswalker {
+			get {
+				return _planeswalker;
+			}
+			set {
+				__isset.planeswalker = true;
+				_planeswalker = value;
+			}
+		}
+
+		public PRIDEREN.Data.DeckInfo Deck {
+			get {
+				return _deck;
+			}
+			set {
+				__isset.deck = true;
+				_deck = value;
 			}
 		}
 
@@ -61,6 +87,22 @@ namespace PRIDEREN.Service {
 					if (field.Type == Thrift.Protocol.TType.Struct) {
 						PlayerPlaneswalker = new PRIDEREN.Data.PlaneswalkerInfo();
 						PlayerPlaneswalker.Read(iprot);
+					} else {
+						Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
+				case 3:
+					if (field.Type == Thrift.Protocol.TType.Struct) {
+						Planeswalker = new PRIDEREN.Data.PlaneswalkerInfo();
+						Planeswalker.Read(iprot);
+					} else {
+						Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
+				case 4:
+					if (field.Type == Thrift.Protocol.TType.Struct) {
+						Deck = new PRIDEREN.Data.DeckInfo();
+						Deck.Read(iprot);
 					} else {
 						Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
 					}
@@ -94,6 +136,22 @@ namespace PRIDEREN.Service {
 				PlayerPlaneswalker.Write(oprot);
 				oprot.WriteFieldEnd();
 			}
+			if (Planeswalker != null && __isset.planeswalker || forceIsSet) {
+				field.Name = "planeswalker";
+				field.Type = Thrift.Protocol.TType.Struct;
+				field.ID = 3;
+				oprot.WriteFieldBegin(field);
+				Planeswalker.Write(oprot);
+				oprot.WriteFieldEnd();
+			}
+			if (Deck != null && __isset.deck || forceIsSet) {
+				field.Name = "deck";
+				field.Type = Thrift.Protocol.TType.Struct;
+				field.ID = 4;
+				oprot.WriteFieldBegin(field);
+				Deck.Write(oprot);
+				oprot.WriteFieldEnd();
+			}
 			oprot.WriteFieldStop();
 			oprot.WriteStructEnd();
 		}
@@ -116,6 +174,22 @@ namespace PRIDEREN.Service {
 				firstPass = false;
 				sb.Append("PlayerPlaneswalker: ");
 				sb.Append(PlayerPlaneswalker);
+			}
+			if (Planeswalker != null && __isset.planeswalker) {
+				if (!firstPass) {
+					sb.Append(", ");
+				}
+				firstPass = false;
+				sb.Append("Planeswalker: ");
+				sb.Append(Planeswalker);
+			}
+			if (Deck != null && __isset.deck) {
+				if (!firstPass) {
+					sb.Append(", ");
+				}
+				firstPass = false;
+				sb.Append("Deck: ");
+				sb.Append(Deck);
 			}
 			sb.Append(")");
 			return sb.ToString();
