@@ -29,7 +29,7 @@ public class UGUICardDataHook : MonoBehaviour
 		var statsData = data.GetComponent<StatsData>();
 
 		_cardName.text = PRIDEREN.Model.DescriptionGenerator.GetTitleLocalized( cardData );
-		_cardName.color = manaComponent.GetCardTextColor();
+		_cardName.color = ManaUtilities.GetCardTextColor( manaComponent );
 
 		var cmc = manaComponent.GetCMC();
 		_manaCost.text = cmc.ToString();

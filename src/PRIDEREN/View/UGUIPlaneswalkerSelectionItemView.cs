@@ -250,7 +250,7 @@ namespace PRIDEREN.View
             if (_deckColorPrefab != null && _colorContainer != null && _colorContainer.GetComponentsInChildren<UGUIDeckColorView>().Length == 0)
             {
                 ManaData mana = Planeswalker.Data.Mana;
-                foreach (Color col in mana.GetCardColors())
+                foreach (Color col in ManaUtilities.GetCardColors(mana))
                 {
                     InstantiateMana(col, _deckColorPrefab, _colorContainer.transform);
                 }
