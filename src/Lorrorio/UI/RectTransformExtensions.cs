@@ -30,6 +30,17 @@ public static class RectTransformExtensions
         self.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, height);
     }
 
+    public static Vector2 GetSize(this RectTransform self)
+    {
+        return self.rect.size;
+    }
+
+    public static void SetSize(this RectTransform self, Vector2 size)
+    {
+        self.SetWidth(size.x);
+        self.SetHeight(size.y);
+    }
+
     /// <summary>
     /// Moves the rectangle so its top-left corner is at the position, in the parent's space.
     /// </summary>

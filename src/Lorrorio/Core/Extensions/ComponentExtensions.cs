@@ -22,5 +22,14 @@ namespace Lorrorio.Core.Extensions
             }
             return copy;
         }
+
+        /// <summary>
+        /// Sets the component to the object's T, and tells whether it has one.
+        /// </summary>
+        public static bool TryGetComponent<T>(this Component self, ref T component) where T : Component
+        {
+            component = self.GetComponent<T>();
+            return component != null;
+        }
     }
 }
