@@ -18,7 +18,7 @@ namespace PRIDEREN.Data
 
             // No option tag gives 0; SelectOption1 takes precedence if both tags are present.
             int selectedNumber = 0;
-            Lorrorio.Core.Tags cardTags = pAbilityEventData.SourceCard.GetComponent<Lorrorio.Core.Tags>();
+            Tags cardTags = pAbilityEventData.SourceCard.GetComponent<Tags>();
             if (cardTags.Has("SelectOption1"))
             {
                 selectedNumber = 1;

@@ -32,7 +32,7 @@ namespace Lorrorio.Unity.Serialization
 			}
 		}
 
-		public static T DeserializeFromByteArray<T,P> (byte[] bytes)
+		public static T DeserializeFromByteArray<T,P> (this byte[] bytes)
 			where T: class, TBase, new ()
 			where P: TProtocol
 		{
