@@ -10,6 +10,8 @@ namespace UnityEngine
         internal static void Write(LogType type, string message, string stackTrace)
         {
             Console.WriteLine(type == LogType.Log ? message : type + ": " + message);
+            // As Unity's console, an exception shows where it was thrown.
+            if (type == LogType.Exception && stackTrace.Length > 0) Console.WriteLine(stackTrace);
             Application.RaiseLog(message, stackTrace, type);
         }
         public static void Log(object message) { Write(LogType.Log, Convert.ToString(message), ""); }
