@@ -1,0 +1,38 @@
+using Lorrorio.Localization;
+using PRIDEREN.Events;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace PRIDEREN.Controller
+{
+    /// <summary>
+    /// The player progression screen (not in the project's files, written from its callers): the card
+    /// experience a match gave, in total and card by card; Close leaves the screen.
+    /// </summary>
+    public class PlayerProgressController : MonoBehaviour
+    {
+        [SerializeField] private TextMeshProUGUI _totalExp;
+        [SerializeField] private Transform _cardsRoot;
+        [SerializeField] private TextMeshProUGUI _cardEntryPrefab;
+        [SerializeField] private Button _closeButton;
+        [SerializeField] private PlayerProgressionStateEventDispatcher _eventDispatcher;
+
+        public void ShowProgress(PlayerProgressParameters parameters)
+        {
+            _closeButton.onClick.RemoveAllListeners();
+            _closeButton.onClick.AddListener(() => _eventDispatcher.TriggerEvent(PlayerProgressionStateEvents.Close));
+            if (parameters == null)
+            {
+                return;
+            }
+            _totalExp.text = parameters.m_iTotalExp.ToString();
+            foreach (CardsExpData card in parameters.m_lCardsProgress)
+            {
+                TextMeshProUGUI entry = Instantiate(_cardEntryPrefab, _cardsRoot);
+                entry.gameObject.SetActive(true);
+                entry.text = card.m_sId + " +" + card.m_iExpEarned + (card.m_bMastered ? " " + Localization.GetString("General_Mastered") : string.Empty);
+            }
+        }
+    }
+}
