@@ -3,12 +3,12 @@ using PRIDEREN.Data;
 using PRIDEREN.Model;
 using UnityEngine;
 
-public class DataUtilities
+public static class DataUtilities
 {
 	/// <summary>
 	/// Null data gives an all-zero Rect rather than failing.
 	/// </summary>
-	public static Rect CreateRectFromData(RectData data)
+	public static Rect CreateRectFromData(this RectData data)
 	{
 		if (data == null)
 		{
