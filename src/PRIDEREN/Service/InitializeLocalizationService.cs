@@ -4,6 +4,7 @@ using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
 using Lorrorio.Core;
+using Lorrorio.Core.ApplicationStates;
 using Lorrorio.Localization;
 using Lorrorio.Unity.AssetBundleManager;
 using Lorrorio.Unity.BuildTools;
