@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Lorrorio
@@ -432,5 +433,27 @@ namespace Lorrorio
 		}
 
 		#endregion
+	
+		/// <summary>
+		/// The Bezier curve of the control points, sampled at slices + 1 points from the first
+		/// control point to the last, with the progress eased.
+		/// </summary>
+		public static IEnumerable<Vector3> NewBezier(Interpolate.Function ease, Vector3[] points, int slices)
+		{
+			Vector3[] work = new Vector3[points.Length];
+			for (int i = 0; i <= slices; i++)
+			{
+				float t = ease((float)i / slices);
+				points.CopyTo(work, 0);
+				for (int n = work.Length - 1; n > 0; n--)
+				{
+					for (int k = 0; k < n; k++)
+					{
+						work[k] = Vector3.LerpUnclamped(work[k], work[k + 1], t);
+					}
+				}
+				yield return work[0];
+			}
+		}
 	}
 }
