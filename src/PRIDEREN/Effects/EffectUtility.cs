@@ -160,7 +160,7 @@ namespace PRIDEREN.Effects
         /// cannot be lost. Unlike the grant lookup, a missing entry here is not logged, so null is
         /// an expected result.
         /// </summary>
-        public static System.Type GetLoseTypeFromEvergreen(EvergreenType type)
+        public static System.Type GetLoseTypeFromEvergreen(this EvergreenType type)
         {
             switch (type)
             {
