@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Lorrorio.Localization;
 using Lorrorio.UI;
+using Lorrorio.Utilities.Extensions;
 using PRIDEREN.Data;
 using PRIDEREN.Events;
 using PRIDEREN.Model;
