@@ -298,7 +298,19 @@ namespace GameServer
 			{
 				throw new ServerError(404, "Event " + serverEvent.Id + " not joined");
 			}
-			return new ServerExtendedUserEvent() { UserEvent = userEvent, Progression = new UserGameEventInfo(), TotalGuildScore = 0 };
+			ServerExtendedUserEvent extended = new ServerExtendedUserEvent() { UserEvent = userEvent, Progression = new UserGameEventInfo(), TotalGuildScore = 0 };
+			Guild guild;
+			if (Guilds.TryGetValue(player.GuildId, out guild))
+			{
+				// The guild's standing in the event: its members who joined it, by their scores.
+				List<GuildMember> members = guild.Members.Where(m => ById[m.Id].Events.ContainsKey(serverEvent.Id))
+					.Select(m => new GuildMember() { Id = m.Id, Name = m.Name, Role = m.Role, Score = ById[m.Id].Events[serverEvent.Id].Score })
+					.OrderByDescending(m => m.Score).ToList();
+				for (int i = 0; i < members.Count; i++) members[i].Rank = i + 1;
+				extended.GuildEvent = new Guild() { Id = guild.Id, Name = guild.Name, IconId = guild.IconId, Members = members, Score = members.Sum(m => m.Score) };
+				extended.TotalGuildScore = extended.GuildEvent.Score;
+			}
+			return extended;
 		}
 
 		public Guild Guild(int id)

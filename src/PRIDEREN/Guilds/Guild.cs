@@ -22,6 +22,8 @@ namespace PRIDEREN.Guilds {
 
 		private string _createdAt;
 
+		private bool _hasLeaderChanged;
+
 		public PRIDEREN.Guilds.Guild.Isset __isset;
 
 		[System.Serializable]
@@ -34,6 +36,7 @@ namespace PRIDEREN.Guilds {
 			public bool score;
 			public bool rank;
 			public bool createdAt;
+			public bool hasLeaderChanged;
 		}
 
 		public int Id {
@@ -116,6 +119,16 @@ namespace PRIDEREN.Guilds {
 			}
 		}
 
+		public bool HasLeaderChanged {
+			get {
+				return _hasLeaderChanged;
+			}
+			set {
+				__isset.hasLeaderChanged = true;
+				_hasLeaderChanged = value;
+			}
+		}
+
 		public Guild() {
 		}
 
@@ -158,12 +171,12 @@ namespace PRIDEREN.Guilds {
 				case 5:
 					if (field.Type == Thrift.Protocol.TType.List) {
 						Members = new List<PRIDEREN.Guilds.GuildMember>();
-						Thrift.Protocol.TList _list236 = iprot.ReadListBegin();
-						for (int _i236 = 0; _i236 < _list236.Count; ++_i236) {
-							PRIDEREN.Guilds.GuildMember _elem236;
-							_elem236 = new PRIDEREN.Guilds.GuildMember();
-							_elem236.Read(iprot);
-							Members.Add(_elem236);
+						Thrift.Protocol.TList _list239 = iprot.ReadListBegin();
+						for (int _i239 = 0; _i239 < _list239.Count; ++_i239) {
+							PRIDEREN.Guilds.GuildMember _elem239;
+							_elem239 = new PRIDEREN.Guilds.GuildMember();
+							_elem239.Read(iprot);
+							Members.Add(_elem239);
 						}
 						iprot.ReadListEnd();
 					} else {
@@ -187,6 +200,13 @@ namespace PRIDEREN.Guilds {
 				case 8:
 					if (field.Type == Thrift.Protocol.TType.String) {
 						CreatedAt = iprot.ReadString();
+					} else {
+						Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
+				case 9:
+					if (field.Type == Thrift.Protocol.TType.Bool) {
+						HasLeaderChanged = iprot.ReadBool();
 					} else {
 						Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
 					}
@@ -242,8 +262,8 @@ namespace PRIDEREN.Guilds {
 				field.ID = 5;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteListBegin(new Thrift.Protocol.TList(Thrift.Protocol.TType.Struct, Members.Count));
-				foreach (PRIDEREN.Guilds.GuildMember _iter236 in Members) {
-					_iter236.Write(oprot);
+				foreach (PRIDEREN.Guilds.GuildMember _iter239 in Members) {
+					_iter239.Write(oprot);
 				}
 				oprot.WriteListEnd();
 				oprot.WriteFieldEnd();
@@ -270,6 +290,14 @@ namespace PRIDEREN.Guilds {
 				field.ID = 8;
 				oprot.WriteFieldBegin(field);
 				oprot.WriteString(CreatedAt);
+				oprot.WriteFieldEnd();
+			}
+			if (__isset.hasLeaderChanged || forceIsSet) {
+				field.Name = "hasLeaderChanged";
+				field.Type = Thrift.Protocol.TType.Bool;
+				field.ID = 9;
+				oprot.WriteFieldBegin(field);
+				oprot.WriteBool(HasLeaderChanged);
 				oprot.WriteFieldEnd();
 			}
 			oprot.WriteFieldStop();
@@ -342,6 +370,14 @@ namespace PRIDEREN.Guilds {
 				firstPass = false;
 				sb.Append("CreatedAt: ");
 				sb.Append(CreatedAt);
+			}
+			if (__isset.hasLeaderChanged) {
+				if (!firstPass) {
+					sb.Append(", ");
+				}
+				firstPass = false;
+				sb.Append("HasLeaderChanged: ");
+				sb.Append(HasLeaderChanged);
 			}
 			sb.Append(")");
 			return sb.ToString();

@@ -16,6 +16,8 @@ namespace PRIDEREN.Service {
 
 		private ServerUserLeaderboard _guildLeaderboard;
 
+		private PRIDEREN.Guilds.Guild _guildEvent;
+
 		public PRIDEREN.Service.ServerExtendedUserEvent.Isset __isset;
 
 		[System.Serializable]
@@ -25,6 +27,7 @@ namespace PRIDEREN.Service {
 			public bool totalGuildScore;
 			public bool leaderboard;
 			public bool guildLeaderboard;
+			public bool guildEvent;
 		}
 
 		public ServerUserEventV2 UserEvent {
@@ -77,6 +80,16 @@ namespace PRIDEREN.Service {
 			}
 		}
 
+		public PRIDEREN.Guilds.Guild GuildEvent {
+			get {
+				return _guildEvent;
+			}
+			set {
+				__isset.guildEvent = true;
+				_guildEvent = value;
+			}
+		}
+
 		public ServerExtendedUserEvent() {
 		}
 
@@ -123,6 +136,14 @@ namespace PRIDEREN.Service {
 					if (field.Type == Thrift.Protocol.TType.Struct) {
 						GuildLeaderboard = new ServerUserLeaderboard();
 						GuildLeaderboard.Read(iprot);
+					} else {
+						Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
+				case 6:
+					if (field.Type == Thrift.Protocol.TType.Struct) {
+						GuildEvent = new PRIDEREN.Guilds.Guild();
+						GuildEvent.Read(iprot);
 					} else {
 						Thrift.Protocol.TProtocolUtil.Skip(iprot, field.Type);
 					}
@@ -180,6 +201,14 @@ namespace PRIDEREN.Service {
 				GuildLeaderboard.Write(oprot);
 				oprot.WriteFieldEnd();
 			}
+			if (GuildEvent != null && __isset.guildEvent || forceIsSet) {
+				field.Name = "guildEvent";
+				field.Type = Thrift.Protocol.TType.Struct;
+				field.ID = 6;
+				oprot.WriteFieldBegin(field);
+				GuildEvent.Write(oprot);
+				oprot.WriteFieldEnd();
+			}
 			oprot.WriteFieldStop();
 			oprot.WriteStructEnd();
 		}
@@ -226,6 +255,14 @@ namespace PRIDEREN.Service {
 				firstPass = false;
 				sb.Append("GuildLeaderboard: ");
 				sb.Append(GuildLeaderboard);
+			}
+			if (GuildEvent != null && __isset.guildEvent) {
+				if (!firstPass) {
+					sb.Append(", ");
+				}
+				firstPass = false;
+				sb.Append("GuildEvent: ");
+				sb.Append(GuildEvent);
 			}
 			sb.Append(")");
 			return sb.ToString();
