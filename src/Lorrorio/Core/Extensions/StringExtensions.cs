@@ -2,14 +2,14 @@ using System;
 
 namespace Lorrorio.Core.Extensions
 {
-    /// <summary>
-    /// Reads a text as a value of an enum, by its name.
-    /// </summary>
     public static class StringExtensions
     {
-        public static bool TryParse<TEnum>(this string value, out TEnum result) where TEnum : struct
+        /// <summary>
+        /// Reads the string as the name of a TEnum member; false when it names none.
+        /// </summary>
+        public static bool TryParse<TEnum>(this string self, out TEnum result) where TEnum : struct
         {
-            return Enum.TryParse(value, out result) && Enum.IsDefined(typeof(TEnum), result);
+            return Enum.TryParse(self, out result);
         }
     }
 }
