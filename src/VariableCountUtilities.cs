@@ -17,14 +17,14 @@ public class VariableCountUtilities
     /// multiplier with the chosen rounding and applies the optional clamp. Kinds whose required
     /// argument is null leave the count at zero.
     /// </summary>
-    public static int Count(ActionVariableCount type, PlayerController pPlayerController = null, Card card = null,
+    public static int Count(VariableCountType type, PlayerController pPlayerController = null, Card card = null,
         double multiplier = 1.0, MultiplierType eMultiplierType = PRIDEREN.Data.MultiplierType.Floor, ClampVariableData pClampVariableData = null, MatchResult lMatchResult = null, int validMatches = 1, Card sourceCard = null)
     {
         int count = 0;
 
         switch (type)
         {
-            case ActionVariableCount.ActivatedGemsOnMatchCount:
+            case VariableCountType.ActivatedGemsOnMatchCount:
                 {
                     if(lMatchResult != null)
                     {
@@ -33,7 +33,7 @@ public class VariableCountUtilities
                     }
                 }
                 break;
-            case ActionVariableCount.CreatureBattlefieldCount:
+            case VariableCountType.CreatureBattlefieldCount:
                 {
                     if (pPlayerController != null && 
                         pPlayerController.Player.Battlefield.GetCreatures() != null)
@@ -42,7 +42,7 @@ public class VariableCountUtilities
                     }
                 }
                 break;
-            case ActionVariableCount.CreatureGraveyardCount:
+            case VariableCountType.CreatureGraveyardCount:
                 {
                     if (pPlayerController != null && 
                         pPlayerController.Player.Graveyard.GetCreatures() != null)
@@ -51,7 +51,7 @@ public class VariableCountUtilities
                     }
                 }
                 break;
-            case ActionVariableCount.NonTokenCreatureGraveyardCount:
+            case VariableCountType.NonTokenCreatureGraveyardCount:
                {
                     int nonTokenCount = 0;
                     if (pPlayerController != null &&
@@ -72,7 +72,7 @@ public class VariableCountUtilities
                     count = nonTokenCount;
                 }
                 break;
-            case ActionVariableCount.CreaturePower:
+            case VariableCountType.CreaturePower:
                 {
                     if (card != null)
                     {
@@ -84,7 +84,7 @@ public class VariableCountUtilities
                     }
                 }
                 break;
-            case ActionVariableCount.CreatureToughness:
+            case VariableCountType.CreatureToughness:
                 {
                     if (card != null)
                     {
@@ -96,7 +96,7 @@ public class VariableCountUtilities
                     }
                 }
                 break;
-            case ActionVariableCount.CreatureDamageTaken:
+            case VariableCountType.CreatureDamageTaken:
                 {
                     if (card != null)
                     {
@@ -112,7 +112,7 @@ public class VariableCountUtilities
                     }
                 }
                 break;
-            case ActionVariableCount.ConvergeColorCount:
+            case VariableCountType.ConvergeColorCount:
                 //Special case if we are using this at BasePhase (for source convergerColor count pivot boolean), we still need that color count if the card is already placed on the board. 
                 if(sourceCard != null)
                 {
@@ -141,12 +141,12 @@ public class VariableCountUtilities
                     }
                 }
                 break;
-            case ActionVariableCount.ValidMatchesCount:
+            case VariableCountType.ValidMatchesCount:
                 // A zero or negative match count becomes one, so a scaled effect still fires at
                 // least once.
                 count = validMatches > 0 ? validMatches : 1;
                 break;
-            case ActionVariableCount.SupportBattlefieldCount:
+            case VariableCountType.SupportBattlefieldCount:
                 {
                     if (pPlayerController != null && 
                         pPlayerController.Player.Battlefield.GetSupports() != null)
@@ -155,7 +155,7 @@ public class VariableCountUtilities
                     }
                 }
                 break;
-            case ActionVariableCount.SourceSupportBattlefieldCount:
+            case VariableCountType.SourceSupportBattlefieldCount:
                 {
                     if(sourceCard != null)
                     {
@@ -165,12 +165,12 @@ public class VariableCountUtilities
                     }
                 }
                 break;
-            case ActionVariableCount.EnergizedGemsCount:
+            case VariableCountType.EnergizedGemsCount:
                 {
                     count = GameController.Instance.BoardController.Board.GetGemCount(GemAbilityType.Energized);
                 }
                 break;
-            case ActionVariableCount.SourceCreaturePower:
+            case VariableCountType.SourceCreaturePower:
             {
                 if (sourceCard != null)
                 {
@@ -182,7 +182,7 @@ public class VariableCountUtilities
                 }
             }
             break;
-            case ActionVariableCount.SourceCreatureToughness:
+            case VariableCountType.SourceCreatureToughness:
             {
                 if (sourceCard != null)
                 {
@@ -194,7 +194,7 @@ public class VariableCountUtilities
                 }
             }
             break;
-            case ActionVariableCount.SourceCreatureDamageTaken:
+            case VariableCountType.SourceCreatureDamageTaken:
             {
                 if (sourceCard != null)
                 {
@@ -207,7 +207,7 @@ public class VariableCountUtilities
                 }
             }
             break;  
-            case ActionVariableCount.CardHandCount:
+            case VariableCountType.CardHandCount:
             {
                 if (pPlayerController != null &&
                     pPlayerController.Player.Hand != null)
@@ -216,7 +216,7 @@ public class VariableCountUtilities
                 }
             }
             break;
-            case ActionVariableCount.OpponentCardHandCount:
+            case VariableCountType.OpponentCardHandCount:
                 {
                     if (pPlayerController != null)
                     {
@@ -229,7 +229,7 @@ public class VariableCountUtilities
                     }
                 }
                 break;
-            case ActionVariableCount.CreatureBasePower:
+            case VariableCountType.CreatureBasePower:
             {
                 if (card != null)
                 {
@@ -241,7 +241,7 @@ public class VariableCountUtilities
                 }
             }
             break;
-            case ActionVariableCount.CreatureBaseToughness:
+            case VariableCountType.CreatureBaseToughness:
             {
                 if (card != null)
                 {
@@ -253,7 +253,7 @@ public class VariableCountUtilities
                 }
             }
             break;
-            case ActionVariableCount.CreaturePowerToughnessDifference:
+            case VariableCountType.CreaturePowerToughnessDifference:
             {
                 if (card != null)
                 {
@@ -266,7 +266,7 @@ public class VariableCountUtilities
                 }
             }
             break;
-            case ActionVariableCount.CreaturePowerBuff:
+            case VariableCountType.CreaturePowerBuff:
             {
                 if (card != null)
                 {
@@ -284,7 +284,7 @@ public class VariableCountUtilities
                 }
             }
             break;
-            case ActionVariableCount.CreatureAdaptedCount:
+            case VariableCountType.CreatureAdaptedCount:
             {
                 if (card != null)
                 {
@@ -296,7 +296,7 @@ public class VariableCountUtilities
                 }
             }
             break;
-            case ActionVariableCount.CreatureToughnessBuff:
+            case VariableCountType.CreatureToughnessBuff:
             {
                 if (card != null)
                 {
@@ -312,24 +312,24 @@ public class VariableCountUtilities
                 }
             }
             break;
-            case ActionVariableCount.ProliferateLoyaltyBonus:
+            case VariableCountType.ProliferateLoyaltyBonus:
                 {
                     // The proliferate bonuses come from configuration and ignore every argument
                     // except the multiplier and clamp.
                     count += GameUtility.GetConfigurationValueInt("proliferate_loyalty_bonus");
                 }
                 break;
-            case ActionVariableCount.ProliferatePowerBonus:
+            case VariableCountType.ProliferatePowerBonus:
                 {
                     count += GameUtility.GetConfigurationValueInt("proliferate_power_bonus");
                 }
                 break;
-            case ActionVariableCount.ProliferateToughnessBonus:
+            case VariableCountType.ProliferateToughnessBonus:
                 {
                     count += GameUtility.GetConfigurationValueInt("proliferate_toughness_bonus");
                 }
                 break;
-            case ActionVariableCount.ProliferateShieldBonus:
+            case VariableCountType.ProliferateShieldBonus:
                 {
                     count += GameUtility.GetConfigurationValueInt("proliferate_shield_bonus");
                 }

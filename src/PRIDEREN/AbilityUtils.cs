@@ -29,7 +29,7 @@ namespace PRIDEREN
             {
                 nValue = VariableCountUtilities.Count(pActionData.VariableCountData, pAbilityEventData);
             }
-            else if (pActionData.VariableCount != VariableCount.Default)
+            else if (pActionData.VariableCount != VariableCountType.Default)
             {
                 nValue = VariableCountUtilities.Count(pActionData.VariableCount,
                                                 pAbilityEventData.SourceController,

@@ -61,7 +61,7 @@ namespace PRIDEREN.Abilities
             FilterData pFilterData = abilityData.Filter;
             stringBuilder.AppendFormat("When {0} activates ability", card.Title);
             stringBuilder.Append(GetStatusText(abilityData));
-            if (pFilterData.Count != null && pFilterData.Count.ComparisonType != FilterData.ComparisonType.Equal)
+            if (pFilterData.Count != null && pFilterData.Count.ComparisonType != ComparisonType.Equal)
             {
                 stringBuilder.AppendFormat(" at index {0}", DescriptionGenerator.GetComparisonValue(abilityData.Filter.Count, true));
             }

@@ -62,7 +62,7 @@ namespace PRIDEREN.Abilities
 			{
 				// Listed types are joined with "or", matching how the self check accepts any one
 				// of them.
-				lTrigger.AppendFormat(" to a {0}", DescriptionGenerator.GetCollection<CardType>(abilityData.Filter.CardTypeFilter.CardTypes, true, BooleanOperator.Or, false));
+				lTrigger.AppendFormat(" to a {0}", DescriptionGenerator.GetCollection<CardType>(abilityData.Filter.CardTypeFilter.CardTypes, true, BooleanOperator.Or));
 			}
 			lTrigger.Append(",");
 			if(abilityData.Conditions != null && abilityData.Conditions.Count > 0)

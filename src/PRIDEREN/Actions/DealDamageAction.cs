@@ -30,11 +30,11 @@ namespace PRIDEREN.Actions
                 damage = VariableCountUtilities.Count(actionData.VariableCountData, abilityEventData);
             }
 
-            else if (actionData.VariableCount != ActionVariableCount.None)
+            else if (actionData.VariableCount != VariableCountType.None)
             {
                 // Damage counted from creature damage taken is capped at the event's MaxToughness;
                 // the action's own ClampVariableData is ignored on this path.
-                if (actionData.VariableCount == ActionVariableCount.CreatureDamageTaken)
+                if (actionData.VariableCount == VariableCountType.CreatureDamageTaken)
                 {
                     ClampVariableData clampVariableData = new ClampVariableData();
                     clampVariableData.EnableMaxValue = true;
@@ -108,7 +108,7 @@ namespace PRIDEREN.Actions
                     {
                         damage = VariableCountUtilities.Count(actionData.VariableCountData, abilityEventData, targetGroup.Creatures[i].Card);
                     }
-                    else if (abilityEventData.SourceCard != null && targetGroup.Creatures[i] != null && !abilityEventData.SourceCard.IsCreature && actionData.VariableCount != ActionVariableCount.None)
+                    else if (abilityEventData.SourceCard != null && targetGroup.Creatures[i] != null && !abilityEventData.SourceCard.IsCreature && actionData.VariableCount != VariableCountType.None)
                     {
                         damage = VariableCountUtilities.Count(actionData.VariableCount, abilityEventData.SourceController, targetGroup.Creatures[i].Card, actionData.VariableCountMultiplier, actionData.MultiplierType,
                                                               actionData.ClampVariableData, abilityEventData.MatchResult, abilityEventData.ValidMatches, abilityEventData.SourceCard);

@@ -27,7 +27,7 @@ namespace PRIDEREN.Actions
             {
                 count = VariableCountUtilities.Count(actionData.VariableCountData, abilityEventData, null, null);
             }
-            else if (actionData.VariableCount != VariableCount.None)
+            else if (actionData.VariableCount != VariableCountType.None)
             {
                 count = VariableCountUtilities.Count(actionData.VariableCount, abilityEventData.SourceController, abilityEventData.SourceCard, actionData.VariableCountMultiplier, actionData.MultiplierType, actionData.ClampVariableData, abilityEventData.MatchResult, abilityEventData.ValidMatches);
             }

@@ -28,7 +28,7 @@ namespace PRIDEREN.Actions
             {
                 iManaToDrain = VariableCountUtilities.Count(pActionData.VariableCountData, abilityEventData, null, null);
             }
-            else if (pActionData.VariableCount != VariableCount.None)
+            else if (pActionData.VariableCount != VariableCountType.None)
             {
                 iManaToDrain = VariableCountUtilities.Count(pActionData.VariableCount, abilityEventData.SourceController, abilityEventData.SourceCard, pActionData.VariableCountMultiplier, pActionData.MultiplierType, pActionData.ClampVariableData, abilityEventData.MatchResult, abilityEventData.ValidMatches);
             }

@@ -25,7 +25,7 @@ namespace PRIDEREN.Actions
             {
                 iCardsToDraw = VariableCountUtilities.Count(pActionData.VariableCountData, pAbilityEventData, null, null);
             }
-            else if (pActionData.VariableCount != VariableCount.None)
+            else if (pActionData.VariableCount != VariableCountType.None)
             {
                 iCardsToDraw = VariableCountUtilities.Count(pActionData.VariableCount, pAbilityEventData.SourceController, pAbilityEventData.SourceCard, pActionData.VariableCountMultiplier, pActionData.MultiplierType, pActionData.ClampVariableData, pAbilityEventData.MatchResult, pAbilityEventData.ValidMatches);
             }

@@ -27,7 +27,7 @@ namespace PRIDEREN.Actions
             {
 				count = VariableCountUtilities.Count(actionData.VariableCountData, abilityEventData, null, null);
             }
-            else if (actionData.VariableCount != VariableCount.None)
+            else if (actionData.VariableCount != VariableCountType.None)
             {
 				// Unlike the other actions, this count is based on ContextCard, and SourceCard is
 				// passed as an extra argument.

@@ -27,12 +27,12 @@ namespace PRIDEREN.Actions
 
 			// The amount comes from the first source that is set: structured variable count data,
 			// then the older variable count fields, then the fixed Count.
-			if (actionData.VariableCountData != null && actionData.VariableCountData.VariableCountType != VariableCount.NA)
+			if (actionData.VariableCountData != null && actionData.VariableCountData.VariableCountType != VariableCountType.NA)
 			{
 				manaCount = VariableCountUtilities.Count(actionData.VariableCountData,
 				                                         abilityEventData);
 			}
-			else if (actionData.VariableCount != VariableCount.NA)
+			else if (actionData.VariableCount != VariableCountType.NA)
 			{
 				manaCount = VariableCountUtilities.Count(actionData.VariableCount, 
 				                                         abilityEventData.SourceController, 

@@ -35,12 +35,12 @@ namespace PRIDEREN.Actions
 					actionData.NumTurnsDuration,
 					abilityEventData.StaticTriggger);
 
-				if (actionData.VariableCountData != null && actionData.VariableCountData.VariableCountType != VariableCount.NA)
+				if (actionData.VariableCountData != null && actionData.VariableCountData.VariableCountType != VariableCountType.NA)
 				{
 					addEffect.Amount = VariableCountUtilities.Count(actionData.VariableCountData,
 					                                                abilityEventData);
 				}
-				else if (actionData.VariableCount != VariableCount.NA)
+				else if (actionData.VariableCount != VariableCountType.NA)
 				{
 					addEffect.Amount = VariableCountUtilities.Count(actionData.VariableCount, 
 					                                                abilityEventData.SourceController, 
@@ -70,7 +70,7 @@ namespace PRIDEREN.Actions
 					actionData.NumTurnsDuration,
 					abilityEventData.StaticTriggger);
 
-				if (actionData.VariableCountData != null && actionData.VariableCountData.VariableCountType != VariableCount.NA)
+				if (actionData.VariableCountData != null && actionData.VariableCountData.VariableCountType != VariableCountType.NA)
 				{
 					// Unlike the player loop, creature counts are measured against the creature's
 					// own card, so the amount can differ for each creature.
@@ -78,7 +78,7 @@ namespace PRIDEREN.Actions
 					                                                abilityEventData, 
 					                                                creature.Card);
 				}
-				else if (actionData.VariableCount != VariableCount.NA)
+				else if (actionData.VariableCount != VariableCountType.NA)
 				{
 					addEffect.Amount = VariableCountUtilities.Count(actionData.VariableCount, 
 					                                                abilityEventData.SourceController, 

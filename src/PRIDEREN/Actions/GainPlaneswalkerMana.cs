@@ -21,12 +21,12 @@ namespace PRIDEREN.Actions
 		public override IEnumerator DoResolve (AbilityEventData pAbilityEventData, ActionData pActionData, TargetGroup pTargetGroup, ActionContext pActionContext)
 		{
 			int manaCount = 0;
-			if (pActionData.VariableCountData != null && pActionData.VariableCountData.VariableCountType != VariableCount.NA)
+			if (pActionData.VariableCountData != null && pActionData.VariableCountData.VariableCountType != VariableCountType.NA)
 			{
 				manaCount = VariableCountUtilities.Count(pActionData.VariableCountData, 
 				                                         pAbilityEventData);
 			}
-			else if (pActionData.VariableCount != VariableCount.NA)
+			else if (pActionData.VariableCount != VariableCountType.NA)
 			{
 				manaCount = VariableCountUtilities.Count(pActionData.VariableCount, 
 				                                         pAbilityEventData.SourceController, 

@@ -24,12 +24,12 @@ namespace PRIDEREN.Actions
 		public override IEnumerator DoResolve (AbilityEventData abilityEventData, ActionData actionData, TargetGroup targetGroup, ActionContext context)
 		{
 			int count = 0;
-			if (actionData.VariableCountData != null && actionData.VariableCountData.VariableCountType != VariableCount.NA)
+			if (actionData.VariableCountData != null && actionData.VariableCountData.VariableCountType != VariableCountType.NA)
 			{
 				count = VariableCountUtilities.Count(actionData.VariableCountData,
 				                                     abilityEventData);
 			}
-			else if (actionData.VariableCount != VariableCount.NA)
+			else if (actionData.VariableCount != VariableCountType.NA)
 			{
 				count = VariableCountUtilities.Count(actionData.VariableCount, 
 				                                     abilityEventData.SourceController, 

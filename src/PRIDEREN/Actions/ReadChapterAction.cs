@@ -37,7 +37,7 @@ namespace PRIDEREN.Actions
             {
                 iCount = VariableCountUtilities.Count(pActionData.VariableCountData, pAbilityEventData);
             }
-            else if (pActionData.VariableCount != global::VariableCount.None)
+            else if (pActionData.VariableCount != VariableCountType.None)
             {
                 iCount = VariableCountUtilities.Count(pActionData.VariableCount, pAbilityEventData.TriggerController, pAbilityEventData.SourceCard, pActionData.VariableCountMultiplier, pActionData.MultiplierType, pActionData.ClampVariableData, pAbilityEventData.MatchResult, pAbilityEventData.ValidMatches);
             }

@@ -38,7 +38,7 @@ namespace PRIDEREN.Actions
             {
                 iCount = VariableCountUtilities.Count(actionData.VariableCountData, abilityEventData);
             }
-            else if (actionData.VariableCount != VariableCount.None)
+            else if (actionData.VariableCount != VariableCountType.None)
             {
                 iCount = VariableCountUtilities.Count(actionData.VariableCount, abilityEventData.SourceController, abilityEventData.SourceCard, actionData.VariableCountMultiplier, actionData.MultiplierType, actionData.ClampVariableData, abilityEventData.MatchResult, abilityEventData.ValidMatches);
             }

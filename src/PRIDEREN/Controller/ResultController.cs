@@ -538,7 +538,7 @@ namespace PRIDEREN.Controller
             _resultView.CreateObjectives(allObjective, completedObjectives, previousEncounterColors);
 
             MixpanelManager.Instance.TrackEndGame(
-                 win ? MixpanelManager.BattleResult.Win : MixpanelManager.BattleResult.Lose,
+                 win ? MixpanelManager.BattleResult.Won : MixpanelManager.BattleResult.Lost,
                  playerController.Player.Planeswalker,
                  playerController.Player.BaseDeck,
                  opponentController.Player.Planeswalker,

@@ -26,16 +26,16 @@ namespace PRIDEREN.Data
         private ReplacementTriggerType _replacementTriggerType;
         private ActionData _action;
         private string _contextString;
-        private ActionVariableCount _variableCount;
+        private VariableCountType _variableCount;
         private double _variableCountMultiplier;
         private ActionConsiderationType _actionConsiderationType;
         private bool _destroyEffectConditionFail;
         private string _targetResolver;
         private bool _effectIsStackable;
         private bool _showCastConfirmationPopup;
-        private ActionVariableCount _variablePower;
+        private VariableCountType _variablePower;
         private double _variablePowerMultiplier;
-        private ActionVariableCount _variableToughness;
+        private VariableCountType _variableToughness;
         private double _variableToughnessMultiplier;
         private StackPosition _positionInStack;
         private AdditionalTriggerType _additionalTriggerType;
@@ -275,7 +275,7 @@ namespace PRIDEREN.Data
             }
         }
 
-        public ActionVariableCount VariableCount
+        public VariableCountType VariableCount
         {
             get
             {
@@ -366,7 +366,7 @@ namespace PRIDEREN.Data
             }
         }
 
-        public ActionVariableCount VariablePower
+        public VariableCountType VariablePower
         {
             get
             {
@@ -392,7 +392,7 @@ namespace PRIDEREN.Data
             }
         }
 
-        public ActionVariableCount VariableToughness
+        public VariableCountType VariableToughness
         {
             get
             {
@@ -1129,7 +1129,7 @@ namespace PRIDEREN.Data
                         }
                         else
                         {
-                            this.VariableCount = (ActionVariableCount) iprot.ReadI32();
+                            this.VariableCount = (VariableCountType) iprot.ReadI32();
                         }
                         break;
 
@@ -1206,7 +1206,7 @@ namespace PRIDEREN.Data
                         }
                         else
                         {
-                            this.VariablePower = (ActionVariableCount) iprot.ReadI32();
+                            this.VariablePower = (VariableCountType) iprot.ReadI32();
                         }
                         break;
 
@@ -1228,7 +1228,7 @@ namespace PRIDEREN.Data
                         }
                         else
                         {
-                            this.VariableToughness = (ActionVariableCount) iprot.ReadI32();
+                            this.VariableToughness = (VariableCountType) iprot.ReadI32();
                         }
                         break;
 

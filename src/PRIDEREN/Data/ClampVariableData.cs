@@ -41,6 +41,13 @@ public class ClampVariableData : TBase
   }
 
 
+  /// <summary>With the maximum enabled, a count above MaxValue is cut down to it.</summary>
+  public int Clamp(int count)
+  {
+    return EnableMaxValue ? Math.Min(count, MaxValue) : count;
+  }
+
+
   public Isset __isset;
   [Serializable]
   public struct Isset {

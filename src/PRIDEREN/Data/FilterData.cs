@@ -317,8 +317,8 @@ namespace PRIDEREN.Data
       }
     }
 
-    private ActionVariableCount _variableCount;
-    public ActionVariableCount VariableCount
+    private VariableCountType _variableCount;
+    public VariableCountType VariableCount
     {
       get
       {
@@ -761,7 +761,7 @@ namespace PRIDEREN.Data
             break;
           case 22:
             if (field.Type == TType.I32) {
-              VariableCount = (ActionVariableCount)iprot.ReadI32();
+              VariableCount = (VariableCountType)iprot.ReadI32();
             } else { 
               TProtocolUtil.Skip(iprot, field.Type);
             }

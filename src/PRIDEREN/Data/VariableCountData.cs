@@ -12,7 +12,7 @@ namespace PRIDEREN.Data
 public class VariableCountData : TBase
 {
   private VariableCountType _variableCountType;
-  private TargetType _targetType;
+  private VariableCountTargetType _targetType;
   private FilterData _filterData;
   private FilterData _filterDataExtra;
   private ManaColorFilterData _matchBonusFilter;
@@ -35,7 +35,7 @@ public class VariableCountData : TBase
     }
   }
 
-  public TargetType TargetType
+  public VariableCountTargetType TargetType
   {
     get
     {
@@ -191,7 +191,7 @@ public class VariableCountData : TBase
           break;
         case 2:
           if (field.Type == TType.I32) {
-            TargetType = (TargetType)iprot.ReadI32();
+            TargetType = (VariableCountTargetType)iprot.ReadI32();
           } else { 
             TProtocolUtil.Skip(iprot, field.Type);
           }

@@ -366,7 +366,7 @@ public abstract class SelectorBase: CoreMonoBehaviour {
 	/// Returns at once. The request fills asynchronously unless Prime completes the work
 	/// synchronously, in which case no coroutine is started.
 	/// </summary>
-	public virtual SelectionRequest SelectEach (FilterData filter, PlayerController controller, ActionData pActionData, Card sourceCard, bool excludeSourceCard, bool optional, string title, string description, string planeswalkerAbilityTitle) {
+	public virtual SelectionRequest SelectEach (FilterData filter, PlayerController controller, ActionData pActionData, Card sourceCard, bool excludeSourceCard, bool optional, string title = null, string description = null, string planeswalkerAbilityTitle = null) {
 		_selectionRequest = new SelectionRequest();
 		CoreTask task = CoreTask.Wrap(DoSelectEach(_selectionRequest, filter, controller, pActionData, sourceCard, excludeSourceCard, optional, title, description, planeswalkerAbilityTitle));
 
