@@ -41,13 +41,6 @@ public class ClampVariableData : TBase
   }
 
 
-  /// <summary>With the maximum enabled, a count above MaxValue is cut down to it.</summary>
-  public int Clamp(int count)
-  {
-    return EnableMaxValue ? Math.Min(count, MaxValue) : count;
-  }
-
-
   public Isset __isset;
   [Serializable]
   public struct Isset {
@@ -56,6 +49,10 @@ public class ClampVariableData : TBase
   }
 
   public ClampVariableData() {
+  }
+
+  public int Clamp(int count) {
+    return EnableMaxValue && count > MaxValue ? MaxValue : count;
   }
 
   public void Read (TProtocol iprot)

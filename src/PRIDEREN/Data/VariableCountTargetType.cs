@@ -1,8 +1,5 @@
 namespace PRIDEREN.Data
 {
-  /// <summary>
-  /// Where a VariableCountData takes the objects it counts (VariableCountUtilities.Count).
-  /// </summary>
   public enum VariableCountTargetType
   {
     AbilityCard,
@@ -12,16 +9,16 @@ namespace PRIDEREN.Data
     TriggerController,
     ContextCard,
     ContextController,
-    Target,
-    TargetGroup,
     Each,
     Other,
     FirstCount,
     RandomCount,
     LastCount,
-    LastPickOneTarget,
-    LastSelectOneTarget,
-    Gems,
+    Target,
+    TargetGroup,
     DualFilterCount,
+    LastSelectOneTarget,
+    LastPickOneTarget,
+    Gems,
   }
 }
