@@ -71,7 +71,7 @@ namespace PRIDEREN.Controller
             // Chose a random planeswalker
             var walker = parameterData.AvailablePlaneswalker[UnityEngine.Random.Range(0, parameterData.AvailablePlaneswalker.Count)];
             var planeswalkerInfo = new PlaneswalkerInfo();
-            planeswalkerInfo.StaticId = walker;
+            planeswalkerInfo.StaticId = walker.StaticId;
             planeswalkerInfo.Id = System.Guid.NewGuid().ToString();
             planeswalkerInfo.Xp = botExperience;
 
