@@ -807,6 +807,16 @@ public class IconFactory : MonoBehaviour
         return icon;
     }
 
+    /// <summary>
+    /// The reward's icon as its texture and the icon's area in it; no icon gives no texture.
+    /// </summary>
+    public Texture2D GetRawRewardIcon(RewardType rewardType, out Rect spriteRect)
+    {
+        Sprite icon = GetRewardIcon(rewardType);
+        spriteRect = icon != null ? icon.rect : new Rect();
+        return icon != null ? icon.texture : null;
+    }
+
     public Sprite GetDisplayStandardIcon { get { return _displayStandardIcon; } }
     public Sprite GetDisplayListIcon { get { return _displayListIcon; } }
 
