@@ -173,7 +173,7 @@ public class GuildController : MonoBehaviour
         {
             // Each request is started and the object is discarded. Nothing here waits for the
             // downloads to finish.
-            new Texture2DRequest(icons[i].IconPath, Constants.kIconsSubPath + icons[i].IconPath, true, null);
+            new ArtManager.Texture2DRequest(icons[i].IconPath, Constants.kIconsSubPath + icons[i].IconPath, true, null);
         }
     }
     

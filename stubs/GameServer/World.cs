@@ -125,7 +125,7 @@ namespace GameServer
 			}
 			else
 			{
-				player.Cards[staticId] = new CardInfo() { Id = NextItemId(), StaticId = staticId, Quantity = 1, Xp = 0, BoosterIds = new List<string>() };
+				player.Cards[staticId] = new CardInfo() { Id = NextItemId(), StaticId = staticId, Quantity = 1, Xp = 0, BoosterIds = new List<BoosterId>() };
 			}
 		}
 
@@ -258,17 +258,17 @@ namespace GameServer
 		/// </summary>
 		public List<ServerItem> BoosterItems(Player player, List<List<string>> boosters)
 		{
-			Dictionary<string, List<string>> from = new Dictionary<string, List<string>>();
+			Dictionary<string, List<BoosterId>> from = new Dictionary<string, List<BoosterId>>();
 			for (int i = 0; i < boosters.Count; i++)
 			{
 				foreach (string card in boosters[i])
 				{
-					if (from.ContainsKey(card) == false) from[card] = new List<string>();
-					from[card].Add(i.ToString());
+					if (from.ContainsKey(card) == false) from[card] = new List<BoosterId>();
+					from[card].Add(new BoosterId() { Index = i });
 				}
 			}
 			List<ServerItem> items = new List<ServerItem>();
-			foreach (KeyValuePair<string, List<string>> card in from)
+			foreach (KeyValuePair<string, List<BoosterId>> card in from)
 			{
 				CardInfo owned = player.Cards[card.Key];
 				items.Add(Item("card", card.Key, new CardInfo() { Id = owned.Id, StaticId = owned.StaticId, Quantity = owned.Quantity, Xp = owned.Xp, BoosterIds = card.Value }));

@@ -424,6 +424,14 @@ namespace PRIDEREN.Controller
 
 	public class PlaneswalkerDeckTutorial : MonoBehaviour
 	{
+		/// <summary>
+		/// The tabs of the planeswalker screen by index: the planeswalkers first, then the decks.
+		/// </summary>
+		public static class PlaneswalkerTabNames
+		{
+			public const int DECK = 1;
+		}
+
 		[SerializeField]
 		private GameObject _tutorialPopupSelectDeck;
 

@@ -15,7 +15,7 @@ public class CardInfo : TBase
   private string _staticId;
   private int _quantity;
   private int _xp;
-  private List<string> _boosterIds;
+  private List<BoosterId> _boosterIds;
 
   public string Id
   {
@@ -69,7 +69,7 @@ public class CardInfo : TBase
     }
   }
 
-  public List<string> BoosterIds
+  public List<BoosterId> BoosterIds
   {
     get
     {
@@ -138,12 +138,12 @@ public class CardInfo : TBase
         case 5:
           if (field.Type == TType.List) {
             {
-              BoosterIds = new List<string>();
+              BoosterIds = new List<BoosterId>();
               TList _list1 = iprot.ReadListBegin();
               for( int _i2 = 0; _i2 < _list1.Count; ++_i2)
               {
-                string _elem3 = null;
-                _elem3 = iprot.ReadString();
+                BoosterId _elem3 = new BoosterId();
+                _elem3.Read(iprot);
                 BoosterIds.Add(_elem3);
               }
               iprot.ReadListEnd();
@@ -203,10 +203,10 @@ public class CardInfo : TBase
       field.ID = 5;
       oprot.WriteFieldBegin(field);
       {
-        oprot.WriteListBegin(new TList(TType.String, BoosterIds.Count));
-        foreach (string _iter4 in BoosterIds)
+        oprot.WriteListBegin(new TList(TType.Struct, BoosterIds.Count));
+        foreach (BoosterId _iter4 in BoosterIds)
         {
-          oprot.WriteString(_iter4);
+          _iter4.Write(oprot);
         }
         oprot.WriteListEnd();
       }
@@ -260,7 +260,7 @@ public class CardInfo : TBase
     target.StaticId = source.StaticId;
     target.Quantity = source.Quantity;
     target.Xp = source.Xp;
-    target.BoosterIds = source.BoosterIds == null ? null : new List<string>(source.BoosterIds);
+    target.BoosterIds = source.BoosterIds == null ? null : new List<BoosterId>(source.BoosterIds);
     return target;
   }
 }

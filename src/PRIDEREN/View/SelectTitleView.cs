@@ -213,7 +213,7 @@ namespace PRIDEREN.View
                 // GetNewPreviousItemState receives a title to compare against.
                 if (pCustomData.Title == null)
                 {
-                    CustomizationItem pDefaultTitleCutomizationItem = PlayerProfileController.GetCustomizationItem(null, GameUtility.GetConfigurationValueString("player_profile_customization_default_title_id"));
+                    ProfileCustomizationItemData pDefaultTitleCutomizationItem = PlayerProfileController.GetCustomizationItem(null, GameUtility.GetConfigurationValueString("player_profile_customization_default_title_id"));
                     pCustomData.Title = pDefaultTitleCutomizationItem.Id;                    
                 }                                                      
                 sNewTitle = GameUtility.GetNewPreviousItemState(m_pSelectedTitleView.CustomizationItem, pCustomData.PreviousTitle, pCustomData.Title, sNewTitle);

@@ -23,7 +23,12 @@ namespace PRIDEREN.View
 		private void Awake()
 		{
 			_confirmButton.onClick.AddListener(() => _eventDispatcher.TriggerEvent(ShowcasePopupEvents.Confirm));
-			_closeButton.onClick.AddListener(() => _eventDispatcher.TriggerEvent(ShowcasePopupEvents.Close));
+			_closeButton.onClick.AddListener(ClosePopup);
+		}
+
+		public void ClosePopup()
+		{
+			_eventDispatcher.TriggerEvent(ShowcasePopupEvents.Close);
 		}
 
 		public void SetProduct(Product product)
