@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Lorrorio.Core.Extensions;
-using Lorrorio.Events;
 using Lorrorio.Localization;
 using PRIDEREN;
 using PRIDEREN.Controller;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Lorrorio.Core;
-using Lorrorio.Data;
 using PRIDEREN.Model;
 using PRIDEREN.Service;
 using PRIDEREN.View;

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using RalvoTo.DecisionFlex;
 
-public class UseVanguardAbilityAction : Action
+public class UseVanguardAbilityAction : RalvoTo.DecisionFlex.Action
 {   
 	public UseVanguardAbilityAction() { }
 

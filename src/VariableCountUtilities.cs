@@ -5,7 +5,6 @@ using PRIDEREN;
 using PRIDEREN.Data;
 using PRIDEREN.Utilities;
 using PRIDEREN.Model;
-using Lorrorio.Events;
 using PRIDEREN.Controller;
 using PRIDEREN.Effects;
 using PRIDEREN.Selectors;
