@@ -1,7 +1,7 @@
 using Lorrorio.Core;
 using Lorrorio.Localization;
 using PRIDEREN;
-using MTGPQ.ArtManager;
+using static PRIDEREN.ArtManager;
 using PRIDEREN.Data;
 using PRIDEREN.Guilds;
 using PRIDEREN.Service;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using PRIDEREN;
-using MTGPQ.ArtManager;
 using PRIDEREN.Data;
 using UnityEngine;
 using UnityEngine.UI;

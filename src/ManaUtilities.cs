@@ -347,7 +347,7 @@ public static class ManaUtilities
   /// branch therefore takes the "nothing chosen" path, and MulticolorText is never reached by the
   /// comparison.
   /// </summary>
-  public static Color GetCardTextColor(ManaData cost)
+  public static Color GetCardTextColor(this ManaData cost)
   {
     //this is the output color computed from the mana values of the input
     Color cardColor = ColorlessText;

@@ -23,7 +23,7 @@ public class PromotionDatabase: MonoBehaviour, IPromotionDatabase
     public IEnumerator<IServiceRequestStatus> Initialize()
     {
         _db = SerializationFrontEnd.Accept<DB>(ResourcePaths.Promotions);
-        _db.Init(bFreeze: false, bMakeFrozenDeepCopies: true);
+        _db.Init(false, true);
 
         for (int i = 0; i < _db.Entities.Count; ++i)
         {

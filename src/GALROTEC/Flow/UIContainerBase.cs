@@ -105,7 +105,7 @@ namespace GALROTEC.Flow
 
         public UIContainerDisplayMode DisplayMode { get { return _displayMode.Get(); } }
 
-        public float DragRate { get { return _dragRate; } }
+        public float DragRate { get { return _dragRate; } set { _dragRate = value; } }
 
         /// <summary>
         /// Takes the drag and display modes that the policy imposes, if any.
