@@ -6,6 +6,7 @@ using PRIDEREN.Controller;
 using PRIDEREN.Effects;
 using PRIDEREN.Data;
 using PRIDEREN.Service;
+using Solmevio.Utils.Extensions;
 
 namespace PRIDEREN.Model
 {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using Solmevio.Utils.UnityPrefs;
 using Lorrorio.Localization;
 using PRIDEREN.Data;
 using PRIDEREN.Events;
