@@ -15,7 +15,7 @@ public class ArtUtilities {
 	public static IEnumerator<TaskEnumeratorStatus<Texture2D>> DoLoadFromTempOrDownload(string url)
 	{
 		TaskEnumeratorStatus<Texture2D> status = TaskEnumeratorStatus<Texture2D>.Active;
-		string hash = SecurityUtility.Md5Digest(url);
+		string hash = Lorrorio.Backend.Cryptography.MD5(url);
 		
 		string tmpPath = Path.Combine(Application.temporaryCachePath, hash);
 

@@ -119,7 +119,7 @@ public class MoveWithRandomBezierCurve : MonoBehaviour
 
         Debug.DrawLine(positions[1], positions[2], Color.blue, 5.0f);
 
-        List<Vector3> points = new List<Vector3>(Lorrorio.Core.Interpolate.NewBezier(Lorrorio.Core.Interpolate.Ease(Lorrorio.Core.Interpolate.EaseType.Linear), positions, _slices));
+        List<Vector3> points = new List<Vector3>(Lorrorio.Interpolate.NewBezier(Lorrorio.Interpolate.Ease(Lorrorio.Interpolate.EaseType.Linear), positions, _slices));
 
         float length = 0;
 

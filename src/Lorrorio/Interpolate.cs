@@ -432,5 +432,23 @@ namespace Lorrorio
 		}
 
 		#endregion
+
+		/// <summary>
+		/// The Bezier curve of the control points, as slices + 1 points from the first control
+		/// point to the last, the curve's parameter eased by ease.
+		/// </summary>
+		public static System.Collections.Generic.IEnumerable<Vector3> NewBezier(Interpolate.Function ease, Vector3[] points, int slices)
+		{
+			Vector3[] work = new Vector3[points.Length];
+			for (int i = 0; i <= slices; i++)
+			{
+				float t = ease((float)i / slices);
+				System.Array.Copy(points, work, points.Length);
+				for (int n = points.Length - 1; n > 0; n--)
+					for (int k = 0; k < n; k++)
+						work[k] = Vector3.Lerp(work[k], work[k + 1], t);
+				yield return work[0];
+			}
+		}
 	}
 }

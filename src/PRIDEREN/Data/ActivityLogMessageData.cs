@@ -26,7 +26,7 @@ public class ActivityLogMessageData : TBase, IComponent, ICloneable
   private CallToActionData _callToAction2;
   private bool _claimed;
   private bool _expirationCountdown;
-  private long _expirationDate;
+  private string _expirationDate;
   private string _giftId;
   private string _productId;
   private ReferralType _referralType;
@@ -228,7 +228,7 @@ public class ActivityLogMessageData : TBase, IComponent, ICloneable
     }
   }
 
-  public long ExpirationDate
+  public string ExpirationDate
   {
     get
     {
@@ -486,8 +486,8 @@ public class ActivityLogMessageData : TBase, IComponent, ICloneable
           }
           break;
         case 16:
-          if (field.Type == TType.I64) {
-            ExpirationDate = iprot.ReadI64();
+          if (field.Type == TType.String) {
+            ExpirationDate = iprot.ReadString();
           } else { 
             TProtocolUtil.Skip(iprot, field.Type);
           }
@@ -681,12 +681,12 @@ public class ActivityLogMessageData : TBase, IComponent, ICloneable
       oprot.WriteBool(ExpirationCountdown);
       oprot.WriteFieldEnd();
     }
-    if (__isset.expirationDate || forceIsSet) {
+    if (ExpirationDate != null && __isset.expirationDate || forceIsSet) {
       field.Name = "expirationDate";
-      field.Type = TType.I64;
+      field.Type = TType.String;
       field.ID = 16;
       oprot.WriteFieldBegin(field);
-      oprot.WriteI64(ExpirationDate);
+      oprot.WriteString(ExpirationDate);
       oprot.WriteFieldEnd();
     }
     if (GiftId != null && __isset.giftId || forceIsSet) {
