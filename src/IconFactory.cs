@@ -807,6 +807,17 @@ public class IconFactory : MonoBehaviour
         return icon;
     }
 
+    /// <summary>
+    /// The reward's icon as its texture and the sprite's rect within it (null and an empty rect
+    /// where GetRewardIcon has none).
+    /// </summary>
+    public Texture2D GetRawRewardIcon(RewardType rewardType, out Rect spriteRect)
+    {
+        Sprite icon = GetRewardIcon(rewardType);
+        spriteRect = icon != null ? icon.rect : new Rect();
+        return icon != null ? icon.texture : null;
+    }
+
     public Sprite GetDisplayStandardIcon { get { return _displayStandardIcon; } }
     public Sprite GetDisplayListIcon { get { return _displayListIcon; } }
 
