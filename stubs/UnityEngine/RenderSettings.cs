@@ -1,8 +1,8 @@
-// Stand-in for Unity's UnityEngine.RenderSettings (not the engine): the scene's render settings, holding the skybox material.
+// Stand-in for Unity's UnityEngine.RenderSettings (not the engine): the scene's render settings; nothing is drawn headless.
 namespace UnityEngine
 {
-    public sealed class RenderSettings : Object
+    public static class RenderSettings
     {
-        public static Material skybox { get; set; } = new Material((Material)null);
+        public static Material skybox { get; set; } = new Material(null);
     }
 }

@@ -826,7 +826,7 @@ public class ActivityLogMessageData : TBase, IComponent, ICloneable
       __sb.Append("ExpirationCountdown: ");
       __sb.Append(ExpirationCountdown);
     }
-    if (__isset.expirationDate) {
+    if (ExpirationDate != null && __isset.expirationDate) {
       if(!__first) { __sb.Append(", "); }
       __first = false;
       __sb.Append("ExpirationDate: ");
