@@ -570,11 +570,11 @@ public class VariableCountUtilities
                         countSelectionRequest.Status = SelectionStatus.Success;
                         break;
                     case VariableCountTargetType.Each:
-                        countSelectionRequest = selector.SelectEach(variableCountData.FilterData, controller, null, card, false, true);
+                        countSelectionRequest = selector.SelectEach(variableCountData.FilterData, controller, null, card, false, true, null, null, null);
                         countSelectionRequest.Status = SelectionStatus.Success;
                         break;
                     case VariableCountTargetType.Other:
-                        countSelectionRequest = selector.SelectEach(variableCountData.FilterData, controller, null, card, true, true);
+                        countSelectionRequest = selector.SelectEach(variableCountData.FilterData, controller, null, card, true, true, null, null, null);
                         countSelectionRequest.Status = SelectionStatus.Success;
                         break;
                     case VariableCountTargetType.FirstCount:
