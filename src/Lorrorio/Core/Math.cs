@@ -2,19 +2,16 @@ using UnityEngine;
 
 namespace Lorrorio.Core
 {
-	/// <summary>
-	/// Geometry helpers.
-	/// </summary>
-	public static class Math
-	{
-		/// <summary>
-		/// Where the ray meets the plane that faces along normal and lies distance ahead of the ray's
-		/// origin (measured against the normal).
-		/// </summary>
-		public static Vector3 PointOnPlane(Ray ray, float distance, Vector3 normal)
-		{
-			float along = Vector3.Dot(ray.direction, -normal);
-			return ray.origin + ray.direction * (distance / along);
-		}
-	}
+    public static class Math
+    {
+        /// <summary>
+        /// Where the ray meets the plane of that normal lying at that distance from the origin
+        /// (the points p with dot(normal, p) + distance = 0).
+        /// </summary>
+        public static Vector3 PointOnPlane(Ray ray, float distance, Vector3 normal)
+        {
+            float enter = -(Vector3.Dot(normal, ray.origin) + distance) / Vector3.Dot(normal, ray.direction);
+            return ray.origin + ray.direction * enter;
+        }
+    }
 }
