@@ -24,6 +24,7 @@ namespace GameServer
 		public string DataVersion;
 		public int OverrideDataVersion;
 		public Newtonsoft.Json.Linq.JObject KillSwitch;
+		public Newtonsoft.Json.Linq.JObject Configuration;
 		public Newtonsoft.Json.Linq.JObject Overrides;
 		public StartData Start;
 		public List<CardEntry> Cards;

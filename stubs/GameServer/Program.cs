@@ -104,6 +104,11 @@ namespace GameServer
 					answer = System.Text.Encoding.UTF8.GetBytes(routes.KillSwitch);
 					response.ContentType = "application/json";
 				}
+				else if (call.Method == "GET" && call.Route.StartsWith("configuration/", StringComparison.Ordinal) && call.Route.EndsWith("/ExtractedBuildInfo.json", StringComparison.Ordinal))
+				{
+					answer = System.Text.Encoding.UTF8.GetBytes(routes.Configuration);
+					response.ContentType = "application/json";
+				}
 				else
 				{
 					TBase result = routes.Handle(call);

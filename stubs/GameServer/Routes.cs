@@ -27,6 +27,14 @@ namespace GameServer
 		/// <summary>
 		/// The kill switch document, served as the JSON the client reads.
 		/// </summary>
+		/// <summary>
+		/// The build settings this server overrides (the configuration file BuildInfo downloads).
+		/// </summary>
+		public string Configuration
+		{
+			get { return _world.Data.Configuration.ToString(Newtonsoft.Json.Formatting.None); }
+		}
+
 		public string KillSwitch
 		{
 			get { return _world.Data.KillSwitch.ToString(Newtonsoft.Json.Formatting.None); }

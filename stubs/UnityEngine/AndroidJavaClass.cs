@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.AndroidJavaClass (not the engine): no Java VM off Android, so creating one fails.
+// Stand-in for Unity's UnityEngine.AndroidJavaClass (not the engine): a Java class of the device, which is not rebuilt (see AndroidJavaObject).
 namespace UnityEngine
 {
     public class AndroidJavaClass : AndroidJavaObject

@@ -1,11 +1,11 @@
-// Stand-in for Unity's UnityEngine.AndroidJavaObject (not the engine): there is no Java VM off Android, so, as in Unity's desktop
-// player, creating one fails.
+// Stand-in for Unity's UnityEngine.AndroidJavaObject (not the engine): the device's Java side is not rebuilt, so an object
+// stands for a Java object that takes every call and answers the default value.
 using System;
 namespace UnityEngine
 {
     public class AndroidJavaObject : IDisposable
     {
-        public AndroidJavaObject(string className, params object[] args) { throw new Exception("JNI: no Java VM in this player (class " + className + ")"); }
+        public AndroidJavaObject(string className, params object[] args) { }
         public void Call(string methodName, params object[] args) { }
         public T Call<T>(string methodName, params object[] args) { return default(T); }
         public void CallStatic(string methodName, params object[] args) { }
