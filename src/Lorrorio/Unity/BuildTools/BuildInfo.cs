@@ -740,9 +740,12 @@ namespace Lorrorio.Unity.BuildTools {
 			// cached file is removed so that a later failed download does not bring back an
 			// override the server has since dropped.
 			if(string.IsNullOrEmpty(jsonData)) {
-				// To avoid weird cache effects, delete cached data
+				// To avoid weird cache effects, delete cached data. A cache never written (its
+				// folder missing too) has nothing to delete.
 				try {
-					File.Delete(CachedPartialConfigurationFilePath);
+					if(File.Exists(CachedPartialConfigurationFilePath)) {
+						File.Delete(CachedPartialConfigurationFilePath);
+					}
 					return true;
 				} catch(Exception e) {
 					UnityEngine.Debug.Log("BuildInfoBase:RefreshConfiguration error deleting outdated cached configuration data.");
