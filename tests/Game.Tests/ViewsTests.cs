@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using System.Reflection;
+using PRIDEREN.Controller;
 using PRIDEREN.Events;
+using PRIDEREN.Model;
+using PRIDEREN.View;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -22,6 +25,24 @@ namespace Game.Tests
         static T Field<T>(object o, string name)
         {
             return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+        }
+
+        // A board as the encounter would deal it (Board.Create needs a running encounter): gem types in rows.
+        static Board MakeBoard(int width, int height)
+        {
+            GemType[] types = { GemType.Red, GemType.Blue, GemType.Green, GemType.White, GemType.Black };
+            var gems = new List<Gem>();
+            for (int i = 0; i < width * height; i++) gems.Add(new Gem { Type = types[(i + i / width) % types.Length] });
+            var board = new Board();
+            SetField(board, "_width", width);
+            SetField(board, "_height", height);
+            SetField(board, "_gems", gems);
+            return board;
+        }
+
+        static void SetField(object o, string name, object value)
+        {
+            o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, value);
         }
 
         static void Press(Button button)
@@ -54,6 +75,48 @@ namespace Game.Tests
             Press(play);
 
             Assert.Equal(new[] { MainMenuEvents.Store, MainMenuEvents.StartGame }, raised);
+        }
+
+        // The board view lays out one gem view a cell and shows each cell's gem; a swipe from a gem to its right
+        // asks the board's dispatcher for that swap, and the board controller answering it (as GameController does
+        // in a match) swaps the two gems on the board.
+        [Fact]
+        public void BoardViewShowsTheBoardsGemsAndASwipeReachesTheBoardController()
+        {
+            var boardSpec = new ObjectSpec("ViewsBoard", "BoardView", "BoardController");
+            var factory = new ObjectSpec("ViewsBoardFactory", "BoardViewFactory");
+            factory.Values["prefabGem"] = "ViewsGemPrefab";
+            factory.Values["prefabBoardSlot"] = "ViewsSlotPrefab";
+            GameObject go = LoadScene("views_board", boardSpec, factory,
+                new ObjectSpec("ViewsGemPrefab", "GemView"), new ObjectSpec("ViewsSlotPrefab", "BoardSlotView"));
+            var view = go.GetComponent<BoardView>();
+            var controller = go.GetComponent<BoardController>();
+            var dispatcher = new GlobalEventDispatcher();
+            controller.Board = MakeBoard(7, 7);
+            controller.BoardView = view;
+            controller.BoardEventDispatcher = dispatcher;
+            controller.Animated = false;
+            view.BoardEventDispatcher = dispatcher;
+            Board board = controller.Board;
+
+            view.SetWidth(board.Width);
+            view.SetHeight(board.Height);
+            controller.UpdateView(true);
+            EngineLoop.RunFrame();
+            for (int y = 0; y < board.Height; y++)
+                for (int x = 0; x < board.Width; x++)
+                    Assert.Equal(board.Gems[y * board.Width + x].Type, view.GemViews[x, y].Type);
+
+            dispatcher.OnSwapGems.AddListener((a, b, ai) => controller.StartCoroutine(controller.DoSwapGems(a, b)));
+            GemType first = board.Gems[0].Type, second = board.Gems[1].Type;
+            GemView gem = view.GemViews[0, 0];
+            Input.SetMouseButton(0, true);
+            gem.OnPointerExit(new PointerEventData(null) { pointerPress = gem.gameObject, pressPosition = new Vector2(100, 100), position = new Vector2(140, 100) });
+            Input.SetMouseButton(0, false);
+            EngineLoop.RunFrame();
+
+            Assert.Equal(second, board.Gems[0].Type);
+            Assert.Equal(first, board.Gems[1].Type);
         }
     }
 }
