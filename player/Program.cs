@@ -111,7 +111,7 @@ namespace Player
                 catch (TargetInvocationException) { state = null; }
                 string last;
                 s_States.TryGetValue(host, out last);
-                if (state != null && state != last) Console.WriteLine("[state] " + state);
+                if (!string.IsNullOrEmpty(state) && state != last) Console.WriteLine("[state] " + state);
                 s_States[host] = state;
             }
         }
