@@ -5,7 +5,7 @@ public class DeckBuildingStateParameters
 {
 	/// When true, the deck screen opens from the top of the stack without the planeswalker tab.
 	public bool HidePlaneswalkerTab;
-	/// Set when the screen is opened to show the decks (a deck reward's way there).
+	/// When true, the deck screen opens on its decks (a deck slot's link to deck building sets it).
 	public bool OpenAtDecks;
 	/// When true, the deck list leaves out decks whose segment requirement is unmet.
 	public bool ValidateSegments;

@@ -808,8 +808,7 @@ public class IconFactory : MonoBehaviour
     }
 
     /// <summary>
-    /// The reward's icon as its texture and the sprite's rect within it (null and an empty rect
-    /// where GetRewardIcon has none).
+    /// The reward's icon as its texture and the icon's area in it; no icon gives no texture.
     /// </summary>
     public Texture2D GetRawRewardIcon(RewardType rewardType, out Rect spriteRect)
     {
