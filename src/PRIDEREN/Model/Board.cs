@@ -147,12 +147,10 @@ namespace PRIDEREN.Model
 				for (int x = 0; x < Width; x++) {
 					if (Gems[y * Width + x] == null) {
 						int sourceY = y;
-						// This stops at row 0 without checking it. If row 0 is also empty, a null
-						// is "moved", and a Move from (x,0) is still recorded.
 						while (sourceY > 0 && Gems[sourceY * Width + x] == null) {
 							sourceY--;
 						}
-						if (sourceY >= 0) {
+						if (Gems[sourceY * Width + x] != null) {
 							Gems[y * Width + x] = Gems[sourceY * Width + x];
 							Gems[sourceY * Width + x] = null;
 							Point source = new Point(x, sourceY);
