@@ -1,3 +1,4 @@
+// Part of the game server's stand-in (stubs/GameServer), not the real server: see Program.cs.
 using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;
