@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Reflection;
 using PRIDEREN.Controller;
+using PRIDEREN.Data;
 using PRIDEREN.Events;
 using PRIDEREN.Model;
 using PRIDEREN.View;
@@ -117,6 +118,34 @@ namespace Game.Tests
 
             Assert.Equal(second, board.Gems[0].Type);
             Assert.Equal(first, board.Gems[1].Type);
+        }
+
+        // A card tile fills its name from the card's title, its cost from the mana it costs and, for a creature, its
+        // power and toughness from its stats.
+        [Fact]
+        public void CardViewShowsTheCardsNameCostAndPowerFromItsCardData()
+        {
+            GameObject go = LoadScene("views_card", new ObjectSpec("ViewsCardTile", "UGUICardDataHook"), new ObjectSpec("ViewsIcons", "IconFactory"));
+            var hook = go.GetComponent<UGUICardDataHook>();
+            var entity = new Entity(System.Guid.NewGuid());
+            var card = entity.AddComponent<CardData>();
+            card.Title = "Grizzly Bears";
+            card.Types = new List<CardType> { CardType.Creature };
+            var mana = entity.AddComponent<ManaData>();
+            mana.Green = 2;
+            mana.Colorless = 1;
+            var stats = entity.AddComponent<StatsData>();
+            stats.Power = 2;
+            stats.Toughness = 3;
+
+            hook.HookData(entity);
+
+            string name = Field<Text>(hook, "_cardName").text;
+            Assert.False(string.IsNullOrEmpty(name));
+            Assert.Equal(DescriptionGenerator.GetTitleLocalized(card), name);
+            Assert.Equal("3", Field<Text>(hook, "_manaCost").text);
+            Assert.Equal("2", Field<Text>(hook, "_power").text);
+            Assert.Equal("3", Field<Text>(hook, "_toughness").text);
         }
     }
 }
