@@ -147,5 +147,42 @@ namespace Game.Tests
             Assert.Equal("2", Field<Text>(hook, "_power").text);
             Assert.Equal("3", Field<Text>(hook, "_toughness").text);
         }
+
+        // A planeswalker's deck list shows one tile a card of the deck, in the deck's order, and its empty-deck note
+        // only when the deck has no card.
+        [Fact]
+        public void DeckListViewListsADecksCardsAndNotesAnEmptyDeck()
+        {
+            var deckView = new ObjectSpec("ViewsDeckView", "UGUIPlaneswalkerDeckView");
+            deckView.Values["_selectionList"] = "ViewsDeckList";
+            var list = new ObjectSpec("ViewsDeckList", "UISelectionList");
+            list.Values["_itemPrefab"] = "ViewsDeckItem";
+            deckView.Children.Add(list);
+            GameObject go = LoadScene("views_decklist", deckView, new ObjectSpec("ViewsDeckItem", "UISelectionListItem"));
+            var view = go.GetComponent<UGUIPlaneswalkerDeckView>();
+            var selection = GameObject.Find("ViewsDeckList").GetComponent<Lorrorio.UI.UISelectionList>();
+            var cards = new List<CollectionCard>();
+            for (int i = 0; i < 3; i++)
+            {
+                var entity = new Entity(System.Guid.NewGuid());
+                entity.AddComponent<CardData>().Title = "Card " + i;
+                cards.Add(new CollectionCard(entity, new CardInfo()));
+            }
+            Text empty = Field<Text>(view, "_deckEmpty");
+
+            view.Show(cards);
+            for (int f = 0; f < 10; f++) EngineLoop.RunFrame();
+
+            List<Lorrorio.UI.UISelectionListItem> items = selection.GetItems();
+            Assert.Equal(cards.Count, items.Count);
+            for (int i = 0; i < cards.Count; i++) Assert.Same(cards[i], items[i].data);
+            Assert.False(empty.gameObject.activeSelf);
+
+            view.Show(new List<CollectionCard>());
+            for (int f = 0; f < 10; f++) EngineLoop.RunFrame();
+
+            Assert.Empty(selection.GetItems());
+            Assert.True(empty.gameObject.activeSelf);
+        }
     }
 }
