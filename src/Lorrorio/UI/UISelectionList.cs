@@ -87,9 +87,18 @@ namespace Lorrorio.UI
             }
         }
 
+        /// <summary>
+        /// Hides the items shown now; the next Replace shows its own.
+        /// </summary>
         public void Hide()
         {
-            gameObject.SetActive(false);
+            foreach (var item in _items)
+            {
+                if (item != null)
+                {
+                    item.gameObject.SetActive(false);
+                }
+            }
         }
 
         private void Select(UISelectionListItem item)
