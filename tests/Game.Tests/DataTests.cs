@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using PRIDEREN.Data;
 using PRIDEREN.Service;
+using Lorrorio.Unity.Serialization;
+using Thrift.Protocol;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -60,6 +63,43 @@ namespace Game.Tests
             var botBack = new BotParameterData().FromByteArray(bot.ToByteArray());
             Assert.Equal("pw_chandra", botBack.AvailablePlaneswalker[0].StaticId);
             Assert.Equal(2, botBack.BotToPLayerLevelDifference);
+        }
+
+        // The static data blob, written with the generated classes in the binary protocol, is loaded
+        // by the remote database (its own LoadMethod: deserialize, StaticDB Init, sort by tag and
+        // component) and answered through the locator by id; a missing id answers nothing. The
+        // stand-in's asset bundles hold no TextAsset, so the load is entered below the bundle read.
+        [Fact]
+        public void RemoteDatabaseAnswersCardPlaneswalkerAndEncounterFromTheBlob()
+        {
+            var db = new DB { Entities = new List<Entity>(), Components = new Components() };
+            db.Components.CardDataTable = new List<CardData> { new CardData { Id = "rdb-card-data", Title = "Shock" } };
+            db.Components.PlaneswalkerDataTable = new List<PlaneswalkerData> { new PlaneswalkerData { Id = "rdb-pw-data", Playable = true } };
+            db.Components.EncounterDataTable = new List<EncounterData> { new EncounterData { Id = "rdb-enc-data", Name = "First", Level = 3 } };
+            db.Entities.Add(new Entity { Id = "rdb-card", Tags = new List<string> { "card" }, Components = new List<string> { "rdb-card-data" } });
+            db.Entities.Add(new Entity { Id = "rdb-pw", Tags = new List<string>(), Components = new List<string> { "rdb-pw-data" } });
+            db.Entities.Add(new Entity { Id = "rdb-enc", Tags = new List<string>(), Components = new List<string> { "rdb-enc-data" } });
+            byte[] bytes = ThriftHelper.Serialize<TBinaryProtocol>(db);
+
+            var go = new GameObject("StaticData");
+            var remote = go.AddComponent<RemoteDatabase>();
+            var locator = go.AddComponent<StaticDatabaseLocator>();
+            var dbsField = typeof(RemoteDatabase).GetField("_dbs", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            object[] args = { bytes, dbsField.GetValue(remote), null, null };
+            typeof(RemoteDatabase).GetMethod("LoadMethod", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, args);
+            typeof(RemoteDatabase).GetField("_db", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(remote, args[2]);
+            Assert.True((bool?)args[3]);
+
+            Assert.Equal("Shock", locator.Get<ICardDatabase>().GetCard("rdb-card").GetComponent<CardData>().Title);
+            Assert.Null(locator.Get<ICardDatabase>().GetCard("rdb-missing"));
+            var planeswalkers = locator.Get<IPlaneswalkerDatabase>();
+            Assert.Equal("rdb-pw-data", planeswalkers.GetPlaneswalker("rdb-pw").GetComponent<PlaneswalkerData>().Id);
+            Assert.Equal(new[] { "rdb-pw" }, System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(planeswalkers.GetPlayablePlaneswalkers(), e => e.Id)));
+            Assert.Null(planeswalkers.GetPlaneswalker("rdb-missing"));
+            var encounters = locator.Get<IEncounterDatabase>().GetEncounters(new List<string> { "rdb-enc", "rdb-missing", "rdb-card" });
+            Assert.Single(encounters);
+            Assert.Equal(3, encounters[0].Level);
+            Assert.Equal("First", encounters[0].Name);
         }
     }
 }
