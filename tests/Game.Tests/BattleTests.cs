@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using PRIDEREN.Data;
 using PRIDEREN.LoopPrevention;
+using PRIDEREN.Model;
 using PRIDEREN.Service;
 using UnityEngine;
 using Xunit;
@@ -55,6 +56,68 @@ namespace Game.Tests
             system.AddExtraSwaps(1);
             // 2 s at 1/30 s a frame: 60 frames (one more where the float sum falls just short).
             Assert.InRange(FramesUntilOver(system), 60, 61);
+        }
+            // Board.Create as the match deals it, for an encounter without special rules; then the gems are laid as
+        // (x + 3y) % 5 of five colours (no run anywhere), and the bottom row as Red Red Blue Red Black Red Green.
+        static Board CreateBoard()
+        {
+            var encounter = (Encounter)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(Encounter));
+            typeof(Encounter).GetField("_specialRules", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .SetValue(encounter, new List<EncounterSpecialRule>());
+            ApplicationContextProxy.Encounter = encounter;
+            Board board = Board.Create();
+            ApplicationContextProxy.Encounter = null;
+            GemType[] types = { GemType.White, GemType.Blue, GemType.Black, GemType.Red, GemType.Green };
+            int[] bottom = { 3, 3, 1, 3, 2, 3, 4 };
+            for (int y = 0; y < board.Height; y++)
+                for (int x = 0; x < board.Width; x++)
+                    board.GetGem(x, y).Type = types[y == board.Height - 1 ? bottom[x] : (x + 3 * y) % 5];
+            return board;
+        }
+
+        // The match phase on the board (GameController.DoMatchPhase via BoardController): swapping (2,6) with (3,6)
+        // makes Red Red Red in the bottom row; those three are destroyed, their columns fall one row and three new
+        // gems come in at the top, and the board is full again.
+        [Fact]
+        public void GemSwapMatchingThreeDestroysCollapsesAndRefills()
+        {
+            Board board = CreateBoard();
+            Assert.False(board.HasMatches());
+            Gem above = board.GetGem(1, 5);
+            board.SwapGems(new GemSwap(new Point(2, 6), new Point(3, 6)));
+            MatchResult result = board.ProcessMatches(null);
+            Assert.Single(result.Matches);
+            Assert.Equal(GemType.Red, result.Matches[0].Type);
+            Assert.Equal(3, result.Matches[0].Gems.Count);
+            Assert.All(result.Matches[0].Gems, p => Assert.True(p.Y == 6 && p.X <= 2));
+            Assert.Null(board.GetGem(1, 6));
+            Assert.Equal(GemType.Blue, board.GetGem(3, 6).Type);
+
+            CollapseResult collapse = board.Collapse();
+            Assert.Equal(18, collapse.Moves.Count);
+            Assert.Same(above, board.GetGem(1, 6));
+            RandomEngine.Seed(1);
+            RefillResult refill = board.Refill(false);
+            Assert.Equal(3, refill.Spawns.Count);
+            Assert.All(refill.Spawns, m => Assert.True(m.To.Y == 0 && m.To.X <= 2));
+            Assert.True(board.Gems.TrueForAll(g => g != null && g.Type != GemType.None));
+        }
+
+        // A swap that makes no match is refused: it is not among the board's legal swaps, processing it destroys
+        // nothing, and the match phase swaps it back, leaving the board as it was.
+        [Fact]
+        public void GemSwapWithoutMatchIsRefused()
+        {
+            Board board = CreateBoard();
+            var swap = new GemSwap(new Point(4, 6), new Point(5, 6));
+            List<GemSwapOutcome> legal = board.GetGemSwapOutcomes();
+            Assert.Contains(legal, o => o.GemSwap.A.Equals(new Point(2, 6)) && o.GemSwap.B.Equals(new Point(3, 6)));
+            Assert.DoesNotContain(legal, o => o.GemSwap.A.Equals(swap.A) && o.GemSwap.B.Equals(swap.B));
+            var before = new List<Gem>(board.Gems);
+            board.SwapGems(swap);
+            Assert.Empty(board.ProcessMatches(null).Matches);
+            board.SwapGems(swap);
+            Assert.Equal(before, board.Gems);
         }
     }
 }
