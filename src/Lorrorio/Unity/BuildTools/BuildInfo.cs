@@ -740,12 +740,9 @@ namespace Lorrorio.Unity.BuildTools {
 			// cached file is removed so that a later failed download does not bring back an
 			// override the server has since dropped.
 			if(string.IsNullOrEmpty(jsonData)) {
-				// To avoid weird cache effects, delete cached data. A cache never written (its
-				// folder missing too) has nothing to delete.
+				// To avoid weird cache effects, delete cached data
 				try {
-					if(File.Exists(CachedPartialConfigurationFilePath)) {
-						File.Delete(CachedPartialConfigurationFilePath);
-					}
+					File.Delete(CachedPartialConfigurationFilePath);
 					return true;
 				} catch(Exception e) {
 					UnityEngine.Debug.Log("BuildInfoBase:RefreshConfiguration error deleting outdated cached configuration data.");
