@@ -148,7 +148,7 @@ namespace Game.Tests
             Assert.Equal("3", Field<Text>(hook, "_toughness").text);
         }
 
-        // A planeswalker's deck list shows one tile a card of the deck, in the deck's order, and its empty-deck note
+        // A planeswalker's deck list shows one visible tile a card of the deck, in the deck's order, and its empty-deck note
         // only when the deck has no card.
         [Fact]
         public void DeckListViewListsADecksCardsAndNotesAnEmptyDeck()
@@ -175,7 +175,11 @@ namespace Game.Tests
 
             List<Lorrorio.UI.UISelectionListItem> items = selection.GetItems();
             Assert.Equal(cards.Count, items.Count);
-            for (int i = 0; i < cards.Count; i++) Assert.Same(cards[i], items[i].data);
+            for (int i = 0; i < cards.Count; i++)
+            {
+                Assert.Same(cards[i], items[i].data);
+                Assert.True(items[i].gameObject.activeInHierarchy);
+            }
             Assert.False(empty.gameObject.activeSelf);
 
             view.Show(new List<CollectionCard>());
@@ -183,6 +187,29 @@ namespace Game.Tests
 
             Assert.Empty(selection.GetItems());
             Assert.True(empty.gameObject.activeSelf);
+        }
+
+        // A card view handed a card with no art, after it asked for another card's art, shows the placeholder art of
+        // the application context (and not what it showed before); the art request for no art leaves it there.
+        [Fact]
+        public void ACardWithNoArtGetsThePlaceholder()
+        {
+            ContentTable.Prefabs["ViewsContext"] = new ObjectSpec("ViewsContext", "ApplicationContext", "PlaceholderArtProvider");
+            var context = Resources.Load<ApplicationContext>("ViewsContext");
+            var placeholder = new Texture2D(2, 2);
+            SetField(context.GetComponent<PlaceholderArtProvider>(), "_placeholderCardArt", placeholder);
+            typeof(ApplicationContextProxy).GetProperty("ApplicationContext").SetValue(null, context);
+            var view = LoadScene("views_art", new ObjectSpec("ViewsArtCard", "UGUICardView")).GetComponent<UGUICardView>();
+            var shown = new Texture2D(2, 2);
+            view.ImageBackground.texture = shown;
+            var art = new CardArtData { ArtId = "views_art_a" };
+
+            view.SetBackground(art, SeriesType.Origins);
+            Assert.Same(shown, view.ImageBackground.texture);
+            view.SetBackground(new CardArtData(), SeriesType.Origins);
+
+            typeof(ApplicationContextProxy).GetProperty("ApplicationContext").SetValue(null, null);
+            Assert.Same(placeholder, view.ImageBackground.texture);
         }
     }
 }
