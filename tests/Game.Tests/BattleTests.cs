@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using PRIDEREN;
+using PRIDEREN.Controller;
 using PRIDEREN.Data;
+using PRIDEREN.Mission;
 using PRIDEREN.LoopPrevention;
 using PRIDEREN.Model;
 using PRIDEREN.Service;
@@ -118,6 +121,70 @@ namespace Game.Tests
             Assert.Empty(board.ProcessMatches(null).Matches);
             board.SwapGems(swap);
             Assert.Equal(before, board.Gems);
+        }
+
+        // A match player whose planeswalker has max hp 20 and has taken 15 damage. Player.Init and the Planeswalker
+        // constructors need the whole ApplicationContext (encounter, profile, static databases), so the planeswalker's
+        // state and the player's planeswalker are set by reflection.
+        static PlayerController CreatePlayer(GameObject go)
+        {
+            const System.Reflection.BindingFlags field = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            var planeswalker = (Planeswalker)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(Planeswalker));
+            typeof(Planeswalker).GetField("_maxHp", field).SetValue(planeswalker, 20);
+            typeof(Planeswalker).GetField("_info", field).SetValue(planeswalker, new PlaneswalkerInfo { DamageTaken = 15 });
+            Player player = go.AddComponent<Player>();
+            typeof(Player).GetField("_planeswalker", field).SetValue(player, planeswalker);
+            PlayerController controller = go.AddComponent<PlayerController>();
+            controller.Player = player;
+            return controller;
+        }
+
+        // A mission objective counts an event to completion: Player.GainLife logs the gain in the CombatLog, and the
+        // MissionRunner, asked as GameController.UpdateMissions asks it after a turn, resolves XGainLifeSingleTurn by
+        // its MissionResolver attribute and keeps the best single turn: 3 is short of 5, 2 in a later turn does not add
+        // to it, 3 + 3 in one turn completes it.
+        [Fact]
+        public void MissionObjectiveCountsLifeGainedToCompletion()
+        {
+            CombatLog previous = CombatLog.Instance;
+            var go = new GameObject("battle-test-mission");
+            try
+            {
+                CombatLog log = CombatLog.Instance = go.AddComponent<CombatLog>();
+                PlayerController human = CreatePlayer(go), ai = CreatePlayer(go);
+                var encounter = (Encounter)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(Encounter));
+                var condition = new ObjectiveCondition { Id = "battle-test-gain", ObjectiveType = ObjectiveType.XGainLifeSingleTurn,
+                    Value = new ComparisonValue { ComparisonType = ComparisonType.GreaterEqual, Value = 5 } };
+                var runner = new MissionRunner();
+                Assert.True(runner.HasObjective(condition.ObjectiveType));
+                log.LogStartGame(human.Player, ai.Player);
+                GameStats stats = log.CurrentGameStatByPlayer[human.Player];
+                // A turn starts as GameController starts it: the log's next turn, then its Beginning phase.
+                Action<PlayerController> startTurn = p => { log.LogNextTurn(p.Player); log.LogStartPhase(Phase.Beginning); };
+                Func<int> endTurn = () => runner.GetProgress(stats, log.GetTurn(log.TurnsCount - 1), human, encounter, condition);
+
+                startTurn(human);
+                human.Player.GainLife(3);
+                Assert.Equal(3, endTurn());
+                Assert.False(runner.IsComplete(stats, human, encounter, condition));
+                startTurn(ai);
+                startTurn(human);
+                human.Player.GainLife(2);
+                Assert.Equal(3, endTurn());
+                Assert.False(runner.IsComplete(stats, human, encounter, condition));
+                startTurn(ai);
+                startTurn(human);
+                human.Player.GainLife(3);
+                human.Player.GainLife(3);
+                Assert.Equal(6, endTurn());
+                Assert.True(runner.IsComplete(stats, human, encounter, condition));
+                Assert.Equal(16, human.Player.Health);
+            }
+            finally
+            {
+                UnityEngine.Object.DestroyImmediate(go);
+                CombatLog.Instance = previous;
+            }
         }
     }
 }
