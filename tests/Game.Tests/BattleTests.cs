@@ -186,5 +186,48 @@ namespace Game.Tests
                 CombatLog.Instance = previous;
             }
         }
+
+        // A creature card as CardFactory makes it from its static entity: CardData of type Creature and its StatsData.
+        static Creature CreateCreature(int power, int toughness)
+        {
+            var entity = new Entity(Guid.NewGuid());
+            entity.AddComponent(new CardData { Id = "battle-test-card-" + power, Types = new List<CardType> { CardType.Creature } }, true);
+            entity.AddComponent(new StatsData { Id = "battle-test-stats-" + power, Power = power, Toughness = toughness }, true);
+            return CardFactory.CreateCard(entity).GetComponent<Creature>();
+        }
+
+        // A creature's attack lands its damage as BattlefieldController lands it: the battlefield's ProcessAttack gives
+        // an unblocked 5-power attacker's damage to the defending player, who takes its pooled instance's final amount,
+        // and their planeswalker's health (5 of 20) reaches zero; a blocker takes the whole attack instead.
+        [Fact]
+        public void CreatureAttackLandsItsDamage()
+        {
+            var go = new GameObject("battle-test-attack");
+            Creature attacker = CreateCreature(5, 5), blocker = CreateCreature(2, 2);
+            Battlefield battlefield = Battlefield.Create();
+            try
+            {
+                Player attacking = CreatePlayer(go).Player, defending = CreatePlayer(go).Player;
+                Assert.Equal(5, defending.Health);
+                AttackResult attack = battlefield.ProcessAttack(attacker, null, attacking, defending);
+                DamageResult hit = Assert.Single(attack.Damage);
+                Assert.Null(hit.TargetCreature);
+                DamageInstance damage = DamageInstance.CreateFromPool(hit.Damage);
+                defending.TakeDamage(damage.FinalAmount);
+                damage.Release();
+                Assert.Equal(0, defending.Health);
+
+                DamageResult blocked = Assert.Single(battlefield.ProcessAttack(attacker, blocker, attacking, defending).Damage);
+                Assert.Same(blocker, blocked.TargetCreature);
+                Assert.Equal(5, blocked.Damage);
+            }
+            finally
+            {
+                UnityEngine.Object.DestroyImmediate(go);
+                UnityEngine.Object.DestroyImmediate(attacker.gameObject);
+                UnityEngine.Object.DestroyImmediate(blocker.gameObject);
+                UnityEngine.Object.DestroyImmediate(battlefield.gameObject);
+            }
+        }
     }
 }
