@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using PRIDEREN.Data;
+using PRIDEREN.Events;
 using PRIDEREN.Service;
 using Lorrorio.Unity.Serialization;
 using Thrift.Protocol;
@@ -65,10 +66,25 @@ namespace Game.Tests
             Assert.Equal(2, botBack.BotToPLayerLevelDifference);
         }
 
+        // The stand-in's asset bundles hold no TextAsset, so the remote database's load is entered
+        // below the bundle read: its own LoadMethod on the blob written in the binary protocol.
+        static StaticDatabaseLocator Load(DB db)
+        {
+            byte[] bytes = ThriftHelper.Serialize<TBinaryProtocol>(db);
+            var go = new GameObject("StaticData");
+            var remote = go.AddComponent<RemoteDatabase>();
+            var locator = go.AddComponent<StaticDatabaseLocator>();
+            var dbsField = typeof(RemoteDatabase).GetField("_dbs", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            object[] args = { bytes, dbsField.GetValue(remote), null, null };
+            typeof(RemoteDatabase).GetMethod("LoadMethod", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, args);
+            typeof(RemoteDatabase).GetField("_db", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(remote, args[2]);
+            Assert.True((bool?)args[3]);
+            return locator;
+        }
+
         // The static data blob, written with the generated classes in the binary protocol, is loaded
         // by the remote database (its own LoadMethod: deserialize, StaticDB Init, sort by tag and
-        // component) and answered through the locator by id; a missing id answers nothing. The
-        // stand-in's asset bundles hold no TextAsset, so the load is entered below the bundle read.
+        // component) and answered through the locator by id; a missing id answers nothing.
         [Fact]
         public void RemoteDatabaseAnswersCardPlaneswalkerAndEncounterFromTheBlob()
         {
@@ -79,16 +95,7 @@ namespace Game.Tests
             db.Entities.Add(new Entity { Id = "rdb-card", Tags = new List<string> { "card" }, Components = new List<string> { "rdb-card-data" } });
             db.Entities.Add(new Entity { Id = "rdb-pw", Tags = new List<string>(), Components = new List<string> { "rdb-pw-data" } });
             db.Entities.Add(new Entity { Id = "rdb-enc", Tags = new List<string>(), Components = new List<string> { "rdb-enc-data" } });
-            byte[] bytes = ThriftHelper.Serialize<TBinaryProtocol>(db);
-
-            var go = new GameObject("StaticData");
-            var remote = go.AddComponent<RemoteDatabase>();
-            var locator = go.AddComponent<StaticDatabaseLocator>();
-            var dbsField = typeof(RemoteDatabase).GetField("_dbs", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-            object[] args = { bytes, dbsField.GetValue(remote), null, null };
-            typeof(RemoteDatabase).GetMethod("LoadMethod", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, args);
-            typeof(RemoteDatabase).GetField("_db", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(remote, args[2]);
-            Assert.True((bool?)args[3]);
+            var locator = Load(db);
 
             Assert.Equal("Shock", locator.Get<ICardDatabase>().GetCard("rdb-card").GetComponent<CardData>().Title);
             Assert.Null(locator.Get<ICardDatabase>().GetCard("rdb-missing"));
@@ -100,6 +107,61 @@ namespace Game.Tests
             Assert.Single(encounters);
             Assert.Equal(3, encounters[0].Level);
             Assert.Equal("First", encounters[0].Name);
+        }
+        // The retrieve-profile answer, as the backend reads it from its bytes, is applied the way
+        // ProfileService.LoadProfile applies it: the profile's fields, the inventory's items by
+        // type, then the models. The collection owns the card and builds the saved deck for the
+        // owned planeswalker from the static data.
+        [Fact]
+        public void UserProfileFillsFromTheRetrieveProfileAnswer()
+        {
+            var db = new DB { Entities = new List<Entity>(), Components = new Components() };
+            db.Components.CardDataTable = new List<CardData> { new CardData { Id = "up-card-data", Title = "Shock", Types = new List<CardType> { CardType.Creature } } };
+            db.Components.PlaneswalkerDataTable = new List<PlaneswalkerData> { new PlaneswalkerData { Id = "up-pw-data", ManaModifier = new ManaData() } };
+            db.Components.DeckDataTable = new List<DeckData> { new DeckData { Id = "up-deck-data", PlaneswalkerId = "up-pw", Cards = new List<string> { "up-card" } } };
+            db.Entities.Add(new Entity { Id = "up-card", Tags = new List<string> { "card" }, Components = new List<string> { "up-card-data" } });
+            db.Entities.Add(new Entity { Id = "up-pw", Tags = new List<string>(), Components = new List<string> { "up-pw-data" } });
+            db.Entities.Add(new Entity { Id = "up-deck", Tags = new List<string>(), Components = new List<string> { "up-deck-data" } });
+            var locator = Load(db);
+
+            // The profile lives on the ApplicationContext, which only the start's prefab makes and
+            // the proxy's Awake hands out: the test fills its serialized fields and sets it.
+            var context = new GameObject("ApplicationContext").AddComponent<ApplicationContext>();
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            typeof(ApplicationContext).GetField("_staticDatabaseLocator", flags).SetValue(context, locator);
+            typeof(ApplicationContext).GetField("_devStaticDatabaseLocator", flags).SetValue(context, locator);
+            typeof(ApplicationContext).GetField("_userProfileDispatcher", flags).SetValue(context, ScriptableObject.CreateInstance<UserProfileEventDispatcher>());
+            var proxyContext = typeof(ApplicationContextProxy).GetProperty("ApplicationContext");
+            proxyContext.SetValue(null, context);
+            try
+            {
+                ApplicationContextProxy.UserProfile.Initialize();
+                var answer = new ServiceResponseRetrieveProfile { Profile = new ServerProfile { Display_name = "Gideon", Level = 4 } };
+                answer.Inventory = new List<ServerItem>
+                {
+                    new ServerItem { Id = "inv-card", Type = "card", Properties = "{\"Id\":\"inv-card\",\"StaticId\":\"up-card\",\"Quantity\":2}" },
+                    new ServerItem { Id = "inv-pw", Type = "planeswalker", Properties = "{\"Id\":\"inv-pw\",\"StaticId\":\"up-pw\",\"ThemeDecks\":[],\"CustomDecks\":[]}" },
+                    new ServerItem { Id = "inv-deck", Type = "deck", Properties = "{\"Id\":\"inv-deck\",\"StaticId\":\"up-deck\",\"PlaneswalkerId\":\"up-pw\",\"Cards\":[\"up-card\"],\"Wishlist\":[]}" },
+                };
+                var payload = ThriftHelper.Serialize<TBinaryProtocol>(answer).DeserializeFromByteArray<ServiceResponseRetrieveProfile, TBinaryProtocol>();
+                ProfileService.SetProfile(payload.Profile);
+                ProfileService.SetInventory(payload.Inventory);
+                ProfileService.SetTutorialInfo(payload.Profile);
+                ApplicationContextProxy.UserProfile.RebuildModels();
+
+                var profile = ApplicationContextProxy.UserProfile;
+                Assert.Equal("Gideon", profile.Username);
+                Assert.Equal(4, profile.GetLevel());
+                Assert.True(profile.Collection.OwnsCardWithStaticId("up-card"));
+                Assert.Equal(2, profile.Collection.GetCardByStaticId("up-card").Quantity);
+                var deck = profile.Collection.GetDeckByInventoryId("inv-deck");
+                Assert.Equal(new[] { "up-card" }, deck.Info.Cards.ToArray());
+                Assert.Same(deck, profile.Collection.GetPlaneswalkerByStaticId("up-pw").CustomDecks[0]);
+            }
+            finally
+            {
+                proxyContext.SetValue(null, null);
+            }
         }
     }
 }

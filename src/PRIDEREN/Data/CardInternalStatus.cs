@@ -2,6 +2,6 @@ namespace PRIDEREN.Data
 {
   public enum CardInternalStatus
   {
-    Unused,
+    Unused = 1,
   }
 }
