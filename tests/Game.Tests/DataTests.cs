@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using PRIDEREN.Data;
+using PRIDEREN.Controller;
 using PRIDEREN.Events;
 using PRIDEREN.Service;
 using Lorrorio.Unity.Serialization;
@@ -124,16 +125,7 @@ namespace Game.Tests
             db.Entities.Add(new Entity { Id = "up-deck", Tags = new List<string>(), Components = new List<string> { "up-deck-data" } });
             var locator = Load(db);
 
-            // The profile lives on the ApplicationContext, which only the start's prefab makes and
-            // the proxy's Awake hands out: the test fills its serialized fields and sets it.
-            var context = new GameObject("ApplicationContext").AddComponent<ApplicationContext>();
-            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-            typeof(ApplicationContext).GetField("_staticDatabaseLocator", flags).SetValue(context, locator);
-            typeof(ApplicationContext).GetField("_devStaticDatabaseLocator", flags).SetValue(context, locator);
-            typeof(ApplicationContext).GetField("_userProfileDispatcher", flags).SetValue(context, ScriptableObject.CreateInstance<UserProfileEventDispatcher>());
-            var proxyContext = typeof(ApplicationContextProxy).GetProperty("ApplicationContext");
-            proxyContext.SetValue(null, context);
-            try
+            InContext(locator, () =>
             {
                 ApplicationContextProxy.UserProfile.Initialize();
                 var answer = new ServiceResponseRetrieveProfile { Profile = new ServerProfile { Display_name = "Gideon", Level = 4 } };
@@ -157,6 +149,55 @@ namespace Game.Tests
                 var deck = profile.Collection.GetDeckByInventoryId("inv-deck");
                 Assert.Equal(new[] { "up-card" }, deck.Info.Cards.ToArray());
                 Assert.Same(deck, profile.Collection.GetPlaneswalkerByStaticId("up-pw").CustomDecks[0]);
+            });
+        }
+
+        // A deck is refused over the planeswalker's creature limit, before it is counted short,
+        // and a creature past that limit is refused before it is added.
+        [Fact]
+        public void DeckOverThePlaneswalkersCreatureLimitIsRefused()
+        {
+            var db = new DB { Entities = new List<Entity>(), Components = new Components() };
+            db.Components.CardDataTable = new List<CardData>
+            {
+                new CardData { Id = "dl-card-1-data", Types = new List<CardType> { CardType.Creature } },
+                new CardData { Id = "dl-card-2-data", Types = new List<CardType> { CardType.Creature } },
+            };
+            db.Components.PlaneswalkerDataTable = new List<PlaneswalkerData> { new PlaneswalkerData { Id = "dl-pw-data", CreaturesMax = 1, SpellsMax = 5, SupportsMax = 5, Mana = new ManaData(), ManaModifier = new ManaData() } };
+            db.Entities.Add(new Entity { Id = "dl-card-1", Tags = new List<string> { "card" }, Components = new List<string> { "dl-card-1-data" } });
+            db.Entities.Add(new Entity { Id = "dl-card-2", Tags = new List<string> { "card" }, Components = new List<string> { "dl-card-2-data" } });
+            db.Entities.Add(new Entity { Id = "dl-pw", Tags = new List<string>(), Components = new List<string> { "dl-pw-data" } });
+            var locator = Load(db);
+
+            InContext(locator, () =>
+            {
+                var planeswalker = new PRIDEREN.Model.Planeswalker(locator.Get<IPlaneswalkerDatabase>().GetPlaneswalker("dl-pw"), new PlaneswalkerInfo());
+                var first = new PRIDEREN.Model.CollectionCard(locator.Get<ICardDatabase>().GetCard("dl-card-1"));
+                var second = new PRIDEREN.Model.CollectionCard(locator.Get<ICardDatabase>().GetCard("dl-card-2"));
+                var deck = new List<PRIDEREN.Model.CollectionCard> { first, second };
+
+                Assert.False(DeckManager.IsDeckValid(deck, planeswalker));
+                Assert.Equal(DeckManager.DeckValidity.OverCreatures, DeckManager.GetDeckValidity(deck, planeswalker));
+                Assert.Equal(DeckManager.DeckValidity.UnderCards, DeckManager.GetDeckValidity(deck.GetRange(0, 1), planeswalker));
+                Assert.Equal(DeckManager.CardValidity.CreaturesFull, DeckManager.Instance.GetCardValidity(second, deck.GetRange(0, 1), planeswalker));
+            });
+        }
+
+        // The models read the static data and the profile through the ApplicationContext, which
+        // only the start's prefab makes and the proxy's Awake hands out: the test fills its
+        // serialized fields and sets it, and clears it afterwards.
+        static void InContext(StaticDatabaseLocator locator, Action body)
+        {
+            var context = new GameObject("ApplicationContext").AddComponent<ApplicationContext>();
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            typeof(ApplicationContext).GetField("_staticDatabaseLocator", flags).SetValue(context, locator);
+            typeof(ApplicationContext).GetField("_devStaticDatabaseLocator", flags).SetValue(context, locator);
+            typeof(ApplicationContext).GetField("_userProfileDispatcher", flags).SetValue(context, ScriptableObject.CreateInstance<UserProfileEventDispatcher>());
+            var proxyContext = typeof(ApplicationContextProxy).GetProperty("ApplicationContext");
+            proxyContext.SetValue(null, context);
+            try
+            {
+                body();
             }
             finally
             {
