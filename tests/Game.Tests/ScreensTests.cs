@@ -57,5 +57,48 @@ namespace Game.Tests
             Assert.Equal("GenericServiceRequestErrorState", host.Presentation.GetCurrentStateName());
             Assert.Equal("Service_Error_Generic", GenericServiceRequestModel.Error);
         }
-    }
+    
+        // The player's data folder (its build settings and the packaged localization file).
+        static readonly string PlayerData = System.IO.Path.GetFullPath(System.IO.Path.Combine(System.AppContext.BaseDirectory, "../../../../../player/Data"));
+
+        // The ApplicationContext prefab as the start's table has it, cut to what RootState uses: its host and the alert host.
+        static void AddApplicationContext()
+        {
+            if (ContentTable.Prefabs.ContainsKey(ApplicationContextProxy.ResourcePath)) return;
+            var context = new ObjectSpec("Prefab_ApplicationContext", "ApplicationContext", "Backend", "ServiceLocator", "InitializeLocalizationService");
+            context.Values["_presentationHostComponent"] = "Presentation";
+            context.Values["_alertPresentation"] = "AlertPresentation";
+            context.Children.Add(Host("Presentation", new string[0], "RootState", "LevelUpState"));
+            context.Children.Add(Host("AlertPresentation", new string[0], "AlertState"));
+            ContentTable.Prefabs[ApplicationContextProxy.ResourcePath] = context;
+            ContentTable.Scenes.Add(new KeyValuePair<string, ObjectSpec[]>("scene_base", new ObjectSpec[0]));
+            ContentTable.Scenes.Add(new KeyValuePair<string, ObjectSpec[]>("scene_UI_LevelUp", new[] { new ObjectSpec("LevelUp", "LevelUpContext") }));
+        }
+
+        // A scene's proxy starts the root presentation at RootState; once it has loaded scene_base, the level-up event
+        // moves it on to LevelUpState.
+        [Fact]
+        public void LevelUpEventMovesRootStateToLevelUpState()
+        {
+            AddApplicationContext();
+            string data = EngineLoop.DataFolder;
+            EngineLoop.DataFolder = PlayerData;
+            var proxy = new ObjectSpec("ScreensProxy", "ApplicationContextProxy");
+            proxy.Values["_target"] = new List<object> { "RootState" };
+            ContentTable.Scenes.Add(new KeyValuePair<string, ObjectSpec[]>("screens_root", new[] { proxy }));
+            SceneManager.LoadScene("screens_root");
+            for (int i = 0; i < 100 && !SceneManager.GetSceneByName("scene_base").isLoaded; i++) EngineLoop.RunFrame();
+            Presentation root = ApplicationContextProxy.PresentationHostComponent.Presentation;
+            Assert.Equal("RootState", root.GetCurrentStateName());
+
+            // RootState's check listens from its first pass, after its resolve; the event is raised each frame until it is taken.
+            for (int i = 0; i < 100 && root.GetCurrentStateName() != "LevelUpState"; i++)
+            {
+                ApplicationContextProxy.ApplicationEventDispatcher.TriggerEvent(PRIDEREN.Events.ApplicationEvents.OnLevelUp);
+                EngineLoop.RunFrame();
+            }
+            EngineLoop.DataFolder = data;
+            Assert.Equal("LevelUpState", root.GetCurrentStateName());
+        }
+}
 }
