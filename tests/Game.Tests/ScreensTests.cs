@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Lorrorio.Unity.BuildTools;
 using Lorrorio.Unity.PresentationManager;
 using PRIDEREN.Service;
 using UnityEngine;
@@ -61,33 +62,58 @@ namespace Game.Tests
         // The player's data folder (its build settings and the packaged localization file).
         static readonly string PlayerData = System.IO.Path.GetFullPath(System.IO.Path.Combine(System.AppContext.BaseDirectory, "../../../../../player/Data"));
 
-        // The ApplicationContext prefab as the start's table has it, cut to what RootState uses: its host and the alert host.
-        static void AddApplicationContext()
+        // A host of the ApplicationContext prefab, its states' fields pointing at the other hosts as the start's table points them.
+        static ObjectSpec ContextHost(string name, params string[] states)
         {
-            if (ContentTable.Prefabs.ContainsKey(ApplicationContextProxy.ResourcePath)) return;
-            var context = new ObjectSpec("Prefab_ApplicationContext", "ApplicationContext", "Backend", "ServiceLocator", "InitializeLocalizationService");
-            context.Values["_presentationHostComponent"] = "Presentation";
-            context.Values["_alertPresentation"] = "AlertPresentation";
-            context.Children.Add(Host("Presentation", new string[0], "RootState", "LevelUpState"));
-            context.Children.Add(Host("AlertPresentation", new string[0], "AlertState"));
-            ContentTable.Prefabs[ApplicationContextProxy.ResourcePath] = context;
-            ContentTable.Scenes.Add(new KeyValuePair<string, ObjectSpec[]>("scene_base", new ObjectSpec[0]));
-            ContentTable.Scenes.Add(new KeyValuePair<string, ObjectSpec[]>("scene_UI_LevelUp", new[] { new ObjectSpec("LevelUp", "LevelUpContext") }));
+            ObjectSpec host = Host(name, new[] { "RequestFactory", "Text", "ShowWaitingPopup", "Layout", "CoreTask", "Title", "Desc", "ShowTimer", "Timeout", "Button0" }, states);
+            foreach (string field in new[] { "_genericBackendServiceRequestPresentation", "_genericPopupPresentation", "_configurationPresentation" })
+                host.Values[field] = field.Substring(1, 1).ToUpper() + field.Substring(2);
+            return host;
         }
 
-        // A scene's proxy starts the root presentation at RootState; once it has loaded scene_base, the level-up event
-        // moves it on to LevelUpState.
-        [Fact]
-        public void LevelUpEventMovesRootStateToLevelUpState()
+        // The ApplicationContext prefab as the start's table has it, cut to what these tests use, started by a scene's proxy at
+        // RootState as the first scene starts it, until RootState has loaded scene_base.
+        static void StartRootState()
         {
-            AddApplicationContext();
-            string data = EngineLoop.DataFolder;
-            EngineLoop.DataFolder = PlayerData;
+            if (ApplicationContextProxy.Exists) return;
+            var context = new ObjectSpec("Prefab_ApplicationContext", "ApplicationContext", "Backend", "ServiceLocator", "InitializeLocalizationService", "KillSwitchService");
+            foreach (string field in new[] { "_presentationHostComponent", "_alertPresentation", "_genericPopupPresentation" })
+                context.Values[field] = field.Substring(1, 1).ToUpper() + field.Substring(2);
+            context.Children.Add(ContextHost("PresentationHostComponent", "RootState", "LevelUpState"));
+            context.Children.Add(ContextHost("AlertPresentation", "AlertState"));
+            context.Children.Add(ContextHost("ConfigurationPresentation", "ConfigurationState"));
+            context.Children.Add(ContextHost("GenericBackendServiceRequestPresentation", "GenericBackendServiceRequestState", "GenericBackendServiceRequestErrorState"));
+            context.Children.Add(ContextHost("GenericPopupPresentation", "GenericPopupState", "GenericPopupWaitingState"));
+            ContentTable.Prefabs[ApplicationContextProxy.ResourcePath] = context;
             var proxy = new ObjectSpec("ScreensProxy", "ApplicationContextProxy");
             proxy.Values["_target"] = new List<object> { "RootState" };
             ContentTable.Scenes.Add(new KeyValuePair<string, ObjectSpec[]>("screens_root", new[] { proxy }));
+            ContentTable.Scenes.Add(new KeyValuePair<string, ObjectSpec[]>("scene_base", new ObjectSpec[0]));
+            ContentTable.Scenes.Add(new KeyValuePair<string, ObjectSpec[]>("scene_UI_LevelUp", new[] { new ObjectSpec("LevelUp", "LevelUpContext") }));
+            var popup = new ObjectSpec("GenericPopup", "GenericPopupContext");
+            popup.Values["_layouts"] = "Layouts";
+            var layouts = new ObjectSpec("Layouts");
+            foreach (string layout in new[] { "WaitingPopup", "Block" })
+            {
+                var l = new ObjectSpec(layout, "GenericPopupLayoutContext", "UGUIGenericPopupView");
+                l.Active = false;
+                layouts.Children.Add(l);
+            }
+            popup.Children.Add(layouts);
+            ContentTable.Scenes.Add(new KeyValuePair<string, ObjectSpec[]>("scene_UI_GenericPopup", new[] { popup }));
+
+            string data = EngineLoop.DataFolder;
+            EngineLoop.DataFolder = PlayerData;
             SceneManager.LoadScene("screens_root");
             for (int i = 0; i < 100 && !SceneManager.GetSceneByName("scene_base").isLoaded; i++) EngineLoop.RunFrame();
+            EngineLoop.DataFolder = data;
+        }
+
+        // RootState, running at the root, takes the level-up event and moves on to LevelUpState.
+        [Fact]
+        public void LevelUpEventMovesRootStateToLevelUpState()
+        {
+            StartRootState();
             Presentation root = ApplicationContextProxy.PresentationHostComponent.Presentation;
             Assert.Equal("RootState", root.GetCurrentStateName());
 
@@ -97,8 +123,50 @@ namespace Game.Tests
                 ApplicationContextProxy.ApplicationEventDispatcher.TriggerEvent(PRIDEREN.Events.ApplicationEvents.OnLevelUp);
                 EngineLoop.RunFrame();
             }
-            EngineLoop.DataFolder = data;
             Assert.Equal("LevelUpState", root.GetCurrentStateName());
         }
-}
+
+        // The game server's stand-in with its kill switch on: ConfigurationState refreshes the configuration, reads the kill
+        // switch at the player's build settings' address and, this build not being authorized, blocks with the maintenance popup.
+        [Fact]
+        public void ActiveKillSwitchBlocksConfigurationWithTheMaintenancePopup()
+        {
+            StartRootState();
+            var world = Newtonsoft.Json.Linq.JObject.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "data", "gamedata.json")));
+            world["killSwitch"]["active"] = true;
+            string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "screens-" + System.Guid.NewGuid() + ".json");
+            System.IO.File.WriteAllText(path, world.ToString());
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            string port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port.ToString();
+            listener.Stop();
+            System.Net.HttpListener server = GameServer.Program.Start(port, path);
+            try
+            {
+                var parse = typeof(BuildInfo).GetMethod("CreateFromJson", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                    .MakeGenericMethod(typeof(Dictionary<string, object>));
+                var settings = (Dictionary<string, object>)parse.Invoke(null, new object[] { System.IO.File.ReadAllText(System.IO.Path.Combine(PlayerData, "Resources", "BuildInfo.json.txt")) });
+                foreach (string key in new List<string>(settings.Keys)) if (key.EndsWith(".HostPort")) settings[key] = port;
+                BuildInfo.UpdateData(settings);
+                var host = GameObject.Find("ConfigurationPresentation").GetComponent<PresentationHostComponent>();
+                Presentation popup = ApplicationContextProxy.GenericPopupPresentation.Presentation;
+
+                host.StartCoroutine(RunSubPresentation.Create(host).Run("ConfigurationState"));
+                var end = System.DateTime.UtcNow.AddSeconds(20);
+                while (System.DateTime.UtcNow < end && !(popup.GetCurrentStateName() == "GenericPopupState" && popup.GetParameter<string>("Layout", null) == "Block"))
+                {
+                    EngineLoop.RunFrame();
+                    System.Threading.Thread.Sleep(5);
+                }
+
+                Assert.Equal("GenericPopupState", popup.GetCurrentStateName());
+                Assert.Equal("Block", popup.GetParameter<string>("Layout", null));
+                Assert.Equal("killswitch_maintenance_active", popup.GetParameter<string>("Desc"));
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+    }
 }
