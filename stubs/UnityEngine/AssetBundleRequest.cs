@@ -1,10 +1,10 @@
-// Stand-in for Unity's UnityEngine.AssetBundleRequest (not the engine): an asset load from a bundle, finished on the next frame; the
-// stand-in's bundles hold no assets, so the asset is null.
+// Stand-in for Unity's UnityEngine.AssetBundleRequest (not the engine): an asset load from a bundle, finished on the next frame.
 namespace UnityEngine
 {
     public class AssetBundleRequest : AsyncOperation
     {
-        internal AssetBundleRequest() : base(null) { }
-        public Object asset { get { return null; } }
+        readonly Object m_Asset;
+        internal AssetBundleRequest(Object asset) : base(null) { m_Asset = asset; }
+        public Object asset { get { return m_Asset; } }
     }
 }
