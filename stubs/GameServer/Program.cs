@@ -109,6 +109,11 @@ namespace GameServer
 					answer = System.Text.Encoding.UTF8.GetBytes(routes.Configuration);
 					response.ContentType = "application/json";
 				}
+				else if (call.Method == "GET" && call.Route.StartsWith("bundle/", StringComparison.Ordinal))
+				{
+					answer = routes.Bundles.Get(call.Route);
+					response.ContentType = "application/octet-stream";
+				}
 				else
 				{
 					TBase result = routes.Handle(call);

@@ -18,6 +18,7 @@ namespace GameServer
 		delegate TBase Handler(Call call, Match route);
 
 		readonly World _world;
+		public readonly Bundles Bundles;
 		readonly List<Tuple<string, Regex, Handler>> _routes = new List<Tuple<string, Regex, Handler>>();
 
 		void On(string method, string pattern, Handler handler)
@@ -73,6 +74,7 @@ namespace GameServer
 		{
 			_world = world;
 			GameData data = world.Data;
+			Bundles = new Bundles(data);
 
 			// Versions and time
 			On("GET", @"v1/version/([^/]*)/platform/([^/]*)", (c, m) => new VersionResponse()

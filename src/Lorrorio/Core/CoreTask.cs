@@ -81,7 +81,9 @@ namespace Lorrorio.Core
             }
             else
             {
-                Stop();
+                // Finished: Current keeps the last value, which the caller reads once Done.
+                Done = true;
+                _primed = false;
             }
         }
     }

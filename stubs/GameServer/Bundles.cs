@@ -1,0 +1,103 @@
+// Part of the game server's stand-in (stubs/GameServer), not the real server: the asset bundles that the client's
+// AssetBundleManager downloads, in the engine stand-in's plain bundle format (a zip of assets, stubs/UnityEngine/AssetBundle.cs):
+// the manifest "bundle" (each bundle's name and hash) and "staticdata/db" (asset "DB": the static data DB in Thrift binary, as
+// RemoteDatabase reads it), built from the data set with the client's own classes.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using Lorrorio.Unity.Serialization;
+using PRIDEREN.Data;
+using Thrift.Protocol;
+
+namespace GameServer
+{
+	public class Bundles
+	{
+		readonly Dictionary<string, byte[]> _bundles = new Dictionary<string, byte[]>();
+
+		public Bundles(GameData data)
+		{
+			_bundles["staticdata/db"] = Zip("DB.bytes", ThriftHelper.Serialize<TBinaryProtocol>(StaticData(data)));
+			StringBuilder manifest = new StringBuilder();
+			foreach (KeyValuePair<string, byte[]> bundle in _bundles)
+			{
+				manifest.Append(bundle.Key).Append(' ').Append(string.Concat(System.Security.Cryptography.MD5.HashData(bundle.Value).Select(b => b.ToString("x2")))).Append('\n');
+			}
+			_bundles["bundle"] = Zip("AssetBundleManifest.manifest", Encoding.UTF8.GetBytes(manifest.ToString()));
+		}
+
+		/// <summary>
+		/// The bundle at the route "bundle/APP/ENVIRONMENT/bundle/PLATFORM/NAME"; "bundle" names the manifest.
+		/// </summary>
+		public byte[] Get(string route)
+		{
+			Match match = Regex.Match(route, "^bundle/[^/]+/[^/]+/bundle/[^/]+/(.+)$");
+			byte[] bytes;
+			if (match.Success && _bundles.TryGetValue(match.Groups[1].Value, out bytes))
+			{
+				return bytes;
+			}
+			throw new ServerError(404, "No bundle " + route);
+		}
+
+		static byte[] Zip(string entryName, byte[] content)
+		{
+			using (MemoryStream memory = new MemoryStream())
+			{
+				using (ZipArchive zip = new ZipArchive(memory, ZipArchiveMode.Create, true))
+				using (Stream entry = zip.CreateEntry(entryName).Open())
+				{
+					entry.Write(content, 0, content.Length);
+				}
+				return memory.ToArray();
+			}
+		}
+
+		/// <summary>
+		/// One entity a card (tag "card", CardData and its mana cost), a planeswalker (PlaneswalkerData) and an encounter
+		/// (EncounterData); each component's id is its entity's id and its kind.
+		/// </summary>
+		static DB StaticData(GameData data)
+		{
+			Components components = new Components() { CardDataTable = new List<CardData>(), ManaDataTable = new List<ManaData>(), PlaneswalkerDataTable = new List<PlaneswalkerData>(), EncounterDataTable = new List<EncounterData>() };
+			DB db = new DB() { Entities = new List<Entity>(), Components = components };
+			foreach (GameData.CardEntry card in data.Cards)
+			{
+				CardData cardData = new CardData() { Id = card.Id + ".card", Title = card.Id, StaticID = card.Id, Rarity = (Rarity)Enum.Parse(typeof(Rarity), card.Rarity), Tags = new List<string>() };
+				ManaData cost = Mana(card.Id + ".mana", card.Color);
+				components.CardDataTable.Add(cardData);
+				components.ManaDataTable.Add(cost);
+				db.Entities.Add(new Entity() { Id = card.Id, Name = card.Id, Tags = new List<string>() { "card" }, Components = new List<string>() { cardData.Id, cost.Id } });
+			}
+			foreach (GameData.PlaneswalkerEntry planeswalker in data.Planeswalkers)
+			{
+				PlaneswalkerData planeswalkerData = new PlaneswalkerData()
+				{
+					Id = planeswalker.Id + ".planeswalker", Name = planeswalker.Id, Mana = Mana(planeswalker.Id + ".mana", planeswalker.Color), Playable = true,
+					DefaultDeck = data.Cards.Where(c => c.Color == planeswalker.Color).Select(c => c.Id).ToList()
+				};
+				components.PlaneswalkerDataTable.Add(planeswalkerData);
+				db.Entities.Add(new Entity() { Id = planeswalker.Id, Name = planeswalker.Id, Tags = new List<string>(), Components = new List<string>() { planeswalkerData.Id } });
+			}
+			for (int i = 0; i < data.Encounters.Count; i++)
+			{
+				GameData.EncounterEntry encounter = data.Encounters[i];
+				EncounterData encounterData = new EncounterData() { Id = encounter.Id + ".encounter", Name = encounter.Id, Level = i + 1, DefaultUnlocked = i == 0 };
+				components.EncounterDataTable.Add(encounterData);
+				db.Entities.Add(new Entity() { Id = encounter.Id, Name = encounter.Id, Tags = new List<string>(), Components = new List<string>() { encounterData.Id } });
+			}
+			return db;
+		}
+
+		static ManaData Mana(string id, string color)
+		{
+			ManaData mana = new ManaData() { Id = id };
+			typeof(ManaData).GetProperty(color).SetValue(mana, 1);
+			return mana;
+		}
+	}
+}
