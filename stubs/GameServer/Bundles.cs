@@ -1,7 +1,8 @@
 // Part of the game server's stand-in (stubs/GameServer), not the real server: the asset bundles that the client's
 // AssetBundleManager downloads, in the engine stand-in's plain bundle format (a zip of assets, stubs/UnityEngine/AssetBundle.cs):
-// the manifest "bundle" (each bundle's name and hash) and "staticdata/db" (asset "DB": the static data DB in Thrift binary, as
-// RemoteDatabase reads it), built from the data set with the client's own classes.
+// the manifest "bundle" (each bundle's name and hash), "staticdata/db" (asset "DB": the static data DB in Thrift binary, as
+// RemoteDatabase reads it) and "staticdata/localization" (asset "Localization": the strings by locale, written by the client's
+// own transcoder), built from the data set with the client's own classes.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -22,6 +23,10 @@ namespace GameServer
 		public Bundles(GameData data)
 		{
 			_bundles["staticdata/db"] = Zip("DB.bytes", ThriftHelper.Serialize<TBinaryProtocol>(StaticData(data)));
+			string strings = Path.GetTempFileName();
+			new Lorrorio.Localization.Transcoder.KeyValuePairsByLocaleTranscoder(data.Localization).Transcode(strings);
+			_bundles["staticdata/localization"] = Zip("Localization.bytes", File.ReadAllBytes(strings));
+			File.Delete(strings);
 			StringBuilder manifest = new StringBuilder();
 			foreach (KeyValuePair<string, byte[]> bundle in _bundles)
 			{
