@@ -14,7 +14,7 @@ namespace UnityEngine
         public static string persistentDataPath { get { Directory.CreateDirectory(EngineLoop.PersistentFolder); return EngineLoop.PersistentFolder; } }
         public static string temporaryCachePath { get { return Path.Combine(EngineLoop.PersistentFolder, "Cache"); } }
         public static string streamingAssetsPath { get { return Path.Combine(EngineLoop.DataFolder, "StreamingAssets"); } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+        public static RuntimePlatform platform { get { return EngineLoop.Platform; } }
         public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
         public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }

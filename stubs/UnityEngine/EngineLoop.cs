@@ -14,6 +14,8 @@ namespace UnityEngine
         public static string DataFolder = System.IO.Directory.GetCurrentDirectory();
         // Unless the start sets it: a folder of this run, so each run starts with no saved prefs.
         public static string PersistentFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "unity-standin-" + System.Environment.ProcessId);
+        // Application.platform: the device the host plays; the start may set the build's target.
+        public static RuntimePlatform Platform = RuntimePlatform.LinuxPlayer;
         // Set by Application.Quit; the start stops running frames.
         public static bool QuitRequested { get; private set; }
 
