@@ -28,6 +28,7 @@ namespace Player
             int startFrames = 300;
             EngineLoop.DataFolder = Path.Combine(root, "player", "Data");
             EngineLoop.PersistentFolder = Path.Combine(root, ".work", "persistent");
+            EngineLoop.Platform = RuntimePlatform.Android; // the build's target (its bundles and version check are Android's)
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 if (args[i] == "--server") ServerUrl = args[i + 1];
