@@ -63,12 +63,12 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// One entity a card (tag "card", CardData and its mana cost), a planeswalker (PlaneswalkerData) and an encounter
-		/// (EncounterData); each component's id is its entity's id and its kind.
+		/// One entity a card (tag "card", CardData and its mana cost), a planeswalker (PlaneswalkerData), an encounter
+		/// (EncounterData) and a game setting (GameConfigurationData); each component's id is its entity's id and its kind.
 		/// </summary>
 		static DB StaticData(GameData data)
 		{
-			Components components = new Components() { CardDataTable = new List<CardData>(), ManaDataTable = new List<ManaData>(), PlaneswalkerDataTable = new List<PlaneswalkerData>(), EncounterDataTable = new List<EncounterData>() };
+			Components components = new Components() { CardDataTable = new List<CardData>(), ManaDataTable = new List<ManaData>(), PlaneswalkerDataTable = new List<PlaneswalkerData>(), EncounterDataTable = new List<EncounterData>(), GameConfigurationDataTable = new List<GameConfigurationData>() };
 			DB db = new DB() { Entities = new List<Entity>(), Components = components };
 			foreach (GameData.CardEntry card in data.Cards)
 			{
@@ -94,6 +94,12 @@ namespace GameServer
 				EncounterData encounterData = new EncounterData() { Id = encounter.Id + ".encounter", Name = encounter.Id, Level = i + 1, DefaultUnlocked = i == 0 };
 				components.EncounterDataTable.Add(encounterData);
 				db.Entities.Add(new Entity() { Id = encounter.Id, Name = encounter.Id, Tags = new List<string>(), Components = new List<string>() { encounterData.Id } });
+			}
+			foreach (KeyValuePair<string, string> setting in data.GameConfiguration)
+			{
+				GameConfigurationData configuration = new GameConfigurationData() { Id = setting.Key + ".configuration", Name = setting.Key, Value = setting.Value };
+				components.GameConfigurationDataTable.Add(configuration);
+				db.Entities.Add(new Entity() { Id = setting.Key, Name = setting.Key, Tags = new List<string>(), Components = new List<string>() { configuration.Id } });
 			}
 			return db;
 		}

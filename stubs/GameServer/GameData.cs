@@ -28,6 +28,7 @@ namespace GameServer
 		public Newtonsoft.Json.Linq.JObject Configuration;
 		public Newtonsoft.Json.Linq.JObject Overrides;
 		public Dictionary<string, Dictionary<string, string>> Localization;
+		public Dictionary<string, string> GameConfiguration;
 		public StartData Start;
 		public List<CardEntry> Cards;
 		public List<PlaneswalkerEntry> Planeswalkers;
