@@ -63,12 +63,12 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// One entity a card (tag "card", CardData and its mana cost), a planeswalker (PlaneswalkerData), an encounter
+		/// One entity a card (tag "card", CardData and its mana cost), a planeswalker (PlaneswalkerData) and its deck of its colour's cards (DeckData), an encounter
 		/// (EncounterData) and a game setting (GameConfigurationData); each component's id is its entity's id and its kind.
 		/// </summary>
 		static DB StaticData(GameData data)
 		{
-			Components components = new Components() { CardDataTable = new List<CardData>(), ManaDataTable = new List<ManaData>(), PlaneswalkerDataTable = new List<PlaneswalkerData>(), EncounterDataTable = new List<EncounterData>(), GameConfigurationDataTable = new List<GameConfigurationData>() };
+			Components components = new Components() { CardDataTable = new List<CardData>(), ManaDataTable = new List<ManaData>(), PlaneswalkerDataTable = new List<PlaneswalkerData>(), EncounterDataTable = new List<EncounterData>(), GameConfigurationDataTable = new List<GameConfigurationData>(), DeckDataTable = new List<DeckData>() };
 			DB db = new DB() { Entities = new List<Entity>(), Components = components };
 			foreach (GameData.CardEntry card in data.Cards)
 			{
@@ -83,9 +83,14 @@ namespace GameServer
 				PlaneswalkerData planeswalkerData = new PlaneswalkerData()
 				{
 					Id = planeswalker.Id + ".planeswalker", Name = planeswalker.Id, Mana = Mana(planeswalker.Id + ".mana", planeswalker.Color), Playable = true,
-					DefaultDeck = data.Cards.Where(c => c.Color == planeswalker.Color).Select(c => c.Id).ToList()
+					ManaModifier = Mana(planeswalker.Id + ".bonus", planeswalker.Color), BaseHp = planeswalker.Hp, CreaturesMax = planeswalker.Creatures, SpellsMax = planeswalker.Spells, SupportsMax = planeswalker.Supports,
+					DefaultDeck = data.Cards.Where(c => c.Color == planeswalker.Color).Select(c => c.Id).ToList(), ThemeDecks = new List<string>(),
+					DefaultCustomDecks = new List<string>() { planeswalker.Id + "_DECK" }
 				};
 				components.PlaneswalkerDataTable.Add(planeswalkerData);
+				DeckData deck = new DeckData() { Id = planeswalker.Id + "_DECK.deck", DefaultName = planeswalker.Id + "_DECK", PlaneswalkerId = planeswalker.Id, Cards = planeswalkerData.DefaultDeck };
+				components.DeckDataTable.Add(deck);
+				db.Entities.Add(new Entity() { Id = planeswalker.Id + "_DECK", Name = deck.DefaultName, Tags = new List<string>(), Components = new List<string>() { deck.Id } });
 				db.Entities.Add(new Entity() { Id = planeswalker.Id, Name = planeswalker.Id, Tags = new List<string>(), Components = new List<string>() { planeswalkerData.Id } });
 			}
 			for (int i = 0; i < data.Encounters.Count; i++)
