@@ -118,5 +118,27 @@ namespace Game.Tests
             Assert.Equal(ServiceRequestStatusState.Error, status.State);
             Assert.Equal(404, status.Error.StatusCode);
         }
+
+        // The bundle manager as LoadDefaultSystemState starts it: it reads the manifest that the stand-in builds from
+        // its data set at the settings' address, and lists the static data bundle that RemoteDatabase loads.
+        [Fact]
+        public void BundleManagerInitializesFromTheServersManifest()
+        {
+            const string bundle = "service.amazon-s3-pull.bundle.connect.";
+            BuildInfo.UpdateData(new Dictionary<string, object>
+            {
+                { "client.unity.app.Name", "cardbattle" }, { "client.unity.app.EnvId", "PROD" }, { "client.unity.app.build.TargetPlatform", "Android" },
+                { "client.unity.bundle.package.default.UseProvider", "Unity" }, { "client.unity.bundle.VersionId", "1.0.0" }, { "client.unity.bundle.BuildId", "1" },
+                { bundle + "IdList", new List<object> { "default" } },
+                { bundle + "default.Protocol", "http" }, { bundle + "default.HostId", "127.0.0.1" },
+                { bundle + "default.HostPort", ServerPort.ToString() }, { bundle + "default.RootPath", "/bundle" },
+            });
+            var manager = new GameObject("Bundles").AddComponent<Lorrorio.Unity.AssetBundleManager.AssetBundleManager>();
+            IEnumerator<ServiceRequestStatus> init = manager.Init();
+            for (int i = 0; i < 200 && init.MoveNext() && init.Current.IsActive; i++) EngineLoop.RunFrame();
+
+            Assert.Equal(ServiceRequestStatusState.Success, init.Current.State);
+            Assert.True(manager.IsInitialized);
+        }
     }
 }
