@@ -72,7 +72,7 @@ namespace GameServer
 			DB db = new DB() { Entities = new List<Entity>(), Components = components };
 			foreach (GameData.CardEntry card in data.Cards)
 			{
-				CardData cardData = new CardData() { Id = card.Id + ".card", Title = card.Id, StaticID = card.Id, Rarity = (Rarity)Enum.Parse(typeof(Rarity), card.Rarity), Tags = new List<string>() };
+				CardData cardData = new CardData() { Id = card.Id + ".card", Title = card.Id, StaticID = card.Id, Rarity = (Rarity)Enum.Parse(typeof(Rarity), card.Rarity), Tags = new List<string>(), Types = new List<CardType>() { (CardType)Enum.Parse(typeof(CardType), card.Type) } };
 				ManaData cost = Mana(card.Id + ".mana", card.Color);
 				components.CardDataTable.Add(cardData);
 				components.ManaDataTable.Add(cost);
