@@ -229,5 +229,42 @@ namespace Game.Tests
                 UnityEngine.Object.DestroyImmediate(battlefield.gameObject);
             }
         }
+            // A spell is cast only with its mana paid (Castable.IsCastable, GameController.OnCastCard's check): with 1 of
+        // its 2 mana from matches (GameUtility.AddManaToCard, as ManaController adds it) the cast is refused, with 2
+        // it is allowed, and its GainSwap action resolves on its caster in the Main phase: one more swap.
+        [Fact]
+        public void SpellWithItsManaPaidIsCastAndGivesASwap()
+        {
+            var go = new GameObject("battle-test-cast");
+            try
+            {
+                PlayerController caster = CreatePlayer(go);
+                go.AddComponent<CardController>();
+                go.AddComponent<BattlefieldController>();
+                caster.Player.Phase = Phase.Main;
+                var entity = new Entity(Guid.NewGuid());
+                entity.AddComponent(new CardData { Id = "battle-test-spell", Types = new List<CardType> { CardType.Sorcery } }, true);
+                entity.AddComponent(new ManaData { Id = "battle-test-spell-mana", Red = 2 }, true);
+                Card spell = CardFactory.CreateCard(entity);
+                spell.transform.SetParent(go.transform, false);
+                PRIDEREN.Utilities.GameUtility.AddManaToCard(spell, ManaColor.Red, 1);
+                Assert.False(spell.Castable.IsCastable);
+                PRIDEREN.Utilities.GameUtility.AddManaToCard(spell, ManaColor.Red, 1);
+                Assert.True(spell.Castable.IsCastable);
+
+                int swaps = caster.Player.SwapsRemaining;
+                var targets = new PRIDEREN.Abilities.TargetGroup();
+                targets.Players.Add(caster);
+                var cast = new PRIDEREN.Abilities.AbilityEventData { SourceController = caster, SourceCard = spell };
+                var gainSwap = new ActionData { ActionType = ActionType.GainSwap, Count = 1 };
+                Lorrorio.Core.CoroutineHelper.Instance.StartCoroutine(new PRIDEREN.Actions.GainSwapAction().DoResolve(cast, gainSwap, targets, new PRIDEREN.Actions.ActionContext()));
+                EngineLoop.RunFrame();
+                Assert.Equal(swaps + 1, caster.Player.SwapsRemaining);
+            }
+            finally
+            {
+                UnityEngine.Object.DestroyImmediate(go);
+            }
+        }
     }
 }
