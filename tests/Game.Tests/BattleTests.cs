@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using PRIDEREN;
 using PRIDEREN.Controller;
 using PRIDEREN.Data;
+using PRIDEREN.Events;
 using PRIDEREN.Mission;
 using PRIDEREN.LoopPrevention;
 using PRIDEREN.Model;
@@ -263,6 +264,63 @@ namespace Game.Tests
             }
             finally
             {
+                UnityEngine.Object.DestroyImmediate(go);
+            }
+        }
+            // The AI player takes a legal move: its GemSwapResolver (a DecisionTicker) scores each of the board's legal swaps
+        // (GemSwapContextFactory over Board.GetGemSwapOutcomes) by ExtraSwapConsideration, and its SwapGemsAction sends
+        // the best through the AI's input dispatcher. With (2,5) Red over Red Red Blue Red Red Green Blue, swapping it down
+        // makes five Reds, the only swap earning an extra swap (a bonus); a plain three, (2,6)-(3,6), is also legal but scores lower.
+        [Fact]
+        public void AIPlayerSwapsTheBestLegalGems()
+        {
+            var go = new GameObject("battle-test-ai");
+            var resolverObject = new GameObject("battle-test-gem-swap-resolver");
+            try
+            {
+                Board board = CreateBoard();
+                board.GetGem(2, 5).Type = GemType.Red;
+                board.GetGem(4, 6).Type = GemType.Red;
+                board.GetGem(5, 6).Type = GemType.Green;
+                board.GetGem(6, 6).Type = GemType.Blue;
+                Assert.False(board.HasMatches());
+                List<GemSwapOutcome> legal = board.GetGemSwapOutcomes();
+                Assert.Contains(legal, o => o.GemSwap.A.Equals(new Point(2, 6)) && o.GemSwap.B.Equals(new Point(3, 6)));
+
+                PlayerController ai = CreatePlayer(new GameObject("battle-test-ai-player", typeof(CardController), typeof(BattlefieldController)));
+                PlayerController human = CreatePlayer(new GameObject("battle-test-human", typeof(CardController), typeof(BattlefieldController)));
+                ai.transform.SetParent(go.transform, false);
+                human.transform.SetParent(go.transform, false);
+                ai.Player.Id = "ai";
+                human.Player.Id = "human";
+                // The match's GameController, players and board as GameController sets them; its Awake stops (logged) at the
+                // ApplicationContext this test lacks, after it has set Instance.
+                GameController game = go.AddComponent<GameController>();
+                game.Game = PRIDEREN.Model.Game.Create();
+                game.SetPlayerControllers(new[] { ai, human });
+                go.AddComponent<BoardController>().Board = board;
+                var dispatcher = new GlobalEventDispatcher();
+                ai.gameObject.AddComponent<AIInputController>().Dispatcher = dispatcher;
+                var swaps = new List<GemSwap>();
+                dispatcher.OnSwapGems.AddListener((a, b, isAi) => swaps.Add(new GemSwap(new Point((int)a.x, (int)a.y), new Point((int)b.x, (int)b.y))));
+
+                resolverObject.AddComponent<PRIDEREN.DecisionFlex.GemSwapContextFactory>();
+                var resolver = resolverObject.AddComponent<PRIDEREN.DecisionFlex.GemSwapResolver>();
+                var swapAction = new GameObject("SwapGems");
+                swapAction.transform.SetParent(resolverObject.transform, false);
+                swapAction.AddComponent<PRIDEREN.DecisionFlex.SwapGemsAction>();
+                swapAction.AddComponent<PRIDEREN.DecisionFlex.ExtraSwapConsideration>();
+
+                Assert.True(resolver.Execute());
+                GemSwap chosen = Assert.Single(swaps);
+                Assert.Equal(new Point(2, 5), chosen.A);
+                Assert.Equal(new Point(2, 6), chosen.B);
+                Assert.Contains(legal, o => o.GemSwap.A.Equals(chosen.A) && o.GemSwap.B.Equals(chosen.B) && o.GetBonusCount() == 1);
+            }
+            finally
+            {
+                GameController.Instance = null;
+                UnityEngine.Object.DestroyImmediate(resolverObject);
                 UnityEngine.Object.DestroyImmediate(go);
             }
         }
