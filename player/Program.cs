@@ -153,9 +153,12 @@ namespace Player
             foreach (Transform t in go.transform) Print(t.gameObject, depth + 1);
         }
 
+        // By object name, else by the label a player reads on it (a text on it or its children).
         static GameObject Find(string name, Func<GameObject, bool> fits)
         {
-            GameObject go = Active().FirstOrDefault(g => g.name == name && fits(g)) ?? Active().FirstOrDefault(g => g.name == name);
+            Func<GameObject, bool> labelled = g => g.GetComponentsInChildren<Component>().Any(c => (c is Text && ((Text)c).text == name) || (c is TMP_Text && ((TMP_Text)c).text == name));
+            GameObject go = Active().FirstOrDefault(g => g.name == name && fits(g)) ?? Active().FirstOrDefault(g => fits(g) && labelled(g))
+                ?? Active().FirstOrDefault(g => g.name == name);
             if (go == null) Console.WriteLine("[player] no active object named '" + name + "'");
             return go;
         }
