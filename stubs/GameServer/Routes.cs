@@ -169,7 +169,8 @@ namespace GameServer
 			});
 			On("PUT", @"v1/player/tutorial", (c, m) => { Me(c).Tutorials = c.Body<ServiceRequestTutorial>().Tutorial ?? new TutorialInfo(); return Empty(); });
 			On("PUT", @"v1/player/customizations", (c, m) => { Player p = Me(c); p.CustomData = c.Body<ServiceRequestUpdatePlayerCustomData>().CustomData; return world.RetrieveProfile(p); });
-			On("PUT", @"v1/player/agreement", (c, m) => world.RetrieveProfile(Me(c)));
+			// The agreement's answer travels in the change-name request's Name ("True"/"False").
+			On("PUT", @"v1/player/agreement", (c, m) => { Player p = Me(c); p.AcceptedAgreement = c.Body<ServiceRequestChangeName>().Name == bool.TrueString; return world.RetrieveProfile(p); });
 			On("DELETE", @"v1/qa/reset", (c, m) =>
 			{
 				Player player = Me(c);

@@ -29,6 +29,7 @@ namespace GameServer
 		public Dictionary<string, DeckInfo> Decks = new Dictionary<string, DeckInfo>();
 		public TutorialInfo Tutorials = new TutorialInfo();
 		public PlayerCustomData CustomData;
+		public bool AcceptedAgreement;
 		public int DailyRewardIndex;
 		public long DailyRewardLastClaimed;
 		public int GuildId;
@@ -220,6 +221,7 @@ namespace GameServer
 			info.Tutorials = player.Tutorials;
 			info.DailyRewardIndex = player.DailyRewardIndex;
 			info.DailyRewardLastClaimed = player.DailyRewardLastClaimed;
+			info.AcceptedAgreement = player.AcceptedAgreement;
 			if (player.CustomData != null)
 			{
 				info.PlayerCustomData = player.CustomData;
