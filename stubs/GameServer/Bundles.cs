@@ -64,7 +64,7 @@ namespace GameServer
 
 		/// <summary>
 		/// One entity a card (tag "card", CardData and its mana cost), a planeswalker (PlaneswalkerData) and its deck of its colour's cards (DeckData), an encounter
-		/// (EncounterData), the plane of the encounters (PlaneData) and a game setting (GameConfigurationData); each component's id is its entity's id and its kind.
+		/// (EncounterData), tiers (TiersData), the plane of the encounters (PlaneData) and a game setting (GameConfigurationData); each component's id is its entity's id and its kind.
 		/// </summary>
 		static DB StaticData(GameData data)
 		{
@@ -108,6 +108,14 @@ namespace GameServer
 			PlaneData plane = new PlaneData() { Id = "PLANE_1.plane", Name = "PLANE_1", DefaultUnlocked = true, PlaneSeries = SeriesType.All, LocalizedParams = new List<string>(), Encounters = data.Encounters.Select(e => e.Id).ToList() };
 			components.PlaneDataTable = new List<PlaneData>() { plane };
 			db.Entities.Add(new Entity() { Id = "PLANE_1", Name = "PLANE_1", Tags = new List<string>(), Components = new List<string>() { plane.Id } });
+			// The tiers (of colour mastery) that a setting names.
+			components.TiersDataTable = new List<TiersData>();
+			foreach (KeyValuePair<string, List<GameData.TierEntry>> tiers in data.Tiers)
+			{
+				TiersData tiersData = new TiersData() { Id = tiers.Key + ".tiers", Tiers = tiers.Value.Select((t, i) => new TierData() { Id = tiers.Key + "." + i, Min = t.Min, Max = t.Max }).ToList() };
+				components.TiersDataTable.Add(tiersData);
+				db.Entities.Add(new Entity() { Id = tiers.Key, Name = tiers.Key, Tags = new List<string>(), Components = new List<string>() { tiersData.Id } });
+			}
 			foreach (KeyValuePair<string, string> setting in data.GameConfiguration)
 			{
 				GameConfigurationData configuration = new GameConfigurationData() { Id = setting.Key + ".configuration", Name = setting.Key, Value = setting.Value };

@@ -18,6 +18,7 @@ namespace GameServer
 		public class EncounterEntry { public string Id; public int RewardSoft; public int Xp; }
 		public class Grant { public string Currency; public int Amount; }
 		public class ProductEntry { public string Id; public string Currency; public int Price; public int Cards; public List<string> Colors; public bool RealMoney; public Grant Gives; }
+		public class TierEntry { public int Min; public int Max; }
 		public class EventEntry { public int Id; public string StaticId; public int Cost; public string Currency; public int WinScore; public int Days; }
 
 		public string ClientVersion;
@@ -29,6 +30,7 @@ namespace GameServer
 		public Newtonsoft.Json.Linq.JObject Overrides;
 		public Dictionary<string, Dictionary<string, string>> Localization;
 		public Dictionary<string, string> GameConfiguration;
+		public Dictionary<string, List<TierEntry>> Tiers;
 		public StartData Start;
 		public List<CardEntry> Cards;
 		public List<PlaneswalkerEntry> Planeswalkers;

@@ -103,6 +103,19 @@ namespace GameServer
 			{
 				AddCard(player, card);
 			}
+			// Each starting planeswalker's first custom deck (its DefaultCustomDecks[0], the static deck of its
+			// colour's cards), holding the cards the player owns and wishing for the rest, as the client
+			// builds a deck's placeholder; the client plays the first complete one.
+			foreach (PlaneswalkerInfo pw in player.Planeswalkers.Values)
+			{
+				string color = Data.Planeswalkers.Find(p => p.Id == pw.StaticId).Color;
+				List<string> cards = Data.Cards.Where(c => c.Color == color).Select(c => c.Id).ToList();
+				DeckInfo deck = new DeckInfo() { Id = NextItemId(), StaticId = pw.StaticId + "_DECK", Name = pw.StaticId + "_DECK", PlaneswalkerId = pw.StaticId, IsThemeDeck = false,
+					Cards = cards.Where(player.Cards.ContainsKey).ToList(), Wishlist = cards.Where(c => player.Cards.ContainsKey(c) == false).ToList() };
+				deck.Completed = deck.Cards.Count == PRIDEREN.Constants.kMaxCardsInDeck;
+				player.Decks[deck.Id] = deck;
+				pw.CustomDecks.Add(deck.Id);
+			}
 			ByIdentifier[identifier] = player;
 			ById[player.AccountId] = player;
 			return player;
