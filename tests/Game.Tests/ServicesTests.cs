@@ -4,6 +4,8 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using Lorrorio.Unity.BuildTools;
+using Magic.Backend;
+using PRIDEREN.Data;
 using PRIDEREN.Service;
 using PRIDEREN.Service.Generic;
 using UnityEngine;
@@ -139,6 +141,103 @@ namespace Game.Tests
 
             Assert.Equal(ServiceRequestStatusState.Success, init.Current.State);
             Assert.True(manager.IsInitialized);
+        }
+
+        static readonly string PlayerData = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../player/Data"));
+        static StaticDatabaseLocator StaticData;
+
+        // The player's build settings, each service's port that of the stand-in.
+        static void SettingsAt(int port)
+        {
+            var parse = typeof(BuildInfo).GetMethod("CreateFromJson", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).MakeGenericMethod(typeof(Dictionary<string, object>));
+            var settings = (Dictionary<string, object>)parse.Invoke(null, new object[] { File.ReadAllText(Path.Combine(PlayerData, "Resources", "BuildInfo.json.txt")) });
+            foreach (string key in new List<string>(settings.Keys)) if (key.EndsWith(".HostPort")) settings[key] = port.ToString();
+            BuildInfo.UpdateData(settings);
+        }
+
+        static void Set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(target, value);
+        }
+
+        // Runs a service's request frame by frame until it ends.
+        static IServiceRequestStatus Done<T>(IEnumerator<T> request) where T : IServiceRequestStatus
+        {
+            var end = DateTime.UtcNow.AddSeconds(20);
+            while (request.MoveNext() && (request.Current == null || request.Current.IsActive) && DateTime.UtcNow < end) EngineLoop.RunFrame();
+            return request.Current;
+        }
+
+        static T Answer<T>(Backend.ServerPromise<T> promise)
+        {
+            for (var end = DateTime.UtcNow.AddSeconds(20); !promise.IsDone && DateTime.UtcNow < end;) EngineLoop.RunFrame();
+            Assert.True(promise.FulFilled, promise.Error == null ? "no answer" : promise.Error.ToString());
+            return promise.Payload;
+        }
+
+        // The ApplicationContext prefab as the start's table makes it, cut to what the services use (the backend, the bundles,
+        // the service locator with the database service, the static data that RemoteDatabase loads from the stand-in's bundle,
+        // loaded once), handed out by the proxy while the body runs, with a new guest logged in through LoginService.
+        static void AsNewGuest(Action body)
+        {
+            SettingsAt(ServerPort);
+            var go = new GameObject("ServicesContext");
+            var context = go.AddComponent<ApplicationContext>();
+            var backend = go.AddComponent<Backend>();
+            backend.Initialize();
+            var bundles = go.AddComponent<Lorrorio.Unity.AssetBundleManager.AssetBundleManager>();
+            Set(context, "_backend", backend);
+            Set(context, "_assetBundleManager", bundles);
+            Set(context, "_serviceLocator", go.AddComponent<ServiceLocator>());
+            go.AddComponent<InitializeDBService>();
+            go.AddComponent<InitializeLocalizationService>();
+            Set(context, "_userProfileDispatcher", ScriptableObject.CreateInstance<PRIDEREN.Events.UserProfileEventDispatcher>());
+            var proxy = typeof(ApplicationContextProxy).GetProperty("ApplicationContext");
+            object previous = proxy.GetValue(null);
+            proxy.SetValue(null, context);
+            try
+            {
+                if (StaticData == null)
+                {
+                    var data = new GameObject("ServicesStaticData");
+                    UnityEngine.Object.DontDestroyOnLoad(data);
+                    var remote = data.AddComponent<RemoteDatabase>();
+                    data.AddComponent<DatabaseOverrider>();
+                    StaticData = data.AddComponent<StaticDatabaseLocator>();
+                    Assert.Equal(ServiceRequestStatusState.Success, Done(bundles.Init()).State);
+                    Assert.Equal(ServiceRequestStatusState.Success, Done(remote.Initialize(false)).State);
+                }
+                Set(context, "_staticDatabaseLocator", StaticData);
+                Assert.Equal(ServiceRequestStatusState.Success, Done(VersionService.InitializeVersion()).State);
+                ApplicationContextProxy.UserProfile.Initialize();
+                var credential = (ServiceResponseGenerateCredential)((ServiceRequestStatus)Done(LoginService.RequestGuestId())).Payload;
+                Assert.Equal(ServiceRequestStatusState.Success, Done(LoginService.LoginGuest(credential.Identifier, credential.Password)).State);
+                body();
+            }
+            finally
+            {
+                proxy.SetValue(null, previous);
+                UnityEngine.Object.Destroy(go);
+            }
+        }
+
+        // A guest gets credentials and logs in with them (LoginService), then its profile is retrieved (ProfileService): the
+        // profile holds the data set's starting currency, cards and planeswalkers, and the first planeswalker's complete deck,
+        // which the first trial encounter is played with.
+        [Fact]
+        public void GuestLogsInAndRetrievesItsProfile()
+        {
+            AsNewGuest(() =>
+            {
+                var profile = ApplicationContextProxy.UserProfile;
+                Assert.False(string.IsNullOrEmpty(profile.Token));
+                Assert.Equal(ServiceRequestStatusState.Success, Done(ProfileService.LoadProfile()).State);
+                Assert.StartsWith("Guest", profile.Username);
+                Assert.Equal(500, profile.Currency.Soft);
+                Assert.True(profile.Collection.OwnsCardWithStaticId("W10"));
+                Assert.Equal("PW_SUN", profile.CurrentPlaneswalker.StaticId);
+                Assert.Equal(10, profile.CurrentDeck.Cards.Count);
+            });
         }
     }
 }
