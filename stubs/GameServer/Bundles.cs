@@ -64,7 +64,7 @@ namespace GameServer
 
 		/// <summary>
 		/// One entity a card (tag "card", CardData and its mana cost), a planeswalker (PlaneswalkerData) and its deck of its colour's cards (DeckData), an encounter
-		/// (EncounterData), tiers (TiersData), the plane of the encounters (PlaneData) and a game setting (GameConfigurationData); each component's id is its entity's id and its kind.
+		/// (EncounterData), an event (GameEventData) and its fight, a store product (ProductStoreData and its costs and rewards), tiers (TiersData), the plane of the encounters (PlaneData) and a game setting (GameConfigurationData); each component's id is its entity's id and its kind.
 		/// </summary>
 		static DB StaticData(GameData data)
 		{
@@ -99,15 +99,55 @@ namespace GameServer
 				// The opponent: the planeswalkers in turn, with their colour's deck.
 				GameData.PlaneswalkerEntry opponent = data.Planeswalkers[(i + 1) % data.Planeswalkers.Count];
 				EncounterData encounterData = new EncounterData() { Id = encounter.Id + ".encounter", Name = encounter.Id, Level = i + 1, DefaultUnlocked = i == 0,
+					ObjectivesRef = new List<string>(), SpecialRulesRef = new List<string>(), TutorialEventsRef = new List<string>(),
 					Planeswalker = new PlaneswalkerInfo() { Id = opponent.Id, StaticId = opponent.Id, ThemeDecks = new List<string>(), CustomDecks = new List<string>() },
 					Deck = new DeckInfo() { Id = opponent.Id + "_DECK", StaticId = opponent.Id + "_DECK", Name = opponent.Id + "_DECK", PlaneswalkerId = opponent.Id, Cards = data.Cards.Where(c => c.Color == opponent.Color).Select(c => c.Id).ToList(), Wishlist = new List<string>() } };
 				components.EncounterDataTable.Add(encounterData);
 				db.Entities.Add(new Entity() { Id = encounter.Id, Name = encounter.Id, Tags = new List<string>(), Components = new List<string>() { encounterData.Id } });
 			}
+			// Each event (GameEventData) with one fight, against the first encounter's opponent.
+			components.GameEventDataTable = new List<GameEventData>();
+			foreach (GameData.EventEntry entry in data.Events)
+			{
+				EncounterData first = components.EncounterDataTable[0];
+				EncounterData fight = new EncounterData() { Id = entry.StaticId + "_1.encounter", Name = entry.StaticId + "_1", Level = 1, DefaultUnlocked = true, Planeswalker = first.Planeswalker, Deck = first.Deck,
+					ObjectivesRef = new List<string>(), SpecialRulesRef = new List<string>(), TutorialEventsRef = new List<string>() };
+				GameEventData gameEvent = new GameEventData() { Id = entry.StaticId + ".event", Type = GameEventType.PVE_PVP, ObjectiveRefs = new List<string>(), Nodes = new List<string>() { entry.StaticId + "_1" }, Leaderboard = new List<LeaderboardData>(), Teams = new List<string>() };
+				components.EncounterDataTable.Add(fight);
+				components.GameEventDataTable.Add(gameEvent);
+				db.Entities.Add(new Entity() { Id = fight.Name, Name = fight.Name, Tags = new List<string>(), Components = new List<string>() { fight.Id } });
+				db.Entities.Add(new Entity() { Id = entry.StaticId, Name = entry.StaticId, Tags = new List<string>(), Components = new List<string>() { gameEvent.Id } });
+			}
 			// The story's plane: the encounters in their order (the first plane's are the trials a new player starts with).
 			PlaneData plane = new PlaneData() { Id = "PLANE_1.plane", Name = "PLANE_1", DefaultUnlocked = true, PlaneSeries = SeriesType.All, LocalizedParams = new List<string>(), Encounters = data.Encounters.Select(e => e.Id).ToList() };
 			components.PlaneDataTable = new List<PlaneData>() { plane };
 			db.Entities.Add(new Entity() { Id = "PLANE_1", Name = "PLANE_1", Tags = new List<string>(), Components = new List<string>() { plane.Id } });
+			// The store's products: their store data, their price (in a currency, or a store SKU for real money) and what they give.
+			components.ProductStoreDataTable = new List<ProductStoreData>();
+			components.ProductIAPCostDataTable = new List<ProductIAPCostData>();
+			components.ProductCurrencyCostDataTable = new List<ProductCurrencyCostData>();
+			components.RewardsDataTable = new List<RewardsData>();
+			foreach (GameData.ProductEntry product in data.Products)
+			{
+				ProductStoreData store = new ProductStoreData() { Id = product.Id + ".store", Enabled = true, Consumable = true, Name = product.Id, NameLocKey = product.Id, Dates = new List<DateRange>(), LocalizedParams = new List<string>() };
+				ProductIAPCostData iap = new ProductIAPCostData() { Id = product.Id + ".iap", Sku = product.RealMoney ? product.Id.ToLowerInvariant() : string.Empty, Reward = product.Gives == null ? 0 : product.Gives.Amount };
+				RewardsData rewards = new RewardsData() { Id = product.Id + ".rewards", Rewards = new List<RewardData>() };
+				if (product.Gives != null)
+				{
+					rewards.Rewards.Add(new RewardData() { Id = product.Id + ".reward", RewardType = product.Gives.Currency == "hard" ? RewardType.CurrencyHard : RewardType.CurrencySoft, Amount = product.Gives.Amount });
+				}
+				List<string> ids = new List<string>() { store.Id, iap.Id, rewards.Id };
+				if (product.RealMoney == false)
+				{
+					ProductCurrencyCostData cost = new ProductCurrencyCostData() { Id = product.Id + ".cost", SoftCurrency = product.Currency == "soft" ? product.Price : 0, HardCurrency = product.Currency == "hard" ? product.Price : 0, Rewards = new List<RewardData>() };
+					components.ProductCurrencyCostDataTable.Add(cost);
+					ids.Add(cost.Id);
+				}
+				components.ProductStoreDataTable.Add(store);
+				components.ProductIAPCostDataTable.Add(iap);
+				components.RewardsDataTable.Add(rewards);
+				db.Entities.Add(new Entity() { Id = product.Id, Name = product.Id, Tags = new List<string>(), Components = ids });
+			}
 			// The tiers (of colour mastery) that a setting names.
 			components.TiersDataTable = new List<TiersData>();
 			foreach (KeyValuePair<string, List<GameData.TierEntry>> tiers in data.Tiers)

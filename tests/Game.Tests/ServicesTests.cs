@@ -195,6 +195,8 @@ namespace Game.Tests
             var proxy = typeof(ApplicationContextProxy).GetProperty("ApplicationContext");
             object previous = proxy.GetValue(null);
             proxy.SetValue(null, context);
+            RuntimePlatform platform = EngineLoop.Platform;
+            EngineLoop.Platform = RuntimePlatform.Android; // the player's build target
             try
             {
                 if (StaticData == null)
@@ -217,6 +219,7 @@ namespace Game.Tests
             finally
             {
                 proxy.SetValue(null, previous);
+                EngineLoop.Platform = platform;
                 UnityEngine.Object.Destroy(go);
             }
         }
@@ -237,6 +240,156 @@ namespace Game.Tests
                 Assert.True(profile.Collection.OwnsCardWithStaticId("W10"));
                 Assert.Equal("PW_SUN", profile.CurrentPlaneswalker.StaticId);
                 Assert.Equal(10, profile.CurrentDeck.Cards.Count);
+            });
+        }
+
+        static T Payload<T>(IServiceRequestStatus status)
+        {
+            Assert.Equal(ServiceRequestStatusState.Success, status.State);
+            return (T)((ServiceRequestStatus)status).Payload;
+        }
+
+        // The data version comes with the version check, the pushed override version after it; DatabaseOverrider fetches that
+        // version's changes (InitializeDBService) and applies them to the loaded static data, and Reset takes them back.
+        [Fact]
+        public void StaticDataVersionAndItsChangesArrive()
+        {
+            AsNewGuest(() =>
+            {
+                Assert.Equal("0.1.0.1", ApplicationContextProxy.VersionModel.LatestDataVersion);
+                Assert.Equal(ServiceRequestStatusState.Success, Done(VersionService.UpdateOverrideDataVersion()).State);
+                var overrider = StaticData.GetComponent<DatabaseOverrider>();
+                var configuration = StaticData.Get<IGameConfigurationDatabase>();
+                Assert.Equal("60", configuration.GetConfigurationValue("static_data_override_update_interval"));
+
+                Assert.Equal(ServiceRequestStatusState.Success, Done(overrider.UpdateRequestData()).State);
+                Assert.Equal(1, overrider.GetLoadedVersion());
+                Assert.Equal("120", configuration.GetConfigurationValue("static_data_override_update_interval"));
+                overrider.Reset();
+                Assert.Equal("60", configuration.GetConfigurationValue("static_data_override_update_interval"));
+            });
+        }
+
+        static PRIDEREN.Model.Product Product(string id)
+        {
+            return ((ServiceRequestStatus<PRIDEREN.Model.Product>)Done(NetworkPurchaseService.GetProductById(id))).Payload;
+        }
+
+        static int CardCount()
+        {
+            int count = 0;
+            foreach (Entity card in StaticData.Get<ICardDatabase>().GetCards()) count += ApplicationContextProxy.UserProfile.Collection.GetCardByStaticId(card.Id).Quantity;
+            return count;
+        }
+
+        // A booster of the store bought with coins (NetworkPurchaseService, the backend's purchase): its price is taken off the
+        // profile's coins and its three cards join the collection.
+        [Fact]
+        public void BoosterBoughtWithCoinsTakesThemAndAddsItsCards()
+        {
+            AsNewGuest(() =>
+            {
+                int cards = CardCount();
+                Assert.Equal(ServiceRequestStatusState.Success, Done(NetworkPurchaseService.PurchaseProduct(Product("BOOSTER_WU"), "t1")).State);
+                Assert.Equal(400, ApplicationContextProxy.UserProfile.Currency.Soft);
+                Assert.Equal(cards + 3, CardCount());
+            });
+        }
+
+        // Boosters the guest cannot pay for are refused by the server: the purchase fails with the server's status and message,
+        // and the gems stay.
+        [Fact]
+        public void PurchaseTheServerRefusesFailsWithItsMessage()
+        {
+            AsNewGuest(() =>
+            {
+                IServiceRequestStatus status = Done(NetworkPurchaseService.PurchaseProduct(Product("BOOSTER_ALL"), "t2", 3));
+                Assert.Equal(ServiceRequestStatusState.Error, status.State);
+                Assert.Equal(406, status.Error.StatusCode);
+                Assert.Equal("Not enough hard currency", status.Error.ClientErrorMessage);
+                Assert.Equal(20, ApplicationContextProxy.UserProfile.Currency.Hard);
+            });
+        }
+
+        // Gems bought with real money go through the device's store, whose stand-in answers unpaid: the purchase fails and
+        // nothing is given.
+        [Fact]
+        public void UnpaidStorePurchaseGivesNothing()
+        {
+            AsNewGuest(() =>
+            {
+                IServiceRequestStatus status = Done(NetworkPurchaseService.PurchaseProduct(Product("GEMS_SMALL"), "t3"));
+                Assert.NotEqual(ServiceRequestStatusState.Success, status.State);
+                Assert.Equal(20, ApplicationContextProxy.UserProfile.Currency.Hard);
+            });
+        }
+
+        // The daily reward is given once a day (ProfileService): the first claim adds its coins, a second one is refused.
+        [Fact]
+        public void DailyRewardIsClaimedOnce()
+        {
+            AsNewGuest(() =>
+            {
+                Assert.Equal(ServiceRequestStatusState.Success, Done(ProfileService.ClaimDailyReward()).State);
+                Assert.Equal(525, ApplicationContextProxy.UserProfile.Currency.Soft);
+                IServiceRequestStatus second = Done(ProfileService.ClaimDailyReward());
+                Assert.Equal(ServiceRequestStatusState.Error, second.State);
+                Assert.Equal(409, second.Error.StatusCode);
+                Assert.Equal(525, ApplicationContextProxy.UserProfile.Currency.Soft);
+            });
+        }
+
+        // A deck saved (ProfileService.SaveDeck) is kept by the server and comes back with the next profile.
+        [Fact]
+        public void SavedDeckComesBackWithTheNextProfile()
+        {
+            AsNewGuest(() =>
+            {
+                var profile = ApplicationContextProxy.UserProfile;
+                var deck = profile.CurrentDeck;
+                deck.Info.Cards.Remove("W10");
+                Assert.Equal(ServiceRequestStatusState.Success, Done(ProfileService.SaveDeck(profile.CurrentPlaneswalker, deck)).State);
+                deck.Info.Cards.Add("W10");
+
+                Assert.Equal(ServiceRequestStatusState.Success, Done(ProfileService.LoadProfile()).State);
+                Assert.DoesNotContain("W10", profile.Collection.GetDeckByStaticId(deck.Id).Info.Cards);
+                Assert.Equal(9, profile.Collection.GetDeckByStaticId(deck.Id).Info.Cards.Count);
+            });
+        }
+
+        // A guild created by one guest (GuildService) is found by its name by another, who joins it.
+        [Fact]
+        public void GuildIsCreatedFoundByNameAndJoined()
+        {
+            string name = "Sun" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            AsNewGuest(() => Payload<PRIDEREN.Guilds.CreateGuildResponse>(Done(GuildService.CreateGuild(name, false, "icon_1"))));
+            AsNewGuest(() =>
+            {
+                var found = Payload<PRIDEREN.Guilds.SearchGuildsResponse>(Done(GuildService.GetGuildsByName(name))).Guilds;
+                Assert.Single(found);
+                var joined = Payload<PRIDEREN.Guilds.JoinGuildResponse>(Done(GuildService.JoinGuild(found[0].Id))).Guild;
+                Assert.Equal(2, joined.Members.Count);
+                Assert.Equal(name, Payload<PRIDEREN.Guilds.GetPlayerGuildResponse>(Done(GuildService.GetPlayerGuildData())).Guild.Name);
+            });
+        }
+
+        // An event is listed (PvpService), joined, and its fight started and won (EventService): the win's score reaches the
+        // event and the server keeps it.
+        [Fact]
+        public void EventIsListedJoinedAndItsEncounterPlayed()
+        {
+            AsNewGuest(() =>
+            {
+                var profile = ApplicationContextProxy.UserProfile;
+                Assert.Equal(ServiceRequestStatusState.Success, Done(PvpService.GetGameEvents()).State);
+                var listed = profile.AllEvents.Find(e => e.Data.Id == "EVT_ARENA.event");
+                Assert.Equal(ServiceRequestStatusState.Success, Done(EventService.JoinEvent(listed.Id)).State);
+                Assert.Contains(listed, profile.JoinedEvents);
+
+                Assert.Equal(ServiceRequestStatusState.Success, Done(EventService.StartEventEncounter(profile.CurrentPlaneswalker.Id, null, "EVT_ARENA_1", listed.Id, null, false)).State);
+                Assert.Equal(ServiceRequestStatusState.Success, Done(EventService.EndEventEncounter(new GameStats() { Win = true }, false)).State);
+                Assert.Equal(10, listed.ScoreGain);
+                Assert.Equal(10, Payload<ServerExtendedUserEvent>(Done(EventService.GetUserEvent(listed.Id))).UserEvent.Score);
             });
         }
     }
