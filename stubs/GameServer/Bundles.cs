@@ -18,6 +18,11 @@ namespace GameServer
 {
 	public class Bundles
 	{
+		/// <summary>
+		/// The story's one plane.
+		/// </summary>
+		public const string Plane = "PLANE_1";
+
 		readonly Dictionary<string, byte[]> _bundles = new Dictionary<string, byte[]>();
 
 		public Bundles(GameData data)
@@ -119,9 +124,9 @@ namespace GameServer
 				db.Entities.Add(new Entity() { Id = entry.StaticId, Name = entry.StaticId, Tags = new List<string>(), Components = new List<string>() { gameEvent.Id } });
 			}
 			// The story's plane: the encounters in their order (the first plane's are the trials a new player starts with).
-			PlaneData plane = new PlaneData() { Id = "PLANE_1.plane", Name = "PLANE_1", DefaultUnlocked = true, PlaneSeries = SeriesType.All, LocalizedParams = new List<string>(), Encounters = data.Encounters.Select(e => e.Id).ToList() };
+			PlaneData plane = new PlaneData() { Id = Plane + ".plane", Name = Plane, DefaultUnlocked = true, PlaneSeries = SeriesType.All, LocalizedParams = new List<string>(), Encounters = data.Encounters.Select(e => e.Id).ToList() };
 			components.PlaneDataTable = new List<PlaneData>() { plane };
-			db.Entities.Add(new Entity() { Id = "PLANE_1", Name = "PLANE_1", Tags = new List<string>(), Components = new List<string>() { plane.Id } });
+			db.Entities.Add(new Entity() { Id = Plane, Name = Plane, Tags = new List<string>(), Components = new List<string>() { plane.Id } });
 			// The store's products: their store data, their price (in a currency, or a store SKU for real money) and what they give.
 			components.ProductStoreDataTable = new List<ProductStoreData>();
 			components.ProductIAPCostDataTable = new List<ProductIAPCostData>();

@@ -300,6 +300,7 @@ namespace GameServer
 				{
 					world.Add(player, "soft", encounter.RewardSoft);
 					player.Xp += encounter.Xp;
+					world.Complete(player, encounter.Id);
 				}
 				return new ServiceResponseEndGame() { Profile = world.Profile(player), Inventory = pw == null ? new List<ServerItem>() : new List<ServerItem>() { world.PlaneswalkerItem(pw) }, MasteredCardIds = new List<int>(), XpChanges = new List<ServerExpItem>() };
 			});

@@ -28,6 +28,7 @@ namespace GameServer
 		public Dictionary<string, PlaneswalkerInfo> Planeswalkers = new Dictionary<string, PlaneswalkerInfo>();
 		public Dictionary<string, DeckInfo> Decks = new Dictionary<string, DeckInfo>();
 		public TutorialInfo Tutorials = new TutorialInfo();
+		public ProgressionInfo Progression = new ProgressionInfo() { Planes = new List<PlaneInfo>(), Encounters = new List<EncounterInfo>(), Objectives = new List<ObjectiveInfo>(), Chapters = new List<ChapterInfo>() };
 		public PlayerCustomData CustomData;
 		public bool AcceptedAgreement;
 		public int DailyRewardIndex;
@@ -116,6 +117,9 @@ namespace GameServer
 				player.Decks[deck.Id] = deck;
 				pw.CustomDecks.Add(deck.Id);
 			}
+			// The story's plane, its first encounter open.
+			player.Progression.Planes.Add(new PlaneInfo() { Id = Bundles.Plane + ".plane", Unlocked = true,
+				Encounters = Data.Encounters.Select((e, i) => new EncounterInfo() { Id = e.Id, Unlocked = i == 0, Completed = 0, Objectives = new List<ObjectiveInfo>() }).ToList() });
 			ByIdentifier[identifier] = player;
 			ById[player.AccountId] = player;
 			return player;
@@ -235,11 +239,26 @@ namespace GameServer
 			info.DailyRewardIndex = player.DailyRewardIndex;
 			info.DailyRewardLastClaimed = player.DailyRewardLastClaimed;
 			info.AcceptedAgreement = player.AcceptedAgreement;
+			info.Progression = player.Progression;
 			if (player.CustomData != null)
 			{
 				info.PlayerCustomData = player.CustomData;
 			}
 			return new ServerProfile() { Account_id = player.AccountId, Display_name = player.Name, Xp_points = player.Xp, Level = player.Level, Start_level = 1, Properties = Json(info) };
+		}
+
+		/// <summary>
+		/// A story encounter won: it counts one more completion and opens the next one of its plane.
+		/// </summary>
+		public void Complete(Player player, string encounterId)
+		{
+			List<EncounterInfo> story = player.Progression.Planes[0].Encounters;
+			int index = story.FindIndex(e => e.Id == encounterId);
+			story[index].Completed = story[index].Completed + 1;
+			if (index + 1 < story.Count)
+			{
+				story[index + 1].Unlocked = true;
+			}
 		}
 
 		public ServerItem Item(string type, string staticId, object info)

@@ -243,6 +243,28 @@ namespace Game.Tests
             });
         }
 
+        // The first trial, with the current planeswalker and deck as the boot gives them, is started and won (GameService): the
+        // server gives its coins, counts it in the story's progression and opens the next trial.
+        [Fact]
+        public void FirstTrialIsStartedAndWon()
+        {
+            AsNewGuest(() =>
+            {
+                var profile = ApplicationContextProxy.UserProfile;
+                var encounter = profile.Progression.GetPlanes()[0].GetEncounters()[0];
+                encounter.SelectedPlaneswalker = profile.CurrentPlaneswalker;
+                encounter.SelectedDeck = profile.CurrentDeck;
+                Assert.Equal(ServiceRequestStatusState.Success, Done(GameService.StartEncounter(encounter)).State);
+                Assert.Equal(ServiceRequestStatusState.Success, Done(GameService.EndEncounter(encounter, encounter.SelectedPlaneswalker, new List<PRIDEREN.Model.EncounterObjective>(), true)).State);
+
+                Assert.Equal(550, profile.Currency.Soft);
+                var plane = profile.Progression.GetPlanes()[0];
+                Assert.Equal(1, plane.CompletedEncounterCount);
+                Assert.True(plane.GetEncounters()[1].Unlocked);
+                Assert.False(plane.GetEncounters()[2].Unlocked);
+            });
+        }
+
         static T Payload<T>(IServiceRequestStatus status)
         {
             Assert.Equal(ServiceRequestStatusState.Success, status.State);

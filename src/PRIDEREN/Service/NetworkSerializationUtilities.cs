@@ -53,13 +53,28 @@ namespace PRIDEREN.Service
 
         /// <summary>
         /// The server's profile properties are the profile info's fields as JSON; only those sent
-        /// change.
+        /// change, and a list sent replaces the one kept.
         /// </summary>
         public static void DeserializeProperties(string sProperties, UserProfileInfo info)
         {
             if (string.IsNullOrEmpty(sProperties) == false)
             {
-                JsonConvert.PopulateObject(sProperties, info);
+                JsonConvert.PopulateObject(sProperties, info, s_propertiesSettings);
+            }
+        }
+
+        static readonly JsonSerializerSettings s_propertiesSettings = new JsonSerializerSettings() { ContractResolver = new ListsReplaced() };
+
+        class ListsReplaced : Newtonsoft.Json.Serialization.DefaultContractResolver
+        {
+            protected override Newtonsoft.Json.Serialization.JsonProperty CreateProperty(System.Reflection.MemberInfo member, MemberSerialization memberSerialization)
+            {
+                Newtonsoft.Json.Serialization.JsonProperty property = base.CreateProperty(member, memberSerialization);
+                if (typeof(System.Collections.IList).IsAssignableFrom(property.PropertyType))
+                {
+                    property.ObjectCreationHandling = ObjectCreationHandling.Replace;
+                }
+                return property;
             }
         }
 
