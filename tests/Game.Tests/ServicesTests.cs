@@ -168,13 +168,6 @@ namespace Game.Tests
             return request.Current;
         }
 
-        static T Answer<T>(Backend.ServerPromise<T> promise)
-        {
-            for (var end = DateTime.UtcNow.AddSeconds(20); !promise.IsDone && DateTime.UtcNow < end;) EngineLoop.RunFrame();
-            Assert.True(promise.FulFilled, promise.Error == null ? "no answer" : promise.Error.ToString());
-            return promise.Payload;
-        }
-
         // The ApplicationContext prefab as the start's table makes it, cut to what the services use (the backend, the bundles,
         // the service locator with the database service, the static data that RemoteDatabase loads from the stand-in's bundle,
         // loaded once), handed out by the proxy while the body runs, with a new guest logged in through LoginService.
@@ -212,7 +205,7 @@ namespace Game.Tests
                 Set(context, "_staticDatabaseLocator", StaticData);
                 Assert.Equal(ServiceRequestStatusState.Success, Done(VersionService.InitializeVersion()).State);
                 ApplicationContextProxy.UserProfile.Initialize();
-                var credential = (ServiceResponseGenerateCredential)((ServiceRequestStatus)Done(LoginService.RequestGuestId())).Payload;
+                var credential = Payload<ServiceResponseGenerateCredential>(Done(LoginService.RequestGuestId()));
                 Assert.Equal(ServiceRequestStatusState.Success, Done(LoginService.LoginGuest(credential.Identifier, credential.Password)).State);
                 body();
             }
