@@ -38,6 +38,7 @@ namespace GameServer
 		public List<ProductEntry> Products;
 		public List<Grant> DailyRewards;
 		public ProductEntry Craft;
+		public Dictionary<string, int> Salvage;
 		public List<EventEntry> Events;
 
 		public static GameData Load(string path)

@@ -209,7 +209,17 @@ namespace GameServer
 				player.Decks[deck.Id] = deck;
 				return new ServiceResponseUpdateDeck() { Deck = deck };
 			});
-			On("PUT", @"v1/player/favorite-deck", (c, m) => { Me(c); return Empty(); });
+			// A favourite deck slot the player owns takes the deck sent, or is emptied.
+			On("PUT", @"v1/player/favorite-deck", (c, m) =>
+			{
+				Player player = Me(c);
+				ServiceRequestUpdateDeckFavorite request = c.Body<ServiceRequestUpdateDeckFavorite>();
+				FavoriteDeckInfo slot;
+				if (player.FavoriteDecks.TryGetValue(request.FavoriteDeckId ?? string.Empty, out slot) == false) throw new ServerError(404, "Unknown favourite deck slot " + request.FavoriteDeckId);
+				if (request.Deck != null && player.Decks.ContainsKey(request.Deck.Id ?? string.Empty) == false) throw new ServerError(404, "Unknown deck " + request.Deck.Id);
+				slot.DeckId = request.Deck == null ? null : request.Deck.Id;
+				return Empty();
+			});
 			On("PUT", @"v1/planeswalker/regenerate", (c, m) =>
 			{
 				Player player = Me(c);
@@ -271,7 +281,19 @@ namespace GameServer
 			On("POST", @"v2/themedeck/(.*)/claim", (c, m) => { Me(c); throw new ServerError(404, "No theme deck " + m.Groups[1].Value); });
 			On("POST", @"v1/messages/(.*)/users/claim", (c, m) => { Me(c); throw new ServerError(404, "No message " + m.Groups[1].Value); });
 			On("DELETE", @"v1/messages/(.*)/users", (c, m) => { Me(c); return Empty(); });
-			On("PUT", @"v1/salvage/salvagewithsoft", (c, m) => { Player p = Me(c); return new ServiceResponseConvertDuplicateCards() { Profile = world.Profile(p), Inventory = new List<ServerItem>() }; });
+			// Duplicates: each copy past the first of a card goes, for the soft currency its rarity is worth.
+			On("PUT", @"v1/salvage/salvagewithsoft", (c, m) =>
+			{
+				Player player = Me(c);
+				List<ServerItem> changed = new List<ServerItem>();
+				foreach (CardInfo card in player.Cards.Values.Where(k => k.Quantity > 1))
+				{
+					world.Add(player, "soft", (card.Quantity - 1) * data.Salvage[data.Cards.Find(e => e.Id == card.StaticId).Rarity]);
+					card.Quantity = 1;
+					changed.Add(world.Item("card", card.StaticId, card));
+				}
+				return new ServiceResponseConvertDuplicateCards() { Profile = world.Profile(player), Inventory = changed };
+			});
 			On("POST", @"v1/player/referral/invite", (c, m) => { Me(c); return new ServiceResponseReferralInvite() { RewardedInviteCount = 0 }; });
 			On("POST", @"v1/player/referral/(.*)", (c, m) => { Me(c); throw new ServerError(404, "Unknown referral code " + m.Groups[1].Value); });
 

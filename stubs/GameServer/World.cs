@@ -27,6 +27,7 @@ namespace GameServer
 		public Dictionary<string, CardInfo> Cards = new Dictionary<string, CardInfo>();
 		public Dictionary<string, PlaneswalkerInfo> Planeswalkers = new Dictionary<string, PlaneswalkerInfo>();
 		public Dictionary<string, DeckInfo> Decks = new Dictionary<string, DeckInfo>();
+		public Dictionary<string, FavoriteDeckInfo> FavoriteDecks = new Dictionary<string, FavoriteDeckInfo>();
 		public TutorialInfo Tutorials = new TutorialInfo();
 		public ProgressionInfo Progression = new ProgressionInfo() { Planes = new List<PlaneInfo>(), Encounters = new List<EncounterInfo>(), Objectives = new List<ObjectiveInfo>(), Chapters = new List<ChapterInfo>() };
 		public PlayerCustomData CustomData;
@@ -277,6 +278,7 @@ namespace GameServer
 			foreach (CardInfo card in player.Cards.Values) items.Add(Item("card", card.StaticId, card));
 			foreach (PlaneswalkerInfo pw in player.Planeswalkers.Values) items.Add(PlaneswalkerItem(pw));
 			foreach (DeckInfo deck in player.Decks.Values) items.Add(Item("deck", deck.StaticId ?? deck.Id, deck));
+			foreach (FavoriteDeckInfo slot in player.FavoriteDecks.Values) items.Add(Item("favoriteDeck", slot.StaticId, slot));
 			return items;
 		}
 
