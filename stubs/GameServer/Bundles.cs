@@ -105,6 +105,7 @@ namespace GameServer
 				GameData.PlaneswalkerEntry opponent = data.Planeswalkers[(i + 1) % data.Planeswalkers.Count];
 				EncounterData encounterData = new EncounterData() { Id = encounter.Id + ".encounter", Name = encounter.Id, Level = i + 1, DefaultUnlocked = i == 0,
 					ObjectivesRef = new List<string>(), SpecialRulesRef = new List<string>(), TutorialEventsRef = new List<string>(),
+					TutorialCompletes = i == data.Encounters.Count - 1 ? new List<string>() { PRIDEREN.Controller.Tutorials.NissaTrials.ToString() } : new List<string>(),
 					Planeswalker = new PlaneswalkerInfo() { Id = opponent.Id, StaticId = opponent.Id, ThemeDecks = new List<string>(), CustomDecks = new List<string>() },
 					Deck = new DeckInfo() { Id = opponent.Id + "_DECK", StaticId = opponent.Id + "_DECK", Name = opponent.Id + "_DECK", PlaneswalkerId = opponent.Id, Cards = data.Cards.Where(c => c.Color == opponent.Color).Select(c => c.Id).ToList(), Wishlist = new List<string>() } };
 				components.EncounterDataTable.Add(encounterData);
@@ -123,7 +124,8 @@ namespace GameServer
 				db.Entities.Add(new Entity() { Id = fight.Name, Name = fight.Name, Tags = new List<string>(), Components = new List<string>() { fight.Id } });
 				db.Entities.Add(new Entity() { Id = entry.StaticId, Name = entry.StaticId, Tags = new List<string>(), Components = new List<string>() { gameEvent.Id } });
 			}
-			// The story's plane: the encounters in their order (the first plane's are the trials a new player starts with).
+			// The story's plane: the encounters in their order (the first plane's are the trials a new player starts with; winning the
+			// last one completes them).
 			PlaneData plane = new PlaneData() { Id = Plane + ".plane", Name = Plane, DefaultUnlocked = true, PlaneSeries = SeriesType.All, LocalizedParams = new List<string>(), Encounters = data.Encounters.Select(e => e.Id).ToList() };
 			components.PlaneDataTable = new List<PlaneData>() { plane };
 			db.Entities.Add(new Entity() { Id = Plane, Name = Plane, Tags = new List<string>(), Components = new List<string>() { plane.Id } });
