@@ -88,7 +88,7 @@ namespace GameServer
 				PlaneswalkerData planeswalkerData = new PlaneswalkerData()
 				{
 					Id = planeswalker.Id + ".planeswalker", Name = planeswalker.Id, Mana = Mana(planeswalker.Id + ".mana", planeswalker.Color), Playable = true,
-					ManaModifier = Mana(planeswalker.Id + ".bonus", planeswalker.Color), BaseHp = planeswalker.Hp, CreaturesMax = planeswalker.Creatures, SpellsMax = planeswalker.Spells, SupportsMax = planeswalker.Supports,
+					ManaModifier = Mana(planeswalker.Id + ".bonus", planeswalker.Color), BaseHp = planeswalker.Hp, BaseRegeneration = planeswalker.Regeneration, CreaturesMax = planeswalker.Creatures, SpellsMax = planeswalker.Spells, SupportsMax = planeswalker.Supports,
 					DefaultDeck = data.Cards.Where(c => c.Color == planeswalker.Color).Select(c => c.Id).ToList(), ThemeDecks = new List<string>(),
 					DefaultCustomDecks = new List<string>() { planeswalker.Id + "_DECK" }
 				};

@@ -12,9 +12,9 @@ namespace GameServer
 	/// </summary>
 	public class GameData
 	{
-		public class StartData { public int Soft; public int Hard; public int Elite; public int Basic; public List<string> Planeswalkers; public List<string> Cards; }
+		public class StartData { public int Soft; public int Hard; public int Elite; public int Basic; public int Potions; public List<string> Planeswalkers; public List<string> Cards; }
 		public class CardEntry { public string Id; public string Color; public string Rarity; public string Type; }
-		public class PlaneswalkerEntry { public string Id; public string Color; public int Number; public int Hp; public int Creatures; public int Spells; public int Supports; }
+		public class PlaneswalkerEntry { public string Id; public string Color; public int Number; public int Hp; public int Regeneration; public int Creatures; public int Spells; public int Supports; }
 		public class EncounterEntry { public string Id; public int RewardSoft; public int Xp; }
 		public class Grant { public string Currency; public int Amount; }
 		public class ProductEntry { public string Id; public string Currency; public int Price; public int Cards; public List<string> Colors; public bool RealMoney; public Grant Gives; }

@@ -226,6 +226,12 @@ namespace GameServer
 				string id = c.Body<ServiceRequestRegeneratePlaneswalker>().PlaneswalkerId.ToString();
 				PlaneswalkerInfo pw = player.Planeswalkers.Values.FirstOrDefault(p => p.Id == id);
 				if (pw == null) throw new ServerError(404, "Unknown planeswalker " + id);
+				// A potion heals it: the potions used, less those regenerated since the last use, must leave one.
+				long now = World.NowMs(), interval = long.Parse(data.GameConfiguration["potion_regenerate_interval"]);
+				int used = Math.Max(player.UsedPotions - (int)((now - player.UsedPotionsTimestamp) / interval), 0);
+				if (used >= player.MaxPotions) throw new ServerError(406, "No potion left");
+				player.UsedPotions = used + 1;
+				player.UsedPotionsTimestamp = now;
 				pw.DamageTaken = 0;
 				return new ServiceResponseRegeneratePlaneswalker() { Profile = world.Profile(player), Planeswalker = world.PlaneswalkerItem(pw) };
 			});
@@ -317,7 +323,11 @@ namespace GameServer
 				player.Encounter = null;
 				GameData.EncounterEntry encounter = data.Encounters.Find(e => e.Id == m.Groups[1].Value);
 				PlaneswalkerInfo pw = player.Planeswalkers.Values.FirstOrDefault(p => p.Id == request.PlaneswalkerId.ToString());
-				if (pw != null) pw.DamageTaken = request.DamagesTaken;
+				if (pw != null)
+				{
+					pw.DamageTaken = request.DamagesTaken;
+					pw.DamageTakenTimestamp = World.NowMs();
+				}
 				if (request.Win)
 				{
 					world.Add(player, "soft", encounter.RewardSoft);

@@ -33,6 +33,9 @@ namespace GameServer
 		public PlayerCustomData CustomData;
 		public bool AcceptedAgreement;
 		public int DailyRewardIndex;
+		public int MaxPotions;
+		public int UsedPotions;
+		public long UsedPotionsTimestamp;
 		public long DailyRewardLastClaimed;
 		public int GuildId;
 		public int Purchases;
@@ -97,6 +100,7 @@ namespace GameServer
 			player.Currency.Hard = Data.Start.Hard;
 			player.Currency.Elite = Data.Start.Elite;
 			player.Currency.Basic = Data.Start.Basic;
+			player.MaxPotions = Data.Start.Potions;
 			foreach (string pw in Data.Start.Planeswalkers)
 			{
 				player.Planeswalkers[pw] = new PlaneswalkerInfo() { Id = Data.Planeswalkers.Find(p => p.Id == pw).Number.ToString(), StaticId = pw, Xp = 0, DamageTaken = 0, ThemeDecks = new List<string>(), CustomDecks = new List<string>() };
@@ -239,6 +243,9 @@ namespace GameServer
 			info.Tutorials = player.Tutorials;
 			info.DailyRewardIndex = player.DailyRewardIndex;
 			info.DailyRewardLastClaimed = player.DailyRewardLastClaimed;
+			info.MaxPotions = player.MaxPotions;
+			info.UsedPotions = player.UsedPotions;
+			info.UsedPotionsTimestamp = player.UsedPotionsTimestamp;
 			info.AcceptedAgreement = player.AcceptedAgreement;
 			info.Progression = player.Progression;
 			if (player.CustomData != null)
