@@ -324,5 +324,74 @@ namespace Game.Tests
                 UnityEngine.Object.DestroyImmediate(go);
             }
         }
+        // The match ends with a winner when a planeswalker's health reaches zero: the players are set up as GameContext sets
+        // them up (Player.Init with a deck of no cards, in a story encounter that ignores the planeswalker, the opponent's
+        // damage reset: 20 of 20), the opponent takes damage as PlayerController.DoTakeDamage takes it and
+        // GameController.DoCheckAlive checks it: 12 leaves the match running, 8 more bring it to 0 and the game over logs
+        // the user (index 0) as the winner, the result controller completes the encounter and records the user's victory.
+        // The application context is the prefab's (its profile); the result screen and the server's end of the encounter
+        // that follow are the application's.
+        [Fact]
+        public void MatchEndsWithAWinnerWhenAPlaneswalkerReachesZero()
+        {
+            const System.Reflection.BindingFlags field = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            CombatLog previous = CombatLog.Instance;
+            var go = new GameObject("battle-test-game-over");
+            ContentTable.Prefabs["BattleTestContext"] = new ObjectSpec("BattleTestContext", "ApplicationContext");
+            var context = typeof(ApplicationContextProxy).GetProperty("ApplicationContext");
+            try
+            {
+                context.SetValue(null, Resources.Load<ApplicationContext>("BattleTestContext"));
+                var encounter = (Encounter)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(Encounter));
+                foreach (var f in new Dictionary<string, object> { { "_data", new EncounterData { DoNotConsiderPlaneswalker = true } },
+                    { "_info", new EncounterInfo() }, { "_objectives", new List<EncounterObjective>() }, { "_specialRules", new List<EncounterSpecialRule>() } })
+                    typeof(Encounter).GetField(f.Key, field).SetValue(encounter, f.Value);
+                ApplicationContextProxy.Encounter = encounter;
+                ApplicationContextProxy.IsVictorious = false;
+                CombatLog log = CombatLog.Instance = go.AddComponent<CombatLog>();
+                var players = new PlayerController[2];
+                for (int i = 0; i < 2; i++)
+                {
+                    players[i] = CreatePlayer(new GameObject("battle-test-player-" + i, typeof(CardController), typeof(BattlefieldController)));
+                    players[i].transform.SetParent(go.transform, false);
+                    Planeswalker planeswalker = players[i].Player.Planeswalker;
+                    typeof(Planeswalker).GetField("_data", field).SetValue(planeswalker, new PlaneswalkerData { Mana = new ManaData() });
+                    var deck = (Deck)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(Deck));
+                    players[i].Player.Init(new PlayerDefinition { Planeswalker = planeswalker, Name = "battle-test-" + i, Deck = deck }, players[i], i == 0);
+                    players[i].PlaneswalkerView = players[i].gameObject.AddComponent<PRIDEREN.View.UGUIPlaneswalkerView>();
+                    players[i].Animated = false;
+                }
+                PlayerController user = players[0], opponent = players[1];
+                GameController game = go.AddComponent<GameController>();
+                game.Game = PRIDEREN.Model.Game.Create();
+                game.LoopPreventionSystem = new LoopPreventionSystem(new Configuration());
+                game.SetPlayerControllers(players);
+                ResultController result = go.AddComponent<ResultController>();
+                log.LogStartGame(user.Player, opponent.Player);
+                log.LogNextTurn(user.Player);
+                log.LogStartPhase(Phase.Combat);
+                Assert.Equal(20, opponent.Player.Health);
+
+                opponent.StartCoroutine(opponent.DoTakeDamage(DamageInstance.CreateFromPool(12)));
+                for (int i = 0; i < 10; i++) EngineLoop.RunFrame();
+                Assert.Equal(8, opponent.Player.Health);
+                Assert.False(result.EncounterCompleted);
+                opponent.StartCoroutine(opponent.DoTakeDamage(DamageInstance.CreateFromPool(8)));
+                for (int i = 0; i < 10; i++) EngineLoop.RunFrame();
+                Assert.Equal(0, opponent.Player.Health);
+                Assert.True(result.EncounterCompleted);
+                Assert.Equal(BattleLogEntryType.WinGame, log.LastEntry.EntryType);
+                Assert.Same(user.Player, log.LastEntry.TargetPlayer);
+                Assert.True(ApplicationContextProxy.IsVictorious);
+            }
+            finally
+            {
+                GameController.Instance = null;
+                UnityEngine.Object.DestroyImmediate(go);
+                CombatLog.Instance = previous;
+                ApplicationContextProxy.Encounter = null;
+                context.SetValue(null, null);
+            }
+        }
     }
 }
