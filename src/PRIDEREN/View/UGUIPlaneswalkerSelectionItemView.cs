@@ -291,7 +291,7 @@ namespace PRIDEREN.View
                 // is zero.
                 var count = Planeswalker.GetAllDecks().Count(d => d.IsClaimable);
                 _notificationBadge.SetActive(count > 0);
-                _notificationBadge.GetComponentInChildren<TMPro.TextMeshProUGUI>().text = count.ToString();
+                _notificationBadge.GetComponentInChildren<TMPro.TextMeshProUGUI>(true).text = count.ToString();
             }
 
             OnDataUpdated();

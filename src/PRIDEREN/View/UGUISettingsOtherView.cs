@@ -36,7 +36,7 @@ namespace PRIDEREN.View
                 // The badge is hidden when the count is zero or less, and its text shows the count
                 // even while hidden.
                 supportNotification.SetActive(SingletonBehaviour<HelpshiftkManager>.Instance.UpdatedRequests > 0);
-                supportNotification.GetComponentInChildren<TextMeshProUGUI>().text = SingletonBehaviour<HelpshiftkManager>.Instance.UpdatedRequests.ToString();
+                supportNotification.GetComponentInChildren<TextMeshProUGUI>(true).text = SingletonBehaviour<HelpshiftkManager>.Instance.UpdatedRequests.ToString();
             }
         }
 
