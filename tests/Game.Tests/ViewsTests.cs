@@ -211,5 +211,51 @@ namespace Game.Tests
             typeof(ApplicationContextProxy).GetProperty("ApplicationContext").SetValue(null, null);
             Assert.Same(placeholder, view.ImageBackground.texture);
         }
+
+        // The settings' support badge is hidden while no support request has news, and its count is written on it all the same.
+        [Fact]
+        public void SettingsSupportBadgeIsHiddenAndStillCounted()
+        {
+            var other = new ObjectSpec("ViewsSettingsOther", "UGUISettingsOtherView");
+            other.Values["supportNotification"] = "ViewsSupportBadge";
+            var badge = new ObjectSpec("ViewsSupportBadge");
+            badge.Children.Add(new ObjectSpec("ViewsSupportCount", "TextMeshProUGUI"));
+            other.Children.Add(badge);
+            GameObject go = LoadScene("views_settings", other);
+            EngineLoop.RunFrame();
+
+            GameObject shown = go.transform.GetChild(0).gameObject;
+            Assert.False(shown.activeSelf);
+            Assert.Equal("0", shown.GetComponentInChildren<TMPro.TextMeshProUGUI>(true).text);
+        }
+
+        // The store view stays hidden until its bundles are made; then it shows one bundle view a product, made by the
+        // store's factory from its prefab under the bundles' root.
+        [Fact]
+        public void StoreViewMakesOneBundleViewAProductUnderItsRoot()
+        {
+            var store = new ObjectSpec("ViewsStore", "UGUIStoreView");
+            store.Values["_root"] = "ViewsStoreContent";
+            store.Values["_hardBundlesView"] = "ViewsHardBundles";
+            var content = new ObjectSpec("ViewsStoreContent");
+            var bundles = new ObjectSpec("ViewsHardBundles", "UGUIHardCurrencyBundleView");
+            bundles.Values["_bundlesRoot"] = "ViewsBundles";
+            bundles.Children.Add(new ObjectSpec("ViewsBundles", "RectTransform"));
+            content.Children.Add(bundles);
+            store.Children.Add(content);
+            var factory = new ObjectSpec("ViewsStoreFactory", "UGUIStoreViewFactory");
+            factory.Values["prefabIAPBundleHard"] = "ViewsBundlePrefab";
+            var prefab = new ObjectSpec("ViewsBundlePrefab", "UGUICurrencyBundleView");
+            prefab.Active = false;
+            var view = LoadScene("views_store", store, factory, prefab).GetComponent<UGUIStoreView>();
+            Assert.Null(GameObject.Find("ViewsStoreContent"));
+
+            view.InitAllBundles(2);
+
+            Transform root = GameObject.Find("ViewsBundles").transform;
+            Assert.True(root.gameObject.activeInHierarchy);
+            Assert.Equal(2, view.HardBundlesView.BundleViews.Count);
+            foreach (UGUICurrencyBundleView bundle in view.HardBundlesView.BundleViews) Assert.Same(root, bundle.transform.parent);
+        }
     }
 }
