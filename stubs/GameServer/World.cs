@@ -27,7 +27,9 @@ namespace GameServer
 		public Dictionary<string, CardInfo> Cards = new Dictionary<string, CardInfo>();
 		public Dictionary<string, PlaneswalkerInfo> Planeswalkers = new Dictionary<string, PlaneswalkerInfo>();
 		public Dictionary<string, DeckInfo> Decks = new Dictionary<string, DeckInfo>();
+		public Dictionary<string, FavoriteDeckInfo> FavoriteDecks = new Dictionary<string, FavoriteDeckInfo>();
 		public TutorialInfo Tutorials = new TutorialInfo();
+		public ProgressionInfo Progression = new ProgressionInfo() { Planes = new List<PlaneInfo>(), Encounters = new List<EncounterInfo>(), Objectives = new List<ObjectiveInfo>(), Chapters = new List<ChapterInfo>() };
 		public PlayerCustomData CustomData;
 		public bool AcceptedAgreement;
 		public int DailyRewardIndex;
@@ -103,6 +105,22 @@ namespace GameServer
 			{
 				AddCard(player, card);
 			}
+			// Each starting planeswalker's first custom deck (its DefaultCustomDecks[0], the static deck of its
+			// colour's cards), holding the cards the player owns and wishing for the rest, as the client
+			// builds a deck's placeholder; the client plays the first complete one.
+			foreach (PlaneswalkerInfo pw in player.Planeswalkers.Values)
+			{
+				string color = Data.Planeswalkers.Find(p => p.Id == pw.StaticId).Color;
+				List<string> cards = Data.Cards.Where(c => c.Color == color).Select(c => c.Id).ToList();
+				DeckInfo deck = new DeckInfo() { Id = NextItemId(), StaticId = pw.StaticId + "_DECK", Name = pw.StaticId + "_DECK", PlaneswalkerId = pw.StaticId, IsThemeDeck = false,
+					Cards = cards.Where(player.Cards.ContainsKey).ToList(), Wishlist = cards.Where(c => player.Cards.ContainsKey(c) == false).ToList() };
+				deck.Completed = deck.Cards.Count == PRIDEREN.Constants.kMaxCardsInDeck;
+				player.Decks[deck.Id] = deck;
+				pw.CustomDecks.Add(deck.Id);
+			}
+			// The story's plane, its first encounter open.
+			player.Progression.Planes.Add(new PlaneInfo() { Id = Bundles.Plane + ".plane", Unlocked = true,
+				Encounters = Data.Encounters.Select((e, i) => new EncounterInfo() { Id = e.Id, Unlocked = i == 0, Completed = 0, Objectives = new List<ObjectiveInfo>() }).ToList() });
 			ByIdentifier[identifier] = player;
 			ById[player.AccountId] = player;
 			return player;
@@ -222,11 +240,26 @@ namespace GameServer
 			info.DailyRewardIndex = player.DailyRewardIndex;
 			info.DailyRewardLastClaimed = player.DailyRewardLastClaimed;
 			info.AcceptedAgreement = player.AcceptedAgreement;
+			info.Progression = player.Progression;
 			if (player.CustomData != null)
 			{
 				info.PlayerCustomData = player.CustomData;
 			}
 			return new ServerProfile() { Account_id = player.AccountId, Display_name = player.Name, Xp_points = player.Xp, Level = player.Level, Start_level = 1, Properties = Json(info) };
+		}
+
+		/// <summary>
+		/// A story encounter won: it counts one more completion and opens the next one of its plane.
+		/// </summary>
+		public void Complete(Player player, string encounterId)
+		{
+			List<EncounterInfo> story = player.Progression.Planes[0].Encounters;
+			int index = story.FindIndex(e => e.Id == encounterId);
+			story[index].Completed = story[index].Completed + 1;
+			if (index + 1 < story.Count)
+			{
+				story[index + 1].Unlocked = true;
+			}
 		}
 
 		public ServerItem Item(string type, string staticId, object info)
@@ -245,6 +278,7 @@ namespace GameServer
 			foreach (CardInfo card in player.Cards.Values) items.Add(Item("card", card.StaticId, card));
 			foreach (PlaneswalkerInfo pw in player.Planeswalkers.Values) items.Add(PlaneswalkerItem(pw));
 			foreach (DeckInfo deck in player.Decks.Values) items.Add(Item("deck", deck.StaticId ?? deck.Id, deck));
+			foreach (FavoriteDeckInfo slot in player.FavoriteDecks.Values) items.Add(Item("favoriteDeck", slot.StaticId, slot));
 			return items;
 		}
 
