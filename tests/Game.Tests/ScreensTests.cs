@@ -8,6 +8,16 @@ using Xunit;
 
 namespace Game.Tests
 {
+    // The kill switch's block stays up, as it does for a player, so that test runs last.
+    public class LastKillSwitch : Xunit.Sdk.ITestCaseOrderer
+    {
+        public IEnumerable<T> OrderTestCases<T>(IEnumerable<T> testCases) where T : Xunit.Abstractions.ITestCase
+        {
+            return System.Linq.Enumerable.OrderBy(testCases, c => c.TestMethod.Method.Name.Contains("KillSwitch"));
+        }
+    }
+
+    [TestCaseOrderer("Game.Tests.LastKillSwitch", "Game.Tests")]
     public class ScreensTests
     {
         // A request that fails as a backend call does: its status is an error carrying the message for the player.
@@ -82,6 +92,7 @@ namespace Game.Tests
             context.Children.Add(ContextHost("PresentationHostComponent", "RootState", "LevelUpState"));
             context.Children.Add(ContextHost("AlertPresentation", "AlertState"));
             context.Children.Add(ContextHost("ConfigurationPresentation", "ConfigurationState"));
+            context.Children.Add(ContextHost("VersionCheckPresentation", "VersionCheckState"));
             context.Children.Add(ContextHost("GenericBackendServiceRequestPresentation", "GenericBackendServiceRequestState", "GenericBackendServiceRequestErrorState"));
             context.Children.Add(ContextHost("GenericPopupPresentation", "GenericPopupState", "GenericPopupWaitingState"));
             ContentTable.Prefabs[ApplicationContextProxy.ResourcePath] = context;
@@ -93,7 +104,7 @@ namespace Game.Tests
             var popup = new ObjectSpec("GenericPopup", "GenericPopupContext");
             popup.Values["_layouts"] = "Layouts";
             var layouts = new ObjectSpec("Layouts");
-            foreach (string layout in new[] { "WaitingPopup", "Block" })
+            foreach (string layout in new[] { "WaitingPopup", "Block", "ErrorRetry" })
             {
                 var l = new ObjectSpec(layout, "GenericPopupLayoutContext", "UGUIGenericPopupView");
                 l.Active = false;
@@ -126,14 +137,11 @@ namespace Game.Tests
             Assert.Equal("LevelUpState", root.GetCurrentStateName());
         }
 
-        // The game server's stand-in with its kill switch on: ConfigurationState refreshes the configuration, reads the kill
-        // switch at the player's build settings' address and, this build not being authorized, blocks with the maintenance popup.
-        [Fact]
-        public void ActiveKillSwitchBlocksConfigurationWithTheMaintenancePopup()
+        // The game server's stand-in on a free port with its data set changed by edit, and the player's build settings pointed at it.
+        static System.Net.HttpListener StartServer(System.Action<Newtonsoft.Json.Linq.JObject> edit)
         {
-            StartRootState();
             var world = Newtonsoft.Json.Linq.JObject.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "data", "gamedata.json")));
-            world["killSwitch"]["active"] = true;
+            edit(world);
             string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "screens-" + System.Guid.NewGuid() + ".json");
             System.IO.File.WriteAllText(path, world.ToString());
             var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
@@ -141,27 +149,134 @@ namespace Game.Tests
             string port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port.ToString();
             listener.Stop();
             System.Net.HttpListener server = GameServer.Program.Start(port, path);
+            var parse = typeof(BuildInfo).GetMethod("CreateFromJson", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .MakeGenericMethod(typeof(Dictionary<string, object>));
+            var settings = (Dictionary<string, object>)parse.Invoke(null, new object[] { System.IO.File.ReadAllText(System.IO.Path.Combine(PlayerData, "Resources", "BuildInfo.json.txt")) });
+            foreach (string key in new List<string>(settings.Keys)) if (key.EndsWith(".HostPort")) settings[key] = port;
+            BuildInfo.UpdateData(settings);
+            return server;
+        }
+
+        // The popup's answer as a player gives it (the event its button sends).
+        static void Answer(PRIDEREN.Events.GenericPopupEvents answer)
+        {
+            var state = GameObject.Find("GenericPopupPresentation").GetComponent<GenericPopupState>();
+            var events = (PRIDEREN.Events.GenericPopupEventDispatcher)typeof(GenericPopupState).GetField("_eventDispatcher", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(state);
+            events.TriggerEvent(answer);
+        }
+
+        // Ends a test that left a popup open: the stand-in comes back on the same port with the data set as shipped, and the popup is
+        // answered, so the flow that opened it ends and the popup is free for the next test.
+        static void Finish(System.Net.HttpListener server, PRIDEREN.Events.GenericPopupEvents answer, Presentation flow)
+        {
+            server.Stop();
+            server = GameServer.Program.Start(Port(server), System.IO.Path.Combine(System.AppContext.BaseDirectory, "data", "gamedata.json"));
             try
             {
-                var parse = typeof(BuildInfo).GetMethod("CreateFromJson", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
-                    .MakeGenericMethod(typeof(Dictionary<string, object>));
-                var settings = (Dictionary<string, object>)parse.Invoke(null, new object[] { System.IO.File.ReadAllText(System.IO.Path.Combine(PlayerData, "Resources", "BuildInfo.json.txt")) });
-                foreach (string key in new List<string>(settings.Keys)) if (key.EndsWith(".HostPort")) settings[key] = port;
-                BuildInfo.UpdateData(settings);
+                Presentation popup = ApplicationContextProxy.GenericPopupPresentation.Presentation;
+                Answer(answer);
+                RunUntil(() => string.IsNullOrEmpty(popup.GetCurrentStateName()) && string.IsNullOrEmpty(flow.GetCurrentStateName()));
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        static string Port(System.Net.HttpListener server)
+        {
+            return new System.Uri(System.Linq.Enumerable.First(server.Prefixes)).Port.ToString();
+        }
+
+        // Runs frames (letting the stand-in answer) until done or 20 s have passed.
+        static void RunUntil(System.Func<bool> done)
+        {
+            var end = System.DateTime.UtcNow.AddSeconds(20);
+            while (System.DateTime.UtcNow < end && !done())
+            {
+                EngineLoop.RunFrame();
+                System.Threading.Thread.Sleep(5);
+            }
+        }
+
+        // The game server's stand-in with its kill switch on: ConfigurationState refreshes the configuration, reads the kill
+        // switch at the player's build settings' address and, this build not being authorized, blocks with the maintenance popup.
+        [Fact]
+        public void ActiveKillSwitchBlocksConfigurationWithTheMaintenancePopup()
+        {
+            StartRootState();
+            System.Net.HttpListener server = StartServer(world => world["killSwitch"]["active"] = true);
+            try
+            {
                 var host = GameObject.Find("ConfigurationPresentation").GetComponent<PresentationHostComponent>();
                 Presentation popup = ApplicationContextProxy.GenericPopupPresentation.Presentation;
 
                 host.StartCoroutine(RunSubPresentation.Create(host).Run("ConfigurationState"));
-                var end = System.DateTime.UtcNow.AddSeconds(20);
-                while (System.DateTime.UtcNow < end && !(popup.GetCurrentStateName() == "GenericPopupState" && popup.GetParameter<string>("Layout", null) == "Block"))
-                {
-                    EngineLoop.RunFrame();
-                    System.Threading.Thread.Sleep(5);
-                }
+                RunUntil(() => popup.GetCurrentStateName() == "GenericPopupState" && popup.GetParameter<string>("Layout", null) == "Block");
 
                 Assert.Equal("GenericPopupState", popup.GetCurrentStateName());
                 Assert.Equal("Block", popup.GetParameter<string>("Layout", null));
                 Assert.Equal("killswitch_maintenance_active", popup.GetParameter<string>("Desc"));
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        // A build below the game server's minimum client version: VersionCheckState asks for the version and, the update
+        // being mandatory, holds the player at the forced update popup (its only button, Update, and then the check again).
+        [Fact]
+        public void VersionBelowTheMinimumHoldsAtTheForcedUpdatePopup()
+        {
+            StartRootState();
+            System.Net.HttpListener server = StartServer(world => world["minimumClientVersion"] = "999.0.0");
+            var host = GameObject.Find("VersionCheckPresentation").GetComponent<PresentationHostComponent>();
+            try
+            {
+                Presentation popup = ApplicationContextProxy.GenericPopupPresentation.Presentation;
+
+                host.StartCoroutine(RunSubPresentation.Create(host).Run("VersionCheckState"));
+                RunUntil(() => popup.GetCurrentStateName() == "GenericPopupState" && popup.GetParameter<string>("Layout", null) == "ErrorRetry");
+
+                Assert.True(ApplicationContextProxy.VersionModel.NeedForceUpdate);
+                Assert.Equal("ErrorRetry", popup.GetParameter<string>("Layout", null));
+                Assert.Equal(Lorrorio.Localization.Localization.GetString("Service_Version_ForcedUpdate"), popup.GetParameter<string>("Desc"));
+                Assert.Equal("VersionCheckState", host.Presentation.GetCurrentStateName());
+            }
+            finally
+            {
+                Finish(server, PRIDEREN.Events.GenericPopupEvents.Button0, host.Presentation);
+            }
+        }
+    
+        // A request that finds no server shows the error popup; once the server is up, its Retry sends the request again and the
+        // flow ends with the answer (the version the stand-in gives).
+        [Fact]
+        public void RetryAfterAnErrorSendsTheRequestAgain()
+        {
+            StartRootState();
+            System.Net.HttpListener server = StartServer(world => { });
+            server.Stop();
+            var host = GameObject.Find("GenericBackendServiceRequestPresentation").GetComponent<PresentationHostComponent>();
+            Presentation popup = ApplicationContextProxy.GenericPopupPresentation.Presentation;
+
+            host.StartCoroutine(RunSubPresentation.Create(host)
+                .AddParameter("RequestFactory", ServiceRequestFactory.CreateFactory(VersionService.InitializeVersion))
+                .Run("GenericBackendServiceRequestState"));
+            RunUntil(() => popup.GetCurrentStateName() == "GenericPopupState" && popup.GetParameter<string>("Layout", null) == "ErrorRetry");
+            Assert.Equal("GenericBackendServiceRequestErrorState", host.Presentation.GetCurrentStateName());
+
+            string data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "screens-retry-" + System.Guid.NewGuid() + ".json");
+            System.IO.File.WriteAllText(data, System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "data", "gamedata.json")).Replace("\"clientVersion\": \"0.1.0\"", "\"clientVersion\": \"7.7.7\""));
+            server = GameServer.Program.Start(Port(server), data);
+            try
+            {
+                Answer(PRIDEREN.Events.GenericPopupEvents.Button0);
+                RunUntil(() => string.IsNullOrEmpty(host.Presentation.GetCurrentStateName()));
+
+                Assert.Equal("", host.Presentation.GetCurrentStateName() ?? "");
+                Assert.Equal("7.7.7", ApplicationContextProxy.VersionModel.LatestClientVersion);
             }
             finally
             {
