@@ -283,5 +283,40 @@ namespace Game.Tests
                 server.Stop();
             }
         }
+    
+        // The start as a player runs it (README): a new guest boots through configuration, version check, login and the agreement
+        // to the end of the boot sequence, which sends a player who has not completed the trials into the first trial, not the
+        // main menu.
+        [Fact]
+        public void BootSequenceTakesANewGuestToTheFirstTrial()
+        {
+            string root = System.IO.Path.GetFullPath(System.IO.Path.Combine(PlayerData, "..", ".."));
+            string persistent = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "screens-boot-" + System.Guid.NewGuid());
+            var start = new System.Diagnostics.ProcessStartInfo("dotnet", "run --project \"" + System.IO.Path.Combine(root, "player") + "\" -- --persistent \"" + persistent + "\"")
+                { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false, WorkingDirectory = root };
+            using (var player = System.Diagnostics.Process.Start(start))
+            {
+                var output = new System.Text.StringBuilder();
+                player.OutputDataReceived += (o, e) => { lock (output) output.AppendLine(e.Data); };
+                player.BeginOutputReadLine();
+                player.StandardInput.Write("wait 300\nclick GuestButton\nwait 800\nclick Login_Agreement_ButtonAccept\nclick General_ConfirmButton\nwait 800\nquit\n");
+                player.StandardInput.Close();
+                if (!player.WaitForExit(300000)) player.Kill(true);
+                player.WaitForExit();
+                string log;
+                lock (output) log = output.ToString();
+                var states = new List<string>();
+                foreach (string line in log.Split('\n')) if (line.StartsWith("[state] ")) states.Add(line.Substring(8).Trim());
+                int at = 0;
+                foreach (string state in new[] { "RootState", "BootSequenceState", "ConfigurationState", "VersionCheckState", "LoginMenuState",
+                    "GuestLoginState", "AcceptAgreementState", "PlayerGuildState", "GameChatState", "GameSceneState" })
+                {
+                    at = states.IndexOf(state, at);
+                    Assert.True(at >= 0, state + " was not entered in order: " + string.Join(", ", states));
+                }
+                Assert.DoesNotContain("MainMenuState", states);
+            }
+            if (System.IO.Directory.Exists(persistent)) System.IO.Directory.Delete(persistent, true);
+        }
     }
 }
