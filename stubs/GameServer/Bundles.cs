@@ -113,6 +113,9 @@ namespace GameServer
 				components.PlaneDataTable.Add(plane);
 				db.Entities.Add(new Entity() { Id = name, Name = name, Tags = new List<string>(), Components = new List<string>() { plane.Id } });
 			}
+			// The activity log's static widgets (none listed), which the main menu's feed reads beside the player's entries.
+			components.ActivityLogStaticWidgetsDataTable = new List<ActivityLogStaticWidgetsData>() { new ActivityLogStaticWidgetsData() { Id = "ACTIVITY_LOG.widgets", Entries = new List<string>() } };
+			db.Entities.Add(new Entity() { Id = "ACTIVITY_LOG", Name = "ACTIVITY_LOG", Tags = new List<string>(), Components = new List<string>() { "ACTIVITY_LOG.widgets" } });
 			foreach (KeyValuePair<string, string> setting in data.GameConfiguration)
 			{
 				GameConfigurationData configuration = new GameConfigurationData() { Id = setting.Key + ".configuration", Name = setting.Key, Value = setting.Value };
