@@ -98,21 +98,19 @@ namespace GameServer
 				GameData.EncounterEntry encounter = data.Encounters[i];
 				// The opponent: the planeswalkers in turn, with their colour's deck.
 				GameData.PlaneswalkerEntry opponent = data.Planeswalkers[(i + 1) % data.Planeswalkers.Count];
-				EncounterData encounterData = new EncounterData() { Id = encounter.Id + ".encounter", Name = encounter.Id, Level = i + 1, DefaultUnlocked = data.Encounters.First(e => e.Plane == encounter.Plane) == encounter,
-					IsTutorial = encounter.Tutorial, TutorialCompletes = encounter.TutorialCompletes,
+				EncounterData encounterData = new EncounterData() { Id = encounter.Id + ".encounter", Name = encounter.Id, Level = i + 1, DefaultUnlocked = i == 0,
 					Planeswalker = new PlaneswalkerInfo() { Id = opponent.Id, StaticId = opponent.Id, ThemeDecks = new List<string>(), CustomDecks = new List<string>() },
 					Deck = new DeckInfo() { Id = opponent.Id + "_DECK", StaticId = opponent.Id + "_DECK", Name = opponent.Id + "_DECK", PlaneswalkerId = opponent.Id, Cards = data.Cards.Where(c => c.Color == opponent.Color).Select(c => c.Id).ToList(), Wishlist = new List<string>() } };
 				components.EncounterDataTable.Add(encounterData);
+				// A trial (tutorial) encounter, and the tutorials its win completes.
+				encounterData.IsTutorial = encounter.Tutorial;
+				encounterData.TutorialCompletes = encounter.TutorialCompletes;
 				db.Entities.Add(new Entity() { Id = encounter.Id, Name = encounter.Id, Tags = new List<string>(), Components = new List<string>() { encounterData.Id } });
 			}
-			// The planes of the encounters, in their order (the first plane's encounters are the trials a new player starts with).
-			components.PlaneDataTable = new List<PlaneData>();
-			foreach (string name in data.Encounters.Select(e => e.Plane).Distinct())
-			{
-				PlaneData plane = new PlaneData() { Id = name + ".plane", Name = name, DefaultUnlocked = true, PlaneSeries = SeriesType.All, LocalizedParams = new List<string>(), Encounters = data.Encounters.Where(e => e.Plane == name).Select(e => e.Id).ToList() };
-				components.PlaneDataTable.Add(plane);
-				db.Entities.Add(new Entity() { Id = name, Name = name, Tags = new List<string>(), Components = new List<string>() { plane.Id } });
-			}
+			// The story's plane: the encounters in their order (the first plane's are the trials a new player starts with).
+			PlaneData plane = new PlaneData() { Id = "PLANE_1.plane", Name = "PLANE_1", DefaultUnlocked = true, PlaneSeries = SeriesType.All, LocalizedParams = new List<string>(), Encounters = data.Encounters.Select(e => e.Id).ToList() };
+			components.PlaneDataTable = new List<PlaneData>() { plane };
+			db.Entities.Add(new Entity() { Id = "PLANE_1", Name = "PLANE_1", Tags = new List<string>(), Components = new List<string>() { plane.Id } });
 			// The activity log's static widgets (none listed), which the main menu's feed reads beside the player's entries.
 			components.ActivityLogStaticWidgetsDataTable = new List<ActivityLogStaticWidgetsData>() { new ActivityLogStaticWidgetsData() { Id = "ACTIVITY_LOG.widgets", Entries = new List<string>() } };
 			db.Entities.Add(new Entity() { Id = "ACTIVITY_LOG", Name = "ACTIVITY_LOG", Tags = new List<string>(), Components = new List<string>() { "ACTIVITY_LOG.widgets" } });

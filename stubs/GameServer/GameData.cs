@@ -15,7 +15,7 @@ namespace GameServer
 		public class StartData { public int Soft; public int Hard; public int Elite; public int Basic; public List<string> Planeswalkers; public List<string> Cards; }
 		public class CardEntry { public string Id; public string Color; public string Rarity; public string Type; }
 		public class PlaneswalkerEntry { public string Id; public string Color; public int Number; public int Hp; public int Creatures; public int Spells; public int Supports; }
-		public class EncounterEntry { public string Id; public int RewardSoft; public int Xp; public string Plane = "PLANE_1"; public bool Tutorial; public List<string> TutorialCompletes = new List<string>(); }
+		public class EncounterEntry { public string Id; public int RewardSoft; public int Xp; public bool Tutorial; public List<string> TutorialCompletes = new List<string>(); }
 		public class Grant { public string Currency; public int Amount; }
 		public class ProductEntry { public string Id; public string Currency; public int Price; public int Cards; public List<string> Colors; public bool RealMoney; public Grant Gives; }
 		public class EventEntry { public int Id; public string StaticId; public int Cost; public string Currency; public int WinScore; public int Days; }
