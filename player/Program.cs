@@ -15,7 +15,7 @@ using UnityEngine.UI;
 namespace Player
 {
     // The host's part: sets the table, loads the first scene, runs frames, prints the states entered and takes typed commands:
-    //   screen | click NAME | type NAME TEXT | wait N | quit
+    //   screen | click NAME | type NAME TEXT | swipe X Y DIR | wait N | quit
     public static class Program
     {
         // The game server's address; the table hands it to the game.
@@ -80,12 +80,16 @@ namespace Player
                     Click(line.Substring(line.IndexOf(' ') + 1).Trim());
                     Frames(1);
                     break;
+                case "swipe":
+                    Swipe(parts.Length > 2 ? (parts[1] + " " + parts[2]).Split(' ') : new string[0]);
+                    Frames(1);
+                    break;
                 case "type":
                     if (parts.Length < 3) { Console.WriteLine("[player] type NAME TEXT"); break; }
                     TypeInto(parts[1], parts[2]);
                     Frames(1);
                     break;
-                default: Console.WriteLine("[player] commands: screen | click NAME | type NAME TEXT | wait N | quit"); break;
+                default: Console.WriteLine("[player] commands: screen | click NAME | type NAME TEXT | swipe X Y DIR | wait N | quit"); break;
             }
         }
 
@@ -150,7 +154,44 @@ namespace Player
                 else if (c is TMP_InputField) sb.Append(" [input \"" + ((TMP_InputField)c).text + "\"]");
             }
             if (sb.Length > 0 || depth == 0) Console.WriteLine(new string(' ', depth * 2) + go.name + sb);
+            Array gems = Gems(go);
+            for (int y = 0; gems != null && y < gems.GetLength(1); y++)
+            {
+                var row = new StringBuilder(new string(' ', depth * 2 + 2) + "row " + y + ":");
+                for (int x = 0; x < gems.GetLength(0); x++)
+                    row.Append(' ').Append(gems.GetValue(x, y) == null ? "-" : gems.GetValue(x, y).GetType().GetProperty("Type").GetValue(gems.GetValue(x, y), null));
+                Console.WriteLine(row);
+            }
             foreach (Transform t in go.transform) Print(t.gameObject, depth + 1);
+        }
+
+        // The match board's gems (its BoardView's grid, column x, row y from the top), which a player sees and swipes.
+        static Array Gems(GameObject go)
+        {
+            Component board = go.GetComponents<Component>().FirstOrDefault(c => c != null && c.GetType().Name == "BoardView");
+            return board == null ? null : board.GetType().GetProperty("GemViews").GetValue(board, null) as Array;
+        }
+
+        // A finger put on the board's gem at X, Y and drawn off it towards DIR (left, right, up, down): the touch the board takes
+        // as a swap, held down (pointer down, exit while held, up).
+        static void Swipe(string[] args)
+        {
+            Array gems = Active().Select(Gems).FirstOrDefault(g => g != null);
+            string[] dirs = { "left", "right", "up", "down" };
+            var offsets = new[] { new Vector2(-40, 0), new Vector2(40, 0), new Vector2(0, 40), new Vector2(0, -40) };
+            int x, y, d = args.Length == 3 ? Array.IndexOf(dirs, args[2]) : -1;
+            if (gems == null || d < 0 || !int.TryParse(args[0], out x) || !int.TryParse(args[1], out y) || x < 0 || y < 0 || x >= gems.GetLength(0) || y >= gems.GetLength(1) || gems.GetValue(x, y) == null)
+            {
+                Console.WriteLine("[player] swipe X Y left|right|up|down (a gem of the board that screen shows)");
+                return;
+            }
+            GameObject gem = ((Component)gems.GetValue(x, y)).gameObject;
+            var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, pointerPress = gem, pressPosition = Vector2.zero, position = offsets[d] };
+            Input.SetMouseButton(0, true);
+            ExecuteEvents.ExecuteHierarchy(gem, data, ExecuteEvents.pointerDownHandler);
+            foreach (Component c in gem.GetComponents<Component>()) if (c is IPointerExitHandler) ((IPointerExitHandler)c).OnPointerExit(data);
+            Input.SetMouseButton(0, false);
+            ExecuteEvents.ExecuteHierarchy(gem, data, ExecuteEvents.pointerUpHandler);
         }
 
         // By object name, else by the label a player reads on it (a text on it or its children).
