@@ -105,10 +105,12 @@ namespace GameServer
 				GameData.PlaneswalkerEntry opponent = data.Planeswalkers[(i + 1) % data.Planeswalkers.Count];
 				EncounterData encounterData = new EncounterData() { Id = encounter.Id + ".encounter", Name = encounter.Id, Level = i + 1, DefaultUnlocked = i == 0,
 					ObjectivesRef = new List<string>(), SpecialRulesRef = new List<string>(), TutorialEventsRef = new List<string>(),
-					TutorialCompletes = i == data.Encounters.Count - 1 ? new List<string>() { PRIDEREN.Controller.Tutorials.NissaTrials.ToString() } : new List<string>(),
 					Planeswalker = new PlaneswalkerInfo() { Id = opponent.Id, StaticId = opponent.Id, ThemeDecks = new List<string>(), CustomDecks = new List<string>() },
 					Deck = new DeckInfo() { Id = opponent.Id + "_DECK", StaticId = opponent.Id + "_DECK", Name = opponent.Id + "_DECK", PlaneswalkerId = opponent.Id, Cards = data.Cards.Where(c => c.Color == opponent.Color).Select(c => c.Id).ToList(), Wishlist = new List<string>() } };
 				components.EncounterDataTable.Add(encounterData);
+				// A trial (tutorial) encounter, and the tutorials its win completes.
+				encounterData.IsTutorial = encounter.Tutorial;
+				encounterData.TutorialCompletes = encounter.TutorialCompletes;
 				db.Entities.Add(new Entity() { Id = encounter.Id, Name = encounter.Id, Tags = new List<string>(), Components = new List<string>() { encounterData.Id } });
 			}
 			// Each event (GameEventData) with one fight, against the first encounter's opponent.
@@ -163,6 +165,9 @@ namespace GameServer
 				components.TiersDataTable.Add(tiersData);
 				db.Entities.Add(new Entity() { Id = tiers.Key, Name = tiers.Key, Tags = new List<string>(), Components = new List<string>() { tiersData.Id } });
 			}
+			// The activity log's static widgets (none listed), which the main menu's feed reads beside the player's entries.
+			components.ActivityLogStaticWidgetsDataTable = new List<ActivityLogStaticWidgetsData>() { new ActivityLogStaticWidgetsData() { Id = "ACTIVITY_LOG.widgets", Entries = new List<string>() } };
+			db.Entities.Add(new Entity() { Id = "ACTIVITY_LOG", Name = "ACTIVITY_LOG", Tags = new List<string>(), Components = new List<string>() { "ACTIVITY_LOG.widgets" } });
 			foreach (KeyValuePair<string, string> setting in data.GameConfiguration)
 			{
 				GameConfigurationData configuration = new GameConfigurationData() { Id = setting.Key + ".configuration", Name = setting.Key, Value = setting.Value };
