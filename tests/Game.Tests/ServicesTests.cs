@@ -258,6 +258,20 @@ namespace Game.Tests
             });
         }
 
+        // Healing a planeswalker (ProfileService) uses one of the profile's three potions; with none left the server refuses.
+        [Fact]
+        public void PotionsHealUntilNoneIsLeft()
+        {
+            AsNewGuest(() =>
+            {
+                var profile = ApplicationContextProxy.UserProfile;
+                string planeswalker = profile.CurrentPlaneswalker.Id;
+                for (int i = 0; i < 3; i++) Assert.Equal(ServiceRequestStatusState.Success, Done(ProfileService.RegeneratePlaneswalker(planeswalker)).State);
+                Assert.Equal(0, profile.PotionsRemaining);
+                Assert.Equal(406, Done(ProfileService.RegeneratePlaneswalker(planeswalker)).Error.StatusCode);
+            });
+        }
+
         static T Payload<T>(IServiceRequestStatus status)
         {
             Assert.Equal(ServiceRequestStatusState.Success, status.State);
