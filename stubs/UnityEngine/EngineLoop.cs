@@ -61,7 +61,8 @@ namespace UnityEngine
         {
             GameObject before = s_Attaching;
             s_Attaching = go;
-            try { return (Component)Activator.CreateInstance(type, true); }
+            // The serializer leaves no serialized string, list, array or serializable class null (see ContentTable.Fill).
+            try { var c = (Component)Activator.CreateInstance(type, true); ContentTable.Fill(c, 0); return c; }
             catch (TargetInvocationException e) { throw e.InnerException; }
             finally { s_Attaching = before; }
         }
@@ -273,6 +274,7 @@ namespace UnityEngine
             {
                 if (p.Key is ISerializationCallbackReceiver) ((ISerializationCallbackReceiver)p.Key).OnBeforeSerialize();
                 FieldCopier.CopySerialized(p.Key, p.Value, map);
+                ContentTable.Fill(p.Value, 0);
                 if (p.Value is ISerializationCallbackReceiver) ((ISerializationCallbackReceiver)p.Value).OnAfterDeserialize();
             }
             root.name = src.name + "(Clone)";
