@@ -116,7 +116,8 @@ namespace Game.Tests
             string data = EngineLoop.DataFolder;
             EngineLoop.DataFolder = PlayerData;
             SceneManager.LoadScene("screens_root");
-            for (int i = 0; i < 100 && !SceneManager.GetSceneByName("scene_base").isLoaded; i++) EngineLoop.RunFrame();
+            // RootState loads the localization file on a worker thread (Localization.LoadAsync) and polls it each frame: wait in real time.
+            RunUntil(() => SceneManager.GetSceneByName("scene_base").isLoaded);
             EngineLoop.DataFolder = data;
         }
 
