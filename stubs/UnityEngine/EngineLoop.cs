@@ -37,10 +37,11 @@ namespace UnityEngine
 
         sealed class InvokeEntry { public MonoBehaviour target; public string method; public float at, repeat; }
 
-        // One frame: web requests sent before it answer, time advances, pending operations finish, Start, Update, Invoke, coroutines, LateUpdate, end-of-frame coroutines, Destroy.
+        // One frame: web requests sent before it answer, other real-time work ends, time advances, pending operations finish, Start, Update, Invoke, coroutines, LateUpdate, end-of-frame coroutines, Destroy.
         public static void RunFrame()
         {
             Networking.UnityWebRequest.AwaitInFlight();
+            AwaitRealTimeWork();
             Time.Advance(FrameStep);
             foreach (AsyncOperation op in s_Operations.ToArray()) op.Step();
             RunStarts();
@@ -50,6 +51,34 @@ namespace UnityEngine
             ForEachBehaviour("LateUpdate");
             RunCoroutines(true);
             FlushDestroys();
+        }
+
+        // Frames here take no real time, so the work that runs in real time beside them ends before the next frame, as it would within
+        // a device's frames: HTTP requests of any client (the game's REST calls, bundle downloads), at most 100 s, and the work queued on
+        // the thread pool (the game's threaded loads, polled each frame), at most 5 s, until the pool is no busier than a frame before.
+        static long s_HttpActive;
+        static int s_PoolBusy = int.MaxValue;
+        static readonly System.Diagnostics.Metrics.MeterListener s_HttpRequests = ListenToHttpRequests();
+        static System.Diagnostics.Metrics.MeterListener ListenToHttpRequests()
+        {
+            var listener = new System.Diagnostics.Metrics.MeterListener();
+            listener.InstrumentPublished = (i, l) => { if (i.Meter.Name == "System.Net.Http" && i.Name == "http.client.active_requests") l.EnableMeasurementEvents(i); };
+            listener.SetMeasurementEventCallback<long>((i, change, tags, state) => System.Threading.Interlocked.Add(ref s_HttpActive, change));
+            listener.Start();
+            return listener;
+        }
+        static int PoolBusy()
+        {
+            int max, io, free;
+            System.Threading.ThreadPool.GetMaxThreads(out max, out io);
+            System.Threading.ThreadPool.GetAvailableThreads(out free, out io);
+            return max - free + (int)System.Threading.ThreadPool.PendingWorkItemCount;
+        }
+        static void AwaitRealTimeWork()
+        {
+            System.Threading.SpinWait.SpinUntil(() => System.Threading.Interlocked.Read(ref s_HttpActive) <= 0, 100000);
+            System.Threading.SpinWait.SpinUntil(() => PoolBusy() <= s_PoolBusy, 5000);
+            s_PoolBusy = PoolBusy();
         }
 
         internal static void Register(GameObject go) { s_Objects.Add(go); }
