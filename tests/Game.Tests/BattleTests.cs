@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using PRIDEREN;
+using PRIDEREN.Context;
 using PRIDEREN.Controller;
 using PRIDEREN.Data;
 using PRIDEREN.Events;
@@ -71,12 +72,17 @@ namespace Game.Tests
             ApplicationContextProxy.Encounter = encounter;
             Board board = Board.Create();
             ApplicationContextProxy.Encounter = null;
+            Lay(board);
+            return board;
+        }
+
+        static void Lay(Board board)
+        {
             GemType[] types = { GemType.White, GemType.Blue, GemType.Black, GemType.Red, GemType.Green };
             int[] bottom = { 3, 3, 1, 3, 2, 3, 4 };
             for (int y = 0; y < board.Height; y++)
                 for (int x = 0; x < board.Width; x++)
                     board.GetGem(x, y).Type = types[y == board.Height - 1 ? bottom[x] : (x + 3 * y) % 5];
-            return board;
         }
 
         // The match phase on the board (GameController.DoMatchPhase via BoardController): swapping (2,6) with (3,6)
@@ -339,6 +345,7 @@ namespace Game.Tests
             var go = new GameObject("battle-test-game-over");
             ContentTable.Prefabs["BattleTestContext"] = new ObjectSpec("BattleTestContext", "ApplicationContext");
             var context = typeof(ApplicationContextProxy).GetProperty("ApplicationContext");
+            object previousContext = context.GetValue(null);
             try
             {
                 context.SetValue(null, Resources.Load<ApplicationContext>("BattleTestContext"));
@@ -390,7 +397,202 @@ namespace Game.Tests
                 UnityEngine.Object.DestroyImmediate(go);
                 CombatLog.Instance = previous;
                 ApplicationContextProxy.Encounter = null;
-                context.SetValue(null, null);
+                context.SetValue(null, previousContext);
+            }
+        }
+        // The static data of a match: a red creature card, a red planeswalker and its deck of four of them, a story encounter
+        // against the same planeswalker in an environment, and the game settings the match reads (loop prevention and its
+        // curve, the colour mastery tiers, the regeneration intervals); loaded by the remote database as the bundle's blob.
+        static void LoadMatchData(RemoteDatabase remote)
+        {
+            var c = new Components { CardDataTable = new List<CardData>(), StatsDataTable = new List<StatsData>(), ManaDataTable = new List<ManaData>(),
+                CardArtDataTable = new List<CardArtData>(), PlaneswalkerDataTable = new List<PlaneswalkerData>(), EnvironmentDataTable = new List<EnvironmentData>(),
+                EncounterDataTable = new List<EncounterData>(), GameConfigurationDataTable = new List<GameConfigurationData>(), TiersDataTable = new List<TiersData>(),
+                AnimationCurveDataTable = new List<AnimationCurveData>() };
+            var db = new DB { Entities = new List<Entity>(), Components = c };
+            Action<string, List<string>, string[]> entity = (id, tags, components) => db.Entities.Add(new Entity { Id = id, Name = id, Tags = tags, Components = new List<string>(components) });
+            c.CardDataTable.Add(new CardData { Id = "bt-card.card", Title = "bt-card", Types = new List<CardType> { CardType.Creature }, Tags = new List<string>() });
+            c.StatsDataTable.Add(new StatsData { Id = "bt-card.stats", Power = 1, Toughness = 1 });
+            c.ManaDataTable.Add(new ManaData { Id = "bt-card.mana", Red = 5 });
+            c.CardArtDataTable.Add(new CardArtData { Id = "bt-card.art", ArtId = "bt-card", TextureSizeRefType = TextureSizeType.Default });
+            entity("bt-card", new List<string> { "card" }, new[] { "bt-card.card", "bt-card.stats", "bt-card.mana", "bt-card.art" });
+            var cards = new List<string> { "bt-card", "bt-card", "bt-card", "bt-card" };
+            c.PlaneswalkerDataTable.Add(new PlaneswalkerData { Id = "bt-pw.planeswalker", Name = "bt-pw", BaseHp = 20, CreaturesMax = 4, Playable = true,
+                Mana = new ManaData { Red = 1 }, ManaModifier = new ManaData(), Art = new CardArtData { ArtId = "bt-pw" }, ArtGameScene = "bt-pw" });
+            entity("bt-pw", new List<string>(), new[] { "bt-pw.planeswalker" });
+            c.EnvironmentDataTable.Add(new EnvironmentData { Id = "bt-env.environment", Name = "bt-env", Background = "bt-env", Particles = "" });
+            entity("bt-env", new List<string>(), new[] { "bt-env.environment" });
+            c.EncounterDataTable.Add(new EncounterData { Id = "bt-enc.encounter", Name = "bt-enc", Environment = "bt-env", DoNotConsiderPlaneswalker = true,
+                Planeswalker = new PlaneswalkerInfo { Id = "bt-opponent", StaticId = "bt-pw" }, Deck = new DeckInfo { Id = "bt-opponent-deck", Cards = cards },
+                ObjectivesRef = new List<string>(), SpecialRulesRef = new List<string>(), TutorialEventsRef = new List<string>() });
+            entity("bt-enc", new List<string>(), new[] { "bt-enc.encounter" });
+            c.TiersDataTable.Add(new TiersData { Id = "bt-tiers.tiers", Tiers = new List<TierData> { new TierData { Min = 0 } } });
+            entity("bt-tiers", new List<string>(), new[] { "bt-tiers.tiers" });
+            c.AnimationCurveDataTable.Add(new AnimationCurveData { Id = "bt-curve.curve", Keys = new List<AnimationCurveKeyData> {
+                new AnimationCurveKeyData { Time = 0, Value = 1 }, new AnimationCurveKeyData { Time = 1, Value = 1 } } });
+            foreach (var setting in new Dictionary<string, string> { { "loop_prevention_start_turn_time", "20" }, { "loop_prevention_max_bonus_turn_time", "10" },
+                { "loop_prevention_num_extra_swaps_for_zero_bonus", "2" }, { "loop_prevention_bonus_turn_time_progression_curve", "" }, { "Current_TiersData", "bt-tiers" },
+                { "potion_regenerate_interval", "3600" }, { "config_regenerate_interval", "600" }, { "default_card_visual_aid_type", "0" } })
+            {
+                c.GameConfigurationDataTable.Add(new GameConfigurationData { Id = setting.Key + ".configuration", Name = setting.Key, Value = setting.Value });
+                entity(setting.Key, new List<string>(), setting.Key.EndsWith("curve") ? new[] { setting.Key + ".configuration", "bt-curve.curve" } : new[] { setting.Key + ".configuration" });
+            }
+            const System.Reflection.BindingFlags field = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            object[] args = { Lorrorio.Unity.Serialization.ThriftHelper.Serialize<Thrift.Protocol.TBinaryProtocol>(db), typeof(RemoteDatabase).GetField("_dbs", field).GetValue(remote), null, null };
+            typeof(RemoteDatabase).GetMethod("LoadMethod", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, args);
+            typeof(RemoteDatabase).GetField("_db", field).SetValue(remote, args[2]);
+        }
+
+        // The match scene as the start's table holds it (GameContext, its hands' views, the main canvas, the view, board and
+        // AI factories with their prefabs, the settings, the combat log, the icons and the views' pools), beside an application
+        // context with the static data; the user plays the planeswalker with its deck in the story encounter. GameContext
+        // sets the match up (SetupScene, as GameSceneState runs it) and the frames run until the user's first main phase.
+        static GameContext StartMatch()
+        {
+            var context = new ObjectSpec("BattleTestContext", "ApplicationContext", "ServiceLocator", "CardVisualAidSettings");
+            context.Values["_staticDatabaseLocator"] = context.Values["_devStaticDatabaseLocator"] = "BattleTestStaticData";
+            context.Children.Add(new ObjectSpec("BattleTestStaticData", "RemoteDatabase", "StaticDatabaseLocator"));
+            ContentTable.Scenes.Add(new KeyValuePair<string, ObjectSpec[]>("battle_test_context", new[] { context }));
+            UnityEngine.SceneManagement.SceneManager.LoadScene("battle_test_context", UnityEngine.SceneManagement.LoadSceneMode.Additive);
+            EngineLoop.RunFrame();
+            var applicationContext = GameObject.Find("BattleTestContext").GetComponent<ApplicationContext>();
+            LoadMatchData(applicationContext.GetComponentInChildren<RemoteDatabase>());
+            typeof(ApplicationContextProxy).GetProperty("ApplicationContext").SetValue(null, applicationContext);
+            StaticDatabaseLocator locator = applicationContext.StaticDatabaseLocator;
+            var planeswalker = new Planeswalker(locator.Get<IPlaneswalkerDatabase>().GetPlaneswalker("bt-pw"), new PlaneswalkerInfo { Id = "bt-user", StaticId = "bt-pw" });
+            var deckEntity = new Entity(Guid.NewGuid());
+            deckEntity.AddComponent<DeckData>();
+            var deck = new Deck(deckEntity, new DeckInfo { Id = "bt-deck", Cards = new List<string> { "bt-card", "bt-card", "bt-card", "bt-card" } });
+            // The encounter of the story's plane, with the user's planeswalker and deck, as BootSequenceState sends a player to it.
+            Encounter encounter = new Plane(new PlaneData { Id = "bt-plane", Name = "bt-plane", Encounters = new List<string> { "bt-enc" } }, new PlaneInfo()).GetEncounters()[0];
+            encounter.SelectedPlaneswalker = planeswalker;
+            encounter.SelectedDeck = deck;
+            ApplicationContextProxy.Encounter = encounter;
+            // As the boot leaves them: the missing art cached (LoadDefaultSystemState) and the analytics bridge started (by the
+            // first event tracked) with the player's build settings' token (none).
+            PRIDEREN.ArtManager.Initialize();
+            Lorrorio.Unity.BuildTools.BuildInfo.UpdateData(new Dictionary<string, object> { { "service.mixpanel.data.MixpanelToken", "" } });
+            Lorrorio.Mixpanel.MixpanelBridge.Init();
+
+            var game = new ObjectSpec("Game", "GameContext");
+            foreach (var kv in new Dictionary<string, object> { { "_leftCardHandView", "LeftCardHandView" }, { "_rightCardHandView", "RightCardHandView" }, { "_mainCanvas", "MainCanvas" } })
+                game.Values[kv.Key] = kv.Value;
+            var prefabs = new ObjectSpec("GamePrefabs") { Active = false };
+            Func<ObjectSpec, string, string, string[], ObjectSpec> prefab = (owner, f, name, components) =>
+            {
+                owner.Values[f] = name;
+                ObjectSpec p = prefabs.Children.Find(o => o.Name == name);
+                if (p == null) { prefabs.Children.Add(p = new ObjectSpec(name, "RectTransform")); p.Components.AddRange(components); }
+                return p;
+            };
+            var views = new ObjectSpec("ViewFactory", "UGUIViewFactory");
+            views.Values["canvas"] = "MainCanvas";
+            ObjectSpec card = prefab(views, "prefabVisibleCard", "Card", new[] { "UGUICardView", "UIHoldAndDrag" });
+            prefab(views, "prefabHiddenCard", "Card", new string[0]);
+            card.Children.Add(new ObjectSpec("CardColors", "RectTransform"));
+            card.Children.Add(new ObjectSpec("CardEvergreens", "RectTransform"));
+            card.Values["_colorRoot"] = "CardColors";
+            card.Values["evergreenRoot"] = "CardEvergreens";
+            prefab(card, "_colorPrefab", "CardColor", new[] { "UGUIDeckColorView" });
+            foreach (string tween in new[] { "goToHandSizeTween", "goToPreviewSizeTween", "goToCreatureSizeTween", "goZeroSizeTween" })
+            {
+                var t = new ObjectSpec(tween, "TweenGroup");
+                t.Values["tweenParameter"] = new List<object> { new Dictionary<string, object> { { "data", "Lorrorio.Tween.TweenData" } } };
+                card.Children.Add(t);
+                card.Values[tween] = tween;
+            }
+            prefab(views, "prefabMiniCard", "MiniCard", new[] { "CanvasGroup", "UGUIMiniCardView" });
+            prefab(views, "prefabCreatureLeft", "Creature", new[] { "UGUICreatureView" });
+            prefab(views, "prefabCreatureRight", "Creature", new string[0]);
+            prefab(views, "prefabCreatureSelection", "CreatureSelection", new[] { "UGUICreatureSelectionView" });
+            prefab(views, "prefabPopupMessage", "Popup", new[] { "UGUIPopupView" });
+            prefab(views, "prefabPopupDescription", "Popup", new string[0]);
+            prefab(views, "prefabButtonCancel", "CancelButton", new[] { "Button" });
+            prefab(views, "prefabButtonSelect", "SelectButton", new[] { "EventTrigger" });
+            prefab(views, "prefabManaCount", "ManaCount", new[] { "UGUIManaCountView" });
+            foreach (string text in new[] { "prefabDamage", "prefabDamageEnraged", "prefabHeal", "prefabManaTextWhite", "prefabManaTextBlue", "prefabManaTextBlack",
+                "prefabManaTextGreen", "prefabManaTextRed", "prefabManaTextColorless", "prefabManaTextVoid" })
+                prefab(views, text, "DamageText", new[] { "UGUIDamageText" });
+            var board = new ObjectSpec("BoardViewFactory", "BoardViewFactory");
+            prefab(board, "prefabGem", "Gem", new[] { "GemView" });
+            prefab(board, "prefabBoardSlot", "BoardSlot", new[] { "BoardSlotView" });
+            foreach (string color in new[] { "White", "Blue", "Black", "Green", "Red", "Colorless", "Planeswalker", "Void" })
+                prefab(board, "prefabManaTrail" + color, "ManaTrail", new[] { "MoveWithRandomBezierCurve" });
+            var ai = new ObjectSpec("AIFactory", "AIFactory");
+            foreach (string[] r in new[] { new[] { "_prefabGemSwapResolvers", "GemSwapResolver", "GemSwapContextFactory", "SwapGemsAction", "ExtraSwapConsideration" },
+                new[] { "_prefabCardSwapResolvers", "CardSwapResolver", "HandContextFactory", "SwapCardAction" },
+                new[] { "_prefabPlaneswalkerAbilityResolvers", "PlaneswalkerAbilityResolver", "PlaneswalkerAbilityContextFactory", "UsePlaneswalkerAbilityAction" } })
+            {
+                var resolver = new ObjectSpec("Prefab_AI_" + r[1], r[1], r[2]);
+                var decision = new ObjectSpec("Decision");
+                for (int i = 3; i < r.Length; i++) decision.Components.Add(r[i]);
+                resolver.Children.Add(decision);
+                prefabs.Children.Add(resolver);
+                ai.Values[r[0]] = new List<object> { resolver.Name };
+            }
+            var roots = new List<ObjectSpec> { game, new ObjectSpec("MainCanvas", "Canvas"), views, board, ai, prefabs, new ObjectSpec("Settings", "SettingsController"),
+                new ObjectSpec("CombatLog", "CombatLog"), new ObjectSpec("IconFactory", "IconFactory"), new ObjectSpec("LeftCardHandView", "UGUIVisibleCardHandView"),
+                new ObjectSpec("RightCardHandView", "UGUIHiddenCardHandView") };
+            foreach (string pool in new[] { "GameSceneView", "VFX", "BattleLog", "Icons" })
+            {
+                var p = new ObjectSpec(pool + "Pool", "SpawnPool");
+                p.Values["poolName"] = pool;
+                roots.Add(p);
+            }
+            ContentTable.Scenes.Add(new KeyValuePair<string, ObjectSpec[]>("battle_test_main", roots.ToArray()));
+            UnityEngine.SceneManagement.SceneManager.LoadScene("battle_test_main", UnityEngine.SceneManagement.LoadSceneMode.Additive);
+            EngineLoop.RunFrame();
+
+            GameContext match = GameContext.Instance;
+            match.StartCoroutine(match.SetupScene());
+            for (int i = 0; i < 600 && (GameController.Instance == null || GameController.Instance.GetCurrentPlayerController() == null
+                || GameController.Instance.GetCurrentPlayerController().Player.Phase != Phase.Main); i++)
+                EngineLoop.RunFrame();
+            return match;
+        }
+
+        // A gem swap making a match of three gives that colour's mana to the player's hand: in the match GameContext set up,
+        // the user's swap of (2,6) with (3,6), sent as the board view sends it (the dispatcher's OnSwapGems), makes Red Red
+        // Red; GameController's match phase destroys the three and ManaController gives their 3 red mana (and that of any
+        // cascade the refill makes) to the hand's cards, the first of the red cards of cost 5 first.
+        [Fact]
+        public void GemSwapMatchingThreeGivesItsManaToTheHand()
+        {
+            var before = new HashSet<GameObject>(UnityEngine.Object.FindObjectsOfType<GameObject>());
+            object previousContext = ApplicationContextProxy.ApplicationContext;
+            CombatLog previousLog = CombatLog.Instance;
+            try
+            {
+                StartMatch();
+                GameController game = GameController.Instance;
+                PlayerController user = game.GetCurrentPlayerController();
+                Assert.True(user.IsHumanPlayer());
+                Assert.Equal(Phase.Main, user.Player.Phase);
+                List<Card> hand = user.Player.Hand.GetCards();
+                Assert.NotEmpty(hand);
+                Assert.All(hand, c => Assert.Equal(0, c.Mana.ConvertedCastingCostAccumulated));
+                Board board = game.BoardController.Board;
+                Lay(board);
+                Assert.False(board.HasMatches());
+                Func<int> red = () => { int sum = 0; hand.ForEach(c => sum += c.Mana.Accumulated.Red); return sum; };
+
+                game.Dispatcher.OnSwapGems.Invoke(new Vector2(2, 6), new Vector2(3, 6), false);
+                for (int i = 0; i < 100 && red() == 0; i++) EngineLoop.RunFrame();
+
+                Assert.True(red() >= 3);
+                Assert.Equal(Math.Min(5, red()), hand[0].Mana.Accumulated.Red);
+            }
+            finally
+            {
+                // The match's scenes are unloaded and every other object the match made goes.
+                foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
+                    if (go && go.transform.parent == null && !before.Contains(go)) UnityEngine.Object.DestroyImmediate(go);
+                foreach (string scene in new[] { "battle_test_main", "battle_test_context" }) UnityEngine.SceneManagement.SceneManager.UnloadSceneAsync(scene);
+                EngineLoop.RunFrame();
+                GameController.Instance = null;
+                CombatLog.Instance = previousLog;
+                ApplicationContextProxy.Encounter = null;
+                typeof(ApplicationContextProxy).GetProperty("ApplicationContext").SetValue(null, previousContext);
             }
         }
     }
