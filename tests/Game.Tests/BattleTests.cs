@@ -330,76 +330,6 @@ namespace Game.Tests
                 UnityEngine.Object.DestroyImmediate(go);
             }
         }
-        // The match ends with a winner when a planeswalker's health reaches zero: the players are set up as GameContext sets
-        // them up (Player.Init with a deck of no cards, in a story encounter that ignores the planeswalker, the opponent's
-        // damage reset: 20 of 20), the opponent takes damage as PlayerController.DoTakeDamage takes it and
-        // GameController.DoCheckAlive checks it: 12 leaves the match running, 8 more bring it to 0 and the game over logs
-        // the user (index 0) as the winner, the result controller completes the encounter and records the user's victory.
-        // The application context is the prefab's (its profile); the result screen and the server's end of the encounter
-        // that follow are the application's.
-        [Fact]
-        public void MatchEndsWithAWinnerWhenAPlaneswalkerReachesZero()
-        {
-            const System.Reflection.BindingFlags field = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
-            CombatLog previous = CombatLog.Instance;
-            var go = new GameObject("battle-test-game-over");
-            ContentTable.Prefabs["BattleTestContext"] = new ObjectSpec("BattleTestContext", "ApplicationContext");
-            var context = typeof(ApplicationContextProxy).GetProperty("ApplicationContext");
-            object previousContext = context.GetValue(null);
-            try
-            {
-                context.SetValue(null, Resources.Load<ApplicationContext>("BattleTestContext"));
-                var encounter = (Encounter)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(Encounter));
-                foreach (var f in new Dictionary<string, object> { { "_data", new EncounterData { DoNotConsiderPlaneswalker = true } },
-                    { "_info", new EncounterInfo() }, { "_objectives", new List<EncounterObjective>() }, { "_specialRules", new List<EncounterSpecialRule>() } })
-                    typeof(Encounter).GetField(f.Key, field).SetValue(encounter, f.Value);
-                ApplicationContextProxy.Encounter = encounter;
-                ApplicationContextProxy.IsVictorious = false;
-                CombatLog log = CombatLog.Instance = go.AddComponent<CombatLog>();
-                var players = new PlayerController[2];
-                for (int i = 0; i < 2; i++)
-                {
-                    players[i] = CreatePlayer(new GameObject("battle-test-player-" + i, typeof(CardController), typeof(BattlefieldController)));
-                    players[i].transform.SetParent(go.transform, false);
-                    Planeswalker planeswalker = players[i].Player.Planeswalker;
-                    typeof(Planeswalker).GetField("_data", field).SetValue(planeswalker, new PlaneswalkerData { Mana = new ManaData() });
-                    var deck = (Deck)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(Deck));
-                    players[i].Player.Init(new PlayerDefinition { Planeswalker = planeswalker, Name = "battle-test-" + i, Deck = deck }, players[i], i == 0);
-                    players[i].PlaneswalkerView = players[i].gameObject.AddComponent<PRIDEREN.View.UGUIPlaneswalkerView>();
-                    players[i].Animated = false;
-                }
-                PlayerController user = players[0], opponent = players[1];
-                GameController game = go.AddComponent<GameController>();
-                game.Game = PRIDEREN.Model.Game.Create();
-                game.LoopPreventionSystem = new LoopPreventionSystem(new Configuration());
-                game.SetPlayerControllers(players);
-                ResultController result = go.AddComponent<ResultController>();
-                log.LogStartGame(user.Player, opponent.Player);
-                log.LogNextTurn(user.Player);
-                log.LogStartPhase(Phase.Combat);
-                Assert.Equal(20, opponent.Player.Health);
-
-                opponent.StartCoroutine(opponent.DoTakeDamage(DamageInstance.CreateFromPool(12)));
-                for (int i = 0; i < 10; i++) EngineLoop.RunFrame();
-                Assert.Equal(8, opponent.Player.Health);
-                Assert.False(result.EncounterCompleted);
-                opponent.StartCoroutine(opponent.DoTakeDamage(DamageInstance.CreateFromPool(8)));
-                for (int i = 0; i < 10; i++) EngineLoop.RunFrame();
-                Assert.Equal(0, opponent.Player.Health);
-                Assert.True(result.EncounterCompleted);
-                Assert.Equal(BattleLogEntryType.WinGame, log.LastEntry.EntryType);
-                Assert.Same(user.Player, log.LastEntry.TargetPlayer);
-                Assert.True(ApplicationContextProxy.IsVictorious);
-            }
-            finally
-            {
-                GameController.Instance = null;
-                UnityEngine.Object.DestroyImmediate(go);
-                CombatLog.Instance = previous;
-                ApplicationContextProxy.Encounter = null;
-                context.SetValue(null, previousContext);
-            }
-        }
         // The static data of a match: a red creature card, a red planeswalker and its deck of four of them, a story encounter
         // against the same planeswalker in an environment, and the game settings the match reads (loop prevention and its
         // curve, the colour mastery tiers, the regeneration intervals); loaded by the remote database as the bundle's blob.
@@ -443,10 +373,11 @@ namespace Game.Tests
             typeof(RemoteDatabase).GetField("_db", field).SetValue(remote, args[2]);
         }
 
-        // The match scene as the start's table holds it (GameContext, its hands' views, the main canvas, the view, board and
-        // AI factories with their prefabs, the settings, the combat log, the icons and the views' pools), beside an application
-        // context with the static data; the user plays the planeswalker with its deck in the story encounter. GameContext
-        // sets the match up (SetupScene, as GameSceneState runs it) and the frames run until the user's first main phase.
+        // The match scene as the start's table holds it (GameContext, its hands' views, the main canvas, the VS screen, the
+        // view, board and AI factories with their prefabs, the settings, the combat log, the icons and the views' pools),
+        // beside an application context with the static data; the user plays the planeswalker with its deck in the story
+        // encounter. GameContext sets the match up (SetupScene, as GameSceneState runs it) and the frames run until the
+        // user's first main phase.
         static GameContext StartMatch()
         {
             var context = new ObjectSpec("BattleTestContext", "ApplicationContext", "ServiceLocator", "CardVisualAidSettings");
@@ -513,6 +444,16 @@ namespace Game.Tests
             foreach (string text in new[] { "prefabDamage", "prefabDamageEnraged", "prefabHeal", "prefabManaTextWhite", "prefabManaTextBlue", "prefabManaTextBlack",
                 "prefabManaTextGreen", "prefabManaTextRed", "prefabManaTextColorless", "prefabManaTextVoid" })
                 prefab(views, text, "DamageText", new[] { "UGUIDamageText" });
+            var vsView = new ObjectSpec("VSScreenView", "VSScreenView");
+            vsView.Values["_playerManaRoot"] = "VSPlayerMana";
+            vsView.Values["_opponentManaRoot"] = "VSOpponentMana";
+            vsView.Children.Add(new ObjectSpec("VSPlayerMana", "RectTransform"));
+            vsView.Children.Add(new ObjectSpec("VSOpponentMana", "RectTransform"));
+            prefab(vsView, "_manaPrefab", "VSMana", new[] { "Image" });
+            var vs = new ObjectSpec("VSScreen", "VSScreenController");
+            vs.Values["_vsView"] = "VSScreenView";
+            vs.Children.Add(vsView);
+            game.Values["_vsScreenController"] = "VSScreen";
             var board = new ObjectSpec("BoardViewFactory", "BoardViewFactory");
             prefab(board, "prefabGem", "Gem", new[] { "GemView" });
             prefab(board, "prefabBoardSlot", "BoardSlot", new[] { "BoardSlotView" });
@@ -530,7 +471,7 @@ namespace Game.Tests
                 prefabs.Children.Add(resolver);
                 ai.Values[r[0]] = new List<object> { resolver.Name };
             }
-            var roots = new List<ObjectSpec> { game, new ObjectSpec("MainCanvas", "Canvas"), views, board, ai, prefabs, new ObjectSpec("Settings", "SettingsController"),
+            var roots = new List<ObjectSpec> { game, new ObjectSpec("MainCanvas", "Canvas"), vs, views, board, ai, prefabs, new ObjectSpec("Settings", "SettingsController"),
                 new ObjectSpec("CombatLog", "CombatLog"), new ObjectSpec("IconFactory", "IconFactory"), new ObjectSpec("LeftCardHandView", "UGUIVisibleCardHandView"),
                 new ObjectSpec("RightCardHandView", "UGUIHiddenCardHandView") };
             foreach (string pool in new[] { "GameSceneView", "VFX", "BattleLog", "Icons" })
@@ -551,6 +492,26 @@ namespace Game.Tests
             return match;
         }
 
+        // What a match leaves: its scenes are unloaded, every other object it made goes, and the context, encounter, combat
+        // log and game controller are as before.
+        static Action EndMatch()
+        {
+            var before = new HashSet<GameObject>(UnityEngine.Object.FindObjectsOfType<GameObject>());
+            object previousContext = ApplicationContextProxy.ApplicationContext;
+            CombatLog previousLog = CombatLog.Instance;
+            return () =>
+            {
+                foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
+                    if (go && go.transform.parent == null && !before.Contains(go)) UnityEngine.Object.DestroyImmediate(go);
+                foreach (string scene in new[] { "battle_test_main", "battle_test_context" }) UnityEngine.SceneManagement.SceneManager.UnloadSceneAsync(scene);
+                EngineLoop.RunFrame();
+                GameController.Instance = null;
+                CombatLog.Instance = previousLog;
+                ApplicationContextProxy.Encounter = null;
+                typeof(ApplicationContextProxy).GetProperty("ApplicationContext").SetValue(null, previousContext);
+            };
+        }
+
         // A gem swap making a match of three gives that colour's mana to the player's hand: in the match GameContext set up,
         // the user's swap of (2,6) with (3,6), sent as the board view sends it (the dispatcher's OnSwapGems), makes Red Red
         // Red; GameController's match phase destroys the three and ManaController gives their 3 red mana (and that of any
@@ -558,9 +519,7 @@ namespace Game.Tests
         [Fact]
         public void GemSwapMatchingThreeGivesItsManaToTheHand()
         {
-            var before = new HashSet<GameObject>(UnityEngine.Object.FindObjectsOfType<GameObject>());
-            object previousContext = ApplicationContextProxy.ApplicationContext;
-            CombatLog previousLog = CombatLog.Instance;
+            Action end = EndMatch();
             try
             {
                 StartMatch();
@@ -584,15 +543,45 @@ namespace Game.Tests
             }
             finally
             {
-                // The match's scenes are unloaded and every other object the match made goes.
-                foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
-                    if (go && go.transform.parent == null && !before.Contains(go)) UnityEngine.Object.DestroyImmediate(go);
-                foreach (string scene in new[] { "battle_test_main", "battle_test_context" }) UnityEngine.SceneManagement.SceneManager.UnloadSceneAsync(scene);
-                EngineLoop.RunFrame();
-                GameController.Instance = null;
-                CombatLog.Instance = previousLog;
-                ApplicationContextProxy.Encounter = null;
-                typeof(ApplicationContextProxy).GetProperty("ApplicationContext").SetValue(null, previousContext);
+                end();
+            }
+        }
+
+        // The match ends with a winner when a planeswalker's health reaches zero: in the match GameContext set up, the
+        // opponent (20 of 20) takes damage as PlayerController.DoTakeDamage takes it and GameController.DoCheckAlive checks
+        // it; 12 leaves the match running, 8 more bring it to 0: the game over logs the user as the winner, and the result
+        // controller completes the encounter as the user's victory.
+        [Fact]
+        public void MatchEndsWithAWinnerWhenAPlaneswalkerReachesZero()
+        {
+            Action end = EndMatch();
+            try
+            {
+                StartMatch();
+                GameController game = GameController.Instance;
+                List<PlayerController> players = game.GetPlayerControllers();
+                PlayerController user = players[0], opponent = players[1];
+                Assert.True(user.IsHumanPlayer());
+                Assert.Equal(20, opponent.Player.Health);
+                ResultController result = UnityEngine.Object.FindObjectOfType<ResultController>();
+                ApplicationContextProxy.IsVictorious = false;
+
+                opponent.StartCoroutine(opponent.DoTakeDamage(DamageInstance.CreateFromPool(12)));
+                for (int i = 0; i < 30; i++) EngineLoop.RunFrame();
+                Assert.Equal(8, opponent.Player.Health);
+                Assert.False(result.EncounterCompleted);
+                opponent.StartCoroutine(opponent.DoTakeDamage(DamageInstance.CreateFromPool(8)));
+                for (int i = 0; i < 100 && !ApplicationContextProxy.IsVictorious; i++) EngineLoop.RunFrame();
+
+                Assert.Equal(0, opponent.Player.Health);
+                Assert.True(result.EncounterCompleted);
+                Assert.Equal(BattleLogEntryType.WinGame, CombatLog.Instance.LastEntry.EntryType);
+                Assert.Same(user.Player, CombatLog.Instance.LastEntry.TargetPlayer);
+                Assert.True(ApplicationContextProxy.IsVictorious);
+            }
+            finally
+            {
+                end();
             }
         }
     }
