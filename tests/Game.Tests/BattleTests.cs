@@ -373,8 +373,8 @@ namespace Game.Tests
             typeof(RemoteDatabase).GetField("_db", field).SetValue(remote, args[2]);
         }
 
-        // The match scene as the start's table holds it (GameContext, its hands' views, the main canvas, the VS screen, the
-        // view, board and AI factories with their prefabs, the settings, the combat log, the icons and the views' pools),
+        // The match scene as the start's table holds it (GameContext, its hands' views, the main canvas, the VS and result
+        // screens, the VFX, view, board and AI factories with their prefabs, the settings, the combat log, the icons and the views' pools),
         // beside an application context with the static data; the user plays the planeswalker with its deck in the story
         // encounter. GameContext sets the match up (SetupScene, as GameSceneState runs it) and the frames run until the
         // user's first main phase.
@@ -420,11 +420,16 @@ namespace Game.Tests
             views.Values["canvas"] = "MainCanvas";
             ObjectSpec card = prefab(views, "prefabVisibleCard", "Card", new[] { "UGUICardView", "UIHoldAndDrag" });
             prefab(views, "prefabHiddenCard", "Card", new string[0]);
-            card.Children.Add(new ObjectSpec("CardColors", "RectTransform"));
-            card.Children.Add(new ObjectSpec("CardEvergreens", "RectTransform"));
-            card.Values["_colorRoot"] = "CardColors";
-            card.Values["evergreenRoot"] = "CardEvergreens";
-            prefab(card, "_colorPrefab", "CardColor", new[] { "UGUIDeckColorView" });
+            Action<ObjectSpec, string[]> iconRoots = (view, fields) =>
+            {
+                foreach (string f in fields)
+                {
+                    view.Children.Add(new ObjectSpec(view.Name + f, "RectTransform"));
+                    view.Values[f] = view.Name + f;
+                }
+                prefab(view, "_colorPrefab", "CardColor", new[] { "UGUIDeckColorView" });
+            };
+            iconRoots(card, new[] { "_colorRoot", "evergreenRoot" });
             foreach (string tween in new[] { "goToHandSizeTween", "goToPreviewSizeTween", "goToCreatureSizeTween", "goZeroSizeTween" })
             {
                 var t = new ObjectSpec(tween, "TweenGroup");
@@ -433,8 +438,8 @@ namespace Game.Tests
                 card.Values[tween] = tween;
             }
             prefab(views, "prefabMiniCard", "MiniCard", new[] { "CanvasGroup", "UGUIMiniCardView" });
-            prefab(views, "prefabCreatureLeft", "Creature", new[] { "UGUICreatureView" });
-            prefab(views, "prefabCreatureRight", "Creature", new string[0]);
+            prefab(views, "prefabCreatureLeft", "Creature", new[] { "UGUICreatureView", "LayoutElement" });
+            iconRoots(prefab(views, "prefabCreatureRight", "Creature", new string[0]), new[] { "_colorRoot" });
             prefab(views, "prefabCreatureSelection", "CreatureSelection", new[] { "UGUICreatureSelectionView" });
             prefab(views, "prefabPopupMessage", "Popup", new[] { "UGUIPopupView" });
             prefab(views, "prefabPopupDescription", "Popup", new string[0]);
@@ -454,6 +459,13 @@ namespace Game.Tests
             vs.Values["_vsView"] = "VSScreenView";
             vs.Children.Add(vsView);
             game.Values["_vsScreenController"] = "VSScreen";
+            var vfx = new ObjectSpec("VFXFactory", "VFXFactory");
+            foreach (System.Reflection.FieldInfo f in typeof(VFXFactory).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic))
+                if (f.FieldType == typeof(Transform) || f.FieldType == typeof(GameObject)) prefab(vfx, f.Name, "VFX", new[] { "UGUIDisableView", "ReverseVFX", "MoveWithRandomBezierCurve" });
+            var result = new ObjectSpec("Result", "ResultController", "ResultView");
+            result.Values["_healButton"] = "HealButton";
+            result.Children.Add(new ObjectSpec("HealButton", "Button", "Text"));
+            game.Values["_resultController"] = game.Values["_resultView"] = "Result";
             var board = new ObjectSpec("BoardViewFactory", "BoardViewFactory");
             prefab(board, "prefabGem", "Gem", new[] { "GemView" });
             prefab(board, "prefabBoardSlot", "BoardSlot", new[] { "BoardSlotView" });
@@ -471,7 +483,7 @@ namespace Game.Tests
                 prefabs.Children.Add(resolver);
                 ai.Values[r[0]] = new List<object> { resolver.Name };
             }
-            var roots = new List<ObjectSpec> { game, new ObjectSpec("MainCanvas", "Canvas"), vs, views, board, ai, prefabs, new ObjectSpec("Settings", "SettingsController"),
+            var roots = new List<ObjectSpec> { game, new ObjectSpec("MainCanvas", "Canvas"), vs, result, vfx, views, board, ai, prefabs, new ObjectSpec("Settings", "SettingsController"),
                 new ObjectSpec("CombatLog", "CombatLog"), new ObjectSpec("IconFactory", "IconFactory"), new ObjectSpec("LeftCardHandView", "UGUIVisibleCardHandView"),
                 new ObjectSpec("RightCardHandView", "UGUIHiddenCardHandView") };
             foreach (string pool in new[] { "GameSceneView", "VFX", "BattleLog", "Icons" })
