@@ -425,7 +425,7 @@ public class UGUIMainMenuView : MonoBehaviour, IMainMenuView
 
         // The badge text is set even when hidden, so it never shows a stale count on reappearing.
         _inboxNotification.SetActive(nbInbox > 0);
-        _inboxNotification.GetComponentInChildren<TMPro.TextMeshProUGUI>().text = nbInbox.ToString();
+        _inboxNotification.GetComponentInChildren<TMPro.TextMeshProUGUI>(true).text = nbInbox.ToString();
 
 
         List<Entity> productCategories = ApplicationContextProxy.StaticDatabaseLocator.Get<ICategoryDatabase>().GetCategories();
@@ -500,15 +500,15 @@ public class UGUIMainMenuView : MonoBehaviour, IMainMenuView
         int updatedRequestsCount = SingletonBehaviour<HelpshiftkManager>.Instance.UpdatedRequests;
 
         _vaultNotification.SetActive(totalClaimCount > 0);
-        _vaultNotification.GetComponentInChildren<TMPro.TextMeshProUGUI>().text = totalClaimCount.ToString();
+        _vaultNotification.GetComponentInChildren<TMPro.TextMeshProUGUI>(true).text = totalClaimCount.ToString();
 
         List<Deck> decks = ApplicationContextProxy.UserProfile.Collection.Decks;
         int deckNotifCount = decks.Count(d=>d.IsClaimable);
         _planeswalkerNotification.SetActive(deckNotifCount > 0);
-        _planeswalkerNotification.GetComponentInChildren<TMPro.TextMeshProUGUI>().text = deckNotifCount.ToString();
+        _planeswalkerNotification.GetComponentInChildren<TMPro.TextMeshProUGUI>(true).text = deckNotifCount.ToString();
 
         _zendeskNotification.SetActive(updatedRequestsCount > 0);
-        _zendeskNotification.GetComponentInChildren<TMPro.TextMeshProUGUI>().text = updatedRequestsCount.ToString();
+        _zendeskNotification.GetComponentInChildren<TMPro.TextMeshProUGUI>(true).text = updatedRequestsCount.ToString();
 
         // The support badge is left out of the main badge total.
         _mainNotification.SetActive(nbInbox + totalClaimCount + deckNotifCount > 0);
