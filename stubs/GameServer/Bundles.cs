@@ -88,7 +88,7 @@ namespace GameServer
 				PlaneswalkerData planeswalkerData = new PlaneswalkerData()
 				{
 					Id = planeswalker.Id + ".planeswalker", Name = planeswalker.Id, Mana = Mana(planeswalker.Id + ".mana", planeswalker.Color), Playable = true,
-					ManaModifier = Mana(planeswalker.Id + ".bonus", planeswalker.Color), BaseHp = planeswalker.Hp, CreaturesMax = planeswalker.Creatures, SpellsMax = planeswalker.Spells, SupportsMax = planeswalker.Supports,
+					ManaModifier = Mana(planeswalker.Id + ".bonus", planeswalker.Color), BaseHp = planeswalker.Hp, BaseRegeneration = planeswalker.Regeneration, CreaturesMax = planeswalker.Creatures, SpellsMax = planeswalker.Spells, SupportsMax = planeswalker.Supports,
 					DefaultDeck = data.Cards.Where(c => c.Color == planeswalker.Color).Select(c => c.Id).ToList(), ThemeDecks = new List<string>(),
 					DefaultCustomDecks = new List<string>() { planeswalker.Id + "_DECK" }
 				};
@@ -126,8 +126,7 @@ namespace GameServer
 				db.Entities.Add(new Entity() { Id = fight.Name, Name = fight.Name, Tags = new List<string>(), Components = new List<string>() { fight.Id } });
 				db.Entities.Add(new Entity() { Id = entry.StaticId, Name = entry.StaticId, Tags = new List<string>(), Components = new List<string>() { gameEvent.Id } });
 			}
-			// The story's plane: the encounters in their order (the first plane's are the trials a new player starts with; winning the
-			// last one completes them).
+			// The story's plane: the encounters in their order (the first plane's are the trials a new player starts with).
 			PlaneData plane = new PlaneData() { Id = Plane + ".plane", Name = Plane, DefaultUnlocked = true, PlaneSeries = SeriesType.All, LocalizedParams = new List<string>(), Encounters = data.Encounters.Select(e => e.Id).ToList() };
 			components.PlaneDataTable = new List<PlaneData>() { plane };
 			db.Entities.Add(new Entity() { Id = Plane, Name = Plane, Tags = new List<string>(), Components = new List<string>() { plane.Id } });
