@@ -69,15 +69,17 @@ namespace GameServer
 
 		/// <summary>
 		/// One entity a card (tag "card", CardData and its mana cost), a planeswalker (PlaneswalkerData) and its deck of its colour's cards (DeckData), an encounter
-		/// (EncounterData), an event (GameEventData) and its fight, a store product (ProductStoreData and its costs and rewards), tiers (TiersData), the plane of the encounters (PlaneData) and a game setting (GameConfigurationData); each component's id is its entity's id and its kind.
+		/// (EncounterData) with its objective and reward (ObjectiveData, RewardsData), an event (GameEventData) and its fight, a store product (ProductStoreData and its costs and rewards), tiers (TiersData), the plane of the encounters (PlaneData) and guild icons (GuildIconData), profile avatars and titles (ProfileCustomizationItemData) and a game setting (GameConfigurationData); each component's id is its entity's id and its kind.
 		/// </summary>
 		static DB StaticData(GameData data)
 		{
 			Components components = new Components() { CardDataTable = new List<CardData>(), ManaDataTable = new List<ManaData>(), PlaneswalkerDataTable = new List<PlaneswalkerData>(), EncounterDataTable = new List<EncounterData>(), GameConfigurationDataTable = new List<GameConfigurationData>(), DeckDataTable = new List<DeckData>() };
 			DB db = new DB() { Entities = new List<Entity>(), Components = components };
+			// The data set's one series, which the collection's and deck builder's filters take (they leave out SeriesType.None).
+			SeriesType series = (SeriesType)Enum.Parse(typeof(SeriesType), data.Series);
 			foreach (GameData.CardEntry card in data.Cards)
 			{
-				CardData cardData = new CardData() { Id = card.Id + ".card", Title = card.Id, StaticID = card.Id, Rarity = (Rarity)Enum.Parse(typeof(Rarity), card.Rarity), Tags = new List<string>(), Types = new List<CardType>() { (CardType)Enum.Parse(typeof(CardType), card.Type) } };
+				CardData cardData = new CardData() { Id = card.Id + ".card", Title = card.Id, StaticID = card.Id, Rarity = (Rarity)Enum.Parse(typeof(Rarity), card.Rarity), Series = series, Tags = new List<string>(), Types = new List<CardType>() { (CardType)Enum.Parse(typeof(CardType), card.Type) } };
 				ManaData cost = Mana(card.Id + ".mana", card.Color);
 				components.CardDataTable.Add(cardData);
 				components.ManaDataTable.Add(cost);
@@ -90,7 +92,13 @@ namespace GameServer
 					Id = planeswalker.Id + ".planeswalker", Name = planeswalker.Id, Mana = Mana(planeswalker.Id + ".mana", planeswalker.Color), Playable = true,
 					ManaModifier = Mana(planeswalker.Id + ".bonus", planeswalker.Color), BaseHp = planeswalker.Hp, BaseRegeneration = planeswalker.Regeneration, CreaturesMax = planeswalker.Creatures, SpellsMax = planeswalker.Spells, SupportsMax = planeswalker.Supports,
 					DefaultDeck = data.Cards.Where(c => c.Color == planeswalker.Color).Select(c => c.Id).ToList(), ThemeDecks = new List<string>(),
-					DefaultCustomDecks = new List<string>() { planeswalker.Id + "_DECK" }
+					DefaultCustomDecks = new List<string>() { planeswalker.Id + "_DECK" }, Series = series,
+					// No art (a blank placeholder: an empty art id loads nothing), and one plain ability, unlocked at the first level: when cast, it deals 2 damage to the opponent.
+					Art = new CardArtData() { Id = planeswalker.Id + ".art", ArtId = string.Empty }, ArtMenu = string.Empty, ArtGameScene = string.Empty,
+					Abilities = new List<PlaneswalkerAbilityData>() { new PlaneswalkerAbilityData() { AbilityID = 1, AbilityRank = 1, Cost = 5, TitleKey = planeswalker.Id + "_ABILITY", DescriptionKey = planeswalker.Id + "_ABILITY_DESC",
+						Data = new AbilityData() { Id = planeswalker.Id + ".ability", SourceType = SourceType.This, TriggerType = TriggerType.OnCastCard, TriggerTiming = TriggerTiming.After, Conditions = new List<ConditionData>(),
+							Actions = new List<ActionData>() { new ActionData() { ActionType = ActionType.DealDamage, TargetType = TargetType.Opponent, Count = 2 } } } } },
+					Progression = new List<PlaneswalkerLevelData>() { new PlaneswalkerLevelData() { Type = PlaneswalkerLevelBonusType.UnlockAbility, Value = 1 } }
 				};
 				components.PlaneswalkerDataTable.Add(planeswalkerData);
 				DeckData deck = new DeckData() { Id = planeswalker.Id + "_DECK.deck", DefaultName = planeswalker.Id + "_DECK", PlaneswalkerId = planeswalker.Id, Cards = planeswalkerData.DefaultDeck };
@@ -98,13 +106,24 @@ namespace GameServer
 				db.Entities.Add(new Entity() { Id = planeswalker.Id + "_DECK", Name = deck.DefaultName, Tags = new List<string>(), Components = new List<string>() { deck.Id } });
 				db.Entities.Add(new Entity() { Id = planeswalker.Id, Name = planeswalker.Id, Tags = new List<string>(), Components = new List<string>() { planeswalkerData.Id } });
 			}
+			components.EncounterObjectiveDataTable = new List<ObjectiveData>();
+			List<RewardsData> rewardsTable = new List<RewardsData>();
 			for (int i = 0; i < data.Encounters.Count; i++)
 			{
 				GameData.EncounterEntry encounter = data.Encounters[i];
 				// The opponent: the planeswalkers in turn, with their colour's deck.
 				GameData.PlaneswalkerEntry opponent = data.Planeswalkers[(i + 1) % data.Planeswalkers.Count];
+				// Its one objective, won with life left (the condition XHpRemaining greater than 0, which every win meets), and its reward, the data set's coins and experience.
+				ObjectiveData objective = new ObjectiveData() { Id = encounter.Id + "_WIN.objective", Title = "Objective_Win", Description = "Objective_Win_Desc", Image = string.Empty, RewardRef = encounter.Id + "_WIN_REWARD",
+					Conditions = new List<ObjectiveCondition>() { new ObjectiveCondition() { Id = encounter.Id + "_WIN.condition", ObjectiveType = ObjectiveType.XHpRemaining, Value = new ComparisonValue() { ComparisonType = ComparisonType.Greater, Value = 0 } } } };
+				RewardsData reward = new RewardsData() { Id = encounter.Id + "_WIN_REWARD.rewards", Rewards = new List<RewardData>() {
+					new RewardData() { Id = encounter.Id + "_WIN_REWARD.soft", RewardType = RewardType.CurrencySoft, Amount = encounter.RewardSoft }, new RewardData() { Id = encounter.Id + "_WIN_REWARD.xp", RewardType = RewardType.Xp, Amount = encounter.Xp } } };
+				components.EncounterObjectiveDataTable.Add(objective);
+				rewardsTable.Add(reward);
+				db.Entities.Add(new Entity() { Id = encounter.Id + "_WIN", Name = encounter.Id + "_WIN", Tags = new List<string>(), Components = new List<string>() { objective.Id } });
+				db.Entities.Add(new Entity() { Id = encounter.Id + "_WIN_REWARD", Name = encounter.Id + "_WIN_REWARD", Tags = new List<string>(), Components = new List<string>() { reward.Id } });
 				EncounterData encounterData = new EncounterData() { Id = encounter.Id + ".encounter", Name = encounter.Id, Level = i + 1, DefaultUnlocked = i == 0,
-					ObjectivesRef = new List<string>(), SpecialRulesRef = new List<string>(), TutorialEventsRef = new List<string>(),
+					ObjectivesRef = new List<string>() { encounter.Id + "_WIN" }, SpecialRulesRef = new List<string>(), TutorialEventsRef = new List<string>(),
 					Planeswalker = new PlaneswalkerInfo() { Id = opponent.Id, StaticId = opponent.Id, ThemeDecks = new List<string>(), CustomDecks = new List<string>() },
 					Deck = new DeckInfo() { Id = opponent.Id + "_DECK", StaticId = opponent.Id + "_DECK", Name = opponent.Id + "_DECK", PlaneswalkerId = opponent.Id, Cards = data.Cards.Where(c => c.Color == opponent.Color).Select(c => c.Id).ToList(), Wishlist = new List<string>() } };
 				components.EncounterDataTable.Add(encounterData);
@@ -120,7 +139,7 @@ namespace GameServer
 				EncounterData first = components.EncounterDataTable[0];
 				EncounterData fight = new EncounterData() { Id = entry.StaticId + "_1.encounter", Name = entry.StaticId + "_1", Level = 1, DefaultUnlocked = true, Planeswalker = first.Planeswalker, Deck = first.Deck,
 					ObjectivesRef = new List<string>(), SpecialRulesRef = new List<string>(), TutorialEventsRef = new List<string>() };
-				GameEventData gameEvent = new GameEventData() { Id = entry.StaticId + ".event", Type = GameEventType.PVE_PVP, ObjectiveRefs = new List<string>(), Nodes = new List<string>() { entry.StaticId + "_1" }, Leaderboard = new List<LeaderboardData>(), Teams = new List<string>() };
+				GameEventData gameEvent = new GameEventData() { Id = entry.StaticId + ".event", Type = GameEventType.PVE_PVP, Display = new GameEventDisplayData() { Background = string.Empty, BackgroundSmall = string.Empty, Rules = entry.Rules, EventEnd = EventEndType.Time }, ObjectiveRefs = new List<string>(), Nodes = new List<string>() { entry.StaticId + "_1" }, Leaderboard = new List<LeaderboardData>(), Teams = new List<string>() };
 				components.EncounterDataTable.Add(fight);
 				components.GameEventDataTable.Add(gameEvent);
 				db.Entities.Add(new Entity() { Id = fight.Name, Name = fight.Name, Tags = new List<string>(), Components = new List<string>() { fight.Id } });
@@ -134,7 +153,7 @@ namespace GameServer
 			components.ProductStoreDataTable = new List<ProductStoreData>();
 			components.ProductIAPCostDataTable = new List<ProductIAPCostData>();
 			components.ProductCurrencyCostDataTable = new List<ProductCurrencyCostData>();
-			components.RewardsDataTable = new List<RewardsData>();
+			components.RewardsDataTable = rewardsTable;
 			foreach (GameData.ProductEntry product in data.Products)
 			{
 				ProductStoreData store = new ProductStoreData() { Id = product.Id + ".store", Enabled = true, Consumable = true, Name = product.Id, NameLocKey = product.Id, Dates = new List<DateRange>(), LocalizedParams = new List<string>() };
@@ -154,7 +173,7 @@ namespace GameServer
 				components.ProductStoreDataTable.Add(store);
 				components.ProductIAPCostDataTable.Add(iap);
 				components.RewardsDataTable.Add(rewards);
-				db.Entities.Add(new Entity() { Id = product.Id, Name = product.Id, Tags = new List<string>(), Components = ids });
+				db.Entities.Add(new Entity() { Id = product.Id, Name = product.Id, Tags = product.Tags, Components = ids });
 			}
 			// The tiers (of colour mastery) that a setting names.
 			components.TiersDataTable = new List<TiersData>();
@@ -167,6 +186,28 @@ namespace GameServer
 			// The activity log's static widgets (none listed), which the main menu's feed reads beside the player's entries.
 			components.ActivityLogStaticWidgetsDataTable = new List<ActivityLogStaticWidgetsData>() { new ActivityLogStaticWidgetsData() { Id = "ACTIVITY_LOG.widgets", Entries = new List<string>() } };
 			db.Entities.Add(new Entity() { Id = "ACTIVITY_LOG", Name = "ACTIVITY_LOG", Tags = new List<string>(), Components = new List<string>() { "ACTIVITY_LOG.widgets" } });
+			// The guild icons a guild is created with (no art: a blank placeholder).
+			components.GuildIconDataTable = new List<GuildIconData>();
+			foreach (string icon in data.GuildIcons)
+			{
+				GuildIconData iconData = new GuildIconData() { Id = icon + ".icon", IconPath = icon };
+				components.GuildIconDataTable.Add(iconData);
+				db.Entities.Add(new Entity() { Id = icon, Name = icon, Tags = new List<string>(), Components = new List<string>() { iconData.Id } });
+			}
+			// The profile's avatars and titles, open to every player, which the profile's default settings name (no art: a blank placeholder).
+			components.ProfileCustomizationItemData = new List<ProfileCustomizationItemData>();
+			foreach (string avatar in data.ProfileCustomizations.Avatars)
+			{
+				ProfileCustomizationItemData avatarData = new ProfileCustomizationItemData() { Id = avatar + ".avatar", ItemType = ProfileCustomizationItemType.Avatar, DisplayAssetName = string.Empty, DisplayAssetSet = data.Series, Conditions = new List<ObjectiveCondition>() };
+				components.ProfileCustomizationItemData.Add(avatarData);
+				db.Entities.Add(new Entity() { Id = avatar, Name = avatar, Tags = new List<string>(), Components = new List<string>() { avatarData.Id } });
+			}
+			foreach (string title in data.ProfileCustomizations.Titles)
+			{
+				ProfileCustomizationItemData titleData = new ProfileCustomizationItemData() { Id = title + ".title", ItemType = ProfileCustomizationItemType.Title, DisplayTitleKeyName = title, Conditions = new List<ObjectiveCondition>() };
+				components.ProfileCustomizationItemData.Add(titleData);
+				db.Entities.Add(new Entity() { Id = title, Name = title, Tags = new List<string>(), Components = new List<string>() { titleData.Id } });
+			}
 			foreach (KeyValuePair<string, string> setting in data.GameConfiguration)
 			{
 				GameConfigurationData configuration = new GameConfigurationData() { Id = setting.Key + ".configuration", Name = setting.Key, Value = setting.Value };

@@ -7,8 +7,8 @@ namespace GameServer
 {
 	/// <summary>
 	/// The small data set made for this stand-in (data/gamedata.json): versions, the starting
-	/// profile, cards of each colour, planeswalkers, encounters, store products, daily rewards and
-	/// events.
+	/// profile, cards of each colour, planeswalkers, encounters, store products, daily rewards,
+	/// events, guild icons and profile avatars and titles.
 	/// </summary>
 	public class GameData
 	{
@@ -17,10 +17,14 @@ namespace GameServer
 		public class PlaneswalkerEntry { public string Id; public string Color; public int Number; public int Hp; public int Regeneration; public int Creatures; public int Spells; public int Supports; }
 		public class EncounterEntry { public string Id; public int RewardSoft; public int Xp; public bool Tutorial; public List<string> TutorialCompletes = new List<string>(); }
 		public class Grant { public string Currency; public int Amount; }
-		public class ProductEntry { public string Id; public string Currency; public int Price; public int Cards; public List<string> Colors; public bool RealMoney; public Grant Gives; }
+		public class ProductEntry { public string Id; public string Currency; public int Price; public int Cards; public List<string> Colors; public bool RealMoney; public Grant Gives; public List<string> Tags = new List<string>(); }
 		public class TierEntry { public int Min; public int Max; }
-		public class EventEntry { public int Id; public string StaticId; public int Cost; public string Currency; public int WinScore; public int Days; }
+		public class EventEntry { public int Id; public string StaticId; public int Cost; public string Currency; public int WinScore; public int Days; public string Rules; }
+		public class CustomizationEntry { public List<string> Avatars; public List<string> Titles; }
 
+		public string Series;
+		public List<string> GuildIcons;
+		public CustomizationEntry ProfileCustomizations;
 		public string ClientVersion;
 		public string MinimumClientVersion;
 		public string DataVersion;

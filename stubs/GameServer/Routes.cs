@@ -330,9 +330,14 @@ namespace GameServer
 				}
 				if (request.Win)
 				{
+					world.Complete(player, encounter.Id);
+				}
+				// The encounter's objective (data set: its win objective) that the client completed gives its reward, the data set's coins and experience, as the client counts them.
+				if (request.CompletedObjectivesId != null && request.CompletedObjectivesId.Contains(encounter.Id + "_WIN"))
+				{
 					world.Add(player, "soft", encounter.RewardSoft);
 					player.Xp += encounter.Xp;
-					world.Complete(player, encounter.Id);
+					world.CompleteObjective(player, encounter.Id, encounter.Id + "_WIN");
 				}
 				return new ServiceResponseEndGame() { Profile = world.Profile(player), Inventory = pw == null ? new List<ServerItem>() : new List<ServerItem>() { world.PlaneswalkerItem(pw) }, MasteredCardIds = new List<int>(), XpChanges = new List<ServerExpItem>() };
 			});

@@ -269,6 +269,21 @@ namespace GameServer
 			}
 		}
 
+		/// <summary>
+		/// A story encounter's objective completed: kept in the encounter's progress, as the client reads it.
+		/// </summary>
+		public void CompleteObjective(Player player, string encounterId, string objectiveId)
+		{
+			EncounterInfo encounter = player.Progression.Planes[0].Encounters.Find(e => e.Id == encounterId);
+			ObjectiveInfo objective = encounter.Objectives.Find(o => o.Id == objectiveId);
+			if (objective == null)
+			{
+				objective = new ObjectiveInfo() { Id = objectiveId, Unlocked = true };
+				encounter.Objectives.Add(objective);
+			}
+			objective.Completed = true;
+		}
+
 		public ServerItem Item(string type, string staticId, object info)
 		{
 			return new ServerItem() { Id = NextItemId(), Type = type, Static_id = staticId, Properties = Json(info) };

@@ -236,8 +236,9 @@ namespace Game.Tests
             });
         }
 
-        // The first trial, with the current planeswalker and deck as the boot gives them, is started and won (GameService): the
-        // server gives its coins, counts it in the story's progression and opens the next trial.
+        // The first trial, with the current planeswalker and deck as the boot gives them, is started and won with its objective
+        // (GameService): the server gives the objective's coins, as many as the result counts, keeps the objective completed,
+        // counts the win in the story's progression and opens the next trial.
         [Fact]
         public void FirstTrialIsStartedAndWon()
         {
@@ -248,10 +249,13 @@ namespace Game.Tests
                 encounter.SelectedPlaneswalker = profile.CurrentPlaneswalker;
                 encounter.SelectedDeck = profile.CurrentDeck;
                 Assert.Equal(ServiceRequestStatusState.Success, Done(GameService.StartEncounter(encounter)).State);
-                Assert.Equal(ServiceRequestStatusState.Success, Done(GameService.EndEncounter(encounter, encounter.SelectedPlaneswalker, new List<PRIDEREN.Model.EncounterObjective>(), true)).State);
+                var end = Done(GameService.EndEncounter(encounter, encounter.SelectedPlaneswalker, new List<PRIDEREN.Model.EncounterObjective>(encounter.GetObjectives()), true));
+                Assert.Equal(ServiceRequestStatusState.Success, end.State);
 
+                Assert.Equal(50, ((PRIDEREN.Model.EncounterResult)((ServiceRequestStatus)end).Payload).SoftCurrencyEarned);
                 Assert.Equal(550, profile.Currency.Soft);
                 var plane = profile.Progression.GetPlanes()[0];
+                Assert.Equal(1, plane.GetEncounters()[0].CompletedObjectiveCount);
                 Assert.Equal(1, plane.CompletedEncounterCount);
                 Assert.True(plane.GetEncounters()[1].Unlocked);
                 Assert.False(plane.GetEncounters()[2].Unlocked);
