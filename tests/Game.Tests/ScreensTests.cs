@@ -299,7 +299,7 @@ namespace Game.Tests
                 var output = new System.Text.StringBuilder();
                 player.OutputDataReceived += (o, e) => { lock (output) output.AppendLine(e.Data); };
                 player.BeginOutputReadLine();
-                player.StandardInput.Write("wait 300\nclick GuestButton\nwait 800\nclick Login_Agreement_ButtonAccept\nclick General_ConfirmButton\nwait 800\nquit\n");
+                player.StandardInput.Write("wait 300\nclick GuestButton\nwait 2000\nclick Login_Agreement_ButtonAccept\nclick General_ConfirmButton\nwait 2000\nquit\n");
                 player.StandardInput.Close();
                 if (!player.WaitForExit(300000)) player.Kill(true);
                 player.WaitForExit();
