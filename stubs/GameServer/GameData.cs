@@ -12,12 +12,13 @@ namespace GameServer
 	/// </summary>
 	public class GameData
 	{
-		public class StartData { public int Soft; public int Hard; public int Elite; public int Basic; public List<string> Planeswalkers; public List<string> Cards; }
+		public class StartData { public int Soft; public int Hard; public int Elite; public int Basic; public int Potions; public List<string> Planeswalkers; public List<string> Cards; }
 		public class CardEntry { public string Id; public string Color; public string Rarity; public string Type; }
-		public class PlaneswalkerEntry { public string Id; public string Color; public int Number; public int Hp; public int Creatures; public int Spells; public int Supports; }
+		public class PlaneswalkerEntry { public string Id; public string Color; public int Number; public int Hp; public int Regeneration; public int Creatures; public int Spells; public int Supports; }
 		public class EncounterEntry { public string Id; public int RewardSoft; public int Xp; public bool Tutorial; public List<string> TutorialCompletes = new List<string>(); }
 		public class Grant { public string Currency; public int Amount; }
 		public class ProductEntry { public string Id; public string Currency; public int Price; public int Cards; public List<string> Colors; public bool RealMoney; public Grant Gives; }
+		public class TierEntry { public int Min; public int Max; }
 		public class EventEntry { public int Id; public string StaticId; public int Cost; public string Currency; public int WinScore; public int Days; }
 
 		public string ClientVersion;
@@ -29,6 +30,7 @@ namespace GameServer
 		public Newtonsoft.Json.Linq.JObject Overrides;
 		public Dictionary<string, Dictionary<string, string>> Localization;
 		public Dictionary<string, string> GameConfiguration;
+		public Dictionary<string, List<TierEntry>> Tiers;
 		public StartData Start;
 		public List<CardEntry> Cards;
 		public List<PlaneswalkerEntry> Planeswalkers;
@@ -36,6 +38,7 @@ namespace GameServer
 		public List<ProductEntry> Products;
 		public List<Grant> DailyRewards;
 		public ProductEntry Craft;
+		public Dictionary<string, int> Salvage;
 		public List<EventEntry> Events;
 
 		public static GameData Load(string path)
