@@ -209,13 +209,29 @@ namespace GameServer
 				player.Decks[deck.Id] = deck;
 				return new ServiceResponseUpdateDeck() { Deck = deck };
 			});
-			On("PUT", @"v1/player/favorite-deck", (c, m) => { Me(c); return Empty(); });
+			// A favourite deck slot the player owns takes the deck sent, or is emptied.
+			On("PUT", @"v1/player/favorite-deck", (c, m) =>
+			{
+				Player player = Me(c);
+				ServiceRequestUpdateDeckFavorite request = c.Body<ServiceRequestUpdateDeckFavorite>();
+				FavoriteDeckInfo slot;
+				if (player.FavoriteDecks.TryGetValue(request.FavoriteDeckId ?? string.Empty, out slot) == false) throw new ServerError(404, "Unknown favourite deck slot " + request.FavoriteDeckId);
+				if (request.Deck != null && player.Decks.ContainsKey(request.Deck.Id ?? string.Empty) == false) throw new ServerError(404, "Unknown deck " + request.Deck.Id);
+				slot.DeckId = request.Deck == null ? null : request.Deck.Id;
+				return Empty();
+			});
 			On("PUT", @"v1/planeswalker/regenerate", (c, m) =>
 			{
 				Player player = Me(c);
 				string id = c.Body<ServiceRequestRegeneratePlaneswalker>().PlaneswalkerId.ToString();
 				PlaneswalkerInfo pw = player.Planeswalkers.Values.FirstOrDefault(p => p.Id == id);
 				if (pw == null) throw new ServerError(404, "Unknown planeswalker " + id);
+				// A potion heals it: the potions used, less those regenerated since the last use, must leave one.
+				long now = World.NowMs(), interval = long.Parse(data.GameConfiguration["potion_regenerate_interval"]);
+				int used = Math.Max(player.UsedPotions - (int)((now - player.UsedPotionsTimestamp) / interval), 0);
+				if (used >= player.MaxPotions) throw new ServerError(406, "No potion left");
+				player.UsedPotions = used + 1;
+				player.UsedPotionsTimestamp = now;
 				pw.DamageTaken = 0;
 				return new ServiceResponseRegeneratePlaneswalker() { Profile = world.Profile(player), Planeswalker = world.PlaneswalkerItem(pw) };
 			});
@@ -271,7 +287,19 @@ namespace GameServer
 			On("POST", @"v2/themedeck/(.*)/claim", (c, m) => { Me(c); throw new ServerError(404, "No theme deck " + m.Groups[1].Value); });
 			On("POST", @"v1/messages/(.*)/users/claim", (c, m) => { Me(c); throw new ServerError(404, "No message " + m.Groups[1].Value); });
 			On("DELETE", @"v1/messages/(.*)/users", (c, m) => { Me(c); return Empty(); });
-			On("PUT", @"v1/salvage/salvagewithsoft", (c, m) => { Player p = Me(c); return new ServiceResponseConvertDuplicateCards() { Profile = world.Profile(p), Inventory = new List<ServerItem>() }; });
+			// Duplicates: each copy past the first of a card goes, for the soft currency its rarity is worth.
+			On("PUT", @"v1/salvage/salvagewithsoft", (c, m) =>
+			{
+				Player player = Me(c);
+				List<ServerItem> changed = new List<ServerItem>();
+				foreach (CardInfo card in player.Cards.Values.Where(k => k.Quantity > 1))
+				{
+					world.Add(player, "soft", (card.Quantity - 1) * data.Salvage[data.Cards.Find(e => e.Id == card.StaticId).Rarity]);
+					card.Quantity = 1;
+					changed.Add(world.Item("card", card.StaticId, card));
+				}
+				return new ServiceResponseConvertDuplicateCards() { Profile = world.Profile(player), Inventory = changed };
+			});
 			On("POST", @"v1/player/referral/invite", (c, m) => { Me(c); return new ServiceResponseReferralInvite() { RewardedInviteCount = 0 }; });
 			On("POST", @"v1/player/referral/(.*)", (c, m) => { Me(c); throw new ServerError(404, "Unknown referral code " + m.Groups[1].Value); });
 
@@ -295,11 +323,21 @@ namespace GameServer
 				player.Encounter = null;
 				GameData.EncounterEntry encounter = data.Encounters.Find(e => e.Id == m.Groups[1].Value);
 				PlaneswalkerInfo pw = player.Planeswalkers.Values.FirstOrDefault(p => p.Id == request.PlaneswalkerId.ToString());
-				if (pw != null) pw.DamageTaken = request.DamagesTaken;
+				if (pw != null)
+				{
+					pw.DamageTaken = request.DamagesTaken;
+					pw.DamageTakenTimestamp = World.NowMs();
+				}
 				if (request.Win)
+				{
+					world.Complete(player, encounter.Id);
+				}
+				// The encounter's objective (data set: its win objective) that the client completed gives its reward, the data set's coins and experience, as the client counts them.
+				if (request.CompletedObjectivesId != null && request.CompletedObjectivesId.Contains(encounter.Id + "_WIN"))
 				{
 					world.Add(player, "soft", encounter.RewardSoft);
 					player.Xp += encounter.Xp;
+					world.CompleteObjective(player, encounter.Id, encounter.Id + "_WIN");
 				}
 				return new ServiceResponseEndGame() { Profile = world.Profile(player), Inventory = pw == null ? new List<ServerItem>() : new List<ServerItem>() { world.PlaneswalkerItem(pw) }, MasteredCardIds = new List<int>(), XpChanges = new List<ServerExpItem>() };
 			});
