@@ -73,7 +73,7 @@ namespace GameServer
 		/// </summary>
 		static DB StaticData(GameData data)
 		{
-			Components components = new Components() { CardDataTable = new List<CardData>(), ManaDataTable = new List<ManaData>(), PlaneswalkerDataTable = new List<PlaneswalkerData>(), EncounterDataTable = new List<EncounterData>(), GameConfigurationDataTable = new List<GameConfigurationData>(), DeckDataTable = new List<DeckData>() };
+			Components components = new Components() { CardDataTable = new List<CardData>(), ManaDataTable = new List<ManaData>(), CardArtDataTable = new List<CardArtData>(), StatsDataTable = new List<StatsData>(), PlaneswalkerDataTable = new List<PlaneswalkerData>(), EncounterDataTable = new List<EncounterData>(), GameConfigurationDataTable = new List<GameConfigurationData>(), DeckDataTable = new List<DeckData>() };
 			DB db = new DB() { Entities = new List<Entity>(), Components = components };
 			// The data set's one series, which the collection's and deck builder's filters take (they leave out SeriesType.None).
 			SeriesType series = (SeriesType)Enum.Parse(typeof(SeriesType), data.Series);
@@ -81,9 +81,20 @@ namespace GameServer
 			{
 				CardData cardData = new CardData() { Id = card.Id + ".card", Title = card.Id, StaticID = card.Id, Rarity = (Rarity)Enum.Parse(typeof(Rarity), card.Rarity), Series = series, Tags = new List<string>(), Types = new List<CardType>() { (CardType)Enum.Parse(typeof(CardType), card.Type) } };
 				ManaData cost = Mana(card.Id + ".mana", card.Color);
+				// No art: a blank placeholder (an empty art id loads nothing).
+				CardArtData art = new CardArtData() { Id = card.Id + ".art", ArtId = string.Empty };
 				components.CardDataTable.Add(cardData);
 				components.ManaDataTable.Add(cost);
-				db.Entities.Add(new Entity() { Id = card.Id, Name = card.Id, Tags = new List<string>() { "card" }, Components = new List<string>() { cardData.Id, cost.Id } });
+				components.CardArtDataTable.Add(art);
+				Entity cardEntity = new Entity() { Id = card.Id, Name = card.Id, Tags = new List<string>() { "card" }, Components = new List<string>() { cardData.Id, cost.Id, art.Id } };
+				db.Entities.Add(cardEntity);
+				// A creature's power and toughness (StatsData).
+				if (card.Type == "Creature")
+				{
+					StatsData stats = new StatsData() { Id = card.Id + ".stats", Power = card.Power, Toughness = card.Toughness };
+					components.StatsDataTable.Add(stats);
+					cardEntity.Components.Add(stats.Id);
+				}
 			}
 			foreach (GameData.PlaneswalkerEntry planeswalker in data.Planeswalkers)
 			{
@@ -106,6 +117,9 @@ namespace GameServer
 				db.Entities.Add(new Entity() { Id = planeswalker.Id + "_DECK", Name = deck.DefaultName, Tags = new List<string>(), Components = new List<string>() { deck.Id } });
 				db.Entities.Add(new Entity() { Id = planeswalker.Id, Name = planeswalker.Id, Tags = new List<string>(), Components = new List<string>() { planeswalkerData.Id } });
 			}
+			// The fights' one environment, without background or particles (blank).
+			components.EnvironmentDataTable = new List<EnvironmentData>() { new EnvironmentData() { Id = "ENVIRONMENT.environment", Name = "ENVIRONMENT", Background = string.Empty, Particles = string.Empty } };
+			db.Entities.Add(new Entity() { Id = "ENVIRONMENT", Name = "ENVIRONMENT", Tags = new List<string>(), Components = new List<string>() { "ENVIRONMENT.environment" } });
 			components.EncounterObjectiveDataTable = new List<ObjectiveData>();
 			List<RewardsData> rewardsTable = new List<RewardsData>();
 			for (int i = 0; i < data.Encounters.Count; i++)
@@ -122,7 +136,7 @@ namespace GameServer
 				rewardsTable.Add(reward);
 				db.Entities.Add(new Entity() { Id = encounter.Id + "_WIN", Name = encounter.Id + "_WIN", Tags = new List<string>(), Components = new List<string>() { objective.Id } });
 				db.Entities.Add(new Entity() { Id = encounter.Id + "_WIN_REWARD", Name = encounter.Id + "_WIN_REWARD", Tags = new List<string>(), Components = new List<string>() { reward.Id } });
-				EncounterData encounterData = new EncounterData() { Id = encounter.Id + ".encounter", Name = encounter.Id, Level = i + 1, DefaultUnlocked = i == 0,
+				EncounterData encounterData = new EncounterData() { Id = encounter.Id + ".encounter", Name = encounter.Id, Level = i + 1, DefaultUnlocked = i == 0, Environment = "ENVIRONMENT",
 					ObjectivesRef = new List<string>() { encounter.Id + "_WIN" }, SpecialRulesRef = new List<string>(), TutorialEventsRef = new List<string>(),
 					Planeswalker = new PlaneswalkerInfo() { Id = opponent.Id, StaticId = opponent.Id, ThemeDecks = new List<string>(), CustomDecks = new List<string>() },
 					Deck = new DeckInfo() { Id = opponent.Id + "_DECK", StaticId = opponent.Id + "_DECK", Name = opponent.Id + "_DECK", PlaneswalkerId = opponent.Id, Cards = data.Cards.Where(c => c.Color == opponent.Color).Select(c => c.Id).ToList(), Wishlist = new List<string>() } };
@@ -137,7 +151,7 @@ namespace GameServer
 			foreach (GameData.EventEntry entry in data.Events)
 			{
 				EncounterData first = components.EncounterDataTable[0];
-				EncounterData fight = new EncounterData() { Id = entry.StaticId + "_1.encounter", Name = entry.StaticId + "_1", Level = 1, DefaultUnlocked = true, Planeswalker = first.Planeswalker, Deck = first.Deck,
+				EncounterData fight = new EncounterData() { Id = entry.StaticId + "_1.encounter", Name = entry.StaticId + "_1", Level = 1, DefaultUnlocked = true, Environment = "ENVIRONMENT", Planeswalker = first.Planeswalker, Deck = first.Deck,
 					ObjectivesRef = new List<string>(), SpecialRulesRef = new List<string>(), TutorialEventsRef = new List<string>() };
 				GameEventData gameEvent = new GameEventData() { Id = entry.StaticId + ".event", Type = GameEventType.PVE_PVP, Display = new GameEventDisplayData() { Background = string.Empty, BackgroundSmall = string.Empty, Rules = entry.Rules, EventEnd = EventEndType.Time }, ObjectiveRefs = new List<string>(), Nodes = new List<string>() { entry.StaticId + "_1" }, Leaderboard = new List<LeaderboardData>(), Teams = new List<string>() };
 				components.EncounterDataTable.Add(fight);
