@@ -189,6 +189,14 @@ namespace GameServer
 				components.RewardsDataTable.Add(rewards);
 				db.Entities.Add(new Entity() { Id = product.Id, Name = product.Id, Tags = product.Tags, Components = ids });
 			}
+			// The vault's categories of products (ProductCategoryData).
+			components.ProductCategoryDataTable = new List<ProductCategoryData>();
+			foreach (GameData.CategoryEntry category in data.Categories)
+			{
+				ProductCategoryData categoryData = new ProductCategoryData() { Id = category.Id + ".category", LocalizedName = category.Id, Description = category.Id + "_DESC", LocalizedParams = new List<string>(), Dates = new List<DateRange>(), Productids = category.Products, Purchasable = true };
+				components.ProductCategoryDataTable.Add(categoryData);
+				db.Entities.Add(new Entity() { Id = category.Id, Name = category.Id, Tags = new List<string>(), Components = new List<string>() { categoryData.Id } });
+			}
 			// The tiers (of colour mastery) that a setting names.
 			components.TiersDataTable = new List<TiersData>();
 			foreach (KeyValuePair<string, List<GameData.TierEntry>> tiers in data.Tiers)

@@ -283,7 +283,16 @@ namespace GameServer
 				player.DailyRewardLastClaimed = World.NowMs();
 				return world.Context(player);
 			});
-			On("GET", @"v2/reward/claim/(.*)", (c, m) => { Me(c); throw new ServerError(404, "No reward " + m.Groups[1].Value); });
+			// A claimable reward (a product given for free): claimed once, it opens the product's booster.
+			On("GET", @"v2/reward/claim/(.*)", (c, m) =>
+			{
+				Player player = Me(c);
+				ClaimableRewardInfo claimable;
+				if (player.Claimables.TryGetValue(m.Groups[1].Value, out claimable) == false) throw new ServerError(404, "No reward " + m.Groups[1].Value);
+				player.Claimables.Remove(claimable.Id);
+				GameData.ProductEntry product = data.Products.Find(p => p.Id == claimable.StaticId);
+				return world.Context(player, world.BoosterItems(player, new List<List<string>>() { world.OpenBooster(player, product) }));
+			});
 			On("POST", @"v2/themedeck/(.*)/claim", (c, m) => { Me(c); throw new ServerError(404, "No theme deck " + m.Groups[1].Value); });
 			On("POST", @"v1/messages/(.*)/users/claim", (c, m) => { Me(c); throw new ServerError(404, "No message " + m.Groups[1].Value); });
 			On("DELETE", @"v1/messages/(.*)/users", (c, m) => { Me(c); return Empty(); });

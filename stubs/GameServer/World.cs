@@ -28,6 +28,7 @@ namespace GameServer
 		public Dictionary<string, PlaneswalkerInfo> Planeswalkers = new Dictionary<string, PlaneswalkerInfo>();
 		public Dictionary<string, DeckInfo> Decks = new Dictionary<string, DeckInfo>();
 		public Dictionary<string, FavoriteDeckInfo> FavoriteDecks = new Dictionary<string, FavoriteDeckInfo>();
+		public Dictionary<string, ClaimableRewardInfo> Claimables = new Dictionary<string, ClaimableRewardInfo>();
 		public TutorialInfo Tutorials = new TutorialInfo();
 		public ProgressionInfo Progression = new ProgressionInfo() { Planes = new List<PlaneInfo>(), Encounters = new List<EncounterInfo>(), Objectives = new List<ObjectiveInfo>(), Chapters = new List<ChapterInfo>() };
 		public PlayerCustomData CustomData;
@@ -108,6 +109,12 @@ namespace GameServer
 			foreach (string card in Data.Start.Cards)
 			{
 				AddCard(player, card);
+			}
+			// The products a new player claims for free (the first booster).
+			foreach (string product in Data.Start.Claimables)
+			{
+				ClaimableRewardInfo claimable = new ClaimableRewardInfo() { Id = NextItemId(), StaticId = product };
+				player.Claimables[claimable.Id] = claimable;
 			}
 			// Each starting planeswalker's first custom deck (its DefaultCustomDecks[0], the static deck of its
 			// colour's cards), holding the cards the player owns and wishing for the rest, as the client
@@ -301,6 +308,7 @@ namespace GameServer
 			foreach (PlaneswalkerInfo pw in player.Planeswalkers.Values) items.Add(PlaneswalkerItem(pw));
 			foreach (DeckInfo deck in player.Decks.Values) items.Add(Item("deck", deck.StaticId ?? deck.Id, deck));
 			foreach (FavoriteDeckInfo slot in player.FavoriteDecks.Values) items.Add(Item("favoriteDeck", slot.StaticId, slot));
+			foreach (ClaimableRewardInfo claimable in player.Claimables.Values) items.Add(Item("claimableReward", claimable.StaticId, claimable));
 			return items;
 		}
 

@@ -315,6 +315,23 @@ namespace Game.Tests
             return count;
         }
 
+        // A new player's first booster is a reward claimed for free (NetworkPurchaseService, as the vault claims it): its three
+        // cards join the collection, and the server keeps it no more, so the next profile holds it no more.
+        [Fact]
+        public void FirstBoosterIsClaimedOnce()
+        {
+            AsNewGuest(() =>
+            {
+                Assert.Equal(ServiceRequestStatusState.Success, Done(ProfileService.LoadProfile()).State);
+                Assert.NotNull(ApplicationContextProxy.UserProfile.Collection.GetClaimableRewardByProductId("BOOSTER_WU"));
+                int cards = CardCount();
+                Assert.Equal(ServiceRequestStatusState.Success, Done(NetworkPurchaseService.ClaimProduct("BOOSTER_WU")).State);
+                Assert.Equal(cards + 3, CardCount());
+                Assert.Equal(ServiceRequestStatusState.Success, Done(ProfileService.LoadProfile()).State);
+                Assert.Null(ApplicationContextProxy.UserProfile.Collection.GetClaimableRewardByProductId("BOOSTER_WU"));
+            });
+        }
+
         // A booster of the store bought with coins (NetworkPurchaseService, the backend's purchase): its price is taken off the
         // profile's coins and its three cards join the collection.
         [Fact]
