@@ -153,7 +153,7 @@ namespace GameServer
 				EncounterData first = components.EncounterDataTable[0];
 				EncounterData fight = new EncounterData() { Id = entry.StaticId + "_1.encounter", Name = entry.StaticId + "_1", Level = 1, DefaultUnlocked = true, Environment = "ENVIRONMENT", Planeswalker = first.Planeswalker, Deck = first.Deck,
 					ObjectivesRef = new List<string>(), SpecialRulesRef = new List<string>(), TutorialEventsRef = new List<string>() };
-				GameEventData gameEvent = new GameEventData() { Id = entry.StaticId + ".event", Type = GameEventType.PVE_PVP, Display = new GameEventDisplayData() { Background = string.Empty, BackgroundSmall = string.Empty, Rules = entry.Rules, EventEnd = EventEndType.Time }, ObjectiveRefs = new List<string>(), Nodes = new List<string>() { entry.StaticId + "_1" }, Leaderboard = new List<LeaderboardData>(), Teams = new List<string>() };
+				GameEventData gameEvent = new GameEventData() { Id = entry.StaticId + ".event", Type = GameEventType.PVE_PVP, Display = new GameEventDisplayData() { Background = string.Empty, BackgroundSmall = string.Empty, Rules = entry.Rules, EventEnd = EventEndType.Time }, ObjectiveRefs = new List<string>(), Nodes = new List<string>() { entry.StaticId + "_1" }, Leaderboard = new List<LeaderboardData>(), Teams = new List<string>(), Showcase = new List<ShowcaseElementData>() };
 				components.EncounterDataTable.Add(fight);
 				components.GameEventDataTable.Add(gameEvent);
 				db.Entities.Add(new Entity() { Id = fight.Name, Name = fight.Name, Tags = new List<string>(), Components = new List<string>() { fight.Id } });
