@@ -68,8 +68,8 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// One entity a card (tag "card", CardData and its mana cost), a planeswalker (PlaneswalkerData) and its deck of its colour's cards (DeckData), an encounter
-		/// (EncounterData) with its objective and reward (ObjectiveData, RewardsData), an event (GameEventData) and its fight, a store product (ProductStoreData and its costs and rewards), tiers (TiersData), the plane of the encounters (PlaneData) and guild icons (GuildIconData), profile avatars and titles (ProfileCustomizationItemData) and a game setting (GameConfigurationData); each component's id is its entity's id and its kind.
+		/// One entity a card (tag "card", CardData, its mana cost, its art and a creature's stats), a planeswalker (PlaneswalkerData) and its deck of its colour's cards (DeckData), an encounter
+		/// (EncounterData) with its objective and reward (ObjectiveData, RewardsData), an event (GameEventData) and its fight, a store product (ProductStoreData and its costs and rewards), tiers (TiersData), the plane of the encounters (PlaneData), the fights' environment (EnvironmentData), the vault's categories (ProductCategoryData), guild icons (GuildIconData), profile avatars and titles (ProfileCustomizationItemData) and a game setting (GameConfigurationData); each component's id is its entity's id and its kind.
 		/// </summary>
 		static DB StaticData(GameData data)
 		{
