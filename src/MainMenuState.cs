@@ -790,10 +790,7 @@ public class MainMenuState : PresentationStateImplementation
             {
                 yield return status.SetReturn(relativeTarget);
             }
-            else
-            {
-                yield return status.SetRestart();
-            }
+            yield return status.SetRestart();
         }
     }
 

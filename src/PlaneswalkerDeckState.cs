@@ -42,6 +42,8 @@ public class PlaneswalkerDeckState : PresentationStateImplementation {
     public override IEnumerator<FlowExecutionStatus> Preload ()
     {
         var _status = new FlowExecutionStatus();
+        while (true)
+        {
         yield return _status.SetReady ();
 
         // Reset on every preload, so Exit only restores the top bar if this visit hid it.
@@ -55,11 +57,14 @@ public class PlaneswalkerDeckState : PresentationStateImplementation {
         ApplicationContextProxy.ShowLoadingScreen(false);
 
         yield return _status.SetBreak ();
+        }
     }
 
     public override IEnumerator<FlowExecutionStatus> Resolve ()
     {
         var _status = new FlowExecutionStatus();
+        while (true)
+        {
         yield return _status.SetReady ();
 
         yield return _status.SetWait(RunSubPresentation.Create(_versionCheckPresentation).Run (new string[] {"VersionCheckState"}));
@@ -93,6 +98,7 @@ public class PlaneswalkerDeckState : PresentationStateImplementation {
         context.Current.enabled = true;
 
         yield return _status.SetBreak ();
+        }
     }
 
     public override IEnumerator<FlowExecutionStatus> CheckTransition ()
@@ -177,6 +183,8 @@ public class PlaneswalkerDeckState : PresentationStateImplementation {
     public override IEnumerator<FlowExecutionStatus> Exit ()
     {
         var _status = new FlowExecutionStatus();
+        while (true)
+        {
         yield return _status.SetReady ();
 
         // The top bar is shown again only if this state hid it and the main menu context still
@@ -201,5 +209,6 @@ public class PlaneswalkerDeckState : PresentationStateImplementation {
             _status.SetWaitAsyncOperation(SceneManager.UnloadSceneAsync (PlaneswalkerDeckState.SceneName));
         }
         yield return _status.SetBreak ();
+        }
     }
 }

@@ -17,6 +17,8 @@ public class PlayerGuildState : PresentationStateImplementation
 
     public override IEnumerator<FlowExecutionStatus> Resolve () {
         var _status = new FlowExecutionStatus();
+        while (true)
+        {
 
         yield return _status.SetReady();
 
@@ -55,11 +57,14 @@ public class PlayerGuildState : PresentationStateImplementation
         }
 
         yield return _status.SetBreak ();
+        }
     }
 
     public override IEnumerator<FlowExecutionStatus> CheckTransition ()
     {
         var _status = new FlowExecutionStatus();
+        while (true)
+        {
         yield return _status.SetReady ();
 
         var newTarget = new RelativeTarget();
@@ -67,5 +72,6 @@ public class PlayerGuildState : PresentationStateImplementation
         yield return _status.SetReturn(newTarget);
 
         yield return _status.SetBreak ();
+        }
     }
 }
