@@ -332,7 +332,8 @@ namespace Game.Tests
         }
         // The static data of a match: a red creature card, a red planeswalker and its deck of four of them, a story encounter
         // against the same planeswalker in an environment, and the game settings the match reads (loop prevention and its
-        // curve, the colour mastery tiers, the regeneration intervals); loaded by the remote database as the bundle's blob.
+        // curve, the colour mastery tiers, the regeneration intervals, the card visual aid, the ascend requirement of a
+        // cast); loaded by the remote database as the bundle's blob.
         static void LoadMatchData(RemoteDatabase remote)
         {
             var c = new Components { CardDataTable = new List<CardData>(), StatsDataTable = new List<StatsData>(), ManaDataTable = new List<ManaData>(),
@@ -362,7 +363,7 @@ namespace Game.Tests
                 new AnimationCurveKeyData { Time = 0, Value = 1 }, new AnimationCurveKeyData { Time = 1, Value = 1 } } });
             foreach (var setting in new Dictionary<string, string> { { "loop_prevention_start_turn_time", "20" }, { "loop_prevention_max_bonus_turn_time", "10" },
                 { "loop_prevention_num_extra_swaps_for_zero_bonus", "2" }, { "loop_prevention_bonus_turn_time_progression_curve", "" }, { "Current_TiersData", "bt-tiers" },
-                { "potion_regenerate_interval", "3600" }, { "config_regenerate_interval", "600" }, { "default_card_visual_aid_type", "0" } })
+                { "potion_regenerate_interval", "3600" }, { "config_regenerate_interval", "600" }, { "default_card_visual_aid_type", "0" }, { "battle_ascend_requirement", "10" } })
             {
                 c.GameConfigurationDataTable.Add(new GameConfigurationData { Id = setting.Key + ".configuration", Name = setting.Key, Value = setting.Value });
                 entity(setting.Key, new List<string>(), setting.Key.EndsWith("curve") ? new[] { setting.Key + ".configuration", "bt-curve.curve" } : new[] { setting.Key + ".configuration" });
