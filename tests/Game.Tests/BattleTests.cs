@@ -330,6 +330,7 @@ namespace Game.Tests
                 UnityEngine.Object.DestroyImmediate(go);
             }
         }
+
         // The static data of a match: a red creature card, a red planeswalker and its deck of four of them, a story encounter
         // against the same planeswalker in an environment, and the game settings the match reads (loop prevention and its
         // curve, the colour mastery tiers, the regeneration intervals, the card visual aid, the ascend requirement of a
@@ -375,10 +376,10 @@ namespace Game.Tests
         }
 
         // The match scene as the start's table holds it (GameContext, its hands' views, the main canvas, the VS and result
-        // screens, the VFX, view, board and AI factories with their prefabs, the settings, the combat log, the icons and the views' pools),
-        // beside an application context with the static data; the user plays the planeswalker with its deck in the story
-        // encounter. GameContext sets the match up (SetupScene, as GameSceneState runs it) and the frames run until the
-        // user's first main phase.
+        // screens, the VFX, view, board and AI factories with their prefabs, the settings, the combat log, the icons and the
+        // views' pools), beside an application context with the static data; the user plays the planeswalker with its deck
+        // in the story encounter. GameContext sets the match up (SetupScene, as GameSceneState runs it) and the frames run
+        // until the user's first main phase.
         static GameContext StartMatch()
         {
             var context = new ObjectSpec("BattleTestContext", "ApplicationContext", "ServiceLocator", "CardVisualAidSettings");
