@@ -81,8 +81,8 @@ namespace GameServer
 			{
 				CardData cardData = new CardData() { Id = card.Id + ".card", Title = card.Id, StaticID = card.Id, Rarity = (Rarity)Enum.Parse(typeof(Rarity), card.Rarity), Series = series, Tags = new List<string>(), Types = new List<CardType>() { (CardType)Enum.Parse(typeof(CardType), card.Type) } };
 				ManaData cost = Mana(card.Id + ".mana", card.Color);
-				// No art: a blank placeholder (an empty art id loads nothing).
-				CardArtData art = new CardArtData() { Id = card.Id + ".art", ArtId = string.Empty };
+				// No art: a blank placeholder (an empty art id loads nothing), in the default (square) layout.
+				CardArtData art = new CardArtData() { Id = card.Id + ".art", ArtId = string.Empty, TextureSizeRefType = TextureSizeType.Default };
 				components.CardDataTable.Add(cardData);
 				components.ManaDataTable.Add(cost);
 				components.CardArtDataTable.Add(art);
@@ -102,10 +102,10 @@ namespace GameServer
 				{
 					Id = planeswalker.Id + ".planeswalker", Name = planeswalker.Id, Mana = Mana(planeswalker.Id + ".mana", planeswalker.Color), Playable = true,
 					ManaModifier = Mana(planeswalker.Id + ".bonus", planeswalker.Color), BaseHp = planeswalker.Hp, BaseRegeneration = planeswalker.Regeneration, CreaturesMax = planeswalker.Creatures, SpellsMax = planeswalker.Spells, SupportsMax = planeswalker.Supports,
-					DefaultDeck = data.Cards.Where(c => c.Color == planeswalker.Color).Select(c => c.Id).ToList(), ThemeDecks = new List<string>(),
+					DefaultDeck = data.Cards.Where(c => c.Color == planeswalker.Color).Select(c => c.Id).ToList(), ThemeDecks = new List<string>(), CustomDecks = new List<string>(),
 					DefaultCustomDecks = new List<string>() { planeswalker.Id + "_DECK" }, Series = series,
 					// No art (a blank placeholder: an empty art id loads nothing), and one plain ability, unlocked at the first level: when cast, it deals 2 damage to the opponent.
-					Art = new CardArtData() { Id = planeswalker.Id + ".art", ArtId = string.Empty }, ArtMenu = string.Empty, ArtGameScene = string.Empty,
+					Art = new CardArtData() { Id = planeswalker.Id + ".art", ArtId = string.Empty, TextureSizeRefType = TextureSizeType.Default }, ArtMenu = string.Empty, ArtGameScene = string.Empty,
 					Abilities = new List<PlaneswalkerAbilityData>() { new PlaneswalkerAbilityData() { AbilityID = 1, AbilityRank = 1, Cost = 5, TitleKey = planeswalker.Id + "_ABILITY", DescriptionKey = planeswalker.Id + "_ABILITY_DESC",
 						Data = new AbilityData() { Id = planeswalker.Id + ".ability", SourceType = SourceType.This, TriggerType = TriggerType.OnCastCard, TriggerTiming = TriggerTiming.After, Conditions = new List<ConditionData>(),
 							Actions = new List<ActionData>() { new ActionData() { ActionType = ActionType.DealDamage, TargetType = TargetType.Opponent, Count = 2 } } } } },
