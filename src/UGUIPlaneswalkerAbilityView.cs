@@ -54,7 +54,7 @@ public class UGUIPlaneswalkerAbilityView : MonoBehaviour
         }
         else
         {
-            _abilityLock.GetComponentInChildren<Text>().text = string.Empty;
+            _abilityLock.GetComponentInChildren<Text>(true).text = string.Empty;
         }
     }
 }
