@@ -286,8 +286,8 @@ namespace Game.Tests
         }
     
         // The start as a player runs it (README): a new guest boots through configuration, version check, login and the agreement
-        // to the end of the boot sequence, which sends a player who has not completed the trials into the first trial, not the
-        // main menu.
+        // to the end of the boot sequence, which sends a player who has not completed the trials into the first trial (started
+        // on the game server), not the main menu.
         [Fact]
         public void BootSequenceTakesANewGuestToTheFirstTrial()
         {
@@ -316,6 +316,8 @@ namespace Game.Tests
                     Assert.True(at >= 0, state + " was not entered in order: " + string.Join(", ", states));
                 }
                 Assert.DoesNotContain("MainMenuState", states);
+                // The trial is the first plane's first encounter of the data set, started on the game server.
+                Assert.Contains("POST /api/v1/encounters/ENC_01 -> 200", log);
             }
             if (System.IO.Directory.Exists(persistent)) System.IO.Directory.Delete(persistent, true);
         }
