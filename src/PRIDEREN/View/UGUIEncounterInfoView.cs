@@ -44,7 +44,8 @@ namespace PRIDEREN.View
 
 		private void Awake()
 		{
-			_playButton.onClick.AddListener(() => EventDispatcher.OnSelectStoryNodeEvent.Invoke());
+			// Playing an encounter makes it the one the fight is for.
+			_playButton.onClick.AddListener(() => { ApplicationContextProxy.Encounter = _encounter; EventDispatcher.OnSelectStoryNodeEvent.Invoke(); });
 		}
 
 		public void Show()
