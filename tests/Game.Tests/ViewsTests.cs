@@ -257,5 +257,26 @@ namespace Game.Tests
             Assert.Equal(2, view.HardBundlesView.BundleViews.Count);
             foreach (UGUICurrencyBundleView bundle in view.HardBundlesView.BundleViews) Assert.Same(root, bundle.transform.parent);
         }
+
+        // An unlocked ability shows its cost and hides its lock; the lock's level label is cleared though it is hidden.
+        [Fact]
+        public void AnUnlockedAbilityHidesItsLockAndClearsItsLevel()
+        {
+            var ability = new ObjectSpec("ViewsAbility", "UGUIPlaneswalkerAbilityView");
+            ability.Values["_abilityLock"] = "ViewsAbilityLock";
+            var lockSpec = new ObjectSpec("ViewsAbilityLock");
+            lockSpec.Children.Add(new ObjectSpec("ViewsAbilityLockLevel", "Text"));
+            ability.Children.Add(lockSpec);
+            var view = LoadScene("views_ability", ability).GetComponent<UGUIPlaneswalkerAbilityView>();
+            GameObject abilityLock = Field<GameObject>(view, "_abilityLock");
+            Text level = abilityLock.GetComponentInChildren<Text>();
+            level.text = "Level 2";
+
+            view.Setup(null, new PlaneswalkerAbilityData { Cost = 5, AbilityRank = 1, TitleKey = "", DescriptionKey = "" }, false);
+
+            Assert.False(abilityLock.activeSelf);
+            Assert.Equal("", level.text);
+            Assert.Equal("5", Field<Text>(view, "_abilityCost").text);
+        }
     }
 }
