@@ -69,7 +69,7 @@ namespace GameServer
 
 		/// <summary>
 		/// One entity a card (tag "card", CardData, its mana cost, its art and a creature's stats), a planeswalker (PlaneswalkerData) and its deck of its colour's cards (DeckData), an encounter
-		/// (EncounterData) with its objective and reward (ObjectiveData, RewardsData), an event (GameEventData) and its fight, a store product (ProductStoreData and its costs and rewards), tiers (TiersData), the plane of the encounters (PlaneData), the fights' environment (EnvironmentData), the vault's categories (ProductCategoryData), guild icons (GuildIconData), profile avatars and titles (ProfileCustomizationItemData) and a game setting (GameConfigurationData); each component's id is its entity's id and its kind.
+		/// (EncounterData) with its objective and reward (ObjectiveData, RewardsData), an event (GameEventData) and its fight, a store product (ProductStoreData and its costs and rewards), tiers (TiersData), the plane of the encounters (PlaneData), the fights' environment (EnvironmentData), the card set (CardSetData), the vault's categories (ProductCategoryData), guild icons (GuildIconData), profile avatars and titles (ProfileCustomizationItemData) a game setting (GameConfigurationData) and the salvage values (SalvageConversionData); each component's id is its entity's id and its kind.
 		/// </summary>
 		static DB StaticData(GameData data)
 		{
@@ -96,6 +96,12 @@ namespace GameServer
 					cardEntity.Components.Add(stats.Id);
 				}
 			}
+			// The data set's one card set (CardSetData), which each card of its series belongs to: crafted with the crafting
+			// currency, its duplicates salvaged for soft currency (as the salvage route pays).
+			CardSetData cardSet = new CardSetData() { Id = data.Series + ".cardset", InternalName = data.Series, NameLocalizationKey = data.Series, Acronym = data.Series, Series = series, Format = FormatType.Standard,
+				CraftingCurrency = (CurrencyType)Enum.Parse(typeof(CurrencyType), data.Craft.Currency, true), SalvagingCurrency = CurrencyType.Soft };
+			components.CardSetDataTable = new List<CardSetData>() { cardSet };
+			db.Entities.Add(new Entity() { Id = data.Series, Name = data.Series, Tags = new List<string>(), Components = new List<string>() { cardSet.Id } });
 			foreach (GameData.PlaneswalkerEntry planeswalker in data.Planeswalkers)
 			{
 				PlaneswalkerData planeswalkerData = new PlaneswalkerData()
@@ -146,18 +152,22 @@ namespace GameServer
 				encounterData.TutorialCompletes = encounter.TutorialCompletes;
 				db.Entities.Add(new Entity() { Id = encounter.Id, Name = encounter.Id, Tags = new List<string>(), Components = new List<string>() { encounterData.Id } });
 			}
-			// Each event (GameEventData) with one fight, against the first encounter's opponent.
+			// Each event (GameEventData) a quick battle (its tag) with one fight, against the first encounter's opponent: the fight a
+			// node (FightingNodeData) of one fight point a day, that the quick battle's play button opens.
 			components.GameEventDataTable = new List<GameEventData>();
+			components.FightingNodeDataTable = new List<FightingNodeData>();
 			foreach (GameData.EventEntry entry in data.Events)
 			{
 				EncounterData first = components.EncounterDataTable[0];
 				EncounterData fight = new EncounterData() { Id = entry.StaticId + "_1.encounter", Name = entry.StaticId + "_1", Level = 1, DefaultUnlocked = true, Environment = "ENVIRONMENT", Planeswalker = first.Planeswalker, Deck = first.Deck,
 					ObjectivesRef = new List<string>(), SpecialRulesRef = new List<string>(), TutorialEventsRef = new List<string>() };
 				GameEventData gameEvent = new GameEventData() { Id = entry.StaticId + ".event", Type = GameEventType.PVE_PVP, Display = new GameEventDisplayData() { Background = string.Empty, BackgroundSmall = string.Empty, Rules = entry.Rules, EventEnd = EventEndType.Time }, ObjectiveRefs = new List<string>(), Nodes = new List<string>() { entry.StaticId + "_1" }, Leaderboard = new List<LeaderboardData>(), Teams = new List<string>(), Showcase = new List<ShowcaseElementData>() };
+				FightingNodeData node = new FightingNodeData() { Id = entry.StaticId + "_1.node", MaxFightingPoints = 1, RefillTime = 86400000, NeverShowTimer = true, AllowChangePlaneswalker = true };
 				components.EncounterDataTable.Add(fight);
 				components.GameEventDataTable.Add(gameEvent);
-				db.Entities.Add(new Entity() { Id = fight.Name, Name = fight.Name, Tags = new List<string>(), Components = new List<string>() { fight.Id } });
-				db.Entities.Add(new Entity() { Id = entry.StaticId, Name = entry.StaticId, Tags = new List<string>(), Components = new List<string>() { gameEvent.Id } });
+				components.FightingNodeDataTable.Add(node);
+				db.Entities.Add(new Entity() { Id = fight.Name, Name = fight.Name, Tags = new List<string>(), Components = new List<string>() { fight.Id, node.Id } });
+				db.Entities.Add(new Entity() { Id = entry.StaticId, Name = entry.StaticId, Tags = new List<string>() { "QuickBattle" }, Components = new List<string>() { gameEvent.Id } });
 			}
 			// The story's plane: the encounters in their order (the first plane's are the trials a new player starts with).
 			PlaneData plane = new PlaneData() { Id = Plane + ".plane", Name = Plane, DefaultUnlocked = true, PlaneSeries = SeriesType.All, LocalizedParams = new List<string>(), Encounters = data.Encounters.Select(e => e.Id).ToList() };
@@ -236,6 +246,10 @@ namespace GameServer
 				components.GameConfigurationDataTable.Add(configuration);
 				db.Entities.Add(new Entity() { Id = setting.Key, Name = setting.Key, Tags = new List<string>(), Components = new List<string>() { configuration.Id } });
 			}
+			// The salvage values by rarity (SalvageConversionData), which the client reads on the setting "salvage_base_cost".
+			SalvageConversionData salvage = new SalvageConversionData() { Id = "salvage_base_cost.salvage", Values = data.Salvage.ToDictionary(s => (Rarity)Enum.Parse(typeof(Rarity), s.Key), s => s.Value) };
+			components.SalvageConversionDataTable = new List<SalvageConversionData>() { salvage };
+			db.Entities.Find(e => e.Id == "salvage_base_cost").Components.Add(salvage.Id);
 			return db;
 		}
 

@@ -209,7 +209,7 @@ namespace GameServer
 				player.Decks[deck.Id] = deck;
 				return new ServiceResponseUpdateDeck() { Deck = deck };
 			});
-			// A favourite deck slot the player owns takes the deck sent, or is emptied.
+			// A favourite deck slot the player owns takes the deck sent, or is emptied (the setting empty_deck_slot_id).
 			On("PUT", @"v1/player/favorite-deck", (c, m) =>
 			{
 				Player player = Me(c);
@@ -217,7 +217,7 @@ namespace GameServer
 				FavoriteDeckInfo slot;
 				if (player.FavoriteDecks.TryGetValue(request.FavoriteDeckId ?? string.Empty, out slot) == false) throw new ServerError(404, "Unknown favourite deck slot " + request.FavoriteDeckId);
 				if (request.Deck != null && player.Decks.ContainsKey(request.Deck.Id ?? string.Empty) == false) throw new ServerError(404, "Unknown deck " + request.Deck.Id);
-				slot.DeckId = request.Deck == null ? null : request.Deck.Id;
+				slot.DeckId = request.Deck == null ? data.GameConfiguration["empty_deck_slot_id"] : request.Deck.Id;
 				return Empty();
 			});
 			On("PUT", @"v1/planeswalker/regenerate", (c, m) =>
