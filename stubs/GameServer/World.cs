@@ -102,6 +102,8 @@ namespace GameServer
 			player.Currency.Elite = Data.Start.Elite;
 			player.Currency.Basic = Data.Start.Basic;
 			player.MaxPotions = Data.Start.Potions;
+			// The profile's avatar and title: the default ones that the settings name.
+			player.CustomData = new PlayerCustomData() { Avatar = Data.GameConfiguration["player_profile_customization_default_avatar_id"], Title = Data.GameConfiguration["player_profile_customization_default_title_id"] };
 			foreach (string pw in Data.Start.Planeswalkers)
 			{
 				player.Planeswalkers[pw] = new PlaneswalkerInfo() { Id = Data.Planeswalkers.Find(p => p.Id == pw).Number.ToString(), StaticId = pw, Xp = 0, DamageTaken = 0, ThemeDecks = new List<string>(), CustomDecks = new List<string>() };
