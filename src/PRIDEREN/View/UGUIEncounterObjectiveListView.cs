@@ -11,7 +11,8 @@ namespace PRIDEREN.View
 {
 	/// <summary>
 	/// An encounter's objectives, one line a objective with its description and a done mark; after a
-	/// battle it marks the objectives the result completed and lists the rewards of a loss.
+	/// battle it marks the objectives the result completed and lists the rewards of a loss. It may be filled while the screen
+	/// is still hidden, so its lines are found active or not.
 	/// </summary>
 	public class UGUIEncounterObjectiveListView : MonoBehaviour
 	{
@@ -41,7 +42,7 @@ namespace PRIDEREN.View
 				GameObject item = Instantiate(_objectivePrefab);
 				item.transform.SetParent(_listRoot, false);
 				item.SetActive(true);
-				item.GetComponentInChildren<TextMeshProUGUI>().text = EncounterObjective.GetObjectiveDescLocalized(objective.Description, objective.Conditions);
+				item.GetComponentInChildren<TextMeshProUGUI>(true).text = EncounterObjective.GetObjectiveDescLocalized(objective.Description, objective.Conditions);
 				SetDone(item, completedObjectives != null && completedObjectives.Contains(objective));
 				_items.Add(item);
 				_objectives.Add(objective);
@@ -56,7 +57,7 @@ namespace PRIDEREN.View
 
 		private static void SetDone(GameObject item, bool done)
 		{
-			ToggleObject mark = item.GetComponentInChildren<ToggleObject>();
+			ToggleObject mark = item.GetComponentInChildren<ToggleObject>(true);
 			if (mark != null)
 				mark.SetActive(done);
 		}
