@@ -68,12 +68,12 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// One entity a card (tag "card", CardData, its mana cost, its art and a creature's stats), a planeswalker (PlaneswalkerData) and its deck of its colour's cards (DeckData), an encounter
+		/// One entity a card (tag "card", CardData, its mana cost, its art, its keyword abilities (none) and a creature's stats), a planeswalker (PlaneswalkerData) and its deck of its colour's cards (DeckData), an encounter
 		/// (EncounterData) with its objective and reward (ObjectiveData, RewardsData), an event (GameEventData) and its fight, a store product (ProductStoreData and its costs and rewards), tiers (TiersData), the plane of the encounters (PlaneData), the fights' environment (EnvironmentData), the card set (CardSetData), the vault's categories (ProductCategoryData), guild icons (GuildIconData), profile avatars and titles (ProfileCustomizationItemData) a game setting (GameConfigurationData) and the salvage values (SalvageConversionData); each component's id is its entity's id and its kind.
 		/// </summary>
 		static DB StaticData(GameData data)
 		{
-			Components components = new Components() { CardDataTable = new List<CardData>(), ManaDataTable = new List<ManaData>(), CardArtDataTable = new List<CardArtData>(), StatsDataTable = new List<StatsData>(), PlaneswalkerDataTable = new List<PlaneswalkerData>(), EncounterDataTable = new List<EncounterData>(), GameConfigurationDataTable = new List<GameConfigurationData>(), DeckDataTable = new List<DeckData>() };
+			Components components = new Components() { CardDataTable = new List<CardData>(), ManaDataTable = new List<ManaData>(), CardArtDataTable = new List<CardArtData>(), EvergreenDataTable = new List<EvergreenData>(), StatsDataTable = new List<StatsData>(), PlaneswalkerDataTable = new List<PlaneswalkerData>(), EncounterDataTable = new List<EncounterData>(), GameConfigurationDataTable = new List<GameConfigurationData>(), DeckDataTable = new List<DeckData>() };
 			DB db = new DB() { Entities = new List<Entity>(), Components = components };
 			// The data set's one series, which the collection's and deck builder's filters take (they leave out SeriesType.None).
 			SeriesType series = (SeriesType)Enum.Parse(typeof(SeriesType), data.Series);
@@ -83,10 +83,13 @@ namespace GameServer
 				ManaData cost = Mana(card.Id + ".mana", card.Color);
 				// No art: a blank placeholder (an empty art id loads nothing), in the default (square) layout.
 				CardArtData art = new CardArtData() { Id = card.Id + ".art", ArtId = string.Empty, TextureSizeRefType = TextureSizeType.Default };
+				// No keyword abilities (an empty EvergreenData, which the card views read).
+				EvergreenData evergreen = new EvergreenData() { Id = card.Id + ".evergreen", Types = new List<EvergreenType>() };
 				components.CardDataTable.Add(cardData);
 				components.ManaDataTable.Add(cost);
 				components.CardArtDataTable.Add(art);
-				Entity cardEntity = new Entity() { Id = card.Id, Name = card.Id, Tags = new List<string>() { "card" }, Components = new List<string>() { cardData.Id, cost.Id, art.Id } };
+				components.EvergreenDataTable.Add(evergreen);
+				Entity cardEntity = new Entity() { Id = card.Id, Name = card.Id, Tags = new List<string>() { "card" }, Components = new List<string>() { cardData.Id, cost.Id, art.Id, evergreen.Id } };
 				db.Entities.Add(cardEntity);
 				// A creature's power and toughness (StatsData).
 				if (card.Type == "Creature")
