@@ -23,6 +23,14 @@ namespace GameServer
 		/// </summary>
 		public const string Plane = "PLANE_1";
 
+		/// <summary>
+		/// An event's one fight (its node).
+		/// </summary>
+		public static string Node(string eventStaticId)
+		{
+			return eventStaticId + "_1";
+		}
+
 		readonly Dictionary<string, byte[]> _bundles = new Dictionary<string, byte[]>();
 
 		public Bundles(GameData data)
@@ -162,9 +170,9 @@ namespace GameServer
 			foreach (GameData.EventEntry entry in data.Events)
 			{
 				EncounterData first = components.EncounterDataTable[0];
-				EncounterData fight = new EncounterData() { Id = entry.StaticId + "_1.encounter", Name = entry.StaticId + "_1", Level = 1, DefaultUnlocked = true, Environment = "ENVIRONMENT", Planeswalker = first.Planeswalker, Deck = first.Deck,
+				EncounterData fight = new EncounterData() { Id = entry.StaticId + "_1.encounter", Name = Node(entry.StaticId), Level = 1, DefaultUnlocked = true, Environment = "ENVIRONMENT", Planeswalker = first.Planeswalker, Deck = first.Deck,
 					ObjectivesRef = new List<string>(), SpecialRulesRef = new List<string>(), TutorialEventsRef = new List<string>() };
-				GameEventData gameEvent = new GameEventData() { Id = entry.StaticId + ".event", Type = GameEventType.PVE_PVP, Display = new GameEventDisplayData() { Background = string.Empty, BackgroundSmall = string.Empty, Rules = entry.Rules, EventEnd = EventEndType.Time }, ObjectiveRefs = new List<string>(), Nodes = new List<string>() { entry.StaticId + "_1" }, Leaderboard = new List<LeaderboardData>(), Teams = new List<string>(), Showcase = new List<ShowcaseElementData>() };
+				GameEventData gameEvent = new GameEventData() { Id = entry.StaticId + ".event", Type = GameEventType.PVE_PVP, Display = new GameEventDisplayData() { Background = string.Empty, BackgroundSmall = string.Empty, Rules = entry.Rules, EventEnd = EventEndType.Time }, ObjectiveRefs = new List<string>(), Nodes = new List<string>() { Node(entry.StaticId) }, Leaderboard = new List<LeaderboardData>(), Teams = new List<string>(), Showcase = new List<ShowcaseElementData>() };
 				FightingNodeData node = new FightingNodeData() { Id = entry.StaticId + "_1.node", MaxFightingPoints = 1, RefillTime = 86400000, NeverShowTimer = true, AllowChangePlaneswalker = true };
 				components.EncounterDataTable.Add(fight);
 				components.GameEventDataTable.Add(gameEvent);

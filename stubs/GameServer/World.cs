@@ -367,7 +367,12 @@ namespace GameServer
 			{
 				throw new ServerError(404, "Event " + serverEvent.Id + " not joined");
 			}
-			ServerExtendedUserEvent extended = new ServerExtendedUserEvent() { UserEvent = userEvent, Progression = new UserGameEventInfo(), TotalGuildScore = 0 };
+			// The player's progress in the event: its fight open, with the deck the player assigned to it.
+			string node = Bundles.Node(serverEvent.StaticId);
+			DeckInfo deck;
+			player.EventDecks.TryGetValue(serverEvent.Id + "/" + node, out deck);
+			UserGameEventInfo progression = new UserGameEventInfo() { Encounters = new List<EncounterInfo>() { new EncounterInfo() { Id = node, Unlocked = true, Deck = deck, Objectives = new List<ObjectiveInfo>() } } };
+			ServerExtendedUserEvent extended = new ServerExtendedUserEvent() { UserEvent = userEvent, Progression = progression, TotalGuildScore = 0 };
 			Guild guild;
 			if (Guilds.TryGetValue(player.GuildId, out guild))
 			{
