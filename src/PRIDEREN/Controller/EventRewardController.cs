@@ -27,7 +27,7 @@ namespace PRIDEREN.Controller
             _entries.Clear();
             GameEvent gameEvent = parameters.GameEvent;
             _view.ProgressionToggle.isOn = parameters.SelectedTab == RewardTab.PlayerProgression;
-            _view.NoLeaderboardMessage.SetActive(parameters.ShowAllTier || gameEvent.LeaderboardData == null);
+            _view.NoLeaderboardMessage.SetActive(!ApplicationContextProxy.UserProfile.JoinedEvents.Contains(gameEvent) || gameEvent.LeaderboardData == null);
             foreach (EncounterObjective objective in gameEvent.GetProgressionObjectives(!parameters.ShowAllTier))
             {
                 EventProgressionRewardView entry = Instantiate(_progressionEntryPrefab, _view.ProgressionRewardScrollRect.content);
