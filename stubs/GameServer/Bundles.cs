@@ -23,6 +23,14 @@ namespace GameServer
 		/// </summary>
 		public const string Plane = "PLANE_1";
 
+		/// <summary>
+		/// An event's one fight (its node).
+		/// </summary>
+		public static string Node(string eventStaticId)
+		{
+			return eventStaticId + "_1";
+		}
+
 		readonly Dictionary<string, byte[]> _bundles = new Dictionary<string, byte[]>();
 
 		public Bundles(GameData data)
@@ -68,12 +76,12 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// One entity a card (tag "card", CardData, its mana cost, its art and a creature's stats), a planeswalker (PlaneswalkerData) and its deck of its colour's cards (DeckData), an encounter
+		/// One entity a card (tag "card", CardData, its mana cost, its art, its keyword abilities (none) and a creature's stats), a planeswalker (PlaneswalkerData) and its deck of its colour's cards (DeckData), an encounter
 		/// (EncounterData) with its objective and reward (ObjectiveData, RewardsData), an event (GameEventData) and its fight, a store product (ProductStoreData and its costs and rewards), tiers (TiersData), the plane of the encounters (PlaneData), the fights' environment (EnvironmentData), the card set (CardSetData), the vault's categories (ProductCategoryData), guild icons (GuildIconData), profile avatars and titles (ProfileCustomizationItemData) a game setting (GameConfigurationData) and the salvage values (SalvageConversionData); each component's id is its entity's id and its kind.
 		/// </summary>
 		static DB StaticData(GameData data)
 		{
-			Components components = new Components() { CardDataTable = new List<CardData>(), ManaDataTable = new List<ManaData>(), CardArtDataTable = new List<CardArtData>(), StatsDataTable = new List<StatsData>(), PlaneswalkerDataTable = new List<PlaneswalkerData>(), EncounterDataTable = new List<EncounterData>(), GameConfigurationDataTable = new List<GameConfigurationData>(), DeckDataTable = new List<DeckData>() };
+			Components components = new Components() { CardDataTable = new List<CardData>(), ManaDataTable = new List<ManaData>(), CardArtDataTable = new List<CardArtData>(), EvergreenDataTable = new List<EvergreenData>(), StatsDataTable = new List<StatsData>(), PlaneswalkerDataTable = new List<PlaneswalkerData>(), EncounterDataTable = new List<EncounterData>(), GameConfigurationDataTable = new List<GameConfigurationData>(), DeckDataTable = new List<DeckData>() };
 			DB db = new DB() { Entities = new List<Entity>(), Components = components };
 			// The data set's one series, which the collection's and deck builder's filters take (they leave out SeriesType.None).
 			SeriesType series = (SeriesType)Enum.Parse(typeof(SeriesType), data.Series);
@@ -83,10 +91,13 @@ namespace GameServer
 				ManaData cost = Mana(card.Id + ".mana", card.Color);
 				// No art: a blank placeholder (an empty art id loads nothing), in the default (square) layout.
 				CardArtData art = new CardArtData() { Id = card.Id + ".art", ArtId = string.Empty, TextureSizeRefType = TextureSizeType.Default };
+				// No keyword abilities (an empty EvergreenData, which the card views read).
+				EvergreenData evergreen = new EvergreenData() { Id = card.Id + ".evergreen", Types = new List<EvergreenType>() };
 				components.CardDataTable.Add(cardData);
 				components.ManaDataTable.Add(cost);
 				components.CardArtDataTable.Add(art);
-				Entity cardEntity = new Entity() { Id = card.Id, Name = card.Id, Tags = new List<string>() { "card" }, Components = new List<string>() { cardData.Id, cost.Id, art.Id } };
+				components.EvergreenDataTable.Add(evergreen);
+				Entity cardEntity = new Entity() { Id = card.Id, Name = card.Id, Tags = new List<string>() { "card" }, Components = new List<string>() { cardData.Id, cost.Id, art.Id, evergreen.Id } };
 				db.Entities.Add(cardEntity);
 				// A creature's power and toughness (StatsData).
 				if (card.Type == "Creature")
@@ -159,9 +170,9 @@ namespace GameServer
 			foreach (GameData.EventEntry entry in data.Events)
 			{
 				EncounterData first = components.EncounterDataTable[0];
-				EncounterData fight = new EncounterData() { Id = entry.StaticId + "_1.encounter", Name = entry.StaticId + "_1", Level = 1, DefaultUnlocked = true, Environment = "ENVIRONMENT", Planeswalker = first.Planeswalker, Deck = first.Deck,
+				EncounterData fight = new EncounterData() { Id = entry.StaticId + "_1.encounter", Name = Node(entry.StaticId), Level = 1, DefaultUnlocked = true, Environment = "ENVIRONMENT", Planeswalker = first.Planeswalker, Deck = first.Deck,
 					ObjectivesRef = new List<string>(), SpecialRulesRef = new List<string>(), TutorialEventsRef = new List<string>() };
-				GameEventData gameEvent = new GameEventData() { Id = entry.StaticId + ".event", Type = GameEventType.PVE_PVP, Display = new GameEventDisplayData() { Background = string.Empty, BackgroundSmall = string.Empty, Rules = entry.Rules, EventEnd = EventEndType.Time }, ObjectiveRefs = new List<string>(), Nodes = new List<string>() { entry.StaticId + "_1" }, Leaderboard = new List<LeaderboardData>(), Teams = new List<string>(), Showcase = new List<ShowcaseElementData>() };
+				GameEventData gameEvent = new GameEventData() { Id = entry.StaticId + ".event", Type = GameEventType.PVE_PVP, Display = new GameEventDisplayData() { Background = string.Empty, BackgroundSmall = string.Empty, Rules = entry.Rules, EventEnd = EventEndType.Time }, ObjectiveRefs = new List<string>(), Nodes = new List<string>() { Node(entry.StaticId) }, Leaderboard = new List<LeaderboardData>(), Teams = new List<string>(), Showcase = new List<ShowcaseElementData>() };
 				FightingNodeData node = new FightingNodeData() { Id = entry.StaticId + "_1.node", MaxFightingPoints = 1, RefillTime = 86400000, NeverShowTimer = true, AllowChangePlaneswalker = true };
 				components.EncounterDataTable.Add(fight);
 				components.GameEventDataTable.Add(gameEvent);
