@@ -278,5 +278,25 @@ namespace Game.Tests
             Assert.Equal("", level.text);
             Assert.Equal("5", Field<Text>(view, "_abilityCost").text);
         }
+
+        // A plane's encounters are listed while the story's content is still hidden: each objective's line gets its text all the same.
+        [Fact]
+        public void ObjectivesListedWhileHiddenGetTheirText()
+        {
+            var list = new ObjectSpec("ViewsObjectives", "UGUIEncounterObjectiveListView");
+            list.Values["_objectivePrefab"] = "ViewsObjectiveItem";
+            var item = new ObjectSpec("ViewsObjectiveItem", "RectTransform");
+            item.Children.Add(new ObjectSpec("ViewsObjectiveText", "TextMeshProUGUI"));
+            list.Children.Add(item);
+            var view = LoadScene("views_objectives", list).GetComponent<UGUIEncounterObjectiveListView>();
+            view.gameObject.SetActive(false);
+            var objective = new EncounterObjective(new ObjectiveData { Description = "Views_Objective_Win", Conditions = new List<ObjectiveCondition> { new ObjectiveCondition() } }, null);
+
+            view.SetObjectives(null, new List<EncounterObjective> { objective }, null, null);
+
+            var items = Field<List<GameObject>>(view, "_items");
+            Assert.Single(items);
+            Assert.Equal("Views_Objective_Win", items[0].GetComponentInChildren<TMPro.TextMeshProUGUI>(true).text);
+        }
     }
 }
