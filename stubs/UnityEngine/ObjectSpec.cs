@@ -8,7 +8,8 @@ namespace UnityEngine
         public bool Active = true;
         // Component type names (full or short); a type not in the build is reported and left out.
         public List<string> Components = new List<string>();
-        // What the inspector would set: "field" (any component holding it) or "Type.field" -> value.
+        // What the inspector would set: "field" (any component holding it), "Type.field" or "Type[n].field" (the n-th, from 0,
+        // of several components of one type) -> value.
         // A string given to a field of an engine-object type names an object of the same scene or prefab, or else an asset
         // type by full name (the one asset of that type); a dictionary (field name -> value) fills a serializable class.
         public Dictionary<string, object> Values = new Dictionary<string, object>();
