@@ -1,3 +1,4 @@
+extern alias Start;
 using System.Collections.Generic;
 using Lorrorio.Unity.BuildTools;
 using Lorrorio.Unity.PresentationManager;
@@ -285,29 +286,65 @@ namespace Game.Tests
             }
         }
     
-        // The start as a player runs it (README): a new guest boots through configuration, version check, login and the agreement
-        // to the end of the boot sequence, which sends a player who has not completed the trials into the first trial (started
-        // on the game server), not the main menu.
+        // Ends the game that ran, as at a new launch: its objects are gone and the static data's registry is empty (the key chain
+        // and the PlayerPrefs' folder stay, as on a device).
+        static void End()
+        {
+            foreach (GameObject go in Object.FindObjectsOfType<GameObject>()) if (go != null && go.transform.parent == null) Object.DestroyImmediate(go);
+            PRIDEREN.Data.ComponentManager.Instance.Init();
+        }
+
+        // The start as a player runs it (README): the player's own Main in this process, the script as its typed input, after the
+        // game that ran before has ended. Returns the states entered.
+        static List<string> Play(string script, System.Text.StringBuilder log, params string[] args)
+        {
+            End();
+            var scenes = new List<KeyValuePair<string, ObjectSpec[]>>(ContentTable.Scenes);
+            string data = EngineLoop.DataFolder, persistent = EngineLoop.PersistentFolder;
+            RuntimePlatform platform = EngineLoop.Platform;
+            System.IO.TextWriter output = System.Console.Out;
+            System.IO.TextReader input = System.Console.In;
+            ContentTable.Scenes.Clear();
+            System.Console.SetOut(new System.IO.StringWriter(log));
+            System.Console.SetIn(new System.IO.StringReader(script));
+            try
+            {
+                Start::Player.Program.Main(args);
+            }
+            finally
+            {
+                System.Console.SetOut(output);
+                System.Console.SetIn(input);
+                ContentTable.Scenes.Clear();
+                ContentTable.Scenes.AddRange(scenes);
+                EngineLoop.DataFolder = data;
+                EngineLoop.PersistentFolder = persistent;
+                EngineLoop.Platform = platform;
+            }
+            var states = new List<string>();
+            foreach (string line in log.ToString().Split('\n')) if (line.StartsWith("[state] ")) states.Add(line.Substring(8).Trim());
+            return states;
+        }
+
+        // A new guest as README's start takes one (the guest button, the agreement accepted) against the game server at url.
+        static List<string> BootNewGuest(string url, string persistent, System.Text.StringBuilder log)
+        {
+            KeyChainBinding.DeleteKeyChainData(null); // a device that has not run the game
+            return Play("click GuestButton\nwait 2000\nclick Login_Agreement_ButtonAccept\nclick General_ConfirmButton\nwait 2000\nquit\n", log,
+                "--server", url, "--persistent", persistent);
+        }
+
+        // A new guest boots through configuration, version check, login and the agreement to the end of the boot sequence, which
+        // sends a player who has not completed the trials into the first trial (started on the game server), not the main menu.
         [Fact]
         public void BootSequenceTakesANewGuestToTheFirstTrial()
         {
-            string root = System.IO.Path.GetFullPath(System.IO.Path.Combine(PlayerData, "..", ".."));
+            System.Net.HttpListener server = StartServer(world => { });
             string persistent = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "screens-boot-" + System.Guid.NewGuid());
-            var start = new System.Diagnostics.ProcessStartInfo("dotnet", "run --project \"" + System.IO.Path.Combine(root, "player") + "\" -- --persistent \"" + persistent + "\"")
-                { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false, WorkingDirectory = root };
-            using (var player = System.Diagnostics.Process.Start(start))
+            try
             {
-                var output = new System.Text.StringBuilder();
-                player.OutputDataReceived += (o, e) => { lock (output) output.AppendLine(e.Data); };
-                player.BeginOutputReadLine();
-                player.StandardInput.Write("wait 300\nclick GuestButton\nwait 2000\nclick Login_Agreement_ButtonAccept\nclick General_ConfirmButton\nwait 2000\nquit\n");
-                player.StandardInput.Close();
-                if (!player.WaitForExit(300000)) player.Kill(true);
-                player.WaitForExit();
-                string log;
-                lock (output) log = output.ToString();
-                var states = new List<string>();
-                foreach (string line in log.Split('\n')) if (line.StartsWith("[state] ")) states.Add(line.Substring(8).Trim());
+                var log = new System.Text.StringBuilder();
+                List<string> states = BootNewGuest("http://127.0.0.1:" + Port(server) + "/", persistent, log);
                 int at = 0;
                 foreach (string state in new[] { "RootState", "BootSequenceState", "ConfigurationState", "VersionCheckState", "LoginMenuState",
                     "GuestLoginState", "AcceptAgreementState", "PlayerGuildState", "GameChatState", "GameSceneState" })
@@ -317,9 +354,47 @@ namespace Game.Tests
                 }
                 Assert.DoesNotContain("MainMenuState", states);
                 // The trial is the first plane's first encounter of the data set, started on the game server.
-                Assert.Contains("POST /api/v1/encounters/ENC_01 -> 200", log);
+                Assert.Contains("POST /api/v1/encounters/ENC_01 -> 200", log.ToString());
             }
-            if (System.IO.Directory.Exists(persistent)) System.IO.Directory.Delete(persistent, true);
+            finally
+            {
+                End();
+                server.Stop();
+                if (System.IO.Directory.Exists(persistent)) System.IO.Directory.Delete(persistent, true);
+            }
+        }
+
+        // A returning player: the new guest's trials saved completed on the game server as the result controller saves them after
+        // the win, the game launched again logs the same guest in (the key chain's credentials) and the boot opens the main menu.
+        [Fact]
+        public void BootSequenceTakesAReturningPlayerToTheMainMenu()
+        {
+            System.Net.HttpListener server = StartServer(world => { });
+            string url = "http://127.0.0.1:" + Port(server) + "/";
+            string persistent = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "screens-return-" + System.Guid.NewGuid());
+            try
+            {
+                var log = new System.Text.StringBuilder();
+                Assert.Contains("GameSceneState", BootNewGuest(url, persistent, log));
+                PRIDEREN.Controller.TutorialController.Instance.CompleteTutorials(ApplicationContextProxy.Encounter.Data.TutorialCompletes, true);
+                IEnumerator<IServiceRequestStatus> save = ProfileService.SetTutorial();
+                RunUntil(() => !save.MoveNext() || !save.Current.IsActive);
+                Assert.Equal(ServiceRequestStatusState.Success, save.Current.State);
+
+                log = new System.Text.StringBuilder();
+                List<string> states = Play("wait 1000\nquit\n", log, "--server", url, "--persistent", persistent);
+
+                Assert.Contains("MainMenuState", states);
+                Assert.DoesNotContain("GameSceneState", states);
+                foreach (string button in new[] { "StoryModeButton", "EventsButton", "StoreButton", "DeckBuildingButton", "GuildsButton", "ProfileButton", "SettingsButton" })
+                    Assert.NotNull(GameObject.Find(button));
+            }
+            finally
+            {
+                End();
+                server.Stop();
+                if (System.IO.Directory.Exists(persistent)) System.IO.Directory.Delete(persistent, true);
+            }
         }
     }
 }
