@@ -13,8 +13,10 @@ public class PlaneswalkerPredictedHealthView : MonoBehaviour
     [SerializeField]
     private Slider _healthBar;
 
+    // An event's player view hands an unknown (null) planeswalker, shown as its level is: "--".
     public void SetPlaneswalker(Planeswalker planeswalker)
     {
+        if (planeswalker == null) { _healthText.text = "--"; _healthBar.value = 0f; return; }
         int current = planeswalker.PredictedCurrentHp;
         int max = planeswalker.MaxHp;
         _healthText.text = current + "/" + max;
