@@ -451,6 +451,13 @@ namespace Game.Tests
             foreach (string text in new[] { "prefabDamage", "prefabDamageEnraged", "prefabHeal", "prefabManaTextWhite", "prefabManaTextBlue", "prefabManaTextBlack",
                 "prefabManaTextGreen", "prefabManaTextRed", "prefabManaTextColorless", "prefabManaTextVoid" })
                 prefab(views, text, "DamageText", new[] { "UGUIDamageText" });
+            foreach (string pw in new[] { "_leftPlaneswalkerView", "_rightPlaneswalkerView" })
+            {
+                var v = new ObjectSpec(pw, "UGUIPlaneswalkerView");
+                game.Children.Add(v);
+                game.Values[pw] = pw;
+                prefab(v, "_colorPrefab", "CardColor", new[] { "UGUIDeckColorView" });
+            }
             var vsView = new ObjectSpec("VSScreenView", "VSScreenView");
             vsView.Values["_playerManaRoot"] = "VSPlayerMana";
             vsView.Values["_opponentManaRoot"] = "VSOpponentMana";
