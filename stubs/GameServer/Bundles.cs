@@ -167,6 +167,7 @@ namespace GameServer
 			// node (FightingNodeData) of one fight point a day, that the quick battle's play button opens.
 			components.GameEventDataTable = new List<GameEventData>();
 			components.FightingNodeDataTable = new List<FightingNodeData>();
+			components.OpponentDataTable = new List<OpponentData>();
 			foreach (GameData.EventEntry entry in data.Events)
 			{
 				EncounterData first = components.EncounterDataTable[0];
@@ -174,10 +175,13 @@ namespace GameServer
 					ObjectivesRef = new List<string>(), SpecialRulesRef = new List<string>(), TutorialEventsRef = new List<string>() };
 				GameEventData gameEvent = new GameEventData() { Id = entry.StaticId + ".event", Type = GameEventType.PVE_PVP, Display = new GameEventDisplayData() { Background = string.Empty, BackgroundSmall = string.Empty, Rules = entry.Rules, EventEnd = EventEndType.Time }, ObjectiveRefs = new List<string>(), Nodes = new List<string>() { Node(entry.StaticId) }, Leaderboard = new List<LeaderboardData>(), Teams = new List<string>(), Showcase = new List<ShowcaseElementData>() };
 				FightingNodeData node = new FightingNodeData() { Id = entry.StaticId + "_1.node", MaxFightingPoints = 1, RefillTime = 86400000, NeverShowTimer = true, AllowChangePlaneswalker = true };
+				// The fight's opponent (OpponentData, which the client's Encounter reads for the deck slot): matchmade, team 0, its deck its own node's (no AssignDeckNodeId).
+				OpponentData opponentData = new OpponentData() { Id = entry.StaticId + "_1.opponent", Type = OpponentType.Matchmaking, Team = 0 };
 				components.EncounterDataTable.Add(fight);
 				components.GameEventDataTable.Add(gameEvent);
 				components.FightingNodeDataTable.Add(node);
-				db.Entities.Add(new Entity() { Id = fight.Name, Name = fight.Name, Tags = new List<string>(), Components = new List<string>() { fight.Id, node.Id } });
+				components.OpponentDataTable.Add(opponentData);
+				db.Entities.Add(new Entity() { Id = fight.Name, Name = fight.Name, Tags = new List<string>(), Components = new List<string>() { fight.Id, node.Id, opponentData.Id } });
 				db.Entities.Add(new Entity() { Id = entry.StaticId, Name = entry.StaticId, Tags = new List<string>() { "QuickBattle" }, Components = new List<string>() { gameEvent.Id } });
 			}
 			// The story's plane: the encounters in their order (the first plane's are the trials a new player starts with).
