@@ -112,7 +112,7 @@ namespace GameServer
 			CardSetData cardSet = new CardSetData() { Id = data.Series + ".cardset", InternalName = data.Series, NameLocalizationKey = data.Series, Acronym = data.Series, Series = series, Format = FormatType.Standard,
 				CraftingCurrency = (CurrencyType)Enum.Parse(typeof(CurrencyType), data.Craft.Currency, true), SalvagingCurrency = CurrencyType.Soft };
 			components.CardSetDataTable = new List<CardSetData>() { cardSet };
-			db.Entities.Add(new Entity() { Id = data.Series, Name = data.Series, Tags = new List<string>(), Components = new List<string>() { cardSet.Id } });
+			Add(db, data.Series, cardSet.Id);
 			foreach (GameData.PlaneswalkerEntry planeswalker in data.Planeswalkers)
 			{
 				PlaneswalkerData planeswalkerData = new PlaneswalkerData()
@@ -132,11 +132,11 @@ namespace GameServer
 				DeckData deck = new DeckData() { Id = planeswalker.Id + "_DECK.deck", DefaultName = planeswalker.Id + "_DECK", PlaneswalkerId = planeswalker.Id, Cards = planeswalkerData.DefaultDeck };
 				components.DeckDataTable.Add(deck);
 				db.Entities.Add(new Entity() { Id = planeswalker.Id + "_DECK", Name = deck.DefaultName, Tags = new List<string>(), Components = new List<string>() { deck.Id } });
-				db.Entities.Add(new Entity() { Id = planeswalker.Id, Name = planeswalker.Id, Tags = new List<string>(), Components = new List<string>() { planeswalkerData.Id } });
+				Add(db, planeswalker.Id, planeswalkerData.Id);
 			}
 			// The fights' one environment, without background or particles (blank).
 			components.EnvironmentDataTable = new List<EnvironmentData>() { new EnvironmentData() { Id = "ENVIRONMENT.environment", Name = "ENVIRONMENT", Background = string.Empty, Particles = string.Empty } };
-			db.Entities.Add(new Entity() { Id = "ENVIRONMENT", Name = "ENVIRONMENT", Tags = new List<string>(), Components = new List<string>() { "ENVIRONMENT.environment" } });
+			Add(db, "ENVIRONMENT", "ENVIRONMENT.environment");
 			components.EncounterObjectiveDataTable = new List<ObjectiveData>();
 			List<RewardsData> rewardsTable = new List<RewardsData>();
 			for (int i = 0; i < data.Encounters.Count; i++)
@@ -151,8 +151,8 @@ namespace GameServer
 					new RewardData() { Id = encounter.Id + "_WIN_REWARD.soft", RewardType = RewardType.CurrencySoft, Amount = encounter.RewardSoft }, new RewardData() { Id = encounter.Id + "_WIN_REWARD.xp", RewardType = RewardType.Xp, Amount = encounter.Xp } } };
 				components.EncounterObjectiveDataTable.Add(objective);
 				rewardsTable.Add(reward);
-				db.Entities.Add(new Entity() { Id = encounter.Id + "_WIN", Name = encounter.Id + "_WIN", Tags = new List<string>(), Components = new List<string>() { objective.Id } });
-				db.Entities.Add(new Entity() { Id = encounter.Id + "_WIN_REWARD", Name = encounter.Id + "_WIN_REWARD", Tags = new List<string>(), Components = new List<string>() { reward.Id } });
+				Add(db, encounter.Id + "_WIN", objective.Id);
+				Add(db, encounter.Id + "_WIN_REWARD", reward.Id);
 				EncounterData encounterData = new EncounterData() { Id = encounter.Id + ".encounter", Name = encounter.Id, Level = i + 1, DefaultUnlocked = i == 0, Environment = "ENVIRONMENT",
 					ObjectivesRef = new List<string>() { encounter.Id + "_WIN" }, SpecialRulesRef = new List<string>(), TutorialEventsRef = new List<string>(),
 					Planeswalker = new PlaneswalkerInfo() { Id = opponent.Id, StaticId = opponent.Id, ThemeDecks = new List<string>(), CustomDecks = new List<string>() },
@@ -161,7 +161,7 @@ namespace GameServer
 				// A trial (tutorial) encounter, and the tutorials its win completes.
 				encounterData.IsTutorial = encounter.Tutorial;
 				encounterData.TutorialCompletes = encounter.TutorialCompletes;
-				db.Entities.Add(new Entity() { Id = encounter.Id, Name = encounter.Id, Tags = new List<string>(), Components = new List<string>() { encounterData.Id } });
+				Add(db, encounter.Id, encounterData.Id);
 			}
 			// Each event (GameEventData) a quick battle (its tag) with one fight, against the first encounter's opponent: the fight a
 			// node (FightingNodeData) of one fight point a day, that the quick battle's play button opens.
@@ -181,13 +181,13 @@ namespace GameServer
 				components.GameEventDataTable.Add(gameEvent);
 				components.FightingNodeDataTable.Add(node);
 				components.OpponentDataTable.Add(opponentData);
-				db.Entities.Add(new Entity() { Id = fight.Name, Name = fight.Name, Tags = new List<string>(), Components = new List<string>() { fight.Id, node.Id, opponentData.Id } });
+				Add(db, fight.Name, fight.Id, node.Id, opponentData.Id);
 				db.Entities.Add(new Entity() { Id = entry.StaticId, Name = entry.StaticId, Tags = new List<string>() { "QuickBattle" }, Components = new List<string>() { gameEvent.Id } });
 			}
 			// The story's plane: the encounters in their order (the first plane's are the trials a new player starts with).
 			PlaneData plane = new PlaneData() { Id = Plane + ".plane", Name = Plane, DefaultUnlocked = true, PlaneSeries = SeriesType.All, LocalizedParams = new List<string>(), Encounters = data.Encounters.Select(e => e.Id).ToList() };
 			components.PlaneDataTable = new List<PlaneData>() { plane };
-			db.Entities.Add(new Entity() { Id = Plane, Name = Plane, Tags = new List<string>(), Components = new List<string>() { plane.Id } });
+			Add(db, Plane, plane.Id);
 			// The store's products: their store data, their price (in a currency, or a store SKU for real money) and what they give.
 			components.ProductStoreDataTable = new List<ProductStoreData>();
 			components.ProductIAPCostDataTable = new List<ProductIAPCostData>();
@@ -220,7 +220,7 @@ namespace GameServer
 			{
 				ProductCategoryData categoryData = new ProductCategoryData() { Id = category.Id + ".category", LocalizedName = category.Id, Description = category.Id + "_DESC", LocalizedParams = new List<string>(), Dates = new List<DateRange>(), Productids = category.Products, Purchasable = true };
 				components.ProductCategoryDataTable.Add(categoryData);
-				db.Entities.Add(new Entity() { Id = category.Id, Name = category.Id, Tags = new List<string>(), Components = new List<string>() { categoryData.Id } });
+				Add(db, category.Id, categoryData.Id);
 			}
 			// The tiers (of colour mastery) that a setting names.
 			components.TiersDataTable = new List<TiersData>();
@@ -228,18 +228,18 @@ namespace GameServer
 			{
 				TiersData tiersData = new TiersData() { Id = tiers.Key + ".tiers", Tiers = tiers.Value.Select((t, i) => new TierData() { Id = tiers.Key + "." + i, Min = t.Min, Max = t.Max }).ToList() };
 				components.TiersDataTable.Add(tiersData);
-				db.Entities.Add(new Entity() { Id = tiers.Key, Name = tiers.Key, Tags = new List<string>(), Components = new List<string>() { tiersData.Id } });
+				Add(db, tiers.Key, tiersData.Id);
 			}
 			// The activity log's static widgets (none listed), which the main menu's feed reads beside the player's entries.
 			components.ActivityLogStaticWidgetsDataTable = new List<ActivityLogStaticWidgetsData>() { new ActivityLogStaticWidgetsData() { Id = "ACTIVITY_LOG.widgets", Entries = new List<string>() } };
-			db.Entities.Add(new Entity() { Id = "ACTIVITY_LOG", Name = "ACTIVITY_LOG", Tags = new List<string>(), Components = new List<string>() { "ACTIVITY_LOG.widgets" } });
+			Add(db, "ACTIVITY_LOG", "ACTIVITY_LOG.widgets");
 			// The guild icons a guild is created with (no art: a blank placeholder).
 			components.GuildIconDataTable = new List<GuildIconData>();
 			foreach (string icon in data.GuildIcons)
 			{
 				GuildIconData iconData = new GuildIconData() { Id = icon + ".icon", IconPath = icon };
 				components.GuildIconDataTable.Add(iconData);
-				db.Entities.Add(new Entity() { Id = icon, Name = icon, Tags = new List<string>(), Components = new List<string>() { iconData.Id } });
+				Add(db, icon, iconData.Id);
 			}
 			// The profile's avatars and titles, open to every player, which the profile's default settings name (no art: a blank placeholder).
 			components.ProfileCustomizationItemData = new List<ProfileCustomizationItemData>();
@@ -247,25 +247,31 @@ namespace GameServer
 			{
 				ProfileCustomizationItemData avatarData = new ProfileCustomizationItemData() { Id = avatar + ".avatar", ItemType = ProfileCustomizationItemType.Avatar, DisplayAssetName = string.Empty, DisplayAssetSet = data.Series, Conditions = new List<ObjectiveCondition>() };
 				components.ProfileCustomizationItemData.Add(avatarData);
-				db.Entities.Add(new Entity() { Id = avatar, Name = avatar, Tags = new List<string>(), Components = new List<string>() { avatarData.Id } });
+				Add(db, avatar, avatarData.Id);
 			}
 			foreach (string title in data.ProfileCustomizations.Titles)
 			{
 				ProfileCustomizationItemData titleData = new ProfileCustomizationItemData() { Id = title + ".title", ItemType = ProfileCustomizationItemType.Title, DisplayTitleKeyName = title, Conditions = new List<ObjectiveCondition>() };
 				components.ProfileCustomizationItemData.Add(titleData);
-				db.Entities.Add(new Entity() { Id = title, Name = title, Tags = new List<string>(), Components = new List<string>() { titleData.Id } });
+				Add(db, title, titleData.Id);
 			}
 			foreach (KeyValuePair<string, string> setting in data.GameConfiguration)
 			{
 				GameConfigurationData configuration = new GameConfigurationData() { Id = setting.Key + ".configuration", Name = setting.Key, Value = setting.Value };
 				components.GameConfigurationDataTable.Add(configuration);
-				db.Entities.Add(new Entity() { Id = setting.Key, Name = setting.Key, Tags = new List<string>(), Components = new List<string>() { configuration.Id } });
+				Add(db, setting.Key, configuration.Id);
 			}
 			// The salvage values by rarity (SalvageConversionData), which the client reads on the setting "salvage_base_cost".
 			SalvageConversionData salvage = new SalvageConversionData() { Id = "salvage_base_cost.salvage", Values = data.Salvage.ToDictionary(s => (Rarity)Enum.Parse(typeof(Rarity), s.Key), s => s.Value) };
 			components.SalvageConversionDataTable = new List<SalvageConversionData>() { salvage };
 			db.Entities.Find(e => e.Id == "salvage_base_cost").Components.Add(salvage.Id);
 			return db;
+		}
+
+		// An entity named by its id, with no tags, holding the given components.
+		static void Add(DB db, string id, params string[] components)
+		{
+			db.Entities.Add(new Entity() { Id = id, Name = id, Tags = new List<string>(), Components = components.ToList() });
 		}
 
 		static ManaData Mana(string id, string color)
