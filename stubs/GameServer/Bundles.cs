@@ -202,13 +202,10 @@ namespace GameServer
 				{
 					rewards.Rewards.Add(new RewardData() { Id = product.Id + ".reward", RewardType = product.Gives.Currency == "hard" ? RewardType.CurrencyHard : RewardType.CurrencySoft, Amount = product.Gives.Amount });
 				}
-				List<string> ids = new List<string>() { store.Id, iap.Id, rewards.Id };
-				if (product.RealMoney == false)
-				{
-					ProductCurrencyCostData cost = new ProductCurrencyCostData() { Id = product.Id + ".cost", SoftCurrency = product.Currency == "soft" ? product.Price : 0, HardCurrency = product.Currency == "hard" ? product.Price : 0, Rewards = new List<RewardData>() };
-					components.ProductCurrencyCostDataTable.Add(cost);
-					ids.Add(cost.Id);
-				}
+				// Every product has its currency cost (none for real money), which the vault's buy buttons read before buying.
+				ProductCurrencyCostData cost = new ProductCurrencyCostData() { Id = product.Id + ".cost", SoftCurrency = product.Currency == "soft" ? product.Price : 0, HardCurrency = product.Currency == "hard" ? product.Price : 0, Rewards = new List<RewardData>() };
+				components.ProductCurrencyCostDataTable.Add(cost);
+				List<string> ids = new List<string>() { store.Id, iap.Id, rewards.Id, cost.Id };
 				components.ProductStoreDataTable.Add(store);
 				components.ProductIAPCostDataTable.Add(iap);
 				components.RewardsDataTable.Add(rewards);

@@ -96,7 +96,8 @@ namespace GameServer
 		public Player CreatePlayer(string identifier, string password)
 		{
 			Player player = new Player() { AccountId = _nextAccountId++, Identifier = identifier, Password = password, CreatedAt = DateTimeOffset.UtcNow.ToString("o") };
-			player.Name = "Guest" + player.AccountId;
+			// A new guest has no name yet: the game asks for one (PlayerNameState) and sets it.
+			player.Name = string.Empty;
 			player.Currency.Soft = Data.Start.Soft;
 			player.Currency.Hard = Data.Start.Hard;
 			player.Currency.Elite = Data.Start.Elite;

@@ -161,7 +161,7 @@ namespace Game.Tests
         }
 
         // Runs a service's request frame by frame until it ends.
-        static IServiceRequestStatus Done<T>(IEnumerator<T> request) where T : IServiceRequestStatus
+        internal static IServiceRequestStatus Done<T>(IEnumerator<T> request) where T : IServiceRequestStatus
         {
             var end = DateTime.UtcNow.AddSeconds(20);
             while (request.MoveNext() && (request.Current == null || request.Current.IsActive) && DateTime.UtcNow < end) EngineLoop.RunFrame();
@@ -171,7 +171,7 @@ namespace Game.Tests
         // The ApplicationContext prefab as the start's table makes it, cut to what the services use (the backend, the bundles,
         // the service locator with the database service, the static data that RemoteDatabase loads from the stand-in's bundle,
         // loaded once), handed out by the proxy while the body runs, with a new guest logged in through LoginService.
-        static void AsNewGuest(Action body)
+        internal static void AsNewGuest(Action body)
         {
             SettingsAt(ServerPort);
             var go = new GameObject("ServicesContext");
@@ -228,7 +228,7 @@ namespace Game.Tests
                 var profile = ApplicationContextProxy.UserProfile;
                 Assert.False(string.IsNullOrEmpty(profile.Token));
                 Assert.Equal(ServiceRequestStatusState.Success, Done(ProfileService.LoadProfile()).State);
-                Assert.StartsWith("Guest", profile.Username);
+                Assert.True(string.IsNullOrEmpty(profile.Username)); // a new guest has no name until PlayerNameState asks for one
                 Assert.Equal(500, profile.Currency.Soft);
                 Assert.True(profile.Collection.OwnsCardWithStaticId("W10"));
                 Assert.Equal("PW_SUN", profile.CurrentPlaneswalker.StaticId);
@@ -303,7 +303,7 @@ namespace Game.Tests
             });
         }
 
-        static PRIDEREN.Model.Product Product(string id)
+        internal static PRIDEREN.Model.Product Product(string id)
         {
             return ((ServiceRequestStatus<PRIDEREN.Model.Product>)Done(NetworkPurchaseService.GetProductById(id))).Payload;
         }

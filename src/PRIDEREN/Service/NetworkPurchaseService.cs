@@ -662,7 +662,7 @@ namespace PRIDEREN.Service
                 ProfileService.UpdateInventory(items);
 
                 //Remove from cache as well
-                ApplicationContextProxy.UserProfile.Collection.RemoveClaimableReward(claimableRewardInfo);
+                ProfileService.RemoveClaimableReward(claimableRewardInfo);
 
                 var purchResult = new PurchaseResult()
                 {

@@ -110,6 +110,15 @@ namespace PRIDEREN.Service
             ApplicationContextProxy.UserProfile.RebuildModels();
         }
 
+        /// <summary>
+        /// A claimed reward leaves the last full inventory, which the collection is rebuilt from, and the collection.
+        /// </summary>
+        public static void RemoveClaimableReward(ClaimableRewardInfo reward)
+        {
+            s_inventory.ClaimableRewards.RemoveAll(r => r.Id == reward.Id);
+            ApplicationContextProxy.UserProfile.Collection.RemoveClaimableReward(reward);
+        }
+
         public static void UpdateInventory(List<ServerItem> inventory)
         {
             if (inventory != null)
@@ -213,20 +222,23 @@ namespace PRIDEREN.Service
         }
 
         /// <summary>
-        /// Deck edits are kept on the deck until SaveDeck sends it.
+        /// Deck edits are made on the deck and kept there until SaveDeck sends it.
         /// </summary>
         public static IEnumerator<IServiceRequestStatus> AddCardToDeck(string cardId, Deck deck)
         {
+            deck.AddCard(cardId);
             return Done();
         }
 
         public static IEnumerator<IServiceRequestStatus> RemoveCardFromDeck(string cardId, Deck deck)
         {
+            deck.RemoveCard(cardId);
             return Done();
         }
 
         public static IEnumerator<IServiceRequestStatus> ClearDeck(Deck deck)
         {
+            deck.Clear();
             return Done();
         }
 
