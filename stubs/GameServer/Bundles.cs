@@ -99,13 +99,10 @@ namespace GameServer
 				components.EvergreenDataTable.Add(evergreen);
 				Entity cardEntity = new Entity() { Id = card.Id, Name = card.Id, Tags = new List<string>() { "card" }, Components = new List<string>() { cardData.Id, cost.Id, art.Id, evergreen.Id } };
 				db.Entities.Add(cardEntity);
-				// A creature's power and toughness (StatsData).
-				if (card.Type == "Creature")
-				{
-					StatsData stats = new StatsData() { Id = card.Id + ".stats", Power = card.Power, Toughness = card.Toughness };
-					components.StatsDataTable.Add(stats);
-					cardEntity.Components.Add(stats.Id);
-				}
+				// Its power and toughness (StatsData; none for a spell), which every card has, as the game's own card asset makes them.
+				StatsData stats = new StatsData() { Id = card.Id + ".stats", Power = card.Power, Toughness = card.Toughness };
+				components.StatsDataTable.Add(stats);
+				cardEntity.Components.Add(stats.Id);
 			}
 			// The data set's one card set (CardSetData), which each card of its series belongs to: crafted with the crafting
 			// currency, its duplicates salvaged for soft currency (as the salvage route pays).

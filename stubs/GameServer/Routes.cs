@@ -254,15 +254,16 @@ namespace GameServer
 				player.Purchases++;
 				return world.Context(player, world.BoosterItems(player, boosters));
 			});
-			// Crafting: a booster of one colour and rarity, paid with the crafting currency.
+			// Crafting: a booster of one colour (any for none) and rarity, paid with the crafting currency at the rarity's salvage value
+			// (the cost the crafting screen shows).
 			On("POST", @"v1/salvage/craft", (c, m) =>
 			{
 				Player player = Me(c);
 				CraftRequest request = c.Body<CraftRequest>();
-				List<GameData.CardEntry> pool = data.Cards.FindAll(card => card.Color == request.Color.ToString() && card.Rarity == request.Rarity.ToString());
+				List<GameData.CardEntry> pool = data.Cards.FindAll(card => (request.Color == ManaColor.None || card.Color == request.Color.ToString()) && card.Rarity == request.Rarity.ToString());
 				if (request.NoDuplicates) pool = pool.FindAll(card => player.Cards.ContainsKey(card.Id) == false);
 				if (pool.Count == 0) throw new ServerError(406, "No card to craft of that colour and rarity");
-				world.Spend(player, data.Craft.Currency, data.Craft.Price);
+				world.Spend(player, data.Craft.Currency, data.Salvage[request.Rarity.ToString()]);
 				List<string> drawn = world.Draw(player, pool, data.Craft.Cards);
 				return world.Context(player, world.BoosterItems(player, new List<List<string>>() { drawn }));
 			});

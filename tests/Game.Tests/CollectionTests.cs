@@ -1,6 +1,9 @@
+using System.Collections.Generic;
+using System.Linq;
 using PRIDEREN.Service;
 using PRIDEREN.Service.Generic;
 using Xunit;
+using static Game.Tests.ScreensTests;
 using static Game.Tests.ServicesTests;
 
 namespace Game.Tests
@@ -8,6 +11,44 @@ namespace Game.Tests
     // The collection: rewards, decks.
     public class CollectionTests
     {
+        // A deck edited in the player (README's commands): the returning player, past the first booster's claim, opens the deck
+        // from the deck building screen, renames it, edits it (a card taken out on the deck tab, put back on the collection tab)
+        // and saves it. The server's copy, read back, has the new name and the card moved to the end.
+        [Fact]
+        public void DeckEditedInThePlayerIsSavedAndReadBack()
+        {
+            System.Net.HttpListener server = StartServer(world => { });
+            string url = "http://127.0.0.1:" + Port(server) + "/";
+            string persistent = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "collection-deck-" + System.Guid.NewGuid());
+            try
+            {
+                var log = new System.Text.StringBuilder();
+                Assert.Contains("GameSceneState", BootNewGuest(url, persistent, log));
+                PRIDEREN.Controller.TutorialController.Instance.CompleteTutorials(ApplicationContextProxy.Encounter.Data.TutorialCompletes, true);
+                IEnumerator<IServiceRequestStatus> save = ProfileService.SetTutorial();
+                RunUntil(() => !save.MoveNext() || !save.Current.IsActive);
+                List<string> before = new List<string>(ApplicationContextProxy.UserProfile.CurrentDeck.Cards);
+
+                Play("wait 1000\nclick InfoSmallPopupClose\nwait 100\nclick TutorialPopupBoosterApprove\nwait 400\nclick _button\nwait 400\nclick NextButton\nwait 200\n"
+                    + "click NextButton\nwait 200\nclick CloseButton\nwait 400\nclick DeckBuildingButton\nwait 300\nclick DeckItem(Clone)\nwait 300\nclick RenameDeckButton\n"
+                    + "type DeckTitle MySunDeck\nwait 200\nclick EditDeckButton\nwait 60\nclick CardToggle\nwait 60\nclick CollectionTab\nwait 60\nclick CardToggle\nwait 60\n"
+                    + "click SaveDeckButton\nwait 200\nquit\n",
+                    log = new System.Text.StringBuilder(), "--server", url, "--persistent", persistent);
+
+                Assert.Equal(ServiceRequestStatusState.Success, Done(ProfileService.LoadProfile()).State);
+                var deck = ApplicationContextProxy.UserProfile.Collection.GetDeckByStaticId(ApplicationContextProxy.UserProfile.CurrentDeck.Id);
+                Assert.Equal("MySunDeck", deck.Info.Name);
+                Assert.Equal(before.OrderBy(c => c), deck.Cards.OrderBy(c => c));
+                Assert.NotEqual(before, deck.Cards);
+            }
+            finally
+            {
+                End();
+                server.Stop();
+                if (System.IO.Directory.Exists(persistent)) System.IO.Directory.Delete(persistent, true);
+            }
+        }
+
         // The first booster claimed (NetworkPurchaseService, as the vault claims it) leaves the inventory for good: the next
         // answer that changes the collection (a booster bought) rebuilds it without the claimed reward, so the vault offers it
         // no more.
