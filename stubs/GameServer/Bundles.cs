@@ -19,7 +19,7 @@ namespace GameServer
 	public class Bundles
 	{
 		/// <summary>
-		/// The story's one plane.
+		/// The story's first plane (an encounter's plane unless the data set names another).
 		/// </summary>
 		public const string Plane = "PLANE_1";
 
@@ -142,8 +142,8 @@ namespace GameServer
 			for (int i = 0; i < data.Encounters.Count; i++)
 			{
 				GameData.EncounterEntry encounter = data.Encounters[i];
-				// The opponent: the planeswalkers in turn, with their colour's deck.
-				GameData.PlaneswalkerEntry opponent = data.Planeswalkers[(i + 1) % data.Planeswalkers.Count];
+				// The opponent: the starting planeswalkers in turn, with their colour's deck.
+				GameData.PlaneswalkerEntry opponent = data.Planeswalkers.Find(p => p.Id == data.Start.Planeswalkers[(i + 1) % data.Start.Planeswalkers.Count]);
 				// Its one objective, won with life left (the condition XHpRemaining greater than 0, which every win meets), and its reward, the data set's coins and experience.
 				ObjectiveData objective = new ObjectiveData() { Id = encounter.Id + "_WIN.objective", Title = "Objective_Win", Description = "Objective_Win_Desc", Image = string.Empty, RewardRef = encounter.Id + "_WIN_REWARD",
 					Conditions = new List<ObjectiveCondition>() { new ObjectiveCondition() { Id = encounter.Id + "_WIN.condition", ObjectiveType = ObjectiveType.XHpRemaining, Value = new ComparisonValue() { ComparisonType = ComparisonType.Greater, Value = 0 } } } };
@@ -184,10 +184,14 @@ namespace GameServer
 				Add(db, fight.Name, fight.Id, node.Id, opponentData.Id);
 				db.Entities.Add(new Entity() { Id = entry.StaticId, Name = entry.StaticId, Tags = new List<string>() { "QuickBattle" }, Components = new List<string>() { gameEvent.Id } });
 			}
-			// The story's plane: the encounters in their order (the first plane's are the trials a new player starts with).
-			PlaneData plane = new PlaneData() { Id = Plane + ".plane", Name = Plane, DefaultUnlocked = true, PlaneSeries = SeriesType.All, LocalizedParams = new List<string>(), Encounters = data.Encounters.Select(e => e.Id).ToList() };
-			components.PlaneDataTable = new List<PlaneData>() { plane };
-			Add(db, Plane, plane.Id);
+			// The story's planes, each with its encounters in their order (the first plane's are the trials a new player starts with); the first one open.
+			components.PlaneDataTable = new List<PlaneData>();
+			foreach (string name in data.Encounters.Select(e => e.Plane).Distinct())
+			{
+				PlaneData plane = new PlaneData() { Id = name + ".plane", Name = name, DefaultUnlocked = name == Plane, PlaneSeries = SeriesType.All, LocalizedParams = new List<string>(), Encounters = data.Encounters.Where(e => e.Plane == name).Select(e => e.Id).ToList() };
+				components.PlaneDataTable.Add(plane);
+				Add(db, name, plane.Id);
+			}
 			// The store's products: their store data, their price (in a currency, or a store SKU for real money) and what they give.
 			components.ProductStoreDataTable = new List<ProductStoreData>();
 			components.ProductIAPCostDataTable = new List<ProductIAPCostData>();
@@ -201,6 +205,10 @@ namespace GameServer
 				if (product.Gives != null)
 				{
 					rewards.Rewards.Add(new RewardData() { Id = product.Id + ".reward", RewardType = product.Gives.Currency == "hard" ? RewardType.CurrencyHard : RewardType.CurrencySoft, Amount = product.Gives.Amount });
+				}
+				if (product.Planeswalker != null)
+				{
+					rewards.Rewards.Add(new RewardData() { Id = product.Id + ".planeswalker", RewardType = RewardType.Planeswalker, ProductId = product.Planeswalker, Amount = 1 });
 				}
 				List<string> ids = new List<string>() { store.Id, iap.Id, rewards.Id };
 				if (product.RealMoney == false)

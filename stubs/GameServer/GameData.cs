@@ -8,16 +8,16 @@ namespace GameServer
 	/// <summary>
 	/// The small data set made for this stand-in (data/gamedata.json): versions, the starting
 	/// profile, cards of each colour, planeswalkers, encounters, store products, daily rewards,
-	/// events, guild icons and profile avatars and titles.
+	/// events, guild icons, profile avatars and titles, and the words a player's name may not hold.
 	/// </summary>
 	public class GameData
 	{
 		public class StartData { public int Soft; public int Hard; public int Elite; public int Basic; public int Potions; public List<string> Claimables = new List<string>(); public List<string> Planeswalkers; public List<string> Cards; }
 		public class CardEntry { public string Id; public string Color; public string Rarity; public string Type; public int Power; public int Toughness; }
 		public class PlaneswalkerEntry { public string Id; public string Color; public int Number; public int Hp; public int Regeneration; public int Creatures; public int Spells; public int Supports; }
-		public class EncounterEntry { public string Id; public int RewardSoft; public int Xp; public bool Tutorial; public List<string> TutorialCompletes = new List<string>(); }
+		public class EncounterEntry { public string Id; public string Plane = Bundles.Plane; public int RewardSoft; public int Xp; public bool Tutorial; public List<string> TutorialCompletes = new List<string>(); }
 		public class Grant { public string Currency; public int Amount; }
-		public class ProductEntry { public string Id; public string Currency; public int Price; public int Cards; public List<string> Colors; public bool RealMoney; public Grant Gives; public List<string> Tags = new List<string>(); }
+		public class ProductEntry { public string Id; public string Currency; public int Price; public int Cards; public List<string> Colors; public bool RealMoney; public Grant Gives; public List<string> Tags = new List<string>(); public List<string> Guaranteed = new List<string>(); public string Planeswalker; }
 		public class TierEntry { public int Min; public int Max; }
 		public class EventEntry { public int Id; public string StaticId; public int Cost; public string Currency; public int WinScore; public int Days; public string Rules; }
 		public class CategoryEntry { public string Id; public List<string> Products; }
@@ -46,6 +46,7 @@ namespace GameServer
 		public Dictionary<string, int> Salvage;
 		public List<EventEntry> Events;
 		public List<CategoryEntry> Categories;
+		public List<string> RefusedNameWords;
 
 		public static GameData Load(string path)
 		{

@@ -163,7 +163,8 @@ namespace GameServer
 			{
 				Player player = Me(c);
 				string name = c.Body<ServiceRequestChangeName>().Name;
-				if (string.IsNullOrEmpty(name) || name.Length > 20) throw new ServerError(406, "This name is not allowed");
+				// Refused: an empty or long name, or one holding a word of the data set's refused ones (in any case).
+				if (string.IsNullOrEmpty(name) || name.Length > 20 || data.RefusedNameWords.Exists(w => name.IndexOf(w, StringComparison.OrdinalIgnoreCase) >= 0)) throw new ServerError(406, "This name is not allowed");
 				player.Name = name;
 				return Empty();
 			});
@@ -244,6 +245,7 @@ namespace GameServer
 				GameData.ProductEntry product = data.Products.Find(p => p.Id == request.Item_id);
 				if (product == null) throw new ServerError(404, "Unknown product " + request.Item_id);
 				if (product.RealMoney) throw new ServerError(402, "This product is bought with real money through the store");
+				if (product.Planeswalker != null && player.Planeswalkers.ContainsKey(product.Planeswalker)) throw new ServerError(409, "Planeswalker " + product.Planeswalker + " is owned");
 				int quantity = Math.Max(1, request.Quantity);
 				world.Spend(player, product.Currency, product.Price * quantity);
 				List<List<string>> boosters = new List<List<string>>();
@@ -252,7 +254,10 @@ namespace GameServer
 					boosters.Add(world.OpenBooster(player, product));
 				}
 				player.Purchases++;
-				return world.Context(player, world.BoosterItems(player, boosters));
+				List<ServerItem> items = world.BoosterItems(player, boosters);
+				// A planeswalker's product gives the planeswalker and its deck.
+				if (product.Planeswalker != null) items.AddRange(world.AddPlaneswalker(player, product.Planeswalker));
+				return world.Context(player, items);
 			});
 			// Crafting: a booster of one colour and rarity, paid with the crafting currency.
 			On("POST", @"v1/salvage/craft", (c, m) =>
@@ -321,9 +326,24 @@ namespace GameServer
 				PlaneswalkerInfo pw = player.Planeswalkers.Values.FirstOrDefault(p => p.Id == request.PlaneswalkerId.ToString());
 				if (pw == null) throw new ServerError(404, "Unknown planeswalker " + request.PlaneswalkerId);
 				player.Encounter = m.Groups[1].Value;
+				player.EncounterPlaneswalker = pw.StaticId;
 				return new ServiceResponseStartGame() { Profile = world.Profile(player), Planeswalker = world.PlaneswalkerItem(pw) };
 			});
-			On("DELETE", @"v1/encounters/abandon", (c, m) => { Player p = Me(c); p.Encounter = null; return Empty(); });
+			// An abandoned story encounter leaves its planeswalker a tenth (rounded) of the health it had left after the damage taken.
+			On("DELETE", @"v1/encounters/abandon", (c, m) =>
+			{
+				Player p = Me(c);
+				if (p.Encounter != null)
+				{
+					PlaneswalkerInfo pw = p.Planeswalkers[p.EncounterPlaneswalker];
+					int hp = data.Planeswalkers.Find(e => e.Id == pw.StaticId).Hp;
+					int left = Math.Max(hp - pw.DamageTaken - c.Body<ServiceRequestAbandonBattle>().DamagesTaken, 0);
+					pw.DamageTaken = hp - (int)Math.Round(left * 0.1f);
+					pw.DamageTakenTimestamp = World.NowMs();
+				}
+				p.Encounter = null;
+				return Empty();
+			});
 			On("DELETE", @"v1/encounters/([^/]+)", (c, m) =>
 			{
 				Player player = Me(c);

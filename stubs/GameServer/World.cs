@@ -41,6 +41,7 @@ namespace GameServer
 		public int GuildId;
 		public int Purchases;
 		public string Encounter;
+		public string EncounterPlaneswalker;
 		public int EventBattle;
 		public Dictionary<int, ServerUserEventV2> Events = new Dictionary<int, ServerUserEventV2>();
 		public Dictionary<string, DeckInfo> EventDecks = new Dictionary<string, DeckInfo>();
@@ -104,13 +105,13 @@ namespace GameServer
 			player.MaxPotions = Data.Start.Potions;
 			// The profile's avatar and title: the default ones that the settings name.
 			player.CustomData = new PlayerCustomData() { Avatar = Data.GameConfiguration["player_profile_customization_default_avatar_id"], Title = Data.GameConfiguration["player_profile_customization_default_title_id"] };
-			foreach (string pw in Data.Start.Planeswalkers)
-			{
-				player.Planeswalkers[pw] = new PlaneswalkerInfo() { Id = Data.Planeswalkers.Find(p => p.Id == pw).Number.ToString(), StaticId = pw, Xp = 0, DamageTaken = 0, ThemeDecks = new List<string>(), CustomDecks = new List<string>() };
-			}
 			foreach (string card in Data.Start.Cards)
 			{
 				AddCard(player, card);
+			}
+			foreach (string pw in Data.Start.Planeswalkers)
+			{
+				AddPlaneswalker(player, pw);
 			}
 			// The products a new player claims for free (the first booster).
 			foreach (string product in Data.Start.Claimables)
@@ -118,22 +119,12 @@ namespace GameServer
 				ClaimableRewardInfo claimable = new ClaimableRewardInfo() { Id = NextItemId(), StaticId = product };
 				player.Claimables[claimable.Id] = claimable;
 			}
-			// Each starting planeswalker's first custom deck (its DefaultCustomDecks[0], the static deck of its
-			// colour's cards), holding the cards the player owns and wishing for the rest, as the client
-			// builds a deck's placeholder; the client plays the first complete one.
-			foreach (PlaneswalkerInfo pw in player.Planeswalkers.Values)
+			// The story's planes, the first one open with its first encounter.
+			foreach (string plane in Data.Encounters.Select(e => e.Plane).Distinct())
 			{
-				string color = Data.Planeswalkers.Find(p => p.Id == pw.StaticId).Color;
-				List<string> cards = Data.Cards.Where(c => c.Color == color).Select(c => c.Id).ToList();
-				DeckInfo deck = new DeckInfo() { Id = NextItemId(), StaticId = pw.StaticId + "_DECK", Name = pw.StaticId + "_DECK", PlaneswalkerId = pw.StaticId, IsThemeDeck = false,
-					Cards = cards.Where(player.Cards.ContainsKey).ToList(), Wishlist = cards.Where(c => player.Cards.ContainsKey(c) == false).ToList() };
-				deck.Completed = deck.Cards.Count == PRIDEREN.Constants.kMaxCardsInDeck;
-				player.Decks[deck.Id] = deck;
-				pw.CustomDecks.Add(deck.Id);
+				player.Progression.Planes.Add(new PlaneInfo() { Id = plane + ".plane", Unlocked = plane == Bundles.Plane,
+					Encounters = Data.Encounters.Where(e => e.Plane == plane).Select(e => new EncounterInfo() { Id = e.Id, Unlocked = e == Data.Encounters[0], Completed = 0, Objectives = new List<ObjectiveInfo>() }).ToList() });
 			}
-			// The story's plane, its first encounter open.
-			player.Progression.Planes.Add(new PlaneInfo() { Id = Bundles.Plane + ".plane", Unlocked = true,
-				Encounters = Data.Encounters.Select((e, i) => new EncounterInfo() { Id = e.Id, Unlocked = i == 0, Completed = 0, Objectives = new List<ObjectiveInfo>() }).ToList() });
 			ByIdentifier[identifier] = player;
 			ById[player.AccountId] = player;
 			return player;
@@ -147,6 +138,25 @@ namespace GameServer
 			}
 			player.Token = Secret();
 			ByToken[player.Token] = player;
+		}
+
+		/// <summary>
+		/// Gives the player a planeswalker and its first custom deck (its DefaultCustomDecks[0], the static deck of its
+		/// colour's cards), holding the cards the player owns and wishing for the rest, as the client builds a deck's
+		/// placeholder; the client plays the first complete one. Returns them as inventory items.
+		/// </summary>
+		public List<ServerItem> AddPlaneswalker(Player player, string staticId)
+		{
+			GameData.PlaneswalkerEntry entry = Data.Planeswalkers.Find(p => p.Id == staticId);
+			PlaneswalkerInfo pw = new PlaneswalkerInfo() { Id = entry.Number.ToString(), StaticId = staticId, Xp = 0, DamageTaken = 0, ThemeDecks = new List<string>(), CustomDecks = new List<string>() };
+			player.Planeswalkers[staticId] = pw;
+			List<string> cards = Data.Cards.Where(c => c.Color == entry.Color).Select(c => c.Id).ToList();
+			DeckInfo deck = new DeckInfo() { Id = NextItemId(), StaticId = staticId + "_DECK", Name = staticId + "_DECK", PlaneswalkerId = staticId, IsThemeDeck = false,
+				Cards = cards.Where(player.Cards.ContainsKey).ToList(), Wishlist = cards.Where(c => player.Cards.ContainsKey(c) == false).ToList() };
+			deck.Completed = deck.Cards.Count == PRIDEREN.Constants.kMaxCardsInDeck;
+			player.Decks[deck.Id] = deck;
+			pw.CustomDecks.Add(deck.Id);
+			return new List<ServerItem>() { PlaneswalkerItem(pw), Item("deck", deck.StaticId, deck) };
 		}
 
 		public void AddCard(Player player, string staticId)
@@ -199,12 +209,15 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Draws the cards of a booster from the product's colours (all colours when it names none).
+		/// Opens a booster: the cards the product guarantees, the rest drawn from its colours (all colours when it names none).
 		/// </summary>
 		public List<string> OpenBooster(Player player, GameData.ProductEntry product)
 		{
 			List<GameData.CardEntry> pool = Data.Cards.FindAll(c => product.Colors == null || product.Colors.Count == 0 || product.Colors.Contains(c.Color));
-			return Draw(player, pool, product.Cards);
+			product.Guaranteed.ForEach(card => AddCard(player, card));
+			List<string> cards = new List<string>(product.Guaranteed);
+			cards.AddRange(Draw(player, pool, product.Cards - product.Guaranteed.Count));
+			return cards;
 		}
 
 		/// <summary>

@@ -1,5 +1,7 @@
-// Replacement for Unity Test Tools' IntegrationTest: a test in a scene reports its result to the log, as
-// "IntegrationTest Pass" or "IntegrationTest Fail" (with the reason); an assert that holds passes the test.
+// Replacement for Unity Test Tools' IntegrationTest: a test in a scene reports its result, "IntegrationTest Pass" or
+// "IntegrationTest Fail" with the reason of a failed assert, to the log and to Results, where the runner reads it; an
+// assert that holds reports nothing.
+using System.Collections.Generic;
 using UnityEngine;
 
 public static class IntegrationTest
@@ -7,9 +9,14 @@ public static class IntegrationTest
 	public const string passMessage = "IntegrationTest Pass";
 	public const string failMessage = "IntegrationTest Fail";
 
+	/// <summary>
+	/// The results reported, in turn.
+	/// </summary>
+	public static readonly List<string> Results = new List<string>();
+
 	public static void Pass()
 	{
-		Debug.Log(passMessage);
+		Report(passMessage);
 	}
 
 	public static void Assert(bool condition)
@@ -19,17 +26,15 @@ public static class IntegrationTest
 
 	public static void Assert(bool condition, string message)
 	{
-		if (condition)
+		if (!condition)
 		{
-			Pass();
+			Report(string.IsNullOrEmpty(message) ? failMessage : failMessage + ": " + message);
 		}
-		else
-		{
-			Debug.Log(failMessage);
-			if (!string.IsNullOrEmpty(message))
-			{
-				Debug.Log(message);
-			}
-		}
+	}
+
+	static void Report(string result)
+	{
+		Debug.Log(result);
+		Results.Add(result);
 	}
 }
