@@ -26,6 +26,7 @@ namespace Player
         {
             string root = FindRoot();
             int startFrames = 300;
+            string scene = null; // --scene NAME: the first scene to load in place of the table's first (scene_splash)
             EngineLoop.DataFolder = Path.Combine(root, "player", "Data");
             EngineLoop.PersistentFolder = Path.Combine(root, ".work", "persistent");
             EngineLoop.Platform = RuntimePlatform.Android; // the build's target (its bundles and version check are Android's)
@@ -35,14 +36,17 @@ namespace Player
                 else if (args[i] == "--frames") startFrames = int.Parse(args[i + 1]);
                 else if (args[i] == "--data") EngineLoop.DataFolder = Path.GetFullPath(args[i + 1]);
                 else if (args[i] == "--persistent") EngineLoop.PersistentFolder = Path.GetFullPath(args[i + 1]);
+                else if (args[i] == "--scene") scene = args[i + 1];
             }
             Process server = ServerUrl == null ? StartServer(root) : null;
             try
             {
                 ContentTable.Report = m => Console.WriteLine("[player] " + m);
                 Table.Fill();
-                string first = ContentTable.Scenes[0].Key;
-                foreach (ObjectSpec spec in ContentTable.Scenes[0].Value)
+                KeyValuePair<string, ObjectSpec[]> firstScene = ContentTable.Scenes.FirstOrDefault(x => scene == null || x.Key == scene);
+                if (firstScene.Key == null) { Console.WriteLine("[player] no scene '" + scene + "' in the table"); return 1; }
+                string first = firstScene.Key;
+                foreach (ObjectSpec spec in firstScene.Value)
                     foreach (string type in spec.Components)
                         if (ContentTable.FindType(type) == null)
                             Console.WriteLine("[player] " + type + " is not in the build yet (build/left-out.txt lists it); scene '" + first + "' loads without it.");
