@@ -77,8 +77,9 @@ namespace PRIDEREN.Context
 			encounterData.Name = String.Empty;
 			encounterData.ObjectivesRef = new List<string>();
 			// The encounter's planeswalker is taken from the second bot's collection, matched to
-			// its current planeswalker id; null if none matches.
+			// its current planeswalker id; null if none matches. Its deck is that planeswalker's.
 			encounterData.Planeswalker = SecondBot.Collection.Planeswalkers.Find(pw => pw.Id == SecondBot.CurrentPlaneswalker);
+			encounterData.Deck = SecondBot.Collection.Decks.Find(deck => deck.PlaneswalkerId == encounterData.Planeswalker.StaticId);
 			encounterData.SpecialRulesRef = new List<string>();
 			encounterData.TutorialEventsRef = new List<string>();
 
@@ -104,6 +105,7 @@ namespace PRIDEREN.Context
 		/// </summary>
 		public override IEnumerator Initialize()
 		{
+			BoardController.Instance.Initialize();
 			_cameraController.ScaleCanvas();
 			_cameraController.OnOrientationChange(UnityEngine.Screen.width > UnityEngine.Screen.height);
 
@@ -116,6 +118,7 @@ namespace PRIDEREN.Context
 				Dispatcher.OnCastPlaneswalkerAbility.AddListener(OnCastPlaneswalkerAbility);
             }
 
+			CombatLog.Instance.LogStartGame(_playerControllers[0].Player, _playerControllers[1].Player);
 			for (int i = 0; i < _playerControllers.Length; i++)
 			{
 				CoreTask task = CoreTask.Wrap(_playerControllers[i].CardController.DoDrawStartingHand());
@@ -125,8 +128,6 @@ namespace PRIDEREN.Context
 				}
 				_playerControllers[i].InitFirstTurn();
 			}
-
-			CombatLog.Instance.LogStartGame(_playerControllers[0].Player, _playerControllers[1].Player);
 
 			LoadingSceneController loadingView = UnityEngine.Object.FindObjectOfType<LoadingSceneController>();
 
