@@ -63,6 +63,7 @@ namespace Player
                     if (line == "quit") break;
                     Command(line);
                 }
+                PlayerPrefs.Save(); // written when the application closes, as the engine writes them
                 Console.WriteLine("[player] stopped after frame " + Time.frameCount);
                 return 0;
             }

@@ -1524,9 +1524,10 @@ namespace PRIDEREN.Controller
 
 		public IEnumerator OnCardEnterGraveyard()
 		{
-			// Returns null rather than a coroutine inside tutorial encounters, so callers must
+			// Returns null rather than a coroutine inside tutorial encounters and battle simulations
+			// (which show no contextual popups and have no player's progression), so callers must
 			// handle a null enumerator.
-			if (ApplicationContextProxy.Encounter.IsTutorial)
+			if (ApplicationContextProxy.Encounter.IsTutorial || GameContext.Instance.isBattleSimulation)
 				return null;
 
 			// Pages come from tutorial data across all planes. If none are tagged
