@@ -7,6 +7,6 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction call) { Add(call); }
         public void RemoveListener(UnityAction call) { Remove(call); }
-        public void Invoke() { InvokePersistent(); foreach (Delegate d in Listeners) ((UnityAction)d)(); }
+        public void Invoke() { InvokePersistent(Type.EmptyTypes); foreach (Delegate d in Listeners) ((UnityAction)d)(); }
     }
 }

@@ -7,6 +7,6 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0, T1, T2> call) { Add(call); }
         public void RemoveListener(UnityAction<T0, T1, T2> call) { Remove(call); }
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2) { foreach (Delegate d in Listeners) ((UnityAction<T0, T1, T2>)d)(arg0, arg1, arg2); }
+        public void Invoke(T0 arg0, T1 arg1, T2 arg2) { InvokePersistent(new[] { typeof(T0), typeof(T1), typeof(T2) }, arg0, arg1, arg2); foreach (Delegate d in Listeners) ((UnityAction<T0, T1, T2>)d)(arg0, arg1, arg2); }
     }
 }

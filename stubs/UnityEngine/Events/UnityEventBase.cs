@@ -9,7 +9,8 @@ namespace UnityEngine.Events
         [NonSerialized] readonly List<Delegate> m_Listeners = new List<Delegate>();
         // The calls the inspector set up, made before the listeners added in code.
         [SerializeField] List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
-        internal void InvokePersistent() { foreach (PersistentCall c in m_PersistentCalls.ToArray()) c.Invoke(); }
+        // The event's parameter types and values go to the calls that take them.
+        internal void InvokePersistent(Type[] types, params object[] values) { foreach (PersistentCall c in m_PersistentCalls.ToArray()) c.Invoke(types, values); }
         internal void Add(Delegate d) { if (d != null) m_Listeners.Add(d); }
         internal void Remove(Delegate d) { int i = m_Listeners.LastIndexOf(d); if (i >= 0) m_Listeners.RemoveAt(i); }
         public void RemoveAllListeners() { m_Listeners.Clear(); }
