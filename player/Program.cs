@@ -189,7 +189,7 @@ namespace Player
             var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, pointerPress = gem, pressPosition = Vector2.zero, position = offsets[d] };
             Input.SetMouseButton(0, true);
             ExecuteEvents.ExecuteHierarchy(gem, data, ExecuteEvents.pointerDownHandler);
-            foreach (Component c in gem.GetComponents<Component>()) if (c is IPointerExitHandler) ((IPointerExitHandler)c).OnPointerExit(data);
+            ExecuteEvents.Execute(gem, data, ExecuteEvents.pointerExitHandler);
             Input.SetMouseButton(0, false);
             ExecuteEvents.ExecuteHierarchy(gem, data, ExecuteEvents.pointerUpHandler);
         }
@@ -224,9 +224,14 @@ namespace Player
             if (go == null) return;
             var field = go.GetComponent<InputField>();
             var tmp = go.GetComponent<TMP_InputField>();
-            if (field != null) { field.ActivateInputField(); field.text = text; field.DeactivateInputField(); }
-            else if (tmp != null) { tmp.ActivateInputField(); tmp.text = text; tmp.DeactivateInputField(); tmp.onSubmit.Invoke(tmp.text); }
-            else Console.WriteLine("[player] '" + name + "' is no input field");
+            // A handler's exception is logged and the frame goes on, as when the input module sends the edit.
+            try
+            {
+                if (field != null) { field.ActivateInputField(); field.text = text; field.DeactivateInputField(); }
+                else if (tmp != null) { tmp.ActivateInputField(); tmp.text = text; tmp.DeactivateInputField(); tmp.onSubmit.Invoke(tmp.text); }
+                else Console.WriteLine("[player] '" + name + "' is no input field");
+            }
+            catch (Exception e) { UnityEngine.Debug.LogException(e); }
         }
 
         // Starts the game server's stand-in (stubs/GameServer) on a free port of 127.0.0.1 (its --port option).

@@ -38,12 +38,17 @@ namespace UnityEngine
         sealed class InvokeEntry { public MonoBehaviour target; public string method; public float at, repeat; }
 
         // One frame: web requests sent before it answer, other real-time work ends, time advances, pending operations finish, Start, Update, Invoke, coroutines, LateUpdate, end-of-frame coroutines, Destroy.
+        // As Unity does, an exception of a script's message, a coroutine's step or an operation's callback is logged and the frame goes on.
         public static void RunFrame()
         {
             Networking.UnityWebRequest.AwaitInFlight();
             AwaitRealTimeWork();
             Time.Advance(FrameStep);
-            foreach (AsyncOperation op in s_Operations.ToArray()) op.Step();
+            foreach (AsyncOperation op in s_Operations.ToArray())
+            {
+                try { op.Step(); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
             RunStarts();
             ForEachBehaviour("Update");
             RunInvokes();

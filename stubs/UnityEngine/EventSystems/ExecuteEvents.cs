@@ -1,4 +1,6 @@
-// Stand-in for Unity's UnityEngine.EventSystems.ExecuteEvents (not the engine): sends a UI event to the handlers on an object (or up its parents).
+// Stand-in for Unity's UnityEngine.EventSystems.ExecuteEvents (not the engine): sends a UI event to the handlers on an object (or up its parents);
+// as Unity does, a handler's exception is logged and the others still get the event.
+using System;
 using System.Collections.Generic;
 namespace UnityEngine.EventSystems
 {
@@ -8,6 +10,7 @@ namespace UnityEngine.EventSystems
         public static EventFunction<IPointerClickHandler> pointerClickHandler { get { return (h, d) => h.OnPointerClick((PointerEventData)d); } }
         public static EventFunction<IPointerDownHandler> pointerDownHandler { get { return (h, d) => h.OnPointerDown((PointerEventData)d); } }
         public static EventFunction<IPointerUpHandler> pointerUpHandler { get { return (h, d) => h.OnPointerUp((PointerEventData)d); } }
+        public static EventFunction<IPointerExitHandler> pointerExitHandler { get { return (h, d) => h.OnPointerExit((PointerEventData)d); } }
 
         public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
         {
@@ -15,7 +18,11 @@ namespace UnityEngine.EventSystems
             var handlers = new List<T>();
             foreach (Component c in target.GetComponents<Component>())
                 if (c is T && (!(c is Behaviour) || ((Behaviour)c).isActiveAndEnabled)) handlers.Add((T)(object)c);
-            foreach (T h in handlers) functor(h, eventData);
+            foreach (T h in handlers)
+            {
+                try { functor(h, eventData); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
             return handlers.Count > 0;
         }
         public static GameObject ExecuteHierarchy<T>(GameObject root, BaseEventData eventData, EventFunction<T> callbackFunction) where T : IEventSystemHandler
