@@ -15,7 +15,7 @@ using UnityEngine.UI;
 namespace Player
 {
     // The host's part: sets the table, loads the first scene, runs frames, prints the states entered and takes typed commands:
-    //   screen | click NAME | type NAME TEXT | swipe X Y DIR | wait N | quit
+    //   screen | click NAME[#N] | type NAME TEXT | swipe X Y DIR | wait N | quit
     public static class Program
     {
         // The game server's address; the table hands it to the game.
@@ -89,7 +89,7 @@ namespace Player
                     TypeInto(parts[1], parts[2]);
                     Frames(1);
                     break;
-                default: Console.WriteLine("[player] commands: screen | click NAME | type NAME TEXT | swipe X Y DIR | wait N | quit"); break;
+                default: Console.WriteLine("[player] commands: screen | click NAME[#N] | type NAME TEXT | swipe X Y DIR | wait N | quit"); break;
             }
         }
 
@@ -194,14 +194,30 @@ namespace Player
             ExecuteEvents.ExecuteHierarchy(gem, data, ExecuteEvents.pointerUpHandler);
         }
 
-        // By object name, else by the label a player reads on it (a text on it or its children).
+        // By object name, else by the label a player reads on it (a text on it or its children); NAME#N: the n-th active object
+        // named NAME (from 1, in the order screen lists them).
         static GameObject Find(string name, Func<GameObject, bool> fits)
         {
+            int hash = name.LastIndexOf('#'), n;
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n) && n > 0 && !Active().Any(g => g.name == name))
+            {
+                List<GameObject> named = Active().Where(g => g.transform.parent == null).SelectMany(Tree).Where(g => g.name == name.Substring(0, hash)).ToList();
+                if (n <= named.Count) return named[n - 1];
+                Console.WriteLine("[player] " + named.Count + " active objects named '" + name.Substring(0, hash) + "', no #" + n);
+                return null;
+            }
             Func<GameObject, bool> labelled = g => g.GetComponentsInChildren<Component>().Any(c => (c is Text && ((Text)c).text == name) || (c is TMP_Text && ((TMP_Text)c).text == name));
             GameObject go = Active().FirstOrDefault(g => g.name == name && fits(g)) ?? Active().FirstOrDefault(g => fits(g) && labelled(g))
                 ?? Active().FirstOrDefault(g => g.name == name);
             if (go == null) Console.WriteLine("[player] no active object named '" + name + "'");
             return go;
+        }
+
+        // An active object and its active children, depth first.
+        static IEnumerable<GameObject> Tree(GameObject go)
+        {
+            if (!go.activeInHierarchy) return Enumerable.Empty<GameObject>();
+            return new[] { go }.Concat(go.transform.Cast<Transform>().SelectMany(t => Tree(t.gameObject)));
         }
 
         // A tap: pointer down, up and click go to the object's handlers (or its parents'), as Unity's input module sends them.
