@@ -36,5 +36,26 @@ namespace Game.Tests
                 if (System.IO.Directory.Exists(persistent)) System.IO.Directory.Delete(persistent, true);
             }
         }
+
+        // The card gallery as README starts it (--scene scene_gallery_export): GalleryExportState loads scene_card and the default
+        // systems, then enables the scene's CardScenePreview.
+        [Fact]
+        public void GalleryEnablesTheCardScenePreview()
+        {
+            System.Net.HttpListener server = ScreensTests.StartServer(world => { });
+            string persistent = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "gallery-" + System.Guid.NewGuid());
+            try
+            {
+                ScreensTests.Play("wait 300\nquit\n", new System.Text.StringBuilder(), "--server", "http://127.0.0.1:" + ScreensTests.Port(server) + "/",
+                    "--persistent", persistent, "--scene", "scene_gallery_export");
+                Assert.True(Object.FindObjectOfType<CardScenePreview>().enabled);
+            }
+            finally
+            {
+                ScreensTests.End();
+                server.Stop();
+                if (System.IO.Directory.Exists(persistent)) System.IO.Directory.Delete(persistent, true);
+            }
+        }
     }
 }
