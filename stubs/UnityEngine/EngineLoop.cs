@@ -37,7 +37,7 @@ namespace UnityEngine
 
         sealed class InvokeEntry { public MonoBehaviour target; public string method; public float at, repeat; }
 
-        // One frame: web requests sent before it answer, other real-time work ends, time advances, pending operations finish, Start, Update, Invoke, coroutines, LateUpdate, end-of-frame coroutines, Destroy.
+        // One frame: web requests sent before it answer, other real-time work ends, time advances, pending operations finish, Start, Update, Invoke, coroutines, LateUpdate, the layout pass, end-of-frame coroutines, Destroy.
         // As Unity does, an exception of a script's message, a coroutine's step or an operation's callback is logged and the frame goes on.
         public static void RunFrame()
         {
@@ -54,6 +54,7 @@ namespace UnityEngine
             RunInvokes();
             RunCoroutines(false);
             ForEachBehaviour("LateUpdate");
+            UI.LayoutRebuilder.Run();
             RunCoroutines(true);
             FlushDestroys();
         }
@@ -166,6 +167,13 @@ namespace UnityEngine
             foreach (Transform t in go.transform.m_Children.ToArray())
                 if (t.gameObject.m_ActiveSelf && !t.m_Destroyed) ActiveChanged(t.gameObject, nowActive);
         }
+        // A child was added to, removed from or moved away from parent: its active scripts get OnTransformChildrenChanged.
+        internal static void ChildrenChanged(Transform parent)
+        {
+            if (parent == null || parent.m_Destroyed || !parent.gameObject.activeInHierarchy) return;
+            foreach (Component c in parent.gameObject.m_Components.ToArray())
+                if (c is MonoBehaviour && !c.m_Destroyed && ((MonoBehaviour)c).isActiveAndEnabled) Call(c, "OnTransformChildrenChanged");
+        }
         internal static void Reparented(GameObject go, GameObject parent)
         {
             if (parent == null || parent.m_Scene == go.m_Scene) return;
@@ -237,7 +245,7 @@ namespace UnityEngine
                 if (go.activeInHierarchy) ActiveChanged(go, false);
                 DestroyTree(go);
                 Transform p = go.transform.m_Parent;
-                if (p != null) p.m_Children.Remove(go.transform);
+                if (p != null) { p.m_Children.Remove(go.transform); ChildrenChanged(p); }
                 return;
             }
             var c = o as Component;

@@ -62,6 +62,7 @@ namespace UnityEngine
             if (p == m_Parent) return;
             Vector3 pos = position; Quaternion rot = rotation; Vector3 scale = lossyScale;
             bool was = gameObject.activeInHierarchy;
+            Transform old = m_Parent;
             if (m_Parent != null) m_Parent.m_Children.Remove(this);
             m_Parent = p;
             if (p != null) { p.m_Children.Add(this); EngineLoop.Reparented(gameObject, p.gameObject); }
@@ -73,6 +74,8 @@ namespace UnityEngine
                 m_LocalScale = new Vector3(ps.x == 0 ? 0 : scale.x / ps.x, ps.y == 0 ? 0 : scale.y / ps.y, ps.z == 0 ? 0 : scale.z / ps.z);
             }
             if (was != gameObject.activeInHierarchy) EngineLoop.ActiveChanged(gameObject, !was);
+            EngineLoop.ChildrenChanged(old);
+            EngineLoop.ChildrenChanged(p);
         }
 
         public int GetSiblingIndex() { return m_Parent == null ? EngineLoop.RootIndex(gameObject) : m_Parent.m_Children.IndexOf(this); }

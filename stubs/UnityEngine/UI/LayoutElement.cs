@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.UI.LayoutElement (not the engine): sizes a layout group reads.
+// Stand-in for Unity's UnityEngine.UI.LayoutElement (not the engine): sizes a layout group reads; the layout pass calls it too.
 using UnityEngine.EventSystems;
 namespace UnityEngine.UI
 {
@@ -11,5 +11,8 @@ namespace UnityEngine.UI
         public virtual float minHeight { get { return m_MinHeight; } set { m_MinHeight = value; } }
         public virtual float preferredWidth { get { return m_PreferredWidth; } set { m_PreferredWidth = value; } }
         public virtual float preferredHeight { get { return m_PreferredHeight; } set { m_PreferredHeight = value; } }
+        // The layout pass's calls; a plain element has its sizes set already.
+        public virtual void CalculateLayoutInputHorizontal() { }
+        public virtual void CalculateLayoutInputVertical() { }
     }
 }

@@ -1,4 +1,5 @@
-// Stand-in for Unity's UnityEngine.UI.LayoutGroup (not the engine): lays out its children; the layout passes are the subclasses'.
+// Stand-in for Unity's UnityEngine.UI.LayoutGroup (not the engine): lays out its children; the layout passes are the subclasses',
+// which LayoutRebuilder runs in the frame after the group is enabled or disabled, its children change, or it asks for one.
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 namespace UnityEngine.UI
@@ -22,8 +23,11 @@ namespace UnityEngine.UI
                 return children;
             }
         }
-        // Asks for a layout rebuild; headless, no layout pass follows.
-        protected void SetDirty() { }
+        protected override void OnEnable() { base.OnEnable(); SetDirty(); }
+        protected override void OnDisable() { LayoutRebuilder.MarkLayoutForRebuild(rectTransform); base.OnDisable(); }
+        protected override void OnTransformChildrenChanged() { SetDirty(); }
+        // Asks for a layout rebuild in this frame's layout pass (or the next one's, during a pass).
+        protected void SetDirty() { if (IsActive()) LayoutRebuilder.MarkLayoutForRebuild(rectTransform); }
         public virtual void CalculateLayoutInputHorizontal() { }
         public abstract void CalculateLayoutInputVertical();
         public abstract void SetLayoutHorizontal();
