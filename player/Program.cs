@@ -203,7 +203,7 @@ namespace Player
             {
                 List<GameObject> named = Active().Where(g => g.transform.parent == null).SelectMany(Tree).Where(g => g.name == name.Substring(0, hash)).ToList();
                 if (n <= named.Count) return named[n - 1];
-                Console.WriteLine("[player] " + named.Count + " active objects named '" + name.Substring(0, hash) + "', no #" + n);
+                Console.WriteLine("[player] no active object " + name + " (" + named.Count + " named '" + name.Substring(0, hash) + "')");
                 return null;
             }
             Func<GameObject, bool> labelled = g => g.GetComponentsInChildren<Component>().Any(c => (c is Text && ((Text)c).text == name) || (c is TMP_Text && ((TMP_Text)c).text == name));
