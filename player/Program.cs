@@ -15,7 +15,7 @@ using UnityEngine.UI;
 namespace Player
 {
     // The host's part: sets the table, loads the first scene, runs frames, prints the states entered and takes typed commands:
-    //   screen | click NAME | type NAME TEXT | swipe X Y DIR | wait N | quit
+    //   screen | click NAME[#N] | type NAME TEXT | swipe X Y DIR | wait N | quit
     public static class Program
     {
         // The game server's address; the table hands it to the game.
@@ -26,6 +26,7 @@ namespace Player
         {
             string root = FindRoot();
             int startFrames = 300;
+            string scene = null; // --scene NAME: the first scene to load in place of the table's first (scene_splash)
             EngineLoop.DataFolder = Path.Combine(root, "player", "Data");
             EngineLoop.PersistentFolder = Path.Combine(root, ".work", "persistent");
             EngineLoop.Platform = RuntimePlatform.Android; // the build's target (its bundles and version check are Android's)
@@ -35,14 +36,17 @@ namespace Player
                 else if (args[i] == "--frames") startFrames = int.Parse(args[i + 1]);
                 else if (args[i] == "--data") EngineLoop.DataFolder = Path.GetFullPath(args[i + 1]);
                 else if (args[i] == "--persistent") EngineLoop.PersistentFolder = Path.GetFullPath(args[i + 1]);
+                else if (args[i] == "--scene") scene = args[i + 1];
             }
             Process server = ServerUrl == null ? StartServer(root) : null;
             try
             {
                 ContentTable.Report = m => Console.WriteLine("[player] " + m);
                 Table.Fill();
-                string first = ContentTable.Scenes[0].Key;
-                foreach (ObjectSpec spec in ContentTable.Scenes[0].Value)
+                KeyValuePair<string, ObjectSpec[]> firstScene = ContentTable.Scenes.FirstOrDefault(x => scene == null || x.Key == scene);
+                if (firstScene.Key == null) { Console.WriteLine("[player] no scene '" + scene + "' in the table"); return 1; }
+                string first = firstScene.Key;
+                foreach (ObjectSpec spec in firstScene.Value)
                     foreach (string type in spec.Components)
                         if (ContentTable.FindType(type) == null)
                             Console.WriteLine("[player] " + type + " is not in the build yet (build/left-out.txt lists it); scene '" + first + "' loads without it.");
@@ -59,6 +63,7 @@ namespace Player
                     if (line == "quit") break;
                     Command(line);
                 }
+                PlayerPrefs.Save(); // written when the application closes, as the engine writes them
                 Console.WriteLine("[player] stopped after frame " + Time.frameCount);
                 return 0;
             }
@@ -89,7 +94,7 @@ namespace Player
                     TypeInto(parts[1], parts[2]);
                     Frames(1);
                     break;
-                default: Console.WriteLine("[player] commands: screen | click NAME | type NAME TEXT | swipe X Y DIR | wait N | quit"); break;
+                default: Console.WriteLine("[player] commands: screen | click NAME[#N] | type NAME TEXT | swipe X Y DIR | wait N | quit"); break;
             }
         }
 
@@ -189,19 +194,35 @@ namespace Player
             var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, pointerPress = gem, pressPosition = Vector2.zero, position = offsets[d] };
             Input.SetMouseButton(0, true);
             ExecuteEvents.ExecuteHierarchy(gem, data, ExecuteEvents.pointerDownHandler);
-            foreach (Component c in gem.GetComponents<Component>()) if (c is IPointerExitHandler) ((IPointerExitHandler)c).OnPointerExit(data);
+            ExecuteEvents.Execute(gem, data, ExecuteEvents.pointerExitHandler);
             Input.SetMouseButton(0, false);
             ExecuteEvents.ExecuteHierarchy(gem, data, ExecuteEvents.pointerUpHandler);
         }
 
-        // By object name, else by the label a player reads on it (a text on it or its children).
+        // By object name, else by the label a player reads on it (a text on it or its children); NAME#N: the n-th active object
+        // named NAME (from 1, in the order screen lists them).
         static GameObject Find(string name, Func<GameObject, bool> fits)
         {
+            int hash = name.LastIndexOf('#'), n;
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n) && n > 0 && !Active().Any(g => g.name == name))
+            {
+                List<GameObject> named = Active().Where(g => g.transform.parent == null).SelectMany(Tree).Where(g => g.name == name.Substring(0, hash)).ToList();
+                if (n <= named.Count) return named[n - 1];
+                Console.WriteLine("[player] no active object " + name + " (" + named.Count + " named '" + name.Substring(0, hash) + "')");
+                return null;
+            }
             Func<GameObject, bool> labelled = g => g.GetComponentsInChildren<Component>().Any(c => (c is Text && ((Text)c).text == name) || (c is TMP_Text && ((TMP_Text)c).text == name));
             GameObject go = Active().FirstOrDefault(g => g.name == name && fits(g)) ?? Active().FirstOrDefault(g => fits(g) && labelled(g))
                 ?? Active().FirstOrDefault(g => g.name == name);
             if (go == null) Console.WriteLine("[player] no active object named '" + name + "'");
             return go;
+        }
+
+        // An active object and its active children, depth first.
+        static IEnumerable<GameObject> Tree(GameObject go)
+        {
+            if (!go.activeInHierarchy) return Enumerable.Empty<GameObject>();
+            return new[] { go }.Concat(go.transform.Cast<Transform>().SelectMany(t => Tree(t.gameObject)));
         }
 
         // A tap: pointer down, up and click go to the object's handlers (or its parents'), as Unity's input module sends them.
@@ -224,9 +245,14 @@ namespace Player
             if (go == null) return;
             var field = go.GetComponent<InputField>();
             var tmp = go.GetComponent<TMP_InputField>();
-            if (field != null) { field.ActivateInputField(); field.text = text; field.DeactivateInputField(); }
-            else if (tmp != null) { tmp.ActivateInputField(); tmp.text = text; tmp.DeactivateInputField(); tmp.onSubmit.Invoke(tmp.text); }
-            else Console.WriteLine("[player] '" + name + "' is no input field");
+            // A handler's exception is logged and the frame goes on, as when the input module sends the edit.
+            try
+            {
+                if (field != null) { field.ActivateInputField(); field.text = text; field.DeactivateInputField(); }
+                else if (tmp != null) { tmp.ActivateInputField(); tmp.text = text; tmp.DeactivateInputField(); tmp.onSubmit.Invoke(tmp.text); }
+                else Console.WriteLine("[player] '" + name + "' is no input field");
+            }
+            catch (Exception e) { UnityEngine.Debug.LogException(e); }
         }
 
         // Starts the game server's stand-in (stubs/GameServer) on a free port of 127.0.0.1 (its --port option).
