@@ -17,36 +17,21 @@ namespace Game.Tests
         [Fact]
         public void DeckEditedInThePlayerIsSavedAndReadBack()
         {
-            System.Net.HttpListener server = StartServer(world => { });
-            string url = "http://127.0.0.1:" + Port(server) + "/";
-            string persistent = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "collection-deck-" + System.Guid.NewGuid());
-            try
+            AsReturningPlayer((url, persistent) =>
             {
-                var log = new System.Text.StringBuilder();
-                Assert.Contains("GameSceneState", BootNewGuest(url, persistent, log));
-                PRIDEREN.Controller.TutorialController.Instance.CompleteTutorials(ApplicationContextProxy.Encounter.Data.TutorialCompletes, true);
-                IEnumerator<IServiceRequestStatus> save = ProfileService.SetTutorial();
-                RunUntil(() => !save.MoveNext() || !save.Current.IsActive);
                 List<string> before = new List<string>(ApplicationContextProxy.UserProfile.CurrentDeck.Cards);
 
                 Play("wait 1000\nclick InfoSmallPopupClose\nwait 100\nclick TutorialPopupBoosterApprove\nwait 400\nclick _button\nwait 400\nclick NextButton\nwait 200\n"
-                    + "click NextButton\nwait 200\nclick CloseButton\nwait 400\nclick DeckBuildingButton\nwait 300\nclick DeckItem(Clone)\nwait 300\nclick RenameDeckButton\n"
+                    + "click NextButton\nwait 200\nclick CloseButton\nwait 400\nclick DeckBuildingButton\nwait 300\nclick PW_SUN_DECK\nwait 300\nclick RenameDeckButton\n"
                     + "type DeckTitle MySunDeck\nwait 200\nclick EditDeckButton\nwait 60\nclick CardToggle\nwait 60\nclick CollectionTab\nwait 60\nclick CardToggle\nwait 60\n"
-                    + "click SaveDeckButton\nwait 200\nquit\n",
-                    log = new System.Text.StringBuilder(), "--server", url, "--persistent", persistent);
+                    + "click SaveDeckButton\nwait 200\nquit\n", new System.Text.StringBuilder(), "--server", url, "--persistent", persistent);
 
                 Assert.Equal(ServiceRequestStatusState.Success, Done(ProfileService.LoadProfile()).State);
                 var deck = ApplicationContextProxy.UserProfile.Collection.GetDeckByStaticId(ApplicationContextProxy.UserProfile.CurrentDeck.Id);
                 Assert.Equal("MySunDeck", deck.Info.Name);
                 Assert.Equal(before.OrderBy(c => c), deck.Cards.OrderBy(c => c));
                 Assert.NotEqual(before, deck.Cards);
-            }
-            finally
-            {
-                End();
-                server.Stop();
-                if (System.IO.Directory.Exists(persistent)) System.IO.Directory.Delete(persistent, true);
-            }
+            });
         }
 
         // The first booster claimed (NetworkPurchaseService, as the vault claims it) leaves the inventory for good: the next

@@ -364,30 +364,21 @@ namespace Game.Tests
             }
         }
 
-        // A returning player: the new guest's trials saved completed on the game server as the result controller saves them after
-        // the win, the game launched again logs the same guest in (the key chain's credentials) and the boot opens the main menu.
-        [Fact]
-        public void BootSequenceTakesAReturningPlayerToTheMainMenu()
+        // A returning player: a new guest booted into the first trial against a game server of its own, its trials saved completed
+        // on the server as the result controller saves them after the win; body gets the server's url and the PlayerPrefs' folder.
+        internal static void AsReturningPlayer(System.Action<string, string> body)
         {
             System.Net.HttpListener server = StartServer(world => { });
             string url = "http://127.0.0.1:" + Port(server) + "/";
             string persistent = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "screens-return-" + System.Guid.NewGuid());
             try
             {
-                var log = new System.Text.StringBuilder();
-                Assert.Contains("GameSceneState", BootNewGuest(url, persistent, log));
+                Assert.Contains("GameSceneState", BootNewGuest(url, persistent, new System.Text.StringBuilder()));
                 PRIDEREN.Controller.TutorialController.Instance.CompleteTutorials(ApplicationContextProxy.Encounter.Data.TutorialCompletes, true);
                 IEnumerator<IServiceRequestStatus> save = ProfileService.SetTutorial();
                 RunUntil(() => !save.MoveNext() || !save.Current.IsActive);
                 Assert.Equal(ServiceRequestStatusState.Success, save.Current.State);
-
-                log = new System.Text.StringBuilder();
-                List<string> states = Play("wait 1000\nquit\n", log, "--server", url, "--persistent", persistent);
-
-                Assert.Contains("MainMenuState", states);
-                Assert.DoesNotContain("GameSceneState", states);
-                foreach (string button in new[] { "StoryModeButton", "EventsButton", "StoreButton", "DeckBuildingButton", "GuildsButton", "ProfileButton", "SettingsButton" })
-                    Assert.NotNull(GameObject.Find(button));
+                body(url, persistent);
             }
             finally
             {
@@ -395,6 +386,22 @@ namespace Game.Tests
                 server.Stop();
                 if (System.IO.Directory.Exists(persistent)) System.IO.Directory.Delete(persistent, true);
             }
+        }
+
+        // The returning player launched again: the same guest is logged in (the key chain's credentials) and the boot opens the
+        // main menu.
+        [Fact]
+        public void BootSequenceTakesAReturningPlayerToTheMainMenu()
+        {
+            AsReturningPlayer((url, persistent) =>
+            {
+                List<string> states = Play("wait 1000\nquit\n", new System.Text.StringBuilder(), "--server", url, "--persistent", persistent);
+
+                Assert.Contains("MainMenuState", states);
+                Assert.DoesNotContain("GameSceneState", states);
+                foreach (string button in new[] { "StoryModeButton", "EventsButton", "StoreButton", "DeckBuildingButton", "GuildsButton", "ProfileButton", "SettingsButton" })
+                    Assert.NotNull(GameObject.Find(button));
+            });
         }
     }
 }
