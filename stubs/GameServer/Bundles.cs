@@ -87,7 +87,7 @@ namespace GameServer
 			SeriesType series = (SeriesType)Enum.Parse(typeof(SeriesType), data.Series);
 			foreach (GameData.CardEntry card in data.Cards)
 			{
-				CardData cardData = new CardData() { Id = card.Id + ".card", Title = card.Id, StaticID = card.Id, Rarity = (Rarity)Enum.Parse(typeof(Rarity), card.Rarity), Series = series, Tags = new List<string>(), Types = new List<CardType>() { (CardType)Enum.Parse(typeof(CardType), card.Type) } };
+				CardData cardData = new CardData() { Id = card.Id + ".card", Title = card.Id, StaticID = card.Id, Rarity = (Rarity)Enum.Parse(typeof(Rarity), card.Rarity), Series = series, Tags = new List<string>(), Types = new List<CardType>() { (CardType)Enum.Parse(typeof(CardType), card.Type) }, SubTypes = new List<CardSubType>() };
 				ManaData cost = Mana(card.Id + ".mana", card.Color);
 				// No art: a blank placeholder (an empty art id loads nothing), in the default (square) layout.
 				CardArtData art = new CardArtData() { Id = card.Id + ".art", ArtId = string.Empty, TextureSizeRefType = TextureSizeType.Default };
