@@ -230,9 +230,19 @@ namespace GameServer
 				components.TiersDataTable.Add(tiersData);
 				Add(db, tiers.Key, tiersData.Id);
 			}
-			// The activity log's static widgets (none listed), which the main menu's feed reads beside the player's entries.
-			components.ActivityLogStaticWidgetsDataTable = new List<ActivityLogStaticWidgetsData>() { new ActivityLogStaticWidgetsData() { Id = "ACTIVITY_LOG.widgets", Entries = new List<string>() } };
+			// The activity log's static widgets (the data set's), which the main menu's feed reads beside the player's entries: the
+			// daily reward, a message and an upcoming pack, each with its entry's priority; and the daily reward's calendar.
+			components.ActivityLogStaticWidgetsDataTable = new List<ActivityLogStaticWidgetsData>() { new ActivityLogStaticWidgetsData() { Id = "ACTIVITY_LOG.widgets", Entries = data.ActivityLog.Select(w => w.Id).ToList() } };
 			Add(db, "ACTIVITY_LOG", "ACTIVITY_LOG.widgets");
+			ActivityLogWidgets(db, data);
+			DailyRewardCalendar(db, data, DateTime.UtcNow);
+			// The rewards of the players' messages (the gift a message's claim gives).
+			foreach (GameData.MessageEntry message in data.Messages)
+			{
+				RewardsData reward = new RewardsData() { Id = message.Id + "_REWARD.rewards", Rewards = Rewards(message.Id + "_REWARD", message.Reward) };
+				components.RewardsDataTable.Add(reward);
+				Add(db, message.Id + "_REWARD", reward.Id);
+			}
 			// The guild icons a guild is created with (no art: a blank placeholder).
 			components.GuildIconDataTable = new List<GuildIconData>();
 			foreach (string icon in data.GuildIcons)
@@ -266,6 +276,65 @@ namespace GameServer
 			components.SalvageConversionDataTable = new List<SalvageConversionData>() { salvage };
 			db.Entities.Find(e => e.Id == "salvage_base_cost").Components.Add(salvage.Id);
 			return db;
+		}
+
+		// Each static widget of the activity log, by its kind: the daily reward (its calendar's days are filled in by the client), a
+		// message with its call to action, or an upcoming pack of a product, which its call to action buys.
+		static void ActivityLogWidgets(DB db, GameData data)
+		{
+			Components components = db.Components;
+			components.ActivityLogEntryDataTable = new List<ActivityLogEntryData>();
+			components.ActivityLogDailyRewardDataTable = new List<ActivityLogDailyRewardData>();
+			components.ActivityLogMessageDataTable = new List<ActivityLogMessageData>();
+			components.ActivityLogCustomPackDataTable = new List<ActivityLogCustomPackData>();
+			foreach (GameData.WidgetEntry widget in data.ActivityLog)
+			{
+				ActivityLogEntryData entry = new ActivityLogEntryData() { Id = widget.Id + ".entry", Priority = widget.Priority };
+				components.ActivityLogEntryDataTable.Add(entry);
+				string id = widget.Id + "." + widget.Kind;
+				if (widget.Kind == "dailyReward")
+				{
+					components.ActivityLogDailyRewardDataTable.Add(new ActivityLogDailyRewardData() { Id = id, Entries = new List<string>() });
+				}
+				else if (widget.Kind == "message")
+				{
+					components.ActivityLogMessageDataTable.Add(new ActivityLogMessageData() { Id = id, Category = WidgetCategory.Message, Size = WidgetSize.medium, Title = widget.Title, Message = widget.Text,
+						CallToAction1 = new CallToActionData() { Type = (CallToActionType)Enum.Parse(typeof(CallToActionType), widget.Action), Text = widget.Action } });
+				}
+				else
+				{
+					components.ActivityLogCustomPackDataTable.Add(new ActivityLogCustomPackData() { Id = id, Category = WidgetCategory.CustomPack, Size = WidgetSize.big, Title = widget.Title, Message = widget.Text,
+						Caption = widget.Title, Picture = string.Empty, ProductId = widget.Product, CallToAction1 = new CallToActionData() { Type = CallToActionType.BuyProduct, Argument = widget.Product, Text = "BuyProduct" } });
+				}
+				Add(db, widget.Id, entry.Id, id);
+			}
+		}
+
+		// The daily reward's calendar of the month of the given day (its month counted from 0, as the client asks for it): a day each,
+		// giving the data set's daily rewards in turn, as the claim route gives them.
+		static void DailyRewardCalendar(DB db, GameData data, DateTime today)
+		{
+			db.Components.DailyRewardsDataTable = new List<DailyRewardsData>();
+			for (int day = 0; day < DateTime.DaysInMonth(today.Year, today.Month); day++)
+			{
+				string id = "DAILY_REWARD_" + (day + 1);
+				DailyRewardsData calendar = new DailyRewardsData() { Id = id + ".daily", Year = today.Year, Month = today.Month - 1, Index = day, Title = "DAILY_REWARD", Texture = string.Empty };
+				RewardsData reward = new RewardsData() { Id = id + ".rewards", Rewards = Rewards(id, data.DailyRewards[day % data.DailyRewards.Count]) };
+				db.Components.DailyRewardsDataTable.Add(calendar);
+				db.Components.RewardsDataTable.Add(reward);
+				Add(db, id, calendar.Id, reward.Id);
+			}
+		}
+
+		// A grant of the data set (and its bonus) as the rewards the client shows.
+		static List<RewardData> Rewards(string id, GameData.Grant grant)
+		{
+			List<RewardData> rewards = new List<RewardData>();
+			for (int i = 0; grant != null; grant = grant.Bonus, i++)
+			{
+				rewards.Add(new RewardData() { Id = id + "." + i, RewardType = (RewardType)Enum.Parse(typeof(RewardType), "Currency" + grant.Currency, true), Amount = grant.Amount });
+			}
+			return rewards;
 		}
 
 		// An entity named by its id, with no tags, holding the given components.

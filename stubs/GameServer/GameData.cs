@@ -8,7 +8,7 @@ namespace GameServer
 	/// <summary>
 	/// The small data set made for this stand-in (data/gamedata.json): versions, the starting
 	/// profile, cards of each colour, planeswalkers, encounters, store products, daily rewards,
-	/// events, guild icons and profile avatars and titles.
+	/// events, guild icons, profile avatars and titles, the players' messages and the activity log's static widgets.
 	/// </summary>
 	public class GameData
 	{
@@ -16,12 +16,14 @@ namespace GameServer
 		public class CardEntry { public string Id; public string Color; public string Rarity; public string Type; public int Power; public int Toughness; }
 		public class PlaneswalkerEntry { public string Id; public string Color; public int Number; public int Hp; public int Regeneration; public int Creatures; public int Spells; public int Supports; }
 		public class EncounterEntry { public string Id; public int RewardSoft; public int Xp; public bool Tutorial; public List<string> TutorialCompletes = new List<string>(); }
-		public class Grant { public string Currency; public int Amount; }
+		public class Grant { public string Currency; public int Amount; public Grant Bonus; }
 		public class ProductEntry { public string Id; public string Currency; public int Price; public int Cards; public List<string> Colors; public bool RealMoney; public Grant Gives; public List<string> Tags = new List<string>(); }
 		public class TierEntry { public int Min; public int Max; }
 		public class EventEntry { public int Id; public string StaticId; public int Cost; public string Currency; public int WinScore; public int Days; public string Rules; }
 		public class CategoryEntry { public string Id; public List<string> Products; }
 		public class CustomizationEntry { public List<string> Avatars; public List<string> Titles; }
+		public class MessageEntry { public string Id; public string Title; public string Text; public Grant Reward; }
+		public class WidgetEntry { public string Id; public string Kind; public int Priority; public string Title; public string Text; public string Action; public string Product; }
 
 		public string Series;
 		public List<string> GuildIcons;
@@ -46,6 +48,8 @@ namespace GameServer
 		public Dictionary<string, int> Salvage;
 		public List<EventEntry> Events;
 		public List<CategoryEntry> Categories;
+		public List<MessageEntry> Messages;
+		public List<WidgetEntry> ActivityLog;
 
 		public static GameData Load(string path)
 		{

@@ -187,11 +187,19 @@ namespace GameServer
 			On("PUT", @"v1/qa/currency", (c, m) => { ServiceAddCurrency request = c.Body<ServiceAddCurrency>(); world.Add(Me(c), request.Currency, request.Operation); return Empty(); });
 			On("PUT", @"v1/qa/unlockAllCards", (c, m) => { Player p = Me(c); foreach (GameData.CardEntry card in data.Cards) { if (p.Cards.ContainsKey(card.Id) == false) world.AddCard(p, card.Id); } return Empty(); });
 			On("PUT", @"v1/player/level_up/(.*)", (c, m) => { Player p = Me(c); p.Level = p.Level + 1; return world.Context(p); });
+			// The player's messages (the data set's), each an entry of the activity log with its reward's gift, claimed or not.
 			On("GET", @"v1/messages/users", (c, m) =>
 			{
-				Me(c);
+				Player player = Me(c);
 				ActivityLogResponse log = new ActivityLogResponse() { Entries = new List<Entity>(), EntriesData = new List<ActivityLogEntryData>(), Messages = new List<ActivityLogMessageData>(), Results = new List<ActivityLogResultData>(), Pack = new ActivityLogCustomPackData(), Dates = new List<ActivityLogDateData>() };
-				return new MessageResponse() { Messages = new List<Message>(), ActivityLog = log };
+				foreach (GameData.MessageEntry message in data.Messages)
+				{
+					log.Messages.Add(new ActivityLogMessageData() { Id = message.Id, Category = WidgetCategory.Message, Size = WidgetSize.medium, Title = message.Title, Message = message.Text, GiftId = message.Id + "_REWARD",
+						Claimed = player.ClaimedMessages.Contains(message.Id), CallToAction1 = new CallToActionData() { Type = CallToActionType.CollectReward, Text = "CollectReward" } });
+					log.EntriesData.Add(new ActivityLogEntryData() { Id = message.Id + ".entry", Priority = 2 });
+					log.Entries.Add(new Entity() { Id = message.Id, Name = message.Id, Tags = new List<string>(), Components = new List<string>() { message.Id, message.Id + ".entry" } });
+				}
+				return new MessageResponse() { Messages = data.Messages.Select(e => new Message() { Id = e.Id, Type = MessageType.Default, Claimed = player.ClaimedMessages.Contains(e.Id) }).ToList(), ActivityLog = log };
 			});
 			On("GET", @"v1/customevents/(\d+)/(.*)", (c, m) => { Me(c); return new ServiceResponseGetCustomEvent(); });
 
@@ -277,8 +285,7 @@ namespace GameServer
 				{
 					throw new ServerError(409, "The daily reward was claimed today");
 				}
-				GameData.Grant reward = data.DailyRewards[player.DailyRewardIndex % data.DailyRewards.Count];
-				world.Add(player, reward.Currency, reward.Amount);
+				world.Add(player, data.DailyRewards[player.DailyRewardIndex % data.DailyRewards.Count]);
 				player.DailyRewardIndex++;
 				player.DailyRewardLastClaimed = World.NowMs();
 				return world.Context(player);
@@ -294,7 +301,16 @@ namespace GameServer
 				return world.Context(player, world.BoosterItems(player, new List<List<string>>() { world.OpenBooster(player, product) }));
 			});
 			On("POST", @"v2/themedeck/(.*)/claim", (c, m) => { Me(c); throw new ServerError(404, "No theme deck " + m.Groups[1].Value); });
-			On("POST", @"v1/messages/(.*)/users/claim", (c, m) => { Me(c); throw new ServerError(404, "No message " + m.Groups[1].Value); });
+			// A message's reward, claimed once.
+			On("POST", @"v1/messages/(.*)/users/claim", (c, m) =>
+			{
+				Player player = Me(c);
+				GameData.MessageEntry message = data.Messages.Find(e => e.Id == m.Groups[1].Value);
+				if (message == null) throw new ServerError(404, "No message " + m.Groups[1].Value);
+				if (player.ClaimedMessages.Add(message.Id) == false) throw new ServerError(409, "The message's reward was claimed");
+				world.Add(player, message.Reward);
+				return new GiftResponse() { Profile = world.Profile(player), Inventory = new List<ServerItem>() };
+			});
 			On("DELETE", @"v1/messages/(.*)/users", (c, m) => { Me(c); return Empty(); });
 			// Duplicates: each copy past the first of a card goes, for the soft currency its rarity is worth.
 			On("PUT", @"v1/salvage/salvagewithsoft", (c, m) =>

@@ -38,6 +38,7 @@ namespace GameServer
 		public int UsedPotions;
 		public long UsedPotionsTimestamp;
 		public long DailyRewardLastClaimed;
+		public HashSet<string> ClaimedMessages = new HashSet<string>();
 		public int GuildId;
 		public int Purchases;
 		public string Encounter;
@@ -184,6 +185,17 @@ namespace GameServer
 			case "basic": return player.Currency.Basic;
 			}
 			throw new ServerError(400, "Unknown currency " + currency);
+		}
+
+		/// <summary>
+		/// Gives a grant of the data set and its bonus.
+		/// </summary>
+		public void Add(Player player, GameData.Grant grant)
+		{
+			for (; grant != null; grant = grant.Bonus)
+			{
+				Add(player, grant.Currency, grant.Amount);
+			}
 		}
 
 		public void Add(Player player, string currency, int amount)
