@@ -299,12 +299,12 @@ namespace GameServer
 				else if (widget.Kind == "message")
 				{
 					components.ActivityLogMessageDataTable.Add(new ActivityLogMessageData() { Id = id, Category = WidgetCategory.Message, Size = WidgetSize.medium, Title = widget.Title, Message = widget.Text,
-						CallToAction1 = new CallToActionData() { Type = (CallToActionType)Enum.Parse(typeof(CallToActionType), widget.Action), Text = widget.Action } });
+						CallToAction1 = new CallToActionData() { Type = (CallToActionType)Enum.Parse(typeof(CallToActionType), widget.Action), Text = "Inbox_" + widget.Action } });
 				}
 				else
 				{
 					components.ActivityLogCustomPackDataTable.Add(new ActivityLogCustomPackData() { Id = id, Category = WidgetCategory.CustomPack, Size = WidgetSize.big, Title = widget.Title, Message = widget.Text,
-						Caption = widget.Title, Picture = string.Empty, ProductId = widget.Product, CallToAction1 = new CallToActionData() { Type = CallToActionType.BuyProduct, Argument = widget.Product, Text = "BuyProduct" } });
+						Caption = widget.Title, Picture = string.Empty, ProductId = widget.Product, CallToAction1 = new CallToActionData() { Type = CallToActionType.BuyProduct, Argument = widget.Product, Text = "Inbox_BuyProduct" } });
 				}
 				Add(db, widget.Id, entry.Id, id);
 			}

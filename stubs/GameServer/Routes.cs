@@ -195,7 +195,7 @@ namespace GameServer
 				foreach (GameData.MessageEntry message in data.Messages)
 				{
 					log.Messages.Add(new ActivityLogMessageData() { Id = message.Id, Category = WidgetCategory.Message, Size = WidgetSize.medium, Title = message.Title, Message = message.Text, GiftId = message.Id + "_REWARD",
-						Claimed = player.ClaimedMessages.Contains(message.Id), CallToAction1 = new CallToActionData() { Type = CallToActionType.CollectReward, Text = "CollectReward" } });
+						Claimed = player.ClaimedMessages.Contains(message.Id), CallToAction1 = new CallToActionData() { Type = CallToActionType.CollectReward, Text = "Inbox_Collect" } });
 					log.EntriesData.Add(new ActivityLogEntryData() { Id = message.Id + ".entry", Priority = 2 });
 					log.Entries.Add(new Entity() { Id = message.Id, Name = message.Id, Tags = new List<string>(), Components = new List<string>() { message.Id, message.Id + ".entry" } });
 				}
