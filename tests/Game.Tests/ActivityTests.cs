@@ -1,0 +1,71 @@
+using System.Collections.Generic;
+using PRIDEREN.Service;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The main menu's activity log, settings and rate-me, as a returning player reaches them (the screens tests' helpers).
+    public class ActivityTests
+    {
+        // A new guest booted into the first trial, its trials saved completed as the result controller saves them, then the player's
+        // Main run again with the script: the same guest boots into the main menu and its activity log. Returns the second run's log.
+        static string AtTheMenu(System.Net.HttpListener server, string persistent, string script)
+        {
+            string url = "http://127.0.0.1:" + ScreensTests.Port(server) + "/";
+            ScreensTests.BootNewGuest(url, persistent, new System.Text.StringBuilder());
+            PRIDEREN.Controller.TutorialController.Instance.CompleteTutorials(ApplicationContextProxy.Encounter.Data.TutorialCompletes, true);
+            IEnumerator<IServiceRequestStatus> save = ProfileService.SetTutorial();
+            ScreensTests.RunUntil(() => !save.MoveNext() || !save.Current.IsActive);
+            var log = new System.Text.StringBuilder();
+            ScreensTests.Play(script, log, "--server", url, "--persistent", persistent);
+            return log.ToString();
+        }
+
+        static void Frames(int n)
+        {
+            for (int i = 0; i < n; i++) EngineLoop.RunFrame();
+        }
+
+        static string NewFolder()
+        {
+            return System.IO.Path.Combine(System.IO.Path.GetTempPath(), "activity-" + System.Guid.NewGuid());
+        }
+
+        static void Finish(System.Net.HttpListener server, string persistent)
+        {
+            ScreensTests.End();
+            server.Stop();
+            if (System.IO.Directory.Exists(persistent)) System.IO.Directory.Delete(persistent, true);
+        }
+
+        // The activity log's daily reward: today's collect button claims it (the data set's first day, 25 coins), and the log built
+        // again by its controller the same day offers it no more, which the game server refuses too.
+        [Fact]
+        public void DailyRewardIsClaimedOnceADayFromTheActivityLog()
+        {
+            System.Net.HttpListener server = ScreensTests.StartServer(world => { });
+            string persistent = NewFolder();
+            try
+            {
+                string log = AtTheMenu(server, persistent, "wait 1000\nclick General_OkButton\nwait 100\nclick DailyRewardTodayCollect\nwait 300\nquit\n");
+
+                Assert.Contains("GET /api/v2/reward/daily -> 200", log);
+                Assert.Equal(525, ApplicationContextProxy.UserProfile.Currency.Soft);
+                ActivityLogController controller = Object.FindObjectOfType<ActivityLogController>();
+                controller.StartCoroutine(controller.RefreshActivityLog());
+                Frames(100);
+                Assert.False(GameObject.Find("DailyRewardTodayCollect").GetComponent<Button>().interactable);
+                IEnumerator<IServiceRequestStatus> again = ProfileService.ClaimDailyReward();
+                ScreensTests.RunUntil(() => !again.MoveNext() || !again.Current.IsActive);
+                Assert.Equal(ServiceRequestStatusState.Error, again.Current.State);
+                Assert.Equal(525, ApplicationContextProxy.UserProfile.Currency.Soft);
+            }
+            finally
+            {
+                Finish(server, persistent);
+            }
+        }
+    }
+}
