@@ -67,5 +67,48 @@ namespace Game.Tests
                 Finish(server, persistent);
             }
         }
+        // A settings toggle (the music's), joined to its view's method, keeps its value after the settings are left and entered again:
+        // the game's audio wrote its default (on), the tap turns it off, and the view entered again reads it off.
+        [Fact]
+        public void SettingsToggleKeepsItsValue()
+        {
+            System.Net.HttpListener server = ScreensTests.StartServer(world => { });
+            string persistent = NewFolder();
+            try
+            {
+                string log = AtTheMenu(server, persistent, "wait 1000\nclick General_OkButton\nwait 100\nclick SettingsButton\nwait 300\nscreen\nclick SettingsAudioViewMX\nwait 30\n"
+                    + "click HomeButton\nwait 300\nclick SettingsButton\nwait 300\nscreen\nquit\n");
+
+                Assert.Contains("SettingsAudioViewMX [x]", log);
+                Assert.False(GameObject.Find("SettingsAudioViewMX").GetComponent<Toggle>().isOn);
+            }
+            finally
+            {
+                Finish(server, persistent);
+            }
+        }
+        // Rate-me, asked once per version: with the data set asking after no win streak, story mode brings it up; its stars and store
+        // button rate this version and its close leaves it. The next run (a new session) enters story mode without it.
+        [Fact]
+        public void RateMeIsAskedOncePerVersion()
+        {
+            System.Net.HttpListener server = ScreensTests.StartServer(world => world["gameConfiguration"]["rate_me_win_streak"] = "0");
+            string persistent = NewFolder();
+            try
+            {
+                string log = AtTheMenu(server, persistent, "wait 1000\nclick General_OkButton\nwait 100\nclick StoryModeButton\nwait 400\nscreen\nclick RateMeStar5\nclick RateMeValidate\n"
+                    + "click RateMeGoToStore\nclick RateMeClose\nwait 200\nscreen\nquit\n");
+
+                Assert.Contains("[state] RateMeState", log);
+                var second = new System.Text.StringBuilder();
+                List<string> states = ScreensTests.Play("wait 1000\nclick StoryModeButton\nwait 400\nquit\n", second, "--server", "http://127.0.0.1:" + ScreensTests.Port(server) + "/", "--persistent", persistent);
+                Assert.Contains("StoryModeState", states);
+                Assert.DoesNotContain("RateMeState", states);
+            }
+            finally
+            {
+                Finish(server, persistent);
+            }
+        }
     }
 }
