@@ -26,6 +26,7 @@ namespace Player
         {
             string root = FindRoot();
             int startFrames = 300;
+            string scene = null; // --scene NAME: the first scene to load in place of the table's first (scene_splash)
             EngineLoop.DataFolder = Path.Combine(root, "player", "Data");
             EngineLoop.PersistentFolder = Path.Combine(root, ".work", "persistent");
             EngineLoop.Platform = RuntimePlatform.Android; // the build's target (its bundles and version check are Android's)
@@ -35,14 +36,17 @@ namespace Player
                 else if (args[i] == "--frames") startFrames = int.Parse(args[i + 1]);
                 else if (args[i] == "--data") EngineLoop.DataFolder = Path.GetFullPath(args[i + 1]);
                 else if (args[i] == "--persistent") EngineLoop.PersistentFolder = Path.GetFullPath(args[i + 1]);
+                else if (args[i] == "--scene") scene = args[i + 1];
             }
             Process server = ServerUrl == null ? StartServer(root) : null;
             try
             {
                 ContentTable.Report = m => Console.WriteLine("[player] " + m);
                 Table.Fill();
-                string first = ContentTable.Scenes[0].Key;
-                foreach (ObjectSpec spec in ContentTable.Scenes[0].Value)
+                KeyValuePair<string, ObjectSpec[]> firstScene = ContentTable.Scenes.FirstOrDefault(x => scene == null || x.Key == scene);
+                if (firstScene.Key == null) { Console.WriteLine("[player] no scene '" + scene + "' in the table"); return 1; }
+                string first = firstScene.Key;
+                foreach (ObjectSpec spec in firstScene.Value)
                     foreach (string type in spec.Components)
                         if (ContentTable.FindType(type) == null)
                             Console.WriteLine("[player] " + type + " is not in the build yet (build/left-out.txt lists it); scene '" + first + "' loads without it.");
@@ -59,6 +63,7 @@ namespace Player
                     if (line == "quit") break;
                     Command(line);
                 }
+                PlayerPrefs.Save(); // written when the application closes, as the engine writes them
                 Console.WriteLine("[player] stopped after frame " + Time.frameCount);
                 return 0;
             }
@@ -203,7 +208,7 @@ namespace Player
             {
                 List<GameObject> named = Active().Where(g => g.transform.parent == null).SelectMany(Tree).Where(g => g.name == name.Substring(0, hash)).ToList();
                 if (n <= named.Count) return named[n - 1];
-                Console.WriteLine("[player] " + named.Count + " active objects named '" + name.Substring(0, hash) + "', no #" + n);
+                Console.WriteLine("[player] no active object " + name + " (" + named.Count + " named '" + name.Substring(0, hash) + "')");
                 return null;
             }
             Func<GameObject, bool> labelled = g => g.GetComponentsInChildren<Component>().Any(c => (c is Text && ((Text)c).text == name) || (c is TMP_Text && ((TMP_Text)c).text == name));
