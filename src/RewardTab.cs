@@ -4,4 +4,5 @@
 public enum RewardTab
 {
 	PlayerProgression,
+	Leaderboard,
 }

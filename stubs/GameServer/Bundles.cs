@@ -31,6 +31,14 @@ namespace GameServer
 			return eventStaticId + "_1";
 		}
 
+		/// <summary>
+		/// An event's tier (a step of its progression), by its index.
+		/// </summary>
+		public static string Tier(string eventStaticId, int index)
+		{
+			return eventStaticId + "_TIER_" + index;
+		}
+
 		readonly Dictionary<string, byte[]> _bundles = new Dictionary<string, byte[]>();
 
 		public Bundles(GameData data)
@@ -77,7 +85,7 @@ namespace GameServer
 
 		/// <summary>
 		/// One entity a card (tag "card", CardData, its mana cost, its art, its keyword abilities (none) and a creature's stats), a planeswalker (PlaneswalkerData) and its deck of its colour's cards (DeckData), an encounter
-		/// (EncounterData) with its objective and reward (ObjectiveData, RewardsData), an event (GameEventData) and its fight, a store product (ProductStoreData and its costs and rewards), tiers (TiersData), the plane of the encounters (PlaneData), the fights' environment (EnvironmentData), the card set (CardSetData), the vault's categories (ProductCategoryData), guild icons (GuildIconData), profile avatars and titles (ProfileCustomizationItemData) a game setting (GameConfigurationData) and the salvage values (SalvageConversionData); each component's id is its entity's id and its kind.
+		/// (EncounterData) with its objective and reward (ObjectiveData, RewardsData), an event (GameEventData), its fight and its tiers (objectives and rewards), a store product (ProductStoreData and its costs and rewards), tiers (TiersData), the plane of the encounters (PlaneData), the fights' environment (EnvironmentData), the card set (CardSetData), the vault's categories (ProductCategoryData), guild icons (GuildIconData), profile avatars and titles (ProfileCustomizationItemData) a game setting (GameConfigurationData) and the salvage values (SalvageConversionData); each component's id is its entity's id and its kind.
 		/// </summary>
 		static DB StaticData(GameData data)
 		{
@@ -183,6 +191,22 @@ namespace GameServer
 				components.OpponentDataTable.Add(opponentData);
 				Add(db, fight.Name, fight.Id, node.Id, opponentData.Id);
 				db.Entities.Add(new Entity() { Id = entry.StaticId, Name = entry.StaticId, Tags = new List<string>() { "QuickBattle" }, Components = new List<string>() { gameEvent.Id } });
+				// Its progression: each tier an objective of the event (its points reached, in the player's tier 0) and its reward.
+				for (int t = 0; t < entry.Progression.Count; t++)
+				{
+					string tier = Tier(entry.StaticId, t);
+					GameData.EventTierEntry step = entry.Progression[t];
+					ObjectiveData objective = new ObjectiveData() { Id = tier + ".objective", Title = tier, Description = tier, Image = string.Empty, RewardRef = tier + "_REWARD", Conditions = new List<ObjectiveCondition>() {
+						new ObjectiveCondition() { Id = tier + ".points", ObjectiveType = ObjectiveType.EventScore, Value = new ComparisonValue() { ComparisonType = ComparisonType.GreaterEqual, Value = step.Points } },
+						new ObjectiveCondition() { Id = tier + ".tier", ObjectiveType = ObjectiveType.Tier, Value = new ComparisonValue() { ComparisonType = ComparisonType.Equal, Value = 0 } } } };
+					RewardsData rewards = new RewardsData() { Id = tier + "_REWARD.rewards", Rewards = new List<RewardData>() {
+						new RewardData() { Id = tier + "_REWARD.reward", RewardType = step.Reward.Currency == "hard" ? RewardType.CurrencyHard : RewardType.CurrencySoft, Amount = step.Reward.Amount } } };
+					components.EncounterObjectiveDataTable.Add(objective);
+					rewardsTable.Add(rewards);
+					Add(db, tier, objective.Id);
+					Add(db, tier + "_REWARD", rewards.Id);
+					gameEvent.ObjectiveRefs.Add(tier);
+				}
 			}
 			// The story's plane: the encounters in their order (the first plane's are the trials a new player starts with).
 			PlaneData plane = new PlaneData() { Id = Plane + ".plane", Name = Plane, DefaultUnlocked = true, PlaneSeries = SeriesType.All, LocalizedParams = new List<string>(), Encounters = data.Encounters.Select(e => e.Id).ToList() };

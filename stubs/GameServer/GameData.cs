@@ -8,7 +8,7 @@ namespace GameServer
 	/// <summary>
 	/// The small data set made for this stand-in (data/gamedata.json): versions, the starting
 	/// profile, cards of each colour, planeswalkers, encounters, store products, daily rewards,
-	/// events, guild icons and profile avatars and titles.
+	/// events (their progression and the players who joined them), guild icons and profile avatars and titles.
 	/// </summary>
 	public class GameData
 	{
@@ -19,7 +19,10 @@ namespace GameServer
 		public class Grant { public string Currency; public int Amount; }
 		public class ProductEntry { public string Id; public string Currency; public int Price; public int Cards; public List<string> Colors; public bool RealMoney; public Grant Gives; public List<string> Tags = new List<string>(); }
 		public class TierEntry { public int Min; public int Max; }
-		public class EventEntry { public int Id; public string StaticId; public int Cost; public string Currency; public int WinScore; public int Days; public string Rules; }
+		public class EventEntry { public int Id; public string StaticId; public int Cost; public string Currency; public int WinScore; public int Days; public string Rules; public List<EventTierEntry> Progression = new List<EventTierEntry>(); public List<EventPlayerEntry> Players = new List<EventPlayerEntry>(); }
+		// An event's progression step (a tier): the points that reach it and its reward; a player of the data set who joined the event.
+		public class EventTierEntry { public int Points; public Grant Reward; }
+		public class EventPlayerEntry { public string Name; public string Planeswalker; public int Points; }
 		public class CategoryEntry { public string Id; public List<string> Products; }
 		public class CustomizationEntry { public List<string> Avatars; public List<string> Titles; }
 

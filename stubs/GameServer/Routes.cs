@@ -365,8 +365,7 @@ namespace GameServer
 				ServerEvent serverEvent = world.Event(m.Groups[1].Value);
 				if (player.Events.ContainsKey(serverEvent.Id)) throw new ServerError(409, "Event already joined");
 				if (serverEvent.Cost > 0) world.Spend(player, serverEvent.Currency, serverEvent.Cost);
-				player.Events[serverEvent.Id] = new ServerUserEventV2() { EventId = serverEvent.Id, IsRewardClaimed = false, Wins = 0, Loss = 0, WinStreak = 0, Score = 0, Tier = 0, Team = 0 };
-				serverEvent.NbUsers = serverEvent.NbUsers + 1;
+				world.Join(player, serverEvent);
 				return world.UserEvent(player, serverEvent);
 			});
 			On("POST", @"v2/events/(\d+)/battle", (c, m) =>
@@ -418,7 +417,7 @@ namespace GameServer
 				DeckInfo deck;
 				PlaneswalkerInfo planeswalker = opponent.EventPlaneswalkers.TryGetValue(node, out pw) ? opponent.Planeswalkers[pw] : opponent.Planeswalkers.Values.First();
 				if (opponent.EventDecks.TryGetValue(node, out deck) == false) deck = opponent.Decks.Values.FirstOrDefault();
-				return new ServiceResponseEventMatch() { LeaderboardEntry = new ServerLeaderboardItem() { AccountId = opponent.AccountId, Name = opponent.Name, Rank = 0, Score = opponent.Events[serverEvent.Id].Score }, PlayerPlaneswalker = player.EventPlaneswalkers.TryGetValue(node, out pw) ? player.Planeswalkers[pw] : null, Planeswalker = planeswalker, Deck = deck };
+				return new ServiceResponseEventMatch() { LeaderboardEntry = world.Ranking(serverEvent).Find(r => r.AccountId == opponent.AccountId), PlayerPlaneswalker = player.EventPlaneswalkers.TryGetValue(node, out pw) ? player.Planeswalkers[pw] : null, Planeswalker = planeswalker, Deck = deck };
 			});
 			On("PUT", @"v2/events/(\d+)/\[(.*)\]/deck", (c, m) =>
 			{
@@ -440,7 +439,14 @@ namespace GameServer
 			});
 			On("DELETE", @"v2/events/battle/abandon", (c, m) => { Player p = Me(c); if (p.EventBattle != 0) p.Events[p.EventBattle].Loss = p.Events[p.EventBattle].Loss + 1; p.EventBattle = 0; return Empty(); });
 			On("POST", @"v2/events/(\d+)/activity", (c, m) => { Me(c); return Empty(); });
-			On("GET", @"v2/events/(\d+)/getscores", (c, m) => { Me(c); world.Event(m.Groups[1].Value); return new ServiceResponseLeaderboardTeams() { Teams = new List<LeaderboardTeamItem>() }; });
+			// The event's teams, each scoring the points of its players.
+			On("GET", @"v2/events/(\d+)/getscores", (c, m) =>
+			{
+				Me(c);
+				ServerEvent serverEvent = world.Event(m.Groups[1].Value);
+				return new ServiceResponseLeaderboardTeams() { Teams = world.ById.Values.Where(p => p.Events.ContainsKey(serverEvent.Id)).GroupBy(p => p.Events[serverEvent.Id].Team).OrderBy(t => t.Key)
+					.Select(t => new LeaderboardTeamItem() { Team = t.Key, Score = t.Sum(p => p.Events[serverEvent.Id].Score) }).ToList() };
+			});
 			On("PUT", @"v2/userevents/(\d+)", (c, m) =>
 			{
 				Player player = Me(c);
@@ -461,11 +467,20 @@ namespace GameServer
 			On("POST", @"v2/userevents/(\d+)/claim", (c, m) =>
 			{
 				Player player = Me(c);
-				ServerExtendedUserEvent userEvent = world.UserEvent(player, world.Event(m.Groups[1].Value));
+				ServerEvent serverEvent = world.Event(m.Groups[1].Value);
+				ServerExtendedUserEvent userEvent = world.UserEvent(player, serverEvent);
 				if (userEvent.UserEvent.IsRewardClaimed) throw new ServerError(409, "The event reward was claimed");
+				// The highest tier that the player's points reached gives its reward, once.
+				List<GameData.EventTierEntry> tiers = data.Events.Find(e => e.Id == serverEvent.Id).Progression;
+				int tier = tiers.FindLastIndex(t => userEvent.UserEvent.Score >= t.Points);
+				if (tier < 0) throw new ServerError(406, "No tier of the event reached");
+				GameData.Grant reward = tiers[tier].Reward;
+				world.Add(player, reward.Currency, reward.Amount);
 				userEvent.UserEvent.IsRewardClaimed = true;
 				MagicContext context = world.Context(player);
 				context.ExtendedUserEvent = userEvent;
+				context.ObjectiveRewardLogList.Add(new ObjectiveRewardLog() { ObjectiveId = Bundles.Tier(serverEvent.StaticId, tier), RewardLogList = new List<RewardLog>() {
+					new RewardLog() { RewardType = reward.Currency == "hard" ? RewardType.CurrencyHard : RewardType.CurrencySoft, RewardId = Bundles.Tier(serverEvent.StaticId, tier), Amount = reward.Amount, IsBonus = false } } });
 				return new ServiceResponseEndEvent() { Context = context };
 			});
 
@@ -542,7 +557,8 @@ namespace GameServer
 				List<ServerLeaderboardItem> top = world.Guilds.Values.OrderByDescending(g => g.Score).Select((g, i) => new ServerLeaderboardItem() { AccountId = g.Id, Name = g.Name, Rank = i + 1, Score = g.Score }).ToList();
 				return new ServerUserLeaderboard() { Top = top, AroundUser = top };
 			});
-			On("GET", @"v2/player-guild/event-leaderboard/(\d+)", (c, m) => { Me(c); return new ServerUserLeaderboard() { Top = new List<ServerLeaderboardItem>(), AroundUser = new List<ServerLeaderboardItem>() }; });
+			// The event's leaderboard: its players ranked by their points.
+			On("GET", @"v2/player-guild/event-leaderboard/(\d+)", (c, m) => { Player p = Me(c); return world.Leaderboard(p, world.Event(m.Groups[1].Value)); });
 			On("GET", @"v2/player-guild/(\d+)", (c, m) =>
 			{
 				Me(c);

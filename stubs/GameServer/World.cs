@@ -48,8 +48,8 @@ namespace GameServer
 	}
 
 	/// <summary>
-	/// Everything the stand-in keeps: players, guilds and the events of the data set, and the
-	/// conversions of a player to the client's response classes.
+	/// Everything the stand-in keeps: players (the data set's event players among them), guilds and the events of
+	/// the data set, and the conversions of a player to the client's response classes.
 	/// </summary>
 	public class World
 	{
@@ -73,7 +73,56 @@ namespace GameServer
 			foreach (GameData.EventEntry entry in data.Events)
 			{
 				Events.Add(new ServerEvent() { Id = entry.Id, StaticId = entry.StaticId, StartDate = now - 3600000L, EndDate = now + entry.Days * 86400000L, OptInDate = 0, Cost = entry.Cost, Currency = entry.Currency, PayToJoin = entry.Cost > 0, NbUsers = 0, ShowInActivityHUB = true, VisibleSegments = new List<SegmentData>() });
+				// The players of the data set who joined the event, as a live server's other players: each with the cards of its
+				// planeswalker's colour, their deck and the planeswalker assigned to the event's fight, and the points its wins earned.
+				string node = entry.Id + "/" + Bundles.Node(entry.StaticId);
+				foreach (GameData.EventPlayerEntry other in entry.Players)
+				{
+					Player player = CreatePlayer("event" + entry.Id + "-" + other.Name, Secret());
+					player.Name = other.Name;
+					string color = data.Planeswalkers.Find(p => p.Id == other.Planeswalker).Color;
+					List<string> cards = data.Cards.Where(c => c.Color == color).Select(c => c.Id).ToList();
+					foreach (string card in cards.Where(c => player.Cards.ContainsKey(c) == false)) AddCard(player, card);
+					player.EventDecks[node] = new DeckInfo() { Id = NextItemId(), StaticId = other.Planeswalker + "_DECK", Name = other.Planeswalker + "_DECK", PlaneswalkerId = other.Planeswalker, IsThemeDeck = false,
+						Cards = cards, Wishlist = new List<string>(), Completed = cards.Count == PRIDEREN.Constants.kMaxCardsInDeck };
+					player.EventPlaneswalkers[node] = other.Planeswalker;
+					Join(player, Events[Events.Count - 1]);
+					player.Events[entry.Id].Score = other.Points;
+					player.Events[entry.Id].Wins = other.Points / entry.WinScore;
+				}
 			}
+		}
+
+		/// <summary>
+		/// A player joins an event: no wins, no losses, no points yet.
+		/// </summary>
+		public void Join(Player player, ServerEvent serverEvent)
+		{
+			player.Events[serverEvent.Id] = new ServerUserEventV2() { EventId = serverEvent.Id, IsRewardClaimed = false, Wins = 0, Loss = 0, WinStreak = 0, Score = 0, Tier = 0, Team = 0 };
+			serverEvent.NbUsers = serverEvent.NbUsers + 1;
+		}
+
+		/// <summary>
+		/// The players who joined an event, ranked by the points their fights earned (among equal points, the first to have an account first).
+		/// </summary>
+		public List<ServerLeaderboardItem> Ranking(ServerEvent serverEvent)
+		{
+			List<ServerLeaderboardItem> ranking = ById.Values.Where(p => p.Events.ContainsKey(serverEvent.Id)).OrderByDescending(p => p.Events[serverEvent.Id].Score).ThenBy(p => p.AccountId)
+				.Select(p => new ServerLeaderboardItem() { AccountId = p.AccountId, Name = p.Name, Score = p.Events[serverEvent.Id].Score }).ToList();
+			for (int i = 0; i < ranking.Count; i++) ranking[i].Rank = i + 1;
+			return ranking;
+		}
+
+		/// <summary>
+		/// An event's leaderboard as a player sees it: the top ten, the two ranks above and below the player's, and the player's entry.
+		/// </summary>
+		public ServerUserLeaderboard Leaderboard(Player player, ServerEvent serverEvent)
+		{
+			List<ServerLeaderboardItem> ranking = Ranking(serverEvent);
+			int at = ranking.FindIndex(r => r.AccountId == player.AccountId);
+			ServerUserLeaderboard leaderboard = new ServerUserLeaderboard() { Top = ranking.Take(10).ToList(), AroundUser = at < 0 ? new List<ServerLeaderboardItem>() : ranking.Skip(Math.Max(0, at - 2)).Take(5).ToList() };
+			if (at >= 0) leaderboard.Entry = ranking[at];
+			return leaderboard;
 		}
 
 		public static long NowMs()
@@ -371,8 +420,11 @@ namespace GameServer
 			string node = Bundles.Node(serverEvent.StaticId);
 			DeckInfo deck;
 			player.EventDecks.TryGetValue(serverEvent.Id + "/" + node, out deck);
-			UserGameEventInfo progression = new UserGameEventInfo() { Encounters = new List<EncounterInfo>() { new EncounterInfo() { Id = node, Unlocked = true, Deck = deck, Objectives = new List<ObjectiveInfo>() } } };
-			ServerExtendedUserEvent extended = new ServerExtendedUserEvent() { UserEvent = userEvent, Progression = progression, TotalGuildScore = 0 };
+			// Its tiers, each completed once the player's points reach it; its place on the event's leaderboard.
+			List<GameData.EventTierEntry> tiers = Data.Events.Find(e => e.Id == serverEvent.Id).Progression;
+			UserGameEventInfo progression = new UserGameEventInfo() { Encounters = new List<EncounterInfo>() { new EncounterInfo() { Id = node, Unlocked = true, Deck = deck, Objectives = new List<ObjectiveInfo>() } },
+				Objectives = tiers.Select((t, i) => new ObjectiveInfo() { Id = Bundles.Tier(serverEvent.StaticId, i), Unlocked = true, Completed = userEvent.Score >= t.Points }).ToList() };
+			ServerExtendedUserEvent extended = new ServerExtendedUserEvent() { UserEvent = userEvent, Progression = progression, TotalGuildScore = 0, Leaderboard = Leaderboard(player, serverEvent) };
 			Guild guild;
 			if (Guilds.TryGetValue(player.GuildId, out guild))
 			{

@@ -65,6 +65,9 @@ namespace PRIDEREN.Controller
                 element.JoinedButton.onClick.AddListener(() => ShowEvent(listed, false));
                 element.GeneralButton.onClick.AddListener(() => ShowEvent(listed, false));
                 element.RewardsButton.onClick.AddListener(() => OpenTier(listed));
+                element.RankButton.onClick.AddListener(() => OpenTier(listed, RewardTab.Leaderboard));
+                element.RankButtonText.text = joined ? gameEvent.Rank.ToString() : string.Empty;
+                element.PointsButtonText.text = joined ? gameEvent.Score.ToString() : string.Empty;
                 element.ShowcaseButton.onClick.AddListener(() => EventRewardShowcaseController.ShowcaseReward(listed));
                 _elements.Add(element);
             }
@@ -88,12 +91,12 @@ namespace PRIDEREN.Controller
         }
 
         /// <summary>
-        /// The event's tier rewards, on the event reward screen.
+        /// The event's tier rewards, or its leaderboard (the rank button's tab), on the event reward screen.
         /// </summary>
-        public void OpenTier(GameEvent gameEvent)
+        public void OpenTier(GameEvent gameEvent, RewardTab tab = RewardTab.PlayerProgression)
         {
             bool showAllTier = !ApplicationContextProxy.UserProfile.JoinedEvents.Contains(gameEvent) && gameEvent.EventType != PRIDEREN.Data.GameEventType.PVE_PVP;
-            ApplicationContextProxy.MainMenuEventDispatcher.Parameter = new EventRewardsParameters() { GameEvent = gameEvent, SelectedTab = RewardTab.PlayerProgression, ShowAllTier = showAllTier };
+            ApplicationContextProxy.MainMenuEventDispatcher.Parameter = new EventRewardsParameters() { GameEvent = gameEvent, SelectedTab = tab, ShowAllTier = showAllTier };
             ApplicationContextProxy.MainMenuEventDispatcher.TriggerEvent(MainMenuEvents.EventRewards);
         }
     }
