@@ -140,7 +140,7 @@ namespace Game.Tests
         }
 
         // The game server's stand-in on a free port with its data set changed by edit, and the player's build settings pointed at it.
-        static System.Net.HttpListener StartServer(System.Action<Newtonsoft.Json.Linq.JObject> edit)
+        internal static System.Net.HttpListener StartServer(System.Action<Newtonsoft.Json.Linq.JObject> edit)
         {
             var world = Newtonsoft.Json.Linq.JObject.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "data", "gamedata.json")));
             edit(world);
@@ -185,13 +185,13 @@ namespace Game.Tests
             }
         }
 
-        static string Port(System.Net.HttpListener server)
+        internal static string Port(System.Net.HttpListener server)
         {
             return new System.Uri(System.Linq.Enumerable.First(server.Prefixes)).Port.ToString();
         }
 
         // Runs frames (letting the stand-in answer) until done or 20 s have passed.
-        static void RunUntil(System.Func<bool> done)
+        internal static void RunUntil(System.Func<bool> done)
         {
             var end = System.DateTime.UtcNow.AddSeconds(20);
             while (System.DateTime.UtcNow < end && !done())
@@ -288,7 +288,7 @@ namespace Game.Tests
     
         // Ends the game that ran, as at a new launch: its objects are gone and the static data's registry is empty (the key chain
         // and the PlayerPrefs' folder stay, as on a device).
-        static void End()
+        internal static void End()
         {
             foreach (GameObject go in Object.FindObjectsOfType<GameObject>()) if (go != null && go.transform.parent == null) Object.DestroyImmediate(go);
             PRIDEREN.Data.ComponentManager.Instance.Init();
@@ -296,7 +296,7 @@ namespace Game.Tests
 
         // The start as a player runs it (README): the player's own Main in this process, the script as its typed input, after the
         // game that ran before has ended. Returns the states entered.
-        static List<string> Play(string script, System.Text.StringBuilder log, params string[] args)
+        internal static List<string> Play(string script, System.Text.StringBuilder log, params string[] args)
         {
             End();
             var scenes = new List<KeyValuePair<string, ObjectSpec[]>>(ContentTable.Scenes);
@@ -327,7 +327,7 @@ namespace Game.Tests
         }
 
         // A new guest as README's start takes one (the guest button, the agreement accepted) against the game server at url.
-        static List<string> BootNewGuest(string url, string persistent, System.Text.StringBuilder log)
+        internal static List<string> BootNewGuest(string url, string persistent, System.Text.StringBuilder log)
         {
             KeyChainBinding.DeleteKeyChainData(null); // a device that has not run the game
             return Play("click GuestButton\nwait 2000\nclick Login_Agreement_ButtonAccept\nclick General_ConfirmButton\nwait 2000\nquit\n", log,

@@ -1,0 +1,60 @@
+using System.Collections.Generic;
+using PRIDEREN.Service;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class EventsTests
+    {
+        static void Done(IEnumerator<IServiceRequestStatus> request)
+        {
+            ScreensTests.RunUntil(() => !request.MoveNext() || !request.Current.IsActive);
+            Assert.Equal(ServiceRequestStatusState.Success, request.Current.State);
+        }
+
+        // A returning player joins the event from its list; its fight's deck is assigned and a fight won as the prefight and the
+        // result screen save them (EventService). Launched again, the reward screen's claim button claims the reached tier, whose
+        // reward lands once (a second claim is refused), and the quick battle's play button matchmakes the fight (the fighting
+        // node controller) against the data set's player who joined the event with the nearest points.
+        [Fact]
+        public void EventFightIsMatchedAgainstADataSetPlayerAndAReachedTierIsClaimedOnce()
+        {
+            System.Net.HttpListener server = ScreensTests.StartServer(world => { });
+            string url = "http://127.0.0.1:" + ScreensTests.Port(server) + "/";
+            string persistent = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "events-" + System.Guid.NewGuid());
+            try
+            {
+                var log = new System.Text.StringBuilder();
+                Assert.Contains("GameSceneState", ScreensTests.BootNewGuest(url, persistent, log));
+                PRIDEREN.Controller.TutorialController.Instance.CompleteTutorials(ApplicationContextProxy.Encounter.Data.TutorialCompletes, true);
+                Done(ProfileService.SetTutorial());
+                ScreensTests.Play("wait 1000\nclick General_OkButton\nwait 100\nclick EventsButton\nwait 400\nclick _joinButton\nwait 300\nquit\n", log,
+                    "--server", url, "--persistent", persistent);
+                var profile = ApplicationContextProxy.UserProfile;
+                PRIDEREN.Model.GameEvent arena = profile.JoinedEvents[0];
+                Done(EventService.AssignDeckToNode(profile.CurrentDeck, arena.Id, arena.GetDeckAssignNodes("EVT_ARENA_1")));
+                Done(EventService.StartEventEncounter(profile.CurrentPlaneswalker.Id, null, "EVT_ARENA_1", arena.Id, null, false));
+                Done(EventService.EndEventEncounter(new GameStats() { Win = true }, false));
+                int soft = profile.Currency.Soft;
+
+                log = new System.Text.StringBuilder();
+                ScreensTests.Play("wait 1000\nclick EventsButton\nwait 400\nclick _rewardsButton\nwait 100\nclick ClaimButton\nwait 100\nclick ClaimButton\nwait 100\n" +
+                    "click General_CancelButton\nwait 100\nclick RewardsCloseButton\nwait 100\nclick _joinedButton\nwait 100\nclick _playButton\nwait 300\nscreen\nquit\n",
+                    log, "--server", url, "--persistent", persistent);
+                string text = log.ToString();
+                Assert.Contains("POST /api/v2/userevents/1/claim -> 200", text);
+                Assert.Contains("POST /api/v2/userevents/1/claim -> 409", text);
+                Assert.Equal(soft + 100, ApplicationContextProxy.UserProfile.Currency.Soft);
+                // Oren (20 points) and Tamsin (0) are as near as the player's 10 points: the first to have joined is picked.
+                Assert.Contains("GET /api/v2/events/1/EVT_ARENA_1/match -> 200", text);
+                Assert.Contains("_playerName text=\"Oren\"", text);
+            }
+            finally
+            {
+                ScreensTests.End();
+                server.Stop();
+                if (System.IO.Directory.Exists(persistent)) System.IO.Directory.Delete(persistent, true);
+            }
+        }
+    }
+}
