@@ -175,6 +175,8 @@ namespace GameServer
 			// node (FightingNodeData) of one fight point a day, that the quick battle's play button opens.
 			components.GameEventDataTable = new List<GameEventData>();
 			components.FightingNodeDataTable = new List<FightingNodeData>();
+			components.ElligibilityDataTable = new List<ElligibilityData>();
+			components.ChapterDataTable = new List<ChapterData>();
 			components.OpponentDataTable = new List<OpponentData>();
 			foreach (GameData.EventEntry entry in data.Events)
 			{
@@ -187,11 +189,20 @@ namespace GameServer
 				FightingNodeData node = new FightingNodeData() { Id = entry.StaticId + "_1.node", MaxFightingPoints = 1, RefillTime = 86400000, NeverShowTimer = true, AllowChangePlaneswalker = true };
 				// The fight's opponent (OpponentData, which the client's Encounter reads for the deck slot): matchmade, team 0, its deck its own node's (no AssignDeckNodeId).
 				OpponentData opponentData = new OpponentData() { Id = entry.StaticId + "_1.opponent", Type = OpponentType.Matchmaking, Team = 0 };
+				// Who may fight it (ElligibilityData): every colour's planeswalkers and cards, which its node's colours show.
+				ElligibilityData eligibility = new ElligibilityData() { Id = entry.StaticId + "_1.eligibility", Conditions = new List<ObjectiveCondition>(),
+					Color = new ManaColorFilterData() { ManaColors = new List<ManaColor>() { ManaColor.White, ManaColor.Blue, ManaColor.Black, ManaColor.Red, ManaColor.Green }, Operator = BooleanOperator.Or } };
 				components.EncounterDataTable.Add(fight);
 				components.GameEventDataTable.Add(gameEvent);
 				components.FightingNodeDataTable.Add(node);
 				components.OpponentDataTable.Add(opponentData);
-				Add(db, fight.Name, fight.Id, node.Id, opponentData.Id);
+				components.ElligibilityDataTable.Add(eligibility);
+				Add(db, fight.Name, fight.Id, node.Id, opponentData.Id, eligibility.Id);
+				// Its one chapter, holding the fight (an event fight is started with its chapter).
+				ChapterData chapter = new ChapterData() { Id = entry.StaticId + "_CHAPTER.chapter", Name = entry.StaticId, Background = string.Empty, Nodes = new List<string>() { fight.Name } };
+				components.ChapterDataTable.Add(chapter);
+				Add(db, entry.StaticId + "_CHAPTER", chapter.Id);
+				gameEvent.ChapterList = new List<string>() { entry.StaticId + "_CHAPTER" };
 				db.Entities.Add(new Entity() { Id = entry.StaticId, Name = entry.StaticId, Tags = new List<string>() { "QuickBattle" }, Components = new List<string>() { gameEvent.Id } });
 				// Its progression: each tier an objective of the event (its points reached, in the player's tier 0) and its reward.
 				for (int t = 0; t < entry.Progression.Count; t++)

@@ -11,8 +11,8 @@ namespace PRIDEREN.Controller
     /// <summary>
     /// The event screen's selected event and encounter (not in the project's files, written from its
     /// callers): the event's nodes through the fighting node controller, then the encounter with the
-    /// play button its planeswalker's health calls for. Play asks once about low health, as the story
-    /// mode's encounter does, and starts the game on the encounter.
+    /// play button its planeswalker's health calls for and its heal button. Play asks once about low health,
+    /// as the story mode's encounter does, and starts the game on the encounter.
     /// </summary>
     public class EventEncounterController : MonoBehaviour
     {
@@ -95,9 +95,23 @@ namespace PRIDEREN.Controller
                     buttons[i].onClick.AddListener(OnPlay);
                 }
             }
+            _encounterView.HealButton.onClick.RemoveAllListeners();
+            _encounterView.HealButton.onClick.AddListener(() => Heal(planeswalker));
             _encounterView.PlayButtonSwitchDeck.onClick.RemoveAllListeners();
             _encounterView.PlayButtonSwitchDeck.onClick.AddListener(() => StartCoroutine(deckAssign(fightingNode, gameEvent)));
             ActivateButton(true);
+        }
+
+        /// <summary>
+        /// The heal button: a potion heals the fight's planeswalker, as the planeswalker screen's heal does.
+        /// </summary>
+        private void Heal(Planeswalker planeswalker)
+        {
+            if (planeswalker != null && planeswalker.PredictedCurrentHp < planeswalker.MaxHp)
+            {
+                MainMenuEventDispatcher.Parameter = planeswalker;
+                MainMenuEventDispatcher.TriggerEvent(MainMenuEvents.RegeneratePlaneswalker);
+            }
         }
 
         private void OnPlay()
