@@ -121,8 +121,10 @@ namespace GameServer
 					ManaModifier = Mana(planeswalker.Id + ".bonus", planeswalker.Color), BaseHp = planeswalker.Hp, BaseRegeneration = planeswalker.Regeneration, CreaturesMax = planeswalker.Creatures, SpellsMax = planeswalker.Spells, SupportsMax = planeswalker.Supports,
 					DefaultDeck = data.Cards.Where(c => c.Color == planeswalker.Color).Select(c => c.Id).ToList(), ThemeDecks = new List<string>(), CustomDecks = new List<string>(),
 					DefaultCustomDecks = new List<string>() { planeswalker.Id + "_DECK" }, Series = series,
-					// No art (a blank placeholder: an empty art id loads nothing), and one plain ability, unlocked at the first level: when cast, it deals 2 damage to the opponent.
-					Art = new CardArtData() { Id = planeswalker.Id + ".art", ArtId = string.Empty, TextureSizeRefType = TextureSizeType.Default }, ArtMenu = string.Empty, ArtGameScene = string.Empty,
+					// No art (a blank placeholder: an empty art id loads nothing; the menu's art id names a placeholder), and one plain ability, unlocked at the first level: when cast, it deals 2 damage to the opponent.
+					Art = new CardArtData() { Id = planeswalker.Id + ".art", ArtId = string.Empty, TextureSizeRefType = TextureSizeType.Default }, ArtMenu = planeswalker.Id + "_MENU", ArtGameScene = string.Empty,
+					// Its levels: the data set's one level progression (the total experience of each level).
+					LevelExpProgression = data.Levels.Keys.First(), MaxLevel = data.Levels.Values.First().Count,
 					Abilities = new List<PlaneswalkerAbilityData>() { new PlaneswalkerAbilityData() { AbilityID = 1, AbilityRank = 1, Cost = 5, TitleKey = planeswalker.Id + "_ABILITY", DescriptionKey = planeswalker.Id + "_ABILITY_DESC",
 						Data = new AbilityData() { Id = planeswalker.Id + ".ability", SourceType = SourceType.This, TriggerType = TriggerType.OnCastCard, TriggerTiming = TriggerTiming.After, Conditions = new List<ConditionData>(),
 							Actions = new List<ActionData>() { new ActionData() { ActionType = ActionType.DealDamage, TargetType = TargetType.Opponent, Count = 2 } } } } },
@@ -200,7 +202,7 @@ namespace GameServer
 				RewardsData rewards = new RewardsData() { Id = product.Id + ".rewards", Rewards = new List<RewardData>() };
 				if (product.Gives != null)
 				{
-					rewards.Rewards.Add(new RewardData() { Id = product.Id + ".reward", RewardType = product.Gives.Currency == "hard" ? RewardType.CurrencyHard : RewardType.CurrencySoft, Amount = product.Gives.Amount });
+					rewards.Rewards.Add(new RewardData() { Id = product.Id + ".reward", RewardType = product.Gives.Currency == "hard" ? RewardType.CurrencyHard : product.Gives.Currency == "xp" ? RewardType.Xp : RewardType.CurrencySoft, Amount = product.Gives.Amount });
 				}
 				List<string> ids = new List<string>() { store.Id, iap.Id, rewards.Id };
 				if (product.RealMoney == false)
@@ -229,6 +231,15 @@ namespace GameServer
 				TiersData tiersData = new TiersData() { Id = tiers.Key + ".tiers", Tiers = tiers.Value.Select((t, i) => new TierData() { Id = tiers.Key + "." + i, Min = t.Min, Max = t.Max }).ToList() };
 				components.TiersDataTable.Add(tiersData);
 				Add(db, tiers.Key, tiersData.Id);
+			}
+			// The planeswalkers' level progressions (LevelProgressionData): each level's total experience and the experience it adds.
+			components.LevelProgressionDataTable = new List<LevelProgressionData>();
+			foreach (KeyValuePair<string, List<int>> levels in data.Levels)
+			{
+				LevelProgressionData progression = new LevelProgressionData() { Id = levels.Key + ".levels", MaxLevel = levels.Value.Count,
+					Levels = levels.Value.Select((xp, i) => new LevelInfo() { Level = i + 1, TotalExp = xp, AdditionalExp = i == 0 ? 0 : xp - levels.Value[i - 1] }).ToList() };
+				components.LevelProgressionDataTable.Add(progression);
+				Add(db, levels.Key, progression.Id);
 			}
 			// The activity log's static widgets (none listed), which the main menu's feed reads beside the player's entries.
 			components.ActivityLogStaticWidgetsDataTable = new List<ActivityLogStaticWidgetsData>() { new ActivityLogStaticWidgetsData() { Id = "ACTIVITY_LOG.widgets", Entries = new List<string>() } };

@@ -36,6 +36,7 @@ namespace GameServer
 		public Dictionary<string, Dictionary<string, string>> Localization;
 		public Dictionary<string, string> GameConfiguration;
 		public Dictionary<string, List<TierEntry>> Tiers;
+		public Dictionary<string, List<int>> Levels;
 		public StartData Start;
 		public List<CardEntry> Cards;
 		public List<PlaneswalkerEntry> Planeswalkers;

@@ -245,6 +245,15 @@ namespace GameServer
 				if (product == null) throw new ServerError(404, "Unknown product " + request.Item_id);
 				if (product.RealMoney) throw new ServerError(402, "This product is bought with real money through the store");
 				int quantity = Math.Max(1, request.Quantity);
+				// A planeswalker's experience (its "xp"): so many units of the product, to the planeswalker the request names.
+				if (product.Gives != null && product.Gives.Currency == "xp")
+				{
+					PlaneswalkerInfo pw = player.Planeswalkers.Values.FirstOrDefault(p => p.Id == request.PlaneswalkerId.ToString());
+					if (pw == null) throw new ServerError(404, "Unknown planeswalker " + request.PlaneswalkerId);
+					world.Spend(player, product.Currency, product.Price * quantity);
+					pw.Xp = pw.Xp + product.Gives.Amount * quantity;
+					return world.Context(player, new List<ServerItem>() { world.PlaneswalkerItem(pw) });
+				}
 				world.Spend(player, product.Currency, product.Price * quantity);
 				List<List<string>> boosters = new List<List<string>>();
 				for (int i = 0; i < quantity; i++)
@@ -321,6 +330,7 @@ namespace GameServer
 				PlaneswalkerInfo pw = player.Planeswalkers.Values.FirstOrDefault(p => p.Id == request.PlaneswalkerId.ToString());
 				if (pw == null) throw new ServerError(404, "Unknown planeswalker " + request.PlaneswalkerId);
 				player.Encounter = m.Groups[1].Value;
+				player.EncounterDeck = request.DeckId.ToString();
 				return new ServiceResponseStartGame() { Profile = world.Profile(player), Planeswalker = world.PlaneswalkerItem(pw) };
 			});
 			On("DELETE", @"v1/encounters/abandon", (c, m) => { Player p = Me(c); p.Encounter = null; return Empty(); });
@@ -341,14 +351,21 @@ namespace GameServer
 				{
 					world.Complete(player, encounter.Id);
 				}
-				// The encounter's objective (data set: its win objective) that the client completed gives its reward, the data set's coins and experience, as the client counts them.
+				// The encounter's objective (data set: its win objective) that the client completed gives its reward, the data set's coins and experience, as the client counts them:
+				// the experience to the account, the planeswalker and the cards of the deck played.
+				List<ServerItem> changed = new List<ServerItem>();
+				List<int> mastered = new List<int>();
+				List<ServerExpItem> xpChanges = new List<ServerExpItem>();
 				if (request.CompletedObjectivesId != null && request.CompletedObjectivesId.Contains(encounter.Id + "_WIN"))
 				{
 					world.Add(player, "soft", encounter.RewardSoft);
-					player.Xp += encounter.Xp;
+					DeckInfo deck;
+					player.Decks.TryGetValue(player.EncounterDeck ?? string.Empty, out deck);
+					xpChanges = world.GainExperience(player, pw, deck, encounter.Xp, changed, mastered);
 					world.CompleteObjective(player, encounter.Id, encounter.Id + "_WIN");
 				}
-				return new ServiceResponseEndGame() { Profile = world.Profile(player), Inventory = pw == null ? new List<ServerItem>() : new List<ServerItem>() { world.PlaneswalkerItem(pw) }, MasteredCardIds = new List<int>(), XpChanges = new List<ServerExpItem>() };
+				if (pw != null) changed.Add(world.PlaneswalkerItem(pw));
+				return new ServiceResponseEndGame() { Profile = world.Profile(player), Inventory = changed, MasteredCardIds = mastered, XpChanges = xpChanges };
 			});
 
 			// Events

@@ -45,6 +45,7 @@ namespace GameServer
 		public Dictionary<int, ServerUserEventV2> Events = new Dictionary<int, ServerUserEventV2>();
 		public Dictionary<string, DeckInfo> EventDecks = new Dictionary<string, DeckInfo>();
 		public Dictionary<string, string> EventPlaneswalkers = new Dictionary<string, string>();
+		public string EncounterDeck;
 	}
 
 	/// <summary>
@@ -261,6 +262,13 @@ namespace GameServer
 			{
 				info.PlayerCustomData = player.CustomData;
 			}
+			// Colour mastery, which the client reads against the tiers (setting "Current_TiersData"): the experience of the player's planeswalkers of each colour.
+			Func<string, int> mastery = color => player.Planeswalkers.Values.Where(p => Data.Planeswalkers.Find(e => e.Id == p.StaticId).Color == color).Sum(p => p.Xp);
+			info.ColorMasteryWhite = mastery("White");
+			info.ColorMasteryBlue = mastery("Blue");
+			info.ColorMasteryBlack = mastery("Black");
+			info.ColorMasteryRed = mastery("Red");
+			info.ColorMasteryGreen = mastery("Green");
 			return new ServerProfile() { Account_id = player.AccountId, Display_name = player.Name, Xp_points = player.Xp, Level = player.Level, Start_level = 1, Properties = Json(info) };
 		}
 
@@ -291,6 +299,41 @@ namespace GameServer
 				encounter.Objectives.Add(objective);
 			}
 			objective.Completed = true;
+		}
+
+		/// <summary>
+		/// Experience won: the account's (its level by the setting "player_exp_requirement"), the planeswalker's, and as much to each
+		/// card of the deck played, mastered when it reaches its rarity's setting "xp_to_mastery_". Returns the cards' experience as
+		/// the client reads it (source "XpSource_CardXp"); the items changed and the cards newly mastered go into the lists.
+		/// </summary>
+		public List<ServerExpItem> GainExperience(Player player, PlaneswalkerInfo planeswalker, DeckInfo deck, int xp, List<ServerItem> changed, List<int> mastered)
+		{
+			player.Xp += xp;
+			JArray steps = (JArray)JObject.Parse(Data.GameConfiguration["player_exp_requirement"])["progression"];
+			int left = player.Xp;
+			player.Level = 1;
+			for (int need = 0; left >= (need = (int)steps.Last(s => player.Level >= int.Parse(((string)s["level"]).TrimEnd('+').Split('-')[0]))["xp"]); player.Level++)
+			{
+				left -= need;
+			}
+			ServerExpItem cards = new ServerExpItem() { Source_id = "XpSource_CardXp", Sources = new List<ServerExpSourceItem>() };
+			foreach (string id in deck == null ? new List<string>() : deck.Cards.Distinct().Where(player.Cards.ContainsKey).ToList())
+			{
+				CardInfo card = player.Cards[id];
+				int toMastery = int.Parse(Data.GameConfiguration["xp_to_mastery_" + Data.Cards.Find(c => c.Id == id).Rarity.ToLowerInvariant()]);
+				if (card.Xp < toMastery && card.Xp + xp >= toMastery)
+				{
+					mastered.Add(int.Parse(card.Id));
+				}
+				card.Xp = card.Xp + xp;
+				cards.Sources.Add(new ServerExpSourceItem() { SourceData = new ServerExpSourceData() { Static_id = id, Xp_received = xp, Mastered = card.Xp >= toMastery } });
+				changed.Add(Item("card", id, card));
+			}
+			if (planeswalker != null)
+			{
+				planeswalker.Xp = planeswalker.Xp + xp;
+			}
+			return new List<ServerExpItem>() { cards };
 		}
 
 		public ServerItem Item(string type, string staticId, object info)

@@ -140,7 +140,7 @@ namespace Game.Tests
         }
 
         // The game server's stand-in on a free port with its data set changed by edit, and the player's build settings pointed at it.
-        static System.Net.HttpListener StartServer(System.Action<Newtonsoft.Json.Linq.JObject> edit)
+        internal static System.Net.HttpListener StartServer(System.Action<Newtonsoft.Json.Linq.JObject> edit)
         {
             var world = Newtonsoft.Json.Linq.JObject.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "data", "gamedata.json")));
             edit(world);
@@ -185,13 +185,13 @@ namespace Game.Tests
             }
         }
 
-        static string Port(System.Net.HttpListener server)
+        internal static string Port(System.Net.HttpListener server)
         {
             return new System.Uri(System.Linq.Enumerable.First(server.Prefixes)).Port.ToString();
         }
 
         // Runs frames (letting the stand-in answer) until done or 20 s have passed.
-        static void RunUntil(System.Func<bool> done)
+        internal static void RunUntil(System.Func<bool> done)
         {
             var end = System.DateTime.UtcNow.AddSeconds(20);
             while (System.DateTime.UtcNow < end && !done())
@@ -288,7 +288,7 @@ namespace Game.Tests
     
         // Ends the game that ran, as at a new launch: its objects are gone and the static data's registry is empty (the key chain
         // and the PlayerPrefs' folder stay, as on a device).
-        static void End()
+        internal static void End()
         {
             foreach (GameObject go in Object.FindObjectsOfType<GameObject>()) if (go != null && go.transform.parent == null) Object.DestroyImmediate(go);
             PRIDEREN.Data.ComponentManager.Instance.Init();
@@ -298,6 +298,11 @@ namespace Game.Tests
         // game that ran before has ended. Returns the states entered.
         static List<string> Play(string script, System.Text.StringBuilder log, params string[] args)
         {
+            return Play(new System.IO.StringReader(script), log, args);
+        }
+
+        internal static List<string> Play(System.IO.TextReader script, System.Text.StringBuilder log, params string[] args)
+        {
             End();
             var scenes = new List<KeyValuePair<string, ObjectSpec[]>>(ContentTable.Scenes);
             string data = EngineLoop.DataFolder, persistent = EngineLoop.PersistentFolder;
@@ -306,7 +311,7 @@ namespace Game.Tests
             System.IO.TextReader input = System.Console.In;
             ContentTable.Scenes.Clear();
             System.Console.SetOut(new System.IO.StringWriter(log));
-            System.Console.SetIn(new System.IO.StringReader(script));
+            System.Console.SetIn(script);
             try
             {
                 Start::Player.Program.Main(args);

@@ -42,7 +42,7 @@ namespace PRIDEREN.View
 				GameObject item = Instantiate(_objectivePrefab);
 				item.transform.SetParent(_listRoot, false);
 				item.SetActive(true);
-				item.GetComponentInChildren<TextMeshProUGUI>(true).text = EncounterObjective.GetObjectiveDescLocalized(objective.Description, objective.Conditions);
+				item.GetComponentInChildren<TextMeshProUGUI>(true).text = EncounterObjective.GetObjectiveDescLocalized(objective.Description, objective.Conditions) + RewardText(encounter, objective);
 				SetDone(item, completedObjectives != null && completedObjectives.Contains(objective));
 				_items.Add(item);
 				_objectives.Add(objective);
@@ -53,6 +53,22 @@ namespace PRIDEREN.View
 			_onlineMark.SetActive(isOnlineEncounter);
 			_colorChallengeCompleted.SetActive(false);
 			_loseRewardRoot.SetActive(false);
+		}
+
+		// What the objective gives (its RewardRef, in the event's rewards or the encounter's), as its line lists it.
+		private static string RewardText(Encounter encounter, EncounterObjective objective)
+		{
+			if (string.IsNullOrEmpty(objective.RewardRef))
+				return string.Empty;
+			RewardsData rewards = encounter.IsPartOfAnEvent
+				? ApplicationContextProxy.StaticDatabaseLocator.Get<IGameEventDatabase>().GetGameEventReward(objective.RewardRef)
+				: ApplicationContextProxy.StaticDatabaseLocator.Get<IEncounterDatabase>().GetEncounterReward(objective.RewardRef);
+			if (rewards == null || rewards.Rewards == null || rewards.Rewards.Count == 0)
+				return string.Empty;
+			var parts = new List<string>();
+			for (int i = 0; i < rewards.Rewards.Count; i++)
+				parts.Add(rewards.Rewards[i].Amount + " " + GameUtility.GetRewardTypeName(rewards.Rewards[i].RewardType, rewards.Rewards[i].ProductId));
+			return " (" + string.Join(", ", parts.ToArray()) + ")";
 		}
 
 		private static void SetDone(GameObject item, bool done)

@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+using PRIDEREN.Controller;
+using PRIDEREN.Model;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class ProgressionTests
+    {
+        // A player's typed input to the player's Main: commands, and between them what the test does in the game (run when Main
+        // reads the next line).
+        sealed class Typed : System.IO.TextReader
+        {
+            readonly Queue<object> _lines;
+            public Typed(params object[] lines) { _lines = new Queue<object>(lines); }
+            public override string ReadLine()
+            {
+                while (_lines.Count > 0 && _lines.Peek() is Action) ((Action)_lines.Dequeue())();
+                return _lines.Count > 0 ? (string)_lines.Dequeue() : null;
+            }
+        }
+
+        // The running match won as GameController ends it: the opponent's health taken to 0 (PlayerController.DoTakeDamage).
+        static void Win()
+        {
+            PlayerController opponent = GameController.Instance.GetPlayerControllers()[1];
+            opponent.StartCoroutine(opponent.DoTakeDamage(DamageInstance.CreateFromPool(opponent.Player.Health)));
+        }
+
+        // Runs a new guest from the player's Main against the stand-in (the boot as README's start takes it, then the test's lines).
+        static void NewGuest(Action<System.Net.HttpListener> test, params object[] lines)
+        {
+            System.Net.HttpListener server = ScreensTests.StartServer(world => { });
+            string persistent = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "progression-" + Guid.NewGuid());
+            try
+            {
+                KeyChainBinding.DeleteKeyChainData(null);
+                var script = new List<object> { "click GuestButton", "wait 2000", "click Login_Agreement_ButtonAccept", "click General_ConfirmButton", "wait 2000" };
+                script.AddRange(lines);
+                script.Add("quit");
+                ScreensTests.Play(new Typed(script.ToArray()), new System.Text.StringBuilder(), "--server", "http://127.0.0.1:" + ScreensTests.Port(server) + "/", "--persistent", persistent);
+                test(server);
+            }
+            finally
+            {
+                ScreensTests.End();
+                server.Stop();
+                if (System.IO.Directory.Exists(persistent)) System.IO.Directory.Delete(persistent, true);
+            }
+        }
+
+        // A new guest's story: the first trial won and its menu button taken to the plane's next encounter, ENC_02, won too. The game
+        // server answers the win from the data set (75 gold, 15 experience): the gold reaches the profile, the experience the
+        // planeswalker (10 + 15) and the cards of the deck played, whose experience the progression screen shows (10 cards, 15 each).
+        [Fact]
+        public void StoryWinRewardsReachTheProfileAndTheProgressionScreen()
+        {
+            int soft = 0;
+            string planeswalker = null;
+            NewGuest(server =>
+            {
+                Assert.Equal("ENC_02", ApplicationContextProxy.Encounter.Id);
+                Assert.Equal(soft + 75, ApplicationContextProxy.UserProfile.Currency.Soft);
+                Assert.Equal(25, ApplicationContextProxy.UserProfile.Collection.GetPlaneswalkerByStaticId(planeswalker).TotalExperience);
+                TMPro.TextMeshProUGUI total = (TMPro.TextMeshProUGUI)typeof(PlayerProgressController).GetField("_totalExp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .GetValue(UnityEngine.Object.FindObjectOfType<PlayerProgressionContext>().controller);
+                ScreensTests.RunUntil(() => total.text != "");
+                Assert.Equal("150", total.text);
+            }, (Action)Win, "wait 900", "click _menuButton", "wait 1500",
+            (Action)(() => { soft = ApplicationContextProxy.UserProfile.Currency.Soft; planeswalker = ApplicationContextProxy.Encounter.SelectedPlaneswalker.StaticId; Win(); }), "wait 2000");
+        }
+    }
+}
