@@ -71,5 +71,23 @@ namespace Game.Tests
             }, (Action)Win, "wait 900", "click _menuButton", "wait 1500",
             (Action)(() => { soft = ApplicationContextProxy.UserProfile.Currency.Soft; planeswalker = ApplicationContextProxy.Encounter.SelectedPlaneswalker.StaticId; Win(); }), "wait 2000");
         }
+
+        // In the first trial, the user's planeswalker view opens its fullscreen view, whose ability button (Sunburst: 2 damage to the
+        // opponent, cost 5) is refused without the charge and, once the charge is there (the pool as matched planeswalker gems fill
+        // it), casts the ability: the opponent's health drops by 2.
+        [Fact]
+        public void PlaneswalkerAbilityIsCastWithItsChargeAndRefusedWithout()
+        {
+            PlayerController opponent = null;
+            NewGuest(server => Assert.Equal(26, opponent.Player.Health),
+                "click _leftPlaneswalkerView", "click AbilityButton0", "wait 100",
+                (Action)(() =>
+                {
+                    opponent = GameController.Instance.GetPlayerControllers()[1];
+                    Assert.Equal(28, opponent.Player.Health);
+                    GameController.Instance.GetHumanPlayer().PlaneswalkerAbilityController.PlaneswalkerAbilityPool.AddMana(5);
+                }),
+                "click FullscreenCloseButton", "wait 30", "click _leftPlaneswalkerView", "click AbilityButton0", "wait 300");
+        }
     }
 }
