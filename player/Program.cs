@@ -15,7 +15,7 @@ using UnityEngine.UI;
 namespace Player
 {
     // The host's part: sets the table, loads the first scene, runs frames, prints the states entered and takes typed commands:
-    //   screen | click NAME | type NAME TEXT | swipe X Y DIR | wait N | quit
+    //   screen | click NAME | hold NAME [FRAMES] | type NAME TEXT | swipe X Y DIR | wait N | quit
     public static class Program
     {
         // The game server's address; the table hands it to the game.
@@ -84,12 +84,16 @@ namespace Player
                     Swipe(parts.Length > 2 ? (parts[1] + " " + parts[2]).Split(' ') : new string[0]);
                     Frames(1);
                     break;
+                case "hold":
+                    if (parts.Length < 2) { Console.WriteLine("[player] hold NAME [FRAMES]"); break; }
+                    Hold(parts[1], parts.Length > 2 ? int.Parse(parts[2]) : 30);
+                    break;
                 case "type":
                     if (parts.Length < 3) { Console.WriteLine("[player] type NAME TEXT"); break; }
                     TypeInto(parts[1], parts[2]);
                     Frames(1);
                     break;
-                default: Console.WriteLine("[player] commands: screen | click NAME | type NAME TEXT | swipe X Y DIR | wait N | quit"); break;
+                default: Console.WriteLine("[player] commands: screen | click NAME | hold NAME [FRAMES] | type NAME TEXT | swipe X Y DIR | wait N | quit"); break;
             }
         }
 
@@ -215,6 +219,18 @@ namespace Player
             ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerUpHandler);
             if (ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerClickHandler) == null)
                 Console.WriteLine("[player] '" + name + "' takes no clicks");
+        }
+
+        // A press held for some frames: pointer down, the frames, pointer up (a button that acts while it is held).
+        static void Hold(string name, int frames)
+        {
+            GameObject go = Find(name, g => g.GetComponent<IPointerDownHandler>() != null);
+            if (go == null) return;
+            var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left };
+            data.pointerPress = ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler) ?? go;
+            Frames(frames);
+            ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerUpHandler);
+            Frames(1);
         }
 
         // Typing into a field and pressing enter: the text changes, then the edit ends (and TMP's submit fires).
