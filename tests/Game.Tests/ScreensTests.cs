@@ -296,7 +296,7 @@ namespace Game.Tests
 
         // The start as a player runs it (README): the player's own Main in this process, the script as its typed input, after the
         // game that ran before has ended. Returns the states entered.
-        static List<string> Play(string script, System.Text.StringBuilder log, params string[] args)
+        internal static List<string> Play(string script, System.Text.StringBuilder log, params string[] args)
         {
             return Play(new System.IO.StringReader(script), log, args);
         }
