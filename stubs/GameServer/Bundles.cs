@@ -128,7 +128,9 @@ namespace GameServer
 					Abilities = new List<PlaneswalkerAbilityData>() { new PlaneswalkerAbilityData() { AbilityID = 1, AbilityRank = 1, Cost = 5, TitleKey = planeswalker.Id + "_ABILITY", DescriptionKey = planeswalker.Id + "_ABILITY_DESC",
 						Data = new AbilityData() { Id = planeswalker.Id + ".ability", SourceType = SourceType.This, TriggerType = TriggerType.OnCastCard, TriggerTiming = TriggerTiming.After, Conditions = new List<ConditionData>(),
 							Actions = new List<ActionData>() { new ActionData() { ActionType = ActionType.DealDamage, TargetType = TargetType.Opponent, Count = 2 } } } } },
+					// Each level's bonus: the first level unlocks the ability, each next one adds health (the data set's "levelHp").
 					Progression = new List<PlaneswalkerLevelData>() { new PlaneswalkerLevelData() { Type = PlaneswalkerLevelBonusType.UnlockAbility, Value = 1 } }
+						.Concat(data.Levels.Values.First().Skip(1).Select(l => new PlaneswalkerLevelData() { Type = PlaneswalkerLevelBonusType.Hp, Value = planeswalker.LevelHp })).ToList()
 				};
 				components.PlaneswalkerDataTable.Add(planeswalkerData);
 				DeckData deck = new DeckData() { Id = planeswalker.Id + "_DECK.deck", DefaultName = planeswalker.Id + "_DECK", PlaneswalkerId = planeswalker.Id, Cards = planeswalkerData.DefaultDeck };

@@ -30,7 +30,7 @@ namespace Game.Tests
         }
 
         // Runs a new guest from the player's Main against the stand-in (the boot as README's start takes it, then the test's lines).
-        static void NewGuest(Action<System.Net.HttpListener> test, params object[] lines)
+        static List<string> NewGuest(Action<System.Net.HttpListener> test, params object[] lines)
         {
             System.Net.HttpListener server = ScreensTests.StartServer(world => { });
             string persistent = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "progression-" + Guid.NewGuid());
@@ -40,8 +40,9 @@ namespace Game.Tests
                 var script = new List<object> { "click GuestButton", "wait 2000", "click Login_Agreement_ButtonAccept", "click General_ConfirmButton", "wait 2000" };
                 script.AddRange(lines);
                 script.Add("quit");
-                ScreensTests.Play(new Typed(script.ToArray()), new System.Text.StringBuilder(), "--server", "http://127.0.0.1:" + ScreensTests.Port(server) + "/", "--persistent", persistent);
+                List<string> states = ScreensTests.Play(new Typed(script.ToArray()), new System.Text.StringBuilder(), "--server", "http://127.0.0.1:" + ScreensTests.Port(server) + "/", "--persistent", persistent);
                 test(server);
+                return states;
             }
             finally
             {
@@ -88,6 +89,27 @@ namespace Game.Tests
                     GameController.Instance.GetHumanPlayer().PlaneswalkerAbilityController.PlaneswalkerAbilityPool.AddMana(5);
                 }),
                 "click FullscreenCloseButton", "wait 30", "click _leftPlaneswalkerView", "click AbilityButton0", "wait 300");
+        }
+
+        // The story's first two encounters won: the second takes white's colour mastery (its planeswalkers' experience, 25) past the
+        // first tier (20), whose tier-up screen follows the progression screen; then the menu button goes to the main menu. On the deck
+        // screen the first planeswalker's level button, held, buys its experience (the planeswalker_experience product, a soft coin
+        // a point) past its next level (100 in all): the game server takes the coins, the planeswalker's level rises and the
+        // level-up screen opens.
+        [Fact]
+        public void PlaneswalkerLevelsUpFromTheDeckScreen()
+        {
+            int soft = 0, xp = 0;
+            Func<Planeswalker> sun = () => ApplicationContextProxy.UserProfile.Collection.GetPlaneswalkerByStaticId("PW_SUN");
+            List<string> states = NewGuest(server =>
+            {
+                Assert.True(sun().Level >= 2);
+                Assert.Equal(soft - ApplicationContextProxy.UserProfile.Currency.Soft, sun().TotalExperience - xp);
+            }, (Action)Win, "wait 900", "click _menuButton", "wait 1500", (Action)Win, "wait 3000", "click ProgressionCloseButton", "wait 300", "click TierUpCloseButton", "wait 300", "click _menuButton",
+                "wait 1500", "click CloseButton", "wait 300", "click DeckBuildingButton", "wait 600", "click PlaneswalkerItem(Clone)", "wait 300",
+                (Action)(() => { soft = ApplicationContextProxy.UserProfile.Currency.Soft; xp = sun().TotalExperience; }), "hold LevelButton 60", "wait 300");
+            Assert.Contains("TierUpState", states);
+            Assert.Contains("LevelUpState", states);
         }
     }
 }
