@@ -30,7 +30,7 @@ namespace Game.Tests
         }
 
         // Runs a new guest from the player's Main against the stand-in (the boot as README's start takes it, then the test's lines).
-        static List<string> NewGuest(Action<System.Net.HttpListener> test, params object[] lines)
+        static List<string> NewGuest(Action test, params object[] lines)
         {
             System.Net.HttpListener server = ScreensTests.StartServer(world => { });
             string persistent = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "progression-" + Guid.NewGuid());
@@ -41,7 +41,7 @@ namespace Game.Tests
                 script.AddRange(lines);
                 script.Add("quit");
                 List<string> states = ScreensTests.Play(new Typed(script.ToArray()), new System.Text.StringBuilder(), "--server", "http://127.0.0.1:" + ScreensTests.Port(server) + "/", "--persistent", persistent);
-                test(server);
+                test();
                 return states;
             }
             finally
@@ -60,7 +60,7 @@ namespace Game.Tests
         {
             int soft = 0;
             string planeswalker = null;
-            NewGuest(server =>
+            NewGuest(() =>
             {
                 Assert.Equal("ENC_02", ApplicationContextProxy.Encounter.Id);
                 Assert.Equal(soft + 75, ApplicationContextProxy.UserProfile.Currency.Soft);
@@ -80,7 +80,7 @@ namespace Game.Tests
         public void PlaneswalkerAbilityIsCastWithItsChargeAndRefusedWithout()
         {
             PlayerController opponent = null;
-            NewGuest(server => Assert.Equal(26, opponent.Player.Health),
+            NewGuest(() => Assert.Equal(26, opponent.Player.Health),
                 "click _leftPlaneswalkerView", "click AbilityButton0", "wait 100",
                 (Action)(() =>
                 {
@@ -101,7 +101,7 @@ namespace Game.Tests
         {
             int soft = 0, xp = 0;
             Func<Planeswalker> sun = () => ApplicationContextProxy.UserProfile.Collection.GetPlaneswalkerByStaticId("PW_SUN");
-            List<string> states = NewGuest(server =>
+            List<string> states = NewGuest(() =>
             {
                 Assert.True(sun().Level >= 2);
                 Assert.Equal(soft - ApplicationContextProxy.UserProfile.Currency.Soft, sun().TotalExperience - xp);
