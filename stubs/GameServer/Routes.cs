@@ -163,7 +163,8 @@ namespace GameServer
 			{
 				Player player = Me(c);
 				string name = c.Body<ServiceRequestChangeName>().Name;
-				if (string.IsNullOrEmpty(name) || name.Length > 20) throw new ServerError(406, "This name is not allowed");
+				// Refused: an empty or long name, or one holding a word of the data set's refused ones (in any case).
+				if (string.IsNullOrEmpty(name) || name.Length > 20 || data.RefusedNameWords.Exists(w => name.IndexOf(w, StringComparison.OrdinalIgnoreCase) >= 0)) throw new ServerError(406, "This name is not allowed");
 				player.Name = name;
 				return Empty();
 			});
@@ -244,6 +245,7 @@ namespace GameServer
 				GameData.ProductEntry product = data.Products.Find(p => p.Id == request.Item_id);
 				if (product == null) throw new ServerError(404, "Unknown product " + request.Item_id);
 				if (product.RealMoney) throw new ServerError(402, "This product is bought with real money through the store");
+				if (product.Planeswalker != null && player.Planeswalkers.ContainsKey(product.Planeswalker)) throw new ServerError(409, "Planeswalker " + product.Planeswalker + " is owned");
 				int quantity = Math.Max(1, request.Quantity);
 				// A planeswalker's experience (its "xp"): so many units of the product, to the planeswalker the request names.
 				if (product.Gives != null && product.Gives.Currency == "xp")
@@ -261,7 +263,10 @@ namespace GameServer
 					boosters.Add(world.OpenBooster(player, product));
 				}
 				player.Purchases++;
-				return world.Context(player, world.BoosterItems(player, boosters));
+				List<ServerItem> items = world.BoosterItems(player, boosters);
+				// A planeswalker's product gives the planeswalker and its deck.
+				if (product.Planeswalker != null) items.AddRange(world.AddPlaneswalker(player, product.Planeswalker));
+				return world.Context(player, items);
 			});
 			// Crafting: a booster of one colour and rarity, paid with the crafting currency.
 			On("POST", @"v1/salvage/craft", (c, m) =>
@@ -331,9 +336,24 @@ namespace GameServer
 				if (pw == null) throw new ServerError(404, "Unknown planeswalker " + request.PlaneswalkerId);
 				player.Encounter = m.Groups[1].Value;
 				player.EncounterDeck = request.DeckId.ToString();
+				player.EncounterPlaneswalker = pw.StaticId;
 				return new ServiceResponseStartGame() { Profile = world.Profile(player), Planeswalker = world.PlaneswalkerItem(pw) };
 			});
-			On("DELETE", @"v1/encounters/abandon", (c, m) => { Player p = Me(c); p.Encounter = null; return Empty(); });
+			// An abandoned story encounter leaves its planeswalker a tenth (rounded) of the health it had left after the damage taken.
+			On("DELETE", @"v1/encounters/abandon", (c, m) =>
+			{
+				Player p = Me(c);
+				if (p.Encounter != null)
+				{
+					PlaneswalkerInfo pw = p.Planeswalkers[p.EncounterPlaneswalker];
+					int hp = data.Planeswalkers.Find(e => e.Id == pw.StaticId).Hp;
+					int left = Math.Max(hp - pw.DamageTaken - c.Body<ServiceRequestAbandonBattle>().DamagesTaken, 0);
+					pw.DamageTaken = hp - (int)Math.Round(left * 0.1f);
+					pw.DamageTakenTimestamp = World.NowMs();
+				}
+				p.Encounter = null;
+				return Empty();
+			});
 			On("DELETE", @"v1/encounters/([^/]+)", (c, m) =>
 			{
 				Player player = Me(c);
@@ -382,8 +402,7 @@ namespace GameServer
 				ServerEvent serverEvent = world.Event(m.Groups[1].Value);
 				if (player.Events.ContainsKey(serverEvent.Id)) throw new ServerError(409, "Event already joined");
 				if (serverEvent.Cost > 0) world.Spend(player, serverEvent.Currency, serverEvent.Cost);
-				player.Events[serverEvent.Id] = new ServerUserEventV2() { EventId = serverEvent.Id, IsRewardClaimed = false, Wins = 0, Loss = 0, WinStreak = 0, Score = 0, Tier = 0, Team = 0 };
-				serverEvent.NbUsers = serverEvent.NbUsers + 1;
+				world.Join(player, serverEvent);
 				return world.UserEvent(player, serverEvent);
 			});
 			On("POST", @"v2/events/(\d+)/battle", (c, m) =>
@@ -435,7 +454,7 @@ namespace GameServer
 				DeckInfo deck;
 				PlaneswalkerInfo planeswalker = opponent.EventPlaneswalkers.TryGetValue(node, out pw) ? opponent.Planeswalkers[pw] : opponent.Planeswalkers.Values.First();
 				if (opponent.EventDecks.TryGetValue(node, out deck) == false) deck = opponent.Decks.Values.FirstOrDefault();
-				return new ServiceResponseEventMatch() { LeaderboardEntry = new ServerLeaderboardItem() { AccountId = opponent.AccountId, Name = opponent.Name, Rank = 0, Score = opponent.Events[serverEvent.Id].Score }, PlayerPlaneswalker = player.EventPlaneswalkers.TryGetValue(node, out pw) ? player.Planeswalkers[pw] : null, Planeswalker = planeswalker, Deck = deck };
+				return new ServiceResponseEventMatch() { LeaderboardEntry = world.Ranking(serverEvent).Find(r => r.AccountId == opponent.AccountId), PlayerPlaneswalker = player.EventPlaneswalkers.TryGetValue(node, out pw) ? player.Planeswalkers[pw] : null, Planeswalker = planeswalker, Deck = deck };
 			});
 			On("PUT", @"v2/events/(\d+)/\[(.*)\]/deck", (c, m) =>
 			{
@@ -457,7 +476,14 @@ namespace GameServer
 			});
 			On("DELETE", @"v2/events/battle/abandon", (c, m) => { Player p = Me(c); if (p.EventBattle != 0) p.Events[p.EventBattle].Loss = p.Events[p.EventBattle].Loss + 1; p.EventBattle = 0; return Empty(); });
 			On("POST", @"v2/events/(\d+)/activity", (c, m) => { Me(c); return Empty(); });
-			On("GET", @"v2/events/(\d+)/getscores", (c, m) => { Me(c); world.Event(m.Groups[1].Value); return new ServiceResponseLeaderboardTeams() { Teams = new List<LeaderboardTeamItem>() }; });
+			// The event's teams, each scoring the points of its players.
+			On("GET", @"v2/events/(\d+)/getscores", (c, m) =>
+			{
+				Me(c);
+				ServerEvent serverEvent = world.Event(m.Groups[1].Value);
+				return new ServiceResponseLeaderboardTeams() { Teams = world.ById.Values.Where(p => p.Events.ContainsKey(serverEvent.Id)).GroupBy(p => p.Events[serverEvent.Id].Team).OrderBy(t => t.Key)
+					.Select(t => new LeaderboardTeamItem() { Team = t.Key, Score = t.Sum(p => p.Events[serverEvent.Id].Score) }).ToList() };
+			});
 			On("PUT", @"v2/userevents/(\d+)", (c, m) =>
 			{
 				Player player = Me(c);
@@ -478,11 +504,20 @@ namespace GameServer
 			On("POST", @"v2/userevents/(\d+)/claim", (c, m) =>
 			{
 				Player player = Me(c);
-				ServerExtendedUserEvent userEvent = world.UserEvent(player, world.Event(m.Groups[1].Value));
+				ServerEvent serverEvent = world.Event(m.Groups[1].Value);
+				ServerExtendedUserEvent userEvent = world.UserEvent(player, serverEvent);
 				if (userEvent.UserEvent.IsRewardClaimed) throw new ServerError(409, "The event reward was claimed");
+				// The highest tier that the player's points reached gives its reward, once.
+				List<GameData.EventTierEntry> tiers = data.Events.Find(e => e.Id == serverEvent.Id).Progression;
+				int tier = tiers.FindLastIndex(t => userEvent.UserEvent.Score >= t.Points);
+				if (tier < 0) throw new ServerError(406, "No tier of the event reached");
+				GameData.Grant reward = tiers[tier].Reward;
+				world.Add(player, reward.Currency, reward.Amount);
 				userEvent.UserEvent.IsRewardClaimed = true;
 				MagicContext context = world.Context(player);
 				context.ExtendedUserEvent = userEvent;
+				context.ObjectiveRewardLogList.Add(new ObjectiveRewardLog() { ObjectiveId = Bundles.Tier(serverEvent.StaticId, tier), RewardLogList = new List<RewardLog>() {
+					new RewardLog() { RewardType = reward.Currency == "hard" ? RewardType.CurrencyHard : RewardType.CurrencySoft, RewardId = Bundles.Tier(serverEvent.StaticId, tier), Amount = reward.Amount, IsBonus = false } } });
 				return new ServiceResponseEndEvent() { Context = context };
 			});
 
@@ -559,7 +594,8 @@ namespace GameServer
 				List<ServerLeaderboardItem> top = world.Guilds.Values.OrderByDescending(g => g.Score).Select((g, i) => new ServerLeaderboardItem() { AccountId = g.Id, Name = g.Name, Rank = i + 1, Score = g.Score }).ToList();
 				return new ServerUserLeaderboard() { Top = top, AroundUser = top };
 			});
-			On("GET", @"v2/player-guild/event-leaderboard/(\d+)", (c, m) => { Me(c); return new ServerUserLeaderboard() { Top = new List<ServerLeaderboardItem>(), AroundUser = new List<ServerLeaderboardItem>() }; });
+			// The event's leaderboard: its players ranked by their points.
+			On("GET", @"v2/player-guild/event-leaderboard/(\d+)", (c, m) => { Player p = Me(c); return world.Leaderboard(p, world.Event(m.Groups[1].Value)); });
 			On("GET", @"v2/player-guild/(\d+)", (c, m) =>
 			{
 				Me(c);

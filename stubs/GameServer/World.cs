@@ -41,6 +41,7 @@ namespace GameServer
 		public int GuildId;
 		public int Purchases;
 		public string Encounter;
+		public string EncounterPlaneswalker;
 		public int EventBattle;
 		public Dictionary<int, ServerUserEventV2> Events = new Dictionary<int, ServerUserEventV2>();
 		public Dictionary<string, DeckInfo> EventDecks = new Dictionary<string, DeckInfo>();
@@ -49,8 +50,8 @@ namespace GameServer
 	}
 
 	/// <summary>
-	/// Everything the stand-in keeps: players, guilds and the events of the data set, and the
-	/// conversions of a player to the client's response classes.
+	/// Everything the stand-in keeps: players (the data set's event players among them), guilds and the events of
+	/// the data set, and the conversions of a player to the client's response classes.
 	/// </summary>
 	public class World
 	{
@@ -74,7 +75,56 @@ namespace GameServer
 			foreach (GameData.EventEntry entry in data.Events)
 			{
 				Events.Add(new ServerEvent() { Id = entry.Id, StaticId = entry.StaticId, StartDate = now - 3600000L, EndDate = now + entry.Days * 86400000L, OptInDate = 0, Cost = entry.Cost, Currency = entry.Currency, PayToJoin = entry.Cost > 0, NbUsers = 0, ShowInActivityHUB = true, VisibleSegments = new List<SegmentData>() });
+				// The players of the data set who joined the event, as a live server's other players: each with the cards of its
+				// planeswalker's colour, their deck and the planeswalker assigned to the event's fight, and the points its wins earned.
+				string node = entry.Id + "/" + Bundles.Node(entry.StaticId);
+				foreach (GameData.EventPlayerEntry other in entry.Players)
+				{
+					Player player = CreatePlayer("event" + entry.Id + "-" + other.Name, Secret());
+					player.Name = other.Name;
+					string color = data.Planeswalkers.Find(p => p.Id == other.Planeswalker).Color;
+					List<string> cards = data.Cards.Where(c => c.Color == color).Select(c => c.Id).ToList();
+					foreach (string card in cards.Where(c => player.Cards.ContainsKey(c) == false)) AddCard(player, card);
+					player.EventDecks[node] = new DeckInfo() { Id = NextItemId(), StaticId = other.Planeswalker + "_DECK", Name = other.Planeswalker + "_DECK", PlaneswalkerId = other.Planeswalker, IsThemeDeck = false,
+						Cards = cards, Wishlist = new List<string>(), Completed = cards.Count == PRIDEREN.Constants.kMaxCardsInDeck };
+					player.EventPlaneswalkers[node] = other.Planeswalker;
+					Join(player, Events[Events.Count - 1]);
+					player.Events[entry.Id].Score = other.Points;
+					player.Events[entry.Id].Wins = other.Points / entry.WinScore;
+				}
 			}
+		}
+
+		/// <summary>
+		/// A player joins an event: no wins, no losses, no points yet.
+		/// </summary>
+		public void Join(Player player, ServerEvent serverEvent)
+		{
+			player.Events[serverEvent.Id] = new ServerUserEventV2() { EventId = serverEvent.Id, IsRewardClaimed = false, Wins = 0, Loss = 0, WinStreak = 0, Score = 0, Tier = 0, Team = 0 };
+			serverEvent.NbUsers = serverEvent.NbUsers + 1;
+		}
+
+		/// <summary>
+		/// The players who joined an event, ranked by the points their fights earned (among equal points, the first to have an account first).
+		/// </summary>
+		public List<ServerLeaderboardItem> Ranking(ServerEvent serverEvent)
+		{
+			List<ServerLeaderboardItem> ranking = ById.Values.Where(p => p.Events.ContainsKey(serverEvent.Id)).OrderByDescending(p => p.Events[serverEvent.Id].Score).ThenBy(p => p.AccountId)
+				.Select(p => new ServerLeaderboardItem() { AccountId = p.AccountId, Name = p.Name, Score = p.Events[serverEvent.Id].Score }).ToList();
+			for (int i = 0; i < ranking.Count; i++) ranking[i].Rank = i + 1;
+			return ranking;
+		}
+
+		/// <summary>
+		/// An event's leaderboard as a player sees it: the top ten, the two ranks above and below the player's, and the player's entry.
+		/// </summary>
+		public ServerUserLeaderboard Leaderboard(Player player, ServerEvent serverEvent)
+		{
+			List<ServerLeaderboardItem> ranking = Ranking(serverEvent);
+			int at = ranking.FindIndex(r => r.AccountId == player.AccountId);
+			ServerUserLeaderboard leaderboard = new ServerUserLeaderboard() { Top = ranking.Take(10).ToList(), AroundUser = at < 0 ? new List<ServerLeaderboardItem>() : ranking.Skip(Math.Max(0, at - 2)).Take(5).ToList() };
+			if (at >= 0) leaderboard.Entry = ranking[at];
+			return leaderboard;
 		}
 
 		public static long NowMs()
@@ -105,13 +155,13 @@ namespace GameServer
 			player.MaxPotions = Data.Start.Potions;
 			// The profile's avatar and title: the default ones that the settings name.
 			player.CustomData = new PlayerCustomData() { Avatar = Data.GameConfiguration["player_profile_customization_default_avatar_id"], Title = Data.GameConfiguration["player_profile_customization_default_title_id"] };
-			foreach (string pw in Data.Start.Planeswalkers)
-			{
-				player.Planeswalkers[pw] = new PlaneswalkerInfo() { Id = Data.Planeswalkers.Find(p => p.Id == pw).Number.ToString(), StaticId = pw, Xp = 0, DamageTaken = 0, ThemeDecks = new List<string>(), CustomDecks = new List<string>() };
-			}
 			foreach (string card in Data.Start.Cards)
 			{
 				AddCard(player, card);
+			}
+			foreach (string pw in Data.Start.Planeswalkers)
+			{
+				AddPlaneswalker(player, pw);
 			}
 			// The products a new player claims for free (the first booster).
 			foreach (string product in Data.Start.Claimables)
@@ -119,22 +169,12 @@ namespace GameServer
 				ClaimableRewardInfo claimable = new ClaimableRewardInfo() { Id = NextItemId(), StaticId = product };
 				player.Claimables[claimable.Id] = claimable;
 			}
-			// Each starting planeswalker's first custom deck (its DefaultCustomDecks[0], the static deck of its
-			// colour's cards), holding the cards the player owns and wishing for the rest, as the client
-			// builds a deck's placeholder; the client plays the first complete one.
-			foreach (PlaneswalkerInfo pw in player.Planeswalkers.Values)
+			// The story's planes, the first one open with its first encounter.
+			foreach (string plane in Data.Encounters.Select(e => e.Plane).Distinct())
 			{
-				string color = Data.Planeswalkers.Find(p => p.Id == pw.StaticId).Color;
-				List<string> cards = Data.Cards.Where(c => c.Color == color).Select(c => c.Id).ToList();
-				DeckInfo deck = new DeckInfo() { Id = NextItemId(), StaticId = pw.StaticId + "_DECK", Name = pw.StaticId + "_DECK", PlaneswalkerId = pw.StaticId, IsThemeDeck = false,
-					Cards = cards.Where(player.Cards.ContainsKey).ToList(), Wishlist = cards.Where(c => player.Cards.ContainsKey(c) == false).ToList() };
-				deck.Completed = deck.Cards.Count == PRIDEREN.Constants.kMaxCardsInDeck;
-				player.Decks[deck.Id] = deck;
-				pw.CustomDecks.Add(deck.Id);
+				player.Progression.Planes.Add(new PlaneInfo() { Id = plane + ".plane", Unlocked = plane == Bundles.Plane,
+					Encounters = Data.Encounters.Where(e => e.Plane == plane).Select(e => new EncounterInfo() { Id = e.Id, Unlocked = e == Data.Encounters[0], Completed = 0, Objectives = new List<ObjectiveInfo>() }).ToList() });
 			}
-			// The story's plane, its first encounter open.
-			player.Progression.Planes.Add(new PlaneInfo() { Id = Bundles.Plane + ".plane", Unlocked = true,
-				Encounters = Data.Encounters.Select((e, i) => new EncounterInfo() { Id = e.Id, Unlocked = i == 0, Completed = 0, Objectives = new List<ObjectiveInfo>() }).ToList() });
 			ByIdentifier[identifier] = player;
 			ById[player.AccountId] = player;
 			return player;
@@ -148,6 +188,25 @@ namespace GameServer
 			}
 			player.Token = Secret();
 			ByToken[player.Token] = player;
+		}
+
+		/// <summary>
+		/// Gives the player a planeswalker and its first custom deck (its DefaultCustomDecks[0], the static deck of its
+		/// colour's cards), holding the cards the player owns and wishing for the rest, as the client builds a deck's
+		/// placeholder; the client plays the first complete one. Returns them as inventory items.
+		/// </summary>
+		public List<ServerItem> AddPlaneswalker(Player player, string staticId)
+		{
+			GameData.PlaneswalkerEntry entry = Data.Planeswalkers.Find(p => p.Id == staticId);
+			PlaneswalkerInfo pw = new PlaneswalkerInfo() { Id = entry.Number.ToString(), StaticId = staticId, Xp = 0, DamageTaken = 0, ThemeDecks = new List<string>(), CustomDecks = new List<string>() };
+			player.Planeswalkers[staticId] = pw;
+			List<string> cards = Data.Cards.Where(c => c.Color == entry.Color).Select(c => c.Id).ToList();
+			DeckInfo deck = new DeckInfo() { Id = NextItemId(), StaticId = staticId + "_DECK", Name = staticId + "_DECK", PlaneswalkerId = staticId, IsThemeDeck = false,
+				Cards = cards.Where(player.Cards.ContainsKey).ToList(), Wishlist = cards.Where(c => player.Cards.ContainsKey(c) == false).ToList() };
+			deck.Completed = deck.Cards.Count == PRIDEREN.Constants.kMaxCardsInDeck;
+			player.Decks[deck.Id] = deck;
+			pw.CustomDecks.Add(deck.Id);
+			return new List<ServerItem>() { PlaneswalkerItem(pw), Item("deck", deck.StaticId, deck) };
 		}
 
 		public void AddCard(Player player, string staticId)
@@ -200,12 +259,15 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Draws the cards of a booster from the product's colours (all colours when it names none).
+		/// Opens a booster: the cards the product guarantees, the rest drawn from its colours (all colours when it names none).
 		/// </summary>
 		public List<string> OpenBooster(Player player, GameData.ProductEntry product)
 		{
 			List<GameData.CardEntry> pool = Data.Cards.FindAll(c => product.Colors == null || product.Colors.Count == 0 || product.Colors.Contains(c.Color));
-			return Draw(player, pool, product.Cards);
+			product.Guaranteed.ForEach(card => AddCard(player, card));
+			List<string> cards = new List<string>(product.Guaranteed);
+			cards.AddRange(Draw(player, pool, product.Cards - product.Guaranteed.Count));
+			return cards;
 		}
 
 		/// <summary>
@@ -414,8 +476,11 @@ namespace GameServer
 			string node = Bundles.Node(serverEvent.StaticId);
 			DeckInfo deck;
 			player.EventDecks.TryGetValue(serverEvent.Id + "/" + node, out deck);
-			UserGameEventInfo progression = new UserGameEventInfo() { Encounters = new List<EncounterInfo>() { new EncounterInfo() { Id = node, Unlocked = true, Deck = deck, Objectives = new List<ObjectiveInfo>() } } };
-			ServerExtendedUserEvent extended = new ServerExtendedUserEvent() { UserEvent = userEvent, Progression = progression, TotalGuildScore = 0 };
+			// Its tiers, each completed once the player's points reach it; its place on the event's leaderboard.
+			List<GameData.EventTierEntry> tiers = Data.Events.Find(e => e.Id == serverEvent.Id).Progression;
+			UserGameEventInfo progression = new UserGameEventInfo() { Encounters = new List<EncounterInfo>() { new EncounterInfo() { Id = node, Unlocked = true, Deck = deck, Objectives = new List<ObjectiveInfo>() } },
+				Objectives = tiers.Select((t, i) => new ObjectiveInfo() { Id = Bundles.Tier(serverEvent.StaticId, i), Unlocked = true, Completed = userEvent.Score >= t.Points }).ToList() };
+			ServerExtendedUserEvent extended = new ServerExtendedUserEvent() { UserEvent = userEvent, Progression = progression, TotalGuildScore = 0, Leaderboard = Leaderboard(player, serverEvent) };
 			Guild guild;
 			if (Guilds.TryGetValue(player.GuildId, out guild))
 			{

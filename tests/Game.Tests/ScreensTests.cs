@@ -332,7 +332,7 @@ namespace Game.Tests
         }
 
         // A new guest as README's start takes one (the guest button, the agreement accepted) against the game server at url.
-        static List<string> BootNewGuest(string url, string persistent, System.Text.StringBuilder log)
+        internal static List<string> BootNewGuest(string url, string persistent, System.Text.StringBuilder log)
         {
             KeyChainBinding.DeleteKeyChainData(null); // a device that has not run the game
             return Play("click GuestButton\nwait 2000\nclick Login_Agreement_ButtonAccept\nclick General_ConfirmButton\nwait 2000\nquit\n", log,
