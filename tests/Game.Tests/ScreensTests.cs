@@ -298,6 +298,11 @@ namespace Game.Tests
         // game that ran before has ended. Returns the states entered.
         internal static List<string> Play(string script, System.Text.StringBuilder log, params string[] args)
         {
+            return Play(new System.IO.StringReader(script), log, args);
+        }
+
+        internal static List<string> Play(System.IO.TextReader script, System.Text.StringBuilder log, params string[] args)
+        {
             End();
             var scenes = new List<KeyValuePair<string, ObjectSpec[]>>(ContentTable.Scenes);
             string data = EngineLoop.DataFolder, persistent = EngineLoop.PersistentFolder;
@@ -306,7 +311,7 @@ namespace Game.Tests
             System.IO.TextReader input = System.Console.In;
             ContentTable.Scenes.Clear();
             System.Console.SetOut(new System.IO.StringWriter(log));
-            System.Console.SetIn(new System.IO.StringReader(script));
+            System.Console.SetIn(script);
             try
             {
                 Start::Player.Program.Main(args);
