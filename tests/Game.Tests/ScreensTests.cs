@@ -381,13 +381,17 @@ namespace Game.Tests
                 RunUntil(() => !save.MoveNext() || !save.Current.IsActive);
                 Assert.Equal(ServiceRequestStatusState.Success, save.Current.State);
 
+                // Its first-time menu tutorial, once the events' popup is closed: the vault claims the first booster and opens it.
                 log = new System.Text.StringBuilder();
-                List<string> states = Play("wait 1000\nquit\n", log, "--server", url, "--persistent", persistent);
+                List<string> states = Play("wait 1000\nclick General_OkButton\nclick TutorialPopupBoosterApprove\nwait 300\nclick _button\nwait 600\nquit\n",
+                    log, "--server", url, "--persistent", persistent);
 
                 Assert.Contains("MainMenuState", states);
                 Assert.DoesNotContain("GameSceneState", states);
                 foreach (string button in new[] { "StoryModeButton", "EventsButton", "StoreButton", "DeckBuildingButton", "GuildsButton", "ProfileButton", "SettingsButton" })
                     Assert.NotNull(GameObject.Find(button));
+                Assert.Matches("GET /api/v2/reward/claim/[0-9]+ -> 200", log.ToString());
+                Assert.True(states.IndexOf("BoosterOpeningState") > states.IndexOf("UpgradeVaultState"), string.Join(", ", states));
             }
             finally
             {
