@@ -191,7 +191,7 @@ namespace Game.Tests
         }
 
         // Runs frames (letting the stand-in answer) until done or 20 s have passed.
-        static void RunUntil(System.Func<bool> done)
+        internal static void RunUntil(System.Func<bool> done)
         {
             var end = System.DateTime.UtcNow.AddSeconds(20);
             while (System.DateTime.UtcNow < end && !done())
