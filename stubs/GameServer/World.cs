@@ -38,6 +38,7 @@ namespace GameServer
 		public int UsedPotions;
 		public long UsedPotionsTimestamp;
 		public long DailyRewardLastClaimed;
+		public HashSet<string> ClaimedMessages = new HashSet<string>();
 		public int GuildId;
 		public int Purchases;
 		public string Encounter;
@@ -46,11 +47,12 @@ namespace GameServer
 		public Dictionary<int, ServerUserEventV2> Events = new Dictionary<int, ServerUserEventV2>();
 		public Dictionary<string, DeckInfo> EventDecks = new Dictionary<string, DeckInfo>();
 		public Dictionary<string, string> EventPlaneswalkers = new Dictionary<string, string>();
+		public string EncounterDeck;
 	}
 
 	/// <summary>
-	/// Everything the stand-in keeps: players, guilds and the events of the data set, and the
-	/// conversions of a player to the client's response classes.
+	/// Everything the stand-in keeps: players (the data set's event players among them), guilds and the events of
+	/// the data set, and the conversions of a player to the client's response classes.
 	/// </summary>
 	public class World
 	{
@@ -74,7 +76,56 @@ namespace GameServer
 			foreach (GameData.EventEntry entry in data.Events)
 			{
 				Events.Add(new ServerEvent() { Id = entry.Id, StaticId = entry.StaticId, StartDate = now - 3600000L, EndDate = now + entry.Days * 86400000L, OptInDate = 0, Cost = entry.Cost, Currency = entry.Currency, PayToJoin = entry.Cost > 0, NbUsers = 0, ShowInActivityHUB = true, VisibleSegments = new List<SegmentData>() });
+				// The players of the data set who joined the event, as a live server's other players: each with the cards of its
+				// planeswalker's colour, their deck and the planeswalker assigned to the event's fight, and the points its wins earned.
+				string node = entry.Id + "/" + Bundles.Node(entry.StaticId);
+				foreach (GameData.EventPlayerEntry other in entry.Players)
+				{
+					Player player = CreatePlayer("event" + entry.Id + "-" + other.Name, Secret());
+					player.Name = other.Name;
+					string color = data.Planeswalkers.Find(p => p.Id == other.Planeswalker).Color;
+					List<string> cards = data.Cards.Where(c => c.Color == color).Select(c => c.Id).ToList();
+					foreach (string card in cards.Where(c => player.Cards.ContainsKey(c) == false)) AddCard(player, card);
+					player.EventDecks[node] = new DeckInfo() { Id = NextItemId(), StaticId = other.Planeswalker + "_DECK", Name = other.Planeswalker + "_DECK", PlaneswalkerId = other.Planeswalker, IsThemeDeck = false,
+						Cards = cards, Wishlist = new List<string>(), Completed = cards.Count == PRIDEREN.Constants.kMaxCardsInDeck };
+					player.EventPlaneswalkers[node] = other.Planeswalker;
+					Join(player, Events[Events.Count - 1]);
+					player.Events[entry.Id].Score = other.Points;
+					player.Events[entry.Id].Wins = other.Points / entry.WinScore;
+				}
 			}
+		}
+
+		/// <summary>
+		/// A player joins an event: no wins, no losses, no points yet.
+		/// </summary>
+		public void Join(Player player, ServerEvent serverEvent)
+		{
+			player.Events[serverEvent.Id] = new ServerUserEventV2() { EventId = serverEvent.Id, IsRewardClaimed = false, Wins = 0, Loss = 0, WinStreak = 0, Score = 0, Tier = 0, Team = 0 };
+			serverEvent.NbUsers = serverEvent.NbUsers + 1;
+		}
+
+		/// <summary>
+		/// The players who joined an event, ranked by the points their fights earned (among equal points, the first to have an account first).
+		/// </summary>
+		public List<ServerLeaderboardItem> Ranking(ServerEvent serverEvent)
+		{
+			List<ServerLeaderboardItem> ranking = ById.Values.Where(p => p.Events.ContainsKey(serverEvent.Id)).OrderByDescending(p => p.Events[serverEvent.Id].Score).ThenBy(p => p.AccountId)
+				.Select(p => new ServerLeaderboardItem() { AccountId = p.AccountId, Name = p.Name, Score = p.Events[serverEvent.Id].Score }).ToList();
+			for (int i = 0; i < ranking.Count; i++) ranking[i].Rank = i + 1;
+			return ranking;
+		}
+
+		/// <summary>
+		/// An event's leaderboard as a player sees it: the top ten, the two ranks above and below the player's, and the player's entry.
+		/// </summary>
+		public ServerUserLeaderboard Leaderboard(Player player, ServerEvent serverEvent)
+		{
+			List<ServerLeaderboardItem> ranking = Ranking(serverEvent);
+			int at = ranking.FindIndex(r => r.AccountId == player.AccountId);
+			ServerUserLeaderboard leaderboard = new ServerUserLeaderboard() { Top = ranking.Take(10).ToList(), AroundUser = at < 0 ? new List<ServerLeaderboardItem>() : ranking.Skip(Math.Max(0, at - 2)).Take(5).ToList() };
+			if (at >= 0) leaderboard.Entry = ranking[at];
+			return leaderboard;
 		}
 
 		public static long NowMs()
@@ -197,6 +248,17 @@ namespace GameServer
 			throw new ServerError(400, "Unknown currency " + currency);
 		}
 
+		/// <summary>
+		/// Gives a grant of the data set and its bonus.
+		/// </summary>
+		public void Add(Player player, GameData.Grant grant)
+		{
+			for (; grant != null; grant = grant.Bonus)
+			{
+				Add(player, grant.Currency, grant.Amount);
+			}
+		}
+
 		public void Add(Player player, string currency, int amount)
 		{
 			switch ((currency ?? string.Empty).ToLowerInvariant())
@@ -275,6 +337,13 @@ namespace GameServer
 			{
 				info.PlayerCustomData = player.CustomData;
 			}
+			// Colour mastery, which the client reads against the tiers (setting "Current_TiersData"): the experience of the player's planeswalkers of each colour.
+			Func<string, int> mastery = color => player.Planeswalkers.Values.Where(p => Data.Planeswalkers.Find(e => e.Id == p.StaticId).Color == color).Sum(p => p.Xp);
+			info.ColorMasteryWhite = mastery("White");
+			info.ColorMasteryBlue = mastery("Blue");
+			info.ColorMasteryBlack = mastery("Black");
+			info.ColorMasteryRed = mastery("Red");
+			info.ColorMasteryGreen = mastery("Green");
 			return new ServerProfile() { Account_id = player.AccountId, Display_name = player.Name, Xp_points = player.Xp, Level = player.Level, Start_level = 1, Properties = Json(info) };
 		}
 
@@ -305,6 +374,41 @@ namespace GameServer
 				encounter.Objectives.Add(objective);
 			}
 			objective.Completed = true;
+		}
+
+		/// <summary>
+		/// Experience won: the account's (its level by the setting "player_exp_requirement"), the planeswalker's, and as much to each
+		/// card of the deck played, mastered when it reaches its rarity's setting "xp_to_mastery_". Returns the cards' experience as
+		/// the client reads it (source "XpSource_CardXp"); the items changed and the cards newly mastered go into the lists.
+		/// </summary>
+		public List<ServerExpItem> GainExperience(Player player, PlaneswalkerInfo planeswalker, DeckInfo deck, int xp, List<ServerItem> changed, List<int> mastered)
+		{
+			player.Xp += xp;
+			JArray steps = (JArray)JObject.Parse(Data.GameConfiguration["player_exp_requirement"])["progression"];
+			int left = player.Xp;
+			player.Level = 1;
+			for (int need = 0; left >= (need = (int)steps.Last(s => player.Level >= int.Parse(((string)s["level"]).TrimEnd('+').Split('-')[0]))["xp"]); player.Level++)
+			{
+				left -= need;
+			}
+			ServerExpItem cards = new ServerExpItem() { Source_id = "XpSource_CardXp", Sources = new List<ServerExpSourceItem>() };
+			foreach (string id in deck == null ? new List<string>() : deck.Cards.Distinct().Where(player.Cards.ContainsKey).ToList())
+			{
+				CardInfo card = player.Cards[id];
+				int toMastery = int.Parse(Data.GameConfiguration["xp_to_mastery_" + Data.Cards.Find(c => c.Id == id).Rarity.ToLowerInvariant()]);
+				if (card.Xp < toMastery && card.Xp + xp >= toMastery)
+				{
+					mastered.Add(int.Parse(card.Id));
+				}
+				card.Xp = card.Xp + xp;
+				cards.Sources.Add(new ServerExpSourceItem() { SourceData = new ServerExpSourceData() { Static_id = id, Xp_received = xp, Mastered = card.Xp >= toMastery } });
+				changed.Add(Item("card", id, card));
+			}
+			if (planeswalker != null)
+			{
+				planeswalker.Xp = planeswalker.Xp + xp;
+			}
+			return new List<ServerExpItem>() { cards };
 		}
 
 		public ServerItem Item(string type, string staticId, object info)
@@ -385,8 +489,11 @@ namespace GameServer
 			string node = Bundles.Node(serverEvent.StaticId);
 			DeckInfo deck;
 			player.EventDecks.TryGetValue(serverEvent.Id + "/" + node, out deck);
-			UserGameEventInfo progression = new UserGameEventInfo() { Encounters = new List<EncounterInfo>() { new EncounterInfo() { Id = node, Unlocked = true, Deck = deck, Objectives = new List<ObjectiveInfo>() } } };
-			ServerExtendedUserEvent extended = new ServerExtendedUserEvent() { UserEvent = userEvent, Progression = progression, TotalGuildScore = 0 };
+			// Its tiers, each completed once the player's points reach it; its place on the event's leaderboard.
+			List<GameData.EventTierEntry> tiers = Data.Events.Find(e => e.Id == serverEvent.Id).Progression;
+			UserGameEventInfo progression = new UserGameEventInfo() { Encounters = new List<EncounterInfo>() { new EncounterInfo() { Id = node, Unlocked = true, Deck = deck, Objectives = new List<ObjectiveInfo>() } },
+				Objectives = tiers.Select((t, i) => new ObjectiveInfo() { Id = Bundles.Tier(serverEvent.StaticId, i), Unlocked = true, Completed = userEvent.Score >= t.Points }).ToList() };
+			ServerExtendedUserEvent extended = new ServerExtendedUserEvent() { UserEvent = userEvent, Progression = progression, TotalGuildScore = 0, Leaderboard = Leaderboard(player, serverEvent) };
 			Guild guild;
 			if (Guilds.TryGetValue(player.GuildId, out guild))
 			{
