@@ -186,7 +186,9 @@ namespace GameServer
 					ObjectivesRef = new List<string>(), SpecialRulesRef = new List<string>(), TutorialEventsRef = new List<string>() };
 				GameEventData gameEvent = new GameEventData() { Id = entry.StaticId + ".event", Type = GameEventType.PVE_PVP, Display = new GameEventDisplayData() { Background = string.Empty, BackgroundSmall = string.Empty, Rules = entry.Rules, EventEnd = EventEndType.Time }, ObjectiveRefs = new List<string>(), Nodes = new List<string>() { Node(entry.StaticId) },
 					// Its leaderboard (one, without rank rewards), which the reward screen reads.
-					Leaderboard = new List<LeaderboardData>() { new LeaderboardData() { Title = entry.StaticId, Background = string.Empty, LeaderboardRewards = new List<LeaderboardReward>(), Color = new ColorData() { Red = 1, Green = 1, Blue = 1, Alpha = 1 }, MixpanelTracker = entry.StaticId } }, Teams = new List<string>(), Showcase = new List<ShowcaseElementData>() };
+					Leaderboard = new List<LeaderboardData>() { new LeaderboardData() { Title = entry.StaticId, Background = string.Empty, LeaderboardRewards = new List<LeaderboardReward>(), Color = new ColorData() { Red = 1, Green = 1, Blue = 1, Alpha = 1 }, MixpanelTracker = entry.StaticId } }, Teams = new List<string>(), Showcase = new List<ShowcaseElementData>(),
+					// No colour of its own (a player who has not joined it is at no colour's mastery tier).
+					EventColor = new ManaData() };
 				FightingNodeData node = new FightingNodeData() { Id = entry.StaticId + "_1.node", MaxFightingPoints = 1, RefillTime = 86400000, NeverShowTimer = true, AllowChangePlaneswalker = true };
 				// The fight's opponent (OpponentData, which the client's Encounter reads for the deck slot): matchmade, team 0, its deck its own node's (no AssignDeckNodeId).
 				OpponentData opponentData = new OpponentData() { Id = entry.StaticId + "_1.opponent", Type = OpponentType.Matchmaking, Team = 0 };
