@@ -8,7 +8,7 @@ namespace GameServer
 	/// <summary>
 	/// The small data set made for this stand-in (data/gamedata.json): versions, the starting
 	/// profile, cards of each colour, planeswalkers, encounters, store products, daily rewards,
-	/// events, guild icons and profile avatars and titles.
+	/// events, guild icons and profile avatars and titles, other players' guilds and the referral's rewards.
 	/// </summary>
 	public class GameData
 	{
@@ -22,6 +22,8 @@ namespace GameServer
 		public class EventEntry { public int Id; public string StaticId; public int Cost; public string Currency; public int WinScore; public int Days; public string Rules; }
 		public class CategoryEntry { public string Id; public List<string> Products; }
 		public class CustomizationEntry { public List<string> Avatars; public List<string> Titles; }
+		public class GuildEntry { public string Name; public string Icon; public bool Private; public List<MemberEntry> Members = new List<MemberEntry>(); }
+		public class MemberEntry { public string Name; public int Score; public string ReferralCode; }
 
 		public string Series;
 		public List<string> GuildIcons;
@@ -46,6 +48,9 @@ namespace GameServer
 		public Dictionary<string, int> Salvage;
 		public List<EventEntry> Events;
 		public List<CategoryEntry> Categories;
+		// The guilds of other players (the first member leads), and the cards a referral code accepted gives.
+		public List<GuildEntry> Guilds = new List<GuildEntry>();
+		public List<string> ReferralRewards = new List<string>();
 
 		public static GameData Load(string path)
 		{

@@ -309,8 +309,33 @@ namespace GameServer
 				}
 				return new ServiceResponseConvertDuplicateCards() { Profile = world.Profile(player), Inventory = changed };
 			});
-			On("POST", @"v1/player/referral/invite", (c, m) => { Me(c); return new ServiceResponseReferralInvite() { RewardedInviteCount = 0 }; });
-			On("POST", @"v1/player/referral/(.*)", (c, m) => { Me(c); throw new ServerError(404, "Unknown referral code " + m.Groups[1].Value); });
+			// An invite sent: counted, up to the rewarded invites the settings allow.
+			On("POST", @"v1/player/referral/invite", (c, m) =>
+			{
+				Player player = Me(c);
+				if (player.RewardedInviteCount < int.Parse(data.GameConfiguration["rewarded_invite_max_count"])) player.RewardedInviteCount++;
+				return new ServiceResponseReferralInvite() { RewardedInviteCount = player.RewardedInviteCount };
+			});
+			// Another player's referral code, accepted once: the player's referrer (and the referrer's own), and the cards it gives.
+			On("POST", @"v1/player/referral/(.*)", (c, m) =>
+			{
+				Player player = Me(c);
+				Player referrer = world.ById.Values.FirstOrDefault(p => string.Equals(p.ReferralCode, m.Groups[1].Value, StringComparison.OrdinalIgnoreCase));
+				if (referrer == null) throw new ServerError(404, "This referral code does not exist");
+				if (referrer == player) throw new ServerError(403, "This is your own referral code");
+				if (player.ReferrerId != 0) throw new ServerError(409, "You have already used a referral code");
+				player.ReferrerId = referrer.AccountId;
+				player.PrimaryReferrerId = referrer.ReferrerId;
+				List<ServerItem> added = new List<ServerItem>();
+				foreach (string card in data.ReferralRewards)
+				{
+					world.AddCard(player, card);
+					added.Add(world.Item("card", card, player.Cards[card]));
+				}
+				ServiceResponseReferralCodeValidation answer = new ServiceResponseReferralCodeValidation() { ReferrerId = referrer.AccountId.ToString(), AddedRewards = added };
+				if (referrer.ReferrerId != 0) answer.PrimaryReferrerId = referrer.ReferrerId.ToString();
+				return answer;
+			});
 
 			// Story encounters
 			On("POST", @"v1/encounters/([^/]+)", (c, m) =>
@@ -479,9 +504,9 @@ namespace GameServer
 			{
 				Me(c);
 				string name = c.Query["name"];
-				IEnumerable<Guild> guilds = world.Guilds.Values;
+				IEnumerable<Guild> guilds = world.Ranking();
 				if (name != null) guilds = guilds.Where(g => g.Name.IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0);
-				else if (c.Query["sortBy"] == "rank") guilds = guilds.OrderByDescending(g => g.Score).Skip(int.Parse(c.Query["start"] ?? "0"));
+				else if (c.Query["sortBy"] == "rank") guilds = guilds.Skip(int.Parse(c.Query["start"] ?? "0"));
 				else guilds = guilds.Where(g => g.IsPrivate == false);
 				return new SearchGuildsResponse() { Guilds = guilds.ToList() };
 			});
@@ -503,8 +528,10 @@ namespace GameServer
 				Guild guild = world.Guild(int.Parse(m.Groups[1].Value));
 				if (player.GuildId != 0) throw new ServerError(406, "Already in a guild");
 				if (guild.IsPrivate) throw new ServerError(403, "The guild is private");
-				guild.Members.Add(new GuildMember() { Id = player.AccountId, Name = player.Name, Score = 0, Role = GuildRole.member, Rank = guild.Members.Count + 1 });
+				if (guild.Members.Count >= int.Parse(data.GameConfiguration["guild_max_members"])) throw new ServerError(412, "The guild is full");
+				guild.Members.Add(new GuildMember() { Id = player.AccountId, Name = player.Name, Score = 0, Role = GuildRole.member });
 				player.GuildId = guild.Id;
+				world.Ranking();
 				return new JoinGuildResponse() { Guild = guild };
 			});
 			On("POST", @"v2/guilds/(\d+)/leave", (c, m) =>
@@ -516,6 +543,10 @@ namespace GameServer
 				if (guild.Members.RemoveAll(g => g.Id == leaving) == 0) throw new ServerError(404, "Not a member");
 				Player left;
 				if (world.ById.TryGetValue(leaving, out left)) left.GuildId = 0;
+				// A guild without members is no more; one without its leader is led by its best member.
+				if (guild.Members.Count == 0) world.Guilds.Remove(guild.Id);
+				else if (guild.Members.Exists(g => g.Role == GuildRole.leader) == false) guild.Members.OrderByDescending(g => g.Score).First().Role = GuildRole.leader;
+				world.Ranking();
 				return new LeaveGuildResponse() { Guild = guild };
 			});
 			On("PUT", @"v2/guilds/(\d+)/changeleader", (c, m) =>
@@ -538,9 +569,13 @@ namespace GameServer
 			});
 			On("GET", @"v2/player-guild/leaderboard", (c, m) =>
 			{
-				Me(c);
-				List<ServerLeaderboardItem> top = world.Guilds.Values.OrderByDescending(g => g.Score).Select((g, i) => new ServerLeaderboardItem() { AccountId = g.Id, Name = g.Name, Rank = i + 1, Score = g.Score }).ToList();
-				return new ServerUserLeaderboard() { Top = top, AroundUser = top };
+				Player player = Me(c);
+				List<ServerLeaderboardItem> top = world.Ranking().Select(g => new ServerLeaderboardItem() { AccountId = g.Id, Name = g.Name, Rank = g.Rank, Score = g.Score }).ToList();
+				// Around the player's guild: the two guilds above it and the two below (none without a guild).
+				int at = top.FindIndex(e => e.AccountId == player.GuildId);
+				int from = Math.Max(0, at - 2);
+				List<ServerLeaderboardItem> around = at < 0 ? new List<ServerLeaderboardItem>() : top.GetRange(from, Math.Min(top.Count, at + 3) - from);
+				return new ServerUserLeaderboard() { Top = top, AroundUser = around };
 			});
 			On("GET", @"v2/player-guild/event-leaderboard/(\d+)", (c, m) => { Me(c); return new ServerUserLeaderboard() { Top = new List<ServerLeaderboardItem>(), AroundUser = new List<ServerLeaderboardItem>() }; });
 			On("GET", @"v2/player-guild/(\d+)", (c, m) =>

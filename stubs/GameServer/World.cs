@@ -39,6 +39,10 @@ namespace GameServer
 		public long UsedPotionsTimestamp;
 		public long DailyRewardLastClaimed;
 		public int GuildId;
+		public string ReferralCode;
+		public int ReferrerId;
+		public int PrimaryReferrerId;
+		public int RewardedInviteCount;
 		public int Purchases;
 		public string Encounter;
 		public int EventBattle;
@@ -60,6 +64,7 @@ namespace GameServer
 		public readonly Dictionary<int, Guild> Guilds = new Dictionary<int, Guild>();
 		public readonly List<ServerEvent> Events = new List<ServerEvent>();
 		readonly Random _random = new Random(1);
+		readonly Random _codes = new Random(2);
 		int _nextAccountId = 1000;
 		int _nextGuildId = 1;
 		int _nextItemId = 1;
@@ -73,6 +78,20 @@ namespace GameServer
 			foreach (GameData.EventEntry entry in data.Events)
 			{
 				Events.Add(new ServerEvent() { Id = entry.Id, StaticId = entry.StaticId, StartDate = now - 3600000L, EndDate = now + entry.Days * 86400000L, OptInDate = 0, Cost = entry.Cost, Currency = entry.Currency, PayToJoin = entry.Cost > 0, NbUsers = 0, ShowInActivityHUB = true, VisibleSegments = new List<SegmentData>() });
+			}
+			// The data set's guilds, each member a player of its own (who cannot log in), with the referral code it names.
+			foreach (GameData.GuildEntry entry in data.Guilds)
+			{
+				Guild guild = new Guild() { Id = _nextGuildId++, Name = entry.Name, IsPrivate = entry.Private, IconId = entry.Icon, CreatedAt = DateTimeOffset.UtcNow.ToString("o"), Members = new List<GuildMember>() };
+				foreach (GameData.MemberEntry m in entry.Members)
+				{
+					Player member = CreatePlayer("member:" + m.Name, Secret());
+					member.Name = m.Name;
+					member.ReferralCode = m.ReferralCode ?? member.ReferralCode;
+					member.GuildId = guild.Id;
+					guild.Members.Add(new GuildMember() { Id = member.AccountId, Name = m.Name, Score = m.Score, Role = guild.Members.Count == 0 ? GuildRole.leader : GuildRole.member });
+				}
+				Guilds[guild.Id] = guild;
 			}
 		}
 
@@ -97,6 +116,7 @@ namespace GameServer
 		{
 			Player player = new Player() { AccountId = _nextAccountId++, Identifier = identifier, Password = password, CreatedAt = DateTimeOffset.UtcNow.ToString("o") };
 			player.Name = "Guest" + player.AccountId;
+			player.ReferralCode = NewReferralCode();
 			player.Currency.Soft = Data.Start.Soft;
 			player.Currency.Hard = Data.Start.Hard;
 			player.Currency.Elite = Data.Start.Elite;
@@ -137,6 +157,21 @@ namespace GameServer
 			ByIdentifier[identifier] = player;
 			ById[player.AccountId] = player;
 			return player;
+		}
+
+		/// <summary>
+		/// A referral code no other player has: eight letters and digits.
+		/// </summary>
+		string NewReferralCode()
+		{
+			const string chars = "ABCDEFGHJKLMNPQRSTUVWXYZ23456789";
+			string code;
+			do
+			{
+				code = new string(Enumerable.Range(0, 8).Select(i => chars[_codes.Next(chars.Length)]).ToArray());
+			}
+			while (ById.Values.Any(p => p.ReferralCode == code));
+			return code;
 		}
 
 		public void NewToken(Player player)
@@ -260,6 +295,16 @@ namespace GameServer
 			if (player.CustomData != null)
 			{
 				info.PlayerCustomData = player.CustomData;
+			}
+			info.ReferralCode = player.ReferralCode;
+			info.RewardedInviteCount = player.RewardedInviteCount;
+			if (player.ReferrerId != 0)
+			{
+				info.ReferrerId = player.ReferrerId.ToString();
+			}
+			if (player.PrimaryReferrerId != 0)
+			{
+				info.PrimaryReferrerId = player.PrimaryReferrerId.ToString();
 			}
 			return new ServerProfile() { Account_id = player.AccountId, Display_name = player.Name, Xp_points = player.Xp, Level = player.Level, Start_level = 1, Properties = Json(info) };
 		}
@@ -387,8 +432,26 @@ namespace GameServer
 			return extended;
 		}
 
+		/// <summary>
+		/// The guilds by their score (their members' scores; the older first on a tie), each with its rank from 1, and each
+		/// guild's members by their score with their rank from 0, as the client counts them (it shows a member's rank plus one).
+		/// </summary>
+		public List<Guild> Ranking()
+		{
+			foreach (Guild guild in Guilds.Values)
+			{
+				guild.Score = guild.Members.Sum(m => m.Score);
+				List<GuildMember> members = guild.Members.OrderByDescending(m => m.Score).ToList();
+				for (int i = 0; i < members.Count; i++) members[i].Rank = i;
+			}
+			List<Guild> ranked = Guilds.Values.OrderByDescending(g => g.Score).ThenBy(g => g.Id).ToList();
+			for (int i = 0; i < ranked.Count; i++) ranked[i].Rank = i + 1;
+			return ranked;
+		}
+
 		public Guild Guild(int id)
 		{
+			Ranking();
 			Guild guild;
 			if (Guilds.TryGetValue(id, out guild) == false)
 			{
@@ -412,9 +475,10 @@ namespace GameServer
 				throw new ServerError(406, "Already in a guild");
 			}
 			Guild guild = new Guild() { Id = _nextGuildId++, Name = name, IsPrivate = isPrivate, IconId = iconId, Score = 0, Rank = 0, CreatedAt = DateTimeOffset.UtcNow.ToString("o"), Members = new List<GuildMember>() };
-			guild.Members.Add(new GuildMember() { Id = player.AccountId, Name = player.Name, Score = 0, Role = GuildRole.leader, Rank = 1 });
+			guild.Members.Add(new GuildMember() { Id = player.AccountId, Name = player.Name, Score = 0, Role = GuildRole.leader });
 			Guilds[guild.Id] = guild;
 			player.GuildId = guild.Id;
+			Ranking();
 			return guild;
 		}
 	}
