@@ -55,6 +55,7 @@ public class SocialState : PresentationStateImplementation
             yield return status.SetReady();
 
             yield return status.SetWaitAsyncOperation(SceneManager.LoadSceneAsync(SceneName, LoadSceneMode.Additive));
+            ApplicationContextProxy.ShowLoadingScreen(false);
 
             yield return status.SetBreak();
         }

@@ -105,11 +105,11 @@ namespace PRIDEREN.Service
             InfoItems items = ConvertServerItemsToInfoItems(lItems);
             foreach (CardInfo card in items.Cards)
             {
-                rewards.Add(new RewardData() { Id = card.StaticId, RewardType = RewardType.UniqueCard, Amount = 1 });
+                rewards.Add(new RewardData() { ProductId = card.StaticId, RewardType = RewardType.UniqueCard, Amount = 1 });
             }
             foreach (PlaneswalkerInfo planeswalker in items.Planeswalkers)
             {
-                rewards.Add(new RewardData() { Id = planeswalker.StaticId, RewardType = RewardType.Planeswalker, Amount = 1 });
+                rewards.Add(new RewardData() { ProductId = planeswalker.StaticId, RewardType = RewardType.Planeswalker, Amount = 1 });
             }
             foreach (ClaimableRewardInfo reward in items.ClaimableRewards)
             {
