@@ -79,7 +79,10 @@ namespace GameServer
 			{
 				Events.Add(new ServerEvent() { Id = entry.Id, StaticId = entry.StaticId, StartDate = now - 3600000L, EndDate = now + entry.Days * 86400000L, OptInDate = 0, Cost = entry.Cost, Currency = entry.Currency, PayToJoin = entry.Cost > 0, NbUsers = 0, ShowInActivityHUB = true, VisibleSegments = new List<SegmentData>() });
 			}
-			// The data set's guilds, each member a player of its own (who cannot log in), with the referral code it names.
+			// The data set's guilds, each member a player of its own (who cannot log in), with the referral code it names; their
+			// account ids come before the guests'.
+			int guests = _nextAccountId;
+			_nextAccountId = 1;
 			foreach (GameData.GuildEntry entry in data.Guilds)
 			{
 				Guild guild = new Guild() { Id = _nextGuildId++, Name = entry.Name, IsPrivate = entry.Private, IconId = entry.Icon, CreatedAt = DateTimeOffset.UtcNow.ToString("o"), Members = new List<GuildMember>() };
@@ -93,6 +96,7 @@ namespace GameServer
 				}
 				Guilds[guild.Id] = guild;
 			}
+			_nextAccountId = guests;
 		}
 
 		public static long NowMs()

@@ -191,7 +191,7 @@ namespace Game.Tests
         }
 
         // Runs frames (letting the stand-in answer) until done or 20 s have passed.
-        static void RunUntil(System.Func<bool> done)
+        internal static void RunUntil(System.Func<bool> done)
         {
             var end = System.DateTime.UtcNow.AddSeconds(20);
             while (System.DateTime.UtcNow < end && !done())
@@ -327,7 +327,7 @@ namespace Game.Tests
         }
 
         // A new guest as README's start takes one (the guest button, the agreement accepted) against the game server at url.
-        static List<string> BootNewGuest(string url, string persistent, System.Text.StringBuilder log)
+        internal static List<string> BootNewGuest(string url, string persistent, System.Text.StringBuilder log)
         {
             KeyChainBinding.DeleteKeyChainData(null); // a device that has not run the game
             return Play("click GuestButton\nwait 2000\nclick Login_Agreement_ButtonAccept\nclick General_ConfirmButton\nwait 2000\nquit\n", log,

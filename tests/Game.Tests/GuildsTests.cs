@@ -1,0 +1,93 @@
+using System.Collections.Generic;
+using System.Linq;
+using PRIDEREN.Service;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The guild and social screens' jobs, played through the player's Main from the main menu, as README's commands play them.
+    public class GuildsTests
+    {
+        // A returning player (a new guest whose trials and menu tutorial are saved completed, as ScreensTests' returning player)
+        // runs the script from the main menu against a game server of its own; check gets the run's log while the game and the
+        // server are still up.
+        static void FromMainMenu(string script, System.Action<string> check)
+        {
+            System.Net.HttpListener server = ScreensTests.StartServer(world => { });
+            string url = "http://127.0.0.1:" + ScreensTests.Port(server) + "/";
+            string persistent = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "guilds-" + System.Guid.NewGuid());
+            try
+            {
+                ScreensTests.BootNewGuest(url, persistent, new System.Text.StringBuilder());
+                PRIDEREN.Controller.TutorialController.Instance.CompleteTutorials(ApplicationContextProxy.Encounter.Data.TutorialCompletes, true);
+                ApplicationContextProxy.UserProfile.Tutorials.CompletedMenuTutorialFTUE = true;
+                IEnumerator<IServiceRequestStatus> save = ProfileService.SetTutorial();
+                ScreensTests.RunUntil(() => !save.MoveNext() || !save.Current.IsActive);
+                var log = new System.Text.StringBuilder();
+                GuildsNetworkDispatcher.InvalidateReferences(); // the game launched again builds its application context anew
+                ScreensTests.Play("wait 600\nclick General_OkButton\nwait 100\n" + script + "quit\n", log, "--server", url, "--persistent", persistent);
+                check(log.ToString());
+            }
+            finally
+            {
+                ScreensTests.End();
+                server.Stop();
+                if (System.IO.Directory.Exists(persistent)) System.IO.Directory.Delete(persistent, true);
+            }
+        }
+
+        // The texts of the active rows under a list.
+        static List<string[]> Rows(string list)
+        {
+            return GameObject.Find(list + "Content").GetComponentsInChildren<Lorrorio.UI.ListViewItemBase>()
+                .Select(row => row.GetComponentsInChildren<Component>().Select(c => c is UnityEngine.UI.Text ? ((UnityEngine.UI.Text)c).text
+                    : c is TMPro.TMP_Text ? ((TMPro.TMP_Text)c).text : null).Where(t => t != null).ToArray()).ToList();
+        }
+
+        // A search by name lists the data set's guild; its row opens its profile, whose join button makes the player a member,
+        // listed third of three by score (the game server's rank from 0, shown plus one).
+        [Fact]
+        public void SearchByNameThenJoinButtonJoinsTheGuild()
+        {
+            FromMainMenu("click GuildsButton\nwait 600\nclick SearchTab\nwait 200\nclick ByNameTab\ntype _searchName Vanguard\nwait 200\n" +
+                "click GuildItem(Clone)#3\nwait 100\nclick JoinButton\nwait 300\n", log =>
+            {
+                Assert.Contains("GET /api/v2/guilds?name=Vanguard -> 200", log);
+                Assert.Equal("IronVanguard", ApplicationContextProxy.UserProfile.PlayerGuild.Name);
+                string[] me = Rows("YourGuildMembers").Single(row => row.Contains(ApplicationContextProxy.UserProfile.Username));
+                Assert.Equal("3", me[0]);
+            });
+        }
+
+        // A guild's only member leaves it (the info's leave button, confirmed): the player has no guild, and the guild is gone, so
+        // its name is free for a guild created again.
+        [Fact]
+        public void LeaveButtonLeavesTheGuildAndItsNameIsFreeAgain()
+        {
+            const string create = "click CreateGuildButton\nwait 100\ntype GuildNameInput GemWardens\nclick CreateButton\nwait 300\nclick _okButton\n";
+            FromMainMenu("click GuildsButton\nwait 600\n" + create + "click GuildInfoButton\nwait 100\nclick LeaderLeaveButton\nwait 100\n" +
+                "click _confirmButton\nwait 300\nscreen\nclick _okButton\n" + create, log =>
+            {
+                Assert.Contains("You left GemWardens.", log);
+                Assert.Equal(2, log.Split("POST /api/v2/guilds -> 200").Length - 1);
+                Assert.Equal("GemWardens", ApplicationContextProxy.UserProfile.PlayerGuild.Name);
+            });
+        }
+
+        // A data-set player's referral code typed on the social screen is accepted (the friend's code field goes); the same code a
+        // second time is refused.
+        [Fact]
+        public void ReferralCodeIsAcceptedOnceThenRefused()
+        {
+            FromMainMenu("click SocialButton\nwait 400\ntype ReferralCodeInput AYLA2REF\nclick ValidateCodeButton\nwait 300\n", log =>
+            {
+                Assert.Contains("POST /api/v1/player/referral/AYLA2REF -> 200", log);
+                Assert.Null(GameObject.Find("ReferralCodeInput"));
+                IEnumerator<IServiceRequestStatus> again = ProfileService.ValidateReferralCode("AYLA2REF");
+                ScreensTests.RunUntil(() => !again.MoveNext() || !again.Current.IsActive);
+                Assert.Equal(409, ((ServiceRequestStatus)again.Current).Error.StatusCode);
+            });
+        }
+    }
+}
