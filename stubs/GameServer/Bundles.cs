@@ -31,6 +31,14 @@ namespace GameServer
 			return eventStaticId + "_1";
 		}
 
+		/// <summary>
+		/// An event's tier (a step of its progression), by its index.
+		/// </summary>
+		public static string Tier(string eventStaticId, int index)
+		{
+			return eventStaticId + "_TIER_" + index;
+		}
+
 		readonly Dictionary<string, byte[]> _bundles = new Dictionary<string, byte[]>();
 
 		public Bundles(GameData data)
@@ -77,7 +85,7 @@ namespace GameServer
 
 		/// <summary>
 		/// One entity a card (tag "card", CardData, its mana cost, its art, its keyword abilities (none) and a creature's stats), a planeswalker (PlaneswalkerData) and its deck of its colour's cards (DeckData), an encounter
-		/// (EncounterData) with its objective and reward (ObjectiveData, RewardsData), an event (GameEventData) and its fight, a store product (ProductStoreData and its costs and rewards), tiers (TiersData), the plane of the encounters (PlaneData), the fights' environment (EnvironmentData), the card set (CardSetData), the vault's categories (ProductCategoryData), guild icons (GuildIconData), profile avatars and titles (ProfileCustomizationItemData) a game setting (GameConfigurationData) and the salvage values (SalvageConversionData); each component's id is its entity's id and its kind.
+		/// (EncounterData) with its objective and reward (ObjectiveData, RewardsData), an event (GameEventData), its fight and its tiers (objectives and rewards), a store product (ProductStoreData and its costs and rewards), tiers (TiersData), the plane of the encounters (PlaneData), the fights' environment (EnvironmentData), the card set (CardSetData), the vault's categories (ProductCategoryData), guild icons (GuildIconData), profile avatars and titles (ProfileCustomizationItemData) a game setting (GameConfigurationData) and the salvage values (SalvageConversionData); each component's id is its entity's id and its kind.
 		/// </summary>
 		static DB StaticData(GameData data)
 		{
@@ -167,22 +175,51 @@ namespace GameServer
 			// node (FightingNodeData) of one fight point a day, that the quick battle's play button opens.
 			components.GameEventDataTable = new List<GameEventData>();
 			components.FightingNodeDataTable = new List<FightingNodeData>();
+			components.ElligibilityDataTable = new List<ElligibilityData>();
+			components.ChapterDataTable = new List<ChapterData>();
 			components.OpponentDataTable = new List<OpponentData>();
 			foreach (GameData.EventEntry entry in data.Events)
 			{
 				EncounterData first = components.EncounterDataTable[0];
 				EncounterData fight = new EncounterData() { Id = entry.StaticId + "_1.encounter", Name = Node(entry.StaticId), Level = 1, DefaultUnlocked = true, Environment = "ENVIRONMENT", Planeswalker = first.Planeswalker, Deck = first.Deck,
 					ObjectivesRef = new List<string>(), SpecialRulesRef = new List<string>(), TutorialEventsRef = new List<string>() };
-				GameEventData gameEvent = new GameEventData() { Id = entry.StaticId + ".event", Type = GameEventType.PVE_PVP, Display = new GameEventDisplayData() { Background = string.Empty, BackgroundSmall = string.Empty, Rules = entry.Rules, EventEnd = EventEndType.Time }, ObjectiveRefs = new List<string>(), Nodes = new List<string>() { Node(entry.StaticId) }, Leaderboard = new List<LeaderboardData>(), Teams = new List<string>(), Showcase = new List<ShowcaseElementData>() };
+				GameEventData gameEvent = new GameEventData() { Id = entry.StaticId + ".event", Type = GameEventType.PVE_PVP, Display = new GameEventDisplayData() { Background = string.Empty, BackgroundSmall = string.Empty, Rules = entry.Rules, EventEnd = EventEndType.Time }, ObjectiveRefs = new List<string>(), Nodes = new List<string>() { Node(entry.StaticId) },
+					// Its leaderboard (one, without rank rewards), which the reward screen reads.
+					Leaderboard = new List<LeaderboardData>() { new LeaderboardData() { Title = entry.StaticId, Background = string.Empty, LeaderboardRewards = new List<LeaderboardReward>(), Color = new ColorData() { Red = 1, Green = 1, Blue = 1, Alpha = 1 }, MixpanelTracker = entry.StaticId } }, Teams = new List<string>(), Showcase = new List<ShowcaseElementData>() };
 				FightingNodeData node = new FightingNodeData() { Id = entry.StaticId + "_1.node", MaxFightingPoints = 1, RefillTime = 86400000, NeverShowTimer = true, AllowChangePlaneswalker = true };
 				// The fight's opponent (OpponentData, which the client's Encounter reads for the deck slot): matchmade, team 0, its deck its own node's (no AssignDeckNodeId).
 				OpponentData opponentData = new OpponentData() { Id = entry.StaticId + "_1.opponent", Type = OpponentType.Matchmaking, Team = 0 };
+				// Who may fight it (ElligibilityData): every colour's planeswalkers and cards, which its node's colours show.
+				ElligibilityData eligibility = new ElligibilityData() { Id = entry.StaticId + "_1.eligibility", Conditions = new List<ObjectiveCondition>(),
+					Color = new ManaColorFilterData() { ManaColors = new List<ManaColor>() { ManaColor.White, ManaColor.Blue, ManaColor.Black, ManaColor.Red, ManaColor.Green }, Operator = BooleanOperator.Or } };
 				components.EncounterDataTable.Add(fight);
 				components.GameEventDataTable.Add(gameEvent);
 				components.FightingNodeDataTable.Add(node);
 				components.OpponentDataTable.Add(opponentData);
-				Add(db, fight.Name, fight.Id, node.Id, opponentData.Id);
+				components.ElligibilityDataTable.Add(eligibility);
+				Add(db, fight.Name, fight.Id, node.Id, opponentData.Id, eligibility.Id);
+				// Its one chapter, holding the fight (an event fight is started with its chapter).
+				ChapterData chapter = new ChapterData() { Id = entry.StaticId + "_CHAPTER.chapter", Name = entry.StaticId, Background = string.Empty, Nodes = new List<string>() { fight.Name } };
+				components.ChapterDataTable.Add(chapter);
+				Add(db, entry.StaticId + "_CHAPTER", chapter.Id);
+				gameEvent.ChapterList = new List<string>() { entry.StaticId + "_CHAPTER" };
 				db.Entities.Add(new Entity() { Id = entry.StaticId, Name = entry.StaticId, Tags = new List<string>() { "QuickBattle" }, Components = new List<string>() { gameEvent.Id } });
+				// Its progression: each tier an objective of the event (its points reached, in the player's tier 0) and its reward.
+				for (int t = 0; t < entry.Progression.Count; t++)
+				{
+					string tier = Tier(entry.StaticId, t);
+					GameData.EventTierEntry step = entry.Progression[t];
+					ObjectiveData objective = new ObjectiveData() { Id = tier + ".objective", Title = tier, Description = tier, Image = string.Empty, RewardRef = tier + "_REWARD", Conditions = new List<ObjectiveCondition>() {
+						new ObjectiveCondition() { Id = tier + ".points", ObjectiveType = ObjectiveType.EventScore, Value = new ComparisonValue() { ComparisonType = ComparisonType.GreaterEqual, Value = step.Points } },
+						new ObjectiveCondition() { Id = tier + ".tier", ObjectiveType = ObjectiveType.Tier, Value = new ComparisonValue() { ComparisonType = ComparisonType.Equal, Value = 0 } } } };
+					RewardsData rewards = new RewardsData() { Id = tier + "_REWARD.rewards", Rewards = new List<RewardData>() {
+						new RewardData() { Id = tier + "_REWARD.reward", RewardType = step.Reward.Currency == "hard" ? RewardType.CurrencyHard : RewardType.CurrencySoft, Amount = step.Reward.Amount } } };
+					components.EncounterObjectiveDataTable.Add(objective);
+					rewardsTable.Add(rewards);
+					Add(db, tier, objective.Id);
+					Add(db, tier + "_REWARD", rewards.Id);
+					gameEvent.ObjectiveRefs.Add(tier);
+				}
 			}
 			// The story's planes, each with its encounters in their order (the first plane's are the trials a new player starts with); the first one open.
 			components.PlaneDataTable = new List<PlaneData>();
@@ -238,9 +275,19 @@ namespace GameServer
 				components.TiersDataTable.Add(tiersData);
 				Add(db, tiers.Key, tiersData.Id);
 			}
-			// The activity log's static widgets (none listed), which the main menu's feed reads beside the player's entries.
-			components.ActivityLogStaticWidgetsDataTable = new List<ActivityLogStaticWidgetsData>() { new ActivityLogStaticWidgetsData() { Id = "ACTIVITY_LOG.widgets", Entries = new List<string>() } };
+			// The activity log's static widgets (the data set's), which the main menu's feed reads beside the player's entries: the
+			// daily reward, a message and an upcoming pack, each with its entry's priority; and the daily reward's calendar.
+			components.ActivityLogStaticWidgetsDataTable = new List<ActivityLogStaticWidgetsData>() { new ActivityLogStaticWidgetsData() { Id = "ACTIVITY_LOG.widgets", Entries = data.ActivityLog.Select(w => w.Id).ToList() } };
 			Add(db, "ACTIVITY_LOG", "ACTIVITY_LOG.widgets");
+			ActivityLogWidgets(db, data);
+			DailyRewardCalendar(db, data, DateTime.UtcNow);
+			// The rewards of the players' messages (the gift a message's claim gives).
+			foreach (GameData.MessageEntry message in data.Messages)
+			{
+				RewardsData reward = new RewardsData() { Id = message.Id + "_REWARD.rewards", Rewards = Rewards(message.Id + "_REWARD", message.Reward) };
+				components.RewardsDataTable.Add(reward);
+				Add(db, message.Id + "_REWARD", reward.Id);
+			}
 			// The guild icons a guild is created with (no art: a blank placeholder).
 			components.GuildIconDataTable = new List<GuildIconData>();
 			foreach (string icon in data.GuildIcons)
@@ -274,6 +321,65 @@ namespace GameServer
 			components.SalvageConversionDataTable = new List<SalvageConversionData>() { salvage };
 			db.Entities.Find(e => e.Id == "salvage_base_cost").Components.Add(salvage.Id);
 			return db;
+		}
+
+		// Each static widget of the activity log, by its kind: the daily reward (its calendar's days are filled in by the client), a
+		// message with its call to action, or an upcoming pack of a product, which its call to action buys.
+		static void ActivityLogWidgets(DB db, GameData data)
+		{
+			Components components = db.Components;
+			components.ActivityLogEntryDataTable = new List<ActivityLogEntryData>();
+			components.ActivityLogDailyRewardDataTable = new List<ActivityLogDailyRewardData>();
+			components.ActivityLogMessageDataTable = new List<ActivityLogMessageData>();
+			components.ActivityLogCustomPackDataTable = new List<ActivityLogCustomPackData>();
+			foreach (GameData.WidgetEntry widget in data.ActivityLog)
+			{
+				ActivityLogEntryData entry = new ActivityLogEntryData() { Id = widget.Id + ".entry", Priority = widget.Priority };
+				components.ActivityLogEntryDataTable.Add(entry);
+				string id = widget.Id + "." + widget.Kind;
+				if (widget.Kind == "dailyReward")
+				{
+					components.ActivityLogDailyRewardDataTable.Add(new ActivityLogDailyRewardData() { Id = id, Entries = new List<string>() });
+				}
+				else if (widget.Kind == "message")
+				{
+					components.ActivityLogMessageDataTable.Add(new ActivityLogMessageData() { Id = id, Category = WidgetCategory.Message, Size = WidgetSize.medium, Title = widget.Title, Message = widget.Text,
+						CallToAction1 = new CallToActionData() { Type = (CallToActionType)Enum.Parse(typeof(CallToActionType), widget.Action), Text = "Inbox_" + widget.Action } });
+				}
+				else
+				{
+					components.ActivityLogCustomPackDataTable.Add(new ActivityLogCustomPackData() { Id = id, Category = WidgetCategory.CustomPack, Size = WidgetSize.big, Title = widget.Title, Message = widget.Text,
+						Caption = widget.Title, Picture = string.Empty, ProductId = widget.Product, CallToAction1 = new CallToActionData() { Type = CallToActionType.BuyProduct, Argument = widget.Product, Text = "Inbox_BuyProduct" } });
+				}
+				Add(db, widget.Id, entry.Id, id);
+			}
+		}
+
+		// The daily reward's calendar of the month of the given day (its month counted from 0, as the client asks for it): a day each,
+		// giving the data set's daily rewards in turn, as the claim route gives them.
+		static void DailyRewardCalendar(DB db, GameData data, DateTime today)
+		{
+			db.Components.DailyRewardsDataTable = new List<DailyRewardsData>();
+			for (int day = 0; day < DateTime.DaysInMonth(today.Year, today.Month); day++)
+			{
+				string id = "DAILY_REWARD_" + (day + 1);
+				DailyRewardsData calendar = new DailyRewardsData() { Id = id + ".daily", Year = today.Year, Month = today.Month - 1, Index = day, Title = "DAILY_REWARD", Texture = string.Empty };
+				RewardsData reward = new RewardsData() { Id = id + ".rewards", Rewards = Rewards(id, data.DailyRewards[day % data.DailyRewards.Count]) };
+				db.Components.DailyRewardsDataTable.Add(calendar);
+				db.Components.RewardsDataTable.Add(reward);
+				Add(db, id, calendar.Id, reward.Id);
+			}
+		}
+
+		// A grant of the data set (and its bonus) as the rewards the client shows.
+		static List<RewardData> Rewards(string id, GameData.Grant grant)
+		{
+			List<RewardData> rewards = new List<RewardData>();
+			for (int i = 0; grant != null; grant = grant.Bonus, i++)
+			{
+				rewards.Add(new RewardData() { Id = id + "." + i, RewardType = (RewardType)Enum.Parse(typeof(RewardType), "Currency" + grant.Currency, true), Amount = grant.Amount });
+			}
+			return rewards;
 		}
 
 		// An entity named by its id, with no tags, holding the given components.

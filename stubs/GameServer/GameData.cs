@@ -8,8 +8,9 @@ namespace GameServer
 	/// <summary>
 	/// The small data set made for this stand-in (data/gamedata.json): versions, the starting
 	/// profile, cards of each colour, planeswalkers, encounters, store products, daily rewards,
-	/// events, guild icons, profile avatars and titles, the words a player's name may not hold, other players' guilds and
-	/// the referral's rewards.
+	/// events (their progression and the players who joined them), guild icons, profile avatars and titles, the words a player's
+	/// name may not hold, the players' messages and the activity log's static widgets, other players' guilds and the referral's
+	/// rewards.
 	/// </summary>
 	public class GameData
 	{
@@ -17,12 +18,17 @@ namespace GameServer
 		public class CardEntry { public string Id; public string Color; public string Rarity; public string Type; public int Power; public int Toughness; }
 		public class PlaneswalkerEntry { public string Id; public string Color; public int Number; public int Hp; public int Regeneration; public int Creatures; public int Spells; public int Supports; }
 		public class EncounterEntry { public string Id; public string Plane = Bundles.Plane; public int RewardSoft; public int Xp; public bool Tutorial; public List<string> TutorialCompletes = new List<string>(); }
-		public class Grant { public string Currency; public int Amount; }
+		public class Grant { public string Currency; public int Amount; public Grant Bonus; }
 		public class ProductEntry { public string Id; public string Currency; public int Price; public int Cards; public List<string> Colors; public bool RealMoney; public Grant Gives; public List<string> Tags = new List<string>(); public List<string> Guaranteed = new List<string>(); public string Planeswalker; }
 		public class TierEntry { public int Min; public int Max; }
-		public class EventEntry { public int Id; public string StaticId; public int Cost; public string Currency; public int WinScore; public int Days; public string Rules; }
+		public class EventEntry { public int Id; public string StaticId; public int Cost; public string Currency; public int WinScore; public int Days; public string Rules; public List<EventTierEntry> Progression = new List<EventTierEntry>(); public List<EventPlayerEntry> Players = new List<EventPlayerEntry>(); }
+		// An event's progression step (a tier): the points that reach it and its reward; a player of the data set who joined the event.
+		public class EventTierEntry { public int Points; public Grant Reward; }
+		public class EventPlayerEntry { public string Name; public string Planeswalker; public int Points; }
 		public class CategoryEntry { public string Id; public List<string> Products; }
 		public class CustomizationEntry { public List<string> Avatars; public List<string> Titles; }
+		public class MessageEntry { public string Id; public string Title; public string Text; public Grant Reward; }
+		public class WidgetEntry { public string Id; public string Kind; public int Priority; public string Title; public string Text; public string Action; public string Product; }
 		public class GuildEntry { public string Name; public string Icon; public bool Private; public List<MemberEntry> Members = new List<MemberEntry>(); }
 		public class MemberEntry { public string Name; public int Score; public string ReferralCode; }
 
@@ -50,6 +56,8 @@ namespace GameServer
 		public List<EventEntry> Events;
 		public List<CategoryEntry> Categories;
 		public List<string> RefusedNameWords;
+		public List<MessageEntry> Messages;
+		public List<WidgetEntry> ActivityLog;
 		// The guilds of other players (the first member leads), and the cards a referral code accepted gives.
 		public List<GuildEntry> Guilds = new List<GuildEntry>();
 		public List<string> ReferralRewards = new List<string>();

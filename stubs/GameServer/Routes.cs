@@ -188,11 +188,19 @@ namespace GameServer
 			On("PUT", @"v1/qa/currency", (c, m) => { ServiceAddCurrency request = c.Body<ServiceAddCurrency>(); world.Add(Me(c), request.Currency, request.Operation); return Empty(); });
 			On("PUT", @"v1/qa/unlockAllCards", (c, m) => { Player p = Me(c); foreach (GameData.CardEntry card in data.Cards) { if (p.Cards.ContainsKey(card.Id) == false) world.AddCard(p, card.Id); } return Empty(); });
 			On("PUT", @"v1/player/level_up/(.*)", (c, m) => { Player p = Me(c); p.Level = p.Level + 1; return world.Context(p); });
+			// The player's messages (the data set's), each an entry of the activity log with its reward's gift, claimed or not.
 			On("GET", @"v1/messages/users", (c, m) =>
 			{
-				Me(c);
+				Player player = Me(c);
 				ActivityLogResponse log = new ActivityLogResponse() { Entries = new List<Entity>(), EntriesData = new List<ActivityLogEntryData>(), Messages = new List<ActivityLogMessageData>(), Results = new List<ActivityLogResultData>(), Pack = new ActivityLogCustomPackData(), Dates = new List<ActivityLogDateData>() };
-				return new MessageResponse() { Messages = new List<Message>(), ActivityLog = log };
+				foreach (GameData.MessageEntry message in data.Messages)
+				{
+					log.Messages.Add(new ActivityLogMessageData() { Id = message.Id, Category = WidgetCategory.Message, Size = WidgetSize.medium, Title = message.Title, Message = message.Text, GiftId = message.Id + "_REWARD",
+						Claimed = player.ClaimedMessages.Contains(message.Id), CallToAction1 = new CallToActionData() { Type = CallToActionType.CollectReward, Text = "Inbox_Collect" } });
+					log.EntriesData.Add(new ActivityLogEntryData() { Id = message.Id + ".entry", Priority = 2 });
+					log.Entries.Add(new Entity() { Id = message.Id, Name = message.Id, Tags = new List<string>(), Components = new List<string>() { message.Id, message.Id + ".entry" } });
+				}
+				return new MessageResponse() { Messages = data.Messages.Select(e => new Message() { Id = e.Id, Type = MessageType.Default, Claimed = player.ClaimedMessages.Contains(e.Id) }).ToList(), ActivityLog = log };
 			});
 			On("GET", @"v1/customevents/(\d+)/(.*)", (c, m) => { Me(c); return new ServiceResponseGetCustomEvent(); });
 
@@ -282,8 +290,7 @@ namespace GameServer
 				{
 					throw new ServerError(409, "The daily reward was claimed today");
 				}
-				GameData.Grant reward = data.DailyRewards[player.DailyRewardIndex % data.DailyRewards.Count];
-				world.Add(player, reward.Currency, reward.Amount);
+				world.Add(player, data.DailyRewards[player.DailyRewardIndex % data.DailyRewards.Count]);
 				player.DailyRewardIndex++;
 				player.DailyRewardLastClaimed = World.NowMs();
 				return world.Context(player);
@@ -299,7 +306,16 @@ namespace GameServer
 				return world.Context(player, world.BoosterItems(player, new List<List<string>>() { world.OpenBooster(player, product) }));
 			});
 			On("POST", @"v2/themedeck/(.*)/claim", (c, m) => { Me(c); throw new ServerError(404, "No theme deck " + m.Groups[1].Value); });
-			On("POST", @"v1/messages/(.*)/users/claim", (c, m) => { Me(c); throw new ServerError(404, "No message " + m.Groups[1].Value); });
+			// A message's reward, claimed once.
+			On("POST", @"v1/messages/(.*)/users/claim", (c, m) =>
+			{
+				Player player = Me(c);
+				GameData.MessageEntry message = data.Messages.Find(e => e.Id == m.Groups[1].Value);
+				if (message == null) throw new ServerError(404, "No message " + m.Groups[1].Value);
+				if (player.ClaimedMessages.Add(message.Id) == false) throw new ServerError(409, "The message's reward was claimed");
+				world.Add(player, message.Reward);
+				return new GiftResponse() { Profile = world.Profile(player), Inventory = new List<ServerItem>() };
+			});
 			On("DELETE", @"v1/messages/(.*)/users", (c, m) => { Me(c); return Empty(); });
 			// Duplicates: each copy past the first of a card goes, for the soft currency its rarity is worth.
 			On("PUT", @"v1/salvage/salvagewithsoft", (c, m) =>
@@ -410,8 +426,7 @@ namespace GameServer
 				ServerEvent serverEvent = world.Event(m.Groups[1].Value);
 				if (player.Events.ContainsKey(serverEvent.Id)) throw new ServerError(409, "Event already joined");
 				if (serverEvent.Cost > 0) world.Spend(player, serverEvent.Currency, serverEvent.Cost);
-				player.Events[serverEvent.Id] = new ServerUserEventV2() { EventId = serverEvent.Id, IsRewardClaimed = false, Wins = 0, Loss = 0, WinStreak = 0, Score = 0, Tier = 0, Team = 0 };
-				serverEvent.NbUsers = serverEvent.NbUsers + 1;
+				world.Join(player, serverEvent);
 				return world.UserEvent(player, serverEvent);
 			});
 			On("POST", @"v2/events/(\d+)/battle", (c, m) =>
@@ -463,7 +478,7 @@ namespace GameServer
 				DeckInfo deck;
 				PlaneswalkerInfo planeswalker = opponent.EventPlaneswalkers.TryGetValue(node, out pw) ? opponent.Planeswalkers[pw] : opponent.Planeswalkers.Values.First();
 				if (opponent.EventDecks.TryGetValue(node, out deck) == false) deck = opponent.Decks.Values.FirstOrDefault();
-				return new ServiceResponseEventMatch() { LeaderboardEntry = new ServerLeaderboardItem() { AccountId = opponent.AccountId, Name = opponent.Name, Rank = 0, Score = opponent.Events[serverEvent.Id].Score }, PlayerPlaneswalker = player.EventPlaneswalkers.TryGetValue(node, out pw) ? player.Planeswalkers[pw] : null, Planeswalker = planeswalker, Deck = deck };
+				return new ServiceResponseEventMatch() { LeaderboardEntry = world.Ranking(serverEvent).Find(r => r.AccountId == opponent.AccountId), PlayerPlaneswalker = player.EventPlaneswalkers.TryGetValue(node, out pw) ? player.Planeswalkers[pw] : null, Planeswalker = planeswalker, Deck = deck };
 			});
 			On("PUT", @"v2/events/(\d+)/\[(.*)\]/deck", (c, m) =>
 			{
@@ -485,7 +500,14 @@ namespace GameServer
 			});
 			On("DELETE", @"v2/events/battle/abandon", (c, m) => { Player p = Me(c); if (p.EventBattle != 0) p.Events[p.EventBattle].Loss = p.Events[p.EventBattle].Loss + 1; p.EventBattle = 0; return Empty(); });
 			On("POST", @"v2/events/(\d+)/activity", (c, m) => { Me(c); return Empty(); });
-			On("GET", @"v2/events/(\d+)/getscores", (c, m) => { Me(c); world.Event(m.Groups[1].Value); return new ServiceResponseLeaderboardTeams() { Teams = new List<LeaderboardTeamItem>() }; });
+			// The event's teams, each scoring the points of its players.
+			On("GET", @"v2/events/(\d+)/getscores", (c, m) =>
+			{
+				Me(c);
+				ServerEvent serverEvent = world.Event(m.Groups[1].Value);
+				return new ServiceResponseLeaderboardTeams() { Teams = world.ById.Values.Where(p => p.Events.ContainsKey(serverEvent.Id)).GroupBy(p => p.Events[serverEvent.Id].Team).OrderBy(t => t.Key)
+					.Select(t => new LeaderboardTeamItem() { Team = t.Key, Score = t.Sum(p => p.Events[serverEvent.Id].Score) }).ToList() };
+			});
 			On("PUT", @"v2/userevents/(\d+)", (c, m) =>
 			{
 				Player player = Me(c);
@@ -506,11 +528,20 @@ namespace GameServer
 			On("POST", @"v2/userevents/(\d+)/claim", (c, m) =>
 			{
 				Player player = Me(c);
-				ServerExtendedUserEvent userEvent = world.UserEvent(player, world.Event(m.Groups[1].Value));
+				ServerEvent serverEvent = world.Event(m.Groups[1].Value);
+				ServerExtendedUserEvent userEvent = world.UserEvent(player, serverEvent);
 				if (userEvent.UserEvent.IsRewardClaimed) throw new ServerError(409, "The event reward was claimed");
+				// The highest tier that the player's points reached gives its reward, once.
+				List<GameData.EventTierEntry> tiers = data.Events.Find(e => e.Id == serverEvent.Id).Progression;
+				int tier = tiers.FindLastIndex(t => userEvent.UserEvent.Score >= t.Points);
+				if (tier < 0) throw new ServerError(406, "No tier of the event reached");
+				GameData.Grant reward = tiers[tier].Reward;
+				world.Add(player, reward.Currency, reward.Amount);
 				userEvent.UserEvent.IsRewardClaimed = true;
 				MagicContext context = world.Context(player);
 				context.ExtendedUserEvent = userEvent;
+				context.ObjectiveRewardLogList.Add(new ObjectiveRewardLog() { ObjectiveId = Bundles.Tier(serverEvent.StaticId, tier), RewardLogList = new List<RewardLog>() {
+					new RewardLog() { RewardType = reward.Currency == "hard" ? RewardType.CurrencyHard : RewardType.CurrencySoft, RewardId = Bundles.Tier(serverEvent.StaticId, tier), Amount = reward.Amount, IsBonus = false } } });
 				return new ServiceResponseEndEvent() { Context = context };
 			});
 
@@ -597,7 +628,8 @@ namespace GameServer
 				List<ServerLeaderboardItem> around = at < 0 ? new List<ServerLeaderboardItem>() : top.GetRange(from, Math.Min(top.Count, at + 3) - from);
 				return new ServerUserLeaderboard() { Top = top, AroundUser = around };
 			});
-			On("GET", @"v2/player-guild/event-leaderboard/(\d+)", (c, m) => { Me(c); return new ServerUserLeaderboard() { Top = new List<ServerLeaderboardItem>(), AroundUser = new List<ServerLeaderboardItem>() }; });
+			// The event's leaderboard: its players ranked by their points.
+			On("GET", @"v2/player-guild/event-leaderboard/(\d+)", (c, m) => { Player p = Me(c); return world.Leaderboard(p, world.Event(m.Groups[1].Value)); });
 			On("GET", @"v2/player-guild/(\d+)", (c, m) =>
 			{
 				Me(c);
