@@ -298,6 +298,11 @@ namespace Game.Tests
         // game that ran before has ended. Returns the states entered.
         internal static List<string> Play(string script, System.Text.StringBuilder log, params string[] args)
         {
+            return Play(new System.IO.StringReader(script), log, args);
+        }
+
+        internal static List<string> Play(System.IO.TextReader script, System.Text.StringBuilder log, params string[] args)
+        {
             End();
             var scenes = new List<KeyValuePair<string, ObjectSpec[]>>(ContentTable.Scenes);
             string data = EngineLoop.DataFolder, persistent = EngineLoop.PersistentFolder;
@@ -306,7 +311,7 @@ namespace Game.Tests
             System.IO.TextReader input = System.Console.In;
             ContentTable.Scenes.Clear();
             System.Console.SetOut(new System.IO.StringWriter(log));
-            System.Console.SetIn(new System.IO.StringReader(script));
+            System.Console.SetIn(script);
             try
             {
                 Start::Player.Program.Main(args);
@@ -381,13 +386,17 @@ namespace Game.Tests
                 RunUntil(() => !save.MoveNext() || !save.Current.IsActive);
                 Assert.Equal(ServiceRequestStatusState.Success, save.Current.State);
 
+                // Its first-time menu tutorial, once the events' popup is closed: the vault claims the first booster and opens it.
                 log = new System.Text.StringBuilder();
-                List<string> states = Play("wait 1000\nquit\n", log, "--server", url, "--persistent", persistent);
+                List<string> states = Play("wait 1000\nclick General_OkButton\nclick TutorialPopupBoosterApprove\nwait 300\nclick _button\nwait 600\nquit\n",
+                    log, "--server", url, "--persistent", persistent);
 
                 Assert.Contains("MainMenuState", states);
                 Assert.DoesNotContain("GameSceneState", states);
                 foreach (string button in new[] { "StoryModeButton", "EventsButton", "StoreButton", "DeckBuildingButton", "GuildsButton", "ProfileButton", "SettingsButton" })
                     Assert.NotNull(GameObject.Find(button));
+                Assert.Matches("GET /api/v2/reward/claim/[0-9]+ -> 200", log.ToString());
+                Assert.True(states.IndexOf("BoosterOpeningState") > states.IndexOf("UpgradeVaultState"), string.Join(", ", states));
             }
             finally
             {

@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using PRIDEREN.Controller;
+using PRIDEREN.Model;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class ProgressionTests
+    {
+        // A player's typed input to the player's Main: commands, and between them what the test does in the game (run when Main
+        // reads the next line).
+        sealed class Typed : System.IO.TextReader
+        {
+            readonly Queue<object> _lines;
+            public Typed(params object[] lines) { _lines = new Queue<object>(lines); }
+            public override string ReadLine()
+            {
+                while (_lines.Count > 0 && _lines.Peek() is Action) ((Action)_lines.Dequeue())();
+                return _lines.Count > 0 ? (string)_lines.Dequeue() : null;
+            }
+        }
+
+        // The running match won as GameController ends it: the opponent's health taken to 0 (PlayerController.DoTakeDamage).
+        static void Win()
+        {
+            PlayerController opponent = GameController.Instance.GetPlayerControllers()[1];
+            opponent.StartCoroutine(opponent.DoTakeDamage(DamageInstance.CreateFromPool(opponent.Player.Health)));
+        }
+
+        // Runs a new guest from the player's Main against the stand-in (the boot as README's start takes it, then the test's lines).
+        static List<string> NewGuest(Action test, params object[] lines)
+        {
+            System.Net.HttpListener server = ScreensTests.StartServer(world => { });
+            string persistent = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "progression-" + Guid.NewGuid());
+            try
+            {
+                KeyChainBinding.DeleteKeyChainData(null);
+                var script = new List<object> { "click GuestButton", "wait 2000", "click Login_Agreement_ButtonAccept", "click General_ConfirmButton", "wait 2000" };
+                script.AddRange(lines);
+                script.Add("quit");
+                List<string> states = ScreensTests.Play(new Typed(script.ToArray()), new System.Text.StringBuilder(), "--server", "http://127.0.0.1:" + ScreensTests.Port(server) + "/", "--persistent", persistent);
+                test();
+                return states;
+            }
+            finally
+            {
+                ScreensTests.End();
+                server.Stop();
+                if (System.IO.Directory.Exists(persistent)) System.IO.Directory.Delete(persistent, true);
+            }
+        }
+
+        // A new guest's story: the first trial won and its menu button taken to the plane's next encounter, ENC_02, won too. The game
+        // server answers the win from the data set (75 gold, 15 experience): the gold reaches the profile, the experience the
+        // planeswalker (10 + 15) and the cards of the deck played, whose experience the progression screen shows (10 cards, 15 each).
+        [Fact]
+        public void StoryWinRewardsReachTheProfileAndTheProgressionScreen()
+        {
+            int soft = 0;
+            string planeswalker = null;
+            NewGuest(() =>
+            {
+                Assert.Equal("ENC_02", ApplicationContextProxy.Encounter.Id);
+                Assert.Equal(soft + 75, ApplicationContextProxy.UserProfile.Currency.Soft);
+                Assert.Equal(25, ApplicationContextProxy.UserProfile.Collection.GetPlaneswalkerByStaticId(planeswalker).TotalExperience);
+                TMPro.TextMeshProUGUI total = (TMPro.TextMeshProUGUI)typeof(PlayerProgressController).GetField("_totalExp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .GetValue(UnityEngine.Object.FindObjectOfType<PlayerProgressionContext>().controller);
+                ScreensTests.RunUntil(() => total.text != "");
+                Assert.Equal("150", total.text);
+            }, (Action)Win, "wait 900", "click _menuButton", "wait 1500",
+            (Action)(() => { soft = ApplicationContextProxy.UserProfile.Currency.Soft; planeswalker = ApplicationContextProxy.Encounter.SelectedPlaneswalker.StaticId; Win(); }), "wait 2000");
+        }
+
+        // In the first trial, the user's planeswalker view opens its fullscreen view, whose ability button (Sunburst: 2 damage to the
+        // opponent, cost 5) is refused without the charge and, once the charge is there (the pool as matched planeswalker gems fill
+        // it), casts the ability: the opponent's health drops by 2.
+        [Fact]
+        public void PlaneswalkerAbilityIsCastWithItsChargeAndRefusedWithout()
+        {
+            PlayerController opponent = null;
+            NewGuest(() => Assert.Equal(26, opponent.Player.Health),
+                "click _leftPlaneswalkerView", "click AbilityButton0", "wait 100",
+                (Action)(() =>
+                {
+                    opponent = GameController.Instance.GetPlayerControllers()[1];
+                    Assert.Equal(28, opponent.Player.Health);
+                    GameController.Instance.GetHumanPlayer().PlaneswalkerAbilityController.PlaneswalkerAbilityPool.AddMana(5);
+                }),
+                "click FullscreenCloseButton", "wait 30", "click _leftPlaneswalkerView", "click AbilityButton0", "wait 300");
+        }
+
+        // The story's first two encounters won: the second takes white's colour mastery (its planeswalkers' experience, 25) past the
+        // first tier (20), whose tier-up screen follows the progression screen; then the menu button goes to the main menu. On the deck
+        // screen the first planeswalker's level button, held, buys its experience (the planeswalker_experience product, a soft coin
+        // a point) past its next level (100 in all): the game server takes the coins, the planeswalker's level rises and the
+        // level-up screen opens.
+        [Fact]
+        public void PlaneswalkerLevelsUpFromTheDeckScreen()
+        {
+            int soft = 0, xp = 0;
+            Func<Planeswalker> sun = () => ApplicationContextProxy.UserProfile.Collection.GetPlaneswalkerByStaticId("PW_SUN");
+            List<string> states = NewGuest(() =>
+            {
+                Assert.True(sun().Level >= 2);
+                Assert.Equal(soft - ApplicationContextProxy.UserProfile.Currency.Soft, sun().TotalExperience - xp);
+            }, (Action)Win, "wait 900", "click _menuButton", "wait 1500", (Action)Win, "wait 3000", "click ProgressionCloseButton", "wait 300", "click TierUpCloseButton", "wait 300", "click _menuButton",
+                "wait 1500", "click CloseButton", "wait 300", "click DeckBuildingButton", "wait 600", "click PlaneswalkerItem(Clone)", "wait 300",
+                (Action)(() => { soft = ApplicationContextProxy.UserProfile.Currency.Soft; xp = sun().TotalExperience; }), "hold LevelButton 60", "wait 300");
+            Assert.Contains("TierUpState", states);
+            Assert.Contains("LevelUpState", states);
+        }
+    }
+}
