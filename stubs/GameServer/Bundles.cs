@@ -216,8 +216,7 @@ namespace GameServer
 					ObjectiveData objective = new ObjectiveData() { Id = tier + ".objective", Title = tier, Description = tier, Image = string.Empty, RewardRef = tier + "_REWARD", Conditions = new List<ObjectiveCondition>() {
 						new ObjectiveCondition() { Id = tier + ".points", ObjectiveType = ObjectiveType.EventScore, Value = new ComparisonValue() { ComparisonType = ComparisonType.GreaterEqual, Value = step.Points } },
 						new ObjectiveCondition() { Id = tier + ".tier", ObjectiveType = ObjectiveType.Tier, Value = new ComparisonValue() { ComparisonType = ComparisonType.Equal, Value = 0 } } } };
-					RewardsData rewards = new RewardsData() { Id = tier + "_REWARD.rewards", Rewards = new List<RewardData>() {
-						new RewardData() { Id = tier + "_REWARD.reward", RewardType = step.Reward.Currency == "hard" ? RewardType.CurrencyHard : RewardType.CurrencySoft, Amount = step.Reward.Amount } } };
+					RewardsData rewards = new RewardsData() { Id = tier + "_REWARD.rewards", Rewards = Rewards(tier + "_REWARD", step.Reward) };
 					components.EncounterObjectiveDataTable.Add(objective);
 					rewardsTable.Add(rewards);
 					Add(db, tier, objective.Id);
@@ -390,9 +389,17 @@ namespace GameServer
 			List<RewardData> rewards = new List<RewardData>();
 			for (int i = 0; grant != null; grant = grant.Bonus, i++)
 			{
-				rewards.Add(new RewardData() { Id = id + "." + i, RewardType = (RewardType)Enum.Parse(typeof(RewardType), "Currency" + grant.Currency, true), Amount = grant.Amount });
+				rewards.Add(new RewardData() { Id = id + "." + i, RewardType = CurrencyReward(grant.Currency), Amount = grant.Amount });
 			}
 			return rewards;
+		}
+
+		/// <summary>
+		/// The reward type of a currency of the data set ("soft", "hard", ...).
+		/// </summary>
+		public static RewardType CurrencyReward(string currency)
+		{
+			return (RewardType)Enum.Parse(typeof(RewardType), "Currency" + currency, true);
 		}
 
 		// An entity named by its id, with no tags, holding the given components.

@@ -528,12 +528,12 @@ namespace GameServer
 				int tier = tiers.FindLastIndex(t => userEvent.UserEvent.Score >= t.Points);
 				if (tier < 0) throw new ServerError(406, "No tier of the event reached");
 				GameData.Grant reward = tiers[tier].Reward;
-				world.Add(player, reward.Currency, reward.Amount);
+				world.Add(player, reward);
 				userEvent.UserEvent.IsRewardClaimed = true;
 				MagicContext context = world.Context(player);
 				context.ExtendedUserEvent = userEvent;
 				context.ObjectiveRewardLogList.Add(new ObjectiveRewardLog() { ObjectiveId = Bundles.Tier(serverEvent.StaticId, tier), RewardLogList = new List<RewardLog>() {
-					new RewardLog() { RewardType = reward.Currency == "hard" ? RewardType.CurrencyHard : RewardType.CurrencySoft, RewardId = Bundles.Tier(serverEvent.StaticId, tier), Amount = reward.Amount, IsBonus = false } } });
+					new RewardLog() { RewardType = Bundles.CurrencyReward(reward.Currency), RewardId = Bundles.Tier(serverEvent.StaticId, tier), Amount = reward.Amount, IsBonus = false } } });
 				return new ServiceResponseEndEvent() { Context = context };
 			});
 
