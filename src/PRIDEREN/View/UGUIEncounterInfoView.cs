@@ -83,10 +83,7 @@ namespace PRIDEREN.View
 		{
 			_rewardNode.SetActive(true);
 			_objectives.gameObject.SetActive(false);
-			var lines = new List<string>();
-			for (int i = 0; i < reward.Rewards.Count; i++)
-				lines.Add(Mathf.Max(1, reward.Rewards[i].Amount) + " " + GameUtility.GetRewardTypeName(reward.Rewards[i].RewardType, reward.Rewards[i].ProductId));
-			_rewardText.text = string.Join("\n", lines.ToArray());
+			_rewardText.text = string.Join("\n", UGUIEncounterObjectiveListView.RewardLines(reward.Rewards));
 		}
 
 		public void SetLock(bool unlocked)

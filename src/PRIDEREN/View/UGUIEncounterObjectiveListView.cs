@@ -65,10 +65,16 @@ namespace PRIDEREN.View
 				: ApplicationContextProxy.StaticDatabaseLocator.Get<IEncounterDatabase>().GetEncounterReward(objective.RewardRef);
 			if (rewards == null || rewards.Rewards == null || rewards.Rewards.Count == 0)
 				return string.Empty;
-			var parts = new List<string>();
-			for (int i = 0; i < rewards.Rewards.Count; i++)
-				parts.Add(rewards.Rewards[i].Amount + " " + GameUtility.GetRewardTypeName(rewards.Rewards[i].RewardType, rewards.Rewards[i].ProductId));
-			return " (" + string.Join(", ", parts.ToArray()) + ")";
+			return " (" + string.Join(", ", RewardLines(rewards.Rewards)) + ")";
+		}
+
+		// Each reward as its amount and name (the encounter info's reward node lists them so too).
+		internal static string[] RewardLines(List<RewardData> rewards)
+		{
+			var lines = new List<string>();
+			for (int i = 0; i < rewards.Count; i++)
+				lines.Add(Mathf.Max(1, rewards[i].Amount) + " " + GameUtility.GetRewardTypeName(rewards[i].RewardType, rewards[i].ProductId));
+			return lines.ToArray();
 		}
 
 		private static void SetDone(GameObject item, bool done)
@@ -109,10 +115,7 @@ namespace PRIDEREN.View
 			if (rewards == null || rewards.Count == 0)
 				yield break;
 
-			var lines = new List<string>();
-			for (int i = 0; i < rewards.Count; i++)
-				lines.Add(Mathf.Max(1, rewards[i].Amount) + " " + GameUtility.GetRewardTypeName(rewards[i].RewardType, rewards[i].ProductId));
-			_loseRewardText.text = string.Join("\n", lines.ToArray());
+			_loseRewardText.text = string.Join("\n", RewardLines(rewards));
 			_loseRewardRoot.SetActive(true);
 			yield return new WaitForSeconds(_stepDuration);
 		}
