@@ -9,20 +9,6 @@ namespace Game.Tests
     // The main menu's activity log, settings and rate-me, as a returning player reaches them (the screens tests' helpers).
     public class ActivityTests
     {
-        // A new guest booted into the first trial, its trials saved completed as the result controller saves them, then the player's
-        // Main run again with the script: the same guest boots into the main menu and its activity log. Returns the second run's log.
-        static string AtTheMenu(System.Net.HttpListener server, string persistent, string script)
-        {
-            string url = "http://127.0.0.1:" + ScreensTests.Port(server) + "/";
-            ScreensTests.BootNewGuest(url, persistent, new System.Text.StringBuilder());
-            PRIDEREN.Controller.TutorialController.Instance.CompleteTutorials(ApplicationContextProxy.Encounter.Data.TutorialCompletes, true);
-            IEnumerator<IServiceRequestStatus> save = ProfileService.SetTutorial();
-            ScreensTests.RunUntil(() => !save.MoveNext() || !save.Current.IsActive);
-            var log = new System.Text.StringBuilder();
-            ScreensTests.Play(script, log, "--server", url, "--persistent", persistent);
-            return log.ToString();
-        }
-
         static void Frames(int n)
         {
             for (int i = 0; i < n; i++) EngineLoop.RunFrame();
@@ -31,13 +17,6 @@ namespace Game.Tests
         static string NewFolder()
         {
             return System.IO.Path.Combine(System.IO.Path.GetTempPath(), "activity-" + System.Guid.NewGuid());
-        }
-
-        static void Finish(System.Net.HttpListener server, string persistent)
-        {
-            ScreensTests.End();
-            server.Stop();
-            if (System.IO.Directory.Exists(persistent)) System.IO.Directory.Delete(persistent, true);
         }
 
         // The activity log's daily reward: today's collect button claims it (the data set's first day, 25 coins), and the log built
@@ -49,7 +28,7 @@ namespace Game.Tests
             string persistent = NewFolder();
             try
             {
-                string log = AtTheMenu(server, persistent, "wait 1000\nclick General_OkButton\nwait 100\nclick DailyRewardTodayCollect\nwait 300\nquit\n");
+                string log = ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick General_OkButton\nwait 100\nclick DailyRewardTodayCollect\nwait 300\nquit\n");
 
                 Assert.Contains("GET /api/v2/reward/daily -> 200", log);
                 Assert.Equal(525, ApplicationContextProxy.UserProfile.Currency.Soft);
@@ -64,7 +43,7 @@ namespace Game.Tests
             }
             finally
             {
-                Finish(server, persistent);
+                ScreensTests.Finish(server, persistent);
             }
         }
         // A settings toggle (the music's), joined to its view's method, keeps its value after the settings are left and entered again:
@@ -76,7 +55,7 @@ namespace Game.Tests
             string persistent = NewFolder();
             try
             {
-                string log = AtTheMenu(server, persistent, "wait 1000\nclick General_OkButton\nwait 100\nclick SettingsButton\nwait 300\nscreen\nclick SettingsAudioViewMX\nwait 30\n"
+                string log = ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick General_OkButton\nwait 100\nclick SettingsButton\nwait 300\nscreen\nclick SettingsAudioViewMX\nwait 30\n"
                     + "click HomeButton\nwait 300\nclick SettingsButton\nwait 300\nscreen\nquit\n");
 
                 Assert.Contains("SettingsAudioViewMX [x]", log);
@@ -84,7 +63,7 @@ namespace Game.Tests
             }
             finally
             {
-                Finish(server, persistent);
+                ScreensTests.Finish(server, persistent);
             }
         }
         // Rate-me, asked once per version: with the data set asking after no win streak, story mode brings it up; its stars and store
@@ -96,7 +75,7 @@ namespace Game.Tests
             string persistent = NewFolder();
             try
             {
-                string log = AtTheMenu(server, persistent, "wait 1000\nclick General_OkButton\nwait 100\nclick StoryModeButton\nwait 400\nscreen\nclick RateMeStar5\nclick RateMeValidate\n"
+                string log = ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick General_OkButton\nwait 100\nclick StoryModeButton\nwait 400\nscreen\nclick RateMeStar5\nclick RateMeValidate\n"
                     + "click RateMeGoToStore\nclick RateMeClose\nwait 200\nscreen\nquit\n");
 
                 Assert.Contains("[state] RateMeState", log);
@@ -107,7 +86,7 @@ namespace Game.Tests
             }
             finally
             {
-                Finish(server, persistent);
+                ScreensTests.Finish(server, persistent);
             }
         }
     }

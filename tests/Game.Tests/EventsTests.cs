@@ -24,12 +24,7 @@ namespace Game.Tests
             string persistent = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "events-" + System.Guid.NewGuid());
             try
             {
-                var log = new System.Text.StringBuilder();
-                Assert.Contains("GameSceneState", ScreensTests.BootNewGuest(url, persistent, log));
-                PRIDEREN.Controller.TutorialController.Instance.CompleteTutorials(ApplicationContextProxy.Encounter.Data.TutorialCompletes, true);
-                Done(ProfileService.SetTutorial());
-                ScreensTests.Play("wait 1000\nclick General_OkButton\nwait 100\nclick EventsButton\nwait 400\nclick _joinButton\nwait 300\nquit\n", log,
-                    "--server", url, "--persistent", persistent);
+                ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick General_OkButton\nwait 100\nclick EventsButton\nwait 400\nclick _joinButton\nwait 300\nquit\n");
                 var profile = ApplicationContextProxy.UserProfile;
                 PRIDEREN.Model.GameEvent arena = profile.JoinedEvents[0];
                 Done(EventService.AssignDeckToNode(profile.CurrentDeck, arena.Id, arena.GetDeckAssignNodes("EVT_ARENA_1")));
@@ -37,7 +32,7 @@ namespace Game.Tests
                 Done(EventService.EndEventEncounter(new GameStats() { Win = true }, false));
                 int soft = profile.Currency.Soft;
 
-                log = new System.Text.StringBuilder();
+                var log = new System.Text.StringBuilder();
                 ScreensTests.Play("wait 1000\nclick EventsButton\nwait 400\nclick _rewardsButton\nwait 100\nclick ClaimButton\nwait 100\nclick ClaimButton\nwait 100\n" +
                     "click General_CancelButton\nwait 100\nclick RewardsCloseButton\nwait 100\nclick _joinedButton\nwait 100\nclick _playButton\nwait 300\nscreen\nquit\n",
                     log, "--server", url, "--persistent", persistent);
@@ -51,9 +46,7 @@ namespace Game.Tests
             }
             finally
             {
-                ScreensTests.End();
-                server.Stop();
-                if (System.IO.Directory.Exists(persistent)) System.IO.Directory.Delete(persistent, true);
+                ScreensTests.Finish(server, persistent);
             }
         }
     }

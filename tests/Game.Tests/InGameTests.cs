@@ -57,9 +57,7 @@ namespace Game.Tests
             public void Dispose()
             {
                 ContentTable.Scenes.RemoveAll(s => s.Key == "IntegrationTests");
-                ScreensTests.End();
-                _server.Stop();
-                if (System.IO.Directory.Exists(_persistent)) System.IO.Directory.Delete(_persistent, true);
+                ScreensTests.Finish(_server, _persistent);
             }
         }
 

@@ -294,6 +294,29 @@ namespace Game.Tests
             PRIDEREN.Data.ComponentManager.Instance.Init();
         }
 
+        // Ends a test's game, stops its game server and removes its persistent folder.
+        internal static void Finish(System.Net.HttpListener server, string persistent)
+        {
+            End();
+            server.Stop();
+            if (System.IO.Directory.Exists(persistent)) System.IO.Directory.Delete(persistent, true);
+        }
+
+        // A new guest booted into the first trial, its trials saved completed as the result controller saves them, then the player's
+        // Main run again with the script: the same guest boots into the main menu. Returns the second run's log.
+        internal static string AtTheMenu(System.Net.HttpListener server, string persistent, string script)
+        {
+            string url = "http://127.0.0.1:" + Port(server) + "/";
+            Assert.Contains("GameSceneState", BootNewGuest(url, persistent, new System.Text.StringBuilder()));
+            PRIDEREN.Controller.TutorialController.Instance.CompleteTutorials(ApplicationContextProxy.Encounter.Data.TutorialCompletes, true);
+            IEnumerator<IServiceRequestStatus> save = ProfileService.SetTutorial();
+            RunUntil(() => !save.MoveNext() || !save.Current.IsActive);
+            Assert.Equal(ServiceRequestStatusState.Success, save.Current.State);
+            var log = new System.Text.StringBuilder();
+            Play(script, log, "--server", url, "--persistent", persistent);
+            return log.ToString();
+        }
+
         // The start as a player runs it (README): the player's own Main in this process, the script as its typed input, after the
         // game that ran before has ended. Returns the states entered.
         internal static List<string> Play(string script, System.Text.StringBuilder log, params string[] args)
