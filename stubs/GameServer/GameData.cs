@@ -9,7 +9,8 @@ namespace GameServer
 	/// The small data set made for this stand-in (data/gamedata.json): versions, the starting
 	/// profile, cards of each colour, planeswalkers, encounters, store products, daily rewards,
 	/// events (their progression and the players who joined them), guild icons, profile avatars and titles, the words a player's
-	/// name may not hold, the players' messages and the activity log's static widgets.
+	/// name may not hold, the players' messages and the activity log's static widgets, other players' guilds and the referral's
+	/// rewards.
 	/// </summary>
 	public class GameData
 	{
@@ -28,6 +29,8 @@ namespace GameServer
 		public class CustomizationEntry { public List<string> Avatars; public List<string> Titles; }
 		public class MessageEntry { public string Id; public string Title; public string Text; public Grant Reward; }
 		public class WidgetEntry { public string Id; public string Kind; public int Priority; public string Title; public string Text; public string Action; public string Product; }
+		public class GuildEntry { public string Name; public string Icon; public bool Private; public List<MemberEntry> Members = new List<MemberEntry>(); }
+		public class MemberEntry { public string Name; public int Score; public string ReferralCode; }
 
 		public string Series;
 		public List<string> GuildIcons;
@@ -56,6 +59,9 @@ namespace GameServer
 		public List<string> RefusedNameWords;
 		public List<MessageEntry> Messages;
 		public List<WidgetEntry> ActivityLog;
+		// The guilds of other players (the first member leads), and the cards a referral code accepted gives.
+		public List<GuildEntry> Guilds = new List<GuildEntry>();
+		public List<string> ReferralRewards = new List<string>();
 
 		public static GameData Load(string path)
 		{

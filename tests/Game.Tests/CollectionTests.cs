@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using PRIDEREN.Service;
 using PRIDEREN.Service.Generic;
@@ -17,21 +16,26 @@ namespace Game.Tests
         [Fact]
         public void DeckEditedInThePlayerIsSavedAndReadBack()
         {
-            AsReturningPlayer((url, persistent) =>
+            System.Net.HttpListener server = StartServer(world => { });
+            string persistent = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "collection-deck-" + System.Guid.NewGuid());
+            try
             {
-                List<string> before = new List<string>(ApplicationContextProxy.UserProfile.CurrentDeck.Cards);
-
-                Play("wait 1000\nclick InfoSmallPopupClose\nwait 100\nclick TutorialPopupBoosterApprove\nwait 400\nclick _button\nwait 400\nclick NextButton\nwait 200\n"
-                    + "click NextButton\nwait 200\nclick CloseButton\nwait 400\nclick DeckBuildingButton\nwait 300\nclick PW_SUN_DECK\nwait 300\nclick RenameDeckButton\n"
-                    + "type DeckTitle MySunDeck\nwait 200\nclick EditDeckButton\nwait 60\nclick CardToggle\nwait 60\nclick CollectionTab\nwait 60\nclick CardToggle\nwait 60\n"
-                    + "click SaveDeckButton\nwait 200\nquit\n", new System.Text.StringBuilder(), "--server", url, "--persistent", persistent);
+                AtTheMenu(server, persistent, "wait 1000\nclick InfoSmallPopupClose\nwait 100\nclick TutorialPopupBoosterApprove\nwait 400\nclick _button\nwait 400\n"
+                    + "click NextButton\nwait 200\nclick NextButton\nwait 200\nclick CloseButton\nwait 400\nclick DeckBuildingButton\nwait 300\nclick PW_SUN_DECK\nwait 300\n"
+                    + "click RenameDeckButton\ntype DeckTitle MySunDeck\nwait 200\nclick EditDeckButton\nwait 60\nclick CardToggle\nwait 60\nclick CollectionTab\nwait 60\n"
+                    + "click CardToggle\nwait 60\nclick SaveDeckButton\nwait 200\nquit\n");
 
                 Assert.Equal(ServiceRequestStatusState.Success, Done(ProfileService.LoadProfile()).State);
                 var deck = ApplicationContextProxy.UserProfile.Collection.GetDeckByStaticId(ApplicationContextProxy.UserProfile.CurrentDeck.Id);
                 Assert.Equal("MySunDeck", deck.Info.Name);
-                Assert.Equal(before.OrderBy(c => c), deck.Cards.OrderBy(c => c));
-                Assert.NotEqual(before, deck.Cards);
-            });
+                // The deck as dealt (the data set's white cards, W01 to W10, in order), with one card moved to the end.
+                Assert.Equal(Enumerable.Range(1, 10).Select(i => "W" + i.ToString("00")), deck.Cards.OrderBy(c => c));
+                Assert.NotEqual(deck.Cards.OrderBy(c => c), deck.Cards);
+            }
+            finally
+            {
+                Finish(server, persistent);
+            }
         }
 
         // The first booster claimed (NetworkPurchaseService, as the vault claims it) leaves the inventory for good: the next

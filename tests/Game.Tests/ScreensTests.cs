@@ -294,6 +294,29 @@ namespace Game.Tests
             PRIDEREN.Data.ComponentManager.Instance.Init();
         }
 
+        // Ends a test's game, stops its game server and removes its persistent folder.
+        internal static void Finish(System.Net.HttpListener server, string persistent)
+        {
+            End();
+            server.Stop();
+            if (System.IO.Directory.Exists(persistent)) System.IO.Directory.Delete(persistent, true);
+        }
+
+        // A new guest booted into the first trial, its trials saved completed as the result controller saves them, then the player's
+        // Main run again with the script: the same guest boots into the main menu. Returns the second run's log.
+        internal static string AtTheMenu(System.Net.HttpListener server, string persistent, string script)
+        {
+            string url = "http://127.0.0.1:" + Port(server) + "/";
+            Assert.Contains("GameSceneState", BootNewGuest(url, persistent, new System.Text.StringBuilder()));
+            PRIDEREN.Controller.TutorialController.Instance.CompleteTutorials(ApplicationContextProxy.Encounter.Data.TutorialCompletes, true);
+            IEnumerator<IServiceRequestStatus> save = ProfileService.SetTutorial();
+            RunUntil(() => !save.MoveNext() || !save.Current.IsActive);
+            Assert.Equal(ServiceRequestStatusState.Success, save.Current.State);
+            var log = new System.Text.StringBuilder();
+            Play(script, log, "--server", url, "--persistent", persistent);
+            return log.ToString();
+        }
+
         // The start as a player runs it (README): the player's own Main in this process, the script as its typed input, after the
         // game that ran before has ended. Returns the states entered.
         internal static List<string> Play(string script, System.Text.StringBuilder log, params string[] args)
@@ -369,39 +392,25 @@ namespace Game.Tests
             }
         }
 
-        // A returning player: a new guest booted into the first trial against a game server of its own, its trials saved completed
-        // on the server as the result controller saves them after the win; body gets the server's url and the PlayerPrefs' folder.
-        internal static void AsReturningPlayer(System.Action<string, string> body)
+        // A returning player: the new guest's trials saved completed on the game server as the result controller saves them after
+        // the win, the game launched again logs the same guest in (the key chain's credentials) and the boot opens the main menu.
+        [Fact]
+        public void BootSequenceTakesAReturningPlayerToTheMainMenu()
         {
             System.Net.HttpListener server = StartServer(world => { });
             string url = "http://127.0.0.1:" + Port(server) + "/";
             string persistent = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "screens-return-" + System.Guid.NewGuid());
             try
             {
-                Assert.Contains("GameSceneState", BootNewGuest(url, persistent, new System.Text.StringBuilder()));
+                var log = new System.Text.StringBuilder();
+                Assert.Contains("GameSceneState", BootNewGuest(url, persistent, log));
                 PRIDEREN.Controller.TutorialController.Instance.CompleteTutorials(ApplicationContextProxy.Encounter.Data.TutorialCompletes, true);
                 IEnumerator<IServiceRequestStatus> save = ProfileService.SetTutorial();
                 RunUntil(() => !save.MoveNext() || !save.Current.IsActive);
                 Assert.Equal(ServiceRequestStatusState.Success, save.Current.State);
-                body(url, persistent);
-            }
-            finally
-            {
-                End();
-                server.Stop();
-                if (System.IO.Directory.Exists(persistent)) System.IO.Directory.Delete(persistent, true);
-            }
-        }
 
-        // The returning player launched again: the same guest is logged in (the key chain's credentials) and the boot opens the
-        // main menu.
-        [Fact]
-        public void BootSequenceTakesAReturningPlayerToTheMainMenu()
-        {
-            AsReturningPlayer((url, persistent) =>
-            {
                 // Its first-time menu tutorial, once the events' popup is closed: the vault claims the first booster and opens it.
-                var log = new System.Text.StringBuilder();
+                log = new System.Text.StringBuilder();
                 List<string> states = Play("wait 1000\nclick General_OkButton\nclick TutorialPopupBoosterApprove\nwait 300\nclick _button\nwait 600\nquit\n",
                     log, "--server", url, "--persistent", persistent);
 
@@ -411,7 +420,13 @@ namespace Game.Tests
                     Assert.NotNull(GameObject.Find(button));
                 Assert.Matches("GET /api/v2/reward/claim/[0-9]+ -> 200", log.ToString());
                 Assert.True(states.IndexOf("BoosterOpeningState") > states.IndexOf("UpgradeVaultState"), string.Join(", ", states));
-            });
+            }
+            finally
+            {
+                End();
+                server.Stop();
+                if (System.IO.Directory.Exists(persistent)) System.IO.Directory.Delete(persistent, true);
+            }
         }
     }
 }
