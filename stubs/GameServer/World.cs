@@ -441,7 +441,7 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The cards boosters gave, each with its collection count and the boosters it came from.
+		/// The cards boosters gave, each with the copies received and the boosters they came from.
 		/// </summary>
 		public List<ServerItem> BoosterItems(Player player, List<List<string>> boosters)
 		{
@@ -458,7 +458,7 @@ namespace GameServer
 			foreach (KeyValuePair<string, List<BoosterId>> card in from)
 			{
 				CardInfo owned = player.Cards[card.Key];
-				items.Add(Item("card", card.Key, new CardInfo() { Id = owned.Id, StaticId = owned.StaticId, Quantity = owned.Quantity, Xp = owned.Xp, BoosterIds = card.Value }));
+				items.Add(Item("card", card.Key, new CardInfo() { Id = owned.Id, StaticId = owned.StaticId, Quantity = card.Value.Count, Xp = owned.Xp, BoosterIds = card.Value }));
 			}
 			return items;
 		}

@@ -83,14 +83,22 @@ namespace PRIDEREN.Service
 
         /// <summary>
         /// The items an answer carries are the ones the request changed: each replaces its entry
-        /// in the last full inventory (or joins it), and the collection is rebuilt from that.
+        /// in the last full inventory (or joins it), and the collection is rebuilt from that. A card
+        /// that names the boosters it came from (a purchase's or claim's) carries the copies received,
+        /// which are added to the copies held.
         /// </summary>
         public static void UpdateInventory(InfoItems items)
         {
             foreach (CardInfo card in items.Cards)
             {
-                s_inventory.Cards.RemoveAll(c => c.StaticId == card.StaticId);
-                s_inventory.Cards.Add(card);
+                CardInfo held = s_inventory.Cards.Find(c => c.StaticId == card.StaticId);
+                CardInfo merged = CardInfo.GetCopy(card);
+                if (held != null && card.BoosterIds != null && card.BoosterIds.Count > 0)
+                {
+                    merged.Quantity += held.Quantity;
+                }
+                s_inventory.Cards.Remove(held);
+                s_inventory.Cards.Add(merged);
             }
             foreach (PlaneswalkerInfo planeswalker in items.Planeswalkers)
             {

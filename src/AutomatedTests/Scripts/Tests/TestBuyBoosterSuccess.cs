@@ -42,9 +42,9 @@ namespace AutomatedTests.Scripts.Tests
             for (int i = 0; i < payload.Items.Cards.Count; i++)
             {
                 var cardInfo = payload.Items.Cards[i];
-                // An entry with three booster ids (the copies this purchase gave; Quantity counts the
-                // copies held) creates three cards, and copy q goes to the pack named by BoosterIds[q].
-                for (int q = 0; q < cardInfo.BoosterIds.Count; q++)
+                // An entry with Quantity 3 creates three cards, and copy q goes to the pack named
+                // by BoosterIds[q].
+                for (int q = 0; q < cardInfo.Quantity; q++)
                 {
                     Card card = CardFactory.Instance.CreateCard(payload.Items.Cards[i].StaticId);
 

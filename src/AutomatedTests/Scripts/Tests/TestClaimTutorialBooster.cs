@@ -32,7 +32,7 @@ namespace AutomatedTests.Scripts.Tests
             for (int i = 0; i < payload.Items.Cards.Count; i++)
             {
                 var cardInfo = payload.Items.Cards[i];
-                for (int q = 0; q < cardInfo.BoosterIds.Count; q++)
+                for (int q = 0; q < cardInfo.Quantity; q++)
                 {
                     PRIDEREN.Model.Card card = PRIDEREN.Model.CardFactory.Instance.CreateCard(payload.Items.Cards[i].StaticId);
 
