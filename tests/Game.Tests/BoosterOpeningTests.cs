@@ -13,15 +13,19 @@ namespace Game.Tests
         [Fact]
         public void CardHeldBeforeOpensAsNotNew()
         {
-            AsReturningPlayer((url, persistent) =>
+            System.Net.HttpListener server = StartServer(world => { });
+            string persistent = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "booster-opening-" + System.Guid.NewGuid());
+            try
             {
-                var log = new System.Text.StringBuilder();
-                Play("wait 1000\nclick General_OkButton\nclick TutorialPopupBoosterApprove\nwait 300\nclick _button\nwait 600\nclick NextButton\nwait 200\n"
-                    + "click NextButton\nwait 200\nclick CloseButton\nwait 400\nclick _button\nwait 200\nclick _confirmButton\nwait 600\nquit\n",
-                    log, "--server", url, "--persistent", persistent);
+                string log = AtTheMenu(server, persistent, "wait 1000\nclick General_OkButton\nclick TutorialPopupBoosterApprove\nwait 300\nclick _button\nwait 600\n"
+                    + "click NextButton\nwait 200\nclick NextButton\nwait 200\nclick CloseButton\nwait 400\nclick _button\nwait 200\nclick _confirmButton\nwait 600\nquit\n");
 
-                Assert.Equal(new[] { "true", "false" }, Regex.Matches(log.ToString(), @"Card_ID\[U05\].*Card_IsNew\[(\w+)\]").Cast<Match>().Select(m => m.Groups[1].Value));
-            });
+                Assert.Equal(new[] { "true", "false" }, Regex.Matches(log, @"Card_ID\[U05\].*Card_IsNew\[(\w+)\]").Cast<Match>().Select(m => m.Groups[1].Value));
+            }
+            finally
+            {
+                Finish(server, persistent);
+            }
         }
     }
 }
