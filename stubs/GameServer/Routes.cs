@@ -455,6 +455,7 @@ namespace GameServer
 				ServiceRequestStartBattle request = c.Body<ServiceRequestStartBattle>();
 				PlaneswalkerInfo pw = player.Planeswalkers.Values.FirstOrDefault(p => p.Id == request.PlaneswalkerId.ToString());
 				player.EventBattle = serverEvent.Id;
+				player.EncounterPlaneswalker = pw == null ? null : pw.StaticId;
 				return new ServiceResponseStartBattle() { Profile = world.Profile(player), Planeswalker = pw == null ? null : world.PlaneswalkerItem(pw) };
 			});
 			On("DELETE", @"v2/events/battle", (c, m) =>
@@ -482,6 +483,14 @@ namespace GameServer
 				MagicContext context = world.Context(player);
 				context.ExtendedUserEvent = world.UserEvent(player, serverEvent);
 				context.ObjectiveRewardLogList.Add(new ObjectiveRewardLog() { ObjectiveId = serverEvent.StaticId, RewardLogList = rewards });
+				// The fight's damage (the client counts it from the fight's start) is added to the planeswalker's, as a story encounter's end keeps it.
+				PlaneswalkerInfo pw;
+				if (stats != null && player.Planeswalkers.TryGetValue(player.EncounterPlaneswalker ?? string.Empty, out pw))
+				{
+					pw.DamageTaken = pw.DamageTaken + stats.DamagesTaken;
+					pw.DamageTakenTimestamp = World.NowMs();
+					context.Inventory.Add(world.PlaneswalkerItem(pw));
+				}
 				return new ServiceResponseEndBattle() { Context = context, MasteredCardIds = new List<int>(), XpChanges = new List<ServerExpItem>() };
 			});
 			On("GET", @"v2/events/(\d+)/([^/]+)/match", (c, m) =>

@@ -13,7 +13,7 @@ namespace Game.Tests
         }
 
         // A returning player joins the event from its list; its fight's deck is assigned and a fight won as the prefight and the
-        // result screen save them (EventService). Launched again, the reward screen's claim button claims the reached tier, whose
+        // result screen save them (EventService), its damage kept by the planeswalker. Launched again, the reward screen's claim button claims the reached tier, whose
         // reward lands once (a second claim is refused), and the quick battle's play button matchmakes the fight (the fighting
         // node controller) against the data set's player who joined the event with the nearest points.
         [Fact]
@@ -29,7 +29,9 @@ namespace Game.Tests
                 PRIDEREN.Model.GameEvent arena = profile.JoinedEvents[0];
                 Done(EventService.AssignDeckToNode(profile.CurrentDeck, arena.Id, arena.GetDeckAssignNodes("EVT_ARENA_1")));
                 Done(EventService.StartEventEncounter(profile.CurrentPlaneswalker.Id, null, "EVT_ARENA_1", arena.Id, null, false));
-                Done(EventService.EndEventEncounter(new GameStats() { Win = true }, false));
+                int hurt = profile.CurrentPlaneswalker.DamageTaken;
+                Done(EventService.EndEventEncounter(new GameStats() { Win = true, DamagesTaken = 2 }, false));
+                Assert.Equal(hurt + 2, ApplicationContextProxy.UserProfile.CurrentPlaneswalker.DamageTaken);
                 int soft = profile.Currency.Soft;
 
                 var log = new System.Text.StringBuilder();
