@@ -188,19 +188,21 @@ namespace GameServer
 			On("PUT", @"v1/qa/currency", (c, m) => { ServiceAddCurrency request = c.Body<ServiceAddCurrency>(); world.Add(Me(c), request.Currency, request.Operation); return Empty(); });
 			On("PUT", @"v1/qa/unlockAllCards", (c, m) => { Player p = Me(c); foreach (GameData.CardEntry card in data.Cards) { if (p.Cards.ContainsKey(card.Id) == false) world.AddCard(p, card.Id); } return Empty(); });
 			On("PUT", @"v1/player/level_up/(.*)", (c, m) => { Player p = Me(c); p.Level = p.Level + 1; return world.Context(p); });
-			// The player's messages (the data set's), each an entry of the activity log with its reward's gift, claimed or not.
+			// The player's messages (the data set's) not dismissed, each an entry of the activity log with its reward's gift, claimed or not.
 			On("GET", @"v1/messages/users", (c, m) =>
 			{
 				Player player = Me(c);
 				ActivityLogResponse log = new ActivityLogResponse() { Entries = new List<Entity>(), EntriesData = new List<ActivityLogEntryData>(), Messages = new List<ActivityLogMessageData>(), Results = new List<ActivityLogResultData>(), Pack = new ActivityLogCustomPackData(), Dates = new List<ActivityLogDateData>() };
-				foreach (GameData.MessageEntry message in data.Messages)
+				List<GameData.MessageEntry> messages = data.Messages.FindAll(e => player.DismissedMessages.Contains(e.Id) == false);
+				foreach (GameData.MessageEntry message in messages)
 				{
 					log.Messages.Add(new ActivityLogMessageData() { Id = message.Id, Category = WidgetCategory.Message, Size = WidgetSize.medium, Title = message.Title, Message = message.Text, GiftId = message.Id + "_REWARD",
-						Claimed = player.ClaimedMessages.Contains(message.Id), CallToAction1 = new CallToActionData() { Type = CallToActionType.CollectReward, Text = "Inbox_Collect" } });
+						Claimed = player.ClaimedMessages.Contains(message.Id), CallToAction1 = new CallToActionData() { Type = CallToActionType.CollectReward, Text = "Inbox_Collect" },
+						CallToAction2 = new CallToActionData() { Type = CallToActionType.Dismiss, Text = "Inbox_Dismiss" } });
 					log.EntriesData.Add(new ActivityLogEntryData() { Id = message.Id + ".entry", Priority = 2 });
 					log.Entries.Add(new Entity() { Id = message.Id, Name = message.Id, Tags = new List<string>(), Components = new List<string>() { message.Id, message.Id + ".entry" } });
 				}
-				return new MessageResponse() { Messages = data.Messages.Select(e => new Message() { Id = e.Id, Type = MessageType.Default, Claimed = player.ClaimedMessages.Contains(e.Id) }).ToList(), ActivityLog = log };
+				return new MessageResponse() { Messages = messages.Select(e => new Message() { Id = e.Id, Type = MessageType.Default, Claimed = player.ClaimedMessages.Contains(e.Id) }).ToList(), ActivityLog = log };
 			});
 			On("GET", @"v1/customevents/(\d+)/(.*)", (c, m) => { Me(c); return new ServiceResponseGetCustomEvent(); });
 
@@ -325,7 +327,13 @@ namespace GameServer
 				world.Add(player, message.Reward);
 				return new GiftResponse() { Profile = world.Profile(player), Inventory = new List<ServerItem>() };
 			});
-			On("DELETE", @"v1/messages/(.*)/users", (c, m) => { Me(c); return Empty(); });
+			// A message dismissed: the player's messages no longer list it.
+			On("DELETE", @"v1/messages/(.*)/users", (c, m) =>
+			{
+				Player player = Me(c);
+				if (data.Messages.Exists(e => e.Id == m.Groups[1].Value) == false || player.DismissedMessages.Add(m.Groups[1].Value) == false) throw new ServerError(404, "No message " + m.Groups[1].Value);
+				return Empty();
+			});
 			// Duplicates: each copy past the first of a card goes, for the soft currency its rarity is worth.
 			On("PUT", @"v1/salvage/salvagewithsoft", (c, m) =>
 			{

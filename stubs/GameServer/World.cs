@@ -39,6 +39,7 @@ namespace GameServer
 		public long UsedPotionsTimestamp;
 		public long DailyRewardLastClaimed;
 		public HashSet<string> ClaimedMessages = new HashSet<string>();
+		public HashSet<string> DismissedMessages = new HashSet<string>();
 		public int GuildId;
 		public string ReferralCode;
 		public int ReferrerId;

@@ -46,6 +46,26 @@ namespace Game.Tests
                 ScreensTests.Finish(server, persistent);
             }
         }
+        // The inbox's message dismissed by its second button (the widget factory's Dismiss action): the game server deletes it for the
+        // player, and the log built again after it no longer lists it.
+        [Fact]
+        public void DismissedMessageLeavesTheInbox()
+        {
+            System.Net.HttpListener server = ScreensTests.StartServer(world => { });
+            string persistent = NewFolder();
+            try
+            {
+                string log = ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick General_OkButton\nwait 100\nclick _inboxToggle\nwait 100\nclick Dismiss\nwait 300\nscreen\nquit\n");
+
+                int dismissed = log.IndexOf("DELETE /api/v1/messages/MSG_WELCOME/users -> 200");
+                Assert.True(dismissed > 0);
+                Assert.DoesNotContain("Welcome, planeswalker", log.Substring(dismissed));
+            }
+            finally
+            {
+                ScreensTests.Finish(server, persistent);
+            }
+        }
         // A settings toggle (the music's), joined to its view's method, keeps its value after the settings are left and entered again:
         // the game's audio wrote its default (on), the tap turns it off, and the view entered again reads it off.
         [Fact]
