@@ -66,6 +66,7 @@ namespace PRIDEREN.Controller
                 element.GeneralButton.onClick.AddListener(() => ShowEvent(listed, false));
                 element.RewardsButton.onClick.AddListener(() => OpenTier(listed));
                 element.RankButton.onClick.AddListener(() => OpenTier(listed, RewardTab.Leaderboard));
+                element.PointsButton.onClick.AddListener(() => OpenTier(listed));
                 element.RankButtonText.text = joined ? gameEvent.Rank.ToString() : string.Empty;
                 element.PointsButtonText.text = joined ? gameEvent.Score.ToString() : string.Empty;
                 element.ShowcaseButton.onClick.AddListener(() => EventRewardShowcaseController.ShowcaseReward(listed));
@@ -91,7 +92,7 @@ namespace PRIDEREN.Controller
         }
 
         /// <summary>
-        /// The event's tier rewards, or its leaderboard (the rank button's tab), on the event reward screen.
+        /// The event's tier rewards (the rewards and points buttons' tab), or its leaderboard (the rank button's tab), on the event reward screen.
         /// </summary>
         public void OpenTier(GameEvent gameEvent, RewardTab tab = RewardTab.PlayerProgression)
         {
