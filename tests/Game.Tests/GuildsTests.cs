@@ -75,8 +75,8 @@ namespace Game.Tests
             });
         }
 
-        // A data-set player's referral code typed on the social screen is accepted (the friend's code field goes); the same code a
-        // second time is refused.
+        // A data-set player's referral code typed on the social screen is accepted (the friend's code field goes) and its card shown
+        // on the reward screen; the same code a second time is refused.
         [Fact]
         public void ReferralCodeIsAcceptedOnceThenRefused()
         {
@@ -84,6 +84,7 @@ namespace Game.Tests
             {
                 Assert.Contains("POST /api/v1/player/referral/AYLA2REF -> 200", log);
                 Assert.Null(GameObject.Find("ReferralCodeInput"));
+                Assert.NotNull(GameObject.Find("RewardCard").GetComponentInChildren<UGUIDetailedCardView>());
                 IEnumerator<IServiceRequestStatus> again = ProfileService.ValidateReferralCode("AYLA2REF");
                 ScreensTests.RunUntil(() => !again.MoveNext() || !again.Current.IsActive);
                 Assert.Equal(409, ((ServiceRequestStatus)again.Current).Error.StatusCode);
