@@ -95,7 +95,7 @@ namespace GameServer
 			SeriesType series = (SeriesType)Enum.Parse(typeof(SeriesType), data.Series);
 			foreach (GameData.CardEntry card in data.Cards)
 			{
-				CardData cardData = new CardData() { Id = card.Id + ".card", Title = card.Id, StaticID = card.Id, Rarity = (Rarity)Enum.Parse(typeof(Rarity), card.Rarity), Series = series, Tags = new List<string>(), Types = new List<CardType>() { (CardType)Enum.Parse(typeof(CardType), card.Type) } };
+				CardData cardData = new CardData() { Id = card.Id + ".card", Title = card.Id, StaticID = card.Id, Rarity = (Rarity)Enum.Parse(typeof(Rarity), card.Rarity), Series = series, Tags = new List<string>(), Types = new List<CardType>() { (CardType)Enum.Parse(typeof(CardType), card.Type) }, SubTypes = new List<CardSubType>() };
 				ManaData cost = Mana(card.Id + ".mana", card.Color);
 				// No art: a blank placeholder (an empty art id loads nothing), in the default (square) layout.
 				CardArtData art = new CardArtData() { Id = card.Id + ".art", ArtId = string.Empty, TextureSizeRefType = TextureSizeType.Default };
@@ -107,13 +107,10 @@ namespace GameServer
 				components.EvergreenDataTable.Add(evergreen);
 				Entity cardEntity = new Entity() { Id = card.Id, Name = card.Id, Tags = new List<string>() { "card" }, Components = new List<string>() { cardData.Id, cost.Id, art.Id, evergreen.Id } };
 				db.Entities.Add(cardEntity);
-				// A creature's power and toughness (StatsData).
-				if (card.Type == "Creature")
-				{
-					StatsData stats = new StatsData() { Id = card.Id + ".stats", Power = card.Power, Toughness = card.Toughness };
-					components.StatsDataTable.Add(stats);
-					cardEntity.Components.Add(stats.Id);
-				}
+				// Its power and toughness (StatsData; none for a spell), which every card has, as the game's own card asset makes them.
+				StatsData stats = new StatsData() { Id = card.Id + ".stats", Power = card.Power, Toughness = card.Toughness };
+				components.StatsDataTable.Add(stats);
+				cardEntity.Components.Add(stats.Id);
 			}
 			// The data set's one card set (CardSetData), which each card of its series belongs to: crafted with the crafting
 			// currency, its duplicates salvaged for soft currency (as the salvage route pays).
@@ -189,7 +186,9 @@ namespace GameServer
 					ObjectivesRef = new List<string>(), SpecialRulesRef = new List<string>(), TutorialEventsRef = new List<string>() };
 				GameEventData gameEvent = new GameEventData() { Id = entry.StaticId + ".event", Type = GameEventType.PVE_PVP, Display = new GameEventDisplayData() { Background = string.Empty, BackgroundSmall = string.Empty, Rules = entry.Rules, EventEnd = EventEndType.Time }, ObjectiveRefs = new List<string>(), Nodes = new List<string>() { Node(entry.StaticId) },
 					// Its leaderboard (one, without rank rewards), which the reward screen reads.
-					Leaderboard = new List<LeaderboardData>() { new LeaderboardData() { Title = entry.StaticId, Background = string.Empty, LeaderboardRewards = new List<LeaderboardReward>(), Color = new ColorData() { Red = 1, Green = 1, Blue = 1, Alpha = 1 }, MixpanelTracker = entry.StaticId } }, Teams = new List<string>(), Showcase = new List<ShowcaseElementData>() };
+					Leaderboard = new List<LeaderboardData>() { new LeaderboardData() { Title = entry.StaticId, Background = string.Empty, LeaderboardRewards = new List<LeaderboardReward>(), Color = new ColorData() { Red = 1, Green = 1, Blue = 1, Alpha = 1 }, MixpanelTracker = entry.StaticId } }, Teams = new List<string>(), Showcase = new List<ShowcaseElementData>(),
+					// No colour of its own (a player who has not joined it is at no colour's mastery tier).
+					EventColor = new ManaData() };
 				FightingNodeData node = new FightingNodeData() { Id = entry.StaticId + "_1.node", MaxFightingPoints = 1, RefillTime = 86400000, NeverShowTimer = true, AllowChangePlaneswalker = true };
 				// The fight's opponent (OpponentData, which the client's Encounter reads for the deck slot): matchmade, team 0, its deck its own node's (no AssignDeckNodeId).
 				OpponentData opponentData = new OpponentData() { Id = entry.StaticId + "_1.opponent", Type = OpponentType.Matchmaking, Team = 0 };
@@ -250,13 +249,10 @@ namespace GameServer
 				{
 					rewards.Rewards.Add(new RewardData() { Id = product.Id + ".planeswalker", RewardType = RewardType.Planeswalker, ProductId = product.Planeswalker, Amount = 1 });
 				}
-				List<string> ids = new List<string>() { store.Id, iap.Id, rewards.Id };
-				if (product.RealMoney == false)
-				{
-					ProductCurrencyCostData cost = new ProductCurrencyCostData() { Id = product.Id + ".cost", SoftCurrency = product.Currency == "soft" ? product.Price : 0, HardCurrency = product.Currency == "hard" ? product.Price : 0, Rewards = new List<RewardData>() };
-					components.ProductCurrencyCostDataTable.Add(cost);
-					ids.Add(cost.Id);
-				}
+				// Every product has its currency cost (none for real money), which the vault's buy buttons read before buying.
+				ProductCurrencyCostData cost = new ProductCurrencyCostData() { Id = product.Id + ".cost", SoftCurrency = product.Currency == "soft" ? product.Price : 0, HardCurrency = product.Currency == "hard" ? product.Price : 0, Rewards = new List<RewardData>() };
+				components.ProductCurrencyCostDataTable.Add(cost);
+				List<string> ids = new List<string>() { store.Id, iap.Id, rewards.Id, cost.Id };
 				components.ProductStoreDataTable.Add(store);
 				components.ProductIAPCostDataTable.Add(iap);
 				components.RewardsDataTable.Add(rewards);

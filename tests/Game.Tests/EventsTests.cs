@@ -12,10 +12,11 @@ namespace Game.Tests
             Assert.Equal(ServiceRequestStatusState.Success, request.Current.State);
         }
 
-        // A returning player joins the event from its list; its fight's deck is assigned and a fight won as the prefight and the
-        // result screen save them (EventService), its damage kept by the planeswalker. Launched again, the reward screen's claim button claims the reached tier, whose
-        // reward lands once (a second claim is refused), and the quick battle's play button matchmakes the fight (the fighting
-        // node controller) against the data set's player who joined the event with the nearest points.
+        // A returning player, named as the events ask a new guest, joins the event from its list; its fight's deck is assigned and
+        // a fight won as the prefight and the result screen save them (EventService), its damage kept by the planeswalker. Launched
+        // again, the reward screen's claim button claims the reached tier, whose reward lands once (a second claim is refused), and
+        // the quick battle's play button matchmakes the fight (the fighting node controller) against the data set's player who
+        // joined the event with the nearest points.
         [Fact]
         public void EventFightIsMatchedAgainstADataSetPlayerAndAReachedTierIsClaimedOnce()
         {
@@ -24,7 +25,8 @@ namespace Game.Tests
             string persistent = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "events-" + System.Guid.NewGuid());
             try
             {
-                ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick General_OkButton\nwait 100\nclick EventsButton\nwait 400\nclick _joinButton\nwait 300\nquit\n");
+                ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick General_OkButton\nwait 100\nclick EventsButton\nwait 400\ntype PlayerNameInput Arena1\n"
+                    + "click PlayerNameContinue\nwait 300\nclick _joinButton\nwait 300\nquit\n");
                 var profile = ApplicationContextProxy.UserProfile;
                 PRIDEREN.Model.GameEvent arena = profile.JoinedEvents[0];
                 Done(EventService.AssignDeckToNode(profile.CurrentDeck, arena.Id, arena.GetDeckAssignNodes("EVT_ARENA_1")));

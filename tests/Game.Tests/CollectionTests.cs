@@ -1,0 +1,56 @@
+using System.Linq;
+using PRIDEREN.Service;
+using PRIDEREN.Service.Generic;
+using Xunit;
+using static Game.Tests.ScreensTests;
+using static Game.Tests.ServicesTests;
+
+namespace Game.Tests
+{
+    // The collection: rewards, decks.
+    public class CollectionTests
+    {
+        // A deck edited in the player (README's commands): the returning player, past the first booster's claim, opens the deck
+        // from the deck building screen, renames it, edits it (a card taken out on the deck tab, put back on the collection tab)
+        // and saves it. The server's copy, read back, has the new name and the card moved to the end.
+        [Fact]
+        public void DeckEditedInThePlayerIsSavedAndReadBack()
+        {
+            System.Net.HttpListener server = StartServer(world => { });
+            string persistent = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "collection-deck-" + System.Guid.NewGuid());
+            try
+            {
+                AtTheMenu(server, persistent, "wait 1000\nclick InfoSmallPopupClose\nwait 100\nclick TutorialPopupBoosterApprove\nwait 400\nclick _button\nwait 400\n"
+                    + "click NextButton\nwait 200\nclick NextButton\nwait 200\nclick CloseButton\nwait 400\nclick DeckBuildingButton\nwait 300\nclick PW_SUN_DECK\nwait 300\n"
+                    + "click RenameDeckButton\ntype DeckTitle MySunDeck\nwait 200\nclick EditDeckButton\nwait 60\nclick CardToggle\nwait 60\nclick CollectionTab\nwait 60\n"
+                    + "click CardToggle\nwait 60\nclick SaveDeckButton\nwait 200\nquit\n");
+
+                Assert.Equal(ServiceRequestStatusState.Success, Done(ProfileService.LoadProfile()).State);
+                var deck = ApplicationContextProxy.UserProfile.Collection.GetDeckByStaticId(ApplicationContextProxy.UserProfile.CurrentDeck.Id);
+                Assert.Equal("MySunDeck", deck.Info.Name);
+                // The deck as dealt (the data set's white cards, W01 to W10, in order), with one card moved to the end.
+                Assert.Equal(Enumerable.Range(1, 10).Select(i => "W" + i.ToString("00")), deck.Cards.OrderBy(c => c));
+                Assert.NotEqual(deck.Cards.OrderBy(c => c), deck.Cards);
+            }
+            finally
+            {
+                Finish(server, persistent);
+            }
+        }
+
+        // The first booster claimed (NetworkPurchaseService, as the vault claims it) leaves the inventory for good: the next
+        // answer that changes the collection (a booster bought) rebuilds it without the claimed reward, so the vault offers it
+        // no more.
+        [Fact]
+        public void ClaimedRewardStaysOutOfTheInventory()
+        {
+            AsNewGuest(() =>
+            {
+                Assert.Equal(ServiceRequestStatusState.Success, Done(ProfileService.LoadProfile()).State);
+                Assert.Equal(ServiceRequestStatusState.Success, Done(NetworkPurchaseService.ClaimProduct("BOOSTER_WU")).State);
+                Assert.Equal(ServiceRequestStatusState.Success, Done(NetworkPurchaseService.PurchaseProduct(Product("BOOSTER_WU"), "c1")).State);
+                Assert.Null(ApplicationContextProxy.UserProfile.Collection.GetClaimableRewardByProductId("BOOSTER_WU"));
+            });
+        }
+    }
+}
