@@ -31,9 +31,7 @@ namespace Game.Tests
             }
             finally
             {
-                ScreensTests.End();
-                server.Stop();
-                if (System.IO.Directory.Exists(persistent)) System.IO.Directory.Delete(persistent, true);
+                ScreensTests.Finish(server, persistent);
             }
         }
 
