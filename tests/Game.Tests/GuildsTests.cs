@@ -9,25 +9,15 @@ namespace Game.Tests
     // The guild and social screens' jobs, played through the player's Main from the main menu, as README's commands play them.
     public class GuildsTests
     {
-        // A returning player (a new guest whose trials and menu tutorial are saved completed, as ScreensTests' returning player)
-        // runs the script from the main menu against a game server of its own; check gets the run's log while the game and the
-        // server are still up.
+        // The returning player (ScreensTests.AtTheMenu) runs the script from the main menu against a game server of its own; check gets
+        // the run's log while the game and the server are still up.
         static void FromMainMenu(string script, System.Action<string> check)
         {
             System.Net.HttpListener server = ScreensTests.StartServer(world => { });
-            string url = "http://127.0.0.1:" + ScreensTests.Port(server) + "/";
             string persistent = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "guilds-" + System.Guid.NewGuid());
             try
             {
-                ScreensTests.BootNewGuest(url, persistent, new System.Text.StringBuilder());
-                PRIDEREN.Controller.TutorialController.Instance.CompleteTutorials(ApplicationContextProxy.Encounter.Data.TutorialCompletes, true);
-                ApplicationContextProxy.UserProfile.Tutorials.CompletedMenuTutorialFTUE = true;
-                IEnumerator<IServiceRequestStatus> save = ProfileService.SetTutorial();
-                ScreensTests.RunUntil(() => !save.MoveNext() || !save.Current.IsActive);
-                var log = new System.Text.StringBuilder();
-                GuildsNetworkDispatcher.InvalidateReferences(); // the game launched again builds its application context anew
-                ScreensTests.Play("wait 600\nclick General_OkButton\nwait 100\n" + script + "quit\n", log, "--server", url, "--persistent", persistent);
-                check(log.ToString());
+                check(ScreensTests.AtTheMenu(server, persistent, "wait 600\nclick General_OkButton\nwait 100\n" + script + "quit\n"));
             }
             finally
             {

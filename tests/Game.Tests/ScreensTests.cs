@@ -287,11 +287,12 @@ namespace Game.Tests
         }
     
         // Ends the game that ran, as at a new launch: its objects are gone and the static data's registry is empty (the key chain
-        // and the PlayerPrefs' folder stay, as on a device).
+        // and the PlayerPrefs' folder stay, as on a device); the guilds' dispatcher takes the new application context's request queue.
         internal static void End()
         {
             foreach (GameObject go in Object.FindObjectsOfType<GameObject>()) if (go != null && go.transform.parent == null) Object.DestroyImmediate(go);
             PRIDEREN.Data.ComponentManager.Instance.Init();
+            GuildsNetworkDispatcher.InvalidateReferences();
         }
 
         // Ends a test's game, stops its game server and removes its persistent folder.
