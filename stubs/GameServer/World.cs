@@ -546,11 +546,11 @@ namespace GameServer
 			Guild guild;
 			if (Guilds.TryGetValue(player.GuildId, out guild))
 			{
-				// The guild's standing in the event: its members who joined it, by their scores.
+				// The guild's standing in the event: its members who joined it, by their scores (ranked from 0, as the client counts a guild's members).
 				List<GuildMember> members = guild.Members.Where(m => ById[m.Id].Events.ContainsKey(serverEvent.Id))
 					.Select(m => new GuildMember() { Id = m.Id, Name = m.Name, Role = m.Role, Score = ById[m.Id].Events[serverEvent.Id].Score })
 					.OrderByDescending(m => m.Score).ToList();
-				for (int i = 0; i < members.Count; i++) members[i].Rank = i + 1;
+				for (int i = 0; i < members.Count; i++) members[i].Rank = i;
 				extended.GuildEvent = new Guild() { Id = guild.Id, Name = guild.Name, IconId = guild.IconId, Members = members, Score = members.Sum(m => m.Score) };
 				extended.TotalGuildScore = extended.GuildEvent.Score;
 			}
