@@ -195,6 +195,9 @@ namespace Game.Tests
             typeof(ApplicationContext).GetField("_userProfileDispatcher", flags).SetValue(context, ScriptableObject.CreateInstance<UserProfileEventDispatcher>());
             var proxyContext = typeof(ApplicationContextProxy).GetProperty("ApplicationContext");
             proxyContext.SetValue(null, context);
+            // A device of its own: no profile that an earlier test's game saved in the persistent folder.
+            string persistent = EngineLoop.PersistentFolder;
+            EngineLoop.PersistentFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "data-" + Guid.NewGuid());
             try
             {
                 body();
@@ -202,6 +205,8 @@ namespace Game.Tests
             finally
             {
                 proxyContext.SetValue(null, null);
+                if (System.IO.Directory.Exists(EngineLoop.PersistentFolder)) System.IO.Directory.Delete(EngineLoop.PersistentFolder, true);
+                EngineLoop.PersistentFolder = persistent;
             }
         }
     }
