@@ -328,6 +328,12 @@ namespace GameServer
 			SalvageConversionData salvage = new SalvageConversionData() { Id = "salvage_base_cost.salvage", Values = data.Salvage.ToDictionary(s => (Rarity)Enum.Parse(typeof(Rarity), s.Key), s => s.Value) };
 			components.SalvageConversionDataTable = new List<SalvageConversionData>() { salvage };
 			db.Entities.Find(e => e.Id == "salvage_base_cost").Components.Add(salvage.Id);
+			// The card finder's order of its sources (EnumListData of CardFinderSourceType), which the client reads on the setting
+			// "card_finder_priority": the setting's source names, comma separated.
+			EnumListData priority = new EnumListData() { Id = "card_finder_priority.enumlist", EnumType = EnumType.CardFinderSourceType,
+				Values = data.GameConfiguration["card_finder_priority"].Split(',').Select(s => (int)Enum.Parse(typeof(CardFinderSourceType), s.Trim())).ToList() };
+			components.EnumListDataTable = new List<EnumListData>() { priority };
+			db.Entities.Find(e => e.Id == "card_finder_priority").Components.Add(priority.Id);
 			return db;
 		}
 

@@ -52,7 +52,8 @@ namespace GameServer
 		public List<EncounterEntry> Encounters;
 		public List<ProductEntry> Products;
 		public List<Grant> DailyRewards;
-		public ProductEntry Craft;
+		// Crafting's product (the salvage craft product the game opens a crafted booster as): its currency and its cards.
+		public ProductEntry Craft { get { return Products.Find(p => p.Id == PRIDEREN.Constants.kSalvageCraftProductId); } }
 		public Dictionary<string, int> Salvage;
 		public List<EventEntry> Events;
 		public List<CategoryEntry> Categories;

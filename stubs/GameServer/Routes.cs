@@ -279,7 +279,7 @@ namespace GameServer
 				return world.Context(player, items);
 			});
 			// Crafting: a booster of one colour (any for none) and rarity, paid with the crafting currency at the rarity's salvage value
-			// (the cost the crafting screen shows).
+			// (the cost the crafting screen shows: one card's value, as a salvaged duplicate's), of the craft product's cards.
 			On("POST", @"v1/salvage/craft", (c, m) =>
 			{
 				Player player = Me(c);

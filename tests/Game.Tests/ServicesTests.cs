@@ -333,7 +333,7 @@ namespace Game.Tests
         }
 
         // A booster of the store bought with coins (NetworkPurchaseService, the backend's purchase): its price is taken off the
-        // profile's coins and its three cards join the collection.
+        // profile's coins and its three cards join the collection; a card crafted (as the crafting screen crafts) adds one.
         [Fact]
         public void BoosterBoughtWithCoinsTakesThemAndAddsItsCards()
         {
@@ -342,7 +342,8 @@ namespace Game.Tests
                 int cards = CardCount();
                 Assert.Equal(ServiceRequestStatusState.Success, Done(NetworkPurchaseService.PurchaseProduct(Product("BOOSTER_WU"), "t1")).State);
                 Assert.Equal(400, ApplicationContextProxy.UserProfile.Currency.Soft);
-                Assert.Equal(cards + 3, CardCount());
+                Assert.Equal(ServiceRequestStatusState.Success, Done(NetworkPurchaseService.PurchaseBooster(FormatType.Standard, ManaColor.None, Rarity.Common, false)).State);
+                Assert.Equal(cards + 4, CardCount());
             });
         }
 
