@@ -94,8 +94,8 @@ namespace Player
                     Hold(parts[1], parts.Length > 2 ? int.Parse(parts[2]) : 30);
                     break;
                 case "type":
-                    if (parts.Length < 3) { Console.WriteLine("[player] type NAME TEXT"); break; }
-                    TypeInto(parts[1], parts[2]);
+                    if (parts.Length < 2) { Console.WriteLine("[player] type NAME TEXT"); break; }
+                    TypeInto(parts[1], parts.Length > 2 ? parts[2] : "");
                     Frames(1);
                     break;
                 default: Console.WriteLine("[player] commands: screen | click NAME[#N] | hold NAME [FRAMES] | type NAME TEXT | swipe X Y DIR | wait N | quit"); break;
