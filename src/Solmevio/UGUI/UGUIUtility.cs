@@ -28,11 +28,18 @@ namespace Solmevio.UGUI
             return _locks.Contains(reason);
         }
 
+        // The event system the locks act on: once disabled it is no longer EventSystem.current, and the last unlock enables it again.
+        private static EventSystem _eventSystem;
+
         private static void Apply()
         {
             if (EventSystem.current != null)
             {
-                EventSystem.current.enabled = _locks.Count == 0;
+                _eventSystem = EventSystem.current;
+            }
+            if (_eventSystem != null)
+            {
+                _eventSystem.enabled = _locks.Count == 0;
             }
         }
     }
