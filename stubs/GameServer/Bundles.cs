@@ -227,7 +227,7 @@ namespace GameServer
 			components.PlaneDataTable = new List<PlaneData>();
 			foreach (string name in data.Encounters.Select(e => e.Plane).Distinct())
 			{
-				PlaneData plane = new PlaneData() { Id = name + ".plane", Name = name, DefaultUnlocked = name == Plane, PlaneSeries = SeriesType.All, LocalizedParams = new List<string>(), Encounters = data.Encounters.Where(e => e.Plane == name).Select(e => e.Id).ToList() };
+				PlaneData plane = new PlaneData() { Id = name + ".plane", Name = name, Lore = name + "_LORE", DefaultUnlocked = name == Plane, PlaneSeries = SeriesType.All, LocalizedParams = new List<string>(), Encounters = data.Encounters.Where(e => e.Plane == name).Select(e => e.Id).ToList() };
 				components.PlaneDataTable.Add(plane);
 				Add(db, name, plane.Id);
 			}

@@ -38,7 +38,7 @@ namespace Game.Tests
 
                 var log = new System.Text.StringBuilder();
                 ScreensTests.Play("wait 1000\nclick EventsButton\nwait 400\nclick _rewardsButton\nwait 100\nclick ClaimButton\nwait 100\nclick ClaimButton\nwait 100\n" +
-                    "click General_CancelButton\nwait 100\nclick RewardsCloseButton\nwait 100\nclick _joinedButton\nwait 100\nclick _playButton\nwait 300\nscreen\nquit\n",
+                    "click Cancel\nwait 100\nclick RewardsCloseButton\nwait 100\nclick _joinedButton\nwait 100\nclick _playButton\nwait 300\nscreen\nquit\n",
                     log, "--server", url, "--persistent", persistent);
                 string text = log.ToString();
                 Assert.Contains("POST /api/v2/userevents/1/claim -> 200", text);

@@ -30,7 +30,7 @@ namespace PRIDEREN.View
 		public void Show(IStoryModeEventDispatcher eventDispatcher, Plane plane)
 		{
 			gameObject.SetActive(true);
-			_planeName.text = plane.Name;
+			_planeName.text = DescriptionGenerator.ParseLocalizationVariables(plane.Name, plane.LocalizedParams, true);
 
 			List<Encounter> encounters = plane.GetEncounters();
 			_encounterList.Replace(encounters);
