@@ -218,7 +218,7 @@ namespace Game.Tests
 
                 Assert.Equal("GenericPopupState", popup.GetCurrentStateName());
                 Assert.Equal("Block", popup.GetParameter<string>("Layout", null));
-                Assert.Equal("killswitch_maintenance_active", popup.GetParameter<string>("Desc"));
+                Assert.Equal(Lorrorio.Localization.Localization.GetString("killswitch_maintenance_active"), popup.GetParameter<string>("Desc"));
             }
             finally
             {
