@@ -84,7 +84,7 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// One entity a card (tag "card", CardData, its mana cost, its art, its keyword abilities (none) and a creature's stats), a planeswalker (PlaneswalkerData) and its deck of its colour's cards (DeckData), an encounter
+		/// One entity a card (tag "card", CardData, its mana cost, its art, its keyword abilities (none) and a creature's stats), a planeswalker (PlaneswalkerData) and its deck of its colour's cards (DeckData) and its theme decks (DeckData, RewardsData), an encounter
 		/// (EncounterData) with its objective and reward (ObjectiveData, RewardsData), an event (GameEventData), its fight and its tiers (objectives and rewards), a store product (ProductStoreData and its costs and rewards), tiers (TiersData), the plane of the encounters (PlaneData), the fights' environment (EnvironmentData), the card set (CardSetData), the vault's categories (ProductCategoryData), guild icons (GuildIconData), profile avatars and titles (ProfileCustomizationItemData) a game setting (GameConfigurationData) and the salvage values (SalvageConversionData); each component's id is its entity's id and its kind.
 		/// </summary>
 		static DB StaticData(GameData data)
@@ -124,7 +124,7 @@ namespace GameServer
 				{
 					Id = planeswalker.Id + ".planeswalker", Name = planeswalker.Id, Mana = Mana(planeswalker.Id + ".mana", planeswalker.Color), Playable = true,
 					ManaModifier = Mana(planeswalker.Id + ".bonus", planeswalker.Color), BaseHp = planeswalker.Hp, BaseRegeneration = planeswalker.Regeneration, CreaturesMax = planeswalker.Creatures, SpellsMax = planeswalker.Spells, SupportsMax = planeswalker.Supports,
-					DefaultDeck = data.Cards.Where(c => c.Color == planeswalker.Color).Select(c => c.Id).ToList(), ThemeDecks = new List<string>(), CustomDecks = new List<string>(),
+					DefaultDeck = data.Cards.Where(c => c.Color == planeswalker.Color).Select(c => c.Id).ToList(), ThemeDecks = data.ThemeDecks.Where(t => t.Planeswalker == planeswalker.Id).Select(t => t.Id).ToList(), CustomDecks = new List<string>(),
 					DefaultCustomDecks = new List<string>() { planeswalker.Id + "_DECK" }, Series = series,
 					// No art (a blank placeholder: an empty art id loads nothing; the menu's art id names a placeholder), and one plain ability, unlocked at the first level: when cast, it deals 2 damage to the opponent.
 					Art = new CardArtData() { Id = planeswalker.Id + ".art", ArtId = string.Empty, TextureSizeRefType = TextureSizeType.Default }, ArtMenu = planeswalker.Id + "_MENU", ArtGameScene = string.Empty,
@@ -295,6 +295,15 @@ namespace GameServer
 				RewardsData reward = new RewardsData() { Id = message.Id + "_REWARD.rewards", Rewards = Rewards(message.Id + "_REWARD", message.Reward) };
 				components.RewardsDataTable.Add(reward);
 				Add(db, message.Id + "_REWARD", reward.Id);
+			}
+			// The planeswalkers' theme decks (DeckData), each with the reward its claim gives (RewardsData).
+			foreach (GameData.ThemeDeckEntry theme in data.ThemeDecks)
+			{
+				DeckData deck = new DeckData() { Id = theme.Id + ".deck", DefaultName = theme.Id, PlaneswalkerId = theme.Planeswalker, Cards = theme.Cards };
+				RewardsData reward = new RewardsData() { Id = theme.Id + ".rewards", Rewards = Rewards(theme.Id, theme.Reward) };
+				components.DeckDataTable.Add(deck);
+				components.RewardsDataTable.Add(reward);
+				Add(db, theme.Id, deck.Id, reward.Id);
 			}
 			// The guild icons a guild is created with (no art: a blank placeholder).
 			components.GuildIconDataTable = new List<GuildIconData>();

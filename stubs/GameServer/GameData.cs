@@ -9,8 +9,8 @@ namespace GameServer
 	/// The small data set made for this stand-in (data/gamedata.json): versions, the starting
 	/// profile, cards of each colour, planeswalkers, encounters, store products, daily rewards,
 	/// events (their progression and the players who joined them), guild icons, profile avatars and titles, the words a player's
-	/// name may not hold, the players' messages and the activity log's static widgets, other players' guilds and the referral's
-	/// rewards.
+	/// name may not hold, the players' messages and the activity log's static widgets, other players' guilds, the referral's
+	/// rewards and the planeswalkers' theme decks.
 	/// </summary>
 	public class GameData
 	{
@@ -31,6 +31,8 @@ namespace GameServer
 		public class WidgetEntry { public string Id; public string Kind; public int Priority; public string Title; public string Text; public string Action; public string Product; }
 		public class GuildEntry { public string Name; public string Icon; public bool Private; public List<MemberEntry> Members = new List<MemberEntry>(); }
 		public class MemberEntry { public string Name; public int Score; public string ReferralCode; }
+		// A planeswalker's theme deck: its cards, and the reward its claim gives once the player holds them.
+		public class ThemeDeckEntry { public string Id; public string Planeswalker; public List<string> Cards; public Grant Reward; }
 
 		public string Series;
 		public List<string> GuildIcons;
@@ -63,6 +65,7 @@ namespace GameServer
 		// The guilds of other players (the first member leads), and the cards a referral code accepted gives.
 		public List<GuildEntry> Guilds = new List<GuildEntry>();
 		public List<string> ReferralRewards = new List<string>();
+		public List<ThemeDeckEntry> ThemeDecks = new List<ThemeDeckEntry>();
 
 		public static GameData Load(string path)
 		{

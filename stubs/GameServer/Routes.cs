@@ -317,7 +317,23 @@ namespace GameServer
 				GameData.ProductEntry product = data.Products.Find(p => p.Id == claimable.StaticId);
 				return world.Context(player, world.BoosterItems(player, new List<List<string>>() { world.OpenBooster(player, product) }));
 			});
-			On("POST", @"v2/themedeck/(.*)/claim", (c, m) => { Me(c); throw new ServerError(404, "No theme deck " + m.Groups[1].Value); });
+			// A theme deck of a planeswalker the player owns, completed once the player holds its cards: its claim gives its reward
+			// once and keeps the deck, claimed, among the player's decks and the planeswalker's theme decks.
+			On("POST", @"v2/themedeck/(.*)/claim", (c, m) =>
+			{
+				Player player = Me(c);
+				GameData.ThemeDeckEntry theme = data.ThemeDecks.Find(t => t.Id == m.Groups[1].Value);
+				PlaneswalkerInfo pw;
+				if (theme == null || player.Planeswalkers.TryGetValue(theme.Planeswalker, out pw) == false) throw new ServerError(404, "No theme deck " + m.Groups[1].Value);
+				if (player.Decks.Values.Any(d => d.StaticId == theme.Id)) throw new ServerError(409, "The theme deck's reward was claimed");
+				if (theme.Cards.All(player.Cards.ContainsKey) == false) throw new ServerError(406, "The theme deck's cards are not all held");
+				world.Add(player, theme.Reward);
+				DeckInfo deck = new DeckInfo() { Id = world.NextItemId(), StaticId = theme.Id, Name = theme.Id, PlaneswalkerId = theme.Planeswalker, IsThemeDeck = true,
+					Cards = new List<string>(theme.Cards), Wishlist = new List<string>(), Completed = true, RewardClaimed = true };
+				player.Decks[deck.Id] = deck;
+				pw.ThemeDecks.Add(deck.Id);
+				return world.Context(player, new List<ServerItem>() { world.Item("deck", deck.StaticId, deck), world.PlaneswalkerItem(pw) });
+			});
 			// A message's reward, claimed once.
 			On("POST", @"v1/messages/(.*)/users/claim", (c, m) =>
 			{

@@ -196,6 +196,12 @@ namespace GameServer
 				ClaimableRewardInfo claimable = new ClaimableRewardInfo() { Id = NextItemId(), StaticId = product };
 				player.Claimables[claimable.Id] = claimable;
 			}
+			// The favourite deck slots (as many as the setting "max_favorite_deck_slots"), each empty (the setting "empty_deck_slot_id").
+			for (int i = 1; i <= int.Parse(Data.GameConfiguration[PRIDEREN.Constants.kMaxFavoriteDeckSlots]); i++)
+			{
+				FavoriteDeckInfo slot = new FavoriteDeckInfo() { Id = NextItemId(), StaticId = "FAVORITE_DECK_" + i, DeckId = Data.GameConfiguration["empty_deck_slot_id"] };
+				player.FavoriteDecks[slot.Id] = slot;
+			}
 			// The story's planes, the first one open with its first encounter.
 			foreach (string plane in Data.Encounters.Select(e => e.Plane).Distinct())
 			{

@@ -39,6 +39,45 @@ namespace Game.Tests
             }
         }
 
+        // A deck made a favourite in the player (README's commands): on the returning player's deck building screen the first deck's
+        // favourite toggle (DeckView) fills the first free favourite slot on the server; the profile read back holds the deck in it.
+        [Fact]
+        public void FavouriteDeckIsSavedAndReadBack()
+        {
+            System.Net.HttpListener server = StartServer(world => { });
+            string persistent = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "collection-favourite-" + System.Guid.NewGuid());
+            try
+            {
+                AtTheMenu(server, persistent, "wait 1000\nclick General_OkButton\nclick DeckBuildingButton\nwait 300\nclick Deckm_pFavoriteButton#1\nwait 200\nquit\n");
+
+                Assert.Equal(ServiceRequestStatusState.Success, Done(ProfileService.LoadProfile()).State);
+                var collection = ApplicationContextProxy.UserProfile.Collection;
+                string empty = PRIDEREN.FavoriteDeckUtils.GetGameConfig().GetConfigurationValue("empty_deck_slot_id");
+                Assert.Equal(new[] { collection.GetDeckByStaticId("PW_SUN_DECK").InventoryId, empty, empty }, collection.FavoriteDecks.Select(f => f.GetDeckId()));
+            }
+            finally
+            {
+                Finish(server, persistent);
+            }
+        }
+
+        // A theme deck whose cards the player holds (the data set's PW_SUN_THEME: a new guest's white cards) is claimable; its claim
+        // (ProfileService, as DeckView claims it) gives its reward and leaves it claimed, and a second claim is refused.
+        [Fact]
+        public void ThemeDeckIsClaimedOnce()
+        {
+            AsNewGuest(() =>
+            {
+                var profile = ApplicationContextProxy.UserProfile;
+                Assert.Equal(ServiceRequestStatusState.Success, Done(ProfileService.LoadProfile()).State);
+                Assert.True(profile.Collection.GetDeckByStaticId("PW_SUN_THEME").IsClaimable);
+                Assert.Equal(ServiceRequestStatusState.Success, Done(ProfileService.ClaimThemedDeck("PW_SUN_THEME")).State);
+                Assert.Equal(650, profile.Currency.Soft);
+                Assert.False(profile.Collection.GetDeckByStaticId("PW_SUN_THEME").IsClaimable);
+                Assert.Equal(409, Done(ProfileService.ClaimThemedDeck("PW_SUN_THEME")).Error.StatusCode);
+            });
+        }
+
         // The first booster claimed (NetworkPurchaseService, as the vault claims it) leaves the inventory for good: the next
         // answer that changes the collection (a booster bought) rebuilds it without the claimed reward, so the vault offers it
         // no more.
