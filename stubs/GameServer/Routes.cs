@@ -204,7 +204,16 @@ namespace GameServer
 				}
 				return new MessageResponse() { Messages = messages.Select(e => new Message() { Id = e.Id, Type = MessageType.Default, Claimed = player.ClaimedMessages.Contains(e.Id) }).ToList(), ActivityLog = log };
 			});
-			On("GET", @"v1/customevents/(\d+)/(.*)", (c, m) => { Me(c); return new ServiceResponseGetCustomEvent(); });
+			// The data set's store promotion of the type and segment asked for (none if the data set has none), its dates from the server's start.
+			On("GET", @"v1/customevents/(\d+)/(.*)", (c, m) =>
+			{
+				Me(c);
+				GameData.CustomEventEntry entry = data.CustomEvents.Find(e => (int)e.Type == int.Parse(m.Groups[1].Value) && e.Segment == m.Groups[2].Value);
+				if (entry == null) return new ServiceResponseGetCustomEvent();
+				return new ServiceResponseGetCustomEvent() { Event = new CustomEventData() { Id = entry.Id, Type = entry.Type, Active = entry.Active,
+					Dates = new List<DateRange>() { new DateRange() { StartDate = world.Started - 3600000L, EndDate = world.Started + entry.Days * 86400000L } },
+					Data = new CustomEventDiscountData() { DiscountTiers = entry.Tiers, Discounts = entry.Discounts } } };
+			});
 
 			// Decks and planeswalkers
 			On("PUT", @"v1/decks", (c, m) =>
@@ -396,7 +405,9 @@ namespace GameServer
 				if (p.Encounter != null)
 				{
 					PlaneswalkerInfo pw = p.Planeswalkers[p.EncounterPlaneswalker];
-					int hp = data.Planeswalkers.Find(e => e.Id == pw.StaticId).Hp;
+					// Its maximum health as the game computes it: the base health and LevelHp for each level its experience passed.
+					GameData.PlaneswalkerEntry entry = data.Planeswalkers.Find(e => e.Id == pw.StaticId);
+					int hp = entry.Hp + (data.Levels.Values.First().Count(xp => xp <= pw.Xp) - 1) * entry.LevelHp;
 					int left = Math.Max(hp - pw.DamageTaken - c.Body<ServiceRequestAbandonBattle>().DamagesTaken, 0);
 					pw.DamageTaken = hp - (int)Math.Round(left * 0.1f);
 					pw.DamageTakenTimestamp = World.NowMs();

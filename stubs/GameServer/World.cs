@@ -67,6 +67,7 @@ namespace GameServer
 		public readonly Dictionary<int, Player> ById = new Dictionary<int, Player>();
 		public readonly Dictionary<int, Guild> Guilds = new Dictionary<int, Guild>();
 		public readonly List<ServerEvent> Events = new List<ServerEvent>();
+		public readonly long Started = NowMs();
 		readonly Random _random = new Random(1);
 		readonly Random _codes = new Random(2);
 		int _nextAccountId = 1000;
@@ -539,9 +540,9 @@ namespace GameServer
 			string node = Bundles.Node(serverEvent.StaticId);
 			DeckInfo deck;
 			player.EventDecks.TryGetValue(serverEvent.Id + "/" + node, out deck);
-			// Its tiers, each completed once the player's points reach it; its place on the event's leaderboard.
+			// Its tiers, each completed once the player's points reach it; its place on the event's leaderboard; its room, the players who joined the event.
 			List<GameData.EventTierEntry> tiers = Data.Events.Find(e => e.Id == serverEvent.Id).Progression;
-			UserGameEventInfo progression = new UserGameEventInfo() { Encounters = new List<EncounterInfo>() { new EncounterInfo() { Id = node, Unlocked = true, Deck = deck, Objectives = new List<ObjectiveInfo>() } },
+			UserGameEventInfo progression = new UserGameEventInfo() { NumberOfPlayerInRoom = Ranking(serverEvent).Count, Encounters = new List<EncounterInfo>() { new EncounterInfo() { Id = node, Unlocked = true, Deck = deck, Objectives = new List<ObjectiveInfo>() } },
 				Objectives = tiers.Select((t, i) => new ObjectiveInfo() { Id = Bundles.Tier(serverEvent.StaticId, i), Unlocked = true, Completed = userEvent.Score >= t.Points }).ToList() };
 			ServerExtendedUserEvent extended = new ServerExtendedUserEvent() { UserEvent = userEvent, Progression = progression, TotalGuildScore = 0, Leaderboard = Leaderboard(player, serverEvent) };
 			Guild guild;

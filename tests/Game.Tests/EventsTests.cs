@@ -16,7 +16,7 @@ namespace Game.Tests
         // a fight won as the prefight and the result screen save them (EventService), its damage kept by the planeswalker. Launched
         // again, the reward screen's claim button claims the reached tier, whose reward lands once (a second claim is refused), and
         // the quick battle's play button matchmakes the fight (the fighting node controller) against the data set's player who
-        // joined the event with the nearest points.
+        // joined the event with the nearest points; its view ranks the player in the event's room.
         [Fact]
         public void EventFightIsMatchedAgainstADataSetPlayerAndAReachedTierIsClaimedOnce()
         {
@@ -47,6 +47,8 @@ namespace Game.Tests
                 // Oren (20 points) and Tamsin (0) are as near as the player's 10 points: the first to have joined is picked.
                 Assert.Contains("GET /api/v2/events/1/EVT_ARENA_1/match -> 200", text);
                 Assert.Contains("_playerName text=\"Oren\"", text);
+                // The quick battle's rank among the event's room: the data set's three players and the player.
+                Assert.Contains("_rank text=\"Rank 3/4\"", text);
             }
             finally
             {

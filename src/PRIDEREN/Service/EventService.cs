@@ -331,6 +331,7 @@ namespace PRIDEREN.Service
 				userEventInfo.Encounters = userEvent.Progression.Encounters == null ? new List<EncounterInfo>() : userEvent.Progression.Encounters;
 				userEventInfo.Objectives = userEvent.Progression.Objectives == null ? new List<ObjectiveInfo>() : userEvent.Progression.Objectives;
 				userEventInfo.Chapters = userEvent.Progression.Chapters == null ? new List<ChapterInfo>() : userEvent.Progression.Chapters;
+				userEventInfo.NumberOfPlayerInRoom = userEvent.Progression.NumberOfPlayerInRoom;
 
 				UpdateUserGameEventInfo(userEventInfo, userEvent.UserEvent);
 
