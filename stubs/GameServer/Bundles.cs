@@ -85,7 +85,7 @@ namespace GameServer
 
 		/// <summary>
 		/// One entity a card (tag "card", CardData, its mana cost, its art, its keyword abilities (none) and a creature's stats), a planeswalker (PlaneswalkerData) and its deck of its colour's cards (DeckData), an encounter
-		/// (EncounterData) with its objective and reward (ObjectiveData, RewardsData), an event (GameEventData), its fight and its tiers (objectives and rewards), a store product (ProductStoreData and its costs and rewards), tiers (TiersData), the plane of the encounters (PlaneData), the fights' environment (EnvironmentData), the card set (CardSetData), the vault's categories (ProductCategoryData), guild icons (GuildIconData), profile avatars and titles (ProfileCustomizationItemData) a game setting (GameConfigurationData) and the salvage values (SalvageConversionData); each component's id is its entity's id and its kind.
+		/// (EncounterData) with its objective and reward (ObjectiveData, RewardsData), an event (GameEventData), its fight and its tiers (objectives and rewards), a store product (ProductStoreData and its costs and rewards, a booster's box and booster: BoxProductData, BoosterProductData), tiers (TiersData), the plane of the encounters (PlaneData), the fights' environment (EnvironmentData), the card set (CardSetData), the vault's categories (ProductCategoryData), guild icons (GuildIconData), profile avatars and titles (ProfileCustomizationItemData) a game setting (GameConfigurationData) and the salvage values (SalvageConversionData); each component's id is its entity's id and its kind.
 		/// </summary>
 		static DB StaticData(GameData data)
 		{
@@ -236,6 +236,8 @@ namespace GameServer
 			components.ProductIAPCostDataTable = new List<ProductIAPCostData>();
 			components.ProductCurrencyCostDataTable = new List<ProductCurrencyCostData>();
 			components.RewardsDataTable = rewardsTable;
+			components.BoosterProductDataTable = new List<BoosterProductData>();
+			components.BoxProductDataTable = new List<BoxProductData>();
 			foreach (GameData.ProductEntry product in data.Products)
 			{
 				ProductStoreData store = new ProductStoreData() { Id = product.Id + ".store", Enabled = true, Consumable = true, Name = product.Id, NameLocKey = product.Id, Dates = new List<DateRange>(), LocalizedParams = new List<string>() };
@@ -248,6 +250,20 @@ namespace GameServer
 				if (product.Planeswalker != null)
 				{
 					rewards.Rewards.Add(new RewardData() { Id = product.Id + ".planeswalker", RewardType = RewardType.Planeswalker, ProductId = product.Planeswalker, Amount = 1 });
+				}
+				// A product that opens a booster gives its box (BoxProductData) of one booster (BoosterProductData): its number of cards
+				// and the cards it can give, as the server's booster draws them (the guaranteed ones, and each draw one of its pool's).
+				if (product.Cards > 0)
+				{
+					List<GameData.CardEntry> pool = data.Pool(product);
+					BoosterProductData booster = new BoosterProductData() { Id = product.Id + "_BOOSTER.booster", NbCards = product.Cards,
+						Weights = pool.Select(c => c.Id).Union(product.Guaranteed).Select(id => new CardWeightData() { CardId = id, Weight = product.Guaranteed.Contains(id) ? 1 : 1.0 / pool.Count }).ToList() };
+					BoxProductData box = new BoxProductData() { Id = product.Id + "_BOX.box", Boosters = new List<string>() { product.Id + "_BOOSTER" } };
+					components.BoosterProductDataTable.Add(booster);
+					components.BoxProductDataTable.Add(box);
+					Add(db, product.Id + "_BOOSTER", booster.Id);
+					db.Entities.Add(new Entity() { Id = product.Id + "_BOX", Name = product.Id, Tags = new List<string>(), Components = new List<string>() { box.Id } });
+					rewards.Rewards.Add(new RewardData() { Id = product.Id + ".box", RewardType = RewardType.BoxProduct, ProductId = product.Id + "_BOX", Amount = 1 });
 				}
 				// Every product has its currency cost (none for real money), which the vault's buy buttons read before buying.
 				ProductCurrencyCostData cost = new ProductCurrencyCostData() { Id = product.Id + ".cost", SoftCurrency = product.Currency == "soft" ? product.Price : 0, HardCurrency = product.Currency == "hard" ? product.Price : 0, Rewards = new List<RewardData>() };

@@ -64,6 +64,14 @@ namespace GameServer
 		public List<GuildEntry> Guilds = new List<GuildEntry>();
 		public List<string> ReferralRewards = new List<string>();
 
+		/// <summary>
+		/// The cards a product's booster draws from: its colours' (all colours when it names none).
+		/// </summary>
+		public List<CardEntry> Pool(ProductEntry product)
+		{
+			return Cards.FindAll(c => product.Colors == null || product.Colors.Count == 0 || product.Colors.Contains(c.Color));
+		}
+
 		public static GameData Load(string path)
 		{
 			return JsonConvert.DeserializeObject<GameData>(File.ReadAllText(path));

@@ -316,7 +316,7 @@ namespace GameServer
 		/// </summary>
 		public List<string> OpenBooster(Player player, GameData.ProductEntry product)
 		{
-			List<GameData.CardEntry> pool = Data.Cards.FindAll(c => product.Colors == null || product.Colors.Count == 0 || product.Colors.Contains(c.Color));
+			List<GameData.CardEntry> pool = Data.Pool(product);
 			product.Guaranteed.ForEach(card => AddCard(player, card));
 			List<string> cards = new List<string>(product.Guaranteed);
 			cards.AddRange(Draw(player, pool, product.Cards - product.Guaranteed.Count));
