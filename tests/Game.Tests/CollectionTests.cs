@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Text.RegularExpressions;
+using PRIDEREN.Controller;
 using PRIDEREN.Service;
 using PRIDEREN.Service.Generic;
 using Xunit;
@@ -32,6 +33,46 @@ namespace Game.Tests
                 // The deck as dealt (the data set's white cards, W01 to W10, in order), with one card moved to the end.
                 Assert.Equal(Enumerable.Range(1, 10).Select(i => "W" + i.ToString("00")), deck.Cards.OrderBy(c => c));
                 Assert.NotEqual(deck.Cards.OrderBy(c => c), deck.Cards);
+            }
+            finally
+            {
+                Finish(server, persistent);
+            }
+        }
+
+        // The spells of a new player's deck as the deck builder counts them (its header's count, its limits): the dealt deck's
+        // four spells (W02, W08, W09, W10), its planeswalker's most.
+        [Fact]
+        public void SpellsAreCountedInADeck()
+        {
+            AsNewGuest(() =>
+            {
+                Assert.Equal(ServiceRequestStatusState.Success, Done(ProfileService.LoadProfile()).State);
+                var deck = ApplicationContextProxy.UserProfile.CurrentDeck;
+                var cards = deck.Cards.Select(id => ApplicationContextProxy.UserProfile.Collection.GetCardByStaticId(id)).ToList();
+                Assert.Equal(4, DeckManager.GetCardCountByTypes(cards, FilterUtilities.SpellCategoryTypes));
+                Assert.Equal(deck.GetPlaneswalker().SpellsMax, DeckManager.GetCardCountByTypes(cards, FilterUtilities.SpellCategoryTypes));
+            });
+        }
+
+        // A card's finder (README's commands): on the deck's collection tab the spells' filter lists the four spells held, the first
+        // one's finder lists the boosters that can give it (the vault's category, one row) and the row's go button opens the vault.
+        [Fact]
+        public void CardFinderListsTheBoostersAndOpensTheVault()
+        {
+            System.Net.HttpListener server = StartServer(world => { });
+            string persistent = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "card-finder-" + System.Guid.NewGuid());
+            try
+            {
+                string log = AtTheMenu(server, persistent, "wait 1000\nclick General_OkButton\nclick TutorialPopupBoosterApprove\nwait 300\nclick _button\nwait 600\n"
+                    + "click NextButton\nwait 200\nclick NextButton\nwait 200\nclick CloseButton\nwait 400\nclick DeckBuildingButton\nwait 300\nclick PW_SUN_DECK\nwait 300\n"
+                    + "click EditDeckButton\nwait 60\nclick CollectionTab\nwait 60\nclick ShowFiltersToggle\nclick DeckFilterTypeSpell\nclick DeckFilterDoneButton\nwait 60\nscreen\n"
+                    + "click _fullscreenButton\nwait 100\nclick CardFinderButton\nwait 300\nscreen\nclick CardFinderItemGo\nwait 300\nquit\n");
+
+                Assert.Contains("_spellCount text=\"4/4\"", log);
+                Assert.Equal(new[] { "Shield Bearer", "Holy Light", "Shelter", "Rally" }, Regex.Matches(log.Substring(log.IndexOf("DeckFilterTypeSpell [x]")), "_cardName text=\"(.*)\"").Cast<Match>().Select(m => m.Groups[1].Value).Take(4));
+                Assert.Single(Regex.Matches(log, "CardFinderItemTitle text=\"Boosters\""));
+                Assert.True(log.LastIndexOf("[state] UpgradeVaultState") > log.IndexOf("[state] CardFinderState"), log);
             }
             finally
             {
