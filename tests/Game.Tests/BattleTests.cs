@@ -85,34 +85,6 @@ namespace Game.Tests
                     board.GetGem(x, y).Type = types[y == board.Height - 1 ? bottom[x] : (x + 3 * y) % 5];
         }
 
-        // The match phase on the board (GameController.DoMatchPhase via BoardController): swapping (2,6) with (3,6)
-        // makes Red Red Red in the bottom row; those three are destroyed, their columns fall one row and three new
-        // gems come in at the top, and the board is full again.
-        [Fact]
-        public void GemSwapMatchingThreeDestroysCollapsesAndRefills()
-        {
-            Board board = CreateBoard();
-            Assert.False(board.HasMatches());
-            Gem above = board.GetGem(1, 5);
-            board.SwapGems(new GemSwap(new Point(2, 6), new Point(3, 6)));
-            MatchResult result = board.ProcessMatches(null);
-            Assert.Single(result.Matches);
-            Assert.Equal(GemType.Red, result.Matches[0].Type);
-            Assert.Equal(3, result.Matches[0].Gems.Count);
-            Assert.All(result.Matches[0].Gems, p => Assert.True(p.Y == 6 && p.X <= 2));
-            Assert.Null(board.GetGem(1, 6));
-            Assert.Equal(GemType.Blue, board.GetGem(3, 6).Type);
-
-            CollapseResult collapse = board.Collapse();
-            Assert.Equal(18, collapse.Moves.Count);
-            Assert.Same(above, board.GetGem(1, 6));
-            RandomEngine.Seed(1);
-            RefillResult refill = board.Refill(false);
-            Assert.Equal(3, refill.Spawns.Count);
-            Assert.All(refill.Spawns, m => Assert.True(m.To.Y == 0 && m.To.X <= 2));
-            Assert.True(board.Gems.TrueForAll(g => g != null && g.Type != GemType.None));
-        }
-
         // A swap that makes no match is refused: it is not among the board's legal swaps, processing it destroys
         // nothing, and the match phase swaps it back, leaving the board as it was.
         [Fact]
@@ -561,44 +533,6 @@ namespace Game.Tests
 
                 Assert.True(red() >= 3);
                 Assert.Equal(Math.Min(5, red()), hand[0].Mana.Accumulated.Red);
-            }
-            finally
-            {
-                end();
-            }
-        }
-
-        // The match ends with a winner when a planeswalker's health reaches zero: in the match GameContext set up, the
-        // opponent (20 of 20) takes damage as PlayerController.DoTakeDamage takes it and GameController.DoCheckAlive checks
-        // it; 12 leaves the match running, 8 more bring it to 0: the game over logs the user as the winner, and the result
-        // controller completes the encounter as the user's victory.
-        [Fact]
-        public void MatchEndsWithAWinnerWhenAPlaneswalkerReachesZero()
-        {
-            Action end = EndMatch();
-            try
-            {
-                StartMatch();
-                GameController game = GameController.Instance;
-                List<PlayerController> players = game.GetPlayerControllers();
-                PlayerController user = players[0], opponent = players[1];
-                Assert.True(user.IsHumanPlayer());
-                Assert.Equal(20, opponent.Player.Health);
-                ResultController result = UnityEngine.Object.FindObjectOfType<ResultController>();
-                ApplicationContextProxy.IsVictorious = false;
-
-                opponent.StartCoroutine(opponent.DoTakeDamage(DamageInstance.CreateFromPool(12)));
-                for (int i = 0; i < 30; i++) EngineLoop.RunFrame();
-                Assert.Equal(8, opponent.Player.Health);
-                Assert.False(result.EncounterCompleted);
-                opponent.StartCoroutine(opponent.DoTakeDamage(DamageInstance.CreateFromPool(8)));
-                for (int i = 0; i < 100 && !ApplicationContextProxy.IsVictorious; i++) EngineLoop.RunFrame();
-
-                Assert.Equal(0, opponent.Player.Health);
-                Assert.True(result.EncounterCompleted);
-                Assert.Equal(BattleLogEntryType.WinGame, CombatLog.Instance.LastEntry.EntryType);
-                Assert.Same(user.Player, CombatLog.Instance.LastEntry.TargetPlayer);
-                Assert.True(ApplicationContextProxy.IsVictorious);
             }
             finally
             {

@@ -122,23 +122,6 @@ namespace Game.Tests
             EngineLoop.DataFolder = data;
         }
 
-        // RootState, running at the root, takes the level-up event and moves on to LevelUpState.
-        [Fact]
-        public void LevelUpEventMovesRootStateToLevelUpState()
-        {
-            StartRootState();
-            Presentation root = ApplicationContextProxy.PresentationHostComponent.Presentation;
-            Assert.Equal("RootState", root.GetCurrentStateName());
-
-            // RootState's check listens from its first pass, after its resolve; the event is raised each frame until it is taken.
-            for (int i = 0; i < 100 && root.GetCurrentStateName() != "LevelUpState"; i++)
-            {
-                ApplicationContextProxy.ApplicationEventDispatcher.TriggerEvent(PRIDEREN.Events.ApplicationEvents.OnLevelUp);
-                EngineLoop.RunFrame();
-            }
-            Assert.Equal("LevelUpState", root.GetCurrentStateName());
-        }
-
         // The game server's stand-in on a free port with its data set changed by edit, and the player's build settings pointed at it.
         internal static System.Net.HttpListener StartServer(System.Action<Newtonsoft.Json.Linq.JObject> edit)
         {

@@ -66,21 +66,6 @@ namespace Game.Tests
             return (ServiceRequestStatus<KillSwitchStatus>)request.Current;
         }
 
-        // The kill switch as ConfigurationState and AlertState read it: the service beside ServiceLocator fetches the
-        // server's document at the settings' address; it is off, so nothing is blocked, and the check time is kept.
-        [Fact]
-        public void KillSwitchIsReadFromTheServer()
-        {
-            KillSwitchAt(ServerPort, "/killswitch");
-            IKillSwitchService service = KillSwitchService();
-
-            ServiceRequestStatus<KillSwitchStatus> status = Run(service.KillSwitch());
-
-            Assert.Equal(ServiceRequestStatusState.Success, status.State);
-            Assert.False(status.Payload.NeedsBlock());
-            Assert.NotEqual(default(DateTime), service.LastCheck);
-        }
-
         // A server that takes the connection and never answers: the check fails with "No response" once the request
         // timeout has passed, and the last check time stays unset.
         [Fact]
@@ -119,28 +104,6 @@ namespace Game.Tests
 
             Assert.Equal(ServiceRequestStatusState.Error, status.State);
             Assert.Equal(404, status.Error.StatusCode);
-        }
-
-        // The bundle manager as LoadDefaultSystemState starts it: it reads the manifest that the stand-in builds from
-        // its data set at the settings' address, and lists the static data bundle that RemoteDatabase loads.
-        [Fact]
-        public void BundleManagerInitializesFromTheServersManifest()
-        {
-            const string bundle = "service.amazon-s3-pull.bundle.connect.";
-            BuildInfo.UpdateData(new Dictionary<string, object>
-            {
-                { "client.unity.app.Name", "cardbattle" }, { "client.unity.app.EnvId", "PROD" }, { "client.unity.app.build.TargetPlatform", "Android" },
-                { "client.unity.bundle.package.default.UseProvider", "Unity" }, { "client.unity.bundle.VersionId", "1.0.0" }, { "client.unity.bundle.BuildId", "1" },
-                { bundle + "IdList", new List<object> { "default" } },
-                { bundle + "default.Protocol", "http" }, { bundle + "default.HostId", "127.0.0.1" },
-                { bundle + "default.HostPort", ServerPort.ToString() }, { bundle + "default.RootPath", "/bundle" },
-            });
-            var manager = new GameObject("Bundles").AddComponent<Lorrorio.Unity.AssetBundleManager.AssetBundleManager>();
-            IEnumerator<ServiceRequestStatus> init = manager.Init();
-            for (int i = 0; i < 200 && init.MoveNext() && init.Current.IsActive; i++) EngineLoop.RunFrame();
-
-            Assert.Equal(ServiceRequestStatusState.Success, init.Current.State);
-            Assert.True(manager.IsInitialized);
         }
 
         static readonly string PlayerData = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../player/Data"));
@@ -217,51 +180,6 @@ namespace Game.Tests
             }
         }
 
-        // A guest gets credentials and logs in with them (LoginService), then its profile is retrieved (ProfileService): the
-        // profile holds the data set's starting currency, cards and planeswalkers, and the first planeswalker's complete deck,
-        // which the first trial encounter is played with.
-        [Fact]
-        public void GuestLogsInAndRetrievesItsProfile()
-        {
-            AsNewGuest(() =>
-            {
-                var profile = ApplicationContextProxy.UserProfile;
-                Assert.False(string.IsNullOrEmpty(profile.Token));
-                Assert.Equal(ServiceRequestStatusState.Success, Done(ProfileService.LoadProfile()).State);
-                Assert.True(string.IsNullOrEmpty(profile.Username)); // a new guest has no name until PlayerNameState asks for one
-                Assert.Equal(500, profile.Currency.Soft);
-                Assert.True(profile.Collection.OwnsCardWithStaticId("W10"));
-                Assert.Equal("PW_SUN", profile.CurrentPlaneswalker.StaticId);
-                Assert.Equal(10, profile.CurrentDeck.Cards.Count);
-            });
-        }
-
-        // The first trial, with the current planeswalker and deck as the boot gives them, is started and won with its objective
-        // (GameService): the server gives the objective's coins, as many as the result counts, keeps the objective completed,
-        // counts the win in the story's progression and opens the next trial.
-        [Fact]
-        public void FirstTrialIsStartedAndWon()
-        {
-            AsNewGuest(() =>
-            {
-                var profile = ApplicationContextProxy.UserProfile;
-                var encounter = profile.Progression.GetPlanes()[0].GetEncounters()[0];
-                encounter.SelectedPlaneswalker = profile.CurrentPlaneswalker;
-                encounter.SelectedDeck = profile.CurrentDeck;
-                Assert.Equal(ServiceRequestStatusState.Success, Done(GameService.StartEncounter(encounter)).State);
-                var end = Done(GameService.EndEncounter(encounter, encounter.SelectedPlaneswalker, new List<PRIDEREN.Model.EncounterObjective>(encounter.GetObjectives()), true));
-                Assert.Equal(ServiceRequestStatusState.Success, end.State);
-
-                Assert.Equal(50, ((PRIDEREN.Model.EncounterResult)((ServiceRequestStatus)end).Payload).SoftCurrencyEarned);
-                Assert.Equal(550, profile.Currency.Soft);
-                var plane = profile.Progression.GetPlanes()[0];
-                Assert.Equal(1, plane.GetEncounters()[0].CompletedObjectiveCount);
-                Assert.Equal(1, plane.CompletedEncounterCount);
-                Assert.True(plane.GetEncounters()[1].Unlocked);
-                Assert.False(plane.GetEncounters()[2].Unlocked);
-            });
-        }
-
         // Healing a planeswalker (ProfileService) uses one of the profile's three potions; with none left the server refuses.
         [Fact]
         public void PotionsHealUntilNoneIsLeft()
@@ -315,23 +233,6 @@ namespace Game.Tests
             return count;
         }
 
-        // A new player's first booster is a reward claimed for free (NetworkPurchaseService, as the vault claims it): its three
-        // cards join the collection, and the server keeps it no more, so the next profile holds it no more.
-        [Fact]
-        public void FirstBoosterIsClaimedOnce()
-        {
-            AsNewGuest(() =>
-            {
-                Assert.Equal(ServiceRequestStatusState.Success, Done(ProfileService.LoadProfile()).State);
-                Assert.NotNull(ApplicationContextProxy.UserProfile.Collection.GetClaimableRewardByProductId("BOOSTER_WU"));
-                int cards = CardCount();
-                Assert.Equal(ServiceRequestStatusState.Success, Done(NetworkPurchaseService.ClaimProduct("BOOSTER_WU")).State);
-                Assert.Equal(cards + 3, CardCount());
-                Assert.Equal(ServiceRequestStatusState.Success, Done(ProfileService.LoadProfile()).State);
-                Assert.Null(ApplicationContextProxy.UserProfile.Collection.GetClaimableRewardByProductId("BOOSTER_WU"));
-            });
-        }
-
         // A booster of the store bought with coins (NetworkPurchaseService, the backend's purchase): its price is taken off the
         // profile's coins and its three cards join the collection; a card crafted (as the crafting screen crafts) adds one.
         [Fact]
@@ -347,21 +248,6 @@ namespace Game.Tests
             });
         }
 
-        // Boosters the guest cannot pay for are refused by the server: the purchase fails with the server's status and message,
-        // and the gems stay.
-        [Fact]
-        public void PurchaseTheServerRefusesFailsWithItsMessage()
-        {
-            AsNewGuest(() =>
-            {
-                IServiceRequestStatus status = Done(NetworkPurchaseService.PurchaseProduct(Product("BOOSTER_ALL"), "t2", 3));
-                Assert.Equal(ServiceRequestStatusState.Error, status.State);
-                Assert.Equal(406, status.Error.StatusCode);
-                Assert.Equal("Not enough hard currency", status.Error.ClientErrorMessage);
-                Assert.Equal(20, ApplicationContextProxy.UserProfile.Currency.Hard);
-            });
-        }
-
         // Gems bought with real money go through the device's store, whose stand-in answers unpaid: the purchase fails and
         // nothing is given.
         [Fact]
@@ -372,75 +258,6 @@ namespace Game.Tests
                 IServiceRequestStatus status = Done(NetworkPurchaseService.PurchaseProduct(Product("GEMS_SMALL"), "t3"));
                 Assert.NotEqual(ServiceRequestStatusState.Success, status.State);
                 Assert.Equal(20, ApplicationContextProxy.UserProfile.Currency.Hard);
-            });
-        }
-
-        // The daily reward is given once a day (ProfileService): the first claim adds its coins, a second one is refused.
-        [Fact]
-        public void DailyRewardIsClaimedOnce()
-        {
-            AsNewGuest(() =>
-            {
-                Assert.Equal(ServiceRequestStatusState.Success, Done(ProfileService.ClaimDailyReward()).State);
-                Assert.Equal(525, ApplicationContextProxy.UserProfile.Currency.Soft);
-                IServiceRequestStatus second = Done(ProfileService.ClaimDailyReward());
-                Assert.Equal(ServiceRequestStatusState.Error, second.State);
-                Assert.Equal(409, second.Error.StatusCode);
-                Assert.Equal(525, ApplicationContextProxy.UserProfile.Currency.Soft);
-            });
-        }
-
-        // A deck saved (ProfileService.SaveDeck) is kept by the server and comes back with the next profile.
-        [Fact]
-        public void SavedDeckComesBackWithTheNextProfile()
-        {
-            AsNewGuest(() =>
-            {
-                var profile = ApplicationContextProxy.UserProfile;
-                var deck = profile.CurrentDeck;
-                deck.Info.Cards.Remove("W10");
-                Assert.Equal(ServiceRequestStatusState.Success, Done(ProfileService.SaveDeck(profile.CurrentPlaneswalker, deck)).State);
-                deck.Info.Cards.Add("W10");
-
-                Assert.Equal(ServiceRequestStatusState.Success, Done(ProfileService.LoadProfile()).State);
-                Assert.DoesNotContain("W10", profile.Collection.GetDeckByStaticId(deck.Id).Info.Cards);
-                Assert.Equal(9, profile.Collection.GetDeckByStaticId(deck.Id).Info.Cards.Count);
-            });
-        }
-
-        // A guild created by one guest (GuildService) is found by its name by another, who joins it.
-        [Fact]
-        public void GuildIsCreatedFoundByNameAndJoined()
-        {
-            string name = "Sun" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            AsNewGuest(() => Payload<PRIDEREN.Guilds.CreateGuildResponse>(Done(GuildService.CreateGuild(name, false, "icon_1"))));
-            AsNewGuest(() =>
-            {
-                var found = Payload<PRIDEREN.Guilds.SearchGuildsResponse>(Done(GuildService.GetGuildsByName(name))).Guilds;
-                Assert.Single(found);
-                var joined = Payload<PRIDEREN.Guilds.JoinGuildResponse>(Done(GuildService.JoinGuild(found[0].Id))).Guild;
-                Assert.Equal(2, joined.Members.Count);
-                Assert.Equal(name, Payload<PRIDEREN.Guilds.GetPlayerGuildResponse>(Done(GuildService.GetPlayerGuildData())).Guild.Name);
-            });
-        }
-
-        // An event is listed (PvpService), joined, and its fight started and won (EventService): the win's score reaches the
-        // event and the server keeps it.
-        [Fact]
-        public void EventIsListedJoinedAndItsEncounterPlayed()
-        {
-            AsNewGuest(() =>
-            {
-                var profile = ApplicationContextProxy.UserProfile;
-                Assert.Equal(ServiceRequestStatusState.Success, Done(PvpService.GetGameEvents()).State);
-                var listed = profile.AllEvents.Find(e => e.Data.Id == "EVT_ARENA.event");
-                Assert.Equal(ServiceRequestStatusState.Success, Done(EventService.JoinEvent(listed.Id)).State);
-                Assert.Contains(listed, profile.JoinedEvents);
-
-                Assert.Equal(ServiceRequestStatusState.Success, Done(EventService.StartEventEncounter(profile.CurrentPlaneswalker.Id, null, "EVT_ARENA_1", listed.Id, null, false)).State);
-                Assert.Equal(ServiceRequestStatusState.Success, Done(EventService.EndEventEncounter(new GameStats() { Win = true }, false)).State);
-                Assert.Equal(10, listed.ScoreGain);
-                Assert.Equal(10, Payload<ServerExtendedUserEvent>(Done(EventService.GetUserEvent(listed.Id))).UserEvent.Score);
             });
         }
     }

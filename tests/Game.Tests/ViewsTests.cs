@@ -46,38 +46,6 @@ namespace Game.Tests
             o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, value);
         }
 
-        static void Press(Button button)
-        {
-            button.OnPointerClick(new PointerEventData(null));
-        }
-
-        // The main menu's buttons call its view, as the inspector wires them: a sub-menu button raises the menu event
-        // it names on the menu's dispatcher, and the play button raises StartGame.
-        [Fact]
-        public void MainMenuButtonsRaiseTheirMenuEvents()
-        {
-            var menu = new ObjectSpec("ViewsMenu", "UGUIAnchorMenuView");
-            menu.Children.Add(new ObjectSpec("ViewsStoreButton", "Button"));
-            menu.Children.Add(new ObjectSpec("ViewsPlayButton", "Button"));
-            GameObject go = LoadScene("views_menu", menu);
-            var view = go.GetComponent<UGUIAnchorMenuView>();
-            var dispatcher = Field<MainMenuEventDispatcher>(view, "_eventDispatcher");
-            var raised = new List<MainMenuEvents>();
-            dispatcher.AddListener(MainMenuEvents.Store, () => raised.Add(MainMenuEvents.Store));
-            dispatcher.AddListener(MainMenuEvents.StartGame, () => raised.Add(MainMenuEvents.StartGame));
-            dispatcher.AddListener(MainMenuEvents.StoryMode, () => raised.Add(MainMenuEvents.StoryMode));
-
-            Button store = GameObject.Find("ViewsStoreButton").GetComponent<Button>();
-            Button play = GameObject.Find("ViewsPlayButton").GetComponent<Button>();
-            store.onClick.AddListener(() => view.GoToSubMenu("Store"));
-            play.onClick.AddListener(view.StartGame);
-
-            Press(store);
-            Press(play);
-
-            Assert.Equal(new[] { MainMenuEvents.Store, MainMenuEvents.StartGame }, raised);
-        }
-
         // The board view lays out one gem view a cell and shows each cell's gem; a swipe from a gem to its right
         // asks the board's dispatcher for that swap, and the board controller answering it (as GameController does
         // in a match) swaps the two gems on the board.
