@@ -153,5 +153,23 @@ namespace Game.Tests
                 Finish(server, persistent);
             }
         }
+
+        // The store's bundle shows the booster craft discount it would reach: the data set's promotion for all players
+        // (CE_CRAFT_SALE, asked for at the boot), 10% at the bundle's spent tier.
+        [Fact]
+        public void StoreBundleShowsThePromotionsDiscount()
+        {
+            System.Net.HttpListener server = StartServer(world => { });
+            string persistent = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "store-promotion-" + System.Guid.NewGuid());
+            try
+            {
+                string log = AtTheMenu(server, persistent, "wait 1000\nclick General_OkButton\nclick StoreButton\nwait 300\nscreen\nquit\n");
+                Assert.Contains("m_textCustomEventValue text=\"10%\"", log);
+            }
+            finally
+            {
+                Finish(server, persistent);
+            }
+        }
     }
 }

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
 using PRIDEREN.Service;
 using Xunit;
 
@@ -14,9 +16,10 @@ namespace Game.Tests
 
         // A returning player, named as the events ask a new guest, joins the event from its list; its fight's deck is assigned and
         // a fight won as the prefight and the result screen save them (EventService), its damage kept by the planeswalker. Launched
-        // again, the reward screen's claim button claims the reached tier, whose reward lands once (a second claim is refused), and
-        // the quick battle's play button matchmakes the fight (the fighting node controller) against the data set's player who
-        // joined the event with the nearest points; its view ranks the player in the event's room.
+        // again, the rank button's leaderboard ranks the event's players by points, the reward screen's claim button claims the
+        // reached tier, whose reward lands once (a second claim is refused), and the quick battle's play button matchmakes the
+        // fight (the fighting node controller) against the data set's player who joined the event with the nearest points; its
+        // view ranks the player in the event's room.
         [Fact]
         public void EventFightIsMatchedAgainstADataSetPlayerAndAReachedTierIsClaimedOnce()
         {
@@ -37,10 +40,15 @@ namespace Game.Tests
                 int soft = profile.Currency.Soft;
 
                 var log = new System.Text.StringBuilder();
-                ScreensTests.Play("wait 1000\nclick EventsButton\nwait 400\nclick _rewardsButton\nwait 100\nclick ClaimButton\nwait 100\nclick ClaimButton\nwait 100\n" +
+                ScreensTests.Play("wait 1000\nclick EventsButton\nwait 400\nclick _rankButton\nwait 300\nscreen\nclick RewardsCloseButton\nwait 100\n" +
+                    "click _rewardsButton\nwait 100\nclick ClaimButton\nwait 100\nclick ClaimButton\nwait 100\n" +
                     "click Cancel\nwait 100\nclick RewardsCloseButton\nwait 100\nclick _joinedButton\nwait 100\nclick _playButton\nwait 300\nscreen\nquit\n",
                     log, "--server", url, "--persistent", persistent);
                 string text = log.ToString();
+                // The rank button's leaderboard: the event's room ranked by points, the player third with its win's 10.
+                Assert.Contains("_rankButtonText text=\"3\"", text);
+                Assert.Equal(new[] { "Mira 1 40", "Oren 2 20", "Arena1 3 10", "Tamsin 4 0" }, Regex.Matches(text,
+                    "_playerName text=\"(\\w+)\"\\s+_rank text=\"(\\d+)\"\\s+_score text=\"(\\d+)\"").Cast<Match>().Take(4).Select(m => m.Groups[1] + " " + m.Groups[2] + " " + m.Groups[3]));
                 Assert.Contains("POST /api/v2/userevents/1/claim -> 200", text);
                 Assert.Contains("POST /api/v2/userevents/1/claim -> 409", text);
                 Assert.Equal(soft + 100, ApplicationContextProxy.UserProfile.Currency.Soft);
