@@ -86,6 +86,25 @@ namespace Game.Tests
                 ScreensTests.Finish(server, persistent);
             }
         }
+        // The settings' chat notification toggle, joined to its view's method, is saved in PlayerPrefs: on by default, the tap turns it
+        // off, and the settings entered again show it off.
+        [Fact]
+        public void ChatNotificationToggleKeepsItsValue()
+        {
+            System.Net.HttpListener server = ScreensTests.StartServer(world => { });
+            string persistent = NewFolder();
+            try
+            {
+                ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick General_OkButton\nwait 100\nclick SettingsButton\nwait 300\nclick SettingsChatNotificationToggle\nwait 30\n"
+                    + "click HomeButton\nwait 300\nclick SettingsButton\nwait 300\nquit\n");
+
+                Assert.False(GameObject.Find("SettingsChatNotificationToggle").GetComponent<Toggle>().isOn);
+            }
+            finally
+            {
+                ScreensTests.Finish(server, persistent);
+            }
+        }
         // Rate-me, asked once per version: with the data set asking after no win streak, story mode brings it up; its stars and store
         // button rate this version and its close leaves it. The next run (a new session) enters story mode without it.
         [Fact]

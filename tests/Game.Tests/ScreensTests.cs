@@ -117,8 +117,9 @@ namespace Game.Tests
             string data = EngineLoop.DataFolder;
             EngineLoop.DataFolder = PlayerData;
             SceneManager.LoadScene("screens_root");
-            // RootState loads the localization file on a worker thread (Localization.LoadAsync) and polls it each frame: wait in real time.
-            RunUntil(() => SceneManager.GetSceneByName("scene_base").isLoaded);
+            // RootState loads the localization file on a worker thread (Localization.LoadAsync) and polls it each frame: wait in real time
+            // (a game ended early leaves its scene_base loaded until this load replaces it and the context wakes).
+            RunUntil(() => ApplicationContextProxy.Exists && SceneManager.GetSceneByName("scene_base").isLoaded);
             EngineLoop.DataFolder = data;
         }
 
@@ -344,6 +345,54 @@ namespace Game.Tests
             KeyChainBinding.DeleteKeyChainData(null); // a device that has not run the game
             return Play("click GuestButton\nwait 2000\nclick Login_Agreement_ButtonAccept\nclick General_ConfirmButton\nwait 2000\nquit\n", log,
                 "--server", url, "--persistent", persistent);
+        }
+
+        // A new guest's Facebook login from the login menu: the SDK's login does not succeed, so the game shows its Facebook error
+        // on the error popup and the guest is not logged in.
+        [Fact]
+        public void FailedFacebookLoginShowsTheFacebookError()
+        {
+            System.Net.HttpListener server = StartServer(world => { });
+            string persistent = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "screens-facebook-" + System.Guid.NewGuid());
+            try
+            {
+                KeyChainBinding.DeleteKeyChainData(null);
+                var log = new System.Text.StringBuilder();
+                List<string> states = Play("wait 300\nclick FacebookButton\nwait 300\nscreen\nquit\n", log, "--server", "http://127.0.0.1:" + Port(server) + "/", "--persistent", persistent);
+
+                Assert.Equal("GenericServiceRequestErrorState", states[states.Count - 1]);
+                Assert.Contains("_text text=\"The Facebook login failed.\"", log.ToString());
+                Assert.False(ApplicationContextProxy.UserProfile.HasFacebook);
+            }
+            finally
+            {
+                Finish(server, persistent);
+            }
+        }
+
+        // The QA PIN screen of a build that requires it (its settings' RequirePassword true): the digits typed after the cancel go to
+        // the game server's QA route, which refuses them, and the game stays closed at the PIN screen.
+        [Fact]
+        public void RefusedPinKeepsTheGameAtThePinScreen()
+        {
+            System.Net.HttpListener server = StartServer(world => { });
+            string persistent = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "screens-pin-" + System.Guid.NewGuid());
+            BuildInfo.UpdateData(new Dictionary<string, object> { { "client.unity.app.RequirePassword", true } });
+            try
+            {
+                var log = new System.Text.StringBuilder();
+                List<string> states = Play("wait 300\nclick PinKey1\nclick PinKey2\nclick PinCancel\nclick PinKey4\nclick PinKey3\nclick PinKey2\nclick PinKey1\nwait 200\nquit\n",
+                    log, "--server", "http://127.0.0.1:" + Port(server) + "/", "--persistent", persistent);
+
+                Assert.Contains("GET /api/v1/qa/pins/4321 -> 403", log.ToString());
+                Assert.Equal("PasswordState", states[states.Count - 1]);
+                Assert.DoesNotContain("ConfigurationState", states);
+            }
+            finally
+            {
+                BuildInfo.UpdateData(new Dictionary<string, object> { { "client.unity.app.RequirePassword", false } });
+                Finish(server, persistent);
+            }
         }
 
         // A new guest boots through configuration, version check, login and the agreement to the end of the boot sequence, which
