@@ -9,11 +9,11 @@ namespace Game.Tests
     // The guild and social screens' jobs, played through the player's Main from the main menu, as README's commands play them.
     public class GuildsTests
     {
-        // The returning player (ScreensTests.AtTheMenu) runs the script from the main menu against a game server of its own; check gets
-        // the run's log while the game and the server are still up.
-        static void FromMainMenu(string script, System.Action<string> check)
+        // The returning player (ScreensTests.AtTheMenu) runs the script from the main menu against a game server of its own (its data set
+        // changed by edit, if given); check gets the run's log while the game and the server are still up.
+        static void FromMainMenu(string script, System.Action<string> check, System.Action<Newtonsoft.Json.Linq.JObject> edit = null)
         {
-            System.Net.HttpListener server = ScreensTests.StartServer(world => { });
+            System.Net.HttpListener server = ScreensTests.StartServer(edit ?? (world => { }));
             string persistent = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "guilds-" + System.Guid.NewGuid());
             try
             {
@@ -46,6 +46,15 @@ namespace Game.Tests
                 string[] me = Rows("YourGuildMembers").Single(row => row.Contains(ApplicationContextProxy.UserProfile.Username));
                 Assert.Equal("3", me[0]);
             });
+        }
+
+        // The top guilds tab lists the guilds ranked by their members' scores (a data set whose last guild, the private one, scores most).
+        [Fact]
+        public void TopGuildsTabListsTheGuildsByScore()
+        {
+            FromMainMenu("click GuildsButton\nwait 600\nclick TopGuildsTab\nwait 300\n", log =>
+                Assert.Equal(new[] { "1 MoonCircle 2000", "2 StormRiders 1360", "3 IronVanguard 550" }, Rows("TopGuildList").Select(row => string.Join(" ", row))),
+                world => world["guilds"][2]["members"][0]["score"] = 2000);
         }
 
         // A guild's only member leaves it (the info's leave button, confirmed): the player has no guild, and the guild is gone, so
