@@ -254,7 +254,7 @@ namespace Player
             Frames(1);
         }
 
-        // Typing into a field and pressing enter: the text changes, then the edit ends (and TMP's submit fires).
+        // Typing into a field and pressing enter: the text changes, then TMP's submit fires and the edit ends.
         static void TypeInto(string name, string text)
         {
             GameObject go = Find(name, g => g.GetComponent<InputField>() != null || g.GetComponent<TMP_InputField>() != null);
@@ -265,7 +265,7 @@ namespace Player
             try
             {
                 if (field != null) { field.ActivateInputField(); field.text = text; field.DeactivateInputField(); }
-                else if (tmp != null) { tmp.ActivateInputField(); tmp.text = text; tmp.DeactivateInputField(); tmp.onSubmit.Invoke(tmp.text); }
+                else if (tmp != null) { tmp.ActivateInputField(); tmp.text = text; tmp.onSubmit.Invoke(tmp.text); tmp.DeactivateInputField(); }
                 else Console.WriteLine("[player] '" + name + "' is no input field");
             }
             catch (Exception e) { UnityEngine.Debug.LogException(e); }

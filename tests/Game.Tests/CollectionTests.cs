@@ -13,8 +13,9 @@ namespace Game.Tests
     public class CollectionTests
     {
         // A deck edited in the player (README's commands): the returning player, past the first booster's claim, opens the deck
-        // from the deck building screen, renames it, edits it (a card taken out on the deck tab, put back on the collection tab)
-        // and saves it. The server's copy, read back, has the new name and the card moved to the end.
+        // from the deck building screen, renames it (an empty name first, refused by the game's popup and not sent), edits it (a
+        // card taken out on the deck tab, put back on the collection tab) and saves it: two saves sent, no exception. The server's
+        // copy, read back, has the new name and the card moved to the end.
         [Fact]
         public void DeckEditedInThePlayerIsSavedAndReadBack()
         {
@@ -22,11 +23,14 @@ namespace Game.Tests
             string persistent = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "collection-deck-" + System.Guid.NewGuid());
             try
             {
-                AtTheMenu(server, persistent, "wait 1000\nclick InfoSmallPopupClose\nwait 100\nclick TutorialPopupBoosterApprove\nwait 400\nclick _button\nwait 400\n"
+                string log = AtTheMenu(server, persistent, "wait 1000\nclick InfoSmallPopupClose\nwait 100\nclick TutorialPopupBoosterApprove\nwait 400\nclick _button\nwait 400\n"
                     + "click NextButton\nwait 200\nclick NextButton\nwait 200\nclick CloseButton\nwait 400\nclick DeckBuildingButton\nwait 300\nclick PW_SUN_DECK\nwait 300\n"
-                    + "click RenameDeckButton\ntype DeckTitle MySunDeck\nwait 200\nclick EditDeckButton\nwait 60\nclick CardToggle\nwait 60\nclick CollectionTab\nwait 60\n"
+                    + "click RenameDeckButton\ntype DeckTitle\nwait 200\nscreen\nclick General_Done\nwait 100\nclick RenameDeckButton\ntype DeckTitle MySunDeck\nwait 200\nclick EditDeckButton\nwait 60\nclick CardToggle\nwait 60\nclick CollectionTab\nwait 60\n"
                     + "click CardToggle\nwait 60\nclick SaveDeckButton\nwait 200\nquit\n");
 
+                Assert.Contains("_title text=\"General_Deck_Invalid_Title\"", log);
+                Assert.DoesNotContain("Exception:", log);
+                Assert.Equal(2, Regex.Matches(log, "PUT /api/v1/decks -> 200").Count);
                 Assert.Equal(ServiceRequestStatusState.Success, Done(ProfileService.LoadProfile()).State);
                 var deck = ApplicationContextProxy.UserProfile.Collection.GetDeckByStaticId(ApplicationContextProxy.UserProfile.CurrentDeck.Id);
                 Assert.Equal("MySunDeck", deck.Info.Name);

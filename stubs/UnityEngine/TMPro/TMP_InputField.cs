@@ -36,6 +36,6 @@ namespace TMPro
             }
         }
         public void ActivateInputField() { isFocused = true; }
-        public void DeactivateInputField() { if (!isFocused) return; isFocused = false; m_OnEndEdit.Invoke(m_Text); }
+        public void DeactivateInputField() { if (!isFocused) return; isFocused = false; if (interactable) m_OnEndEdit.Invoke(m_Text); }
     }
 }
