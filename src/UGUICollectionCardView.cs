@@ -26,8 +26,6 @@ public class UGUICollectionCardView : UGUIBaseDeckCardView
 
 		if ( CollectionCard != null )
 		{
-			PlaneswalkerDeckController pdc = PlaneswalkerDeckContext.Instance.PlaneswalkerDeckController;
-
 			// Both flags are always false here, so owned cards take the owned or force-enabled
 			// branch and unowned cards always take the not-owned branch.
 			bool isInDeck = false;

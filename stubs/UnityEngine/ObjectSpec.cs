@@ -11,7 +11,8 @@ namespace UnityEngine
         // What the inspector would set: "field" (any component holding it), "Type.field" or "Type[n].field" (the n-th, from 0,
         // of several components of one type) -> value.
         // A string given to a field of an engine-object type names an object of the same scene or prefab, or else an asset
-        // type by full name (the one asset of that type); a dictionary (field name -> value) fills a serializable class.
+        // type by full name (the one asset of that type); a dictionary (field name -> value) fills a serializable class; null is the
+        // inspector's None (the field is not wired).
         public Dictionary<string, object> Values = new Dictionary<string, object>();
         public List<ObjectSpec> Children = new List<ObjectSpec>();
 
