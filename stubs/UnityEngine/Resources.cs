@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        static readonly Dictionary<string, Object> s_Loaded = new Dictionary<string, Object>();
+        internal static readonly Dictionary<string, Object> s_Loaded = new Dictionary<string, Object>();
         static readonly string[] s_TextExtensions = { ".txt", ".json", ".bytes", ".xml", ".csv", ".html", ".htm", ".yaml", ".fnt" };
         static readonly string[] s_ImageExtensions = { ".png", ".jpg", ".jpeg" };
 

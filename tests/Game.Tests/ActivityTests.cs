@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The main menu's activity log, settings, VIP area and rate-me, as a returning player reaches them (the screens tests' helpers).
+    // The main menu's activity log, settings, profile, VIP area and rate-me, as a returning player reaches them (the screens tests' helpers).
     public class ActivityTests
     {
         static void Frames(int n)
@@ -80,6 +80,28 @@ namespace Game.Tests
 
                 Assert.Contains("SettingsAudioViewMX [x]", log);
                 Assert.False(GameObject.Find("SettingsAudioViewMX").GetComponent<Toggle>().isOn);
+            }
+            finally
+            {
+                ScreensTests.Finish(server, persistent);
+            }
+        }
+        // The profile's avatar and title picked (README's commands: a new guest's name first): each pick is saved on the game server, and
+        // the profile read back has the second avatar and the Duelist title.
+        [Fact]
+        public void AvatarAndTitlePickedAreSavedAndReadBack()
+        {
+            System.Net.HttpListener server = ScreensTests.StartServer(world => { });
+            string persistent = NewFolder();
+            try
+            {
+                ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick General_OkButton\nwait 100\nclick ProfileButton\nwait 300\ntype PlayerNameInput Profiler1\n"
+                    + "click PlayerNameContinue\nwait 300\nclick ChangeAvatarButton\nwait 200\nclick AvatarTile#2\nclick m_pSelectAvatarButton\nwait 200\n"
+                    + "click ChangeTitleButton\nwait 200\nclick Duelist\nclick m_pSelectTitleButton\nwait 300\nquit\n");
+
+                Assert.Equal(ServiceRequestStatusState.Success, ServicesTests.Done(ProfileService.LoadProfile()).State);
+                PRIDEREN.Data.PlayerCustomData custom = ApplicationContextProxy.UserProfile.GetCustomData();
+                Assert.Equal(new[] { "AVATAR_2", "TITLE_DUELIST" }, new[] { custom.Avatar, custom.Title });
             }
             finally
             {
