@@ -28,7 +28,7 @@ namespace Game.Tests
                     + "click RenameDeckButton\ntype DeckTitle\nwait 200\nscreen\nclick General_Done\nwait 100\nclick RenameDeckButton\ntype DeckTitle MySunDeck\nwait 200\nclick EditDeckButton\nwait 60\nclick CardToggle\nwait 60\nclick CollectionTab\nwait 60\n"
                     + "click CardToggle\nwait 60\nclick SaveDeckButton\nwait 200\nquit\n");
 
-                Assert.Contains("_title text=\"General_Deck_Invalid_Title\"", log);
+                Assert.Contains("_title text=\"Invalid deck name\"", log);
                 Assert.DoesNotContain("Exception:", log);
                 Assert.Equal(2, Regex.Matches(log, "PUT /api/v1/decks -> 200").Count);
                 Assert.Equal(ServiceRequestStatusState.Success, Done(ProfileService.LoadProfile()).State);
