@@ -414,7 +414,8 @@ namespace GameServer
 				player.EncounterPlaneswalker = pw.StaticId;
 				return new ServiceResponseStartGame() { Profile = world.Profile(player), Planeswalker = world.PlaneswalkerItem(pw) };
 			});
-			// An abandoned story encounter leaves its planeswalker a tenth (rounded) of the health it had left after the damage taken.
+			// An abandoned story encounter leaves its planeswalker a tenth (rounded) of the health it had left after the damage taken: the
+			// client sends its whole damage (its maximum health less its health), the stored damage included, so that is counted once.
 			On("DELETE", @"v1/encounters/abandon", (c, m) =>
 			{
 				Player p = Me(c);
@@ -424,7 +425,7 @@ namespace GameServer
 					// Its maximum health as the game computes it: the base health and LevelHp for each level its experience passed.
 					GameData.PlaneswalkerEntry entry = data.Planeswalkers.Find(e => e.Id == pw.StaticId);
 					int hp = entry.Hp + (data.Levels.Values.First().Count(xp => xp <= pw.Xp) - 1) * entry.LevelHp;
-					int left = Math.Max(hp - pw.DamageTaken - c.Body<ServiceRequestAbandonBattle>().DamagesTaken, 0);
+					int left = Math.Max(hp - Math.Max(pw.DamageTaken, c.Body<ServiceRequestAbandonBattle>().DamagesTaken), 0);
 					pw.DamageTaken = hp - (int)Math.Round(left * 0.1f);
 					pw.DamageTakenTimestamp = World.NowMs();
 				}

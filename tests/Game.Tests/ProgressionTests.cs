@@ -117,5 +117,33 @@ namespace Game.Tests
             Assert.Contains("TierUpState", states);
             Assert.Contains("LevelUpState", states);
         }
+
+        // A returning player's planeswalker, left hurt by the first trial (which the first run started; won, 10 of its 30 kept by the game
+        // server), starts the plane's next encounter and quits it from the in-match menu (its button, Quit, the confirm popup's yes): the encounter is abandoned on the
+        // game server, and the planeswalker keeps a tenth of the 20 it had.
+        [Fact]
+        public void StoryEncounterQuitFromTheMatchMenuLeavesATenthOfTheHealth()
+        {
+            System.Net.HttpListener server = ScreensTests.StartServer(world => { });
+            string persistent = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "progression-" + Guid.NewGuid());
+            try
+            {
+                ScreensTests.AtTheMenu(server, persistent, "wait 600\nquit\n");
+                Planeswalker sun = ApplicationContextProxy.UserProfile.Collection.GetPlaneswalkerByStaticId("PW_SUN");
+                sun.TakeDamage(10);
+                ServicesTests.Done(PRIDEREN.Service.GameService.EndEncounter(ApplicationContextProxy.UserProfile.Progression.GetPlanes()[0].GetEncounters()[0], sun, new List<EncounterObjective>(), true));
+
+                var log = new System.Text.StringBuilder();
+                ScreensTests.Play("wait 600\nclick General_OkButton\nclick StoryModeButton\nwait 400\nclick PlaneItem(Clone)#1\nwait 300\nclick EncounterNode(Clone)#2\nwait 300\n"
+                    + "click PlayButton\nwait 1500\nclick GameMenuButton\nwait 60\nclick QuitButton\nclick QuitConfirmYes\nwait 1500\nquit\n",
+                    log, "--server", "http://127.0.0.1:" + ScreensTests.Port(server) + "/", "--persistent", persistent);
+                Assert.Contains("DELETE /api/v1/encounters/abandon -> 200", log.ToString());
+                Assert.Equal(2, ApplicationContextProxy.UserProfile.Collection.GetPlaneswalkerByStaticId("PW_SUN").CurrentHp);
+            }
+            finally
+            {
+                ScreensTests.Finish(server, persistent);
+            }
+        }
     }
 }

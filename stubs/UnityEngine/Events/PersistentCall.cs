@@ -1,5 +1,5 @@
 // Stand-in (not the engine): one call of an event that the inspector sets up: a method of a target (an asset, a component, or a
-// GameObject: then the first of its components that has the method), by name, with an optional argument (a string, or a number or
+// GameObject: then the first of its components that has the method), by name (public or not, as the engine finds it), with an optional argument (a string, or a number or
 // bool written as one). Without an argument, a method that takes the event's values gets them (Unity's dynamic call), else one
 // without parameters is called. The start's table fills it, as a scene or prefab file would.
 using System;
@@ -34,7 +34,7 @@ namespace UnityEngine.Events
         MethodInfo Find(Object target, Type[] types)
         {
             MethodInfo best = null;
-            foreach (MethodInfo m in target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public))
+            foreach (MethodInfo m in target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
             {
                 if (m.Name != m_MethodName) continue;
                 ParameterInfo[] ps = m.GetParameters();
