@@ -318,7 +318,8 @@ namespace Game.Tests
             System.IO.TextWriter output = System.Console.Out;
             System.IO.TextReader input = System.Console.In;
             ContentTable.Scenes.Clear();
-            ContentTable.ClearAssets(); // the new run's own assets, as a new process has
+            ContentTable.ClearAssets(); // the new run's own assets and time scale, as a new process has
+            Time.timeScale = 1f;
             System.Console.SetOut(new System.IO.StringWriter(log));
             System.Console.SetIn(script);
             try
