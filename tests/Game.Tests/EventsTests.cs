@@ -14,8 +14,8 @@ namespace Game.Tests
             Assert.Equal(ServiceRequestStatusState.Success, request.Current.State);
         }
 
-        // A returning player, named as the events ask a new guest, joins the event from its list; its fight's deck is assigned and
-        // a fight won as the prefight and the result screen save them (EventService), its damage kept by the planeswalker. Launched
+        // A returning player, named as the events ask a new guest, joins the event from its list; its fight's deck is assigned through
+        // the prefight, and a fight won as the result screen saves it (EventService), its damage kept by the planeswalker. Launched
         // again, the rank button's leaderboard ranks the event's players by points, the reward screen's claim button claims the
         // reached tier, whose reward lands once (a second claim is refused), and the quick battle's play button matchmakes the
         // fight (the fighting node controller) against the data set's player who joined the event with the nearest points; its
@@ -28,11 +28,15 @@ namespace Game.Tests
             string persistent = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "events-" + System.Guid.NewGuid());
             try
             {
-                ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick General_OkButton\nwait 100\nclick EventsButton\nwait 400\ntype PlayerNameInput Arena1\n"
-                    + "click PlayerNameContinue\nwait 300\nclick _joinButton\nwait 300\nquit\n");
+                // Before a deck is assigned the fight offers no play (the tap finds no full play button); Sun Warden's deck, the third,
+                // is assigned through the prefight (the second, the theme deck's, would claim it).
+                string assigned = ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick General_OkButton\nwait 100\nclick EventsButton\nwait 400\ntype PlayerNameInput Arena1\n"
+                    + "click PlayerNameContinue\nwait 300\nclick _joinButton\nwait 300\nclick RewardsCloseButton\nwait 100\nclick _playButton\nwait 300\nclick _playButtonFull\nwait 100\n"
+                    + "click _playButtonSwitchDeck\nwait 300\nclick PrefightPlaneswalker(Clone)#1\nwait 300\nclick Deck_smallUseButton#3\nwait 300\nquit\n");
+                Assert.DoesNotContain("Exception:", assigned);
+                Assert.Contains("PUT /api/v2/events/1/%5B%22EVT_ARENA_1%22%5D/deck -> 200", assigned);
                 var profile = ApplicationContextProxy.UserProfile;
                 PRIDEREN.Model.GameEvent arena = profile.JoinedEvents[0];
-                Done(EventService.AssignDeckToNode(profile.CurrentDeck, arena.Id, arena.GetDeckAssignNodes("EVT_ARENA_1")));
                 Done(EventService.StartEventEncounter(profile.CurrentPlaneswalker.Id, null, "EVT_ARENA_1", arena.Id, null, false));
                 int hurt = profile.CurrentPlaneswalker.DamageTaken;
                 Done(EventService.EndEventEncounter(new GameStats() { Win = true, DamagesTaken = 2 }, false));

@@ -80,12 +80,12 @@ namespace PRIDEREN.Controller
                 _encounterView.OpponentView.Setup(encounter.OpponentPlaneswalker, string.Empty, string.Empty, 0, 0);
             }
 
-            // One play button a health level: full, above half, above none, none.
+            // One play button a health level: full, above half, above none, none; none without a planeswalker (no deck assigned yet).
             int hp = planeswalker == null ? 0 : planeswalker.PredictedCurrentHp;
             int maxHp = planeswalker == null ? 0 : planeswalker.MaxHp;
             bool ignoresHealth = encounter.DoNotConsiderPlaneswalker;
             Button[] buttons = { _encounterView.PlayButtonFull, _encounterView.PlayButtonMid, _encounterView.PlayButtonLow, _encounterView.PlayButtonNoHealth };
-            int shown = ignoresHealth || hp >= maxHp ? 0 : hp >= maxHp / 2 ? 1 : hp > 0 ? 2 : 3;
+            int shown = planeswalker == null ? 3 : ignoresHealth || hp >= maxHp ? 0 : hp >= maxHp / 2 ? 1 : hp > 0 ? 2 : 3;
             for (int i = 0; i < buttons.Length; i++)
             {
                 buttons[i].gameObject.SetActive(i == shown);
