@@ -275,6 +275,15 @@ namespace GameServer
 					pw.Xp = pw.Xp + product.Gives.Amount * quantity;
 					return world.Context(player, new List<ServerItem>() { world.PlaneswalkerItem(pw) });
 				}
+				// Potions: so many units of the product's potions, taken off those used (less those regenerated since the last use).
+				if (product.Gives != null && product.Gives.Currency == "potion")
+				{
+					world.Spend(player, product.Currency, product.Price * quantity);
+					long now = World.NowMs(), interval = long.Parse(data.GameConfiguration["potion_regenerate_interval"]);
+					player.UsedPotions = Math.Max(player.UsedPotions - (int)((now - player.UsedPotionsTimestamp) / interval) - product.Gives.Amount * quantity, 0);
+					player.UsedPotionsTimestamp = now;
+					return world.Context(player);
+				}
 				world.Spend(player, product.Currency, product.Price * quantity);
 				List<List<string>> boosters = new List<List<string>>();
 				for (int i = 0; i < quantity; i++)

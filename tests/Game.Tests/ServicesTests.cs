@@ -180,7 +180,8 @@ namespace Game.Tests
             }
         }
 
-        // Healing a planeswalker (ProfileService) uses one of the profile's three potions; with none left the server refuses.
+        // Healing a planeswalker (ProfileService) uses one of the profile's three potions; with none left the server refuses,
+        // and the potion popup's product (NetworkPurchaseService) bought with gems gives its potions back.
         [Fact]
         public void PotionsHealUntilNoneIsLeft()
         {
@@ -191,6 +192,11 @@ namespace Game.Tests
                 for (int i = 0; i < 3; i++) Assert.Equal(ServiceRequestStatusState.Success, Done(ProfileService.RegeneratePlaneswalker(planeswalker)).State);
                 Assert.Equal(0, profile.PotionsRemaining);
                 Assert.Equal(406, Done(ProfileService.RegeneratePlaneswalker(planeswalker)).Error.StatusCode);
+                var potions = System.Linq.Enumerable.Single(((ServiceRequestStatus<IEnumerable<PRIDEREN.Model.Product>>)Done(NetworkPurchaseService.GetPotionProducts())).Payload);
+                Assert.Equal(ServiceRequestStatusState.Success, Done(NetworkPurchaseService.PurchaseProduct(potions, "t1")).State);
+                Assert.Equal(3, potions.PotionReward);
+                Assert.Equal(10, profile.Currency.Hard);
+                Assert.Equal(3, profile.PotionsRemaining);
             });
         }
 
