@@ -85,7 +85,8 @@ namespace Game.Tests
         }
 
         // A deck made a favourite in the player (README's commands): on the returning player's deck building screen the first deck's
-        // favourite toggle (DeckView) fills the first free favourite slot on the server; the profile read back holds the deck in it.
+        // favourite toggle (DeckView) fills the first free favourite slot on the server; the profile read back holds the deck in it, and
+        // the player's own profile (ProfileButton) lists it among its favourite decks.
         [Fact]
         public void FavouriteDeckIsSavedAndReadBack()
         {
@@ -93,7 +94,9 @@ namespace Game.Tests
             string persistent = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "collection-favourite-" + System.Guid.NewGuid());
             try
             {
-                AtTheMenu(server, persistent, "wait 1000\nclick General_OkButton\nclick DeckBuildingButton\nwait 300\nclick Deckm_pFavoriteButton#1\nwait 200\nquit\n");
+                string log = AtTheMenu(server, persistent, "wait 1000\nclick General_OkButton\nclick DeckBuildingButton\nwait 300\nclick Deckm_pFavoriteButton#1\nwait 200\n"
+                    + "click HomeButton\nwait 300\nclick ProfileButton\nwait 300\ntype PlayerNameInput Favourer1\nclick PlayerNameContinue\nwait 400\nscreen\nquit\n");
+                Assert.Contains("_name text=\"PW_SUN_DECK\"", log.Substring(log.LastIndexOf("\nPlayerProfile\n")));
 
                 Assert.Equal(ServiceRequestStatusState.Success, Done(ProfileService.LoadProfile()).State);
                 var collection = ApplicationContextProxy.UserProfile.Collection;

@@ -9,6 +9,12 @@ namespace PRIDEREN.View
 	/// </summary>
 	public class UGUIFavoriteDeckListView : UGUIDeckListView
 	{
+		protected override void OnEnable()
+		{
+			base.OnEnable();
+			ShowFavoriteDecks(GetValidFavoriteDecks(), true);
+		}
+
 		/// <summary>
 		/// The decks in the favourite slots, leaving out the empty slots and decks no longer owned.
 		/// </summary>
