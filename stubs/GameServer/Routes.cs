@@ -240,15 +240,18 @@ namespace GameServer
 				slot.DeckId = request.Deck == null ? data.GameConfiguration["empty_deck_slot_id"] : request.Deck.Id;
 				return Empty();
 			});
+			// The potions used, less those regenerated since the last use.
+			Func<Player, long, int> potionsUsed = (player, now) =>
+				Math.Max(player.UsedPotions - (int)((now - player.UsedPotionsTimestamp) / long.Parse(data.GameConfiguration["potion_regenerate_interval"])), 0);
 			On("PUT", @"v1/planeswalker/regenerate", (c, m) =>
 			{
 				Player player = Me(c);
 				string id = c.Body<ServiceRequestRegeneratePlaneswalker>().PlaneswalkerId.ToString();
 				PlaneswalkerInfo pw = player.Planeswalkers.Values.FirstOrDefault(p => p.Id == id);
 				if (pw == null) throw new ServerError(404, "Unknown planeswalker " + id);
-				// A potion heals it: the potions used, less those regenerated since the last use, must leave one.
-				long now = World.NowMs(), interval = long.Parse(data.GameConfiguration["potion_regenerate_interval"]);
-				int used = Math.Max(player.UsedPotions - (int)((now - player.UsedPotionsTimestamp) / interval), 0);
+				// A potion heals it: the potions used must leave one.
+				long now = World.NowMs();
+				int used = potionsUsed(player, now);
 				if (used >= player.MaxPotions) throw new ServerError(406, "No potion left");
 				player.UsedPotions = used + 1;
 				player.UsedPotionsTimestamp = now;
@@ -275,12 +278,12 @@ namespace GameServer
 					pw.Xp = pw.Xp + product.Gives.Amount * quantity;
 					return world.Context(player, new List<ServerItem>() { world.PlaneswalkerItem(pw) });
 				}
-				// Potions: so many units of the product's potions, taken off those used (less those regenerated since the last use).
+				// Potions: so many units of the product's potions, taken off those used.
 				if (product.Gives != null && product.Gives.Currency == "potion")
 				{
 					world.Spend(player, product.Currency, product.Price * quantity);
-					long now = World.NowMs(), interval = long.Parse(data.GameConfiguration["potion_regenerate_interval"]);
-					player.UsedPotions = Math.Max(player.UsedPotions - (int)((now - player.UsedPotionsTimestamp) / interval) - product.Gives.Amount * quantity, 0);
+					long now = World.NowMs();
+					player.UsedPotions = Math.Max(potionsUsed(player, now) - product.Gives.Amount * quantity, 0);
 					player.UsedPotionsTimestamp = now;
 					return world.Context(player);
 				}
