@@ -119,8 +119,8 @@ namespace Game.Tests
         }
 
         // A returning player's planeswalker, left hurt by the first trial (which the first run started; won, 10 of its 30 kept by the game
-        // server), starts the plane's next encounter and quits it from the in-match menu (its button, Quit, the confirm popup's yes): the encounter is abandoned on the
-        // game server, and the planeswalker keeps a tenth of the 20 it had.
+        // server), starts the plane's next encounter and quits it from the in-match menu (its button, Quit, the confirm popup's yes; its settings tab shows the
+        // profile's auto-cast, all on): the encounter is abandoned on the game server, and the planeswalker keeps a tenth of the 20 it had.
         [Fact]
         public void StoryEncounterQuitFromTheMatchMenuLeavesATenthOfTheHealth()
         {
@@ -135,8 +135,9 @@ namespace Game.Tests
 
                 var log = new System.Text.StringBuilder();
                 ScreensTests.Play("wait 600\nclick General_OkButton\nclick StoryModeButton\nwait 400\nclick PlaneItem(Clone)#1\nwait 300\nclick EncounterNode(Clone)#2\nwait 300\n"
-                    + "click PlayButton\nwait 1500\nclick GameMenuButton\nwait 60\nclick QuitButton\nclick QuitConfirmYes\nwait 1500\nquit\n",
+                    + "click PlayButton\nwait 1500\nclick GameMenuButton\nwait 60\nclick SettingsTab\nwait 60\nscreen\nclick QuitButton\nclick QuitConfirmYes\nwait 1500\nquit\n",
                     log, "--server", "http://127.0.0.1:" + ScreensTests.Port(server) + "/", "--persistent", persistent);
+                Assert.Matches(@"AutoCastCreatureToggle \[x\]\s+AutoCastSupportsToggle \[x\]\s+AutoCastSpellsToggle \[x\]", log.ToString());
                 Assert.Contains("DELETE /api/v1/encounters/abandon -> 200", log.ToString());
                 Assert.Equal(2, ApplicationContextProxy.UserProfile.Collection.GetPlaneswalkerByStaticId("PW_SUN").CurrentHp);
             }
