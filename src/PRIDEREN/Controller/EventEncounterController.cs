@@ -19,8 +19,10 @@ namespace PRIDEREN.Controller
         [SerializeField] private GameObject _eventRoot;
         [SerializeField] private EventFightingNodeController _fightingNodeController;
         [SerializeField] private EventEncounterView _encounterView;
+        [SerializeField] private ProgressionEventDispatcher _progressionEventDispatcher;
 
         private Encounter _encounter;
+        private Action _showEncounter;
         private bool _shownLowHealthPrompt;
 
         public EventListController EventListController { get; set; }
@@ -38,6 +40,24 @@ namespace PRIDEREN.Controller
         public bool AnimatingRewards
         {
             get { return EventRewardAnimationController != null && EventRewardAnimationController.IsAnimating; }
+        }
+
+        private void Awake()
+        {
+            _progressionEventDispatcher.AddListener(ProgressionEvents.HealthUpdated, OnHealthUpdated);
+        }
+
+        private void OnDestroy()
+        {
+            _progressionEventDispatcher.RemoveListener(ProgressionEvents.HealthUpdated, OnHealthUpdated);
+        }
+
+        private void OnHealthUpdated()
+        {
+            if (_encounterView.gameObject.activeSelf)
+            {
+                _showEncounter();
+            }
         }
 
         public void HideAll()
@@ -66,6 +86,7 @@ namespace PRIDEREN.Controller
         public void ShowEncounter(Encounter encounter, FightingNode fightingNode, GameEvent gameEvent, Func<FightingNode, GameEvent, IEnumerator> deckAssign)
         {
             _encounter = encounter;
+            _showEncounter = () => ShowEncounter(encounter, fightingNode, gameEvent, deckAssign);
             SelectedGameEvent = gameEvent;
             Planeswalker planeswalker = encounter.SelectedPlaneswalker;
             _encounterView.gameObject.SetActive(true);
