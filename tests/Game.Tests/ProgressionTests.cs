@@ -135,8 +135,9 @@ namespace Game.Tests
 
                 var log = new System.Text.StringBuilder();
                 ScreensTests.Play("wait 600\nclick General_OkButton\nclick StoryModeButton\nwait 400\nclick PlaneItem(Clone)#1\nwait 300\nclick EncounterNode(Clone)#2\nwait 300\n"
-                    + "click PlayButton\nwait 1500\nclick GameMenuButton\nwait 60\nclick SettingsTab\nwait 60\nscreen\nclick QuitButton\nclick QuitConfirmYes\nwait 1500\nquit\n",
+                    + "click PlayButton\nwait 1500\nclick GameMenuButton\nwait 60\nscreen\nclick SettingsTab\nwait 60\nscreen\nclick QuitButton\nclick QuitConfirmYes\nwait 1500\nquit\n",
                     log, "--server", "http://127.0.0.1:" + ScreensTests.Port(server) + "/", "--persistent", persistent);
+                Assert.Matches(@"BattleLogPlayerTurnName text=""Sun Warden""[\s\S]*BattleLogPlayerEntryText text=""You drew \w", log.ToString());
                 Assert.Matches(@"AutoCastCreatureToggle \[x\]\s+AutoCastSupportsToggle \[x\]\s+AutoCastSpellsToggle \[x\]", log.ToString());
                 Assert.Contains("DELETE /api/v1/encounters/abandon -> 200", log.ToString());
                 Assert.Equal(2, ApplicationContextProxy.UserProfile.Collection.GetPlaneswalkerByStaticId("PW_SUN").CurrentHp);
