@@ -28,7 +28,7 @@ namespace Game.Tests
             string persistent = NewFolder();
             try
             {
-                string log = ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick General_OkButton\nwait 100\nclick DailyRewardTodayCollect\nwait 300\nquit\n");
+                string log = ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick OK\nwait 100\nclick DailyRewardTodayCollect\nwait 300\nquit\n");
 
                 Assert.Contains("GET /api/v2/reward/daily -> 200", log);
                 Assert.Equal(525, ApplicationContextProxy.UserProfile.Currency.Soft);
@@ -55,7 +55,7 @@ namespace Game.Tests
             string persistent = NewFolder();
             try
             {
-                string log = ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick General_OkButton\nwait 100\nclick _inboxToggle\nwait 100\nclick Dismiss\nwait 300\nscreen\nquit\n");
+                string log = ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick OK\nwait 100\nclick _inboxToggle\nwait 100\nclick Dismiss\nwait 300\nscreen\nquit\n");
 
                 int dismissed = log.IndexOf("DELETE /api/v1/messages/MSG_WELCOME/users -> 200");
                 Assert.True(dismissed > 0);
@@ -75,7 +75,7 @@ namespace Game.Tests
             string persistent = NewFolder();
             try
             {
-                string log = ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick General_OkButton\nwait 100\nclick SettingsButton\nwait 300\nscreen\nclick SettingsAudioViewMX\nwait 30\n"
+                string log = ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick OK\nwait 100\nclick SettingsButton\nwait 300\nscreen\nclick SettingsAudioViewMX\nwait 30\n"
                     + "click HomeButton\nwait 300\nclick SettingsButton\nwait 300\nscreen\nquit\n");
 
                 Assert.Contains("SettingsAudioViewMX [x]", log);
@@ -95,7 +95,7 @@ namespace Game.Tests
             string persistent = NewFolder();
             try
             {
-                ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick General_OkButton\nwait 100\nclick ProfileButton\nwait 300\ntype PlayerNameInput Profiler1\n"
+                ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick OK\nwait 100\nclick ProfileButton\nwait 300\ntype PlayerNameInput Profiler1\n"
                     + "click PlayerNameContinue\nwait 300\nclick ChangeAvatarButton\nwait 200\nclick AvatarTile#2\nclick m_pSelectAvatarButton\nwait 200\n"
                     + "click ChangeTitleButton\nwait 200\nclick Duelist\nclick m_pSelectTitleButton\nwait 300\nquit\n");
 
@@ -117,7 +117,7 @@ namespace Game.Tests
             string persistent = NewFolder();
             try
             {
-                string log = ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick General_OkButton\nwait 100\nclick MemberAreaLockedButton\nwait 300\n"
+                string log = ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick OK\nwait 100\nclick MemberAreaLockedButton\nwait 300\n"
                     + "click SubscriptionPlanBuy\nwait 300\nscreen\nquit\n");
 
                 Assert.True(log.IndexOf("PURCHASE CANCELED") > log.IndexOf("[state] ProcessProductTransactionState"), log);
@@ -137,7 +137,7 @@ namespace Game.Tests
             string persistent = NewFolder();
             try
             {
-                ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick General_OkButton\nwait 100\nclick SettingsButton\nwait 300\nclick SettingsChatNotificationToggle\nwait 30\n"
+                ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick OK\nwait 100\nclick SettingsButton\nwait 300\nclick SettingsChatNotificationToggle\nwait 30\n"
                     + "click HomeButton\nwait 300\nclick SettingsButton\nwait 300\nquit\n");
 
                 Assert.False(GameObject.Find("SettingsChatNotificationToggle").GetComponent<Toggle>().isOn);
@@ -156,7 +156,7 @@ namespace Game.Tests
             string persistent = NewFolder();
             try
             {
-                string log = ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick General_OkButton\nwait 100\nclick StoryModeButton\nwait 400\nscreen\nclick RateMeStar5\nclick RateMeValidate\n"
+                string log = ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick OK\nwait 100\nclick StoryModeButton\nwait 400\nscreen\nclick RateMeStar5\nclick RateMeValidate\n"
                     + "click RateMeGoToStore\nclick RateMeClose\nwait 200\nscreen\nquit\n");
 
                 Assert.Contains("[state] RateMeState", log);

@@ -30,7 +30,7 @@ namespace Game.Tests
             {
                 // Before a deck is assigned the fight offers no play (the tap finds no full play button); Sun Warden's deck, the third,
                 // is assigned through the prefight (the second, the theme deck's, would claim it).
-                string assigned = ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick General_OkButton\nwait 100\nclick EventsButton\nwait 400\ntype PlayerNameInput Arena1\n"
+                string assigned = ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick OK\nwait 100\nclick EventsButton\nwait 400\ntype PlayerNameInput Arena1\n"
                     + "click PlayerNameContinue\nwait 300\nclick _joinButton\nwait 300\nclick RewardsCloseButton\nwait 100\nclick _playButton\nwait 300\nclick _playButtonFull\nwait 100\n"
                     + "click _playButtonSwitchDeck\nwait 300\nclick PrefightPlaneswalker(Clone)#1\nwait 300\nclick Deck_smallUseButton#3\nwait 300\nquit\n");
                 Assert.DoesNotContain("Exception:", assigned);

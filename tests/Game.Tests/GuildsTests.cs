@@ -17,7 +17,7 @@ namespace Game.Tests
             string persistent = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "guilds-" + System.Guid.NewGuid());
             try
             {
-                check(ScreensTests.AtTheMenu(server, persistent, "wait 600\nclick General_OkButton\nwait 100\n" + script + "quit\n"));
+                check(ScreensTests.AtTheMenu(server, persistent, "wait 600\nclick OK\nwait 100\n" + script + "quit\n"));
             }
             finally
             {

@@ -37,7 +37,7 @@ namespace Game.Tests
             try
             {
                 KeyChainBinding.DeleteKeyChainData(null);
-                var script = new List<object> { "click GuestButton", "wait 2000", "click Login_Agreement_ButtonAccept", "click General_ConfirmButton", "wait 2000" };
+                var script = new List<object> { "click GuestButton", "wait 2000", "click Accept", "click Confirm", "wait 2000" };
                 script.AddRange(lines);
                 script.Add("quit");
                 List<string> states = ScreensTests.Play(new Typed(script.ToArray()), new System.Text.StringBuilder(), "--server", "http://127.0.0.1:" + ScreensTests.Port(server) + "/", "--persistent", persistent);
@@ -134,7 +134,7 @@ namespace Game.Tests
                 ServicesTests.Done(PRIDEREN.Service.GameService.EndEncounter(ApplicationContextProxy.UserProfile.Progression.GetPlanes()[0].GetEncounters()[0], sun, new List<EncounterObjective>(), true));
 
                 var log = new System.Text.StringBuilder();
-                ScreensTests.Play("wait 600\nclick General_OkButton\nclick StoryModeButton\nwait 400\nclick PlaneItem(Clone)#1\nwait 300\nclick EncounterNode(Clone)#2\nwait 300\n"
+                ScreensTests.Play("wait 600\nclick OK\nclick StoryModeButton\nwait 400\nclick PlaneItem(Clone)#1\nwait 300\nclick EncounterNode(Clone)#2\nwait 300\n"
                     + "click PlayButton\nwait 1500\nclick GameMenuButton\nwait 60\nclick QuitButton\nclick QuitConfirmYes\nwait 1500\nquit\n",
                     log, "--server", "http://127.0.0.1:" + ScreensTests.Port(server) + "/", "--persistent", persistent);
                 Assert.Contains("DELETE /api/v1/encounters/abandon -> 200", log.ToString());

@@ -345,7 +345,7 @@ namespace Game.Tests
         internal static List<string> BootNewGuest(string url, string persistent, System.Text.StringBuilder log)
         {
             KeyChainBinding.DeleteKeyChainData(null); // a device that has not run the game
-            return Play("click GuestButton\nwait 2000\nclick Login_Agreement_ButtonAccept\nclick General_ConfirmButton\nwait 2000\nquit\n", log,
+            return Play("click GuestButton\nwait 2000\nclick Accept\nclick Confirm\nwait 2000\nquit\n", log,
                 "--server", url, "--persistent", persistent);
         }
 
@@ -446,7 +446,7 @@ namespace Game.Tests
 
                 // Its first-time menu tutorial, once the events' popup is closed: the vault claims the first booster and opens it.
                 log = new System.Text.StringBuilder();
-                List<string> states = Play("wait 1000\nclick General_OkButton\nclick TutorialPopupBoosterApprove\nwait 300\nclick _button\nwait 600\nquit\n",
+                List<string> states = Play("wait 1000\nclick OK\nclick TutorialPopupBoosterApprove\nwait 300\nclick _button\nwait 600\nquit\n",
                     log, "--server", url, "--persistent", persistent);
 
                 Assert.Contains("MainMenuState", states);
