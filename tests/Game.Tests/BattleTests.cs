@@ -441,7 +441,7 @@ namespace Game.Tests
             vs.Children.Add(vsView);
             game.Values["_vsScreenController"] = "VSScreen";
             var vfx = new ObjectSpec("VFXFactory", "VFXFactory");
-            foreach (System.Reflection.FieldInfo f in typeof(VFXFactory).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic))
+            foreach (System.Reflection.FieldInfo f in typeof(VFXFactory).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
                 if (f.FieldType == typeof(Transform) || f.FieldType == typeof(GameObject)) prefab(vfx, f.Name, "VFX", new[] { "UGUIDisableView", "ReverseVFX", "MoveWithRandomBezierCurve" });
             var result = new ObjectSpec("Result", "ResultController", "ResultView");
             result.Values["_healButton"] = "HealButton";

@@ -405,6 +405,7 @@ namespace PRIDEREN.View
             _clone = cardView.CloneView(false);
             cardView.SetMaskOpacity(0f);
             _clone.transform.SetParent(_animationParent, false);
+            _clone.gameObject.SetActive(true);
             _clone.transform.position = cardView.transform.position;
             _clone.SetToHandSize();
             _clone.ShowAbility();
