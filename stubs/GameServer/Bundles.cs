@@ -245,7 +245,7 @@ namespace GameServer
 				RewardsData rewards = new RewardsData() { Id = product.Id + ".rewards", Rewards = new List<RewardData>() };
 				if (product.Gives != null)
 				{
-					rewards.Rewards.Add(new RewardData() { Id = product.Id + ".reward", RewardType = product.Gives.Currency == "hard" ? RewardType.CurrencyHard : product.Gives.Currency == "xp" ? RewardType.Xp : product.Gives.Currency == "potion" ? RewardType.Potion : RewardType.CurrencySoft, Amount = product.Gives.Amount });
+					rewards.Rewards.Add(new RewardData() { Id = product.Id + ".reward", RewardType = product.Gives.Currency == "hard" ? RewardType.CurrencyHard : product.Gives.Currency == "xp" ? RewardType.Xp : product.Gives.Currency == "potion" ? RewardType.Potion : product.Gives.Currency == "editGuildToken" ? RewardType.EditGuildToken : RewardType.CurrencySoft, Amount = product.Gives.Amount });
 				}
 				if (product.Planeswalker != null)
 				{

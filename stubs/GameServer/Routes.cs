@@ -287,6 +287,18 @@ namespace GameServer
 					player.UsedPotionsTimestamp = now;
 					return world.Context(player);
 				}
+				// Edit guild tokens: so many of the product's, each an item whose id the guild's change then names.
+				if (product.Gives != null && product.Gives.Currency == "editGuildToken")
+				{
+					world.Spend(player, product.Currency, product.Price * quantity);
+					List<ServerItem> tokens = new List<ServerItem>();
+					for (int i = 0; i < product.Gives.Amount * quantity; i++)
+					{
+						player.EditGuildTokens.Add(world.NextItemId());
+						tokens.Add(new ServerItem() { Id = player.EditGuildTokens[player.EditGuildTokens.Count - 1], Type = "editGuildToken", Static_id = product.Id });
+					}
+					return world.Context(player, tokens);
+				}
 				world.Spend(player, product.Currency, product.Price * quantity);
 				List<List<string>> boosters = new List<List<string>>();
 				for (int i = 0; i < quantity; i++)
@@ -643,6 +655,10 @@ namespace GameServer
 				Guild guild = world.Guild(int.Parse(m.Groups[1].Value));
 				if (guild.Members.Exists(g => g.Id == player.AccountId && g.Role == GuildRole.leader) == false) throw new ServerError(403, "Only the leader changes the guild");
 				ModifyGuildRequest request = c.Body<ModifyGuildRequest>();
+				// A change is paid with an edit guild token of the player's (402 without), and takes no other guild's name (409).
+				if (player.EditGuildTokens.Contains(request.TokenId ?? string.Empty) == false) throw new ServerError(402, "No edit guild token " + request.TokenId);
+				if (world.Guilds.Values.Any(g => g != guild && string.Equals(g.Name, request.Name, StringComparison.OrdinalIgnoreCase))) throw new ServerError(409, "A guild with this name exists");
+				player.EditGuildTokens.Remove(request.TokenId);
 				guild.Name = request.Name;
 				guild.IsPrivate = request.IsPrivate;
 				guild.IconId = request.IconId;

@@ -41,6 +41,7 @@ namespace GameServer
 		public HashSet<string> ClaimedMessages = new HashSet<string>();
 		public HashSet<string> DismissedMessages = new HashSet<string>();
 		public int GuildId;
+		public List<string> EditGuildTokens = new List<string>();
 		public string ReferralCode;
 		public int ReferrerId;
 		public int PrimaryReferrerId;
@@ -486,6 +487,7 @@ namespace GameServer
 			foreach (DeckInfo deck in player.Decks.Values) items.Add(Item("deck", deck.StaticId ?? deck.Id, deck));
 			foreach (FavoriteDeckInfo slot in player.FavoriteDecks.Values) items.Add(Item("favoriteDeck", slot.StaticId, slot));
 			foreach (ClaimableRewardInfo claimable in player.Claimables.Values) items.Add(Item("claimableReward", claimable.StaticId, claimable));
+			foreach (string token in player.EditGuildTokens) items.Add(new ServerItem() { Id = token, Type = "editGuildToken" });
 			return items;
 		}
 

@@ -58,17 +58,18 @@ namespace Game.Tests
         }
 
         // A guild's only member leaves it (the info's leave button, confirmed): the player has no guild, and the guild is gone, so
-        // its name is free for a guild created again.
+        // its name is free for a guild created again, whose logo its leader changes (an edit token bought with gems).
         [Fact]
         public void LeaveButtonLeavesTheGuildAndItsNameIsFreeAgain()
         {
             const string create = "click CreateGuildButton\nwait 100\ntype GuildNameInput GemWardens\nclick CreateButton\nwait 300\nclick _okButton\n";
             FromMainMenu("click GuildsButton\nwait 600\n" + create + "click GuildInfoButton\nwait 100\nclick LeaderLeaveButton\nwait 100\n" +
-                "click _confirmButton\nwait 300\nscreen\nclick _okButton\n" + create, log =>
+                "click _confirmButton\nwait 300\nscreen\nclick _okButton\n" + create + "click GuildInfoButton\nwait 100\nclick GuildNextIconButton\nclick SaveGuildButton\nwait 300\nclick _confirmButton\nwait 300\n", log =>
             {
                 Assert.Contains("You left GemWardens.", log);
                 Assert.Equal(2, log.Split("POST /api/v2/guilds -> 200").Length - 1);
                 Assert.Equal("GemWardens", ApplicationContextProxy.UserProfile.PlayerGuild.Name);
+                Assert.Equal("GUILD_ICON_2", ApplicationContextProxy.UserProfile.PlayerGuild.IconId);
             });
         }
 
