@@ -44,11 +44,13 @@ namespace Game.Tests
                 int soft = profile.Currency.Soft;
 
                 var log = new System.Text.StringBuilder();
-                ScreensTests.Play("wait 1000\nclick EventsButton\nwait 400\nclick _rankButton\nwait 300\nscreen\nclick RewardsCloseButton\nwait 100\n" +
+                ScreensTests.Play("wait 1000\nclick EventsButton\nwait 400\nclick _rulesButton\nwait 100\nscreen\nclick EventRulesPopupClose\nwait 100\nclick _rankButton\nwait 300\nscreen\nclick RewardsCloseButton\nwait 100\n" +
                     "click _rewardsButton\nwait 100\nclick ClaimButton\nwait 100\nclick ClaimButton\nwait 100\n" +
                     "click Cancel\nwait 100\nclick RewardsCloseButton\nwait 100\nclick _joinedButton\nwait 100\nclick _playButton\nwait 300\nscreen\nquit\n",
                     log, "--server", url, "--persistent", persistent);
                 string text = log.ToString();
+                // The row's rules button opens the event's rules (closed, the rank button is reached).
+                Assert.Contains("_rulesText text=\"Win fights in Arena to score.\"", text);
                 // The rank button's leaderboard: the event's room ranked by points, the player third with its win's 10.
                 Assert.Contains("_rankButtonText text=\"3\"", text);
                 Assert.Equal(new[] { "Mira 1 40", "Oren 2 20", "Arena1 3 10", "Tamsin 4 0" }, Regex.Matches(text,

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using Lorrorio.Localization;
+using PRIDEREN.Data;
 using PRIDEREN.Events;
 using PRIDEREN.Model;
 using UnityEngine;
@@ -59,6 +60,18 @@ namespace PRIDEREN.Controller
                 element.JoinCostButton.gameObject.SetActive(joinable && gameEvent.PayToJoin);
                 element.JoinCostAmount.text = gameEvent.Cost.ToString();
                 element.NotAccessibleButton.gameObject.SetActive(!joined && !joinable);
+                // The joined state's button is the joined one; the rank, points and event buttons are a joined event's, the showcase an event's with one.
+                element.InProgressButton.gameObject.SetActive(false);
+                element.RankButton.gameObject.SetActive(joined);
+                element.PointsButton.gameObject.SetActive(joined);
+                element.GeneralButton.gameObject.SetActive(joined);
+                element.ShowcaseButton.gameObject.SetActive(gameEvent.RewardShowcase.Count > 0);
+                // The countdown as the activity log's event widget shows it; the event has no short description (the widget hides it).
+                if (gameEvent.DisplayData.EventEnd == EventEndType.Time || gameEvent.IsJoinable() && !gameEvent.IsStarted())
+                    TimerUI.SetTimer(gameEvent, element.Timer, false);
+                else if (gameEvent.DisplayData.EventEnd == EventEndType.Health)
+                    element.Timer.text = string.Format(Localization.GetString("Event_HealthRemaining"), gameEvent.ScorePercentRemaining);
+                element.ShortDescription.gameObject.SetActive(false);
                 GameEvent listed = gameEvent;
                 element.JoinButton.onClick.AddListener(() => Join(listed));
                 element.JoinCostButton.onClick.AddListener(() => Join(listed));
@@ -69,6 +82,7 @@ namespace PRIDEREN.Controller
                 element.PointsButton.onClick.AddListener(() => OpenTier(listed));
                 element.RankButtonText.text = joined ? gameEvent.Rank.ToString() : string.Empty;
                 element.PointsButtonText.text = joined ? gameEvent.Score.ToString() : string.Empty;
+                element.RulesButton.onClick.AddListener(() => OpenRules(listed));
                 element.ShowcaseButton.onClick.AddListener(() => EventRewardShowcaseController.ShowcaseReward(listed));
                 _elements.Add(element);
             }
@@ -78,6 +92,16 @@ namespace PRIDEREN.Controller
         {
             EventToJoin = gameEvent;
             _eventDispatcher.TriggerEvent(GameEventEvent.Join);
+        }
+
+        /// <summary>
+        /// The event's rules in the generic popup's rules layout, as the activity log's event widget opens them (its factory is the
+        /// activity log's, not loaded here).
+        /// </summary>
+        public void OpenRules(GameEvent gameEvent)
+        {
+            ApplicationContextProxy.MainMenuEventDispatcher.Parameter = new GenericPopupParameters { Layout = "EventRulesPopup", GameEvent = gameEvent };
+            ApplicationContextProxy.MainMenuEventDispatcher.TriggerEvent(MainMenuEvents.DisplayGenericPopup);
         }
 
         public void Show(bool show)
