@@ -28,6 +28,7 @@ public class PlaneswalkerHeaderView : MonoBehaviour
     {
         _name.text = planeswalker.LocalizedName;
         _level.text = string.Format(Localization.GetString("General_Level"), planeswalker.Level);
+        _buyButton.gameObject.SetActive(!planeswalker.Owned);
     }
 
     /// <summary>

@@ -1,5 +1,6 @@
 using Lorrorio.Localization;
 using PRIDEREN.Events;
+using PRIDEREN.Model;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -31,7 +32,7 @@ namespace PRIDEREN.Controller
             {
                 TextMeshProUGUI entry = Instantiate(_cardEntryPrefab, _cardsRoot);
                 entry.gameObject.SetActive(true);
-                entry.text = card.m_sId + " +" + card.m_iExpEarned + (card.m_bMastered ? " " + Localization.GetString("General_Mastered") : string.Empty);
+                entry.text = ApplicationContextProxy.UserProfile.Collection.GetCardByStaticId(card.m_sId).Data.GetTitleLocalized() + " +" + card.m_iExpEarned + (card.m_bMastered ? " " + Localization.GetString("General_Mastered") : string.Empty);
             }
         }
     }

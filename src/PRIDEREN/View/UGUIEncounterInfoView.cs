@@ -94,7 +94,7 @@ namespace PRIDEREN.View
 
 		public void SetPlaneswalkerInfo(string planeswalkerName, string level, int health, int maxHealth)
 		{
-			_planeswalkerName.text = planeswalkerName;
+			_planeswalkerName.text = Localization.GetString(planeswalkerName);
 			_planeswalkerLevel.text = level;
 			_planeswalkerHealth.text = health + "/" + maxHealth;
 		}
