@@ -98,7 +98,13 @@ namespace Player
                     TypeInto(parts[1], parts.Length > 2 ? parts[2] : "");
                     Frames(1);
                     break;
-                default: Console.WriteLine("[player] commands: screen | click NAME[#N] | hold NAME [FRAMES] | type NAME TEXT | swipe X Y DIR | wait N | quit"); break;
+                case "key":
+                    KeyCode key;
+                    if (parts.Length < 2 || !Enum.TryParse(parts[1], out key)) { Console.WriteLine("[player] key NAME (a KeyCode, e.g. Escape)"); break; }
+                    Input.PressKey(key);
+                    Frames(1);
+                    break;
+                default: Console.WriteLine("[player] commands: screen | click NAME[#N] | hold NAME [FRAMES] | type NAME TEXT | swipe X Y DIR | key NAME | wait N | quit"); break;
             }
         }
 

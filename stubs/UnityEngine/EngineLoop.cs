@@ -57,6 +57,7 @@ namespace UnityEngine
             UI.LayoutRebuilder.Run();
             RunCoroutines(true);
             FlushDestroys();
+            Input.EndFrame();
         }
 
         // Frames here take no real time, so the work that runs in real time beside them ends before the next frame, as it would within

@@ -3,8 +3,12 @@ namespace UnityEngine
 {
     public static class Input
     {
-        public static bool GetKey(KeyCode key) { return false; }
-        public static bool GetKeyDown(KeyCode key) { return false; }
+        public static bool GetKey(KeyCode key) { return s_KeysDown.Contains(key); }
+        public static bool GetKeyDown(KeyCode key) { return s_KeysDown.Contains(key); }
+        // The keys the start's input presses (a key pressed and let go within one frame): down for the next frame, up after it.
+        static readonly System.Collections.Generic.HashSet<KeyCode> s_KeysDown = new System.Collections.Generic.HashSet<KeyCode>();
+        public static void PressKey(KeyCode key) { s_KeysDown.Add(key); }
+        internal static void EndFrame() { s_KeysDown.Clear(); }
         // The buttons the start's input holds down (e.g. through a drag across the board); none otherwise.
         static readonly bool[] s_MouseButtons = new bool[3];
         public static bool GetMouseButton(int button) { return button >= 0 && button < s_MouseButtons.Length && s_MouseButtons[button]; }

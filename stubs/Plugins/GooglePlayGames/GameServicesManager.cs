@@ -8,21 +8,19 @@ namespace PRIDEREN.Service
 {
     public class GameServicesManager : SingletonBehaviour<GameServicesManager>
     {
-        private bool _authenticated;
-
         public void Authenticate(Action<bool> callback)
         {
             callback(false);
         }
 
+        // Turns the sign-in on or off; no sign-in succeeds here, so the player is never logged in.
         public void SetAuthentication(bool authenticated)
         {
-            _authenticated = authenticated;
         }
 
         public bool IsLoggedIn()
         {
-            return _authenticated;
+            return false;
         }
 
         public void ShowAchievements()
