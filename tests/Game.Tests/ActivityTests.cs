@@ -95,9 +95,10 @@ namespace Game.Tests
             string persistent = NewFolder();
             try
             {
-                ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick OK\nwait 100\nclick ProfileButton\nwait 300\ntype PlayerNameInput Profiler1\n"
+                string log = ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick OK\nwait 100\nclick ProfileButton\nwait 300\ntype PlayerNameInput Profiler1\n"
                     + "click PlayerNameContinue\nwait 300\nclick ChangeAvatarButton\nwait 200\nclick AvatarTile#2\nclick m_pSelectAvatarButton\nwait 200\n"
-                    + "click ChangeTitleButton\nwait 200\nclick Duelist\nclick m_pSelectTitleButton\nwait 300\nquit\n");
+                    + "click ChangeTitleButton\nwait 200\nclick Duelist\nclick m_pSelectTitleButton\nwait 300\nclick CloseProfileButton\nwait 300\nquit\n");
+                Assert.True(log.LastIndexOf("[state] MainMenuState") > log.LastIndexOf("[state] PlayerProfileState"), log); // one close leaves the profile
 
                 Assert.Equal(ServiceRequestStatusState.Success, ServicesTests.Done(ProfileService.LoadProfile()).State);
                 PRIDEREN.Data.PlayerCustomData custom = ApplicationContextProxy.UserProfile.GetCustomData();
