@@ -149,7 +149,10 @@ namespace GameServer
 				Me(c);
 				Player other;
 				if (world.ById.TryGetValue(int.Parse(m.Groups[1].Value), out other) == false) throw new ServerError(404, "Unknown player");
-				return world.RetrieveProfile(other);
+				// Another player's profile, with its VIP subscription (none: the store's plans answer unpaid), which a visit shows.
+				ServiceResponseRetrieveProfile answer = world.RetrieveProfile(other);
+				answer.Profile.PlayerVipInfo = new PlayerVipInfo();
+				return answer;
 			});
 			On("GET", @"v1/player/other/profile/name/(.*)", (c, m) =>
 			{

@@ -370,6 +370,7 @@ namespace GameServer
 		public ServerProfile Profile(Player player)
 		{
 			UserProfileInfo info = new UserProfileInfo();
+			info.Id = player.AccountId.ToString(); // the profile's id, by which a visit asks for its guild
 			info.Username = player.Name;
 			info.Currency = player.Currency;
 			info.Tutorials = player.Tutorials;

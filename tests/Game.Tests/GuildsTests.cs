@@ -34,14 +34,21 @@ namespace Game.Tests
         }
 
         // A search by name lists the data set's guild; its row opens its profile, whose join button makes the player a member,
-        // listed third of three by score (the game server's rank from 0, shown plus one).
+        // listed third of three by score (the game server's rank from 0, shown plus one); a member's row opens that player's profile.
         [Fact]
         public void SearchByNameThenJoinButtonJoinsTheGuild()
         {
-            FromMainMenu("click GuildsButton\nwait 600\nclick SearchTab\nwait 200\nclick ByNameTab\ntype _searchName Vanguard\nwait 200\n" +
-                "click GuildItem(Clone)#3\nwait 100\nclick JoinButton\nwait 300\n", log =>
+            FromMainMenu("click GuildsButton\nwait 600\ntype PlayerNameInput Guilder1\nclick PlayerNameContinue\nwait 300\n" +
+                "click SearchTab\nwait 200\nclick ByNameTab\ntype _searchName Vanguard\nwait 200\n" +
+                "click GuildItem(Clone)#3\nwait 100\nclick JoinButton\nwait 300\nclick _okButton\nclick m_pOpenProfile#1\nwait 400\nscreen\n" +
+                "click m_pCloseButton\nwait 100\nclick m_pCloseButton\nwait 300\n", log =>
             {
                 Assert.Contains("GET /api/v2/guilds?name=Vanguard -> 200", log);
+                // The first member's profile (its guild asked by its id), closed back to the guilds.
+                Assert.Contains("_nameText text=\"Dara\"", log);
+                Assert.Contains("GET /api/v2/player-guild/4 -> 200", log);
+                Assert.Contains("[state] GuildsState", log.Substring(log.LastIndexOf("[state] PlayerProfileState")));
+                Assert.DoesNotContain("NullReferenceException", log);
                 Assert.Equal("IronVanguard", ApplicationContextProxy.UserProfile.PlayerGuild.Name);
                 string[] me = Rows("YourGuildMembers").Single(row => row.Contains(ApplicationContextProxy.UserProfile.Username));
                 Assert.Equal("3", me[0]);
