@@ -41,7 +41,7 @@ namespace Game.Tests
             FromMainMenu("click GuildsButton\nwait 600\ntype PlayerNameInput Guilder1\nclick PlayerNameContinue\nwait 300\n" +
                 "click SearchTab\nwait 200\nclick ByNameTab\ntype _searchName Vanguard\nwait 200\n" +
                 "click GuildItem(Clone)#3\nwait 100\nclick JoinButton\nwait 300\nclick _okButton\nclick m_pOpenProfile#1\nwait 400\nscreen\n" +
-                "click m_pCloseButton\nwait 100\nclick m_pCloseButton\nwait 300\n", log =>
+                "click m_pCloseButton\nwait 300\n", log =>
             {
                 Assert.Contains("GET /api/v2/guilds?name=Vanguard -> 200", log);
                 // The first member's profile (its guild asked by its id), closed back to the guilds.
