@@ -242,14 +242,17 @@ namespace Player
                 Console.WriteLine("[player] '" + name + "' takes no clicks");
         }
 
-        // A press held for some frames: pointer down, the frames, pointer up (a button that acts while it is held).
+        // A press held for some frames, the mouse button down through them: pointer down, the frames, pointer up (a button that acts
+        // while it is held, a card lifted while it is held).
         static void Hold(string name, int frames)
         {
             GameObject go = Find(name, g => g.GetComponent<IPointerDownHandler>() != null);
             if (go == null) return;
             var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left };
+            Input.SetMouseButton(0, true);
             data.pointerPress = ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler) ?? go;
             Frames(frames);
+            Input.SetMouseButton(0, false);
             ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerUpHandler);
             Frames(1);
         }

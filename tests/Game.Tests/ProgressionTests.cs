@@ -73,13 +73,15 @@ namespace Game.Tests
 
         // In the first trial, the user's planeswalker view opens its fullscreen view, whose ability button (Sunburst: 2 damage to the
         // opponent, cost 5) is refused without the charge and, once the charge is there (the pool as matched planeswalker gems fill
-        // it), casts the ability: the opponent's health drops by 2.
+        // it), casts the ability: the opponent's health drops by 2. First a tap on a hand card opens its fullscreen view (the card on a
+        // backdrop), which a tap on the backdrop closes.
         [Fact]
         public void PlaneswalkerAbilityIsCastWithItsChargeAndRefusedWithout()
         {
             PlayerController opponent = null;
             NewGuest(() => Assert.Equal(26, opponent.Player.Health),
-                "click _leftPlaneswalkerView", "click AbilityButton0", "wait 100",
+                "click Card#1", "wait 60", (Action)(() => Assert.NotNull(GameObject.Find("Backdrop(Clone)").GetComponentInChildren<PRIDEREN.View.UGUICardView>())),
+                "click Backdrop(Clone)", "wait 60", (Action)(() => Assert.Null(GameObject.Find("Backdrop(Clone)"))), "click _leftPlaneswalkerView", "click AbilityButton0", "wait 100",
                 (Action)(() =>
                 {
                     opponent = GameController.Instance.GetPlayerControllers()[1];
