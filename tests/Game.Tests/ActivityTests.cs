@@ -19,7 +19,7 @@ namespace Game.Tests
             return System.IO.Path.Combine(System.IO.Path.GetTempPath(), "activity-" + System.Guid.NewGuid());
         }
 
-        // The activity log's daily reward: today's collect button claims it (the data set's first day, 25 coins), and the log built
+        // The activity log's daily reward: its info button shows the rules, today's collect button claims it (the data set's first day, 25 coins), and the log built
         // again by its controller the same day offers it no more, which the game server refuses too.
         [Fact]
         public void DailyRewardIsClaimedOnceADayFromTheActivityLog()
@@ -28,8 +28,10 @@ namespace Game.Tests
             string persistent = NewFolder();
             try
             {
-                string log = ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick OK\nwait 100\nclick DailyRewardTodayCollect\nwait 300\nquit\n");
+                string log = ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick OK\nwait 100\nclick DailyRewardInfoButton\nwait 100\nscreen\n"
+                    + "click InfoPopupClose\nwait 100\nclick DailyRewardTodayCollect\nwait 300\nquit\n");
 
+                Assert.Contains("_text text=\"Come back each day for the next reward.\"", log); // the rules, from the widget's info button
                 Assert.Contains("GET /api/v2/reward/daily -> 200", log);
                 Assert.Equal(525, ApplicationContextProxy.UserProfile.Currency.Soft);
                 ActivityLogController controller = Object.FindObjectOfType<ActivityLogController>();

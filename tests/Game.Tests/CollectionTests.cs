@@ -60,7 +60,8 @@ namespace Game.Tests
         }
 
         // A card's finder (README's commands): on the deck's collection tab the spells' filter lists the four spells held, the first
-        // one's finder lists the boosters that can give it (the vault's category, one row) and the row's go button opens the vault.
+        // one's finder lists the boosters that can give it (the vault's category, one row) and the row's go button opens the vault, where
+        // the planeswalker for sale's info button shows its detail (its deck).
         [Fact]
         public void CardFinderListsTheBoostersAndOpensTheVault()
         {
@@ -71,12 +72,13 @@ namespace Game.Tests
                 string log = AtTheMenu(server, persistent, "wait 1000\nclick OK\nclick TutorialPopupBoosterApprove\nwait 300\nclick _button\nwait 600\n"
                     + "click NextButton\nwait 200\nclick NextButton\nwait 200\nclick CloseButton\nwait 400\nclick DeckBuildingButton\nwait 300\nclick PW_SUN_DECK\nwait 300\n"
                     + "click EditDeckButton\nwait 60\nclick CollectionTab\nwait 60\nclick ShowFiltersToggle\nclick DeckFilterTypeSpell\nclick DeckFilterDoneButton\nwait 60\nscreen\n"
-                    + "click _fullscreenButton\nwait 100\nclick CardFinderButton\nwait 300\nscreen\nclick CardFinderItemGo\nwait 300\nquit\n");
+                    + "click _fullscreenButton\nwait 100\nclick CardFinderButton\nwait 300\nscreen\nclick CardFinderItemGo\nwait 300\nclick PlaneswalkerVaultViewInfo\nwait 100\nscreen\nquit\n");
 
                 Assert.Contains("_spellCount text=\"4/4\"", log);
                 Assert.Equal(new[] { "Shield Bearer", "Holy Light", "Shelter", "Rally" }, Regex.Matches(log.Substring(log.IndexOf("DeckFilterTypeSpell [x]")), "_cardName text=\"(.*)\"").Cast<Match>().Select(m => m.Groups[1].Value).Take(4));
                 Assert.Single(Regex.Matches(log, "CardFinderItemTitle text=\"Boosters\""));
                 Assert.True(log.LastIndexOf("[state] UpgradeVaultState") > log.IndexOf("[state] CardFinderState"), log);
+                Assert.Contains("_name text=\"PW_GRAVE_DECK\"", log.Substring(log.LastIndexOf("[state] UpgradeVaultState")));
             }
             finally
             {

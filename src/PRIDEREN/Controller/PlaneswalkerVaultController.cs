@@ -341,7 +341,7 @@ namespace PRIDEREN.Controller
 
         private void OnInfoClick(Product product, PlaneswalkerVaultView view)
         {
-            var pw = ApplicationContextProxy.UserProfile.Collection.GetPlaneswalkerByStaticId(product.PlaneswalkerIds[0]);
+            var pw = ApplicationContextProxy.UserProfile.Collection.GetPlaneswalkerByStaticId(product.PlaneswalkerIds[0], true);
 
             _planeswalkerDetailView.gameObject.SetActive(true);
             _planeswalkerDetailView.ShowDetail(pw, true);
