@@ -143,7 +143,7 @@ namespace Game.Tests
             });
         }
 
-        // The first booster claimed, then the same booster bought in the vault (README's commands; its drop chances looked at, a first confirmation cancelled): the card both give (the
+        // The first booster claimed, then the same booster bought in the vault (README's commands; its drop chances looked at, a first confirmation cancelled with the back key): the card both give (the
         // booster's guaranteed U05) opens as new from the claim and, held then, as not new from the purchase (the log's LootCard).
         [Fact]
         public void CardHeldBeforeOpensAsNotNew()
@@ -153,11 +153,12 @@ namespace Game.Tests
             try
             {
                 string log = AtTheMenu(server, persistent, "wait 1000\nclick OK\nclick TutorialPopupBoosterApprove\nwait 300\nclick _button\nwait 600\n"
-                    + "click NextButton\nwait 200\nclick NextButton\nwait 200\nclick CloseButton\nwait 400\nclick DropChanceButton\nwait 200\nscreen\nclick DropChanceCloseButton\nwait 200\nclick _button\nwait 200\nclick ConfirmationCloseButton\nwait 200\nclick _button\nwait 200\nclick _confirmButton\nwait 600\nquit\n");
+                    + "click NextButton\nwait 200\nclick NextButton\nwait 200\nclick CloseButton\nwait 400\nclick DropChanceButton\nwait 200\nscreen\nclick DropChanceCloseButton\nwait 200\nclick _button\nwait 200\nkey Escape\nwait 200\nclick _button\nwait 200\nclick _confirmButton\nwait 600\nquit\n");
 
                 // The booster's drop chances (an uncommon card among its 3: the guaranteed U05's weight and the pool's), closed back to the vault.
                 Assert.Matches(@"DropChanceUncommonText text=""95.37%""(?:(?!\[state\])[\s\S])*\[state\] UpgradeVaultState", log);
-                // The first purchase's confirmation cancelled sends nothing: one purchase, the confirmed one.
+                // The first purchase's confirmation cancelled by the back key (its close button's BackInputButton) sends nothing: one purchase, the confirmed one.
+                Assert.Matches(@"currentScreen = ProcessProductTransactionState(?:(?!\[state\])[\s\S])*\[state\] UpgradeVaultState", log);
                 Assert.Single(Regex.Matches(log, "POST /api/v2/store/buy"));
                 Assert.Equal(new[] { "true", "false" }, Regex.Matches(log, @"Card_ID\[U05\].*Card_IsNew\[(\w+)\]").Cast<Match>().Select(m => m.Groups[1].Value));
             }
