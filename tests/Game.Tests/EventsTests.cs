@@ -31,9 +31,10 @@ namespace Game.Tests
                 // Before a deck is assigned the fight offers no play (the tap finds no full play button); Sun Warden's deck, the third,
                 // is assigned through the prefight (the second, the theme deck's, would claim it).
                 string assigned = ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick OK\nwait 100\nclick EventsButton\nwait 400\ntype PlayerNameInput Arena1\n"
-                    + "click PlayerNameContinue\nwait 300\nclick _joinButton\nwait 300\nclick RewardsCloseButton\nwait 100\nclick _playButton\nwait 300\nclick _playButtonFull\nwait 100\n"
+                    + "click PlayerNameContinue\nwait 300\nclick _joinButton\nwait 300\nclick RewardsCloseButton\nwait 100\nclick _playButton\nwait 300\nscreen\nclick _playButtonFull\nwait 100\n"
                     + "click _playButtonSwitchDeck\nwait 300\nclick PrefightPlaneswalker(Clone)#1\nwait 300\nclick Deck_smallUseButton#3\nwait 300\nquit\n");
                 Assert.DoesNotContain("Exception:", assigned);
+                Assert.Contains("_playerName text=\"???\"", assigned); // no opponent yet
                 Assert.Contains("PUT /api/v2/events/1/%5B%22EVT_ARENA_1%22%5D/deck -> 200", assigned);
                 var profile = ApplicationContextProxy.UserProfile;
                 PRIDEREN.Model.GameEvent arena = profile.JoinedEvents[0];
@@ -63,6 +64,7 @@ namespace Game.Tests
                 Assert.Contains("_playerName text=\"Oren\"", text);
                 // The quick battle's rank among the event's room: the data set's three players and the player.
                 Assert.Contains("_rank text=\"Rank 3/4\"", text);
+                Assert.DoesNotContain("_finishedRank", text);
             }
             finally
             {

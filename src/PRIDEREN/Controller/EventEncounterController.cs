@@ -98,7 +98,7 @@ namespace PRIDEREN.Controller
             }
             else
             {
-                _encounterView.OpponentView.Setup(encounter.OpponentPlaneswalker, string.Empty, string.Empty, 0, 0);
+                _encounterView.OpponentView.Setup();
             }
 
             // One play button a health level: full, above half, above none, none; none without a planeswalker (no deck assigned yet).
