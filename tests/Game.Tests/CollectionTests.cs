@@ -14,7 +14,8 @@ namespace Game.Tests
     {
         // A deck edited in the player (README's commands): the returning player, past the first booster's claim, opens the deck
         // from the deck building screen, renames it (an empty name first, refused by the game's popup and not sent), edits it (a
-        // card taken out on the deck tab, put back on the collection tab) and saves it: two saves sent, no exception. The server's
+        // card taken out on the deck tab, put back on the collection tab) and saves it: two saves sent, no exception (the filter's
+        // collection toggle then lists a planeswalker's deck not held). The server's
         // copy, read back, has the new name and the card moved to the end.
         [Fact]
         public void DeckEditedInThePlayerIsSavedAndReadBack()
@@ -26,10 +27,12 @@ namespace Game.Tests
                 string log = AtTheMenu(server, persistent, "wait 1000\nclick InfoSmallPopupClose\nwait 100\nclick TutorialPopupBoosterApprove\nwait 400\nclick _button\nwait 400\n"
                     + "click NextButton\nwait 200\nclick NextButton\nwait 200\nclick CloseButton\nwait 400\nclick DeckBuildingButton\nwait 300\nclick PW_SUN_DECK\nwait 300\n"
                     + "click RenameDeckButton\ntype DeckTitle\nwait 200\nscreen\nclick Done\nwait 100\nclick RenameDeckButton\ntype DeckTitle MySunDeck\nwait 200\nclick EditDeckButton\nwait 60\nclick CardToggle\nwait 60\nclick CollectionTab\nwait 60\n"
-                    + "click CardToggle\nwait 60\nclick SaveDeckButton\nwait 200\nquit\n");
+                    + "click CardToggle\nwait 60\nclick SaveDeckButton\nwait 200\nclick PwShowFiltersToggle\nwait 50\nclick CollectionToggle\nclick DoneButton\nwait 100\nscreen\nquit\n");
 
                 Assert.Contains("_title text=\"Invalid deck name\"", log);
                 Assert.DoesNotContain("Exception:", log);
+                // The filter's collection toggle lists the decks of a planeswalker not held too.
+                Assert.Contains("_name text=\"PW_GRAVE_DECK\"", log);
                 Assert.Equal(2, Regex.Matches(log, "PUT /api/v1/decks -> 200").Count);
                 Assert.Equal(ServiceRequestStatusState.Success, Done(ProfileService.LoadProfile()).State);
                 var deck = ApplicationContextProxy.UserProfile.Collection.GetDeckByStaticId(ApplicationContextProxy.UserProfile.CurrentDeck.Id);

@@ -519,6 +519,7 @@ namespace PRIDEREN.Model
 							deckInfo.Completed = (deckInfo.Cards.Count == Constants.kMaxCardsInDeck);
 							Deck deck2 = new Deck(deck, deckInfo);
 							deck2.MarkAsFake(true);
+							deck2.SetPlaneswalker(planeswalker4);
 							planeswalker4.CustomDecks.Add(deck2);
 							// A locked hero without theme deck data is logged and left out of the
 							// unowned list.
@@ -693,6 +694,7 @@ namespace PRIDEREN.Model
 			deckInfo.Completed = (deckInfo.Cards.Count == Constants.kMaxCardsInDeck);
 			Deck deck2 = new Deck(deck, deckInfo);
 			deck2.MarkAsFake(true);
+			deck2.SetPlaneswalker(planeswalker);
 			return deck2;
 		}
 
