@@ -47,9 +47,6 @@ public class DeckListView : MonoBehaviour
 
             view.gameObject.SetActive(true);
             view.transform.SetAsLastSibling();
-            // A locked planeswalker's decks are fake ones, which take their planeswalker from here.
-            if (deck.IsFakeInfo)
-                deck.SetPlaneswalker(planeswalker);
             view.Setup(new DeckViewParameters { Deck = deck, Highlighted = deck == themed });
             view.OnDeckButtonClicked.RemoveAllListeners();
             view.OnDeckButtonClicked.AddListener(() => OnShowDeck(deck));
