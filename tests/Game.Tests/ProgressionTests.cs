@@ -95,7 +95,7 @@ namespace Game.Tests
         // first tier (20), whose tier-up screen follows the progression screen; then the menu button goes to the main menu. On the deck
         // screen the first planeswalker's level button, held, buys its experience (the planeswalker_experience product, a soft coin
         // a point) past its next level (100 in all): the game server takes the coins, the planeswalker's level rises and the
-        // level-up screen opens (the planeswalker held, its header shows no buy button). A story encounter it then abandons leaves it a tenth of the health it had, out of its levelled maximum.
+        // level-up screen opens (the planeswalker held, its header shows no buy button, nor as the screen opens). A story encounter it then abandons leaves it a tenth of the health it had, out of its levelled maximum.
         [Fact]
         public void PlaneswalkerLevelsUpFromTheDeckScreen()
         {
@@ -114,7 +114,7 @@ namespace Game.Tests
                 ServicesTests.Done(PRIDEREN.Service.ProfileService.LoadProfile());
                 Assert.Equal(Mathf.RoundToInt(hp * 0.1f), sun().CurrentHp);
             }, (Action)Win, "wait 900", "click _menuButton", "wait 1500", (Action)Win, "wait 3000", "click ProgressionCloseButton", "wait 300", "click TierUpCloseButton", "wait 300", "click _menuButton",
-                "wait 1500", "click CloseButton", "wait 300", "click DeckBuildingButton", "wait 600", "click PlaneswalkerItem(Clone)", "wait 300",
+                "wait 1500", "click CloseButton", "wait 300", "click DeckBuildingButton", "wait 600", (Action)(() => Assert.Null(GameObject.Find("_buyButton"))), "click PlaneswalkerItem(Clone)", "wait 300",
                 (Action)(() => { Assert.Null(GameObject.Find("_buyButton")); soft = ApplicationContextProxy.UserProfile.Currency.Soft; xp = sun().TotalExperience; }), "hold LevelButton 60", "wait 300");
             Assert.Contains("TierUpState", states);
             Assert.Contains("LevelUpState", states);
