@@ -475,8 +475,14 @@ namespace GameServer
 			return new ServerItem() { Id = NextItemId(), Type = type, Static_id = staticId, Properties = Json(info) };
 		}
 
+		// A planeswalker as sent, its damage less the health regained since its damage's timestamp, as the client counts it: its data
+		// set's regeneration for each whole config_regenerate_interval passed; the timestamp moves on by those intervals.
 		public ServerItem PlaneswalkerItem(PlaneswalkerInfo planeswalker)
 		{
+			long interval = long.Parse(Data.GameConfiguration["config_regenerate_interval"]);
+			long periods = Math.Max((NowMs() - planeswalker.DamageTakenTimestamp) / interval, 0);
+			planeswalker.DamageTaken = (int)Math.Max(planeswalker.DamageTaken - periods * Data.Planeswalkers.Find(e => e.Id == planeswalker.StaticId).Regeneration, 0);
+			planeswalker.DamageTakenTimestamp += periods * interval;
 			return Item("planeswalker", planeswalker.StaticId, planeswalker);
 		}
 
