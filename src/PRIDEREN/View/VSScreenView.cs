@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using Lorrorio.Localization;
 using Lorrorio.Tween;
 using PRIDEREN.Data;
 using TMPro;
@@ -62,8 +63,8 @@ namespace PRIDEREN.View
 		/// </summary>
 		public IEnumerator SetPlaneswalker(string artId, string name, string opponentArtId, string opponentName, string userName, string opponentUserName, SeriesType series, SeriesType opponentSeries)
 		{
-			_playerName.text = name;
-			_opponentName.text = opponentName;
+			_playerName.text = Localization.GetString(name);
+			_opponentName.text = Localization.GetString(opponentName);
 			_playerUserName.text = userName;
 			_opponentUserName.text = opponentUserName;
 			_playerArt.texture = null;
