@@ -14,7 +14,7 @@ namespace UnityEngine.Events
         internal void Add(Delegate d) { if (d != null) m_Listeners.Add(d); }
         internal void Remove(Delegate d) { int i = m_Listeners.LastIndexOf(d); if (i >= 0) m_Listeners.RemoveAt(i); }
         public void RemoveAllListeners() { m_Listeners.Clear(); }
-        // A snapshot: listeners added while the event runs wait for the next Invoke.
-        internal Delegate[] Listeners { get { return m_Listeners.ToArray(); } }
+        // A snapshot: listeners added while the event runs wait for the next Invoke; as in the engine, none whose object is destroyed.
+        internal Delegate[] Listeners { get { return m_Listeners.FindAll(d => !(d.Target is Object o) || o != null).ToArray(); } }
     }
 }
