@@ -33,6 +33,9 @@ public class EventRewardState : PresentationStateImplementation
 		while (true)
 		{
 			yield return status.SetReady();
+			// The gates live as long as the component, so a Close raised by another state sharing the
+			// dispatcher (the store's) since the last visit is dropped before it can close this one.
+			_eventGates.ResetGates();
 			yield return status.SetWaitAsyncOperation(UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(SceneName, UnityEngine.SceneManagement.LoadSceneMode.Additive));
 			
 			MainMenuContext mainMenuContext = _contextRepo.HasContext<MainMenuContext>() ? _contextRepo.GetContext<MainMenuContext>() : null;

@@ -15,12 +15,23 @@ public class PotionPopupState : PresentationStateImplementation
 	[SerializeField] PresentationStateContextRepo _contextRepo;
 	[SerializeField] GenericStateEventDispatcher _genericEventDispatcher;
 
+	EventGates _eventGates;
+
+	void Awake()
+	{
+		_eventGates = new EventGates(_genericEventDispatcher);
+	}
+
 	public override System.Collections.Generic.IEnumerator<FlowExecutionStatus> Preload()
 	{
 		FlowExecutionStatus status = new FlowExecutionStatus();
 		while (true)
 		{
 			yield return status.SetReady();
+
+			// Gates are cleared on each preload, so the Closes the last popup's controller raised until it
+			// was destroyed do not close the new one at once.
+			_eventGates.ResetGates();
 
 			yield return status.SetWaitAsyncOperation(SceneManager.LoadSceneAsync(SceneName, LoadSceneMode.Additive));
 
@@ -54,7 +65,6 @@ public class PotionPopupState : PresentationStateImplementation
 	{
 		FlowExecutionStatus status = new FlowExecutionStatus();
 		RelativeTarget relativeTarget = new RelativeTarget();
-		EventGates eventGates = new EventGates(_genericEventDispatcher);
 
 		while (true)
 		{
@@ -63,7 +73,7 @@ public class PotionPopupState : PresentationStateImplementation
 			relativeTarget.Reset();
 
 			int gateId = -1;
-			if ((gateId = eventGates.FirstGateId()) != -1)
+			if ((gateId = _eventGates.FirstGateId()) != -1)
 			{
 				switch ((GenericStateEvents)gateId)
 				{
@@ -73,7 +83,7 @@ public class PotionPopupState : PresentationStateImplementation
 				}
 			}
 
-			eventGates.ResetGates();
+			_eventGates.ResetGates();
 
 			// Gates are reset before returning so the Cancel event is not handled twice.
 			if (relativeTarget.IsSet)

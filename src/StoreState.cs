@@ -27,6 +27,13 @@ public class StoreState : PresentationStateImplementation
 	[SerializeField]
 	private PresentationHostComponent _loadDefaultSystemPresentation;
 
+	private EventGates _eventGates;
+
+	private void Awake()
+	{
+		_eventGates = new EventGates( this._eventDispatcher );
+	}
+
 
 	public override IEnumerator<FlowExecutionStatus> Preload()
 	{
@@ -37,6 +44,10 @@ public class StoreState : PresentationStateImplementation
 		{
 		yield return flow.SetReady();
 		
+			// Gates are cleared on each preload, so a Close raised while the store was away (the potion
+			// popup's, on the same dispatcher) does not close it at once.
+			_eventGates.ResetGates();
+
 			// Load Store scene additively
 			yield return flow.SetWaitAsyncOperation( SceneManager.LoadSceneAsync( SceneName, LoadSceneMode.Additive ) );
 		
@@ -80,7 +91,6 @@ public class StoreState : PresentationStateImplementation
 	{		
 		FlowExecutionStatus flow = new FlowExecutionStatus();
 		RelativeTarget relativeTarget = new RelativeTarget();
-		EventGates eventGates = new EventGates( this._eventDispatcher );
 
 		while( true )
 		{
@@ -93,7 +103,7 @@ public class StoreState : PresentationStateImplementation
 			
 			// Event Gates
 			{
-				if( ( gateId = eventGates.FirstGateId() ) != -1 )
+				if( ( gateId = _eventGates.FirstGateId() ) != -1 )
 				{
 					switch( (GenericStateEvents)gateId )
 					{
@@ -108,7 +118,7 @@ public class StoreState : PresentationStateImplementation
 
 			// Gates are cleared every pass, so an event is handled at most once and any gate other
 			// than Close is dropped.
-			eventGates.ResetGates();
+			_eventGates.ResetGates();
 			
 			if( relativeTarget.IsSet )
 			{
