@@ -478,6 +478,7 @@ namespace PRIDEREN.Controller
                 if (!ApplicationContextProxy.UserProfile.Tutorials.ClaimedFirstBoosterPack)
                 {
                     ApplicationContextProxy.UserProfile.Tutorials.ClaimedFirstBoosterPack = true;
+                    _shouldUpdateModifiedTutorialFlag = true;
 
                     _boosterTutorial.OnClaimedProduct();
                     _listView.DisableOpenCategory(false);
