@@ -17,7 +17,7 @@ namespace Helpshift
 
 		internal static void Note(string what, IDictionary<string, object> config = null)
 		{
-			string values = config == null ? "" : " {" + string.Join(", ", config.Select(p => p.Key + "=" + p.Value).ToArray()) + "}";
+			string values = config == null ? "" : " {" + string.Join(", ", config.Select(p => p.Key + "=" + (p.Value is IDictionary<string, string[]> f ? "{" + string.Join(", ", f.Select(v => v.Key + "=" + string.Join(":", v.Value)).ToArray()) + "}" : p.Value)).ToArray()) + "}";
 			Console.WriteLine("[Helpshift] " + what + values);
 		}
 
