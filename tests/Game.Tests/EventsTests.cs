@@ -28,11 +28,11 @@ namespace Game.Tests
             string persistent = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "events-" + System.Guid.NewGuid());
             try
             {
-                // Before a deck is assigned the fight offers no play (the tap finds no full play button); Sun Warden's deck, the third,
-                // is assigned through the prefight (the second, the theme deck's, would claim it).
+                // Before a deck is assigned the fight offers no play (the tap finds no full play button); Sun Warden's deck, the second,
+                // is assigned through the prefight (the first, the theme deck's, would claim it).
                 string assigned = ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick OK\nwait 100\nclick EventsButton\nwait 400\ntype PlayerNameInput Arena1\n"
                     + "click PlayerNameContinue\nwait 300\nclick _joinButton\nwait 300\nclick RewardsCloseButton\nwait 100\nclick _playButton\nwait 300\nscreen\nclick _playButtonFull\nwait 100\n"
-                    + "click _playButtonSwitchDeck\nwait 300\nclick PrefightPlaneswalker(Clone)#1\nwait 300\nclick Deck_smallUseButton#3\nwait 300\nquit\n");
+                    + "click _playButtonSwitchDeck\nwait 300\nclick PrefightPlaneswalker(Clone)#1\nwait 300\nclick Deck_smallUseButton#2\nwait 300\nquit\n");
                 Assert.DoesNotContain("Exception:", assigned);
                 Assert.Contains("_playerName text=\"???\"", assigned); // no opponent yet
                 Assert.Contains("PUT /api/v2/events/1/%5B%22EVT_ARENA_1%22%5D/deck -> 200", assigned);
