@@ -207,14 +207,14 @@ namespace GameServer
 				Add(db, entry.StaticId + "_CHAPTER", chapter.Id);
 				gameEvent.ChapterList = new List<string>() { entry.StaticId + "_CHAPTER" };
 				db.Entities.Add(new Entity() { Id = entry.StaticId, Name = entry.StaticId, Tags = new List<string>() { "QuickBattle" }, Components = new List<string>() { gameEvent.Id } });
-				// Its progression: each tier an objective of the event (its points reached, in the player's tier 0) and its reward.
+				// Its progression: each tier an objective of the event (its points reached, in any tier of the player's, as before joining the player is in none) and its reward.
 				for (int t = 0; t < entry.Progression.Count; t++)
 				{
 					string tier = Tier(entry.StaticId, t);
 					GameData.EventTierEntry step = entry.Progression[t];
 					ObjectiveData objective = new ObjectiveData() { Id = tier + ".objective", Title = tier, Description = tier, Image = string.Empty, RewardRef = tier + "_REWARD", Conditions = new List<ObjectiveCondition>() {
 						new ObjectiveCondition() { Id = tier + ".points", ObjectiveType = ObjectiveType.EventScore, Value = new ComparisonValue() { ComparisonType = ComparisonType.GreaterEqual, Value = step.Points } },
-						new ObjectiveCondition() { Id = tier + ".tier", ObjectiveType = ObjectiveType.Tier, Value = new ComparisonValue() { ComparisonType = ComparisonType.Equal, Value = 0 } } } };
+						new ObjectiveCondition() { Id = tier + ".tier", ObjectiveType = ObjectiveType.Tier, Value = new ComparisonValue() { ComparisonType = ComparisonType.Any } } } };
 					RewardsData rewards = new RewardsData() { Id = tier + "_REWARD.rewards", Rewards = Rewards(tier + "_REWARD", step.Reward) };
 					components.EncounterObjectiveDataTable.Add(objective);
 					rewardsTable.Add(rewards);
