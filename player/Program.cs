@@ -165,8 +165,8 @@ namespace Player
                 else if (c is TMP_Text) sb.Append(" text=\"" + ((TMP_Text)c).text + "\"");
                 else if (c is Button) sb.Append(((Button)c).IsInteractable() ? " [button]" : " [button, disabled]");
                 else if (c is Toggle) sb.Append(((Toggle)c).isOn ? " [x]" : " [ ]");
-                else if (c is InputField) sb.Append(" [input \"" + ((InputField)c).text + "\"]");
-                else if (c is TMP_InputField) sb.Append(" [input \"" + ((TMP_InputField)c).text + "\"]");
+                else if (c is InputField) sb.Append(" [input \"" + ((InputField)c).text + (((InputField)c).IsInteractable() ? "\"]" : "\", disabled]"));
+                else if (c is TMP_InputField) sb.Append(" [input \"" + ((TMP_InputField)c).text + (((TMP_InputField)c).IsInteractable() ? "\"]" : "\", disabled]"));
             }
             if (sb.Length > 0 || depth == 0) Console.WriteLine(new string(' ', depth * 2) + go.name + sb);
             Array gems = Gems(go);
@@ -270,6 +270,8 @@ namespace Player
             if (go == null) return;
             var field = go.GetComponent<InputField>();
             var tmp = go.GetComponent<TMP_InputField>();
+            // A field that is not interactable takes no typing, as a disabled button takes no click.
+            if (!((Selectable)field ?? tmp).IsInteractable()) { Console.WriteLine("[player] '" + name + "' is disabled"); return; }
             // A handler's exception is logged and the frame goes on, as when the input module sends the edit.
             try
             {

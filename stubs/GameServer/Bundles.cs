@@ -353,6 +353,10 @@ namespace GameServer
 			SalvageConversionData salvage = new SalvageConversionData() { Id = "salvage_base_cost.salvage", Values = data.Salvage.ToDictionary(s => (Rarity)Enum.Parse(typeof(Rarity), s.Key), s => s.Value) };
 			components.SalvageConversionDataTable = new List<SalvageConversionData>() { salvage };
 			db.Entities.Find(e => e.Id == "salvage_base_cost").Components.Add(salvage.Id);
+			// The reward of a rewarded invite (RewardsData), which the client reads on the setting "rewarded_invite_reward".
+			RewardsData invite = new RewardsData() { Id = "rewarded_invite_reward.rewards", Rewards = Rewards("rewarded_invite_reward", data.InviteReward) };
+			components.RewardsDataTable.Add(invite);
+			db.Entities.Find(e => e.Id == "rewarded_invite_reward").Components.Add(invite.Id);
 			// The card finder's order of its sources (EnumListData of CardFinderSourceType), which the client reads on the setting
 			// "card_finder_priority": the setting's source names, comma separated.
 			EnumListData priority = new EnumListData() { Id = "card_finder_priority.enumlist", EnumType = EnumType.CardFinderSourceType,

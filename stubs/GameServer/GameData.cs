@@ -56,6 +56,8 @@ namespace GameServer
 		public List<EncounterEntry> Encounters;
 		public List<ProductEntry> Products;
 		public List<Grant> DailyRewards;
+		// The reward of a rewarded invite, which the client reads on the setting "rewarded_invite_reward".
+		public Grant InviteReward;
 		// Crafting's product (the salvage craft product the game opens a crafted booster as): its currency and its cards.
 		public ProductEntry Craft { get { return Products.Find(p => p.Id == PRIDEREN.Constants.kSalvageCraftProductId); } }
 		public Dictionary<string, int> Salvage;

@@ -400,11 +400,11 @@ namespace GameServer
 				}
 				return new ServiceResponseConvertDuplicateCards() { Profile = world.Profile(player), Inventory = changed };
 			});
-			// An invite sent: counted, up to the rewarded invites the settings allow.
+			// An invite sent: counted and rewarded (the setting "rewarded_invite_reward"), up to the rewarded invites the settings allow.
 			On("POST", @"v1/player/referral/invite", (c, m) =>
 			{
 				Player player = Me(c);
-				if (player.RewardedInviteCount < int.Parse(data.GameConfiguration["rewarded_invite_max_count"])) player.RewardedInviteCount++;
+				if (player.RewardedInviteCount < int.Parse(data.GameConfiguration["rewarded_invite_max_count"])) { player.RewardedInviteCount++; world.Add(player, data.InviteReward); }
 				return new ServiceResponseReferralInvite() { RewardedInviteCount = player.RewardedInviteCount };
 			});
 			// Another player's referral code, accepted once: the player's referrer (and the referrer's own), and the cards it gives.
