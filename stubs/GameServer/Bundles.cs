@@ -240,7 +240,7 @@ namespace GameServer
 			components.BoxProductDataTable = new List<BoxProductData>();
 			foreach (GameData.ProductEntry product in data.Products)
 			{
-				ProductStoreData store = new ProductStoreData() { Id = product.Id + ".store", Enabled = true, Consumable = true, Name = product.Id, NameLocKey = product.Id, Dates = new List<DateRange>(), LocalizedParams = new List<string>() };
+				ProductStoreData store = new ProductStoreData() { Id = product.Id + ".store", Enabled = true, Consumable = true, Name = product.Id, NameLocKey = product.Id, Description = product.Description, Dates = new List<DateRange>(), LocalizedParams = new List<string>() };
 				ProductIAPCostData iap = new ProductIAPCostData() { Id = product.Id + ".iap", Sku = product.RealMoney ? product.Id.ToLowerInvariant() : string.Empty, Revenue = product.Revenue, Reward = product.Gives == null ? 0 : product.Gives.Amount };
 				RewardsData rewards = new RewardsData() { Id = product.Id + ".rewards", Rewards = new List<RewardData>() };
 				if (product.Gives != null)

@@ -19,7 +19,7 @@ namespace GameServer
 		public class PlaneswalkerEntry { public string Id; public string Color; public int Number; public int Hp; public int Regeneration; public int Creatures; public int Spells; public int Supports; public int LevelHp; }
 		public class EncounterEntry { public string Id; public string Plane = Bundles.Plane; public int RewardSoft; public int Xp; public bool Tutorial; public List<string> TutorialCompletes = new List<string>(); }
 		public class Grant { public string Currency; public int Amount; public Grant Bonus; }
-		public class ProductEntry { public string Id; public string Currency; public int Price; public int Cards; public List<string> Colors; public bool RealMoney; public double Revenue; public Grant Gives; public List<string> Tags = new List<string>(); public List<string> Guaranteed = new List<string>(); public string Planeswalker; }
+		public class ProductEntry { public string Id; public string Description; public string Currency; public int Price; public int Cards; public List<string> Colors; public bool RealMoney; public double Revenue; public Grant Gives; public List<string> Tags = new List<string>(); public List<string> Guaranteed = new List<string>(); public string Planeswalker; }
 		public class TierEntry { public int Min; public int Max; }
 		public class EventEntry { public int Id; public string StaticId; public int Cost; public string Currency; public int WinScore; public int Days; public string Rules; public List<EventTierEntry> Progression = new List<EventTierEntry>(); public List<EventPlayerEntry> Players = new List<EventPlayerEntry>(); }
 		// An event's progression step (a tier): the points that reach it and its reward; a player of the data set who joined the event.
