@@ -25,7 +25,7 @@ namespace Game.Tests
             try
             {
                 string log = AtTheMenu(server, persistent, "wait 1000\nclick InfoSmallPopupClose\nwait 100\nclick TutorialPopupBoosterApprove\nwait 400\nclick _button\nwait 400\n"
-                    + "click NextButton\nwait 200\nclick NextButton\nwait 200\nclick CloseButton\nwait 400\nclick DeckBuildingButton\nwait 300\nclick PW_SUN_DECK\nwait 300\n"
+                    + "click NextButton\nwait 200\nclick NextButton\nwait 200\nclick CloseButton\nwait 400\nclick DeckBuildingButton\nwait 300\nclick _decksTab\nclick PW_SUN_DECK\nwait 300\n"
                     + "click RenameDeckButton\ntype DeckTitle\nwait 200\nscreen\nclick Done\nwait 100\nclick RenameDeckButton\ntype DeckTitle MySunDeck\nwait 200\nclick EditDeckButton\nwait 60\nclick CardToggle\nwait 60\nclick CollectionTab\nwait 60\n"
                     + "click CardToggle\nwait 60\nclick SaveDeckButton\nwait 200\nclick PwShowFiltersToggle\nwait 50\nclick CollectionToggle\nclick DoneButton\nwait 100\nscreen\nquit\n");
 
@@ -73,7 +73,7 @@ namespace Game.Tests
             try
             {
                 string log = AtTheMenu(server, persistent, "wait 1000\nclick OK\nclick TutorialPopupBoosterApprove\nwait 300\nclick _button\nwait 600\n"
-                    + "click NextButton\nwait 200\nclick NextButton\nwait 200\nclick CloseButton\nwait 400\nclick DeckBuildingButton\nwait 300\nclick PW_SUN_DECK\nwait 300\n"
+                    + "click NextButton\nwait 200\nclick NextButton\nwait 200\nclick CloseButton\nwait 400\nclick DeckBuildingButton\nwait 300\nclick _decksTab\nclick PW_SUN_DECK\nwait 300\n"
                     + "click EditDeckButton\nwait 60\nclick CollectionTab\nwait 60\nclick ShowFiltersToggle\nclick DeckFilterTypeSpell\nclick DeckFilterDoneButton\nwait 60\nscreen\n"
                     + "click _fullscreenButton\nwait 100\nclick CardFinderButton\nwait 300\nscreen\nclick CardFinderItemGo\nwait 300\nclick PlaneswalkerVaultViewInfo\nwait 100\nscreen\nquit\n");
 
@@ -99,7 +99,7 @@ namespace Game.Tests
             string persistent = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "collection-favourite-" + System.Guid.NewGuid());
             try
             {
-                string log = AtTheMenu(server, persistent, "wait 1000\nclick OK\nclick DeckBuildingButton\nwait 300\nclick Deckm_pFavoriteButton#1\nwait 200\n"
+                string log = AtTheMenu(server, persistent, "wait 1000\nclick OK\nclick DeckBuildingButton\nwait 300\nclick _decksTab\nclick Deckm_pFavoriteButton#1\nwait 200\n"
                     + "click HomeButton\nwait 300\nclick ProfileButton\nwait 300\ntype PlayerNameInput Favourer1\nclick PlayerNameContinue\nwait 400\nscreen\nquit\n");
                 Assert.Contains("_name text=\"PW_SUN_DECK\"", log.Substring(log.LastIndexOf("\nPlayerProfile\n")));
 
