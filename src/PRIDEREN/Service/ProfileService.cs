@@ -161,6 +161,7 @@ namespace PRIDEREN.Service
             {
                 ApplicationContextProxy.OtherProfile.UpdateInfo(payload.Profile);
                 ApplicationContextProxy.OtherProfile.UpdateInfoCollection(NetworkSerializationUtilities.ConvertServerItemsToInfoItems(payload.Inventory));
+                ApplicationContextProxy.OtherProfile.RebuildModels();
             });
         }
 

@@ -59,6 +59,7 @@ namespace PRIDEREN.View
 				ProfileService.SetProfile(payload.Profile);
 				ProfileService.UpdateInventory(NetworkSerializationUtilities.ConvertServerItemsToInfoItems(payload.Inventory));
 				ShowSummary();
+				_duplicates.Clear();
 				_onConverted.Invoke();
 			});
 			promise.AddFailed(reason => Debug.LogError(reason));
