@@ -221,7 +221,7 @@ namespace GALROTEC.Flow
 				if(added)
 				{
 					OnDataChanged(true);
-					Invalidate(false);
+					Invalidate(true);
 					CacheDependentVariables();
 				}
 			}
