@@ -170,7 +170,7 @@ namespace PRIDEREN.View
 
 
             //Handle Countdown
-            if (gameEventData.DisplayData.EventEnd == EventEndType.Null || (gameEventData.IsJoinable() && !gameEventData.IsStarted()))
+            if (gameEventData.DisplayData.EventEnd == EventEndType.Time || (gameEventData.IsJoinable() && !gameEventData.IsStarted()))
             {
                 TimerUI.SetTimer(gameEventData, activityLogEvent.Timer, false);
             }
