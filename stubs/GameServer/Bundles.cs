@@ -167,9 +167,10 @@ namespace GameServer
 					Planeswalker = new PlaneswalkerInfo() { Id = opponent.Id, StaticId = opponent.Id, ThemeDecks = new List<string>(), CustomDecks = new List<string>() },
 					Deck = new DeckInfo() { Id = opponent.Id + "_DECK", StaticId = opponent.Id + "_DECK", Name = opponent.Id + "_DECK", PlaneswalkerId = opponent.Id, Cards = data.Cards.Where(c => c.Color == opponent.Color).Select(c => c.Id).ToList(), Wishlist = new List<string>() } };
 				components.EncounterDataTable.Add(encounterData);
-				// A trial (tutorial) encounter, and the tutorials its win completes.
+				// A trial (tutorial) encounter, and the tutorials its win completes; the planes its win unlocks.
 				encounterData.IsTutorial = encounter.Tutorial;
 				encounterData.TutorialCompletes = encounter.TutorialCompletes;
+				encounterData.PlaneUnlocks = encounter.PlaneUnlocks;
 				Add(db, encounter.Id, encounterData.Id);
 			}
 			// Each event (GameEventData) a quick battle (its tag) with one fight, against the first encounter's opponent: the fight a

@@ -407,16 +407,23 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// A story encounter won: it counts one more completion and opens the next one of its plane.
+		/// A story encounter won: it counts one more completion and opens the next one of its plane, and the planes it unlocks
+		/// (the data set's planeUnlocks), each with its first encounter.
 		/// </summary>
 		public void Complete(Player player, string encounterId)
 		{
-			List<EncounterInfo> story = player.Progression.Planes[0].Encounters;
+			List<EncounterInfo> story = player.Progression.Planes.Find(p => p.Encounters.Exists(e => e.Id == encounterId)).Encounters;
 			int index = story.FindIndex(e => e.Id == encounterId);
 			story[index].Completed = story[index].Completed + 1;
 			if (index + 1 < story.Count)
 			{
 				story[index + 1].Unlocked = true;
+			}
+			foreach (string unlock in Data.Encounters.Find(e => e.Id == encounterId).PlaneUnlocks)
+			{
+				PlaneInfo plane = player.Progression.Planes.Find(p => p.Id == unlock + ".plane");
+				plane.Unlocked = true;
+				plane.Encounters[0].Unlocked = true;
 			}
 		}
 
@@ -425,7 +432,7 @@ namespace GameServer
 		/// </summary>
 		public void CompleteObjective(Player player, string encounterId, string objectiveId)
 		{
-			EncounterInfo encounter = player.Progression.Planes[0].Encounters.Find(e => e.Id == encounterId);
+			EncounterInfo encounter = player.Progression.Planes.SelectMany(p => p.Encounters).First(e => e.Id == encounterId);
 			ObjectiveInfo objective = encounter.Objectives.Find(o => o.Id == objectiveId);
 			if (objective == null)
 			{
