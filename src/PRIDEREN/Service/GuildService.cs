@@ -15,7 +15,7 @@ namespace PRIDEREN.Service
 
         public static IEnumerator<IServiceRequestStatus> ModifyGuild(int guildId, string guildName, bool isPrivate, string iconId, string tokenId)
         {
-            return ProfileService.Wait(ApplicationContextProxy.Backend.ModifyGuild(guildId, guildName, isPrivate, iconId, tokenId), null);
+            return ProfileService.Wait(ApplicationContextProxy.Backend.ModifyGuild(guildId, guildName, isPrivate, iconId, tokenId), (payload) => ProfileService.RemoveEditGuildToken(tokenId));
         }
 
         public static IEnumerator<IServiceRequestStatus> ModifyGuildLeaderRequest(int guildId, int playerId)

@@ -127,6 +127,14 @@ namespace PRIDEREN.Service
             ApplicationContextProxy.UserProfile.Collection.RemoveClaimableReward(reward);
         }
 
+        /// <summary>
+        /// An edit guild token spent on a guild's change leaves the last full inventory, which the collection is rebuilt from.
+        /// </summary>
+        public static void RemoveEditGuildToken(string tokenId)
+        {
+            s_inventory.EditGuildTokenIds.Remove(tokenId);
+        }
+
         public static void UpdateInventory(List<ServerItem> inventory)
         {
             if (inventory != null)
