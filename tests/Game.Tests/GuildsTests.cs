@@ -80,6 +80,21 @@ namespace Game.Tests
             });
         }
 
+        // Each of a leader's changes buys an edit token with the guest's gems (20, two tokens) and spends it; a third, with no token
+        // and too few gems, gets the popup and no request (the first spent token came back with the second's purchase: sent, 402).
+        [Fact]
+        public void GuildChangeWithNoTokenAndTooFewGemsSendsNothing()
+        {
+            const string change = "click GuildInfoButton\nwait 100\nclick GuildNextIconButton\nclick SaveGuildButton\nwait 300\n";
+            const string paid = change + "click _confirmButton\nwait 300\nclick _okButton\n";
+            FromMainMenu("click GuildsButton\nwait 600\nclick CreateGuildButton\nwait 100\ntype GuildNameInput GemWardens\nclick CreateButton\nwait 300\nclick _okButton\n" +
+                paid + paid + change + "screen\n", log =>
+            {
+                Assert.Equal(2, log.Split("PUT /api/v2/guilds/").Length - 1);
+                Assert.Contains("_popupMessage text=\"You have not enough gems.\"", log);
+            });
+        }
+
         // A data-set player's referral code typed on the social screen is accepted (the friend's code field goes) and its card shown
         // on the reward screen; the same code a second time is refused.
         [Fact]
