@@ -71,6 +71,23 @@ namespace Game.Tests
             (Action)(() => { soft = ApplicationContextProxy.UserProfile.Currency.Soft; planeswalker = ApplicationContextProxy.Encounter.SelectedPlaneswalker.StaticId; Win(); }), "wait 2000");
         }
 
+        // The first plane's last encounter, ENC_03, won from story mode after the trials unlocks the second plane (the data set's
+        // planeUnlocks): locked before (its item enters nothing), entered after the win.
+        [Fact]
+        public void StoryLastEncounterWonUnlocksTheSecondPlane()
+        {
+            Func<string> planeName = () => GameObject.Find("_planeName")?.GetComponent<TMPro.TextMeshProUGUI>().text;
+            NewGuest(() =>
+            {
+                Assert.True(ApplicationContextProxy.UserProfile.Progression.GetPlanes()[1].Unlocked);
+                Assert.Equal("Drowned Coast", planeName());
+            }, (Action)Win, "wait 900", "click _menuButton", "wait 1500", (Action)Win, "wait 3000", "click ProgressionCloseButton", "wait 300", "click TierUpCloseButton", "wait 300",
+                "click _menuButton", "wait 1500", "click CloseButton", "wait 300", "click PlaneItem(Clone)#2", "wait 300",
+                (Action)(() => { Assert.False(ApplicationContextProxy.UserProfile.Progression.GetPlanes()[1].Unlocked); Assert.Null(planeName()); }),
+                "click PlaneItem(Clone)#1", "wait 300", "click EncounterNode(Clone)#3", "wait 300", "click PlayButton", "wait 1500",
+                (Action)Win, "wait 3000", "click ProgressionCloseButton", "wait 300", "click _menuButton", "wait 1500", "click PlaneItem(Clone)#2", "wait 300");
+        }
+
         // In the first trial, the user's planeswalker view opens its fullscreen view, whose ability button (Sunburst: 2 damage to the
         // opponent, cost 5) is refused without the charge and, once the charge is there (the pool as matched planeswalker gems fill
         // it), casts the ability: the opponent's health drops by 2. First a tap on a hand card opens its fullscreen view (the card on a
