@@ -34,11 +34,14 @@ public class PlayerNameState : PresentationStateImplementation {
     public override IEnumerator<FlowExecutionStatus> Preload ()
     {
         var _status = new FlowExecutionStatus();
-        yield return _status.SetReady ();
+        while (true)
+        {
+            yield return _status.SetReady ();
 
-        yield return _status.SetWaitAsyncOperation(SceneManager.LoadSceneAsync(SceneName, LoadSceneMode.Additive));
+            yield return _status.SetWaitAsyncOperation(SceneManager.LoadSceneAsync(SceneName, LoadSceneMode.Additive));
 
-        yield return _status.SetBreak ();
+            yield return _status.SetBreak ();
+        }
     }
 
     public override IEnumerator<FlowExecutionStatus> Resolve ()
@@ -204,26 +207,29 @@ public class PlayerNameState : PresentationStateImplementation {
     public override IEnumerator<FlowExecutionStatus> Exit ()
     {
         var _status = new FlowExecutionStatus();
-        yield return _status.SetReady ();
-
-        PlayerNameContext context = _contextRepo.GetContext<PlayerNameContext>();
-        // This assumes the context is still registered; a missing context throws here.
-        DestroyImmediate(context.Root);
-
-        Scene scene = SceneManager.GetSceneByName(PlayerNameState.SceneName);
-        if (scene.IsValid() && scene.isLoaded)
+        while (true)
         {
-            yield return _status.SetWaitAsyncOperation(SceneManager.UnloadSceneAsync (PlayerNameState.SceneName));
-        }
+            yield return _status.SetReady ();
 
-        MainMenuContext mainMenuContext = _contextRepo.HasContext<MainMenuContext>() ? _contextRepo.GetContext<MainMenuContext>() : null;
-        // The menu becomes interactive again only when the top bar was visible on entry. If
-        // Resolve disabled it while the bar was hidden, it stays non-interactive.
-        if (mainMenuContext != null && _showTopBar)
-        {
-            mainMenuContext.SetMainMenuInteractable(true);
-        }
+            PlayerNameContext context = _contextRepo.GetContext<PlayerNameContext>();
+            // This assumes the context is still registered; a missing context throws here.
+            DestroyImmediate(context.Root);
 
-        yield return _status.SetBreak ();
+            Scene scene = SceneManager.GetSceneByName(PlayerNameState.SceneName);
+            if (scene.IsValid() && scene.isLoaded)
+            {
+                yield return _status.SetWaitAsyncOperation(SceneManager.UnloadSceneAsync (PlayerNameState.SceneName));
+            }
+
+            MainMenuContext mainMenuContext = _contextRepo.HasContext<MainMenuContext>() ? _contextRepo.GetContext<MainMenuContext>() : null;
+            // The menu becomes interactive again only when the top bar was visible on entry. If
+            // Resolve disabled it while the bar was hidden, it stays non-interactive.
+            if (mainMenuContext != null && _showTopBar)
+            {
+                mainMenuContext.SetMainMenuInteractable(true);
+            }
+
+            yield return _status.SetBreak ();
+        }
     }
 }
