@@ -15,7 +15,7 @@ using UnityEngine.UI;
 namespace Player
 {
     // The host's part: sets the table, loads the first scene, runs frames, prints the states entered and takes typed commands:
-    //   screen | click NAME[#N] | hold NAME [FRAMES] | type NAME TEXT | swipe X Y DIR | wait N | quit
+    //   screen | click NAME[#N] | hold NAME [FRAMES] | type NAME TEXT | swipe X Y DIR | drag NAME DIR | wait N | quit
     public static class Program
     {
         // The game server's address; the table hands it to the game.
@@ -93,6 +93,10 @@ namespace Player
                     if (parts.Length < 2) { Console.WriteLine("[player] hold NAME [FRAMES]"); break; }
                     Hold(parts[1], parts.Length > 2 ? int.Parse(parts[2]) : 30);
                     break;
+                case "drag":
+                    if (parts.Length < 3) { Console.WriteLine("[player] drag NAME left|right|up|down"); break; }
+                    Drag(parts[1], parts[2]);
+                    break;
                 case "type":
                     if (parts.Length < 2) { Console.WriteLine("[player] type NAME TEXT"); break; }
                     TypeInto(parts[1], parts.Length > 2 ? parts[2] : "");
@@ -104,7 +108,7 @@ namespace Player
                     Input.PressKey(key);
                     Frames(1);
                     break;
-                default: Console.WriteLine("[player] commands: screen | click NAME[#N] | hold NAME [FRAMES] | type NAME TEXT | swipe X Y DIR | key NAME | wait N | quit"); break;
+                default: Console.WriteLine("[player] commands: screen | click NAME[#N] | hold NAME [FRAMES] | type NAME TEXT | swipe X Y DIR | drag NAME DIR | key NAME | wait N | quit"); break;
             }
         }
 
@@ -259,6 +263,37 @@ namespace Player
             data.pointerPress = ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler) ?? go;
             Frames(frames);
             Input.SetMouseButton(0, false);
+            ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerUpHandler);
+            Frames(1);
+        }
+
+        // A finger drawn across an object, as the input module sends it: pointer down and the potential drag, then past the
+        // threshold the begin drag, a drag each frame while the finger moves a quarter of the screen towards DIR, the end drag
+        // and pointer up (no click: a drag is not a tap). The drag goes to the object's handler or the first of its parents'.
+        static void Drag(string name, string dir)
+        {
+            int d = Array.IndexOf(new[] { "left", "right", "up", "down" }, dir);
+            if (d < 0) { Console.WriteLine("[player] drag NAME left|right|up|down"); return; }
+            GameObject go = Find(name, g => g.GetComponentInParent<IDragHandler>() != null);
+            if (go == null) return;
+            Vector2 start = go.transform.position;
+            Vector2 step = new[] { Vector2.left, Vector2.right, Vector2.up, Vector2.down }[d] * (d < 2 ? UnityEngine.Screen.width : UnityEngine.Screen.height) / 40f;
+            var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, pressPosition = start, position = start };
+            Input.SetMouseButton(0, true);
+            data.pointerPress = ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler) ?? go;
+            ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.initializePotentialDrag);
+            data.pointerDrag = ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.beginDragHandler);
+            data.dragging = true;
+            for (int i = 0; i < 10 && !EngineLoop.QuitRequested; i++)
+            {
+                data.delta = step;
+                data.position += step;
+                ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.dragHandler);
+                Frames(1);
+            }
+            data.dragging = false;
+            Input.SetMouseButton(0, false);
+            ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.endDragHandler);
             ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerUpHandler);
             Frames(1);
         }

@@ -263,8 +263,8 @@ namespace PRIDEREN.Service
         {
             return Wait(ApplicationContextProxy.Backend.RegeneratePlaneswalker(planeswalkerId), (payload) =>
             {
-                SetProfile(payload.Profile);
                 UpdateInventory(payload.Planeswalker);
+                SetProfile(payload.Profile);
             });
         }
 
