@@ -116,6 +116,7 @@ namespace PRIDEREN.Controller
                     buttons[i].onClick.AddListener(OnPlay);
                 }
             }
+            _encounterView.HealButton.gameObject.SetActive(planeswalker != null && hp < maxHp);
             _encounterView.HealButton.onClick.RemoveAllListeners();
             _encounterView.HealButton.onClick.AddListener(() => Heal(planeswalker));
             _encounterView.PlayButtonSwitchDeck.onClick.RemoveAllListeners();
