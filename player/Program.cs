@@ -15,7 +15,7 @@ using UnityEngine.UI;
 namespace Player
 {
     // The host's part: sets the table, loads the first scene, runs frames, prints the states entered and takes typed commands:
-    //   screen | click NAME[#N] | hold NAME [FRAMES] | type NAME TEXT | swipe X Y DIR | drag NAME DIR | wait N | quit
+    //   screen | click NAME[#N] | hold NAME [FRAMES] | drop NAME TARGET | type NAME TEXT | swipe X Y DIR | drag NAME DIR | wait N | quit
     public static class Program
     {
         // The game server's address; the table hands it to the game.
@@ -93,6 +93,10 @@ namespace Player
                     if (parts.Length < 2) { Console.WriteLine("[player] hold NAME [FRAMES]"); break; }
                     Hold(parts[1], parts.Length > 2 ? int.Parse(parts[2]) : 30);
                     break;
+                case "drop":
+                    if (parts.Length < 3) { Console.WriteLine("[player] drop NAME TARGET"); break; }
+                    DropOn(parts[1], parts[2]);
+                    break;
                 case "drag":
                     if (parts.Length < 3) { Console.WriteLine("[player] drag NAME left|right|up|down"); break; }
                     Drag(parts[1], parts[2]);
@@ -108,7 +112,7 @@ namespace Player
                     Input.PressKey(key);
                     Frames(1);
                     break;
-                default: Console.WriteLine("[player] commands: screen | click NAME[#N] | hold NAME [FRAMES] | type NAME TEXT | swipe X Y DIR | drag NAME DIR | key NAME | wait N | quit"); break;
+                default: Console.WriteLine("[player] commands: screen | click NAME[#N] | hold NAME [FRAMES] | drop NAME TARGET | type NAME TEXT | swipe X Y DIR | drag NAME DIR | key NAME | wait N | quit"); break;
             }
         }
 
@@ -265,6 +269,42 @@ namespace Player
             Input.SetMouseButton(0, false);
             ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerUpHandler);
             Frames(1);
+        }
+
+        // A held object carried onto another and let go there: pressed and held as hold does (a card lifts), then the finger over TARGET
+        // for some frames (the event system's raycasts answer it, the finger at its point on the screen), and released over it.
+        static void DropOn(string name, string target)
+        {
+            GameObject go = Find(name, g => g.GetComponent<IPointerDownHandler>() != null);
+            if (go == null) return;
+            // The target as screen shows it before the press (one shown only while a card is held, as the trash can, once it is lifted).
+            GameObject over = Active().Any(g => g.name == target.Split('#')[0]) ? Find(target, g => true) : null;
+            var data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, position = ScreenPoint(go) };
+            Input.SetMousePosition(data.position);
+            Input.SetMouseButton(0, true);
+            data.pointerPress = ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler) ?? go;
+            Frames(15);
+            if (over == null) over = Find(target, g => true);
+            if (over != null)
+            {
+                EventSystem.SetObjectUnderPointer(over);
+                data.position = ScreenPoint(over);
+                Input.SetMousePosition(data.position);
+                Frames(5);
+            }
+            Input.SetMouseButton(0, false);
+            ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerUpHandler);
+            Frames(1);
+            EventSystem.SetObjectUnderPointer(null);
+            Input.SetMousePosition(Vector3.zero);
+        }
+
+        // An object's point on the screen, through its canvas's camera (an overlay canvas's world point is its screen point).
+        static Vector2 ScreenPoint(GameObject go)
+        {
+            Canvas canvas = go.GetComponentInParent<Canvas>();
+            Camera camera = canvas == null ? null : canvas.rootCanvas.worldCamera;
+            return camera == null ? go.transform.position : camera.WorldToScreenPoint(go.transform.position);
         }
 
         // A finger drawn across an object, as the input module sends it: pointer down and the potential drag, then past the

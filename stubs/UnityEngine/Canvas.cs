@@ -6,6 +6,9 @@ namespace UnityEngine
     {
         [SerializeField] int m_SortingOrder;
         [SerializeField] bool m_OverrideSorting;
+        [SerializeField] Camera m_Camera;
+        // A screen-space camera canvas's camera (the press's event camera); null for an overlay canvas.
+        public Camera worldCamera { get { return m_Camera; } set { m_Camera = value; } }
         public int sortingOrder { get { return m_SortingOrder; } set { m_SortingOrder = value; } }
         public bool overrideSorting { get { return m_OverrideSorting; } set { m_OverrideSorting = value; } }
         public Canvas rootCanvas

@@ -15,7 +15,10 @@ namespace UnityEngine
         public static void SetMouseButton(int button, bool down) { s_MouseButtons[button] = down; }
         public static bool anyKey { get { return false; } }
         public static bool anyKeyDown { get { return false; } }
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
+        // Where the start's input puts the finger (its screen point; the origin unless it moves it, as while it carries a held card).
+        static Vector3 s_MousePosition;
+        public static Vector3 mousePosition { get { return s_MousePosition; } }
+        public static void SetMousePosition(Vector3 position) { s_MousePosition = position; }
         public static int touchCount { get { return 0; } }
         public static bool touchSupported { get { return true; } }
         public static bool multiTouchEnabled { get; set; }

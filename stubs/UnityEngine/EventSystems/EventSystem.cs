@@ -12,6 +12,15 @@ namespace UnityEngine.EventSystems
         public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
         // No screen: the pointer is over nothing unless the start's input says otherwise.
         public bool IsPointerOverGameObject() { return false; }
-        public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults) { raycastResults.Clear(); }
+        // The object the start's input puts under the finger (none until it names one: no screen is laid out to hit); RaycastAll
+        // answers it while it is active.
+        static GameObject s_UnderPointer;
+        public static void SetObjectUnderPointer(GameObject go) { s_UnderPointer = go; }
+        public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
+        {
+            raycastResults.Clear();
+            if (s_UnderPointer != null && s_UnderPointer.activeInHierarchy)
+                raycastResults.Add(new RaycastResult { gameObject = s_UnderPointer, screenPosition = eventData.position });
+        }
     }
 }

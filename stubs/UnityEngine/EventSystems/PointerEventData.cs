@@ -15,10 +15,16 @@ namespace UnityEngine.EventSystems
         public bool eligibleForClick { get; set; }
         public InputButton button { get; set; }
         public GameObject pointerEnter { get; set; }
-        public GameObject pointerPress { get; set; }
+        // The press's camera is its canvas's, taken as the press is set (Unity's from the raycaster that hit it): where it was pressed.
+        GameObject m_PointerPress;
+        public GameObject pointerPress
+        {
+            get { return m_PointerPress; }
+            set { m_PointerPress = value; Canvas canvas = value == null ? null : value.GetComponentInParent<Canvas>(); pressEventCamera = canvas == null ? null : canvas.rootCanvas.worldCamera; }
+        }
         public GameObject pointerDrag { get; set; }
         public RaycastResult pointerCurrentRaycast { get; set; }
         public RaycastResult pointerPressRaycast { get; set; }
-        public Camera pressEventCamera { get { return null; } }
+        public Camera pressEventCamera { get; private set; }
     }
 }
