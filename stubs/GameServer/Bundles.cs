@@ -84,12 +84,12 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// One entity a card (tag "card", CardData, its mana cost, its art, its keyword abilities (none) and a creature's stats), a planeswalker (PlaneswalkerData) and its deck of its colour's cards (DeckData) and its theme decks (DeckData, RewardsData), an encounter
+		/// One entity a card (tag "card", CardData, its mana cost, its art, its keyword abilities (none), a creature's stats and a spell's ability), a planeswalker (PlaneswalkerData) and its deck of its colour's cards (DeckData) and its theme decks (DeckData, RewardsData), an encounter
 		/// (EncounterData) with its objective and reward (ObjectiveData, RewardsData), an event (GameEventData), its fight and its tiers (objectives and rewards), a store product (ProductStoreData and its costs and rewards, a booster's box and booster: BoxProductData, BoosterProductData), tiers (TiersData), the plane of the encounters (PlaneData), the fights' environment (EnvironmentData), the card set (CardSetData), the vault's categories (ProductCategoryData), guild icons (GuildIconData), profile avatars and titles (ProfileCustomizationItemData) a game setting (GameConfigurationData) and the salvage values (SalvageConversionData); each component's id is its entity's id and its kind.
 		/// </summary>
 		static DB StaticData(GameData data)
 		{
-			Components components = new Components() { CardDataTable = new List<CardData>(), ManaDataTable = new List<ManaData>(), CardArtDataTable = new List<CardArtData>(), EvergreenDataTable = new List<EvergreenData>(), StatsDataTable = new List<StatsData>(), PlaneswalkerDataTable = new List<PlaneswalkerData>(), EncounterDataTable = new List<EncounterData>(), GameConfigurationDataTable = new List<GameConfigurationData>(), DeckDataTable = new List<DeckData>() };
+			Components components = new Components() { CardDataTable = new List<CardData>(), ManaDataTable = new List<ManaData>(), CardArtDataTable = new List<CardArtData>(), EvergreenDataTable = new List<EvergreenData>(), StatsDataTable = new List<StatsData>(), AbilityDataTable = new List<AbilityData>(), PlaneswalkerDataTable = new List<PlaneswalkerData>(), EncounterDataTable = new List<EncounterData>(), GameConfigurationDataTable = new List<GameConfigurationData>(), DeckDataTable = new List<DeckData>() };
 			DB db = new DB() { Entities = new List<Entity>(), Components = components };
 			// The data set's one series, which the collection's and deck builder's filters take (they leave out SeriesType.None).
 			SeriesType series = (SeriesType)Enum.Parse(typeof(SeriesType), data.Series);
@@ -111,6 +111,13 @@ namespace GameServer
 				StatsData stats = new StatsData() { Id = card.Id + ".stats", Power = card.Power, Toughness = card.Toughness };
 				components.StatsDataTable.Add(stats);
 				cardEntity.Components.Add(stats.Id);
+				// A spell's ability (AbilityData), cast with it.
+				if (card.Ability != null)
+				{
+					AbilityData ability = Ability(card.Id + ".ability", (ActionType)Enum.Parse(typeof(ActionType), card.Ability.Action), (TargetType)Enum.Parse(typeof(TargetType), card.Ability.Target), card.Ability.Count);
+					components.AbilityDataTable.Add(ability);
+					cardEntity.Components.Add(ability.Id);
+				}
 			}
 			// The data set's one card set (CardSetData), which each card of its series belongs to: crafted with the crafting
 			// currency, its duplicates salvaged for soft currency (as the salvage route pays).
@@ -131,8 +138,7 @@ namespace GameServer
 					// Its levels: the data set's one level progression (the total experience of each level).
 					LevelExpProgression = data.Levels.Keys.First(), MaxLevel = data.Levels.Values.First().Count,
 					Abilities = new List<PlaneswalkerAbilityData>() { new PlaneswalkerAbilityData() { AbilityID = 1, AbilityRank = 1, Cost = 5, TitleKey = planeswalker.Id + "_ABILITY", DescriptionKey = planeswalker.Id + "_ABILITY_DESC",
-						Data = new AbilityData() { Id = planeswalker.Id + ".ability", SourceType = SourceType.This, TriggerType = TriggerType.OnCastCard, TriggerTiming = TriggerTiming.After, Conditions = new List<ConditionData>(),
-							Actions = new List<ActionData>() { new ActionData() { ActionType = ActionType.DealDamage, TargetType = TargetType.Opponent, Count = 2 } } } } },
+						Data = Ability(planeswalker.Id + ".ability", ActionType.DealDamage, TargetType.Opponent, 2) } },
 					// Each level's bonus: the first level unlocks the ability, each next one adds health (the data set's "levelHp").
 					Progression = new List<PlaneswalkerLevelData>() { new PlaneswalkerLevelData() { Type = PlaneswalkerLevelBonusType.UnlockAbility, Value = 1 } }
 						.Concat(data.Levels.Values.First().Skip(1).Select(l => new PlaneswalkerLevelData() { Type = PlaneswalkerLevelBonusType.Hp, Value = planeswalker.LevelHp })).ToList()
@@ -438,6 +444,20 @@ namespace GameServer
 		static void Add(DB db, string id, params string[] components)
 		{
 			db.Entities.Add(new Entity() { Id = id, Name = id, Tags = new List<string>(), Components = components.ToList() });
+		}
+
+		// An ability cast with its card or planeswalker: its one action, the amount to its target. A target creature (TargetType.One)
+		// is one the opponent controls on the battlefield, picked by the player or, for the AI, by the table's target reasoner.
+		static AbilityData Ability(string id, ActionType action, TargetType target, int count)
+		{
+			ActionData actionData = new ActionData() { ActionType = action, TargetType = target, Count = count };
+			if (target == TargetType.One)
+			{
+				actionData.TargetFilter = new FilterData() { LocationType = LocationType.Battlefield, ControlType = ControlType.DontControl, Count = new ComparisonValue() { ComparisonType = ComparisonType.Equal, Value = 1 },
+					CardTypeFilter = new CardTypeFilterData() { CardTypes = new List<CardType>() { CardType.Creature } } };
+				actionData.TargetResolver = "Prefab_AI_TargetReasoner_Default_Neutral";
+			}
+			return new AbilityData() { Id = id, SourceType = SourceType.This, TriggerType = TriggerType.OnCastCard, TriggerTiming = TriggerTiming.After, Conditions = new List<ConditionData>(), Actions = new List<ActionData>() { actionData } };
 		}
 
 		static ManaData Mana(string id, string color)

@@ -15,7 +15,9 @@ namespace GameServer
 	public class GameData
 	{
 		public class StartData { public int Soft; public int Hard; public int Elite; public int Basic; public int Potions; public List<string> Claimables = new List<string>(); public List<string> Planeswalkers; public List<string> Cards; }
-		public class CardEntry { public string Id; public string Color; public string Rarity; public string Type; public int Power; public int Toughness; }
+		public class CardEntry { public string Id; public string Color; public string Rarity; public string Type; public int Power; public int Toughness; public AbilityEntry Ability; }
+		// A spell's ability: its action (an ActionType's name), its target (a TargetType's name) and its amount.
+		public class AbilityEntry { public string Action; public string Target; public int Count; }
 		public class PlaneswalkerEntry { public string Id; public string Color; public int Number; public int Hp; public int Regeneration; public int Creatures; public int Spells; public int Supports; public int LevelHp; }
 		public class EncounterEntry { public string Id; public string Plane = Bundles.Plane; public int RewardSoft; public int Xp; public bool Tutorial; public List<string> TutorialCompletes = new List<string>(); public List<string> PlaneUnlocks = new List<string>(); }
 		public class Grant { public string Currency; public int Amount; public Grant Bonus; }

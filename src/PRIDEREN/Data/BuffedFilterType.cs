@@ -2,6 +2,7 @@ namespace PRIDEREN.Data
 {
   public enum BuffedFilterType
   {
+    None,
     Buffed,
     NotBuffed,
     Nerfed,

@@ -2,6 +2,7 @@ namespace PRIDEREN.Data
 {
   public enum HistoricFilterType
   {
+    None,
     Historic,
     NotHistoric,
   }
