@@ -108,6 +108,40 @@ namespace Game.Tests
                 "click FullscreenCloseButton", "wait 30", "click _leftPlaneswalkerView", "click AbilityButton0", "wait 300");
         }
 
+        // In ENC_02, past the trials, a hand card dropped on the trash can opens the exile popup: cancel keeps it in the hand, confirm
+        // exiles it. Then Holy Light, cast with an opponent's creature (toughness 4) on the battlefield, opens the target selection
+        // ("Deal damage"), where the first creature's select button and the select button apply its 3 damage to that creature.
+        [Fact]
+        public void HandCardIsExiledOnConfirmAndHolyLightHitsThePickedCreature()
+        {
+            PlayerController human = null, opponent = null;
+            Card exiled = null, creature = null;
+            int hand = 0, toughness = 0;
+            NewGuest(() => Assert.Equal(toughness - 3, creature.GetComponent<Creature>().CurrentToughness),
+                (Action)Win, "wait 900", "click _menuButton", "wait 1500",
+                (Action)(() => { human = GameController.Instance.GetHumanPlayer(); hand = human.Player.Hand.Count; }), "drop Card#1 TrashCan", "wait 10", "click ExileCancelButton", "wait 30",
+                (Action)(() => { Assert.Equal(hand, human.Player.Hand.Count); Assert.Equal(0, human.Player.Exile.Count); }), "drop Card#1 TrashCan", "wait 10", "click ExileConfirmButton", "wait 60",
+                (Action)(() =>
+                {
+                    Assert.Equal(1, human.Player.Exile.Count);
+                    exiled = human.Player.Exile.GetFirst();
+                    Assert.Equal(hand - 1, human.Player.Hand.Count);
+                    Assert.False(human.Player.Hand.Contains(exiled));
+                    opponent = GameController.Instance.GetPlayerControllers()[1];
+                    creature = opponent.Player.Library.FindCards(c => c.IsCreature && c.GetComponent<Creature>().MaxToughness > 3)[0];
+                    opponent.StartCoroutine(opponent.CardController.DoCastCard(creature));
+                }), "wait 200",
+                (Action)(() =>
+                {
+                    Assert.True(opponent.Player.IsCardInBattlefield(creature));
+                    toughness = creature.GetComponent<Creature>().CurrentToughness;
+                    Card light = human.Player.Hand.FindCardByStaticID("W08") ?? human.Player.Library.FindCardByStaticID("W08");
+                    human.StartCoroutine(human.CardController.DoCastCard(light));
+                }), "wait 100",
+                (Action)(() => { Assert.Equal("Deal damage", GameObject.Find("TargetTitle").GetComponent<UnityEngine.UI.Text>().text); Assert.Equal(toughness, creature.GetComponent<Creature>().CurrentToughness); }),
+                "click __SelectButton#1", "click TargetSelectButton", "wait 200");
+        }
+
         // The story's first two encounters won: the second takes white's colour mastery (its planeswalkers' experience, 25) past the
         // first tier (20), whose tier-up screen follows the progression screen; then the menu button goes to the main menu. On the deck
         // screen the first planeswalker's level button, held, buys its experience (the planeswalker_experience product, a soft coin
