@@ -99,7 +99,7 @@ namespace GameServer
 				ManaData cost = Mana(card.Id + ".mana", card.Color);
 				// No art: a blank placeholder (an empty art id loads nothing), in the default (square) layout.
 				CardArtData art = new CardArtData() { Id = card.Id + ".art", ArtId = string.Empty, TextureSizeRefType = TextureSizeType.Default };
-				// No keyword abilities (an empty EvergreenData, which the card views read).
+				// No keyword abilities (an empty EvergreenData, which the card views read; a vanguard gets its keyword in Supports).
 				EvergreenData evergreen = new EvergreenData() { Id = card.Id + ".evergreen", Types = new List<EvergreenType>() };
 				components.CardDataTable.Add(cardData);
 				components.ManaDataTable.Add(cost);
@@ -118,6 +118,7 @@ namespace GameServer
 				CraftingCurrency = (CurrencyType)Enum.Parse(typeof(CurrencyType), data.Craft.Currency, true), SalvagingCurrency = CurrencyType.Soft };
 			components.CardSetDataTable = new List<CardSetData>() { cardSet };
 			Add(db, data.Series, cardSet.Id);
+			Supports(db, data);
 			foreach (GameData.PlaneswalkerEntry planeswalker in data.Planeswalkers)
 			{
 				PlaneswalkerData planeswalkerData = new PlaneswalkerData()
@@ -396,6 +397,54 @@ namespace GameServer
 						Caption = widget.Title, Picture = string.Empty, ProductId = widget.Product, CallToAction1 = new CallToActionData() { Type = CallToActionType.BuyProduct, Argument = widget.Product, Text = "Inbox_BuyProduct" } });
 				}
 				Add(db, widget.Id, entry.Id, id);
+			}
+		}
+
+		// Each support's shield (its StatsData's; supports have no countdown) and its ability at each of its controller's upkeeps, and a
+		// vanguard's keyword (its EvergreenData's Vanguard) and abilities: an ability charge when it is cast and at each of its
+		// controller's upkeeps while it has none, and its activated abilities, the i-th used (OnCardAbilityActivated, the option i) while
+		// it holds a charge: its action, the charge spent and its shield's change (GainSupportShield on itself, last: a shield brought to
+		// 0 destroys it). The card's preprocessed data keeps each one's shield change ("VanguardShieldModify" and its index), which the
+		// card's views and the AI read, as the game's card serializer writes it.
+		static void Supports(DB db, GameData data)
+		{
+			Components components = db.Components;
+			// The cards' abilities' table (made here when no card before has one).
+			components.AbilityDataTable = components.AbilityDataTable ?? new List<AbilityData>();
+			// An ability's action, and an ability at each of its controller's upkeeps (on the support's controller's turn).
+			Func<GameData.SupportAbilityEntry, ActionData> action = entry => new ActionData() { ActionType = (ActionType)Enum.Parse(typeof(ActionType), entry.Action), TargetType = (TargetType)Enum.Parse(typeof(TargetType), entry.Target), Count = entry.Count };
+			Func<string, List<ConditionData>, ActionData, AbilityData> upkeep = (id, conditions, upkeepAction) => new AbilityData() { Id = id, SourceType = SourceType.Any, TriggerType = TriggerType.OnBeginUpkeep,
+				TriggerTiming = TriggerTiming.After, Filter = new FilterData() { ControlType = ControlType.Control }, Conditions = conditions, Actions = new List<ActionData>() { upkeepAction } };
+			// An ability charge gained or spent (on the card itself), and the condition on its charges.
+			Func<bool, ActionData> charge = gain => new ActionData() { ActionType = ActionType.ConsumeAbilityCharge, TargetType = TargetType.AbilityCard, Count = 1, ExtraBoolValue = gain };
+			Func<ComparisonType, List<ConditionData>> charges = comparison => new List<ConditionData>() { new ConditionData() { Type = ConditionType.AbilityCharge, SourceType = SourceType.This,
+				Filter = new FilterData() { Count = new ComparisonValue() { ComparisonType = comparison, Value = 0 } } } };
+			foreach (GameData.SupportEntry support in data.Supports)
+			{
+				components.StatsDataTable.Find(s => s.Id == support.Card + ".stats").Shield = support.Shield;
+				CardData card = components.CardDataTable.Find(c => c.StaticID == support.Card);
+				card.PreProcessedData = new Dictionary<string, string>();
+				List<AbilityData> abilities = new List<AbilityData>();
+				if (support.Upkeep != null)
+				{
+					abilities.Add(upkeep(support.Card + ".upkeep", new List<ConditionData>(), action(support.Upkeep)));
+				}
+				if (support.Vanguard.Count > 0)
+				{
+					components.EvergreenDataTable.Find(e => e.Id == support.Card + ".evergreen").Types.Add(EvergreenType.Vanguard);
+					abilities.Add(new AbilityData() { Id = support.Card + ".charge", SourceType = SourceType.This, TriggerType = TriggerType.OnCastCard, TriggerTiming = TriggerTiming.After, Conditions = new List<ConditionData>(), Actions = new List<ActionData>() { charge(true) } });
+					abilities.Add(upkeep(support.Card + ".recharge", charges(ComparisonType.Equal), charge(true)));
+				}
+				for (int i = 0; i < support.Vanguard.Count; i++)
+				{
+					GameData.SupportAbilityEntry entry = support.Vanguard[i];
+					abilities.Add(new AbilityData() { Id = support.Card + ".vanguard" + i, SourceType = SourceType.This, TriggerType = TriggerType.OnCardAbilityActivated, TriggerTiming = TriggerTiming.After,
+						Filter = new FilterData() { ControlType = ControlType.Control, Count = new ComparisonValue() { ComparisonType = ComparisonType.Equal, Value = i } }, Conditions = charges(ComparisonType.Greater),
+						Actions = new List<ActionData>() { action(entry), charge(false), new ActionData() { ActionType = ActionType.GainSupportShield, TargetType = TargetType.AbilityCard, Count = entry.Shield } } });
+					card.PreProcessedData["VanguardShieldModify" + i] = entry.Shield.ToString();
+				}
+				components.AbilityDataTable.AddRange(abilities);
+				db.Entities.Find(e => e.Id == support.Card).Components.AddRange(abilities.Select(a => a.Id));
 			}
 		}
 

@@ -10,7 +10,7 @@ namespace GameServer
 	/// profile, cards of each colour, planeswalkers, encounters, store products, daily rewards,
 	/// events (their progression and the players who joined them), guild icons, profile avatars and titles, the words a player's
 	/// name may not hold, the players' messages and the activity log's static widgets, other players' guilds, the referral's
-	/// rewards and the planeswalkers' theme decks.
+	/// rewards, the planeswalkers' theme decks and the supports' shields and vanguard abilities.
 	/// </summary>
 	public class GameData
 	{
@@ -35,6 +35,10 @@ namespace GameServer
 		public class ThemeDeckEntry { public string Id; public string Planeswalker; public List<string> Cards; public Grant Reward; }
 		// A store promotion (CustomEventData) for the players of a segment: open for its days from the server's start, its discount at each spent tier.
 		public class CustomEventEntry { public string Id; public PRIDEREN.Data.PromotionType Type; public string Segment; public bool Active; public int Days; public List<string> Tiers; public List<double> Discounts; }
+		// A support card: its shield, its ability at each of its controller's upkeeps (if any), and a vanguard's activated abilities; an
+		// ability its action (an ActionType's name), its target (a TargetType's name), its amount and (a vanguard's) its shield's change.
+		public class SupportEntry { public string Card; public int Shield; public SupportAbilityEntry Upkeep; public List<SupportAbilityEntry> Vanguard = new List<SupportAbilityEntry>(); }
+		public class SupportAbilityEntry { public string Action; public string Target; public int Count; public int Shield; }
 
 		public string Series;
 		public List<string> GuildIcons;
@@ -71,6 +75,7 @@ namespace GameServer
 		public List<string> ReferralRewards = new List<string>();
 		public List<ThemeDeckEntry> ThemeDecks = new List<ThemeDeckEntry>();
 		public List<CustomEventEntry> CustomEvents = new List<CustomEventEntry>();
+		public List<SupportEntry> Supports = new List<SupportEntry>();
 
 		/// <summary>
 		/// The cards a product's booster draws from: its colours' (all colours when it names none).
