@@ -114,7 +114,7 @@ namespace GameServer
 				// A spell's ability (AbilityData), cast with it.
 				if (card.Ability != null)
 				{
-					AbilityData ability = Ability(card.Id + ".ability", (ActionType)Enum.Parse(typeof(ActionType), card.Ability.Action), (TargetType)Enum.Parse(typeof(TargetType), card.Ability.Target), card.Ability.Count);
+					AbilityData ability = Ability(card.Id + ".ability", Action(card.Ability));
 					components.AbilityDataTable.Add(ability);
 					cardEntity.Components.Add(ability.Id);
 				}
@@ -139,7 +139,7 @@ namespace GameServer
 					// Its levels: the data set's one level progression (the total experience of each level).
 					LevelExpProgression = data.Levels.Keys.First(), MaxLevel = data.Levels.Values.First().Count,
 					Abilities = new List<PlaneswalkerAbilityData>() { new PlaneswalkerAbilityData() { AbilityID = 1, AbilityRank = 1, Cost = 5, TitleKey = planeswalker.Id + "_ABILITY", DescriptionKey = planeswalker.Id + "_ABILITY_DESC",
-						Data = Ability(planeswalker.Id + ".ability", ActionType.DealDamage, TargetType.Opponent, 2) } },
+						Data = Ability(planeswalker.Id + ".ability", Action(ActionType.DealDamage, TargetType.Opponent, 2)) } },
 					// Each level's bonus: the first level unlocks the ability, each next one adds health (the data set's "levelHp").
 					Progression = new List<PlaneswalkerLevelData>() { new PlaneswalkerLevelData() { Type = PlaneswalkerLevelBonusType.UnlockAbility, Value = 1 } }
 						.Concat(data.Levels.Values.First().Skip(1).Select(l => new PlaneswalkerLevelData() { Type = PlaneswalkerLevelBonusType.Hp, Value = planeswalker.LevelHp })).ToList()
@@ -415,8 +415,7 @@ namespace GameServer
 		static void Supports(DB db, GameData data)
 		{
 			Components components = db.Components;
-			// An ability's action, and an ability at each of its controller's upkeeps (on the support's controller's turn).
-			Func<GameData.SupportAbilityEntry, ActionData> action = entry => new ActionData() { ActionType = (ActionType)Enum.Parse(typeof(ActionType), entry.Action), TargetType = (TargetType)Enum.Parse(typeof(TargetType), entry.Target), Count = entry.Count };
+			// An ability at each of its controller's upkeeps (on the support's controller's turn).
 			Func<string, List<ConditionData>, ActionData, AbilityData> upkeep = (id, conditions, upkeepAction) => new AbilityData() { Id = id, SourceType = SourceType.Any, TriggerType = TriggerType.OnBeginUpkeep,
 				TriggerTiming = TriggerTiming.After, Filter = new FilterData() { ControlType = ControlType.Control }, Conditions = conditions, Actions = new List<ActionData>() { upkeepAction } };
 			// An ability charge gained or spent (on the card itself), and the condition on its charges.
@@ -431,7 +430,7 @@ namespace GameServer
 				List<AbilityData> abilities = new List<AbilityData>();
 				if (support.Upkeep != null)
 				{
-					abilities.Add(upkeep(support.Card + ".upkeep", new List<ConditionData>(), action(support.Upkeep)));
+					abilities.Add(upkeep(support.Card + ".upkeep", new List<ConditionData>(), Action(support.Upkeep)));
 				}
 				if (support.Vanguard.Count > 0)
 				{
@@ -444,7 +443,7 @@ namespace GameServer
 					GameData.SupportAbilityEntry entry = support.Vanguard[i];
 					abilities.Add(new AbilityData() { Id = support.Card + ".vanguard" + i, SourceType = SourceType.This, TriggerType = TriggerType.OnCardAbilityActivated, TriggerTiming = TriggerTiming.After,
 						Filter = new FilterData() { ControlType = ControlType.Control, Count = new ComparisonValue() { ComparisonType = ComparisonType.Equal, Value = i } }, Conditions = charges(ComparisonType.Greater),
-						Actions = new List<ActionData>() { action(entry), charge(false), new ActionData() { ActionType = ActionType.GainSupportShield, TargetType = TargetType.AbilityCard, Count = entry.Shield } } });
+						Actions = new List<ActionData>() { Action(entry), charge(false), new ActionData() { ActionType = ActionType.GainSupportShield, TargetType = TargetType.AbilityCard, Count = entry.Shield } } });
 					card.PreProcessedData["VanguardShieldModify" + i] = entry.Shield.ToString();
 				}
 				components.AbilityDataTable.AddRange(abilities);
@@ -493,9 +492,21 @@ namespace GameServer
 			db.Entities.Add(new Entity() { Id = id, Name = id, Tags = new List<string>(), Components = components.ToList() });
 		}
 
-		// An ability cast with its card or planeswalker: its one action, the amount to its target. A target creature (TargetType.One)
-		// is one the opponent controls on the battlefield, picked by the player or, for the AI, by the table's target reasoner.
-		static AbilityData Ability(string id, ActionType action, TargetType target, int count)
+		// An ability cast with its card or planeswalker: its one action.
+		static AbilityData Ability(string id, ActionData action)
+		{
+			return new AbilityData() { Id = id, SourceType = SourceType.This, TriggerType = TriggerType.OnCastCard, TriggerTiming = TriggerTiming.After, Conditions = new List<ConditionData>(), Actions = new List<ActionData>() { action } };
+		}
+
+		// A data set's action (its ActionType's and TargetType's names).
+		static ActionData Action(GameData.AbilityEntry entry)
+		{
+			return Action((ActionType)Enum.Parse(typeof(ActionType), entry.Action), (TargetType)Enum.Parse(typeof(TargetType), entry.Target), entry.Count);
+		}
+
+		// An action: the amount to its target. A target creature (TargetType.One) is one the opponent controls on the battlefield,
+		// picked by the player or, for the AI, by the table's target reasoner.
+		static ActionData Action(ActionType action, TargetType target, int count)
 		{
 			ActionData actionData = new ActionData() { ActionType = action, TargetType = target, Count = count };
 			if (target == TargetType.One)
@@ -504,7 +515,7 @@ namespace GameServer
 					CardTypeFilter = new CardTypeFilterData() { CardTypes = new List<CardType>() { CardType.Creature } } };
 				actionData.TargetResolver = "Prefab_AI_TargetReasoner_Default_Neutral";
 			}
-			return new AbilityData() { Id = id, SourceType = SourceType.This, TriggerType = TriggerType.OnCastCard, TriggerTiming = TriggerTiming.After, Conditions = new List<ConditionData>(), Actions = new List<ActionData>() { actionData } };
+			return actionData;
 		}
 
 		static ManaData Mana(string id, string color)

@@ -40,7 +40,7 @@ namespace GameServer
 		// A support card: its shield, its ability at each of its controller's upkeeps (if any), and a vanguard's activated abilities; an
 		// ability its action (an ActionType's name), its target (a TargetType's name), its amount and (a vanguard's) its shield's change.
 		public class SupportEntry { public string Card; public int Shield; public SupportAbilityEntry Upkeep; public List<SupportAbilityEntry> Vanguard = new List<SupportAbilityEntry>(); }
-		public class SupportAbilityEntry { public string Action; public string Target; public int Count; public int Shield; }
+		public class SupportAbilityEntry : AbilityEntry { public int Shield; }
 
 		public string Series;
 		public List<string> GuildIcons;
