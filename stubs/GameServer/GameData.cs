@@ -39,7 +39,7 @@ namespace GameServer
 		public class CustomEventEntry { public string Id; public PRIDEREN.Data.PromotionType Type; public string Segment; public bool Active; public int Days; public List<string> Tiers; public List<double> Discounts; }
 		// A support card: its shield, its ability at each of its controller's upkeeps (if any), and a vanguard's activated abilities; an
 		// ability its action (an ActionType's name), its target (a TargetType's name), its amount and (a vanguard's) its shield's change.
-		public class SupportEntry { public string Card; public int Shield; public SupportAbilityEntry Upkeep; public List<SupportAbilityEntry> Vanguard = new List<SupportAbilityEntry>(); }
+		public class SupportEntry { public string Card; public int Shield; public AbilityEntry Upkeep; public List<SupportAbilityEntry> Vanguard = new List<SupportAbilityEntry>(); }
 		public class SupportAbilityEntry : AbilityEntry { public int Shield; }
 
 		public string Series;
