@@ -176,6 +176,7 @@ public class ActivityLogController : MonoBehaviour
       catch (Exception)
       {
         Debug.LogError((object) ("null at " + (object) iCrash));
+        this._isRefreshingWidgetsToJoinEvent = false;
       }
     }
   }
