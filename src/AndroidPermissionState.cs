@@ -44,12 +44,12 @@ public class AndroidPermissionState : PresentationStateImplementation
 	}
 
 	/// <summary>
-	/// Losing focus or resuming also stops the wait, so the loop cannot hang when the system dialog
+	/// Regaining focus or resuming also stops the wait, so the loop cannot hang when the system dialog
 	/// does not call back.
 	/// </summary>
 	private void OnApplicationFocus(bool focusStatus)
 	{
-		if (!focusStatus)
+		if (focusStatus)
 		{
 			_isRequesting = false;
 		}
