@@ -117,6 +117,12 @@ public class AvatarFilterController : BaseFilterController<UGUIAvatarFilterView>
             this.View.setM19.isOn = false;
             this.View.setGRN.isOn = false;
             this.View.setHolidays.isOn = false;
+            this.View.setDuelDecks_NissaVsEldrazi.isOn = false;
+            this.View.setRNA.isOn = false;
+            this.View.setWAR.isOn = false;
+
+            this.View.locked.isOn = false;
+            this.View.unlocked.isOn = false;
 
             this.View.SearchInputField.text = string.Empty;
             // Turning the toggle back off lets it fire again on the next clear. It re-enters this
@@ -313,6 +319,9 @@ public class AvatarFilterController : BaseFilterController<UGUIAvatarFilterView>
         this.View.setM19.onValueChanged.AddListener(this.OnValueChange);
         this.View.setGRN.onValueChanged.AddListener(this.OnValueChange);
         this.View.setHolidays.onValueChanged.AddListener(this.OnValueChange);
+        this.View.setDuelDecks_NissaVsEldrazi.onValueChanged.AddListener(this.OnValueChange);
+        this.View.setRNA.onValueChanged.AddListener(this.OnValueChange);
+        this.View.setWAR.onValueChanged.AddListener(this.OnValueChange);
 
         this.View.orderAZ.onValueChanged.AddListener(this.OnSortingChange);
         this.View.orderZA.onValueChanged.AddListener(this.OnSortingChange);
@@ -501,6 +510,16 @@ public class AvatarFilterController : BaseFilterController<UGUIAvatarFilterView>
         }
 
         if (this.View.setHolidays.isOn && this.View.setHolidays.IsActive())
+        {
+            return false;
+        }
+
+        if (this.View.setRNA.isOn && this.View.setRNA.IsActive())
+        {
+            return false;
+        }
+
+        if (this.View.setWAR.isOn && this.View.setWAR.IsActive())
         {
             return false;
         }

@@ -126,6 +126,7 @@ public class DeckBuildingFilterController : BaseFilterController<UGUIDeckBuildin
 		View.setRIX.onValueChanged.AddListener(OnValueChange);
 		View.setDOM.onValueChanged.AddListener(OnValueChange);
 		View.setM19.onValueChanged.AddListener(OnValueChange);
+		View.setDuelDecks_NissaVsEldrazi.onValueChanged.AddListener(OnValueChange);
 		View.setGRN.onValueChanged.AddListener(OnValueChange);
 		View.setHolidays.onValueChanged.AddListener(OnValueChange);
 		View.setRNA.onValueChanged.AddListener(OnValueChange);
