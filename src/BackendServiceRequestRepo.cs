@@ -85,9 +85,9 @@ public class BackendServiceRequestRepo
             return false;
         }
 
-        // Assumes the dictionary returns the oldest entry first; Dictionary does not promise that
-        // order once entries have been removed.
-        var item = _queue.First();
+        // Ids grow with each request, so the smallest key is the oldest entry; Dictionary does not
+        // keep insertion order once entries have been removed.
+        var item = _queue.OrderBy(entry => entry.Key).First();
         _queue.Remove(item.Key);
 
         id = item.Key;
