@@ -68,8 +68,14 @@ public abstract class BaseFilterController<T> : MonoBehaviour where T : MonoBeha
             for (int i = 0; i < strSeries.Length; i++)
             {
                 // Enum.Parse throws on any name that isn't a SeriesType member, including an empty
-                // entry from a trailing comma.
-                InactiveSeries.Add((SeriesType)System.Enum.Parse(typeof(SeriesType), strSeries[i].Trim(), true));
+                // entry from a trailing comma; such entries are skipped.
+                try
+                {
+                    InactiveSeries.Add((SeriesType)System.Enum.Parse(typeof(SeriesType), strSeries[i].Trim(), true));
+                }
+                catch (System.ArgumentException)
+                {
+                }
             }
         }
     }
