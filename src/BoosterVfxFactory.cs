@@ -215,9 +215,12 @@ public class BoosterVfxFactory : MonoBehaviour
         cardViewComp.SetDescription(description, false);
 
         cardViewComp.SetRarity(card.Data.Series, card.Data.Rarity);
-        cardViewComp.SetColor(card.GetComponent<Mana>().Cost);
-
         var mana = card.GetComponent<Mana>();
+        if (null != mana)
+        {
+            cardViewComp.SetColor(mana.Cost);
+        }
+
         cardViewComp.SetToPreviewSize();
         if (null != mana)
         {
@@ -239,6 +242,7 @@ public class BoosterVfxFactory : MonoBehaviour
 
             // The lambda captures this view, and TransformCardPreview reads the view's current
             // Card when clicked. So each click acts on whichever side is showing at that moment.
+            cardViewComp.TransformButton.onClick.RemoveAllListeners();
             cardViewComp.TransformButton.onClick.AddListener(() => TransformCardPreview(cardViewComp));
         }
 
@@ -289,9 +293,12 @@ public class BoosterVfxFactory : MonoBehaviour
         cardView.SetDescription(description, false);
 
         cardView.SetRarity(card.Data.Series, card.Data.Rarity);
-        cardView.SetColor(card.GetComponent<Mana>().Cost);
-
         var mana = card.GetComponent<Mana>();
+        if (null != mana)
+        {
+            cardView.SetColor(mana.Cost);
+        }
+
         cardView.SetToPreviewSize();
         if (null != mana)
         {
