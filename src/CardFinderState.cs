@@ -110,9 +110,12 @@ public class CardFinderState : PresentationStateImplementation
         var status = new FlowExecutionStatus();
         while (true)
         {
-            // Focus is forwarded to the context, which Resolve sets; a focus change before Resolve
-            // would hit a null context.
-            _context.OnFocusChanged(true);
+            // Focus is forwarded to the context, which Resolve sets; a focus change while no
+            // context is set is skipped.
+            if (_context != null)
+            {
+                _context.OnFocusChanged(true);
+            }
             yield return status.SetBreak();
         }
     }
@@ -123,7 +126,10 @@ public class CardFinderState : PresentationStateImplementation
         var status = new FlowExecutionStatus();
         while (true)
         {
-            _context.OnFocusChanged(false);
+            if (_context != null)
+            {
+                _context.OnFocusChanged(false);
+            }
             yield return status.SetBreak();
         }
     }
