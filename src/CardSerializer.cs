@@ -518,9 +518,8 @@ public class CardSerializer
                 var actions = ability.Actions;
                 foreach (var action in actions)
                 {
-                    // Unlike GetCardDB, this moves Action for every action type, not just
-                    // trigger-granting ones. Results from the two loaders can differ.
-                    if (action.Action != null)
+                    // As in GetCardDB, only trigger-granting action types move their Action.
+                    if (action.Action != null && (action.ActionType == ActionType.GainAdditionalActionTrigger || action.ActionType == ActionType.GainReplacementTrigger))
                     {
                         if (action.AdditionalActions == null)
                             action.AdditionalActions = new List<ActionData>();
