@@ -114,8 +114,11 @@ public class DataCache
 		yield return CoroutineHelper.Instance.StartCoroutine(request);
 
 		// Stores through the application context's DataCache, not necessarily this instance.
-		List<Product> planeswalkerProducts = request.Current.Payload.ToList();
-		ApplicationContextProxy.ApplicationContext.DataCache.CacheData(Cache.PlaneswalkerProducts, planeswalkerProducts);
+		if (request.Current != null && request.Current.Payload != null)
+		{
+			List<Product> planeswalkerProducts = request.Current.Payload.ToList();
+			ApplicationContextProxy.ApplicationContext.DataCache.CacheData(Cache.PlaneswalkerProducts, planeswalkerProducts);
+		}
 
 		CacheQuery query = _queries[Cache.PlaneswalkerProducts];
 		// The query is removed before callbacks run, so a callback that calls AcquireCache again
