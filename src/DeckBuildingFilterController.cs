@@ -646,6 +646,7 @@ public class DeckBuildingFilterController : BaseFilterController<UGUIDeckBuildin
 			View.setRIX.isOn = false;
 			View.setDOM.isOn = false;
 			View.setM19.isOn = false;
+			View.setDuelDecks_NissaVsEldrazi.isOn = false;
 			View.setGRN.isOn = false;
 			View.setHolidays.isOn = false;
 			View.setRNA.isOn = false;
