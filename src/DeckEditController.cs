@@ -319,6 +319,12 @@ public class DeckEditController : MonoBehaviour
         _deckEditEventDispatcher.RefreshDeckEdit.RemoveListener(UpdateCardPage);
 
         _convertDuplicatesView.OnConverted.RemoveListener(UpdateCardPage);
+
+        if (_deckInfo != null)
+        {
+            _deckInfo.Dispose();
+            _deckInfo = null;
+        }
     }
 
     private UserProfile GetUserProfile()
@@ -381,6 +387,10 @@ public class DeckEditController : MonoBehaviour
 
         if (parameters.Deck != null)
         {
+            if (_deckInfo != null)
+            {
+                _deckInfo.Dispose();
+            }
             _deckInfo = new ModifiedDeckInfo(parameters.Deck, this);
 
             // skipFilter is true, so the deck view includes cards that fail eligibility, rather
