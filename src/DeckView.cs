@@ -280,6 +280,9 @@ public class DeckView : MonoBehaviour
         {
             _unlockedEmptySlotContent.SetActive(true);
             _useButton.gameObject.SetActive(false);
+            _transferButton.gameObject.SetActive(false);
+            _splitButtonsGroup.SetActive(false);
+            DisableFavoriteDeckButton();
             _name.text = string.Empty;
         }
         else if ((deck.Owned && deck.SegmentRequirementMet) ||
