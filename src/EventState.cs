@@ -241,7 +241,7 @@ public class EventState : PresentationStateImplementation
             {
 
                 EventEncounterController eventController = null;
-                if (_context.EventListController != null)
+                if (_context != null && _context.EventListController != null)
                 {
                     eventController = _context.EventListController.EventEncounterController;
                 }
@@ -428,7 +428,8 @@ public class EventState : PresentationStateImplementation
             yield return status.SetReady();
 
             // The context root is destroyed before its scene is unloaded.
-            DestroyImmediate(_context.Root);
+            if (_context != null)
+                DestroyImmediate(_context.Root);
 
             var scene = SceneManager.GetSceneByName(SceneName);
             if (scene.IsValid() && scene.isLoaded)
