@@ -165,11 +165,11 @@ namespace Export.FlatJson
                     } 
 
                     buffer.WriteLine("{");
-                    // Values go in with string.Format and no escaping, so a quote or backslash in
-                    // Id, Name or the tracker would break the JSON.
-                    buffer.Write(string.Format("\t\"Id\":\"{0}\",\n", entity.Id));
-                    buffer.Write(string.Format("\t\"Name\":\"{0}\",\n", entity.Name));
-                    buffer.Write(string.Format("\t\"MixpanelTracker\":\"{0}\",\n", entity.MixpanelTracker));
+                    // Values go in with string.Format after JSON escaping, so a quote, backslash
+                    // or newline in Id, Name or the tracker keeps the JSON valid.
+                    buffer.Write(string.Format("\t\"Id\":\"{0}\",\n", JsonEscape(entity.Id)));
+                    buffer.Write(string.Format("\t\"Name\":\"{0}\",\n", JsonEscape(entity.Name)));
+                    buffer.Write(string.Format("\t\"MixpanelTracker\":\"{0}\",\n", JsonEscape(entity.MixpanelTracker)));
 
                     // The Tags line is left out when the list is null or empty.
                     if (entity.Tags != null && entity.Tags.Any())
@@ -182,7 +182,7 @@ namespace Export.FlatJson
                         {
                             tempStringBuilder.Append(border);
 
-                            tempStringBuilder.AppendFormat("\"{0}\"", entity.Tags[i]);
+                            tempStringBuilder.AppendFormat("\"{0}\"", JsonEscape(entity.Tags[i]));
 
                             border = ",";
                         }
@@ -251,6 +251,15 @@ namespace Export.FlatJson
         }
 
         /// <summary>
+        /// Returns the value's text escaped for use inside a JSON string, without the quotes.
+        /// </summary>
+        private static string JsonEscape(object value)
+        {
+            string quoted = JsonConvert.ToString(Convert.ToString(value));
+            return quoted.Substring(1, quoted.Length - 2);
+        }
+
+        /// <summary>
         /// Removes every object whose key is "__isset" by shifting the bytes after it left in place
         /// and returns the new length. For the input {"a":1,"__isset":{"x":true}} the output is
         /// {"a":1,} with the comma before the removed key left in.
@@ -262,11 +271,11 @@ namespace Export.FlatJson
 
             for (int i = 0; i < length; i++)
             {
-                // On a match, head moves back to just after the nearest preceding open brace, so
-                // the bytes written since that brace are dropped.
+                // On a match, head moves back over the whitespace before the key, so only that
+                // whitespace is dropped.
                 if (LookaheadIsset(buffer, i))
                 {
-                    while (buffer[--head] != '{')
+                    while (buffer[--head] == ' ' || buffer[head] == '\n' || buffer[head] == '\r' || buffer[head] == '\t')
                     {
                     }
                     head++;
