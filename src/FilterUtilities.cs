@@ -1263,8 +1263,17 @@ public class FilterUtilities
                     if (useRegex)
                     {
                         // ignore case
-                        if (!System.Text.RegularExpressions.Regex.IsMatch(descriptionLocalized, maskWithoutCasing,
-                            System.Text.RegularExpressions.RegexOptions.IgnoreCase))
+                        bool isMatch;
+                        try
+                        {
+                            isMatch = System.Text.RegularExpressions.Regex.IsMatch(descriptionLocalized, maskWithoutCasing,
+                                System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                        }
+                        catch (System.ArgumentException)
+                        {
+                            isMatch = false;
+                        }
+                        if (!isMatch)
                         {
                             remove = true;
                         }
@@ -1568,6 +1577,7 @@ public class FilterUtilities
                             break;
                         }
                     }
+                    break;
                 }
             }
         }
