@@ -113,7 +113,7 @@ public class FullscreenController : MonoBehaviour
         {
             // The hand view is cleared only in the close callback, so queued help waits until the
             // close completes.
-            _handView.CloseFullscreen(() => { _handView = null; });
+            _handView.CloseFullscreen(() => { _handView = null; _cardHelpRoutine = null; });
         }
 
         if (_creatureView != null)
