@@ -63,7 +63,7 @@ namespace GALROTEC.Flow
 		public bool Overlaps(IndexInterval other)
 		{
 			// Also true when this contains other entirely, because then both side tests pass.
-			return other != null && (OverlapsOnLeftOf(other) || OverlapsOnRightOf(other));
+			return other != null && (OverlapsOnLeftOf(other) || OverlapsOnRightOf(other) || IsSubRangeOf(other));
 		}
 
 		public override bool Equals(object obj)
