@@ -996,7 +996,7 @@ namespace GALROTEC.Flow
 				// Nonzero only when the position is past the hard bounds, which elastic dragging
 				// allows.
 				float overshoot = GetClampedTargetPosition(_currentPositionInVirtualSpace) - GetClampedCurrentPosition(_currentPositionInVirtualSpace);
-				if (BorderClamp == BorderClampStyle.Clamped && Mathf.Abs(overshoot) > 0.1f)
+				if (BorderClamp != BorderClampStyle.Clamped && Mathf.Abs(overshoot) > 0.1f)
 				{
 					int index = 0;
 					if(overshoot < 0)
