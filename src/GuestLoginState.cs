@@ -125,7 +125,13 @@ public class GuestLoginState : PresentationStateImplementation
 																						 .Run("GenericServiceRequestState");
 					yield return status.SetWait(runRequestId);
 					ServiceRequestStatus requestIdStatus = runRequestId.Current.GetData<ServiceRequestStatus>("ServiceRequestStatus");
-					ServiceResponseGenerateCredential credential = (ServiceResponseGenerateCredential)requestIdStatus.Payload;
+					ServiceResponseGenerateCredential credential = requestIdStatus.Payload as ServiceResponseGenerateCredential;
+					if (requestIdStatus.State != ServiceRequestStatusState.Success || credential == null)
+					{
+						ApplicationContextProxy.UserProfile.InvalidateLoginInfo();
+						yield return status.SetBreak();
+						continue;
+					}
 					guestId = credential.Identifier;
 					guestPassword = credential.Password;
 					KeyChainBinding.SetKeyChainData(credential.Identifier, credential.Password);
