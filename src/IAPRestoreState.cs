@@ -248,9 +248,15 @@ public class IAPRestoreState : PresentationStateImplementation
 				yield return null;
 			}
 
-			// Payload is used without a check; a SKU that GetProductBySku cannot resolve may give
-			// null here.
+			// A SKU that GetProductBySku cannot resolve may give null here; it counts as a failed
+			// validation.
 			Product product = getProduct.Current.Payload;
+			if (product == null)
+			{
+				Debug.LogError ("Restore failed, unknown product : " + info.Sku);
+				success = false;
+				continue;
+			}
 			if (IAPRestoreState.IsProductRestoreSkipable(storedTransactions, product))
 			{
 				Debug.Log ("Restore Skipped : " + product.Sku);

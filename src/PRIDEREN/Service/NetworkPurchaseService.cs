@@ -729,7 +729,8 @@ namespace PRIDEREN.Service
             while (!ProductDatabase.Initialized) yield return null;
 
             Entity product = ProductDatabase.GetProductBySku(sku);
-            yield return ServiceRequestStatus<Product>.CreateSuccess(new Product(IapDatabase, BoxDatabase, BoosterDatabase, product));
+            // A SKU with no product gives a null payload.
+            yield return ServiceRequestStatus<Product>.CreateSuccess(product != null ? new Product(IapDatabase, BoxDatabase, BoosterDatabase, product) : null);
         }
 
         public static IEnumerator<ServiceRequestStatus<Product>> GetStarterPackProduct()
