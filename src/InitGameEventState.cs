@@ -29,9 +29,8 @@ public class InitGameEventState : PresentationStateImplementation
 			IEnumerator<Target> runGetAllEvent = RunSubPresentation.Create(_genericServiceRequestPresentation).AddParameter("RequestFactory", requestGetAllEventsFactory).AddParameter("Text", Localization.GetString("GameEvent_GetAllEvents")).AddParameter("DestroyLoadingOnError", true).Run("GenericBackendServiceRequestState");
 			yield return status.SetWait(runGetAllEvent);
 			ServiceRequestStatus serviceAllEventRequestStatus = runGetAllEvent.Current.GetData<ServiceRequestStatus>("ServiceRequestStatus");
-			// Payload is used without a check. If it is not a List<GameEvent>, the foreach below
-			// throws.
-			List<GameEvent> allGameEvents = serviceAllEventRequestStatus.Payload as List<GameEvent>;
+			// A missing payload, or one that is not a List<GameEvent>, is treated as an empty list.
+			List<GameEvent> allGameEvents = serviceAllEventRequestStatus.Payload as List<GameEvent> ?? new List<GameEvent>();
 
 			IServiceRequestFactory requestFactory = ServiceRequestFactory.CreateFactory(() => EventService.GetPlayerGameEvents());
 			IEnumerator<Target> runV2 = RunSubPresentation.Create(_genericServiceRequestPresentation).AddParameter("RequestFactory", requestFactory).AddParameter("Text", Localization.GetString("GameEvent_GetPlayerEvents")).AddParameter("DestroyLoadingOnError", true).Run("GenericBackendServiceRequestState");
