@@ -101,6 +101,7 @@ namespace Lorrorio.Localization.Data
             if (!_entries.ContainsKey(key))
             {
                 var bytes = Encoding.UTF8.GetBytes(value);
+                _stream.Seek(0, SeekOrigin.End);
                 // The current stream position becomes the offset. For example, after writing "Hi"
                 // (2 bytes) and "Héllo" (6 bytes), the next entry starts at offset 8.
                 var entry = new LocaleEntry(key, _stream.Position, bytes.Length);
@@ -124,8 +125,8 @@ namespace Lorrorio.Localization.Data
             if (_entries.ContainsKey(key))
             {
                 LocaleEntry entry = _entries[key];
-                // The reader and the writer share one stream position, so seeking here moves the
-                // point where Add writes next.
+                // The reader and the writer share one stream position, so Add seeks back to the
+                // end before it writes.
                 _reader.BaseStream.Seek(entry.Offset, SeekOrigin.Begin);
                 var bytes = _reader.ReadBytes(entry.Length);
 
