@@ -84,7 +84,7 @@ namespace Lorrorio.Localization.Data
         /// <returns>the created Locale</returns>
         public Locale CreateAndAddNewLocale(string code)
         {
-            if (_localeMap.ContainsKey(code))
+            if (_localeMap.ContainsKey(LocalizationDataUtils.FormatToFourCharsCode(code)))
             {
                 return null;
             }
@@ -109,9 +109,9 @@ namespace Lorrorio.Localization.Data
 
         public void LoadLocale(string code, bool unloadPrevious = true)
         {
-            // Unloads the previous data before switching, even when the requested code is not in
+            // Unloads the previous data before switching, only when the requested code is in
             // the map.
-            if (unloadPrevious && CurrentLocale != null)
+            if (unloadPrevious && CurrentLocale != null && _localeMap.ContainsKey(code))
             {
                 CurrentLocale.UnloadData();
             }
