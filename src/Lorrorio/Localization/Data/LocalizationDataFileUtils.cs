@@ -107,6 +107,16 @@ namespace Lorrorio.Localization.Data
             PathUtils.CreateFolderIfNeeded(path);
             data.UpgradeVersion();
 
+            // Locales whose string data is not in memory are read from the source file before it is opened for writing.
+            var storedBytesByLocaleCode = new Dictionary<string, byte[]>();
+            foreach (var pair in data.LocaleMap)
+            {
+                if (pair.Value.Data == null)
+                {
+                    storedBytesByLocaleCode[pair.Key] = ReadFromFile(data.FilePath, pair.Value.Definition).GetBytes();
+                }
+            }
+
             // File.OpenWrite does not truncate, so leftover bytes from a longer earlier file
             // remain after the written end.
             using (var writer = new BinaryWriter(File.OpenWrite(path)))
@@ -130,7 +140,7 @@ namespace Lorrorio.Localization.Data
                     // property returning a struct copy.
                     pair.Value.Definition.Offset = offset;
 
-                    var bytes = pair.Value.Data.GetBytes();
+                    var bytes = pair.Value.Data != null ? pair.Value.Data.GetBytes() : storedBytesByLocaleCode[pair.Key];
                     offset += bytes.LongLength;
 
                     byteArraysByLocaleCode[pair.Key] = bytes;
