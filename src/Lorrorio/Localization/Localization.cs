@@ -35,18 +35,20 @@ namespace Lorrorio.Localization
 
         public static void Load(string path)
         {
+            LocalizationData data = LocalizationDataFileUtils.ReadFromFile(path);
+
             if (_data != null)
             {
                 _data.Dispose();
             }
 
-            _data = LocalizationDataFileUtils.ReadFromFile(path);
+            _data = data;
             ClearCache();
         }
 
         /// <summary>
         /// Runs the file read on a thread-pool thread and polls once per frame. If the read throws,
-        /// the event is never set and this coroutine keeps yielding forever.
+        /// the error is logged, the current data is kept and this coroutine ends.
         /// </summary>
         public static IEnumerator LoadAsync(string path, string locale)
         {
@@ -67,12 +69,23 @@ namespace Lorrorio.Localization
                 catch (Exception ex)
                 {
                     Debug.LogError(ex);
+                    if (data != null)
+                    {
+                        data.Dispose();
+                        data = null;
+                    }
+                    _mre.Set();
                 }
             });
 
             while(!_mre.WaitOne(0))
             {
                 yield return null;
+            }
+
+            if (data == null)
+            {
+                yield break;
             }
 
             // The old data is swapped out only after the new data is ready, so lookups keep
@@ -169,8 +182,8 @@ namespace Lorrorio.Localization
 
         public static string[] GetKeys()
         {
-            // Returns null when no data is loaded. GetKeysStartsWith does not guard against this
-            // and will throw.
+            // Returns null when no data is loaded. GetKeysStartsWith returns an empty list in
+            // that case.
             return _data != null ? _data.GetKeys() : null;
         }
 
@@ -178,6 +191,10 @@ namespace Lorrorio.Localization
         {
             List<string> list = new List<string>(5);
             string[] keys = GetKeys();
+            if (keys == null)
+            {
+                return list;
+            }
             foreach (string text in keys)
             {
                 if (text.StartsWith(sPrefix))
