@@ -89,7 +89,7 @@ namespace Lorrorio.Tween
 				_tweenData.FromVector3 = _tweenInstance.GetSizeDelta ();
 				break;
 			case PropertyType.anchoredPosition:
-				_tweenData.FromVector3 = _tweenInstance.GetSizeDelta ();
+				_tweenData.FromVector3 = ((RectTransform)target).anchoredPosition;
 				break;
 			case PropertyType.offsetMax:
 				_tweenData.FromVector3 = _tweenInstance.GetOffsetMax ();
@@ -154,7 +154,7 @@ namespace Lorrorio.Tween
 				_tweenData.ToVector3 = _tweenInstance.GetSizeDelta ();
 				break;
 			case PropertyType.anchoredPosition:
-				_tweenData.ToVector3 = _tweenInstance.GetSizeDelta ();
+				_tweenData.ToVector3 = ((RectTransform)target).anchoredPosition;
 				break;
 			case PropertyType.offsetMax:
 				_tweenData.ToVector3 = _tweenInstance.GetOffsetMax ();
