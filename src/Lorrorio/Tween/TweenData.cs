@@ -72,6 +72,7 @@ namespace Lorrorio.Tween
 			this.amplitude = tweenData.amplitude;
 			this.additive = tweenData.additive;
 			this.recursive = tweenData.recursive;
+			this.ignoreTimescale = tweenData.ignoreTimescale;
 			this.FromColor = reversed ? tweenData.ToColor : tweenData.FromColor;
 			this.ToColor = reversed ? tweenData.FromColor : tweenData.ToColor;
 			this.FromFloat = reversed ? tweenData.ToFloat : tweenData.FromFloat;
