@@ -270,9 +270,6 @@ namespace Lorrorio.Tween
                 }
             }
 
-            // This sets _isPlaying to false after every call, including the calls made from
-            // PlayGroupForceUpdate.
-            _isPlaying = false;
         }
 
         /// <summary>
@@ -340,6 +337,7 @@ namespace Lorrorio.Tween
         private IEnumerator PlaySequenceRecursive(int sequenceIndex)
         {
             int sequenceId = _uniqueSequenceIDs[sequenceIndex];
+            bool unscaled = false;
             foreach (TweenParameter param in tweenParameter)
             {
                 if (param.sequenceId == sequenceId)
@@ -371,12 +369,21 @@ namespace Lorrorio.Tween
                     }
 
                     StartCoroutine(PlayDelayedSequence(t, data, param.delay));
+                    unscaled |= data.ignoreTimescale;
                 }
             }
 
-            // WaitForSeconds follows the scaled time. Unscaled tweens still rely on this scaled
-            // wait before the next sequence starts.
-            yield return new WaitForSeconds(GetSequenceDuration(sequenceId));
+            // WaitForSeconds follows the scaled time, so a sequence holding unscaled tweens waits
+            // in real time before the next sequence starts.
+            if (unscaled)
+            {
+                float start = Time.realtimeSinceStartup;
+                float wait = GetSequenceDuration(sequenceId);
+                while (Time.realtimeSinceStartup < start + wait)
+                    yield return null;
+            }
+            else
+                yield return new WaitForSeconds(GetSequenceDuration(sequenceId));
 
             if (sequenceIndex + 1 < _uniqueSequenceIDs.Count)
             {
@@ -420,9 +427,9 @@ namespace Lorrorio.Tween
         /// <param name="speed">Multipler value at which the animation time is increased (eg, if 2, the animation will play at 2x the speed)</param>
         public void PlayGroup(float startTime, float stopTime, float speed = 1.0f)
         {
-            // This uses _duration without calling Init, so it needs an earlier Init, Start or
-            // Duration read. For example, playing from 0.2 to 0.8 with a duration of 2 at speed 2
-            // reports completion after 0.6 seconds.
+            // This calls Init before using _duration. For example, playing from 0.2 to 0.8 with a
+            // duration of 2 at speed 2 reports completion after 0.6 seconds.
+            Init();
             _isPlaying = true;
 
             StartCoroutine(DelayGroupCompleted(Mathf.Abs(stopTime - startTime) * _duration / speed));
@@ -769,6 +776,8 @@ namespace Lorrorio.Tween
                 {
                     foreach (var text in _childrenTexts)
                     {
+                        if (text == null)
+                            continue;
                         Color c = text.color;
                         c.a = alphaValue;
                         text.color = c;
