@@ -73,7 +73,7 @@ namespace Lorrorio.Tween
 
             // The cast needs EaseType values that match LeanTweenType. The curve is assigned
             // before setEase so the curve ease has it.
-            if (data != null && data.ease != EaseType.none)
+            if (tween != null && data != null && data.ease != EaseType.none)
             {
                 if (data.ease == EaseType.animationCurve)
                 {
