@@ -475,9 +475,9 @@ namespace Lorrorio.UI
             if (closest != _currentClosest)
             {
                 _currentClosest = closest;
-                if (Application.isPlaying)
+                if (Application.isPlaying && closest != null)
                 {
-                    // closest is null when there are no items, and reaching this line then throws.
+                    // closest is null when there are no items, so the event is skipped then.
                     OnClosestElementChanged.Invoke(closest.Transform);
                 }
             }
