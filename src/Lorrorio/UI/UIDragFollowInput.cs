@@ -20,6 +20,7 @@ namespace Lorrorio.UI {
 
         public void SetStartPosition(Vector3 vPosition) {
             m_vStartPosition = vPosition;
+            m_vInitialDragPosition = null;
         }
 
         public void SetMoveOnlyDelta(bool bEnabled) {
@@ -75,8 +76,8 @@ namespace Lorrorio.UI {
                 vDeltaPos = vNewPos - m_vInitialDragPosition.Value;
             }
             else {
-                // The anchor is never cleared in this class, so it carries over from one drag to
-                // the next.
+                // The anchor is cleared only by SetStartPosition, so it carries over until a new
+                // start position is set.
                 m_vInitialDragPosition = vNewPos;
                 vDeltaPos = Vector3.zero;
             }
