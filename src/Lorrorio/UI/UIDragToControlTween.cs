@@ -200,8 +200,8 @@ namespace Lorrorio.UI {
         }
 
         private void OnBeginDragged(PointerEventData eventData) {
-            // Only the end of WaitForAutoComplete clears _isDragging, so begin events before then
-            // are ignored.
+            // Only the end of WaitForAutoComplete, or a release with AutoComplete off, clears
+            // _isDragging, so begin events before then are ignored.
             if (enabled && !_isDragging) {
                 CheckReverse();
                 if (!IsATweenPlaying()) {
@@ -284,6 +284,9 @@ namespace Lorrorio.UI {
                                 CompleteTween(1f);
                             }
                         }
+                    }
+                    else {
+                        _isDragging = false;
                     }
                 }
                 else {
