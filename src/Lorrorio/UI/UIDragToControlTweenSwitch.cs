@@ -175,17 +175,16 @@ namespace Lorrorio.UI
 	
 			if (_currentControl == null) 
 			{
-				// Only horizontal deltas pick a control; in vertical mode a null control is never
-				// replaced, so forwarding does nothing until a Force method sets one.
-				if (_vertical == false) 
+				// The drag delta along the switch's axis picks a control.
+				float delta = _vertical ? eventData.delta.y : eventData.delta.x;
 				{
-					if (eventData.delta.x < 0.0f)
+					if (delta < 0.0f)
 					{
 						_toleranceTimer = 0.0f;
 						_currentControl = _dragToControlTween;
 						_currentControl.ResetParentAndPosition(eventData);
 					} 
-					else if (eventData.delta.x > 0.0f) 
+					else if (delta > 0.0f) 
 					{
 						_toleranceTimer = 0.0f;
 						_currentControl = _invertedDragToControlTween;
