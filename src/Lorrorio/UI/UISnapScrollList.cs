@@ -116,10 +116,14 @@ namespace Lorrorio.UI
                         // the velocity.
                         if (_scroll.velocity.magnitude < velocityMin || velocityMin <= 0.0f || _previousChildrenCount != ChildrenTransforms.Length)
                         {
+                            var countChanged = _previousChildrenCount != ChildrenTransforms.Length;
                             _previousChildrenCount = ChildrenTransforms.Length;
                             RebuildChildren();
 
-                            if (ChildrenTransforms.Length > 0)
+                            // A list already resting on its nearest element is left alone.
+                            Transform nearest;
+                            GetNearestElement(out nearest);
+                            if (ChildrenTransforms.Length > 0 && (countChanged || !IsAtElement(nearest as RectTransform)))
                             {
                                 CenterOnNearestElement();
                             }
@@ -290,6 +294,11 @@ namespace Lorrorio.UI
             }
             
             return normalized;
+        }
+
+        private bool IsAtElement(RectTransform child)
+        {
+            return null != child && Mathf.Abs(GetChildNormalizedPosition(child).sqrMagnitude - _scroll.normalizedPosition.sqrMagnitude) <= 0.001f;
         }
 
         private Vector2 GetNormalizedVelocity()
