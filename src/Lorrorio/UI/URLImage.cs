@@ -76,6 +76,7 @@ public class URLImage : Image
 
     IEnumerator GetTextureFromURL(string url, bool needsBackup = false)
     {
+        string requestedUrl = url;
         // When caching is allowed and the file exists, url becomes the local file URL.
         bool isCached = SetWithCachePath(ref url);
         WWW www = new WWW(url);
@@ -89,6 +90,11 @@ public class URLImage : Image
             while (www.isDone == false)
             {
             }
+        }
+
+        if (requestedUrl != _url)
+        {
+            yield break;
         }
 
         // On error nothing changes and the previous sprite stays.
