@@ -463,6 +463,12 @@ namespace Lorrorio.Unity.AssetBundleManager
 
             if (promise.Cancelled)
             {
+                var cancelledBundle = bundleRequestDownloader.assetBundle;
+                if (cancelledBundle != null)
+                {
+                    cancelledBundle.Unload(false);
+                }
+                bundleRequest.Dispose();
                 if (File.Exists(localPath))
                 {
                     File.Delete(localPath);
