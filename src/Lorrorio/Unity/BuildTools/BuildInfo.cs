@@ -742,7 +742,9 @@ namespace Lorrorio.Unity.BuildTools {
 			if(string.IsNullOrEmpty(jsonData)) {
 				// To avoid weird cache effects, delete cached data
 				try {
-					File.Delete(CachedPartialConfigurationFilePath);
+					if(File.Exists(CachedPartialConfigurationFilePath)) {
+						File.Delete(CachedPartialConfigurationFilePath);
+					}
 					return true;
 				} catch(Exception e) {
 					UnityEngine.Debug.Log("BuildInfoBase:RefreshConfiguration error deleting outdated cached configuration data.");
