@@ -258,9 +258,10 @@ namespace Lorrorio.Unity.Debugger
 				return false;
 			}
 
+			int errorLength = _parseError.Length;
 			val = GetVal<T>(argName);
-			// True even when conversion failed. That failure shows only in the parse errors.
-			return true;
+			// False when conversion added to the parse errors.
+			return _parseError.Length == errorLength;
 		}
 
 		private bool ConvertToBool(string arg)
