@@ -8,10 +8,10 @@ namespace Lorrorio.Unity.Debugger
         public static CLI.CommandDelegate DefaultGetterCommand(PropertyInfo info, object objRef)
         {
             // The getter runs each time the command executes, not at registration, so it prints
-            // the live value. A null value throws on ToString.
+            // the live value. A null value prints as an empty string.
             Func<string[], string> func = (argv) =>
             {
-                return string.Format("{0} -> {1}", info.Name, info.GetGetMethod(true).Invoke(objRef, null).ToString());
+                return string.Format("{0} -> {1}", info.Name, Convert.ToString(info.GetGetMethod(true).Invoke(objRef, null)));
             };
             return new CLI.CommandDelegate(func);
         }
@@ -20,7 +20,7 @@ namespace Lorrorio.Unity.Debugger
         {
             Func<string[], string> func = (argv) =>
             {
-                return string.Format("{0} -> {1}", info.Name, info.GetValue(objRef).ToString());
+                return string.Format("{0} -> {1}", info.Name, Convert.ToString(info.GetValue(objRef)));
             };
             return new CLI.CommandDelegate(func);
         }
@@ -33,7 +33,7 @@ namespace Lorrorio.Unity.Debugger
         {
             Func<string[], string> func = (argv) =>
             {
-                string str = string.Format("{0} -> {1}", info.Name, info.GetGetMethod(true).Invoke(objRef, null).ToString());
+                string str = string.Format("{0} -> {1}", info.Name, Convert.ToString(info.GetGetMethod(true).Invoke(objRef, null)));
                 if (outputPostProcess != null)
                 {
                     str = outputPostProcess(str);
@@ -47,7 +47,7 @@ namespace Lorrorio.Unity.Debugger
         {
             Func<string[], string> func = (argv) =>
             {
-                string str = string.Format("{0} -> {1}", info.Name, info.GetValue(objRef).ToString());
+                string str = string.Format("{0} -> {1}", info.Name, Convert.ToString(info.GetValue(objRef)));
                 if (outputPostProcess != null)
                 {
                     str = outputPostProcess(str);
