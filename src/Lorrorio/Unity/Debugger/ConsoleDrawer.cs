@@ -30,16 +30,19 @@ namespace Lorrorio.Unity.Debugger
 
             height = 0f;
             float space = 0f;
+            int shown = 0;
 
             for (int i = 0; i < events.Count; i++)
             {
                 var consoleEvent = events[i];
-                // Filtered-out events are skipped without adding space. Culling still uses the
-                // unfiltered index i, though.
+                // Filtered-out events are skipped without adding space. Culling uses the
+                // index among shown events only.
                 if ((consoleEvent.Type & types) == 0)
                 {
                     continue;
                 }
+
+                var row = shown++;
 
                 GUI.color = consoleEvent.Type.GetColor();
 
@@ -47,7 +50,7 @@ namespace Lorrorio.Unity.Debugger
                 var bounds = new Vector2(scrollPos.y - _kPadding, scrollPos.y + windowRect.height + _kPadding);
 
                 // Cull and dispose anything not within the view
-                if ((lineHeight * i < bounds.x) || (lineHeight * (i + 1) > bounds.y))
+                if ((lineHeight * row < bounds.x) || (lineHeight * (row + 1) > bounds.y))
                 {
                     consoleEvent.ShowStackTrace = false;
                     space += lineHeight;
