@@ -39,8 +39,8 @@ namespace Lorrorio.Unity.Debugger
                 return;
             }
 
-            // Remove the debugger when stripping is enabled
-            if (_stripInRelease)
+            // Remove the debugger from release builds when stripping is enabled
+            if (_stripInRelease && !UnityEngine.Debug.isDebugBuild)
             {
                 DestroyImmediate(gameObject);
                 return;
