@@ -37,12 +37,15 @@ namespace Lorrorio.Unity.Debugger.Modules.Inspector
 		/// </summary>
 		public override void Init()
 		{
-			// The flag set includes static fields, so static members that are public or marked
+			// The flag set includes static fields, so static non-constant members that are public or marked
 			// SerializeField also appear and get edited. Only fields declared on the runtime type
 			// itself are returned, so private fields of base classes are not seen.
 			FieldInfo[] fields = target.GetType().GetFields(_kAllFlags);
 			for (int i = 0, k = fields.Length; i < k; ++i)
 			{
+				// Constants cannot be written, so they are not shown.
+				if (fields[i].IsLiteral)
+					continue;
 				// Only public fields or serializable will be shown.
 				if (fields[i].IsPublic)
 					_fields.Add(fields[i]);
