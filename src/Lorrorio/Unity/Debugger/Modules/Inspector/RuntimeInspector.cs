@@ -107,6 +107,9 @@ namespace Lorrorio.Unity.Debugger.Modules.Inspector
 		{
 			// The keys are copied into a list so they can be walked by index. The match found is
 			// whichever registration comes first in dictionary order, not the closest base type.
+			CustomInspectorInfo exactInfo;
+			if (_customInspectors.TryGetValue(type, out exactInfo))
+				return Activator.CreateInstance(exactInfo.inspectorType) as CustomRuntimeInspectorBase;
 			List<Type> keys = new List<Type>(_customInspectors.Keys);
 			for (int i = 0, imax = keys.Count; i < imax; ++i)
 			{
