@@ -98,7 +98,7 @@ namespace Lorrorio.Unity.Debugger.Modules
     /// <summary>
     /// Can be applied more than once. Every instance adds one dependency name.
     /// </summary>
-    [AttributeUsage(AttributeTargets.Class)]
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class ModuleDependencyAttribute : Attribute
     {
         // Adds a friendly name dependecy for modules to auto load
