@@ -206,9 +206,12 @@ namespace Lorrorio.Unity.Debugger.Modules
 
         private static void LoadModule(string name)
         {
-            // Only the string path lower-cases the name. Names with upper case from
-            // ModuleNameAttribute can't be found here.
-            name = name.ToLower();
+            // Only the string path lower-cases the name, and only when the name as given is
+            // not registered.
+            if (!_moduleMapping.ContainsKey(name))
+            {
+                name = name.ToLower();
+            }
             if (_moduleMapping.ContainsKey(name))
             {
                 LoadModule(_moduleMapping[name]);
