@@ -39,8 +39,8 @@ namespace Lorrorio.Unity.Flow
             _propertyName = propertyInfo.Name;
             _propertyType = propertyInfo.PropertyType.FullName;
             
-            var getter = propertyInfo.GetGetMethod(); // public
-            var setter = propertyInfo.GetSetMethod();
+            var getter = propertyInfo.GetGetMethod(true); // any visibility
+            var setter = propertyInfo.GetSetMethod(true);
             _isStatic = getter != null ? getter.IsStatic : setter != null ? setter.IsStatic : true;
             
             _signature = string.Format("{0}{1}.{2}", _isStatic ? "+" : "-", _typeName, _propertyName);
@@ -115,6 +115,11 @@ namespace Lorrorio.Unity.Flow
                 type = _unity.GetType(_typeName);
             else
                 type = _assembly.GetType(_typeName);
+            
+            if (type == null)
+                foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
+                    if ((type = assembly.GetType(_typeName)) != null)
+                        break;
             
             var flags = BindingFlags.NonPublic | BindingFlags.Public;
             
