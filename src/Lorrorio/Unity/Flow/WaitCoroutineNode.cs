@@ -38,7 +38,7 @@ namespace Lorrorio.Unity.Flow
 
                 if (portId == (int)Ports.Return)
                 {
-                    yield return status.SetReturn(routine.Current);
+                    yield return status.SetReturn(routine != null ? routine.Current : null);
                 }
                 else
                 {
