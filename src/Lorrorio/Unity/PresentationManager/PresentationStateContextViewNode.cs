@@ -39,11 +39,15 @@ namespace Lorrorio.Unity.PresentationManager
                     yield return status.SetReturn(null);
                     continue;
                 }
-                // When waiting is off, a missing context falls through to GetContext and the null
-                // check below.
+                // When waiting is off, a missing context makes the node return null.
                 if (_shouldWait && !_repo.HasContext(_contextType))
                 {
                     yield return status.SetWait(WaitContext());
+                }
+                if (!_repo.HasContext(_contextType))
+                {
+                    yield return status.SetReturn(null);
+                    continue;
                 }
                 var context = _repo.GetContext(_contextType);
                 if (context == null)
