@@ -29,9 +29,9 @@ namespace Lorrorio.Unity.PresentationManager
         {
             var relativeTarget = new RelativeTarget();
             relativeTarget
-                .SetBackCount(_backCount)
                 .SetName(_name)
-                .SetPath(_fromTopOfStack, _target);
+                .SetPath(_fromTopOfStack, _target)
+                .SetBackCount(_backCount);
             var status = new FlowNodeExecutionStatus(this);
             for (;;)
             {
