@@ -244,6 +244,10 @@ namespace PRIDEREN.Abilities
                 TriggerCard = this.TriggerCard,
                 TriggerController = this.TriggerController,
                 ValidMatches = this.ValidMatches,
+                SelectedOption = this.SelectedOption,
+                EvergreenType = this.EvergreenType,
+                CustomAbilityName = this.CustomAbilityName,
+                SelectionStatus = this.SelectionStatus,
             };
         }
 
