@@ -45,7 +45,7 @@ namespace PRIDEREN.Abilities
             {
                 if (abilityData.Filter != null && abilityData.Filter.Count != null)
                 {
-                    return abilityData.Filter.Count.Check(abilityEventData.LifeGained, null);
+                    return abilityData.Filter.Count.Check(abilityEventData.SelectedOption, null);
                 }
             }
             return false;
