@@ -7,8 +7,8 @@ using System.Text;
 
 namespace PRIDEREN.Abilities{
 	/// <summary>
-	/// Resolver for TriggerType.OnDealAbilityDamage. The This form tests this ability's own card
-	/// against the filter. The Any form tests the damaged card, or the damaged player when no card
+	/// Resolver for TriggerType.OnDealAbilityDamage. The This form tests the card damaged by this
+	/// ability's own card against the filter. The Any form tests the damaged card, or the damaged player when no card
 	/// was hit.
 	/// </summary>
 	[TriggerResolver(TriggerType.OnDealAbilityDamage)]
@@ -21,9 +21,17 @@ namespace PRIDEREN.Abilities{
 
         protected override bool CheckThis(AbilityEventData pAbilityEventData, AbilityData pAbilityData)
         {
-            // The library matcher takes a collection, so the single source card is wrapped in a
-            // one-element list. The same card is also passed as the reference card.
-            return Library.CardsMatchesFilter(new List<Model.Card>(){pAbilityEventData.SourceCard}, pAbilityData.Filter, pAbilityEventData.SourceCard, 1, pAbilityEventData);
+            // The damaged card is the context card (the trigger card is this ability's own card).
+            // Damage to a player hits no card and passes a filter that names Planeswalker or no
+            // card type.
+            if(pAbilityEventData.ContextCard == null)
+            {
+                CardTypeFilterData pTypeFilter = pAbilityData.Filter.CardTypeFilter;
+                return pTypeFilter == null || pTypeFilter.CardTypes.Count == 0 || CheckForPlaneswalker(pAbilityData.Filter);
+            }
+            // The library matcher takes a collection, so the single damaged card is wrapped in a
+            // one-element list. The source card is passed as the reference card.
+            return Library.CardsMatchesFilter(new List<Model.Card>(){pAbilityEventData.ContextCard}, pAbilityData.Filter, pAbilityEventData.SourceCard, 1, pAbilityEventData);
         }
 
         protected override bool CheckAny(AbilityEventData pAbilityEventData, AbilityData pAbilityData)
