@@ -25,13 +25,13 @@ namespace PRIDEREN.Abilities {
         protected override bool CheckAny(AbilityEventData abilityEventData, AbilityData abilityData)
         {
             // The event data is passed too, so the filter can take the event into account.
-            if(!CardMatchesFilter(abilityEventData.TriggerCard, abilityData.Filter, abilityEventData))
+            if(abilityData.Filter != null && !CardMatchesFilter(abilityEventData.TriggerCard, abilityData.Filter, abilityEventData))
             {
                 return false;
             }
 
             // ExcludeSelf stops this ability's own card from triggering it.
-            if (abilityData.Filter.ExcludeSelf && abilityEventData.TriggerCard == abilityEventData.SourceCard)
+            if (abilityData.Filter != null && abilityData.Filter.ExcludeSelf && abilityEventData.TriggerCard == abilityEventData.SourceCard)
             {
                 return false;
             }
