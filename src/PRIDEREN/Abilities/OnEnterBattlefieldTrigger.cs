@@ -24,13 +24,13 @@ namespace PRIDEREN.Abilities {
 
         protected override bool CheckAny(AbilityEventData abilityEventData, AbilityData abilityData)
         {
-            if(!CardMatchesFilter(abilityEventData.TriggerCard, abilityData.Filter, abilityEventData))
+            if(abilityData.Filter != null && !CardMatchesFilter(abilityEventData.TriggerCard, abilityData.Filter, abilityEventData))
             {
                 // The event data is passed so the filter can take the event into account.
                 return false;
             }
 
-            if (abilityData.Filter.ExcludeSelf && abilityEventData.TriggerCard == abilityEventData.SourceCard)
+            if (abilityData.Filter != null && abilityData.Filter.ExcludeSelf && abilityEventData.TriggerCard == abilityEventData.SourceCard)
             {
                 return false;
             }
@@ -61,7 +61,7 @@ namespace PRIDEREN.Abilities {
             // A LastLocationType of Any or None places no restriction on origin. Any other value
             // must equal the card's PreviousLocation, so only cards arriving from that location
             // fire.
-            if(abilityData.Filter.LastLocationType != LocationType.Any && abilityData.Filter.LastLocationType != LocationType.None && abilityEventData.TriggerCard.PreviousLocation != abilityData.Filter.LastLocationType)
+            if(abilityData.Filter != null && abilityData.Filter.LastLocationType != LocationType.Any && abilityData.Filter.LastLocationType != LocationType.None && abilityEventData.TriggerCard.PreviousLocation != abilityData.Filter.LastLocationType)
             {
                 return false;
             }
