@@ -54,9 +54,9 @@ namespace PRIDEREN.Abilities
 						break;
 				}
 
-				// The trigger card must currently sit in the filter's location; a card in any
-				// other zone never fires.
-				if (pAbilityData.Filter.LocationType != pAbilityEventData.TriggerCard.Location)
+				// When the filter names a location, the trigger card must currently sit there; a
+				// card in any other zone never fires.
+				if (pAbilityData.Filter.LocationType != LocationType.Any && pAbilityData.Filter.LocationType != LocationType.None && pAbilityData.Filter.LocationType != pAbilityEventData.TriggerCard.Location)
 				{
 					return false;
 				}
