@@ -48,11 +48,11 @@ namespace PRIDEREN.Abilities
 			StringBuilder lTrigger = new StringBuilder();
 			FilterData lFilterData = abilityData.Filter;
 			lTrigger.Append("whenever");
-			if(lFilterData.ControlType == ControlType.Control)
+			if(lFilterData != null && lFilterData.ControlType == ControlType.Control)
 			{
 				lTrigger.Append(" you discard");
 			}
-			else if(lFilterData.ControlType == ControlType.DontControl)
+			else if(lFilterData != null && lFilterData.ControlType == ControlType.DontControl)
 			{
 				lTrigger.Append(" your opponent discards");
 			}
