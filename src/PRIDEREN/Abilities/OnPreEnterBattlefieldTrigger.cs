@@ -20,12 +20,11 @@ namespace PRIDEREN.Abilities
 
         protected override bool CheckAny(AbilityEventData abilityEventData, AbilityData abilityData)
 		{
-			// Filter is used here before its null check below, so a null filter would throw at
-			// this point.
-			if(!base.CardMatchesFilter(abilityEventData.TriggerCard, abilityData.Filter, abilityEventData))
+			// A null filter places no restriction on the entering card.
+			if(abilityData.Filter != null && !base.CardMatchesFilter(abilityEventData.TriggerCard, abilityData.Filter, abilityEventData))
 				return false;
 
-            if (abilityData.Filter.ExcludeSelf && (abilityEventData.TriggerCard == abilityEventData.SourceCard))
+            if (abilityData.Filter != null && abilityData.Filter.ExcludeSelf && (abilityEventData.TriggerCard == abilityEventData.SourceCard))
                 return false;
 
 			// Controller rules: Control needs the source's controller to own the entering card;
