@@ -24,7 +24,7 @@ namespace PRIDEREN.Abilities
 		{
 			// A filter naming Planeswalker accepts a null TriggerCard at once and skips the
 			// remaining checks.
-			if(abilityData.Filter.CardTypeFilter.CardTypes.Contains(CardType.Planeswalker))
+			if(abilityData.Filter.CardTypeFilter != null && abilityData.Filter.CardTypeFilter.CardTypes.Contains(CardType.Planeswalker))
 			{
 				if(abilityEventData.TriggerCard == null)
 				{
@@ -48,7 +48,7 @@ namespace PRIDEREN.Abilities
 
 			// Without Planeswalker in the filter, a null TriggerCard still fails when the filter
 			// asks for Creature; with neither type it passes.
-			if(abilityEventData.TriggerCard == null && abilityData.Filter.CardTypeFilter.CardTypes.Contains(CardType.Creature))
+			if(abilityEventData.TriggerCard == null && abilityData.Filter.CardTypeFilter != null && abilityData.Filter.CardTypeFilter.CardTypes.Contains(CardType.Creature))
 			{
 				return false;
 			}

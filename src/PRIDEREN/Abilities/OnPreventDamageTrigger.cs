@@ -22,7 +22,7 @@ namespace PRIDEREN.Abilities
 		{
 			// Damage prevented for a player has no trigger card; a filter listing Planeswalker
 			// accepts that case at once.
-			if(abilityData.Filter.CardTypeFilter.CardTypes.Contains(CardType.Planeswalker) && abilityEventData.TriggerCard == null)
+			if(abilityData.Filter.CardTypeFilter != null && abilityData.Filter.CardTypeFilter.CardTypes.Contains(CardType.Planeswalker) && abilityEventData.TriggerCard == null)
 			{
 				return true;
 			}

@@ -22,7 +22,7 @@ namespace PRIDEREN.Abilities
 		{
 			// Player damage has no trigger card; Planeswalker filters accept it if the damage
 			// amount passes the Count comparison.
-			if(abilityData.Filter.CardTypeFilter.CardTypes.Contains(CardType.Planeswalker) && abilityEventData.TriggerCard == null)
+			if(abilityData.Filter.CardTypeFilter != null && abilityData.Filter.CardTypeFilter.CardTypes.Contains(CardType.Planeswalker) && abilityEventData.TriggerCard == null)
 			{
 				// ComparisonType.Any skips the amount test, e.g. a ">= 3" count rejects 2 damage.
 				if(abilityData.Filter.Count.ComparisonType != ComparisonType.Any && !abilityData.Filter.Count.Check(abilityEventData.DamageTaken))
@@ -40,7 +40,7 @@ namespace PRIDEREN.Abilities
                 return false;
 
 			// Creature filters never match damage with no trigger card.
-			if(abilityEventData.TriggerCard == null && abilityData.Filter.CardTypeFilter.CardTypes.Contains(CardType.Creature))
+			if(abilityEventData.TriggerCard == null && abilityData.Filter.CardTypeFilter != null && abilityData.Filter.CardTypeFilter.CardTypes.Contains(CardType.Creature))
 				return false;
 
 			return true;
