@@ -142,9 +142,8 @@ namespace PRIDEREN.Actions
         }
 
         /// <summary>
-        /// Runs selection and then resolution back to back. DoResolve still runs after a canceled
-        /// selection; it repeats the source checks itself, but it does not look at a cancel that
-        /// came from a popup.
+        /// Runs selection and then resolution back to back. DoResolve is skipped when the
+        /// selection was canceled, including a cancel that came from a popup.
         /// </summary>
         public IEnumerator DoExecute(SelectorBase selector)
         {
@@ -154,6 +153,11 @@ namespace PRIDEREN.Actions
             if (task.Prime())
             {
                 yield return CoroutineHelper.Instance.StartCoroutine(task);
+            }
+
+            if (_selectionStatus == SelectionStatus.Canceled)
+            {
+                yield break;
             }
 
             task = CoreTask.Wrap(DoResolve());
