@@ -89,7 +89,10 @@ namespace PRIDEREN.Actions
 
                 yield return VFXFactory.CreateDestroyTrail(GetTrailOrigin(abilityEventData), VFXFactory.GetCardPosition(tCard), -1);
 
-                CombatLog.Instance.LogSupportDestroyed(tCard.Controller.Player, tCard.GetComponent<Support>(), abilityEventData.SourceController.Player, abilityEventData.SourceCard);
+                if (abilityEventData.SourceController != null)
+                {
+                    CombatLog.Instance.LogSupportDestroyed(tCard.Controller.Player, tCard.GetComponent<Support>(), abilityEventData.SourceController.Player, abilityEventData.SourceCard);
+                }
 
                 bDestroyed = true;
 
