@@ -26,7 +26,7 @@ namespace PRIDEREN.Actions
 			// whatever card targets the group holds, not instead of them.
 			if (actionData.TargetType == TargetType.AbilityController)
 			{
-				GameController.GetCurrentPlayerController().GetComponent<EffectController>().GetOrAddEffect<PlaneswalkerDisabled>(optionalContext1: abilityEventData.SourceController, optionalContext2: abilityEventData.SourceCard, context: actionData, durationType: actionData.DurationType, duration: actionData.NumTurnsDuration, bStaticEffect : abilityEventData.StaticTriggger);
+				abilityEventData.SourceController.GetComponent<EffectController>().GetOrAddEffect<PlaneswalkerDisabled>(optionalContext1: abilityEventData.SourceController, optionalContext2: abilityEventData.SourceCard, context: actionData, durationType: actionData.DurationType, duration: actionData.NumTurnsDuration, bStaticEffect : abilityEventData.StaticTriggger);
 			}
 			// The opponent is taken as the next player after the source controller, so this
 			// assumes turn order wraps to the other player.
