@@ -16,10 +16,11 @@ namespace PRIDEREN.Actions
     {
         public override IEnumerator DoResolve(AbilityEventData abilityEventData, ActionData actionData, TargetGroup targetGroup, ActionContext context)
         {
-            // Shared by every card below; only the last card's result reaches the
-            // OnCardGainEvergreen check at the end, so an earlier card that gained the effect does
-            // not fire the trigger if a later card already had it.
+            // Shared by every card below and holds the latest card's result; every card's result
+            // is collected for the OnCardGainEvergreen check at the end, so any card that gained
+            // the effect fires the trigger.
             bool evergreenNewlyCreated = false;
+            bool anyEvergreenNewlyCreated = false;
             // Only Hexproof and PreventDamage are put on players; for any other type the player
             // targets are ignored and only cards are processed.
             if (actionData.EvergreenType == EvergreenType.Hexproof || actionData.EvergreenType == EvergreenType.PreventDamage)
@@ -353,6 +354,7 @@ namespace PRIDEREN.Actions
                         IEffect effect = effectController.GetOrAddEffect(type, abilityEventData.SourceController, abilityEventData.SourceCard, actionData, actionData.DurationType, actionData.NumTurnsDuration, abilityEventData.StaticTriggger);
                         evergreenNewlyCreated = effect.NewlyCreated;
                     }
+                    anyEvergreenNewlyCreated |= evergreenNewlyCreated;
                     if (card != null && card.Controller != null)
                     {
                         if (!abilityEventData.StaticTriggger || (abilityEventData.StaticTriggger && evergreenNewlyCreated))
@@ -393,7 +395,7 @@ namespace PRIDEREN.Actions
                 }
             }
             bool bDoTrigger = false;
-            if(evergreenNewlyCreated || actionData.EvergreenType == PRIDEREN.Data.EvergreenType.Adapted)
+            if(anyEvergreenNewlyCreated || actionData.EvergreenType == PRIDEREN.Data.EvergreenType.Adapted)
             {
                 bDoTrigger = true;
             }
