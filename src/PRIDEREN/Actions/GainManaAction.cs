@@ -103,10 +103,10 @@ namespace PRIDEREN.Actions
 				// Index is how much mana earlier cards have used up. With 5 to share and 3 left,
 				// the animation starts at index 2.
 				int index = totalToDistribute - manaCount;
-				int remaining = GainMana(abilityCard, actionData, manaCount, abilityEventData);
-				// GainMana returns the amount the card took, not what is left, so this number
-				// drops as the card gains more. When that return is 0, remaining is 0,
-				// cardManaGained equals manaCount and the full amount is animated.
+				int remaining = manaCount - GainMana(abilityCard, actionData, manaCount, abilityEventData);
+				// GainMana returns the amount the card took, so remaining is what is left after
+				// this card and drops as the card gains more. cardManaGained is the amount the
+				// card took, and that amount is animated.
 				int cardManaGained = manaCount - remaining;
 				if (cardManaGained > 0)
 				{
@@ -127,7 +127,7 @@ namespace PRIDEREN.Actions
 						yield return CoroutineHelper.Instance.StartCoroutine(task);
 					}
 				}
-				// A non-stackable effect moves the card's return value on to the next card. A
+				// A non-stackable effect moves what is left on to the next card. A
 				// stackable one gives every card the full amount.
 				if(!actionData.EffectIsStackable)
 				{
