@@ -75,7 +75,7 @@ namespace PRIDEREN.Actions
 						{
 							CombatLog.Instance.LogSupportDestroyed(support.Card.Controller.Player,
 							                       ((Support)support.Card.GetComponent(typeof(Support))),
-							                       abilityEventData.SourceController.Player,
+							                       abilityEventData.SourceController != null ? abilityEventData.SourceController.Player : null,
 							                       abilityEventData.SourceCard);
 							
 							
