@@ -21,12 +21,12 @@ namespace PRIDEREN.Actions
         public override IEnumerator DoResolve(AbilityEventData pAbilityEventData, PRIDEREN.Data.ActionData pActionData, TargetGroup pTargetGroup, ActionContext pContext)
         {
             int iModifiedCost = AbilityUtils.GetCountValue(pAbilityEventData, pActionData);
-            // A trigger-card target is added to Cards if it is missing from either the card list
-            // or the creature list.
+            // A trigger-card target is added to Cards if it is missing from both the card list
+            // and the creature list.
             if (pActionData.TargetType == TargetType.TriggerCard && pAbilityEventData.TriggerCard != null)
             {
-                if ((pTargetGroup.Cards != null && !pTargetGroup.Cards.Contains(pAbilityEventData.TriggerCard)) ||
-                   (pAbilityEventData.TriggerCard.IsCreature && pTargetGroup.Creatures != null && !pTargetGroup.Creatures.Contains(pAbilityEventData.TriggerCard.GetComponent<Creature>())))
+                if ((pTargetGroup.Cards != null && !pTargetGroup.Cards.Contains(pAbilityEventData.TriggerCard)) &&
+                   !(pAbilityEventData.TriggerCard.IsCreature && pTargetGroup.Creatures != null && pTargetGroup.Creatures.Contains(pAbilityEventData.TriggerCard.GetComponent<Creature>())))
                 {
                     pTargetGroup.Cards.Add(pAbilityEventData.TriggerCard);
                 }
