@@ -188,21 +188,21 @@ namespace PRIDEREN.Actions
 			{
 				// No crash here please.
 				List<GemType> pManaColors = new List<GemType>();
-				// Each assignment replaces the previous one, so only the last target card,
-				// creature or support decides the colours.
+				// Each pass appends to the list, so every target card, creature and support adds
+				// its colours.
 				if(pActionData.TargetType != TargetType.TriggerCard)
 				{
 					for(int i = 0; i < pTargetGroup.Cards.Count; i++)
 					{
-						pManaColors = Gem.ManaColorToGemTypesList(pTargetGroup.Cards[i].GetComponent<Mana>().Colors);
+						pManaColors.AddRange(Gem.ManaColorToGemTypesList(pTargetGroup.Cards[i].GetComponent<Mana>().Colors));
 					}
 					for(int i = 0; i < pTargetGroup.Creatures.Count; i++)
 					{
-						pManaColors = Gem.ManaColorToGemTypesList(pTargetGroup.Creatures[i].GetComponent<Mana>().Colors);
+						pManaColors.AddRange(Gem.ManaColorToGemTypesList(pTargetGroup.Creatures[i].GetComponent<Mana>().Colors));
 					}
 					for(int i = 0; i < pTargetGroup.Supports.Count; i++)
 					{
-						pManaColors = Gem.ManaColorToGemTypesList(pTargetGroup.Supports[i].GetComponent<Mana>().Colors);
+						pManaColors.AddRange(Gem.ManaColorToGemTypesList(pTargetGroup.Supports[i].GetComponent<Mana>().Colors));
 					}
 				}
 				else

@@ -148,19 +148,19 @@ namespace PRIDEREN.Actions
                 List<GemType> lCardGemTypes = new List<GemType>();
                 if (pActionData.TargetType != TargetType.TriggerCard)
                 {
-                    // Each pass overwrites the list, so only the colours of the last target
-                    // processed are used.
+                    // Each pass appends to the list, so the colours of every target processed
+                    // are used.
                     for (int i = 0; i < pTargetGroup.Cards.Count; i++)
                     {
-                        lCardGemTypes = Gem.ManaColorToGemTypesList(pTargetGroup.Cards[i].GetComponent<Mana>().Colors);
+                        lCardGemTypes.AddRange(Gem.ManaColorToGemTypesList(pTargetGroup.Cards[i].GetComponent<Mana>().Colors));
                     }
                     for (int i = 0; i < pTargetGroup.Creatures.Count; i++)
                     {
-                        lCardGemTypes = Gem.ManaColorToGemTypesList(pTargetGroup.Creatures[i].GetComponent<Mana>().Colors);
+                        lCardGemTypes.AddRange(Gem.ManaColorToGemTypesList(pTargetGroup.Creatures[i].GetComponent<Mana>().Colors));
                     }
                     for (int i = 0; i < pTargetGroup.Supports.Count; i++)
                     {
-                        lCardGemTypes = Gem.ManaColorToGemTypesList(pTargetGroup.Supports[i].GetComponent<Mana>().Colors);
+                        lCardGemTypes.AddRange(Gem.ManaColorToGemTypesList(pTargetGroup.Supports[i].GetComponent<Mana>().Colors));
                     }
                 }
                 else
