@@ -407,21 +407,22 @@ namespace PRIDEREN.Actions
                         modifier.Toughness = toughness;
                     }
 
-                    // Here only positive toughness adds shield, and only for the two turn-limited
-                    // durations.
-                    if (modifier.Toughness > 0)
+                    // Here only a rise in positive toughness adds shield, and only for the two
+                    // turn-limited durations.
+                    int iAddedShieldToughness = modifier.Toughness - Mathf.Max(beforeModifierToughness, 0);
+                    if (iAddedShieldToughness > 0)
                     {
                         switch (modifier.DurationType)
                         {
                             case DurationType.UntilEndOfTurn:
                                 {
-                                    creature.Stats.AddTemporaryModifierShield(ShieldType.UntilEndOfTurn, modifier.Toughness);
+                                    creature.Stats.AddTemporaryModifierShield(ShieldType.UntilEndOfTurn, iAddedShieldToughness);
                                 }
                                 break;
 
                             case DurationType.UntilBeginningOfTurn:
                                 {
-                                    creature.Stats.AddTemporaryModifierShield(ShieldType.UntilBeginningOfNextTurn, modifier.Toughness);
+                                    creature.Stats.AddTemporaryModifierShield(ShieldType.UntilBeginningOfNextTurn, iAddedShieldToughness);
                                 }
                                 break;
                         }
