@@ -327,10 +327,9 @@ namespace PRIDEREN.Actions
                 int minShield = lSupportsToCompare[0].Stats.SupportShield;
                 string strToCompare = lSupportsToCompare[0].Card.StaticID;
                     
-                // The loop indexes lSupportsToCompare by contextData position, so it assumes at
-                // least as many matched supports as entries. On equal shields the earlier one is
+                // The loop compares every matched support. On equal shields the earlier one is
                 // kept.
-                for (int i = 0; i < contextData.Count; i++)
+                for (int i = 0; i < lSupportsToCompare.Count; i++)
                 {
                     if (minShield > lSupportsToCompare[i].Stats.SupportShield)
                     {
