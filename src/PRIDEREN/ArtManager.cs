@@ -43,7 +43,7 @@ namespace PRIDEREN
             public bool HasSecondaryRequest(string key)
             {
                 List<Texture2DRequest> secondaryList;
-                return !_secondaryTexture2DRequests.TryGetValue(key, out secondaryList) || secondaryList.Count <= 0;
+                return _secondaryTexture2DRequests.TryGetValue(key, out secondaryList) && secondaryList.Count > 0;
             }
 
             /// <summary>
@@ -339,6 +339,7 @@ namespace PRIDEREN
                                 cache.Items.Count > Constants.kArtItemMax)
                             {
                                 ClearCache(false);
+                                CacheFromResources(missingId);
                             }
                         }
                     }
