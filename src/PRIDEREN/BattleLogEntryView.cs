@@ -28,6 +28,7 @@ namespace PRIDEREN
             var sourceCardName = Model.DescriptionGenerator.GetCardTitleHint(entry.SourceCard);
             var targetCardName = Model.DescriptionGenerator.GetCardTitleHint(entry.TargetCard);
 
+            _genericText.text = string.Empty;
             switch (entry.EntryType)
             {
                 case BattleLogEntryType.CardCast:
@@ -92,8 +93,7 @@ namespace PRIDEREN
                     }
                     break;
                 case BattleLogEntryType.MoveCard:
-                    // Only moves to exile produce text. Other moves leave the text as the pooled
-                    // view last had it.
+                    // Only moves to exile produce text. Other moves leave the text empty.
                     if (entry.DestinationLocation == Data.LocationType.Exile)
                     {
                         _genericText.text = string.Format(Localization.GetString("BattleLog_Exiled"), sourceCardName, sourcePlayerName);
@@ -125,9 +125,12 @@ namespace PRIDEREN
                 {
                     _typeIcon.sprite = IconFactory.Instance.PlaneswalkerIcon;
                 }
+            }
 
-                // This must be reset on every use because pooled views may have shown a destroyed
-                // card before.
+            // This must be reset on every use because pooled views may have shown a destroyed
+            // card before.
+            if (_destroyedOverlay != null)
+            {
                 _destroyedOverlay.SetActive(entry.EntryType == BattleLogEntryType.CardDestroyed);
             }
 
