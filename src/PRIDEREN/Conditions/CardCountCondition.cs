@@ -97,9 +97,9 @@ namespace PRIDEREN.Conditions
 			if (null != filterDataOriginal) 
 			{
 				sb.Append (", and these are");
-				// This passes filterData again, not filterDataOriginal, so the second clause
-				// repeats the first filter's text.
-				AppendFilterText (sb, filterData);
+				// This passes filterDataOriginal, so the second clause describes the
+				// extra filter's text.
+				AppendFilterText (sb, filterDataOriginal);
 			}
 
 			switch (filterData.LocationType) 
