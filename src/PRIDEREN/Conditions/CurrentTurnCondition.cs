@@ -47,15 +47,15 @@ namespace PRIDEREN.Conditions
         {
             FilterData filter = conditionData.Filter;
 
-            if (filter.ControlType == ControlType.Control)
+            if (filter?.ControlType == ControlType.Control)
             {
                 return "it is your turn";
             }
-            else if (filter.ControlType == ControlType.DontControl)
+            else if (filter?.ControlType == ControlType.DontControl)
             {
                 return "it is not your turn";
             }
-            // Any other ControlType has no wording and shows this marker in card text.
+            // Any other ControlType, or no filter, has no wording and shows this marker in card text.
             return "?error?";
         }
     }
