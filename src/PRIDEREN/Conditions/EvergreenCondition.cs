@@ -52,6 +52,9 @@ namespace PRIDEREN.Conditions
                         if (card == null)
                             card = pAbilityEventData.SourceCard;
 
+                        if (card == null)
+                            break;
+
                         if (HasFilterEvergreen(evergreenType, card, conditionData))
                         {
                             isFilterChecked = true;
