@@ -3,6 +3,7 @@ using PRIDEREN.Abilities;
 using PRIDEREN.Controller;
 using PRIDEREN.Data;
 using PRIDEREN.Model;
+using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 
@@ -97,9 +98,10 @@ namespace PRIDEREN.Conditions
                         return filter.Count.Check(gemCount);
                     case BooleanOperator.Or:
 
-                        // A Planeswalker card type filter permanently adds colors to the shared
-                        // filter list. It adds the controller's mana colors, or every mana color
-                        // for a colorless planeswalker, so later checks see the enlarged list.
+                        // A Planeswalker card type filter adds colors to a copy of the filter
+                        // list. It adds the controller's mana colors, or every mana color
+                        // for a colorless planeswalker, for this check only.
+                        List<ManaColor> manaColors = new List<ManaColor>(filter.ManaColorFilter.ManaColors);
                         if (filter != null && filter.CardTypeFilter != null && filter.CardTypeFilter.CardTypes != null && filter.CardTypeFilter.CardTypes.Contains(CardType.Planeswalker))
                         {
                             ManaData plainswalkerColor = pAbilityEventData.SourceController.Player.Planeswalker.Data.Mana;
@@ -108,25 +110,25 @@ namespace PRIDEREN.Conditions
                             {
                                 foreach (ManaColor color in pAbilityEventData.SourceController.Player.GetComponent<Model.Mana>().Colors)
                                 {
-                                    if (!filter.ManaColorFilter.ManaColors.Contains(color))
-                                        filter.ManaColorFilter.ManaColors.Add(color);
+                                    if (!manaColors.Contains(color))
+                                        manaColors.Add(color);
                                 }
                             }
                             else
                             {
                                 foreach(ManaColor color in Constants.kManaColors)
                                 {
-                                    if (!filter.ManaColorFilter.ManaColors.Contains(color))
-                                        filter.ManaColorFilter.ManaColors.Add(color);
+                                    if (!manaColors.Contains(color))
+                                        manaColors.Add(color);
                                 }
                             }
 
 
                         }
 
-                        for (int i = 0; i < filter.ManaColorFilter.ManaColors.Count; i++)
+                        for (int i = 0; i < manaColors.Count; i++)
                         {
-                            gemCount = BoardController.Instance.Board.GetGemCount(filter.ManaColorFilter.ManaColors[i]);
+                            gemCount = BoardController.Instance.Board.GetGemCount(manaColors[i]);
 
                             if (filter.Count.Check(gemCount))
                             {
