@@ -77,9 +77,9 @@ namespace PRIDEREN.Conditions
                     return false;
                 }
             }
-            // Requires a non-null CardTypeFilter; the chosen players stand in for planeswalker
+            // Skipped when there is no CardTypeFilter; the chosen players stand in for planeswalker
             // targets.
-            if (pConditionData.Filter.CardTypeFilter.CardTypes.Contains(CardType.Planeswalker))
+            if (pConditionData.Filter.CardTypeFilter != null && pConditionData.Filter.CardTypeFilter.CardTypes.Contains(CardType.Planeswalker))
             {
 
                 List<PRIDEREN.Controller.PlayerController> planeswalkerCards = lastTargetSelectionRequest.Players;
