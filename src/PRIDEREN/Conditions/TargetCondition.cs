@@ -29,14 +29,14 @@ namespace PRIDEREN.Conditions
             bool bSatisfied = true;
             if (pAbilityEventData.TargetGroup != null)
             {
-                LocationType location = conditionData.Filter.LocationType;
+                LocationType location = conditionData.Filter != null ? conditionData.Filter.LocationType : LocationType.None;
                 // Only the first creature is examined: it returns either way, so later creatures
                 // and other target kinds are never reached when creatures exist.
                 for (int i = 0; i < pAbilityEventData.TargetGroup.Creatures.Count; i++)
                 {
-                    bool bLocationCheck = false;
-                    // With no location filter the location check stays false, so the first
-                    // creature returns false.
+                    bool bLocationCheck = location == LocationType.None;
+                    // With no location filter the location check passes, as it does for cards
+                    // and supports.
                     if (location != LocationType.None)
                     {
                         Creature creature = pAbilityEventData.TargetGroup.Creatures[i];
