@@ -51,12 +51,13 @@ namespace PRIDEREN.Context
 					rightIndex++;
 				}
 
-				// Debug.Break only pauses the editor, so execution continues to the deck lookup
-				// below with an out-of-range right index.
+				// Debug.Break only pauses the editor, so the pairings start over from the first
+				// rather than reach the deck lookup below with an out-of-range right index.
 				if (rightIndex >= SimulatorSerializer.RightPlayer.Decks.Count)
 				{
 					Debug.LogError("Simulation is over !");
 					Debug.Break();
+					rightIndex = 0;
 				}
 
 				PlayerPrefs.SetInt("LeftPlayerDeckIndex", leftIndex);
