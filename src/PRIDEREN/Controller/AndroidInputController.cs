@@ -59,8 +59,8 @@ namespace PRIDEREN.Controller
                     {
                         string currentState = ApplicationContextProxy.PresentationHostComponent.Presentation.GetCurrentStateName();
 
-                        // May be null. Several of the cases below call IsMainMenuOpen on it
-                        // without checking.
+                        // May be null. The cases below check it before calling IsMainMenuOpen
+                        // on it.
                         UGUIMainMenuView mainMenu = FindObjectOfType<UGUIMainMenuView>();
 
                         Debug.Log("currentScreen = " + currentState);
@@ -76,7 +76,7 @@ namespace PRIDEREN.Controller
                                      ApplicationContextProxy.UserProfile.Tutorials.CompletedNissaTrials) {
                                     // disabling the android back button while in these tuto because these tuto does not belong to the ativity hub flow
                                 }
-                                else if (mainMenu.IsMainMenuOpen())
+                                else if (mainMenu != null && mainMenu.IsMainMenuOpen())
                                 {
                                     mainMenu.CloseMainMenu();
                                 }
@@ -134,7 +134,7 @@ namespace PRIDEREN.Controller
                                     ApplicationContextProxy.UserProfile.Tutorials.CompletedNissaTrials) {
                                     // disabling the android back button while in these tuto because these tuto does not belong to the ativity hub flow
                                 }
-                                else if (mainMenu.IsMainMenuOpen())
+                                else if (mainMenu != null && mainMenu.IsMainMenuOpen())
                                 {
                                     mainMenu.CloseMainMenu();
                                 }
@@ -157,7 +157,7 @@ namespace PRIDEREN.Controller
                                     ApplicationContextProxy.UserProfile.Tutorials.CompletedNissaTrials) {
                                     // disabling the android back button while in these tuto because these tuto does not belong to the ativity hub flow
                                 }
-                                else if (mainMenu.IsMainMenuOpen())
+                                else if (mainMenu != null && mainMenu.IsMainMenuOpen())
                                 {
                                     mainMenu.CloseMainMenu();
                                 }
@@ -193,7 +193,7 @@ namespace PRIDEREN.Controller
                                     ApplicationContextProxy.UserProfile.Tutorials.CompletedNissaTrials) {
                                     // disabling the android back button while in these tuto because these tuto does not belong to the ativity hub flow
                                 }
-                                else if (mainMenu.IsMainMenuOpen())
+                                else if (mainMenu != null && mainMenu.IsMainMenuOpen())
                                 {
                                     mainMenu.CloseMainMenu();
                                 }
