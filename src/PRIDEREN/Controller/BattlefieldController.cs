@@ -1342,6 +1342,8 @@ namespace PRIDEREN.Controller
                 {
                     if ( true == creature.DestroyedThisTurn )
                     {
+                        creatures = new List<Creature>(creatures);
+                        creatures.RemoveAt(0);
                         continue;
                     }
 
