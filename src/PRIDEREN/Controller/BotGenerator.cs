@@ -156,6 +156,11 @@ namespace PRIDEREN.Controller
                 int count = 0;
                 while (!found)
                 {
+                    if (allCards.Count == 0)
+                    {
+                        cardToAdd = null;
+                        break;
+                    }
                     cardToAdd = allCards[UnityEngine.Random.Range(0, allCards.Count)];
                     if (count > 10000)
                     {
@@ -165,7 +170,7 @@ namespace PRIDEREN.Controller
                     var cardData = cardToAdd.Data;
                     // Find returns null for a rarity with no distribution entry.
                     var rarityDistribution = parameterData.CardRarityDistribution.Find((d) => d.Rarity == cardData.Rarity);
-                    found = GetCardCountByRarity(rarityDistribution.Rarity, botInfo.Collection.Cards) < rarityDistribution.Max;
+                    found = rarityDistribution != null && GetCardCountByRarity(rarityDistribution.Rarity, botInfo.Collection.Cards) < rarityDistribution.Max;
                     if (found)
                     {
                         found = false;
