@@ -90,14 +90,15 @@ namespace PRIDEREN.Controller
 
             if (_aspect == Aspect.Portrait)
             {
-                // The tween is captured before ForceToMiddle, so the second wait only covers that
-                // earlier tween and not any new one.
+                // The tween is read again after ForceToMiddle so the second wait covers the new pan.
                 var tweenToMiddle = PanningZone.CurrentControl == null ? null : PanningZone.CurrentControl.CurrentTween;
 
                 while (tweenToMiddle != null && tweenToMiddle.IsPlaying)
                     yield return null;
 
                 PanningZone.ForceToMiddle();
+
+                tweenToMiddle = PanningZone.CurrentControl == null ? null : PanningZone.CurrentControl.CurrentTween;
 
                 while (tweenToMiddle != null && tweenToMiddle.IsPlaying)
                     yield return null;
