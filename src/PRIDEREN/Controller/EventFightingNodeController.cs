@@ -211,6 +211,7 @@ namespace PRIDEREN.Controller {
 
 			// Block until player do action
 			_selectedPlaneswalker = null;
+			_selectedDeck = null;
 			// These flags are reset before the wait so that only a choice made after this point
 			// ends it.
 			_planesWalkerAssigned = false;
