@@ -2003,7 +2003,7 @@ namespace PRIDEREN.Controller {
                     foreach (string sCardId in pRule.CardIds) {
                         // Cards are cached by InitSpecialRules, so the same instance is cast each
                         // time this rule fires for the current player.
-                        Card pCard = m_lCachedCards[sCardId];
+                        Card pCard = m_lCachedCards.ContainsKey(sCardId) ? m_lCachedCards[sCardId] : null;
                         if (null != pCard) {
                             // The owner is reassigned on every cast, because the cached card is
                             // shared between firings.
