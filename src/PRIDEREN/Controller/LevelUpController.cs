@@ -139,7 +139,7 @@ namespace PRIDEREN.Controller
                 int dExperienceWanted = Mathf.CeilToInt(planeswalker.AdditionalExperienceRequired * DurationPerLevel * Time.deltaTime);
                 dExperienceWanted = Mathf.Min(dExperienceWanted, 100);
 
-                dExperienceWanted = Mathf.Min(currency * _product.SoftCurrencyPrice, dExperienceWanted);
+                dExperienceWanted = Mathf.Min(currency / _product.SoftCurrencyPrice, dExperienceWanted);
                 // Rounds down to whole product units so the server quantity divides exactly. For
                 // example, 48 with an XpReward of 10 gives 40.
                 dExperienceWanted = Mathf.FloorToInt(dExperienceWanted / _product.XpReward) * _product.XpReward;
@@ -297,8 +297,7 @@ namespace PRIDEREN.Controller
             var isSuccessful = productTransactionRepo.IsProductTransactionSuccessful(transactionId);
             if (!isSuccessful)
             {
-                // Fired before FailWithError so the listener is removed and state returns to Idle
-                // first.
+                // Fired before FailWithError so the listener is removed before the rollback.
                 _eventDispatcher.TriggerEvent(ProgressionEvents.UserFinishedView);
                 var transaction = productTransactionRepo.GetProductTransaction(transactionId);
                 Debug.LogError(transaction.ServiceRequestStatus.Error);
@@ -322,11 +321,13 @@ namespace PRIDEREN.Controller
         }
 
         /// <summary>
-        /// Leaves Idle and unsubscribes, then shows any tier-ups one after another.
+        /// Returns to Idle unless a commit is still pending, unsubscribes, then shows any tier-ups
+        /// one after another.
         /// </summary>
         private void OnUserFinishedView()
         {
-            _state = State.Idle;
+            if (_state != State.WaitingForService)
+                _state = State.Idle;
             _eventDispatcher.RemoveListener(ProgressionEvents.UserFinishedView, OnUserFinishedView);
 
             StartCoroutine(CheckTierUp());
