@@ -83,18 +83,29 @@ namespace PRIDEREN.Controller
 
 
 		/// <summary>
-		/// Simulates the match against every card in hand and reports whether a card not already
-		/// full afterwards was already paid for before the match.
+		/// Simulates the match against every card in hand and reports whether a card that is full
+		/// afterwards was not yet paid for before the match; card mana is restored afterwards.
 		/// </summary>
 		public bool WillMatchResultFillAnyCard( MatchResult matchResult )
 		{
 			var cardsInHand = this.PlayerController.Player.Hand.GetCards();
 			var cardsManaState = new List<ManaData>();
+			var manasToRestore = new List<Mana>();
+			var statesToRestore = new List<ManaData>();
 			for (int i = 0; i < cardsInHand.Count; i++)
 			{
 				var manaComponent = cardsInHand[i].GetComponent< Mana >();
 				// Snapshots taken before simulation so the later comparison uses pre-match totals.
 				cardsManaState.Add( (ManaData)manaComponent.Accumulated.Clone() );
+				manasToRestore.Add( manaComponent );
+				statesToRestore.Add( cardsManaState[i] );
+				// A split card's other side also takes mana in the simulation.
+				if ( cardsInHand[i].IsSplitCard() )
+				{
+					var otherSide = cardsInHand[i].GetSplitCard().SourceCard.Mana;
+					manasToRestore.Add( otherSide );
+					statesToRestore.Add( (ManaData)otherSide.Accumulated.Clone() );
+				}
 			}
 
 			var matches = matchResult.Matches;
@@ -110,11 +121,12 @@ namespace PRIDEREN.Controller
 				}
 			}
 
+			bool willFill = false;
 			for (int i = 0; i < cardsInHand.Count; i++)
 			{
 				var card = cardsInHand[i];
 				var manaComponent = card.GetComponent< Mana >();
-				if ( manaComponent.IsConvertedCastingCostFull() )
+				if ( !manaComponent.IsConvertedCastingCostFull() )
 				{
 					continue;
 				}
@@ -122,21 +134,35 @@ namespace PRIDEREN.Controller
 				var cost = manaComponent.Cost;
 				var accumulatedManaBeforeMatches = cardsManaState[i];
 
-				// Every colour must cover its cost; one short colour is enough to reject the card.
-				if ( accumulatedManaBeforeMatches.Green >= cost.Green &&
+				// One colour short of its cost before the match is enough to count the card.
+				if ( !( accumulatedManaBeforeMatches.Green >= cost.Green &&
 					 accumulatedManaBeforeMatches.Red >= cost.Red &&
 					 accumulatedManaBeforeMatches.Blue >= cost.Blue &&
 					 accumulatedManaBeforeMatches.Black >= cost.Black &&
 					 accumulatedManaBeforeMatches.White >= cost.White &&
-					 accumulatedManaBeforeMatches.Colorless >= cost.Colorless )
+					 accumulatedManaBeforeMatches.Colorless >= cost.Colorless ) )
 				{
-					return true;
+					willFill = true;
+					break;
 				}
 
 			}
 
+			for (int i = 0; i < manasToRestore.Count; i++)
+			{
+				var accumulated = manasToRestore[i].Accumulated;
+				var snapshot = statesToRestore[i];
+				accumulated.Green = snapshot.Green;
+				accumulated.Red = snapshot.Red;
+				accumulated.Blue = snapshot.Blue;
+				accumulated.Black = snapshot.Black;
+				accumulated.White = snapshot.White;
+				accumulated.Colorless = snapshot.Colorless;
+				accumulated.StoredMana = snapshot.StoredMana;
+				accumulated.Awaken = snapshot.Awaken;
+			}
 
-			return false;
+			return willFill;
 		}
 
 		/// <summary>
@@ -427,9 +453,8 @@ namespace PRIDEREN.Controller
 						{
 							if ( ConditionRunner.Check( excessTriggerData, command.Conditions, command.HasOptionalConditions ) )
 							{
-								// This path reads sourceCard.Owner, so a null sourceCard here
-								// throws.
-								CoroutineHelper.Instance.StartCoroutine( new ActionRunner( excessTriggerData, command ).DoExecute( sourceCard.Owner.Selector ) );
+								// With no source card the current player's selector is used.
+								CoroutineHelper.Instance.StartCoroutine( new ActionRunner( excessTriggerData, command ).DoExecute( ( sourceCard == null ? GameController.Instance.GetCurrentPlayerController() : sourceCard.Owner ).Selector ) );
 							}
 						}
 					}
@@ -443,7 +468,7 @@ namespace PRIDEREN.Controller
 							{
 								if ( ConditionRunner.Check( excessTriggerData, command.Conditions, command.HasOptionalConditions ) && totalManaLeftToAdd > 0 )
 								{
-									CoroutineHelper.Instance.StartCoroutine( new ActionRunner( excessTriggerData, command ).DoExecute( sourceCard.Owner.Selector ) );
+									CoroutineHelper.Instance.StartCoroutine( new ActionRunner( excessTriggerData, command ).DoExecute( ( sourceCard == null ? GameController.Instance.GetCurrentPlayerController() : sourceCard.Owner ).Selector ) );
 								}
 							}
 						}
