@@ -300,9 +300,9 @@ namespace PRIDEREN.Controller {
 			}
 			
 			// Ready states are updated before the animations are awaited, so buttons light up
-			// while the gems are still flying. PlaneswalkerAbilityView is not null-checked here,
-			// unlike in OnUpdateView.
-			if(null != Planeswalker && null != Planeswalker.Abilities) {
+			// while the gems are still flying. PlaneswalkerAbilityView is null-checked here,
+			// as in OnUpdateView.
+			if(null != Planeswalker && null != Planeswalker.Abilities && null != PlaneswalkerAbilityView) {
 				var abilities = Planeswalker.GetCurrentAbilites();
 				for(int i = 0; i < abilities.Count; i++) {
 					bool unlocked = PlaneswalkerAbilityPool.Accumulated >= abilities[i][0].Cost;
