@@ -45,6 +45,8 @@ namespace PRIDEREN.Controller
 
 		private bool _isProcessingRequest;
 
+		private bool _isExperienceGainEnabled;
+
 		private bool _showingPlaneswalkers;
 		private int m_iCurrentLevel;
 
@@ -340,15 +342,17 @@ namespace PRIDEREN.Controller
 			}
 			ProgressionEventDispatcher.SetPlaneswalker.Invoke(CurrentPlaneswalker);
 			ProgressionEventDispatcher.TriggerEvent(ProgressionEvents.EnableExperienceGain);
+			_isExperienceGainEnabled = true;
 		}
 
 		private void OnReleaseDisableExperience()
 		{
 			// Matches the hold guard: when nothing was started, there is nothing to disable.
-			if (ApplicationContextProxy.UserProfile.Currency.Soft <= 0)
+			if (!_isExperienceGainEnabled)
 			{
 				return;
 			}
+			_isExperienceGainEnabled = false;
 			ProgressionEventDispatcher.TriggerEvent(ProgressionEvents.DisableExperienceGain);
 		}
 
@@ -362,7 +366,10 @@ namespace PRIDEREN.Controller
 			else
 			{
 				Product productAnyAlt = CurrentPlaneswalker.GetProduct();
-				OnBuyProduct(productAnyAlt);
+				if (productAnyAlt != null)
+				{
+					OnBuyProduct(productAnyAlt);
+				}
 			}
 		}
 
