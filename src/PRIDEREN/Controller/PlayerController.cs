@@ -633,9 +633,17 @@ namespace PRIDEREN.Controller
 				{
 					ActionData pActionData = (ActionData)pReplacementToExecute.SourceAction;
 					// A source action flagged with ExtraBoolValue ends the whole call at once. No
-					// life is gained, no triggers fire, and the reset below is not reached.
+					// life is gained and no triggers fire, but the guard is released first.
 					if (pActionData.ExtraBoolValue) //Infinite loop
 					{
+						if (bShouldReset)
+						{
+							m_bStartedGainLife = false;
+							foreach (WouldGainLifeReplacementTrigger tr in vReplacements)
+							{
+								tr.m_bExecuting = false;
+							}
+						}
 						yield break;
 					}
 				}
