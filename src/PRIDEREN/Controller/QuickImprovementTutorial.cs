@@ -52,20 +52,25 @@ namespace PRIDEREN.Controller
             if (_storyPopupView != null)
             {
                 _storyPopupView.Completed.AddListener(OnGoToStory);
+                _storyPopupView.Dismissed.AddListener(OnGoToStory);
             }
 
             if (_menuContext != null)
             {
-                // The main menu stays clickable while its tweens are disabled during the story
+                // The main menu and its tweens are not clickable during the story
                 // popup.
-                _menuContext.SetMainMenuInteractable(true, null);
+                _menuContext.SetMainMenuInteractable(false, null);
                 _menuContext.SetMainMenuTweenInteractable(false);
             }
         }
         
         private void OnGoToStory()
         {
-            
+            // The main menu is clickable again once the story popup is closed.
+            if (_menuContext != null)
+            {
+                _menuContext.SetMainMenuInteractable(true, null);
+            }
         }
 
     }
