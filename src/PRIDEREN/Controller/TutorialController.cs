@@ -116,6 +116,8 @@ namespace PRIDEREN.Controller
 			// Card ids take precedence. When the list is non-empty, type and evergreen are not
 			// looked at.
 			bool bValid = false;
+			if (card == null)
+				return bValid;
 			if(lCardIds!=null && lCardIds.Count>0)
 			{
 				string sCardId = card.StaticID;
