@@ -800,7 +800,18 @@ namespace PRIDEREN.Data {
       {
         for( int i = 0; i < this.Actions.Count; i++ ){ temp.Actions.Add( (ActionData)this.Actions[i].Clone() ); }
       }
+      if( this._filter != null ) { temp._filter = CopyData( this._filter ); }
+      if( this._conditions != null )
+      {
+        temp._conditions = new List<ConditionData>();
+        for( int i = 0; i < this._conditions.Count; i++ ){ temp._conditions.Add( CopyData( this._conditions[i] ) ); }
+      }
       return temp; 
+    }
+
+    private static T CopyData<T>(T src) where T : class, TBase, new()
+    {
+      return Lorrorio.Unity.Serialization.ThriftHelper.DeserializeFromByteArray<T, TBinaryProtocol>( Lorrorio.Unity.Serialization.ThriftHelper.Serialize<TBinaryProtocol>( src ) );
     }
 
     public PRIDEREN.Selectors.SelectionStatus GetSelectionStatus()
