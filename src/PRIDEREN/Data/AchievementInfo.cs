@@ -110,15 +110,15 @@ namespace PRIDEREN.Data
 		}
 
 		/// <summary>
-		/// forceIsSet writes every field regardless of flags; a null AchievementId then goes to
-		/// WriteString as null.
+		/// forceIsSet writes every field regardless of flags; a null AchievementId is still
+		/// left out.
 		/// </summary>
 		public void Write(Thrift.Protocol.TProtocol oprot, bool forceIsSet = false) {
 			Thrift.Protocol.TStruct struc = new Thrift.Protocol.TStruct("AchievementInfo");
 			oprot.WriteStructBegin(struc);
 			Thrift.Protocol.TField field = new Thrift.Protocol.TField();
-			// The null check binds to the isset flag only, so forceIsSet overrides it.
-			if (AchievementId != null && __isset.achievementId || forceIsSet)
+			// The null check applies to both the isset flag and forceIsSet.
+			if (AchievementId != null && (__isset.achievementId || forceIsSet))
 			{
 				field.Name = "achievementId";
 				field.Type = Thrift.Protocol.TType.String;
