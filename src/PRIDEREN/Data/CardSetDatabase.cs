@@ -49,12 +49,14 @@ namespace PRIDEREN.Data
                         // set file.
                         CardSetData cardSetData2 = dCardSets[cardSetRef];
 
-                        if (cardSetData2 != null)
+                        if (cardSetData2 == null)
                         {
-                            // One card set per series per group; a later reference with the same
-                            // series replaces the earlier one.
-                            dictionary[cardSetData2.Series] = cardSetData2;
+                            continue;
                         }
+
+                        // One card set per series per group; a later reference with the same
+                        // series replaces the earlier one.
+                        dictionary[cardSetData2.Series] = cardSetData2;
 
                         List<CardSetData> list;
                         if (dictionary2.TryGetValue(cardSetData2.Format, out list))
