@@ -123,7 +123,7 @@ namespace PRIDEREN.Data
         public Entity CreateEncounterReward()
         {
             return m_pEncounterDB.CreateEntity("Reward", new string[] { "reward_protocol" }
-                                                       , new System.Type[] { typeof(RewardData) });
+                                                       , new System.Type[] { typeof(RewardsData) });
         }
 
         public Entity CreateEncounterObjective()
