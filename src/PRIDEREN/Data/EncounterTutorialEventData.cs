@@ -1183,7 +1183,7 @@ namespace PRIDEREN.Data {
       // Dismiss trigger info, by contrast, is assigned by reference and stays shared between the
       // two events.
       this.BlockInputs = new List<EncounterTutorialBlockInputData>();
-      for(int i=0; i<duplicate.BlockInputs.Count; ++i) {
+      for(int i=0; duplicate.BlockInputs != null && i<duplicate.BlockInputs.Count; ++i) {
         this.BlockInputs.Add(duplicate.BlockInputs[i]);
       }
     }
