@@ -251,8 +251,8 @@ public class ManaData : TBase, IComponent, ICloneable
     TStruct struc = new TStruct("ManaData");
     oprot.WriteStructBegin(struc);
     TField field = new TField();
-    // With forceIsSet a null Id is still passed to WriteString, because && binds tighter than ||.
-    if (Id != null && __isset.id || forceIsSet) {
+    // A null Id is never passed to WriteString, even with forceIsSet.
+    if (Id != null && (__isset.id || forceIsSet)) {
       field.Name = "id";
       field.Type = TType.String;
       field.ID = 1;
