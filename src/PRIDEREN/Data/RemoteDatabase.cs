@@ -135,8 +135,8 @@ namespace PRIDEREN.Data
 
         public bool Initialized
         {
-            // Loaded state means only that the DB object has been assigned; the load may still be
-            // filling the typed lists.
+            // Loaded state means the DB object has been assigned, which happens only after the load
+            // has filled the typed lists.
             get { return _db != null; }
         }
 
@@ -198,22 +198,23 @@ namespace PRIDEREN.Data
             // A three-state flag: null means the load is still running, and true or false is the
             // outcome set by LoadMethod.
             bool? succeeded = null;
+            DB loadedDb = null;
 
             yield return ServiceRequestStatus.Active;
             if (threaded)
             {
-                // The worker thread fills _dbs and assigns _db while this coroutine keeps polling
+                // The worker thread fills _dbs and the loaded DB while this coroutine keeps polling
                 // succeeded; callers should wait for Success before querying.
                 ThreadPool.QueueUserWorkItem(_ =>
                 {
-                    LoadMethod(bytes, _dbs, out _db, out succeeded);
+                    LoadMethod(bytes, _dbs, out loadedDb, out succeeded);
                 });
             }
             else
             {
                 // On this path the load finishes before the wait loop, so the loop below is
                 // skipped.
-                LoadMethod(bytes, _dbs, out _db, out succeeded);
+                LoadMethod(bytes, _dbs, out loadedDb, out succeeded);
             }
 
             while (!succeeded.HasValue)
@@ -223,10 +224,12 @@ namespace PRIDEREN.Data
 
             if (succeeded.Value)
             {
+                _db = loadedDb;
                 yield return ServiceRequestStatus.Success;
             }
             else
             {
+                _dbs.ClearAll();
                 yield return ServiceRequestStatus.CreateError("Failed to load DBs");
             }
         }
@@ -718,7 +721,7 @@ namespace PRIDEREN.Data
         {
             foreach (Entity entity in _dbs.GameEvents)
             {
-                if (entity.Tags.Contains(tag))
+                if (entity.Tags != null && entity.Tags.Contains(tag))
                 {
                     return entity;
                 }
