@@ -34,7 +34,7 @@ namespace PRIDEREN.Data
         public override string GetDescription(CardData cardData, ConditionData conditionData)
         {
             FilterData filterData = conditionData.Filter;
-            if (filterData.Count == null)
+            if (filterData == null || filterData.Count == null)
             {
                 return string.Empty;
             }
