@@ -33,9 +33,9 @@ namespace PRIDEREN.Data
                 for (int i = 0; i < lLocations.Count; i++)
                 {
                     Card card = lLocations[i];
-                    // Cards that pass CheckCard are removed and skipped; only cards failing it add
+                    // Cards that fail CheckCard are removed and skipped; only cards passing it add
                     // their mana. The i-- keeps the index on the element that shifted into place.
-                    if (AbilityUtils.CheckCard(card, filterData, pAbilityEventData.SourceController, pAbilityEventData))
+                    if (!AbilityUtils.CheckCard(card, filterData, pAbilityEventData.SourceController, pAbilityEventData))
                     {
                         lLocations.RemoveAt(i--);
                     }
