@@ -173,8 +173,7 @@ namespace PRIDEREN.Effects
         }
 
         /// <summary>
-        /// Generic version of the method above. Unlike it, it handles OnlyOnce but not
-        /// OnlyThisAbility, which here falls through to UntilBeginningOfTurn.
+        /// Generic version of the method above. Unlike it, it also handles OnlyOnce.
         /// </summary>
         public T GetOrAddEffect<T>(PlayerController optionalContext1, Card optionalContext2, object context, DurationType durationType, int duration = 0, bool bStaticEffect = false) where T : UnityEngine.Component, IEffect
         {
@@ -232,6 +231,13 @@ namespace PRIDEREN.Effects
                 effect = gameObject.AddComponent<T>();
                 ((EffectBase)effect).ShownIconAnimation = false;
                 effect.DurationType = DurationType.OnlyOnce;
+            }
+            else if (DurationType.OnlyThisAbility == durationType)
+            {
+                effect = gameObject.AddComponent<T>();
+                ((EffectBase)effect).ShownIconAnimation = true;
+                RegisterOnlyThisAbilityEffect(effect);
+                effect.DurationType = DurationType.OnlyThisAbility;
             }
             else
             {
@@ -362,13 +368,16 @@ namespace PRIDEREN.Effects
 
                         Destroy(pEffect as MonoBehaviour);
 
-                        // The list can shrink while the removal coroutine runs; if index i is no
-                        // longer valid, the loop stops here and the rest of this pass is skipped
-                        // for the remaining entries.
-                        if (i >= lEffectList.Count)
+                        // The list can shrink while the removal coroutine runs, so the effect is
+                        // looked up again by reference; if it is already gone, the same slot is
+                        // examined again.
+                        int iIndex = lEffectList.IndexOf(pEffect);
+                        if (iIndex < 0)
                         {
-                            yield break;
+                            i--;
+                            continue;
                         }
+                        i = iIndex;
 
                         // Post-decrement keeps i on the same slot after RemoveAt, so the entry
                         // that shifted into it is not skipped.
@@ -660,9 +669,8 @@ namespace PRIDEREN.Effects
                     {
                         IEffect pUntilEndOfTurnEffect = _untilEndOfTurnEffects[i];
 
-                        // The counter is decremented on every other entry of the list, not only
-                        // the one being removed, so a single removal shortens all remaining
-                        // until-end-of-turn effects by one turn.
+                        // Only the entry being removed has its counter decremented when it is
+                        // not yet due for removal.
                         if (pUntilEndOfTurnEffect == pEffectToRemove && pUntilEndOfTurnEffect.NumTurnsDuration <= 1)
                         {
                             if (!suppressOnRemove)
@@ -677,7 +685,7 @@ namespace PRIDEREN.Effects
                             Destroy(pUntilEndOfTurnEffect as MonoBehaviour);
                             _untilEndOfTurnEffects.RemoveAt(i--);
                         }
-                        else
+                        else if (pUntilEndOfTurnEffect == pEffectToRemove)
                         {
                             (pUntilEndOfTurnEffect as IEffect).NumTurnsDuration -= 1;
                         }
@@ -703,7 +711,7 @@ namespace PRIDEREN.Effects
                             Destroy(pUntilBeginningOfTurn as MonoBehaviour);
                             _untilBeginningOfTurnEffects.RemoveAt(i--);
                         }
-                        else
+                        else if (pUntilBeginningOfTurn == pEffectToRemove)
                         {
                             (pUntilBeginningOfTurn as IEffect).NumTurnsDuration -= 1;
                         }
@@ -729,7 +737,7 @@ namespace PRIDEREN.Effects
                             Destroy(pOnlyThisAbility as MonoBehaviour);
                             m_lOnlyThisAbilityEffects.RemoveAt(i--);
                         }
-                        else
+                        else if (pOnlyThisAbility == pEffectToRemove)
                         {
                             (pOnlyThisAbility as IEffect).NumTurnsDuration -= 1;
                         }
