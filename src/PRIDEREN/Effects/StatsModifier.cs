@@ -36,9 +36,10 @@ namespace PRIDEREN.Effects
 
             if (null != creature)
             {
-                // The absolute value is removed, but CopyEffect adds a shield only for positive
-                // toughness, so a negative value here removes a shield it never added.
-                if (_toughness != 0)
+                // CopyEffect adds a shield only for positive toughness, so for the two turn
+                // durations only a positive value removes one here; a static permanent one is
+                // still subtracted for any nonzero value.
+                if (_toughness > 0 || (_toughness != 0 && DurationType == DurationType.Permanent))
                 {
                     int toughness = Mathf.Abs(_toughness);
 
