@@ -63,8 +63,9 @@ namespace PRIDEREN.Mission
                                                           SatisfiesFilter(lSourcePlayer, pObjectiveCondition);
                                 // The first test accepts entries whose source player is this
                                 // player and passes the filter. This one accepts opponent hits
-                                // whose source card passes the filter.
-                                bool lOpponentCondition = lEntry.TargetPlayer != null && 
+                                // whose source card is this player's and passes the filter.
+                                bool lOpponentCondition = HasSameOwner(lSourceCard, pPlayerController.Player) &&
+                                                          lEntry.TargetPlayer != null && 
                                                           lEntry.TargetPlayer != pPlayerController.Player && 
                                                           lEntry.TargetDamage > 0 &&
                                                           SatisfiesFilter(lSourceCard, pObjectiveCondition);

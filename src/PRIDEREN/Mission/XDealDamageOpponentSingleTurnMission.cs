@@ -67,8 +67,9 @@ namespace PRIDEREN.Mission
                                                               SatisfiesFilter(lSourcePlayer, pObjectiveCondition);
                                 // An entry qualifies if its source player is this player and
                                 // passes the filter, or if it hits an opponent with a
-                                // filter-passing source card.
-                                bool lTargetOpponenetCondition = lEntry.TargetPlayer != null &&
+                                // filter-passing source card of this player.
+                                bool lTargetOpponenetCondition = HasSameOwner(lSourceCard, pPlayerController.Player) &&
+                                                                 lEntry.TargetPlayer != null &&
                                                                  lEntry.TargetPlayer != pPlayerController.Player && 
                                                                  lEntry.TargetDamage > 0 &&
                                                                  SatisfiesFilter(lSourceCard, pObjectiveCondition);
