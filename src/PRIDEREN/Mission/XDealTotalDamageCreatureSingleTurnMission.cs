@@ -79,9 +79,8 @@ namespace PRIDEREN.Mission
                                         continue;
                                     }
 
-                                    // This branch adds TargetDamage once, without multiplying by
-                                    // Stack.
-                                    value += entry.TargetDamage;
+                                    // This branch adds TargetDamage multiplied by Stack.
+                                    value += (entry.TargetDamage * entry.Stack);
                                 }
                                 // Source is an attacker
                                 else if (sourceCard != null)
