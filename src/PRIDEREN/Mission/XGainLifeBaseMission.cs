@@ -8,8 +8,8 @@ using PRIDEREN.Service;
 namespace PRIDEREN.Mission
 {
     /// <summary>
-    /// Shared life-gain tracker. Subclasses choose which stored figure GetProgress returns, but
-    /// IsComplete always reads MaxProgress.
+    /// Shared life-gain tracker. Subclasses choose which stored figure GetProgress returns, and
+    /// IsComplete reads the same figure.
     /// </summary>
     public abstract class XGainLifeBaseMission : IMissionBase
     {
@@ -70,9 +70,9 @@ namespace PRIDEREN.Mission
                 pObjectiveCondition.Value != null &&
                 pEncounter != null)
             {
-                // Always reads MaxProgress, whichever subclass is in use. pEncounter must be
+                // Reads the figure the subclass picks. pEncounter must be
                 // non-null.
-                int maxDrawCount = pMissionProgress.MaxProgress;
+                int maxDrawCount = GetProgressValue(pMissionProgress);
 
                 if (pObjectiveCondition.Value.Check(maxDrawCount))
                 {

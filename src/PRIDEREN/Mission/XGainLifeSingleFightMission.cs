@@ -6,7 +6,7 @@ namespace PRIDEREN.Mission
     [MissionResolver(new[] { ObjectiveType.XGainLifeSingleFight })]
     public class XGainLifeSingleFightMission : XGainLifeBaseMission
     {
-        // Returns the sum over all turns. IsComplete still reads MaxProgress.
+        // Returns the sum over all turns, the same figure IsComplete checks.
         protected override int GetProgressValue(MissionProgress pMissionProgress)
         {
             return pMissionProgress.GetTotalProgress();
