@@ -23,9 +23,9 @@ namespace PRIDEREN.Mission
 
             bool vComplete = false;
 
-            // pGameStats is not null-checked before the dictionary is read, so null stats throws
-            // here.
-            if (pObjectiveCondition != null && pObjectiveCondition.Value != null && pObjectiveCondition.SubTypes != null && pGameStats.XSupportSubtypeCast != null)
+            // pGameStats is null-checked before the dictionary is read, so null stats is not
+            // complete.
+            if (pObjectiveCondition != null && pObjectiveCondition.Value != null && pObjectiveCondition.SubTypes != null && pGameStats != null && pGameStats.XSupportSubtypeCast != null)
             {
                 int vCount = 0;
 
