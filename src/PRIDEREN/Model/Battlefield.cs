@@ -437,8 +437,8 @@ namespace PRIDEREN.Model
 					// battlefield.
 					if(abilities[i].Card.Location == abilities[i].Data.SourceLocation || (abilities[i].Card.Location == LocationType.Battlefield  && abilities[i].Data.SourceLocation == LocationType.Null)) { //battlefield activated abilities
 						int numGemsToActivate = GetGemsToActivate(abilities[i]);
-						// For a -1 (variable-count) result, this method creates nothing, whereas
-						// OnAbilityCast creates one.
+						// A -1 (variable-count) result creates a single ability, as OnAbilityCast
+						// does.
 						if(numGemsToActivate > 0) {
 							for(int cnt=0; cnt<numGemsToActivate; cnt++) {
 								// The components are added to the ability's own object, so they
@@ -448,7 +448,7 @@ namespace PRIDEREN.Model
 								retVal.Add(activatedAbility);
 							}
 						}
-						else if(numGemsToActivate == 0) {
+						else {
 							ActivatedAbility activatedAbility = abilities[i].gameObject.AddComponent<ActivatedAbility>();
 							activatedAbility.Ability = abilities[i];
 							retVal.Add(activatedAbility);
