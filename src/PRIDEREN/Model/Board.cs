@@ -189,15 +189,15 @@ namespace PRIDEREN.Model
 					Gems[i] = new Gem();
 					List<GemType> possibleTypes = new List<GemType>();
 					// stopCascade avoids colours that would complete three in a column with the
-					// two gems above, or in a row with the neighbours on either side. If every
+					// two gems below, or in a row with the neighbours on either side. If every
 					// colour is excluded, any colour from the pool is allowed.
 					if (stopCascade) {
 						for (int j = 0; j < _possibleGemTypes.Count; j++) {
 							possibleTypes.Add(_possibleGemTypes[j]);
 						}
 						
-						Gem upper1 = y - 1 >= 0 ? Gems[(y-1) * Width + x] : null;
-						Gem upper2 = y - 2 >= 0 ? Gems[(y-2) * Width + x] : null;
+						Gem upper1 = y + 1 < Height ? Gems[(y+1) * Width + x] : null;
+						Gem upper2 = y + 2 < Height ? Gems[(y+2) * Width + x] : null;
 						Gem left1 = x - 1 >= 0 ? Gems[y * Width + (x-1)] : null;
 						Gem left2 = x - 2 >= 0 ? Gems[y * Width + (x-2)] : null;
 						Gem right1 = x + 1 < Width ? Gems[y * Width + (x+1)] : null;
@@ -904,7 +904,7 @@ namespace PRIDEREN.Model
 					// been handled, so it is converted at most once across all target types.
 					for (int n = 0, j = 0; j < lCandidateGems.Count && n < iCount; j++)
 					{
-						if (lCandidateGems[j].Type == lTargetTypes[i])
+						if (lCandidateGems[j].Type != lTargetTypes[i])
 						{
 							continue;
 						}
@@ -1116,18 +1116,17 @@ namespace PRIDEREN.Model
 		}
 
 		/// <summary>
-		/// This is not a consistent order. When both gems are treasure it returns 1 for both (a,b)
-		/// and (b,a).
+		/// Treasure gems sort after the others. Two gems with the same treasure state compare equal.
 		/// </summary>
 		private int SortTreasureGems(Point p1, Point p2)
 		{
 			Gem gem1 = GetGem(p1.X, p1.Y);
 			Gem gem2 = GetGem(p2.X, p2.Y);
-			if (gem1 != null && gem1.Support != null && gem1.Support.IsTreasure)
-				return 1;
-			if (gem2 != null && gem2.Support != null && gem2.Support.IsTreasure)
-				return -1;
-			return 0;
+			bool treasure1 = gem1 != null && gem1.Support != null && gem1.Support.IsTreasure;
+			bool treasure2 = gem2 != null && gem2.Support != null && gem2.Support.IsTreasure;
+			if (treasure1 == treasure2)
+				return 0;
+			return treasure1 ? 1 : -1;
 		}
 		
 		/// <summary>
@@ -1534,8 +1533,8 @@ namespace PRIDEREN.Model
 		
 		/// <summary>
 		/// For each gem this counts its orthogonal neighbours inside the match. A centre with 4
-		/// neighbours gives an X, 3 gives a T, and 2 gives an L. A match counts as a Line when one
-		/// gem's row or column neighbours plus itself cover the whole match. The naming is crossed:
+		/// neighbours gives an X, 3 gives a T, and 2 gives an L. A match counts as a Line when all
+		/// its gems share one row or one column. The naming is crossed:
 		/// "horizontal" counts neighbours above and below.
 		/// </summary>
 		private MatchShape CalculateShape(List<Point> gems) {
@@ -1578,7 +1577,7 @@ namespace PRIDEREN.Model
 					return MatchShape.XShape;
 				}
 				
-				if (horizontal == gems.Count || vertical == gems.Count) {
+				if (gems.All(g => g.X == p1.X) || gems.All(g => g.Y == p1.Y)) {
 					return MatchShape.Line;
 				}
 			}
