@@ -14,7 +14,7 @@ namespace PRIDEREN.Model
         private readonly CardSetData _data;
         private readonly List<CollectionCard> _cards;
         private readonly Dictionary<string, CollectionCard> _cardMap;
-        private bool _dirty;
+        private bool _dirty = true;
         private int _ownedCount;
         private string _localizedName;
 
@@ -131,11 +131,15 @@ namespace PRIDEREN.Model
         }
 
         /// <summary>
-        /// Unlike the owned counts this does not refresh when dirty, so it stays at zero until an
-        /// owned query has run UpdateSetInfo.
+        /// Like the owned counts this refreshes when dirty.
         /// </summary>
         public int GetRarityCount(Rarity rarity)
         {
+            if (_dirty)
+            {
+                UpdateSetInfo();
+            }
+
             return _rarityCounts[rarity];
         }
 
