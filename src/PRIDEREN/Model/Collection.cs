@@ -479,7 +479,11 @@ namespace PRIDEREN.Model
 						{
 							for (int l = 0; l < planeswalker4.Data.ThemeDecks.Count; l++)
 							{
-								planeswalker4.ThemeDecks.Add(this.CreateFakeDeckData(planeswalker4, planeswalker4.Data.ThemeDecks[l]));
+								Deck fakeThemeDeck = this.CreateFakeDeckData(planeswalker4, planeswalker4.Data.ThemeDecks[l]);
+								if (fakeThemeDeck != null)
+								{
+									planeswalker4.ThemeDecks.Add(fakeThemeDeck);
+								}
 							}
 							// The placeholder custom deck is taken from the first entry of
 							// DefaultCustomDecks; cards the player owns go into the deck and the
@@ -491,6 +495,8 @@ namespace PRIDEREN.Model
 								{
 									planeswalker4.Name
 								});
+								this._unownedPlaneswalkers.Add(allPlaneswalkers[i]);
+								continue;
 							}
 							DeckData component2 = deck.GetComponent<DeckData>();
 							DeckInfo deckInfo = new DeckInfo
@@ -601,6 +607,10 @@ namespace PRIDEREN.Model
 							if (deck3 == null)
 							{
 								deck3 = this.CreateFakeDeckData(planeswalker6, planeswalker6.Data.ThemeDecks[j]);
+								if (deck3 == null)
+								{
+									continue;
+								}
 								planeswalker6.ThemeDecks.Add(deck3);
 								Deck deck4 = this._decks.Find((Deck d) => d.Id == deck3.Id);
 								if (deck4 != null)
@@ -658,6 +668,7 @@ namespace PRIDEREN.Model
 				{
 					planeswalker.Name
 				});
+				return null;
 			}
 			DeckData component = deck.GetComponent<DeckData>();
 			if (component.Cards == null)
@@ -945,7 +956,11 @@ namespace PRIDEREN.Model
 				if (this.Info.Planeswalkers[i].StaticId == planeswalker.StaticId)
 				{
 					this.Info.Planeswalkers[i] = planeswalker;
-					this._ownedPlaneswalkers[i].SetInfo(planeswalker);
+					Planeswalker ownedPlaneswalker = this._ownedPlaneswalkers.Find((Planeswalker p) => p.StaticId == planeswalker.StaticId);
+					if (ownedPlaneswalker != null)
+					{
+						ownedPlaneswalker.SetInfo(planeswalker);
+					}
 					return;
 				}
 			}
@@ -958,6 +973,10 @@ namespace PRIDEREN.Model
 				for (int i = 0; i < planeswalker2.Info.ThemeDecks.Count; i++)
 				{
 					DeckInfo deckInfo = this.Info.Decks.Find((DeckInfo d) => d.Id == planeswalker2.Info.ThemeDecks[i]);
+					if (deckInfo == null)
+					{
+						continue;
+					}
 					this.AddOrUpdateDeckInfo(deckInfo, false);
 					Deck deckByStaticId = this.GetDeckByStaticId(deckInfo.StaticId);
 					planeswalker2.ThemeDecks.Add(deckByStaticId);
@@ -969,6 +988,10 @@ namespace PRIDEREN.Model
 				for (int i = 0; i < planeswalker2.Info.CustomDecks.Count; i++)
 				{
 					DeckInfo deckInfo2 = this.Info.Decks.Find((DeckInfo d) => d.Id == planeswalker2.Info.CustomDecks[i]);
+					if (deckInfo2 == null)
+					{
+						continue;
+					}
 					this.AddOrUpdateDeckInfo(deckInfo2, false);
 					Deck deckByStaticId2 = this.GetDeckByStaticId(deckInfo2.StaticId);
 					planeswalker2.CustomDecks.Add(deckByStaticId2);
@@ -1045,7 +1068,10 @@ namespace PRIDEREN.Model
 			{
 				SingletonBehaviour<MixpanelManager>.Instance.TrackThemeDeckComplete(deck);
 			}
-			this.Info.Decks.Add(info);
+			if (!this.Info.Decks.Contains(info))
+			{
+				this.Info.Decks.Add(info);
+			}
 		}
 
 		public FavoriteDeck GetFavoriteDeckByStaticId(string staticId)
