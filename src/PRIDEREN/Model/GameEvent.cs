@@ -867,7 +867,12 @@ namespace PRIDEREN.Model
         {
             // Min is inclusive and Max is exclusive, so a rank equal to one entry's Max falls into
             // the next entry.
-            return LeaderboardData.LeaderboardRewards.Find(lbr => rank >= lbr.Min && rank < lbr.Max);
+            var leaderboard = LeaderboardData;
+            if (leaderboard == null)
+            {
+                return null;
+            }
+            return leaderboard.LeaderboardRewards.Find(lbr => rank >= lbr.Min && rank < lbr.Max);
         }
 
         public System.TimeSpan GetTimeToNextExpiration()
@@ -928,7 +933,11 @@ namespace PRIDEREN.Model
         {
             var tierIndex = GetTierIndex();
             var tiers = ApplicationContextProxy.StaticDatabaseLocator.Get<ITiersDatabase>().GetCurrentTiers();
-            // The index is used directly, so it must lie inside the current tier list.
+            // No tier (index -1) yields null. Otherwise the index must lie inside the current tier list.
+            if (tierIndex < 0)
+            {
+                return null;
+            }
             return tiers.GetComponent<TiersData>().Tiers[tierIndex];
         }
 
