@@ -19,12 +19,15 @@ namespace PRIDEREN.Model
             {
                 return -1;
             }
+            else if (p2.Override)
+            {
+                return 1;
+            }
             else
             {
-                // This branch also covers two non-override bonuses and a non-override against an
-                // override, so it is not symmetric. Two ordinary bonuses each report as greater
-                // than the other.
-                return 1;
+                // Two non-override bonuses compare as equal, so their relative order after
+                // sorting is not defined.
+                return 0;
             }
         }
     }
