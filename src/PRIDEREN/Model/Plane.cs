@@ -48,12 +48,12 @@ namespace PRIDEREN.Model
                 // Saved info is matched by entity Id; the cast gives null when nothing is found.
                 encounterInfos.Add(planeInfo.Encounters.Find(x => x.Id == encounterEntities[e].Id) as EncounterInfo);
 
-                // An encounter with no saved info gets a new entry with a random Guid Id, which
-                // will not match the entity Id on a later lookup.
+                // An encounter with no saved info gets a new entry with the entity Id, so it
+                // matches the entity Id on a later lookup.
                 if (encounterInfos[e] == null)
                 {
                     encounterInfos[e] = new EncounterInfo();
-                    encounterInfos[e].Id = System.Guid.NewGuid().ToString();
+                    encounterInfos[e].Id = encounterEntities[e].Id;
                 }
 
                 // The rule and tutorial lists are filled in on the shared static data, so the
