@@ -906,9 +906,9 @@ namespace PRIDEREN.Model
 		{
 			CalculateTimeUntilNextHpRegeneration();
 
-			// CurrentHp ignores regeneration that has accrued but not been applied. So a hero that
-			// is fully healed only by prediction still goes on to the tick math.
-			if (MaxHp == CurrentHp)
+			// PredictedCurrentHp includes regeneration that has accrued but not been applied. So a
+			// hero that is fully healed only by prediction needs no more time.
+			if (MaxHp == PredictedCurrentHp)
 			{
 				return 0;
 			}
@@ -1081,7 +1081,7 @@ namespace PRIDEREN.Model
 							}
 							else
 							{
-								List<PlaneswalkerAbilityData> pNextLevelAbilityData = Data.AlternateAbilities.FindAll(ab => ab.AbilityID == nAbilityToLevelUp && ab.AbilityRank == ability.AbilityRank + 1);
+								List<PlaneswalkerAbilityData> pNextLevelAbilityData = Data.AlternateAbilities.FindAll(ab => ab.AbilityID == nAbilityToLevelUp && ab.AbilityRank == abilityAlternate.AbilityRank + 1);
 								if( pNextLevelAbilityData == null )
 								{
 									Debug.LogError(string.Format("[Planeswalker: " + Data.AlternateName + " ] No ability found for ID:{0} Rank:{1}; Rank index should start at '1'", nAbilityToLevelUp, ability.AbilityRank + 1 ));
