@@ -374,12 +374,16 @@ namespace PRIDEREN.Model
 		}
 
 		/// <summary>
-		/// Unlike the other reward getters, this reads Rewards without checking that the component
-		/// exists.
+		/// Like the other reward getters, this gives false when the entity has no rewards
+		/// component.
 		/// </summary>
 		public bool HasRewardType(RewardType type)
 		{
 			RewardsData component = _entity.GetComponent<RewardsData>();
+			if (component == null)
+			{
+				return false;
+			}
 			List<RewardData> list = component.Rewards.FindAll((RewardData x) => x.RewardType == type);
 			return list.Count > 0;
 		}
