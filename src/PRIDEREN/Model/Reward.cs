@@ -42,10 +42,14 @@ namespace PRIDEREN.Model
 				case RewardType.ClaimableReward:
 					{
 						var claimableReward = ApplicationContextProxy.StaticDatabaseLocator.Get<IProductDatabase>().GetProduct(data.ProductId);
-                        // Unlike the other cases, the product and its store data are not
-                        // null-checked here.
-                        _name = Lorrorio.Localization.Localization.GetString(claimableReward.GetComponent<ProductStoreData>().NameLocKey);
-						_promotionalImageUrl = "https://game-content.example/messages/eeee28f3879448c84103ba7695e730a6";
+                        // A missing product or missing store data leaves the name and image
+                        // null instead of throwing.
+                        var productStoreData = (claimableReward != null) ? claimableReward.GetComponent<ProductStoreData>() : null;
+                        if (productStoreData != null)
+                        {
+                            _name = Lorrorio.Localization.Localization.GetString(productStoreData.NameLocKey);
+							_promotionalImageUrl = "https://game-content.example/messages/eeee28f3879448c84103ba7695e730a6";
+                        }
 					}
 					break;
 
