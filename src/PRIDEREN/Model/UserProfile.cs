@@ -1463,7 +1463,7 @@ namespace PRIDEREN.Model {
 			// Floor of elapsed/interval, clamped at 0 so a timestamp in the future yields no
 			// regeneration. A zero interval divides to infinity or NaN before the floor.
 			int potionsRegenerated = Mathf.Max(Mathf.FloorToInt(elapsedTime / (float)potionRegenIntervalMs), 0);
-			long prevPotionsRegeneratedTimestamp = _info.UsedPotionsTimestamp + (potionsRegenerated * potionRegenIntervalMs);
+			long prevPotionsRegeneratedTimestamp = _info.UsedPotionsTimestamp + ((long)potionsRegenerated * potionRegenIntervalMs);
 
 			MillisecondsUntilNextPotionRegeneration = potionRegenIntervalMs - (serverTimestamp - prevPotionsRegeneratedTimestamp);
 			if(MillisecondsUntilNextPotionRegeneration < 0L)
