@@ -530,11 +530,11 @@ public abstract class SelectorBase: CoreMonoBehaviour {
 			if (iRemainingCount > 0 && pFilterData.CardTypeFilter.CardTypes.Contains(CardType.Support)) {
 				List<Support> lSupports = GetSupportsWithFilter(pPlayerController, pFilterData, pActionData, (bExcludeSelf) ? pCard : null);
 
+				//treasure sacrifice_logic.
+				lSupports = SortTreasures (lSupports);
 				if (lSupports.Count > 0) {
 					pSelectionRequest.Supports.AddRange(lSupports.GetRange(0, Mathf.Min(lSupports.Count, iRemainingCount)));
 				}
-				//treasure sacrifice_logic.
-				lSupports = SortTreasures (lSupports);
 			}
 		} else {
 			List<Card> lCards = new List<Card> ();
@@ -548,7 +548,7 @@ public abstract class SelectorBase: CoreMonoBehaviour {
 			if (lCards.Count > 0) {
 				// A Range count is read as a 1-based window from iCount to Count.Max. For example,
 				// iCount 2, Max 4 and 6 cards give GetRange(1, 3), which is cards 2 to 4.
-				if (pFilterData.Count.ComparisonType == ComparisonType.Range) {
+				if (pFilterData.Count != null && pFilterData.Count.ComparisonType == ComparisonType.Range) {
 					// The guard keeps the start index inside the list. Without it, GetRange throws
 					// when iCount exceeds the number of cards.
 					if ((iCount - 1) < lCards.Count) {
@@ -780,7 +780,7 @@ public abstract class SelectorBase: CoreMonoBehaviour {
 			if (lCards.Count > 0) {
 				// The Range window is applied to the reversed list. For example, iCount 2, Max 4
 				// and 6 cards give start 1 and count 3, which is the 2nd to 4th from the end.
-				if (filter.Count.ComparisonType == ComparisonType.Range) {
+				if (filter.Count != null && filter.Count.ComparisonType == ComparisonType.Range) {
 					if ((iCount - 1) < lCards.Count) {
 						int start = iCount - 1;
 						int count = Mathf.Min(lCards.Count, filter.Count.Max) - start;
@@ -926,7 +926,7 @@ public abstract class SelectorBase: CoreMonoBehaviour {
 			else if (!support.Card.SatisfiesFilter(filterData.HistoricFilterType)) {
 				supports.RemoveAt(i--);
 			}
-			else if (!support.GetComponent<Mana>().ContainsAnyColor(filterData.ManaColorFilter.ManaColors, filterData.ManaColorFilter.Operator)) {
+			else if (filterData.ManaColorFilter != null && !support.GetComponent<Mana>().ContainsAnyColor(filterData.ManaColorFilter.ManaColors, filterData.ManaColorFilter.Operator)) {
 				supports.RemoveAt(i--);
 			}
 			else if (filterData.ConvertedCost != null && !filterData.ConvertedCost.Check(support.Card.Mana.ConvertedCastingCost, GetAbilityEventData())) {
