@@ -117,7 +117,7 @@ namespace PRIDEREN.Selectors
                 if (pFilterData.CardTypeFilter.CardTypes.Contains(PRIDEREN.Data.CardType.Creature))
                 {
                     lCreatures = GetCreaturesWithFilter(pPlayerController, pFilterData);
-                    if (bExcludeSelf)
+                    if (bExcludeSelf && pCard != null)
                     {
                         var creature = pCard.GetComponent<Creature>();
 
@@ -241,10 +241,10 @@ namespace PRIDEREN.Selectors
                 yield break;
             }
 
-            // The view is shown only when the request holds no players yet, or exactly one player
-            // while creatures are eligible; otherwise the method goes straight to setting the
-            // status.
-            if (pRequest.Players.Count == 0 || (pRequest.Players.Count == 1 && lCreatures.Count > 0))
+            // The view is shown only for a request that is not evaluate-only and holds no players
+            // yet, or exactly one player while creatures are eligible; otherwise the method goes
+            // straight to setting the status.
+            if (!pRequest.EvaluateTarget && (pRequest.Players.Count == 0 || (pRequest.Players.Count == 1 && lCreatures.Count > 0)))
             {
                 Show();
                 StartCoroutine(View.DoSendUnselectableControlsToBack());
@@ -533,7 +533,7 @@ namespace PRIDEREN.Selectors
                 if (this.m_lPreSelectedCardViews.Count < iMaxPickValue)
                 {
                     this.m_lPreSelectedCardViews.Add(oCardView);
-                    this.PickOneView.SetSelectableInteractable(true, false, m_lPreSelectedCardViews.Count, iMaxPickValue);
+                    this.PickOneView.SetSelectableInteractable(this.m_lPreSelectedCardViews.Count >= iMinPickValue, false, m_lPreSelectedCardViews.Count, iMaxPickValue);
                     StartCoroutine(PickOneView.DoPreSelectCardPickOne(oCardView));
                 }
                 else if (iMaxPickValue == 1)
