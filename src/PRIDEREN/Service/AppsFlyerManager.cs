@@ -51,11 +51,11 @@ namespace PRIDEREN.Service
 			if (!Application.isEditor)
 			{
 				AppsFlyer.setCurrencyCode("USD");
-				// The revenue is always reported as one unit in USD. double.ToString uses the
-				// current culture, so a comma may appear as the decimal separator.
+				// The revenue is always reported as one unit in USD. The amount is formatted with the
+				// invariant culture, so a point is always the decimal separator.
 				AppsFlyer.trackRichEvent("af_purchase", new Dictionary<string, string>(){
 					{"af_currency", "USD"},
-					{"af_revenue", revenue.ToString()},
+					{"af_revenue", revenue.ToString(System.Globalization.CultureInfo.InvariantCulture)},
 					{"af_quantity", "1"}
 				});
 			}
