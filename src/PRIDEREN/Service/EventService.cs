@@ -185,8 +185,8 @@ namespace PRIDEREN.Service
                 // never added up across encounters. Example: two objectives granting EventScore 5
                 // and 10 give 15. Other reward types are ignored.
                 GameEvent ge = ApplicationContextProxy.UserProfile.JoinedEvents.Find(ev => ev.Id == payload.Context.ExtendedUserEvent.UserEvent.EventId.ToString());
-                ge.ScoreGain = 0;
-                for (int i = 0; i < payload.Context.ObjectiveRewardLogList.Count; i++)
+                if (ge != null) ge.ScoreGain = 0;
+                for (int i = 0; ge != null && i < payload.Context.ObjectiveRewardLogList.Count; i++)
                 {
                     List<RewardLog> scoreRewardLogList = payload.Context.ObjectiveRewardLogList[i].RewardLogList.FindAll(r => r.RewardType == RewardType.EventScore);
                     for (int j = 0; j < scoreRewardLogList.Count; j++)
