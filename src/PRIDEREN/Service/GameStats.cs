@@ -697,7 +697,7 @@ namespace PRIDEREN.Service
       // A map field is written only when its flag is on and the dictionary is not null. Assigning
       // null through the setter still turns the flag on, so the null test is what keeps that field
       // off the wire.
-      if (XEvergreen != null && __isset.xEvergreen || forceIsSet) {
+      if (XEvergreen != null && (__isset.xEvergreen || forceIsSet)) {
         field.Name = "xEvergreen";
         field.Type = TType.Map;
         field.ID = 8;
@@ -764,7 +764,7 @@ namespace PRIDEREN.Service
         oprot.WriteI32(DamagesHealed);
         oprot.WriteFieldEnd();
       }
-      if (XSubTypeCast != null && __isset.xSubTypeCast || forceIsSet) {
+      if (XSubTypeCast != null && (__isset.xSubTypeCast || forceIsSet)) {
         field.Name = "xSubTypeCast";
         field.Type = TType.Map;
         field.ID = 15;
@@ -804,7 +804,7 @@ namespace PRIDEREN.Service
         oprot.WriteI32(XCardsCycled);
         oprot.WriteFieldEnd();
       }
-      if (XSupportSubtypeCast != null && __isset.xSupportSubtypeCast || forceIsSet) {
+      if (XSupportSubtypeCast != null && (__isset.xSupportSubtypeCast || forceIsSet)) {
         field.Name = "xSupportSubtypeCast";
         field.Type = TType.Map;
         field.ID = 19;
@@ -836,7 +836,7 @@ namespace PRIDEREN.Service
         oprot.WriteI32(XSupportDestroyed);
         oprot.WriteFieldEnd();
       }
-      if (Progress != null && __isset.progress || forceIsSet) {
+      if (Progress != null && (__isset.progress || forceIsSet)) {
         field.Name = "progress";
         field.Type = TType.Map;
         field.ID = 22;
