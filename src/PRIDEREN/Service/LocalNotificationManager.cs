@@ -541,10 +541,11 @@ namespace PRIDEREN.Service
 
 			if (!pauseStatus)
 			{
-				// On resume everything is cleared and only the retention reminders are posted
-				// again. Timer reminders are rebuilt when the game pauses.
+				// On resume everything is cleared and the retention and booster reminders are posted
+				// again. The other timer reminders are rebuilt when the game pauses.
 				CancelAllNotifications();
 				PostRetentionNotifications();
+				StartCoroutine(RecalculateBoosterPackTimer());
 			}
 			else
 			{
