@@ -151,7 +151,7 @@ namespace PRIDEREN.Service {
 				pButton.onClick.RemoveAllListeners();
 				pButton.onClick.AddListener(() => 
 				{
-					string sDatesString = ParseDates(lDates);
+					string sDatesString = ParseDates(lDates ?? new List<DateRange>());
 					{
 						string sSegmentsString = string.Empty;
 						if (lVisibleSegments != null && lVisibleSegments.Count > 0)
