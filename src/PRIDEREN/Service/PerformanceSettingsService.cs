@@ -210,6 +210,7 @@ namespace PRIDEREN.Service
             {
                 if (m_pLoading.IsLocked())
                 {
+                    bResult = true;
                     SetLoadingReason("LOCK " + string.Join(",", m_pLoading.Keys.ToArray()));
                 }
             }
