@@ -230,6 +230,9 @@ namespace PRIDEREN.UI
             {
                 // if deck save fails, the deck name reverts to the old name
                 inDeck.Info.Name = oldName;
+                inDeck.UpdateLocalizedName();
+                if (this != null && _deck == inDeck)
+                    RefreshName();
             }
         }
 
