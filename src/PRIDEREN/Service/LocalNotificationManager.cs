@@ -444,9 +444,8 @@ namespace PRIDEREN.Service
 		{
 			var noww = NetworkTime.UtcTime();
 			var last_midnight = noww.Date;
-			last_midnight = last_midnight.AddDays(-1);
-			// The cutoff is the UTC midnight that began yesterday, in milliseconds. A claim after
-			// it counts as recent.
+			// The cutoff is the UTC midnight that began today, in milliseconds. A claim after
+			// it counts as today's.
 			var last_midnightUTCTimestamp = (long)last_midnight.Subtract(new DateTime(1970, 1, 1)).TotalSeconds*1000;
 
 			var hadReward = ApplicationContextProxy.UserProfile.DailyRewardLastClaimed > last_midnightUTCTimestamp;

@@ -73,12 +73,12 @@ namespace PRIDEREN.View
 			}
 
 			System.DateTime now = NetworkTime.UtcTime();
-			System.DateTime yesterday = now.Date.AddDays(-1);
-			// Start of yesterday (UTC) in Unix milliseconds, which is the unit
+			System.DateTime yesterday = now.Date;
+			// Start of today (UTC) in Unix milliseconds, which is the unit
 			// DailyRewardLastClaimed is compared in.
 			long unixYesterday = (long)yesterday.Subtract(new System.DateTime(1970, 1, 1)).TotalSeconds * 1000L;
 
-			// Any claim after the start of yesterday counts as collected today. Once collected,
+			// Any claim after the start of today counts as collected today. Once collected,
 			// DailyRewardIndex already points at the next day, so today is index - 1.
 			_alreadyCollectedToday = ApplicationContextProxy.UserProfile.DailyRewardLastClaimed > unixYesterday;
 			int index = _alreadyCollectedToday ? ApplicationContextProxy.UserProfile.DailyRewardIndex - 1 : ApplicationContextProxy.UserProfile.DailyRewardIndex;
@@ -231,8 +231,9 @@ namespace PRIDEREN.View
 
 			if(rewardIndex == 0)
 			{
-				// The listener is added every time the entry is shown claimable, so repeated
-				// refreshes on the same view can stack listeners.
+				// Earlier runtime listeners are cleared so repeated refreshes on the same view
+				// keep at most one.
+				view.CollectEvent.RemoveAllListeners();
 				bool justCollectedFromToday = dRewardData.Index == ApplicationContextProxy.UserProfile.DailyRewardIndex && !_alreadyCollectedToday;
 				if(justCollectedFromToday)
 				{
