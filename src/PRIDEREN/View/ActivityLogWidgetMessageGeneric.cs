@@ -93,6 +93,7 @@ public class ActivityLogWidgetMessageGeneric : ActivityLogWidgetViewBase
 	private ActivityLogMessageData _messageData;
 	private UnityAction action1;
 	private UnityAction action2;
+	private int _loadVersion;
 	/// <summary>
 	/// MaxValue means "no expiry": Update skips the countdown and never destroys the card while it
 	/// holds.
@@ -227,6 +228,7 @@ public class ActivityLogWidgetMessageGeneric : ActivityLogWidgetViewBase
 	{
 		// Make sure background is spinning
 		StartBackgroundLoading();
+		int version = _loadVersion;
 
 		Texture2D tex = null;
 
@@ -236,6 +238,12 @@ public class ActivityLogWidgetMessageGeneric : ActivityLogWidgetViewBase
 		{
 			TaskEnumerator<Texture2D> request = ArtUtilities.DoLoadFromTempOrDownload(URL).ToTaskEnumerator();
 			yield return StartCoroutine(request);
+
+			// Content was unloaded meanwhile.
+			if (version != _loadVersion)
+			{
+				yield break;
+			}
 
 			tex = request.Data;
 
@@ -258,8 +266,15 @@ public class ActivityLogWidgetMessageGeneric : ActivityLogWidgetViewBase
 	public IEnumerator DownloadPicture(string URL)
 	{ 
 		StartPictureLoading();
+		int version = _loadVersion;
 		TaskEnumerator<Texture2D> request = ArtUtilities.DoLoadFromTempOrDownload(URL).ToTaskEnumerator();
 		yield return StartCoroutine(request);
+
+		// Content was unloaded meanwhile.
+		if (version != _loadVersion)
+		{
+			yield break;
+		}
 
 		if (request.Data != null)
 		{
@@ -440,6 +455,7 @@ public class ActivityLogWidgetMessageGeneric : ActivityLogWidgetViewBase
 	public override void UnloadContent()
 	{
 		base.UnloadContent();
+		_loadVersion++;
 		_background.texture = null;
 		if(_picture != null)
 		{

@@ -37,6 +37,7 @@ public class ActivityLogWidgetMultipleMessageChild : ActivityLogWidgetViewBase
 
 	#region Private Properties
 	private ActivityLogMessageData _messageData;
+	private int _loadVersion;
 	#endregion
 
 	/// <summary>
@@ -47,6 +48,7 @@ public class ActivityLogWidgetMultipleMessageChild : ActivityLogWidgetViewBase
 	{
 		// Make sure background is spinning
 		StartBackgroundLoading();
+		int version = ++_loadVersion;
 
 		Texture2D tex = null;
 
@@ -56,6 +58,12 @@ public class ActivityLogWidgetMultipleMessageChild : ActivityLogWidgetViewBase
 		{
 			TaskEnumerator<Texture2D> request = ArtUtilities.DoLoadFromTempOrDownload(URL).ToTaskEnumerator();
 			yield return StartCoroutine(request);
+
+			// Content was unloaded or another load started meanwhile.
+			if (version != _loadVersion)
+			{
+				yield break;
+			}
 
 			tex = request.Data;
 
@@ -110,6 +118,7 @@ public class ActivityLogWidgetMultipleMessageChild : ActivityLogWidgetViewBase
 	public override void UnloadContent()
 	{
 		base.UnloadContent();
+		_loadVersion++;
 		_background.texture = null;
 
 		// The animation is started at load and stopped only when the download is complete. We want to make sure we don't stop the animation.

@@ -62,6 +62,8 @@ namespace PRIDEREN.View
 
         private ArtManager.Texture2DRequest _artRequest;
 
+        private int _loadVersion;
+
         public ActivityLogCustomPackData PackData { get { return _packData; } }
 
         public RawImage Background { get { return _background; } }
@@ -75,6 +77,7 @@ namespace PRIDEREN.View
         public IEnumerator DownloadBackground(string URL)
         {
             StartBackgroundLoading();
+            int version = ++_loadVersion;
 
             Texture2D tex = null;
 
@@ -84,6 +87,13 @@ namespace PRIDEREN.View
                 // it finishes; a null result leaves the previous texture in place.
                 var request = ArtUtilities.DoLoadFromTempOrDownload(URL).ToTaskEnumerator();
                 yield return StartCoroutine(request);
+
+                // Content was unloaded or another load started meanwhile.
+                if (version != _loadVersion)
+                {
+                    yield break;
+                }
+
                 tex = request.Data;
 
                 if(_background != null && tex != null) 
@@ -310,6 +320,7 @@ namespace PRIDEREN.View
         public override void UnloadContent()
         {
             base.UnloadContent();
+            _loadVersion++;
 
             // Dropping the texture on unload releases the art while off-screen; the spinner is
             // shown so a later LoadContent starts from the loading state.
