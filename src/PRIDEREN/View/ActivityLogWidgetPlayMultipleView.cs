@@ -85,7 +85,11 @@ namespace PRIDEREN.View
         {
             //Check id if known by the player
             PRIDEREN.Model.GameEvent gameEventData = ApplicationContextProxy.UserProfile.AllEvents.Find(e => { return e.Id == eventData.EventId; });
-            // Throws if the event id is not in AllEvents, since Find then returns null.
+            // Event ids not in AllEvents are skipped, since Find then returns null.
+            if (gameEventData == null)
+            {
+                return;
+            }
             bool isVisible = ApplicationContextProxy.UserProfile.HasTag(gameEventData.VisibleSegments);
             // Events outside the player's visible segments get no widget at all.
             if (!isVisible)
@@ -241,8 +245,9 @@ namespace PRIDEREN.View
                 }
                 else
                 {
-                    // JoinCostButton is not hidden here, so it stays as the last refresh left it.
+                    // Both join buttons are hidden so only the unaccessible button shows.
                     JoinButton.gameObject.SetActive(false);
+                    JoinCostButton.gameObject.SetActive(false);
                     UnaccessibleButton.gameObject.SetActive(true);
                 }
 
