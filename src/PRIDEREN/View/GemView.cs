@@ -755,9 +755,12 @@ namespace PRIDEREN.View
             var tDescription = DescriptionGenerator.GetDescriptionLocalized(transformCard);
             cardView.SetDescription(tDescription, false);
             cardView.SetRarity(transformCard.Data.Series, transformCard.Data.Rarity);
-            cardView.SetColor(transformCard.GetComponent<Mana>().Cost);
-			
 			Mana tMana = transformCard.GetComponent<Mana>();
+			if(null != tMana)
+			{
+                cardView.SetColor(tMana.Cost);
+			}
+			
             cardView.SetToPreviewSize();
 			
 			if(null != tMana)
