@@ -150,9 +150,9 @@ namespace PRIDEREN.View
 
                         GameController.Instance.SetParticleVisibility(true);
 
-                        // Exits only if the tutorial is still marked as not completed; otherwise
+                        // Exits once the tutorial is marked as completed; otherwise
                         // the loop keeps polling.
-                        if (CanShowLoopPreventionTutorial())
+                        if (!CanShowLoopPreventionTutorial())
                         {
                             yield break;
                         }
