@@ -39,12 +39,17 @@ namespace PRIDEREN.View
                 // when it is true.
                 CallToActionData pCallToAction = pProduct.UnlockCallToAction;
 
+                // Earlier listeners are cleared first, so the button only ever holds the
+                // callback for the current product.
+                if (m_buttonLockedCTA != null)
+                {
+                    m_buttonLockedCTA.onClick.RemoveAllListeners();
+                }
+
                 if (pCallToAction != null)
                 {
                     if (m_buttonLockedCTA != null)
                     {
-                        // AddListener never clears earlier listeners, so each locked call adds one
-                        // more callback to this button.
                         m_buttonLockedCTA.onClick.AddListener(ActivityLogWidgetFactory.Instance.CreateCallToActionCallback(pCallToAction, string.Empty, string.Empty, null, ReferralType.None));
                     }
 
