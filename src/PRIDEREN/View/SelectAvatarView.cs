@@ -294,7 +294,7 @@ namespace PRIDEREN.View
 
         /// <summary>
         /// Saves the choice to the backend and waits until the request finishes. Analytics tracking
-        /// and closing happen whether or not the save succeeded.
+        /// and closing happen only once the save succeeded.
         /// </summary>
         private IEnumerator                               SelectAvatarCoroutine()
         {
@@ -305,6 +305,8 @@ namespace PRIDEREN.View
 
             if (pCustomData != null)
             {
+                string sOldAvatar                         = pCustomData.Avatar;
+                string sOldPreviousAvatar                 = pCustomData.PreviousAvatar;
                 // A null current avatar is replaced with the default before it is recorded as the
                 // previous one.
                 if (pCustomData.Avatar == null)
@@ -332,7 +334,9 @@ namespace PRIDEREN.View
 
                 if (!pRepo.IsBackendServiceRequestSuccessful(iRequestId))
                 {
-                    yield return null;
+                    pCustomData.Avatar                    = sOldAvatar;
+                    pCustomData.PreviousAvatar            = sOldPreviousAvatar;
+                    yield break;
                 }
             }
             

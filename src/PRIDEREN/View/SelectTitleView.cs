@@ -199,8 +199,8 @@ namespace PRIDEREN.View
 
         /// <summary>
         /// Requires m_pSelectedTitleView, which only HighlightTitle sets. The coroutine records the
-        /// previous title, stores the new title id and waits for the queued backend request. It
-        /// then tracks the choice and closes the screen.
+        /// previous title, stores the new title id and waits for the queued backend request. Once
+        /// it succeeded, it tracks the choice and closes the screen.
         /// </summary>
         private IEnumerator SelectTitleCoroutine()
         {                        
@@ -209,6 +209,8 @@ namespace PRIDEREN.View
             PlayerCustomData pCustomData = pUserProfile.GetCustomData();                                  
             if (pCustomData != null)
             {
+                string sOldTitle = pCustomData.Title;
+                string sOldPreviousTitle = pCustomData.PreviousTitle;
                 // A null title is replaced with the configured default's Id, so
                 // GetNewPreviousItemState receives a title to compare against.
                 if (pCustomData.Title == null)
@@ -237,7 +239,9 @@ namespace PRIDEREN.View
                 }
                 if (!pRepo.IsBackendServiceRequestSuccessful(iRequestId))
                 {
-                    yield return null;
+                    pCustomData.Title = sOldTitle;
+                    pCustomData.PreviousTitle = sOldPreviousTitle;
+                    yield break;
                 }
             }
             CustomizationItem pCustomizationItem = m_pSelectedTitleView.CustomizationItem;
