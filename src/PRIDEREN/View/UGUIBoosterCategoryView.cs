@@ -168,6 +168,10 @@ namespace PRIDEREN.View
             {
                 m_pSegmentTimer = ApplicationContextProxy.UserProfile.GetSegmentTag(productCategory.DisplayTimerFromSegment);
             }
+            else
+            {
+                m_pSegmentTimer = null;
+            }
 
             // Runs before _isExpanded is reset below, so the segment timer reflects the previous
             // expanded state until the next Update.
