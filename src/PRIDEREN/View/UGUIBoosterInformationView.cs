@@ -80,7 +80,12 @@ namespace PRIDEREN.View
             // Cards come only from the first product's first booster slot; an empty category or
             // product leaves these null.
             Product product = category.GetProducts().FirstOrDefault();
-            BoosterProduct boosterProduct = product.GetBoosterProducts().FirstOrDefault();
+            BoosterProduct boosterProduct = product?.GetBoosterProducts().FirstOrDefault();
+            if (boosterProduct == null)
+            {
+                _cardPagingView.Show(_shownCards, true);
+                return;
+            }
 
             // Ordered by ascending weight.
             var weights = boosterProduct.GetCardWeights().OrderBy(b => b.Weight).ToList();
