@@ -538,9 +538,11 @@ namespace PRIDEREN.View
         {
             UGUICardView cardView = _cardViews.Find(cv => cv.Card == card);
 
+            bool bCreatedView = false;
             if (cardView == null)
             {
                 cardView = CreateCardView(card);
+                bCreatedView = true;
             }
 
             if(cardView != null)
@@ -554,6 +556,11 @@ namespace PRIDEREN.View
                 _clone.transform.position = cardView.transform.position;
                 _clone.SetToZeroSize(null);
                 cardView.SetMaskOpacity(1f);
+
+                if (bCreatedView == true)
+                {
+                    Destroy(cardView.gameObject);
+                }
             }
         }
 
@@ -773,11 +780,11 @@ namespace PRIDEREN.View
         }
 
         /// <summary>
-        /// The swap is sent only while the panel is not interactable.
+        /// The swap is sent only while the panel is interactable.
         /// </summary>
         public void DispatchSwapCardSlotsEvent(string playerId, string id, int index)
         {
-            if (_interactable)
+            if (!_interactable)
             {
                 return;
             }
