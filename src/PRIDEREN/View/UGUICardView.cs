@@ -577,9 +577,10 @@ namespace PRIDEREN.View
 
 		public void SetToZeroSize(Transform moveTarget = null)
 		{
-			// This guard compares against the hand size, not zero, so a card already at hand size
-			// is never shrunk by this call.
-			if (!(_currentSize == Constants.kCardHandReference) && !(_cardArt == null) && _cardArt.Data != null)
+			// There is no size guard: a fresh or cloned view also holds a zero size before it is
+			// sized, and setting zero size again is harmless. Nothing happens before art data
+			// exists.
+			if (!(_cardArt == null) && _cardArt.Data != null)
 			{
 				if (goZeroSizeTween != null)
 				{
@@ -698,8 +699,8 @@ namespace PRIDEREN.View
 		public void GoToHandSize(Transform moveTarget)
 		{
 			ResetCardLayout();
-			// The move target is not passed on here, so the card resizes where it stands.
-			StartCoroutine(AnimateSizeChange(_currentRect, DataUtilities.CreateRectFromData(_cardArt.Data.HandFullRect), durationAnimHandSize, _currentSize, Constants.kCardHandReference, goToHandSizeTween, delayBeforeAnimHandSize, null));
+			// The move target is passed on, so the card resizes while moving to it.
+			StartCoroutine(AnimateSizeChange(_currentRect, DataUtilities.CreateRectFromData(_cardArt.Data.HandFullRect), durationAnimHandSize, _currentSize, Constants.kCardHandReference, goToHandSizeTween, delayBeforeAnimHandSize, moveTarget));
 		}
 
 		public IEnumerator GoToHandSizeAndWait(Transform moveTarget, Vector2? vHandSize = default(Vector2?))
@@ -884,9 +885,9 @@ namespace PRIDEREN.View
 				}
 				_manaCost.text = remaining.ToString();
 				// Fill is the paid fraction of the converted cost. Example: cmc 5 with 3
-				// accumulated gives remaining 2, text "2" and fill 1 - 2/5 = 0.6. A zero cmc makes
-				// this 0/0, so the fill is not a number.
-				_manaColorless.fillAmount = 1f - remaining / cmc;
+				// accumulated gives remaining 2, text "2" and fill 1 - 2/5 = 0.6. A zero cmc shows
+				// a full fill.
+				_manaColorless.fillAmount = (cmc > 0f) ? (1f - remaining / cmc) : 1f;
 				if (bAnimateModifyCost)
 				{
 					if (modifyPositive > 0)
