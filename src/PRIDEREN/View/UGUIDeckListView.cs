@@ -146,8 +146,9 @@ namespace PRIDEREN.View
 
                 view.Setup(new DeckViewParameters{ Deck = decks[i].Key, UserProfile = pUserProfile });
                 view.ShowPlaneswalker(true);
-                // Listeners are not cleared, so a pooled view keeps callbacks from earlier
-                // showings and a click may fire several.
+                // Listeners are cleared first, so a pooled view keeps no callbacks from earlier
+                // showings.
+                view.OnDeckButtonClicked.RemoveAllListeners();
                 view.OnDeckButtonClicked.AddListener(() =>
                 {
                     if (delOnShowDeck == null)
