@@ -206,7 +206,8 @@ namespace PRIDEREN.View
 			// Runs after m_vPages is filled, because the indicator count comes from its length.
 			SetTotalPages(m_vPages.Length);
 
-			SetPageIndex(0);
+			if (m_vPages.Length > 0)
+				SetPageIndex(0);
 		}
 
 		/// <summary>
