@@ -99,20 +99,19 @@ namespace PRIDEREN.View
                 if (bonusType == PlaneswalkerLevelBonusType.LevelAbility || bonusType == PlaneswalkerLevelBonusType.UnlockAbility)
                 {
                     string key = string.Empty;
-                    // Abilities missing from the current set map to the empty key; the lookup
-                    // below then runs Find again on the same id.
-                    if (_planeswalker.GetCurrentAbilites().Find(ab => ab[0].AbilityID == _planeswalker.Data.Progression[i].Value) != null)
+                    // Abilities missing from the current set map to the empty key and add no
+                    // row.
+                    var ability = _planeswalker.GetCurrentAbilites().Find(ab => ab[0].AbilityID == _planeswalker.Data.Progression[i].Value);
+                    if (ability != null)
                     {
-                        key = _planeswalker.GetCurrentAbilites().Find(ab => ab[0].AbilityID == _planeswalker.Data.Progression[i].Value)[0].TitleKey;
+                        key = ability[0].TitleKey;
                     }
 
                     // Only the first rank seen per ability title is kept, even if a later level
                     // raises it again.
-                    if (!unlockedAbility.ContainsKey(key))
+                    if (ability != null && !unlockedAbility.ContainsKey(key))
                     {
-                        unlockedAbility[key] =
-                            _planeswalker.GetCurrentAbilites()
-                                         .Find(ab => ab[0].AbilityID == _planeswalker.Data.Progression[i].Value)[0].AbilityRank;
+                        unlockedAbility[key] = ability[0].AbilityRank;
                     }
                 }
                 else
