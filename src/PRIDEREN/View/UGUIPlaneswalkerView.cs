@@ -167,7 +167,7 @@ namespace PRIDEREN.View
 				
 				_fullscreenView.Show();
 
-				int encounterLevel = ApplicationContextProxy.Encounter.Level;
+				int encounterLevel = null != ApplicationContextProxy.Encounter ? ApplicationContextProxy.Encounter.Level : 0;
 				// The human always shows their own hero level. An opponent shows the encounter
 				// level, or its own hero level when the encounter level is 0.
 				int playerLevel = _player == GameController.Instance.GetHumanPlayer().Player ? _player.Planeswalker.Level : (encounterLevel == 0 ? _player.Planeswalker.Level : encounterLevel);
