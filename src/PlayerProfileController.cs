@@ -424,11 +424,12 @@ public class PlayerProfileController : AutoReferenceMonoBehaviour {
             if (bHasTitle) {
                 if (pTitleItem != null){
                     if (pTitleItem.IsVIP()){
-                        // A locked VIP title reverts to the previous title, or the default if
-                        // there is none, and the change is saved to the server. The previous id is
-                        // cleared, so this happens only once. This path reaches pCustomData, which
-                        // is only non-null when custom data exists.
-                        if (!pTitleItem.IsUnlocked()){
+                        // On the local player's own profile, a locked VIP title reverts to the
+                        // previous title, or the default if there is none, and the change is saved
+                        // to the server. The previous id is cleared, so this happens only once.
+                        // This path reaches pCustomData, which is only non-null when custom data
+                        // exists.
+                        if (!pTitleItem.IsUnlocked() && !IsVisiting()){
                             pTitleItemData = GetCustomizationItem(sPreviousTitleId, GameUtility.GetConfigurationValueString("player_profile_customization_default_title_id", null));
                             pCustomData.Title = sPreviousTitleId;
                             pCustomData.PreviousTitle = String.Empty;
@@ -481,9 +482,9 @@ public class PlayerProfileController : AutoReferenceMonoBehaviour {
             pImage.gameObject.SetActive( bHasAvatar );
 
             if( bHasAvatar ) {
-                // Same fallback as the title: a locked VIP avatar reverts to the previous one and
-                // persists the change.
-                if (pAvatarItem != null && pAvatarItem.IsVIP() && !pAvatarItem.IsUnlocked())
+                // Same fallback as the title: on the local player's own profile, a locked VIP
+                // avatar reverts to the previous one and persists the change.
+                if (pAvatarItem != null && pAvatarItem.IsVIP() && !pAvatarItem.IsUnlocked() && pUserProfile == ApplicationContextProxy.ApplicationContext.UserProfile)
                 {
                     pAvatarItemData = GetCustomizationItem(sPreviousAvatarId, GameUtility.GetConfigurationValueString("player_profile_customization_default_avatar_id", null));
                     pCustomData.Avatar = sPreviousAvatarId;
