@@ -91,12 +91,11 @@ public class PreFightState : PresentationStateImplementation
 			{
 				switch ((PreFightEvents)gateId)
 				{
-					// Close also sets _validate, so closing keeps the current selection just as
-					// Validate does.
+					// Close clears _validate, so closing cancels the current selection on exit.
 					case PreFightEvents.Close:
 						{
 							relativeTarget.SetPath(false, Presentation.StatesGuid, "..");
-							_validate = true;
+							_validate = false;
 						}
 						break;
 
