@@ -4,7 +4,7 @@ public class RandomLand : MonoBehaviour
 {
     public Transform particlePivot;
     int randomInt;
-    System.Random random = new System.Random();
+    static System.Random random = new System.Random();
     public Sprite[] randomSprites = new Sprite[5];
     public GameObject[] randomParticles = new GameObject[5];
 

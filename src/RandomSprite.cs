@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class RandomSprite : MonoBehaviour {
 
-    System.Random random = new System.Random();
+    static System.Random random = new System.Random();
 
     public Sprite[] mySprites = new Sprite[5];
 
