@@ -48,6 +48,30 @@ namespace Game.Tests
                 ScreensTests.Finish(server, persistent);
             }
         }
+        // The day after a claim (the game's clock a day later, claimed yesterday at this hour), the log built again offers the
+        // day's reward to collect.
+        [Fact]
+        public void DailyRewardIsOfferedAgainTheNextDay()
+        {
+            System.Net.HttpListener server = ScreensTests.StartServer(world => { });
+            string persistent = NewFolder();
+            try
+            {
+                string log = ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick OK\nwait 100\nclick DailyRewardTodayCollect\nwait 300\nquit\n");
+                Assert.Contains("GET /api/v2/reward/daily -> 200", log);
+
+                NetworkTime.SetNetworkTime(NetworkTime.UtcTimestamp() + 86400000L);
+                ActivityLogController controller = Object.FindObjectOfType<ActivityLogController>();
+                controller.StartCoroutine(controller.RefreshActivityLog());
+                Frames(100);
+                Assert.True(GameObject.Find("DailyRewardTodayCollect").GetComponent<Button>().interactable);
+            }
+            finally
+            {
+                NetworkTime.SetNetworkTime(System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()); // the stand-in's clock, as the boot set it
+                ScreensTests.Finish(server, persistent);
+            }
+        }
         // The inbox's message dismissed by its second button (the widget factory's Dismiss action): the game server deletes it for the
         // player, and the log built again after it no longer lists it.
         [Fact]

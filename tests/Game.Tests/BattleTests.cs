@@ -166,6 +166,39 @@ namespace Game.Tests
             }
         }
 
+        // XGainLifeSingleFight adds up the whole fight: 3 life gained in one turn and 3 in a later one complete an objective of 5.
+        [Fact]
+        public void FightLifeGainMissionCountsEveryTurn()
+        {
+            CombatLog previous = CombatLog.Instance;
+            var go = new GameObject("battle-test-fight-mission");
+            try
+            {
+                CombatLog log = CombatLog.Instance = go.AddComponent<CombatLog>();
+                PlayerController human = CreatePlayer(go), ai = CreatePlayer(go);
+                var encounter = (Encounter)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(Encounter));
+                var condition = new ObjectiveCondition { Id = "battle-test-fight-gain", ObjectiveType = ObjectiveType.XGainLifeSingleFight,
+                    Value = new ComparisonValue { ComparisonType = ComparisonType.GreaterEqual, Value = 5 } };
+                var runner = new MissionRunner();
+                log.LogStartGame(human.Player, ai.Player);
+                GameStats stats = log.CurrentGameStatByPlayer[human.Player];
+                foreach (PlayerController turn in new[] { human, ai, human })
+                {
+                    log.LogNextTurn(turn.Player);
+                    log.LogStartPhase(Phase.Beginning);
+                    if (turn == human) human.Player.GainLife(3);
+                    runner.GetProgress(stats, log.GetTurn(log.TurnsCount - 1), human, encounter, condition);
+                }
+
+                Assert.True(runner.IsComplete(stats, human, encounter, condition));
+            }
+            finally
+            {
+                UnityEngine.Object.DestroyImmediate(go);
+                CombatLog.Instance = previous;
+            }
+        }
+
         // A creature card as CardFactory makes it from its static entity: CardData of type Creature and its StatsData.
         static Creature CreateCreature(int power, int toughness)
         {
@@ -208,6 +241,37 @@ namespace Game.Tests
                 UnityEngine.Object.DestroyImmediate(battlefield.gameObject);
             }
         }
+        // Effects by their duration: taking a creature's 1-turn prevent-damage shield off leaves its 2-turn flying its 2 turns, and
+        // an effect for the ability only goes when the ability's effects are cleared.
+        [Fact]
+        public void EffectsKeepTheirOwnDuration()
+        {
+            Creature creature = CreateCreature(2, 2);
+            try
+            {
+                var effects = creature.GetComponent<PRIDEREN.Effects.EffectController>();
+                Func<DurationType, int, ActionData> action = (duration, turns) => new ActionData { DurationType = duration, NumTurnsDuration = turns };
+                effects.GetOrAddEffect<PRIDEREN.Effects.PreventDamage>(null, null, action(DurationType.UntilEndOfTurn, 1), DurationType.UntilEndOfTurn, 1);
+                var flying = effects.GetOrAddEffect<PRIDEREN.Effects.Flying>(null, null, action(DurationType.UntilEndOfTurn, 2), DurationType.UntilEndOfTurn, 2);
+                var haste = effects.GetOrAddEffect<PRIDEREN.Effects.Haste>(null, null, action(DurationType.OnlyThisAbility, 0), DurationType.OnlyThisAbility);
+                Assert.True(creature.IsPreventDamageActive);
+                var targets = new PRIDEREN.Abilities.TargetGroup();
+                targets.Creatures.Add(creature);
+                Lorrorio.Core.CoroutineHelper.Instance.StartCoroutine(new PRIDEREN.Actions.PreventDamageAction().DoResolve(new PRIDEREN.Abilities.AbilityEventData(),
+                    new ActionData { ActionType = ActionType.PreventDamage, Count = 1 }, targets, new PRIDEREN.Actions.ActionContext()));
+                Lorrorio.Core.CoroutineHelper.Instance.StartCoroutine(effects.DoDestroyOnlyThisAbilityEffects(null, false));
+                for (int i = 0; i < 10; i++) EngineLoop.RunFrame();
+
+                Assert.False(creature.IsPreventDamageActive);
+                Assert.Equal(2, flying.NumTurnsDuration);
+                Assert.False(haste);
+            }
+            finally
+            {
+                UnityEngine.Object.DestroyImmediate(creature.gameObject);
+            }
+        }
+
             // A spell is cast only with its mana paid (Castable.IsCastable, GameController.OnCastCard's check): with 1 of
         // its 2 mana from matches (GameUtility.AddManaToCard, as ManaController adds it) the cast is refused, with 2
         // it is allowed, and its GainSwap action resolves on its caster in the Main phase: one more swap.
@@ -503,6 +567,32 @@ namespace Game.Tests
                 ApplicationContextProxy.Encounter = null;
                 typeof(ApplicationContextProxy).GetProperty("ApplicationContext").SetValue(null, previousContext);
             };
+        }
+
+        // The AI's question whether a swap's match fills a hand card (ManaController.WillMatchResultFillAnyCard): a card of cost 5
+        // red holding 2 is filled by a match of three reds, and asking gives the hand no mana.
+        [Fact]
+        public void MatchFillingAHandCardIsFoundWithoutPayingIt()
+        {
+            Action end = EndMatch();
+            try
+            {
+                StartMatch();
+                PlayerController user = GameController.Instance.GetCurrentPlayerController();
+                List<Card> hand = user.Player.Hand.GetCards();
+                PRIDEREN.Utilities.GameUtility.AddManaToCard(hand[0], ManaColor.Red, 2);
+                Board board = GameController.Instance.BoardController.Board;
+                Lay(board);
+                GemSwapOutcome threeReds = board.GetGemSwapOutcomes().Find(o => o.GemSwap.A.Equals(new Point(2, 6)) && o.GemSwap.B.Equals(new Point(3, 6)));
+
+                Assert.True(user.ManaController.WillMatchResultFillAnyCard(threeReds.MatchResults[0]));
+                Assert.Equal(2, hand[0].Mana.Accumulated.Red);
+                Assert.All(hand.GetRange(1, hand.Count - 1), c => Assert.Equal(0, c.Mana.Accumulated.Red));
+            }
+            finally
+            {
+                end();
+            }
         }
 
         // A gem swap making a match of three gives that colour's mana to the player's hand: in the match GameContext set up,

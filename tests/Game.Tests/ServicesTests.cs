@@ -266,5 +266,26 @@ namespace Game.Tests
                 Assert.Equal(20, ApplicationContextProxy.UserProfile.Currency.Hard);
             });
         }
+
+        // The queued backend requests are taken in their order (as ProcessBackendServiceRequestState takes them): the first of
+        // three taken and a fourth queued, the rest come second, third, fourth.
+        [Fact]
+        public void BackendRequestsAreTakenInTheirOrder()
+        {
+            var repo = new BackendServiceRequestRepo();
+            IServiceRequestFactory factory = ServiceRequestFactory.CreateFactory(VersionService.InitializeVersion);
+            for (int i = 0; i < 3; i++) repo.QueueBackendServiceRequest("request " + i, factory);
+            int id;
+            string text;
+            IServiceRequestFactory next;
+            BackendServiceRequestSettings settings;
+            Assert.True(repo.GetNextPendingBackendServiceRequest(out id, out text, out next, out settings));
+            Assert.Equal(0, id);
+            repo.QueueBackendServiceRequest("request 3", factory);
+
+            var order = new List<int>();
+            while (repo.GetNextPendingBackendServiceRequest(out id, out text, out next, out settings)) order.Add(id);
+            Assert.Equal(new[] { 1, 2, 3 }, order);
+        }
     }
 }
