@@ -20,7 +20,8 @@ namespace Game.Tests
         }
 
         // The activity log's daily reward: its info button shows the rules, today's collect button claims it (the data set's first day, 25 coins), and the log built
-        // again by its controller the same day offers it no more, which the game server refuses too.
+        // again by its controller the same day offers it no more, which the game server refuses too; a day later (the game's clock
+        // moved on, the claim made yesterday at this hour) it offers it again.
         [Fact]
         public void DailyRewardIsClaimedOnceADayFromTheActivityLog()
         {
@@ -42,26 +43,8 @@ namespace Game.Tests
                 ScreensTests.RunUntil(() => !again.MoveNext() || !again.Current.IsActive);
                 Assert.Equal(ServiceRequestStatusState.Error, again.Current.State);
                 Assert.Equal(525, ApplicationContextProxy.UserProfile.Currency.Soft);
-            }
-            finally
-            {
-                ScreensTests.Finish(server, persistent);
-            }
-        }
-        // The day after a claim (the game's clock a day later, claimed yesterday at this hour), the log built again offers the
-        // day's reward to collect.
-        [Fact]
-        public void DailyRewardIsOfferedAgainTheNextDay()
-        {
-            System.Net.HttpListener server = ScreensTests.StartServer(world => { });
-            string persistent = NewFolder();
-            try
-            {
-                string log = ScreensTests.AtTheMenu(server, persistent, "wait 1000\nclick OK\nwait 100\nclick DailyRewardTodayCollect\nwait 300\nquit\n");
-                Assert.Contains("GET /api/v2/reward/daily -> 200", log);
 
                 NetworkTime.SetNetworkTime(NetworkTime.UtcTimestamp() + 86400000L);
-                ActivityLogController controller = Object.FindObjectOfType<ActivityLogController>();
                 controller.StartCoroutine(controller.RefreshActivityLog());
                 Frames(100);
                 Assert.True(GameObject.Find("DailyRewardTodayCollect").GetComponent<Button>().interactable);

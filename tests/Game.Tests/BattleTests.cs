@@ -121,7 +121,7 @@ namespace Game.Tests
         // A mission objective counts an event to completion: Player.GainLife logs the gain in the CombatLog, and the
         // MissionRunner, asked as GameController.UpdateMissions asks it after a turn, resolves XGainLifeSingleTurn by
         // its MissionResolver attribute and keeps the best single turn: 3 is short of 5, 2 in a later turn does not add
-        // to it, 3 + 3 in one turn completes it.
+        // to it, 3 + 3 in one turn completes it. XGainLifeSingleFight adds up the whole fight: 3 and the later 2 complete it.
         [Fact]
         public void MissionObjectiveCountsLifeGainedToCompletion()
         {
@@ -134,13 +134,18 @@ namespace Game.Tests
                 var encounter = (Encounter)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(Encounter));
                 var condition = new ObjectiveCondition { Id = "battle-test-gain", ObjectiveType = ObjectiveType.XGainLifeSingleTurn,
                     Value = new ComparisonValue { ComparisonType = ComparisonType.GreaterEqual, Value = 5 } };
+                var fight = new ObjectiveCondition { Id = "battle-test-fight-gain", ObjectiveType = ObjectiveType.XGainLifeSingleFight, Value = condition.Value };
                 var runner = new MissionRunner();
                 Assert.True(runner.HasObjective(condition.ObjectiveType));
                 log.LogStartGame(human.Player, ai.Player);
                 GameStats stats = log.CurrentGameStatByPlayer[human.Player];
                 // A turn starts as GameController starts it: the log's next turn, then its Beginning phase.
                 Action<PlayerController> startTurn = p => { log.LogNextTurn(p.Player); log.LogStartPhase(Phase.Beginning); };
-                Func<int> endTurn = () => runner.GetProgress(stats, log.GetTurn(log.TurnsCount - 1), human, encounter, condition);
+                Func<int> endTurn = () =>
+                {
+                    runner.GetProgress(stats, log.GetTurn(log.TurnsCount - 1), human, encounter, fight);
+                    return runner.GetProgress(stats, log.GetTurn(log.TurnsCount - 1), human, encounter, condition);
+                };
 
                 startTurn(human);
                 human.Player.GainLife(3);
@@ -151,6 +156,7 @@ namespace Game.Tests
                 human.Player.GainLife(2);
                 Assert.Equal(3, endTurn());
                 Assert.False(runner.IsComplete(stats, human, encounter, condition));
+                Assert.True(runner.IsComplete(stats, human, encounter, fight));
                 startTurn(ai);
                 startTurn(human);
                 human.Player.GainLife(3);
@@ -158,39 +164,6 @@ namespace Game.Tests
                 Assert.Equal(6, endTurn());
                 Assert.True(runner.IsComplete(stats, human, encounter, condition));
                 Assert.Equal(16, human.Player.Health);
-            }
-            finally
-            {
-                UnityEngine.Object.DestroyImmediate(go);
-                CombatLog.Instance = previous;
-            }
-        }
-
-        // XGainLifeSingleFight adds up the whole fight: 3 life gained in one turn and 3 in a later one complete an objective of 5.
-        [Fact]
-        public void FightLifeGainMissionCountsEveryTurn()
-        {
-            CombatLog previous = CombatLog.Instance;
-            var go = new GameObject("battle-test-fight-mission");
-            try
-            {
-                CombatLog log = CombatLog.Instance = go.AddComponent<CombatLog>();
-                PlayerController human = CreatePlayer(go), ai = CreatePlayer(go);
-                var encounter = (Encounter)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(Encounter));
-                var condition = new ObjectiveCondition { Id = "battle-test-fight-gain", ObjectiveType = ObjectiveType.XGainLifeSingleFight,
-                    Value = new ComparisonValue { ComparisonType = ComparisonType.GreaterEqual, Value = 5 } };
-                var runner = new MissionRunner();
-                log.LogStartGame(human.Player, ai.Player);
-                GameStats stats = log.CurrentGameStatByPlayer[human.Player];
-                foreach (PlayerController turn in new[] { human, ai, human })
-                {
-                    log.LogNextTurn(turn.Player);
-                    log.LogStartPhase(Phase.Beginning);
-                    if (turn == human) human.Player.GainLife(3);
-                    runner.GetProgress(stats, log.GetTurn(log.TurnsCount - 1), human, encounter, condition);
-                }
-
-                Assert.True(runner.IsComplete(stats, human, encounter, condition));
             }
             finally
             {
