@@ -63,8 +63,8 @@ public class ReferralCodeController : MonoBehaviour
 
     private void GetLink()
     {
-        // The code is the text after the first '='. For example, "…?referral=ABC" gives "ABC". A
-        // URL with more '=' characters keeps only the part up to the next '='.
+        // The code is the text after "referral=". For example, "…?referral=ABC" gives "ABC". A
+        // URL with more parameters keeps only the part up to the next '&' or '#'.
         FB.GetAppLink((result) =>
                   {
                       Debug.Log("Target URL : " + result.TargetUrl);
@@ -72,10 +72,11 @@ public class ReferralCodeController : MonoBehaviour
                       // Check for a referral link
                       if (!string.IsNullOrEmpty(result.TargetUrl) && result.TargetUrl.Contains("referral="))
                       {
-                          string[] lStringSeparator = result.TargetUrl.Split('=');
+                          string lQuery = result.TargetUrl.Substring(result.TargetUrl.IndexOf("referral=") + "referral=".Length);
+                          string[] lStringSeparator = lQuery.Split('&', '#');
                           if (lStringSeparator.Length > 0 )
                           {
-                              string lCode = lStringSeparator[1];
+                              string lCode = lStringSeparator[0];
                               if (!string.IsNullOrEmpty(lCode))
                               {
                                   _referralCode.text = lCode;
@@ -99,10 +100,11 @@ public class ReferralCodeController : MonoBehaviour
                 Debug.Log("Deferred Target URL : " + result.TargetUrl);
                 if (!string.IsNullOrEmpty(result.TargetUrl) && result.TargetUrl.Contains("referral="))
                 {
-                    string[] lStringSeparator = result.TargetUrl.Split('=');
+                    string lQuery = result.TargetUrl.Substring(result.TargetUrl.IndexOf("referral=") + "referral=".Length);
+                    string[] lStringSeparator = lQuery.Split('&', '#');
                     if (lStringSeparator.Length > 0 )
                     {
-                        string lCode = lStringSeparator[1];
+                        string lCode = lStringSeparator[0];
                         // Unlike GetLink, this only fills the field. It does not reveal the
                         // referral root.
                         _referralCode.text = lCode;
