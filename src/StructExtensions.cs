@@ -12,7 +12,7 @@ public static class StructExtensions
         IntPtr ptr = Marshal.AllocHGlobal(size);
         byte[] bytes = new byte[size];
 
-        Marshal.StructureToPtr(value, ptr, true);
+        Marshal.StructureToPtr(value, ptr, false);
         Marshal.Copy(ptr, bytes, 0, size);
         Marshal.FreeHGlobal(ptr);
 
