@@ -249,11 +249,11 @@ namespace Torvavo.Drawing
                 float arcAngle = _angle / kPoints;
 
                 Vector3 last = _position;
-                // Vector3.Angle is unsigned (0 to 180°), so the side of the projected right that
-                // _from lies on is lost. With normal up, from = forward and from = back both start
-                // at 90°, which is forward. The sweep always runs toward increasing angle from
-                // there.
-                float angle = Vector3.Angle(Vector3.ProjectOnPlane(Vector3.right, _normal), Vector3.ProjectOnPlane(_from, _normal));
+                // The signed angle about _normal keeps the side of the projected right that _from
+                // lies on. It is negated because the ring's angle grows opposite to Unity's
+                // rotation sense about the normal. The sweep always runs toward increasing angle
+                // from there.
+                float angle = -Vector3.SignedAngle(Vector3.ProjectOnPlane(Vector3.right, _normal), Vector3.ProjectOnPlane(_from, _normal), _normal);
 
                 for (int i = 0; i < kPoints + 1; i++)
                 {
@@ -286,7 +286,7 @@ namespace Torvavo.Drawing
 
                 // The 50 here matches kPoints. A 45° arc steps 0.9° per point.
                 float arcAngle = _angle / 50f;
-                float angle = Vector3.Angle(Vector3.ProjectOnPlane(Vector3.right, _normal), Vector3.ProjectOnPlane(_from, _normal));
+                float angle = -Vector3.SignedAngle(Vector3.ProjectOnPlane(Vector3.right, _normal), Vector3.ProjectOnPlane(_from, _normal), _normal);
 
                 for (int i = 0; i < kPoints + 1; i++)
                 {
