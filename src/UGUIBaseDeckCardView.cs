@@ -155,6 +155,10 @@ public class UGUIBaseDeckCardView : MonoBehaviour, IUISelectionListShowDataCallb
 			{
 				shouldReloadContent = true;
 			}
+			else if ( _selectionItem.data is Card && !object.ReferenceEquals( _selectionItem.data, m_pCard ) )
+			{
+				shouldReloadContent = true;
+			}
 			
 			if ( shouldReloadContent )
 			{
@@ -164,17 +168,17 @@ public class UGUIBaseDeckCardView : MonoBehaviour, IUISelectionListShowDataCallb
 			{
 				LoadArt( m_pCollectionCardToDisplay.Data, m_pCollectionCardToDisplay.CardArtData );
 			}
+		}
 
-			// Dummy separator cards hide the card view and show the separator object instead.
-			Card cardData = _selectionItem.data as Card;
-			if ( cardData != null && cardData.IsDummySeparator() )
-			{
-				SetAsSeparator( true );
-			}
-			else
-			{
-				SetAsSeparator( false );
-			}
+		// Dummy separator cards hide the card view and show the separator object instead.
+		Card cardData = _selectionItem.data as Card;
+		if ( cardData != null && cardData.IsDummySeparator() )
+		{
+			SetAsSeparator( true );
+		}
+		else
+		{
+			SetAsSeparator( false );
 		}
 
 		LoadContent();
@@ -272,9 +276,10 @@ public class UGUIBaseDeckCardView : MonoBehaviour, IUISelectionListShowDataCallb
 			_selectionItem = GetComponent<UISelectionListItem>();
 		}
 
-		// Cleared first so a tile that switched from Card to CollectionCard data holds no old
-		// Card.
+		// Cleared first so a tile that switched between Card and CollectionCard data holds no old
+		// card.
 		m_pCard = null;
+		CollectionCard = null;
 
 		if ( _selectionItem.data is CollectionCard )
 		{
