@@ -176,9 +176,10 @@ public class UGUIMainMenuView : MonoBehaviour, IMainMenuView
     {
         // The blocker follows the tweens so taps can't land mid-animation; it is written only when
         // it changes, to avoid calling SetActive every frame.
-        if ((_mainMenuControlTween.CurrentTween.IsPlaying || _eventsUnlockTween.IsPlaying) != _inputBlocker.activeSelf )
+        bool isPlaying = _mainMenuControlTween.CurrentTween.IsPlaying || (_eventsUnlockTween != null && _eventsUnlockTween.IsPlaying);
+        if (isPlaying != _inputBlocker.activeSelf )
         {
-            _inputBlocker.SetActive(_mainMenuControlTween.CurrentTween.IsPlaying || _eventsUnlockTween.IsPlaying );
+            _inputBlocker.SetActive(isPlaying);
         }
     }
 
