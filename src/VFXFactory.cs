@@ -1209,6 +1209,7 @@ public class VFXFactory : MonoBehaviour
     {
         if (!this.Animated)
         {
+            PoolManager.Pools["VFX"].Despawn(vfxTrail.transform);
             yield break;
         }
         Vector3 origin = VFXFactory.GetCardPosition(sourceCard);
@@ -1251,6 +1252,7 @@ public class VFXFactory : MonoBehaviour
     {
         if (!this.Animated)
         {
+            PoolManager.Pools["VFX"].Despawn(vfxTrail.transform);
             yield break;
         }
 
