@@ -370,7 +370,7 @@ public class VariableCountUtilities
         // down, so they are rejected here with an error and a zero result instead of throwing.
         if (abilityEventData == null)
         {
-            if (variableCountData.VariableCountType == VariableCountType.ValidMatches || variableCountData.VariableCountType == VariableCountType.AttackDamage)
+            if (variableCountData.VariableCountType == VariableCountType.ValidMatches || variableCountData.VariableCountType == VariableCountType.AttackDamage || variableCountData.VariableCountType == VariableCountType.LifeGained)
             {
                 Debug.LogErrorFormat("[VariableCountUtilities] Type {0} is not supported outside of action", variableCountData.VariableCountType);
                 return 0;
@@ -419,7 +419,7 @@ public class VariableCountUtilities
                     // colours.
                     if (variableCountData.FilterData.ManaColorFilter.ManaColors.Count == 0)
                     {
-                        count = BoardController.Instance.Board.GetGemCount(variableCountData.FilterData.GemFilter, variableCountData.FilterData.ControlType, abilityEventData.SourceController);
+                        count = BoardController.Instance.Board.GetGemCount(variableCountData.FilterData.GemFilter, variableCountData.FilterData.ControlType, controller);
                     }
                     else
                     {
