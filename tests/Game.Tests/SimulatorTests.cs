@@ -23,6 +23,11 @@ namespace Game.Tests
                 Assert.Equal(2, bots.Length);
                 Assert.Single(bots, bot => bot.Health <= 0);
                 Assert.Equal("PW_SUN", Object.FindObjectOfType<BattleSimulatorController>().FirstBot.Collection.Planeswalkers[0].StaticId);
+                // The shield trail a vanguard's GainSupportShield asks for, with animation off as the simulation sets it: back to the pool.
+                var vfx = PathologicalGames.PoolManager.Pools["VFX"];
+                int spawned = vfx._spawned.Count;
+                Object.FindObjectOfType<VFXFactory>().CreateColoredTrail(Vector3.zero, Vector3.one, PRIDEREN.Data.ManaColor.Colorless);
+                Assert.Equal(spawned, vfx._spawned.Count);
 
                 ScreensTests.Play("wait 3000\nquit\n", new System.Text.StringBuilder(), args);
                 Assert.Single(Object.FindObjectsOfType<PRIDEREN.Model.Player>(), bot => bot.Health <= 0);
