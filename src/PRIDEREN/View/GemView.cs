@@ -248,6 +248,11 @@ namespace PRIDEREN.View
 
         public void UpdateVanguard(Support support)
         {
+            if (_abilityGemView == null)
+            {
+                return;
+            }
+
             if (support.Card.IsVanguard())
             {
                 _abilityGemView.SetAbilityReady(support.Card.HasAbilityCharges());
