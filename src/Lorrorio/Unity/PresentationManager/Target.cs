@@ -1,217 +1,136 @@
+using System.Collections.Generic;
+using System.Linq;
+
 namespace Lorrorio.Unity.PresentationManager
 {
-    using System.Collections.Generic;
-    using System.Linq;
-    using UnityEngine;
-
-    /// Absolute presentation target
-    [System.Serializable]
-    public sealed class AbsoluteTarget : Target, ITarget
+    public abstract class Target : ITarget
     {
-        public AbsoluteTarget()
+        protected Dictionary<string, object> _data;
+
+        public abstract IList<PathElement> NewStates { get; }
+        public abstract string Name { get; }
+
+        protected Target() { }
+
+        public string ToString(IDictionary<string, string> map)
         {
+            // Every Guid in the path must be in the map, or the indexer throws
+            // KeyNotFoundException.
+            return string.Join("/", NewStates.Select(x => map[x.Guid]).ToArray());
         }
 
-        public AbsoluteTarget(IList<PresentationState> states)
+        public void Init(Target target)
         {
-            Init(states);
-        }
-
-        public AbsoluteTarget(IList<PathElement> states)
-        {
-            Init(states);
-        }
-
-        public AbsoluteTarget(string name, IList<string> newStates)
-        {
-            Init(name, newStates);
-        }
-
-        /// Indicates whether the target is valid
-        public bool IsValid
-        {
-            // Depends only on the state count; a target set with an empty list is set but not
-            // valid.
-            get { return NewStates.Count > 0; }
-        }
-
-        /// Indicates whether the target is set
-        public bool IsSet { get; private set; }
-
-        /// Absolute target name
-        public override string Name
-        {
-            get { return _name; }
-        }
-
-        /// States stack
-        public override IList<PathElement> NewStates
-        {
-            get
+            if (target != null && target._data != null)
             {
-                return _newStates;
+                // Copies the dictionary so that adding data here leaves the source unchanged. The
+                // stored values themselves are shared.
+                _data = new Dictionary<string, object>(target._data);
             }
         }
-
-        [SerializeField]
-        private string _name;
-
-        /// States stack
-        [SerializeField]
-        public List<PathElement> _newStates = new List<PathElement>();
-
-        /// Copies content from another one.
-        /// Make instance IsValid and IsSet true
-        public void Init(AbsoluteTarget absoluteTarget)
-        {
-            Reset();
-
-            base.Init(absoluteTarget);
-
-            _name = absoluteTarget.Name;
-            _newStates.AddRange(absoluteTarget.NewStates);
-
-            IsSet = true;
-        }
-
-        /// Init
-        /// Make instance IsValid and IsSet true
-        public void Init(string name, IList<string> newStates)
-        {
-            Reset();
-
-            _name = name;
-
-            for (int i = 0; i < newStates.Count; ++i)
-            {
-                _newStates.Add(new PathElement(newStates[i], false));
-            }
-
-            IsSet = true;
-        }
-
-        /// Init
-        public void Init(IDictionary<string, string> statesGuid, params string[] newStatesNames)
-        {
-            Reset();
-
-            for (int i = 0; i < newStatesNames.Length; ++i)
-            {
-                var stateName = newStatesNames[i];
-                // The length is taken before trimming so a removed '~' prefix can be detected:
-                // "~Menu" has length 5, "Menu" has 4, so reload is true.
-                int length = stateName.Length;
-
-                stateName = stateName.TrimStart('~');
-
-                var relaodFlag = stateName.Length != length;
-
-                _newStates.Add(new PathElement(statesGuid[stateName], relaodFlag));
-            }
-
-            IsSet = true;
-        }
-
-        /// Init
-        /// Make instance IsValid and IsSet true
-        public void Init(IList<PresentationState> states, int baseCount = 0, RelativeTarget relativeTarget = null)
-        {
-            Reset();
-
-            base.Init(relativeTarget);
-
-            if (relativeTarget != null)
-            {
-                _name = relativeTarget.Name;
-
-                // The back count pops states off the current stack: with baseCount 3 and BackCount
-                // 1, states 0 and 1 are kept and the relative states are pushed on top.
-                baseCount -= relativeTarget.BackCount;
-                for (int i = 0; i < baseCount; ++i)
-                {
-                    // Kept states lose their reload flag; only the relative target's own elements
-                    // keep theirs.
-                    _newStates.Add(new PathElement(states[i].Guid, false));
-                }
-
-                _newStates.AddRange(relativeTarget.NewStates);
-            }
-            else
-            {
-                _newStates.AddRange(states.Select(x => new PathElement(x.Guid, false)));
-            }
-
-            IsSet = true;
-        }
-
-        public void Init(IList<PathElement> states, int baseCount = 0, RelativeTarget relativeTarget = null)
-        {
-            Reset();
-
-            base.Init(relativeTarget);
-
-            if (relativeTarget != null)
-            {
-                _name = relativeTarget.Name;
-
-                baseCount -= relativeTarget.BackCount;
-                for (int i = 0; i < baseCount; ++i)
-                {
-                    // Here too the reload flag of kept elements is cleared.
-                    _newStates.Add(new PathElement(states[i].Guid, false));
-                }
-
-                _newStates.AddRange(relativeTarget.NewStates);
-            }
-            else
-            {
-                _newStates.AddRange(states.Select(x => new PathElement(x.Guid, false)));
-            }
-
-            IsSet = true;
-        }
-
-        /// Resets instance state, makes IsValid and IsSet false
-        public override void Reset()
-        {
-            base.Reset();
-
-            _name = null;
-            _newStates.Clear();
-
-            IsSet = false;
-        }
-    }
-
-    [System.Serializable]
-    public struct PathElement
-    {
-        [SerializeField]
-        private string _guid;
-        [SerializeField]
-        private bool _reload;
-
-        public PathElement(string guid, bool reload)
-        {
-            _guid = guid;
-            _reload = reload;
-        }
-
-        public string Guid { get { return _guid; } }
-        public bool Reload { get { return _reload; } }
 
         public override bool Equals(object obj)
         {
-            // Casting a non-PathElement or null object throws instead of returning false.
-            var other = (PathElement) obj;
-            return _guid == other._guid && _reload == other._reload;
+            var target = obj as Target;
+            if (target == null)
+            {
+                return false;
+            }
+            // A null name and an empty name count as equal.
+            var nameEquals = (target.Name == Name || (string.IsNullOrEmpty(target.Name) && string.IsNullOrEmpty(Name)));
+            return NewStates.SequenceEqual(target.NewStates) && nameEquals;
+        }
+
+        /// <summary>
+        /// Compares only Guids in order and ignores Name and the other element fields. The other
+        /// target must not be null.
+        /// </summary>
+        public bool PathGuidsEquals(Target other)
+        {
+            if (NewStates.Count != other.NewStates.Count)
+            {
+                return false;
+            }
+
+            for (int i = 0; i < NewStates.Count; i++)
+            {
+                if (NewStates[i].Guid != other.NewStates[i].Guid)
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
         public override int GetHashCode()
         {
-            // The hash uses only the GUID, which is consistent with Equals; elements differing
-            // only in reload share a hash.
-            return _guid.GetHashCode();
+            // Only the last element's Guid feeds the hash, and an empty path hashes to 0.
+            return NewStates.Count == 0 ? 0 : NewStates.Last().Guid.GetHashCode();
+        }
+
+        public static bool operator ==(Target left, Target right)
+        {
+            // Reference checks come first so that null == null is true and Equals is never called
+            // on null.
+            if (ReferenceEquals(left, right))
+            {
+                return true;
+            }
+            if (ReferenceEquals(left, null))
+            {
+                return false;
+            }
+            if (ReferenceEquals(null, right))
+            {
+                return false;
+            }
+            return left.Equals(right);
+        }
+
+        public static bool operator !=(Target left, Target right)
+        {
+            return !(left == right);
+        }
+
+        public bool Contains(string guid)
+        {
+            return NewStates.Any(x => x.Guid == guid);
+        }
+
+        public bool HasData(string key)
+        {
+            return _data != null && _data.ContainsKey(key);
+        }
+
+        public T GetData<T>(string key)
+        {
+            // Throws when no data has been added, when the key is missing, or when the stored
+            // value is not a T.
+            return (T)_data[key];
+        }
+
+        public bool TryGetData<T>(string key, out T data)
+        {
+            object obj;
+            if (_data != null && _data.TryGetValue(key, out obj))
+            {
+                // The key can exist and the cast can still throw if the stored type differs.
+                data = (T)obj;
+                return true;
+            }
+            else
+            {
+                data = default(T);
+                return false;
+            }
+        }
+
+        public virtual void Reset()
+        {
+            if (_data != null)
+            {
+                _data.Clear();
+            }
         }
     }
 }
