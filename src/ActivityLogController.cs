@@ -13,7 +13,6 @@ using PRIDEREN.Service;
 using PRIDEREN.Utilities;
 using PRIDEREN.View;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
@@ -65,17 +64,17 @@ public class ActivityLogController : MonoBehaviour
     // Migration and the duplicate check need the profile and its collection, so this waits for
     // both behind the loading screen.
     while (!ApplicationContextProxy.UserProfile.Initialized || !ApplicationContextProxy.UserProfile.HasCollection)
-      yield return (object) null;
+      yield return null;
     ApplicationContextProxy.ShowLoadingScreen(false);
     if (ApplicationContextProxy.UserProfile.IsLevelMigrationNeeded())
       yield return this.StartCoroutine(this.DoLevelMigration());
     GameUtility.CheckDuplicates(this.ConvertDuplicatesView);
     // Clearing listeners first keeps a handler from being registered twice.
     this.ButtonsView.InboxToggle.onValueChanged.RemoveAllListeners();
-    this.ButtonsView.InboxToggle.onValueChanged.AddListener(new UnityAction<bool>(this.ToggleInbox));
+    this.ButtonsView.InboxToggle.onValueChanged.AddListener(this.ToggleInbox);
     this.ButtonsView.VaultButton.onClick.RemoveAllListeners();
-    this.ButtonsView.VaultButton.onClick.AddListener(new UnityAction(this.OpenVault));
-    if (!((UnityEngine.Object) this.NewFewatureView != (UnityEngine.Object) null))
+    this.ButtonsView.VaultButton.onClick.AddListener(this.OpenVault);
+    if (this.NewFewatureView == null)
       yield break;
     bool enableNewFeatureBanner = false;
     enableNewFeatureBanner = UGUINewFeatureView.IsNewVersion();
@@ -91,25 +90,25 @@ public class ActivityLogController : MonoBehaviour
   {
     UserProfile pUserProfile = ApplicationContextProxy.UserProfile;
     BackendServiceRequestRepo backendServiceRequestRepo = ApplicationContextProxy.BackendServiceRequestRepo;
-    int requestId = backendServiceRequestRepo.QueueBackendServiceRequest(Localization.GetString("Service_Profile_Retrieve"), ServiceRequestFactory.CreateFactory((Func<IEnumerator<IServiceRequestStatus>>) (() => ProfileService.LevelUpPlayer(pUserProfile.ProfileId))), new BackendServiceRequestSettings(true, false, -1, (List<int>) null, false, false)
+    int requestId = backendServiceRequestRepo.QueueBackendServiceRequest(Localization.GetString("Service_Profile_Retrieve"), ServiceRequestFactory.CreateFactory(() => ProfileService.LevelUpPlayer(pUserProfile.ProfileId)), new BackendServiceRequestSettings(true, false, -1, (List<int>) null, false, false)
     {
       AllowCancelOnError = false,
       ShowWaitingPopup = true
     });
     while (!backendServiceRequestRepo.IsBackendServiceRequestCompleted(requestId))
-      yield return (object) null;
+      yield return null;
     if (pUserProfile.GetStartLevel() > 1)
     {
       PlayerProgressParameters progressParameters = new PlayerProgressParameters()
       {
         m_pLevelupContext = backendServiceRequestRepo.GetBackendServiceRequestPayload<MagicContext>(requestId)
       };
-      ApplicationContextProxy.ApplicationEventDispatcher.ParameterObject = (object) progressParameters;
+      ApplicationContextProxy.ApplicationEventDispatcher.ParameterObject = progressParameters;
       ApplicationContextProxy.ApplicationEventDispatcher.TriggerEvent(ApplicationEvents.ShowPlayerProgression);
-      yield return (object) new WaitForPlayerProgress();
+      yield return new WaitForPlayerProgress();
     }
     else
-      Debug.Log((object) "Nothing changed.");
+      Debug.Log("Nothing changed.");
   }
 
   public void OnStateFocusChanged(bool focused)
@@ -128,7 +127,7 @@ public class ActivityLogController : MonoBehaviour
     this.LoadingView.SetSpinning(true);
     this.LoadingView.SetText("Sending Request...");
     IEnumerator<ServiceRequestStatus> request = ActivityLogService.GetActivityLog(Application.systemLanguage, 0);
-    yield return (object) this.StartCoroutine((IEnumerator) request);
+    yield return this.StartCoroutine(request);
     // Once the inner coroutine finishes, Current holds the final status and its payload.
     ActivityLog payload = (ActivityLog) request.Current.Payload;
     this.LoadingView.SetSpinning(false);
@@ -145,15 +144,15 @@ public class ActivityLogController : MonoBehaviour
     // profile data.
     IEnumerator<IServiceRequestStatus> profileRequest = ProfileService.LoadProfile();
     while (profileRequest.MoveNext())
-      yield return (object) null;
+      yield return null;
     IEnumerator<ServiceRequestStatus> request = ActivityLogService.GetActivityLog(Application.systemLanguage, 0);
     if (this == null)
     {
-      Debug.LogError((object) "this is null!");
+      Debug.LogError("this is null!");
     }
     else
     {
-      yield return (object) this.StartCoroutine((IEnumerator) request);
+      yield return this.StartCoroutine(request);
       // The logged number shows how many of the steps below had started before the exception.
       int iCrash = 0;
       try
@@ -175,7 +174,7 @@ public class ActivityLogController : MonoBehaviour
       }
       catch (Exception)
       {
-        Debug.LogError((object) ("null at " + (object) iCrash));
+        Debug.LogError("null at " + iCrash);
         this._isRefreshingWidgetsToJoinEvent = false;
       }
     }
@@ -191,67 +190,67 @@ public class ActivityLogController : MonoBehaviour
     this._inboxWidgets.Clear();
     this._widgetsToJoinEvent.Clear();
     this.bVIPBannerIsInstanciated = false;
-    if ((UnityEngine.Object) this.pVIPBanner != (UnityEngine.Object) null)
-      UnityEngine.Object.Destroy((UnityEngine.Object) this.pVIPBanner);
-    int num1 = 0;
-    string[] strArray;
+    if (this.pVIPBanner != null)
+      UnityEngine.Object.Destroy(this.pVIPBanner);
+    int unseenCount = 0;
+    string[] viewedMessageIds;
     // lastViewedMessages holds the comma-separated message ids that MarkMessagesAsSeen wrote.
     if (!string.IsNullOrEmpty(PlayerPrefs.GetString("lastViewedMessages")))
-      strArray = PlayerPrefs.GetString("lastViewedMessages").Split(',');
+      viewedMessageIds = PlayerPrefs.GetString("lastViewedMessages").Split(',');
     else
-      strArray = new string[0];
+      viewedMessageIds = new string[0];
     for (int index = 0; index < activityLog.Entries.Count; ++index)
     {
       PRIDEREN.Data.Entity entry = activityLog.Entries[index];
-      RectTransform widget1 = this.WidgetFactory.CreateWidget(entry);
+      RectTransform widget = this.WidgetFactory.CreateWidget(entry);
       // Entries for which the factory returns null are skipped.
-      if (!((UnityEngine.Object) widget1 == (UnityEngine.Object) null))
+      if (widget != null)
       {
-        ActivityLogWidgetMessageGeneric component1 = widget1.GetComponent<ActivityLogWidgetMessageGeneric>();
-        AcitvityLogWidgetExpiredEvent component2 = widget1.GetComponent<AcitvityLogWidgetExpiredEvent>();
-        AcitvityLogWidgetExpiredEventV2 component3 = widget1.GetComponent<AcitvityLogWidgetExpiredEventV2>();
+        ActivityLogWidgetMessageGeneric message = widget.GetComponent<ActivityLogWidgetMessageGeneric>();
+        AcitvityLogWidgetExpiredEvent expiredEvent = widget.GetComponent<AcitvityLogWidgetExpiredEvent>();
+        AcitvityLogWidgetExpiredEventV2 expiredEventV2 = widget.GetComponent<AcitvityLogWidgetExpiredEventV2>();
         // The inbox takes generic messages that are neither alerts nor story-mode links, plus both
         // kinds of expired-event widget. Everything else goes to the feed.
-        if ((UnityEngine.Object) component1 != (UnityEngine.Object) null && component1.GetData().Category != WidgetCategory.Alert && component1.GetData().CallToAction1.Type != CallToActionType.GoToStoryMode || ((UnityEngine.Object) component2 != (UnityEngine.Object) null || (UnityEngine.Object) component3 != (UnityEngine.Object) null))
+        if (message != null && message.GetData().Category != WidgetCategory.Alert && message.GetData().CallToAction1.Type != CallToActionType.GoToStoryMode || (expiredEvent != null || expiredEventV2 != null))
         {
-          widget1.SetParent((Transform) this.InboxView.WidgetList, false);
-          ActivityLogWidgetViewBase component4 = widget1.GetComponent<ActivityLogWidgetViewBase>();
-          this._inboxWidgets.Add(component4);
+          widget.SetParent(this.InboxView.WidgetList, false);
+          ActivityLogWidgetViewBase widgetView = widget.GetComponent<ActivityLogWidgetViewBase>();
+          this._inboxWidgets.Add(widgetView);
           // Expired-event widgets always count as unread. A message stops counting once its id is
           // in the seen list or a RemoveWidget_ key exists for it.
-          bool flag = true;
-          if ((UnityEngine.Object) component1 != (UnityEngine.Object) null)
+          bool isUnseen = true;
+          if (message != null)
           {
-            ActivityLogMessageData data = component1.GetData();
+            ActivityLogMessageData data = message.GetData();
             if (PlayerPrefs.HasKey("RemoveWidget_" + data.Id))
             {
-              flag = false;
+              isUnseen = false;
             }
             else
             {
-              for (int index1 = 0; index1 < strArray.Length; ++index1)
+              for (int seenIndex = 0; seenIndex < viewedMessageIds.Length; ++seenIndex)
               {
-                if (data.Id == strArray[index1])
+                if (data.Id == viewedMessageIds[seenIndex])
                 {
-                  flag = false;
+                  isUnseen = false;
                   break;
                 }
               }
             }
           }
-          if (flag)
-            ++num1;
+          if (isUnseen)
+            ++unseenCount;
         }
         else
         {
-          widget1.SetParent((Transform) this.ActivityLogView.WidgetList, false);
-          ActivityLogWidgetViewBase component4 = widget1.GetComponent<ActivityLogWidgetViewBase>();
-          ActivityLogWidgetPlayMultipleView component5 = widget1.GetComponent<ActivityLogWidgetPlayMultipleView>();
+          widget.SetParent(this.ActivityLogView.WidgetList, false);
+          ActivityLogWidgetViewBase widgetView = widget.GetComponent<ActivityLogWidgetViewBase>();
+          ActivityLogWidgetPlayMultipleView playMultipleView = widget.GetComponent<ActivityLogWidgetPlayMultipleView>();
           // This flag is never reset, so once a play-multiple widget has appeared, later builds
           // also try to place the banner.
-          if ((UnityEngine.Object) component5 != (UnityEngine.Object) null)
+          if (playMultipleView != null)
             this.isAfterPlayMultipleview = true;
-          this._widgets.Add(component4);
+          this._widgets.Add(widgetView);
           // The banner goes in right after the widget being added, at most once per build. It is
           // placed only when VIP is inactive or not auto-renewing, and Update activates it on the
           // next frame.
@@ -261,28 +260,28 @@ public class ActivityLogController : MonoBehaviour
             if (!vip.IsActive())
             {
               this.pVIPBanner = UnityEngine.Object.Instantiate<GameObject>(this._prefabVIPBanner);
-              this.pVIPBanner.transform.SetParent((Transform) this.ActivityLogView.WidgetList, false);
+              this.pVIPBanner.transform.SetParent(this.ActivityLogView.WidgetList, false);
               this.bVIPBannerIsInstanciated = true;
               this.bVIPBannerIsActived = false;
             }
             else if (vip.IsActive() && !vip.IsAutoRenew())
             {
               this.pVIPBanner = UnityEngine.Object.Instantiate<GameObject>(this._prefabVIPBanner);
-              this.pVIPBanner.transform.SetParent((Transform) this.ActivityLogView.WidgetList, false);
+              this.pVIPBanner.transform.SetParent(this.ActivityLogView.WidgetList, false);
               this.bVIPBannerIsInstanciated = true;
               this.bVIPBannerIsActived = false;
             }
           }
-          ActivityLogWidgetToJoinEvent component6 = widget1.GetComponent<ActivityLogWidgetToJoinEvent>();
-          if ((UnityEngine.Object) component6 != (UnityEngine.Object) null)
-            this._widgetsToJoinEvent.Add(component6);
+          ActivityLogWidgetToJoinEvent widgetToJoinEvent = widget.GetComponent<ActivityLogWidgetToJoinEvent>();
+          if (widgetToJoinEvent != null)
+            this._widgetsToJoinEvent.Add(widgetToJoinEvent);
           // Vertical drags that start on a nested scroll view are forwarded to the feed's
           // ScrollRect and view, so the feed still scrolls.
-          ScrollRect componentInChildren = widget1.GetComponentInChildren<ScrollRect>();
-          if ((UnityEngine.Object) componentInChildren != (UnityEngine.Object) null)
+          ScrollRect nestedScrollRect = widget.GetComponentInChildren<ScrollRect>();
+          if (nestedScrollRect != null)
           {
-            ForwardDragEvents forwardDragEvents = ((Component) componentInChildren).gameObject.AddComponent<ForwardDragEvents>();
-            forwardDragEvents.AddHandler(((Component) this.ActivityLogView).GetComponent<ScrollRect>());
+            ForwardDragEvents forwardDragEvents = nestedScrollRect.gameObject.AddComponent<ForwardDragEvents>();
+            forwardDragEvents.AddHandler(this.ActivityLogView.GetComponent<ScrollRect>());
             forwardDragEvents.AddHandler((IEndDragHandler) this.ActivityLogView);
             forwardDragEvents.verticalOnly = true;
           }
@@ -290,8 +289,8 @@ public class ActivityLogController : MonoBehaviour
       }
     }
     Resources.UnloadUnusedAssets();
-    this.ButtonsView.InboxNotification.SetActive(num1 > 0);
-    this.ButtonsView.InboxNotificationText.text = num1.ToString();
+    this.ButtonsView.InboxNotification.SetActive(unseenCount > 0);
+    this.ButtonsView.InboxNotificationText.text = unseenCount.ToString();
   }
 
   public void UpdateVaultNotification()
@@ -313,7 +312,7 @@ public class ActivityLogController : MonoBehaviour
     {
       ProductCategory productCategory = new ProductCategory(category);
       while (!productCategory.ProductsLoaded)
-        yield return (object) null;
+        yield return null;
       bool isInDateRanges = true;
       if (productCategory.Dates != null && productCategory.Dates.Count > 0)
         isInDateRanges = NetworkTime.IsInDateRangeList(productCategory.Dates);
@@ -358,12 +357,12 @@ public class ActivityLogController : MonoBehaviour
   {
     foreach (ActivityLogWidgetViewBase widget in this._widgets)
     {
-      if (!((UnityEngine.Object) widget == (UnityEngine.Object) null) && widget.Entity != null)
+      if (widget != null && widget.Entity != null)
       {
-        float num = Mathf.Abs(((Component) widget).transform.position.y - ((Transform) this.ActivityLogView.WidgetList).parent.position.y);
-        if ((double) num > (double) Constants.kActivityLogUnloadDistance && widget.IsContentLoaded)
+        float distance = Mathf.Abs(widget.transform.position.y - this.ActivityLogView.WidgetList.parent.position.y);
+        if (distance > Constants.kActivityLogUnloadDistance && widget.IsContentLoaded)
           widget.UnloadContent();
-        else if ((double) num < (double) Constants.kActivityLogLoadDistance && !widget.IsContentLoaded)
+        else if (distance < Constants.kActivityLogLoadDistance && !widget.IsContentLoaded)
           widget.LoadContent();
       }
     }
@@ -377,12 +376,12 @@ public class ActivityLogController : MonoBehaviour
     {
       foreach (ActivityLogWidgetViewBase inboxWidget in this._inboxWidgets)
       {
-        if (!((UnityEngine.Object) inboxWidget == (UnityEngine.Object) null) && inboxWidget.Entity != null)
+        if (inboxWidget != null && inboxWidget.Entity != null)
         {
-          float num = Mathf.Abs(((Component) inboxWidget).transform.position.y - ((Transform) this.ActivityLogView.WidgetList).parent.position.y);
-          if ((double) num > (double) Constants.kActivityLogUnloadDistance && inboxWidget.IsContentLoaded)
+          float distance = Mathf.Abs(inboxWidget.transform.position.y - this.ActivityLogView.WidgetList.parent.position.y);
+          if (distance > Constants.kActivityLogUnloadDistance && inboxWidget.IsContentLoaded)
             inboxWidget.UnloadContent();
-          else if ((double) num < (double) Constants.kActivityLogLoadDistance && !inboxWidget.IsContentLoaded)
+          else if (distance < Constants.kActivityLogLoadDistance && !inboxWidget.IsContentLoaded)
             inboxWidget.LoadContent();
         }
       }
@@ -392,14 +391,14 @@ public class ActivityLogController : MonoBehaviour
       return;
     foreach (ActivityLogWidgetToJoinEvent widgetToJoinEvent in this._widgetsToJoinEvent)
     {
-      if (!widgetToJoinEvent.GameEvent.IsFinished() && !((UnityEngine.Object) widgetToJoinEvent.Timer == (UnityEngine.Object) null))
+      if (!widgetToJoinEvent.GameEvent.IsFinished() && widgetToJoinEvent.Timer != null)
       {
         // Events that end on time, and joinable events not yet started, show a countdown. Events
         // that end on health show the percent remaining.
         if (widgetToJoinEvent.GameEvent.DisplayData.EventEnd == EventEndType.Time || widgetToJoinEvent.GameEvent.IsJoinable() && !widgetToJoinEvent.GameEvent.IsStarted())
           TimerUI.SetTimer(widgetToJoinEvent.GameEvent, widgetToJoinEvent.Timer, false);
         else if (widgetToJoinEvent.GameEvent.DisplayData.EventEnd == EventEndType.Health)
-          widgetToJoinEvent.Timer.text = string.Format(Localization.GetString("Event_HealthRemaining"), (object) widgetToJoinEvent.GameEvent.ScorePercentRemaining);
+          widgetToJoinEvent.Timer.text = string.Format(Localization.GetString("Event_HealthRemaining"), widgetToJoinEvent.GameEvent.ScorePercentRemaining);
       }
       else
       {
@@ -421,13 +420,13 @@ public class ActivityLogController : MonoBehaviour
   public void OnClaimEventReward(ActivityLogWidgetViewBase widget)
   {
     UnityEngine.Object.FindObjectOfType<ActivityLogContext>().ActivityLogDispatcher.TriggerEvent(ActivityLogEvents.ClaimEventReward);
-    UnityEngine.Object.Destroy((UnityEngine.Object) ((Component) widget).gameObject);
+    UnityEngine.Object.Destroy(widget.gameObject);
   }
 
   public void OnClaimEventV2Reward(ActivityLogWidgetViewBase widget)
   {
     UnityEngine.Object.FindObjectOfType<ActivityLogContext>().ActivityLogDispatcher.TriggerEvent(ActivityLogEvents.ClaimEventV2Reward);
-    UnityEngine.Object.Destroy((UnityEngine.Object) ((Component) widget).gameObject);
+    UnityEngine.Object.Destroy(widget.gameObject);
   }
 
   public void ToggleInbox(bool value)
@@ -441,14 +440,14 @@ public class ActivityLogController : MonoBehaviour
   public void ShowInbox()
   {
     // Marking comes first, so the badge then counts only entries that stay unread.
-    int num = this.MarkMessagesAsSeen();
+    int unreadCount = this.MarkMessagesAsSeen();
     this.InboxView.gameObject.SetActive(true);
-    this.ButtonsView.InboxNotification.SetActive(num > 0);
-    this.ButtonsView.InboxNotificationText.text = num.ToString();
-    UGUIMainMenuView objectOfType = UnityEngine.Object.FindObjectOfType<UGUIMainMenuView>();
-    if (!((UnityEngine.Object) objectOfType != (UnityEngine.Object) null))
+    this.ButtonsView.InboxNotification.SetActive(unreadCount > 0);
+    this.ButtonsView.InboxNotificationText.text = unreadCount.ToString();
+    UGUIMainMenuView mainMenuView = UnityEngine.Object.FindObjectOfType<UGUIMainMenuView>();
+    if (mainMenuView == null)
       return;
-    objectOfType.UpdateNotifications();
+    mainMenuView.UpdateNotifications();
   }
 
   /// <summary>
@@ -458,19 +457,19 @@ public class ActivityLogController : MonoBehaviour
   /// </summary>
   public int MarkMessagesAsSeen()
   {
-    string str = string.Empty;
-    int num = 0;
+    string seenIds = string.Empty;
+    int nonMessageCount = 0;
     for (int index = 0; index < this._inboxWidgets.Count; ++index)
     {
-      ActivityLogWidgetMessageGeneric component = ((Component) this._inboxWidgets[index]).GetComponent<ActivityLogWidgetMessageGeneric>();
-      if ((UnityEngine.Object) component != (UnityEngine.Object) null)
-        str = str + component.GetData().Id + ",";
+      ActivityLogWidgetMessageGeneric message = this._inboxWidgets[index].GetComponent<ActivityLogWidgetMessageGeneric>();
+      if (message != null)
+        seenIds = seenIds + message.GetData().Id + ",";
       else
-        ++num;
+        ++nonMessageCount;
     }
-    PlayerPrefs.SetString("lastViewedMessages", str);
+    PlayerPrefs.SetString("lastViewedMessages", seenIds);
     PlayerPrefs.Save();
-    return num;
+    return nonMessageCount;
   }
 
   public void HideInbox()
