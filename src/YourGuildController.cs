@@ -2,7 +2,6 @@ using Lorrorio.Localization;
 using PRIDEREN.Model;
 using PRIDEREN.Service;
 using PRIDEREN.View;
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -77,10 +76,10 @@ public class YourGuildController : MonoBehaviour
 			}
 			else
 			{
-				int index2 = this._currentIndex - 1;
+				int eventIndex = this._currentIndex - 1;
 				// Relies on _nonExpiredEvents from the TotalElements read in Next or Previous; a
 				// direct call without that read can index a stale or empty list.
-				this._event = this._nonExpiredEvents[index2];
+				this._event = this._nonExpiredEvents[eventIndex];
 				// Event ids are stored as strings; a non-numeric id throws here.
 				base.StartCoroutine(this.GetEventInfo(int.Parse(this._event.Id)));
 			}
@@ -100,7 +99,7 @@ public class YourGuildController : MonoBehaviour
 	{
 		// Failure is ignored, so the view keeps the previous CurrentUserEvent when the request
 		// fails.
-		IEnumerator request = GuildsNetworkDispatcher.GetUserEvent(eventId, new Action<ServerExtendedUserEvent>(this.OnGetUserEventInfoSuccess), null);
+		IEnumerator request = GuildsNetworkDispatcher.GetUserEvent(eventId, this.OnGetUserEventInfoSuccess, null);
 		while (request.MoveNext())
 		{
 			yield return null;
