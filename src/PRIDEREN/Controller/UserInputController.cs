@@ -17,9 +17,9 @@ public class UserInputController : InputControllerBase
   {
     base.Enable();
     this._timer = Time.time;
-    if ((Object) null != (Object) this.PlayerController)
+    if (null != this.PlayerController)
       this.PlayerController.CardController.CardHandView.SetInteractable(true);
-    if (!((Object) null != (Object) this.BoardController))
+    if (null == this.BoardController)
       return;
     this.BoardController.BoardView.SetInteractable(true);
   }
@@ -27,9 +27,9 @@ public class UserInputController : InputControllerBase
   public override void Disable()
   {
     base.Disable();
-    if ((Object) null != (Object) this.PlayerController)
+    if (null != this.PlayerController)
       this.PlayerController.CardController.CardHandView.SetInteractable(false);
-    if (!((Object) null != (Object) this.BoardController))
+    if (null == this.BoardController)
       return;
     this.BoardController.BoardView.SetInteractable(false);
   }
@@ -45,7 +45,7 @@ public class UserInputController : InputControllerBase
   /// </summary>
   protected override void Update()
   {
-    if ((double) Time.time - (double) this._timer < 5.0 || this.GemSwapResolver == null)
+    if ((double) Time.time - (double) this._timer < HINT_DELAY || this.GemSwapResolver == null)
       return;
     this.GemSwapResolver.Execute();
     this._timer = Time.time;
