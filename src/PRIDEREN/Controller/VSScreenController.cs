@@ -22,16 +22,16 @@ public class VSScreenController : MonoBehaviour
     bool showEndResults,
     bool winner)
   {
-    if ((Object) this._vsView != (Object) null)
+    if (this._vsView != null)
     {
       this._vsView.Show(true);
       // A missing username stays empty rather than becoming a formatted line with no name in it.
       string playerUserName = string.Empty;
       if (!string.IsNullOrEmpty(player.Player.Username))
-        playerUserName = string.Format(Localization.GetString("GameScene_Username_as"), (object) player.Player.Username);
+        playerUserName = string.Format(Localization.GetString("GameScene_Username_as"), player.Player.Username);
       string opponentUserName = string.Empty;
       if (!string.IsNullOrEmpty(opponent.Player.Username))
-        opponentUserName = string.Format(Localization.GetString("GameScene_Username_as"), (object) opponent.Player.Username);
+        opponentUserName = string.Format(Localization.GetString("GameScene_Username_as"), opponent.Player.Username);
       EncounterSpecialRuleData staticPlaneswalker = ApplicationContextProxy.Encounter.GetSpecialRuleByType(EncounterSpecialRulesType.StaticPlaneswalker);
       Planeswalker planeswalker = player.Player.Planeswalker;
       Planeswalker oppentPlaneswalker = opponent.Player.Planeswalker;
