@@ -120,29 +120,29 @@ namespace PRIDEREN.Controller
         /// </summary>
         public static DeckValidity GetDeckValidity(List<CollectionCard> deckCards, Planeswalker planeswalker)
         {
-            var num = deckCards.Count;
-            if (num > Constants.kMaxCardsInDeck)
+            var count = deckCards.Count;
+            if (count > Constants.kMaxCardsInDeck)
             {
                 Debug.LogWarning("[DECK] Too many cards in deck");
                 return DeckValidity.OverCards;
             }
 
-            num = GetCardCountByTypes(deckCards, FilterUtilities.CreatureCategoryTypes);
-            if (num > planeswalker.CreaturesMax)
+            count = GetCardCountByTypes(deckCards, FilterUtilities.CreatureCategoryTypes);
+            if (count > planeswalker.CreaturesMax)
             {
                 Debug.LogWarning("[DECK] Too many creatures");
                 return DeckValidity.OverCreatures;
             }
 
-            num = GetCardCountByTypes(deckCards, FilterUtilities.SpellCategoryTypes);
-            if (num > planeswalker.SpellsMax)
+            count = GetCardCountByTypes(deckCards, FilterUtilities.SpellCategoryTypes);
+            if (count > planeswalker.SpellsMax)
             {
                 Debug.LogWarning("[DECK] Too many spells");
                 return DeckValidity.OverSpells;
             }
 
-            num = GetCardCountByTypes(deckCards, FilterUtilities.SupportCategoryTypes);
-            if (num > planeswalker.SupportsMax)
+            count = GetCardCountByTypes(deckCards, FilterUtilities.SupportCategoryTypes);
+            if (count > planeswalker.SupportsMax)
             {
                 Debug.LogWarning("[DECK] Too many supports");
                 return DeckValidity.OverSupports;
@@ -159,8 +159,8 @@ namespace PRIDEREN.Controller
                 }
             }
 
-            num = deckCards.Count;
-            if (num < Constants.kMaxCardsInDeck)
+            count = deckCards.Count;
+            if (count < Constants.kMaxCardsInDeck)
             {
                 Debug.LogWarning("[DECK] Too few cards in deck");
                 return DeckValidity.UnderCards;
@@ -212,7 +212,7 @@ namespace PRIDEREN.Controller
         public CardValidity GetCardValidity(CollectionCard card, List<CollectionCard> deckCards, Planeswalker planeswalker)
         {
             var cardData = card.Data;
-            var num = deckCards.Count;
+            var count = deckCards.Count;
             var cardMana = card.ManaData;
             var manaValid = GetManaValidity(cardMana, planeswalker.Data.Mana);
             if (!manaValid)
@@ -229,7 +229,7 @@ namespace PRIDEREN.Controller
 
             if (cardData.Types.Contains(CardType.Creature))
             {
-                num = GetCardCountByTypes(deckCards, FilterUtilities.CreatureCategoryTypes) + 1;
+                count = GetCardCountByTypes(deckCards, FilterUtilities.CreatureCategoryTypes) + 1;
                 // The +1 counts the card being tested. A hero with a zero limit reports
                 // NoCreatures rather than CreaturesFull.
                 if (planeswalker.CreaturesMax == 0)
@@ -237,20 +237,20 @@ namespace PRIDEREN.Controller
                     return CardValidity.NoCreatures;
                 }
 
-                if (num > planeswalker.CreaturesMax)
+                if (count > planeswalker.CreaturesMax)
                 {
                     return CardValidity.CreaturesFull;
                 }
             }
             else if (cardData.Types.Contains(CardType.Instant) || cardData.Types.Contains(CardType.Sorcery) || cardData.Types.Contains(CardType.Spell))
             {
-                num = GetCardCountByTypes(deckCards, FilterUtilities.SpellCategoryTypes) + 1;
+                count = GetCardCountByTypes(deckCards, FilterUtilities.SpellCategoryTypes) + 1;
                 if (planeswalker.SpellsMax == 0)
                 {
                     return CardValidity.NoSpells;
                 }
 
-                if (num > planeswalker.SpellsMax)
+                if (count > planeswalker.SpellsMax)
                 {
                     return CardValidity.SpellsFull;
                 }
@@ -258,20 +258,20 @@ namespace PRIDEREN.Controller
             else if (cardData.Types.Contains(CardType.Enchantment) || cardData.Types.Contains(CardType.Artifact) ||
                      cardData.Types.Contains(CardType.Land) || cardData.Types.Contains(CardType.Support))
             {
-                num = GetCardCountByTypes(deckCards, FilterUtilities.SupportCategoryTypes) + 1;
+                count = GetCardCountByTypes(deckCards, FilterUtilities.SupportCategoryTypes) + 1;
                 if (planeswalker.SupportsMax == 0)
                 {
                     return CardValidity.NoSupports;
                 }
 
-                if (num > planeswalker.SupportsMax)
+                if (count > planeswalker.SupportsMax)
                 {
                     return CardValidity.SupportsFull;
                 }
             }
 
-            num = deckCards.Count + 1;
-            if (num > Constants.kMaxCardsInDeck)
+            count = deckCards.Count + 1;
+            if (count > Constants.kMaxCardsInDeck)
             {
                 return CardValidity.DeckFull;
             }
@@ -771,7 +771,7 @@ namespace PRIDEREN.Controller
         /// </summary>
         public static int GetCardCountByTypes(List<CollectionCard> cards, List<CardType> types, List<CardType> rejectTypes = null)
         {
-            var num = 0;
+            var count = 0;
             if (rejectTypes == null)
             {
                 rejectTypes = new List<CardType>();
@@ -790,11 +790,11 @@ namespace PRIDEREN.Controller
                         filteredCards.RemoveAll(cs => cs.Data.Types.Contains(currentRejectType));
                     }
 
-                    num += filteredCards.Count;
+                    count += filteredCards.Count;
                 }
             }
 
-            return num;
+            return count;
         }
 
         public CardAddedToDeckEvent OnCardAddedToDeck
