@@ -175,13 +175,13 @@ namespace PRIDEREN.Model
 		{
 			// Card sets are rebuilt only when the salvage schedule index differs from the one used
 			// last time; the first call always rebuilds.
-			bool flag = true;
+			bool rebuild = true;
 			int salvageScheduleIndex = GameUtility.GetSalvageScheduleIndex();
 			if (this.m_iLatestCardSetUpdateIndex.HasValue && this.m_iLatestCardSetUpdateIndex.Value == salvageScheduleIndex)
 			{
-				flag = false;
+				rebuild = false;
 			}
-			if (flag)
+			if (rebuild)
 			{
 				this.m_iLatestCardSetUpdateIndex = new int?(salvageScheduleIndex);
 				ICardSetDatabase iCardSetDatabase = ApplicationContextProxy.StaticDatabaseLocator.Get<ICardSetDatabase>();
@@ -240,17 +240,17 @@ namespace PRIDEREN.Model
 					CardData component2 = current.GetComponent<CardData>();
 					if (FilterUtilities.IsCardUserFacing(component2))
 					{
-						bool flag = true;
+						bool isReleased = true;
 						for (int j = 0; j < list.Count; j++)
 						{
 							if (list[j].Cards != null && list[j].Cards.Contains(current.Id))
 							{
-								flag = false;
+								isReleased = false;
 								break;
 							}
 						}
 						CollectionCard collectionCard = new CollectionCard(current);
-						collectionCard.Unreleased = !flag;
+						collectionCard.Unreleased = !isReleased;
 						this._allCards.Add(collectionCard);
 						this._allCardsMap.Add(current.Id, collectionCard);
 					}
@@ -258,7 +258,7 @@ namespace PRIDEREN.Model
 					{
 						// Cards that are not user facing are kept apart as unobtainable only for
 						// the series listed; all other such cards are left out.
-						bool flag2 = false;
+						bool keepAsUnobtainable = false;
 						switch (component2.Series)
 						{
 						case SeriesType.TransformsHOU:
@@ -271,12 +271,12 @@ namespace PRIDEREN.Model
 						case SeriesType.TransformsSOI:
 						case SeriesType.TransformsEMN:
 						case SeriesType.TransformKLD:
-							flag2 = true;
+							keepAsUnobtainable = true;
 							break;
 						default:
 							break;
 						}
-						if (flag2)
+						if (keepAsUnobtainable)
 						{
 							CollectionCard value = new CollectionCard(current);
 							this.m_dUnobtainableCardsMap[current.Id] = value;
@@ -427,7 +427,7 @@ namespace PRIDEREN.Model
 			{
 				// Every playable hero is built as a locked one; only those not found among the
 				// owned heroes are kept below.
-				List<Planeswalker> allPlaneswalkers = ApplicationContextProxy.StaticDatabaseLocator.Get<IPlaneswalkerDatabase>().GetPlayablePlaneswalkers().Select(new Func<Entity, Planeswalker>(Collection.CreateUnownedPlaneswalker)).ToList<Planeswalker>();
+				List<Planeswalker> allPlaneswalkers = ApplicationContextProxy.StaticDatabaseLocator.Get<IPlaneswalkerDatabase>().GetPlayablePlaneswalkers().Select(Collection.CreateUnownedPlaneswalker).ToList();
 				this._unownedPlaneswalkers.Clear();
 				IDeckDatabase iDeckDatabase = ApplicationContextProxy.StaticDatabaseLocator.Get<IDeckDatabase>();
 				List<FutureReleaseData> list = new List<FutureReleaseData>();
@@ -998,10 +998,10 @@ namespace PRIDEREN.Model
 				}
 			}
 			// A hero that becomes owned is taken off the locked list so it is not listed twice.
-			int num = this._unownedPlaneswalkers.FindIndex((Planeswalker p) => p.StaticId == planeswalker2.StaticId);
-			if (num >= 0)
+			int index = this._unownedPlaneswalkers.FindIndex((Planeswalker p) => p.StaticId == planeswalker2.StaticId);
+			if (index >= 0)
 			{
-				this._unownedPlaneswalkers.RemoveAt(num);
+				this._unownedPlaneswalkers.RemoveAt(index);
 			}
 		}
 
@@ -1109,11 +1109,11 @@ namespace PRIDEREN.Model
 			{
 				if (collectionCard.Owned)
 				{
-					int num = collectionCard.Quantity;
+					int oldQuantity = collectionCard.Quantity;
 					collectionCard.UpdateInfo(card);
 					// After UpdateInfo, the caller's CardInfo is left holding only the gain, e.g.
 					// an old quantity of 3 and an incoming 5 leaves card.Quantity at 2.
-					card.Quantity -= num;
+					card.Quantity -= oldQuantity;
 				}
 				else
 				{
