@@ -623,9 +623,9 @@ namespace PRIDEREN.Model
 		/// </summary>
 		public bool HasHardCurrencyDiscount()
 		{
-			int num = HardCurrencyPriceRaw;
+			int rawPrice = HardCurrencyPriceRaw;
 			bool result = false;
-			if (num > 0 && HardCurrencyPrice < num)
+			if (rawPrice > 0 && HardCurrencyPrice < rawPrice)
 			{
 				result = true;
 			}
