@@ -265,16 +265,16 @@ namespace Lorrorio.Localization
 
         public static bool RemoveDynamicTag(string sName)
         {
-            int num = m_lDynamicTags.FindIndex((DynamicTag pItem) => string.Equals(pItem.m_sName, sName));
+            int index = m_lDynamicTags.FindIndex((DynamicTag pItem) => string.Equals(pItem.m_sName, sName));
             bool result;
-            if (num == -1)
+            if (index == -1)
             {
                 result = false;
             }
             else
             {
                 result = true;
-                m_lDynamicTags.RemoveAt(num);
+                m_lDynamicTags.RemoveAt(index);
             }
             return result;
         }
@@ -287,9 +287,9 @@ namespace Lorrorio.Localization
 
         public static string ReplaceDynamicTags(string sText)
         {
-            for (int num = 0; num < m_lDynamicTags.Count; num++)
+            for (int i = 0; i < m_lDynamicTags.Count; i++)
             {
-                sText = m_lDynamicTags[num].Replace(sText);
+                sText = m_lDynamicTags[i].Replace(sText);
             }
             return sText;
         }
@@ -297,9 +297,9 @@ namespace Lorrorio.Localization
         public static bool ContainsDynamicTags(string sText)
         {
             bool result = false;
-            for (int num = 0; num < m_lDynamicTags.Count; num++)
+            for (int i = 0; i < m_lDynamicTags.Count; i++)
             {
-                if (m_lDynamicTags[num].Matches(sText))
+                if (m_lDynamicTags[i].Matches(sText))
                 {
                     result = true;
                     break;
