@@ -26,9 +26,9 @@ namespace PRIDEREN.View
 		/// </summary>
 		public void Clean<T>() where T : Component
 		{
-			for (int num = m_tListRoot.childCount - 1; num >= 0; num--)
+			for (int i = m_tListRoot.childCount - 1; i >= 0; i--)
 			{
-				Transform child = m_tListRoot.GetChild(num);
+				Transform child = m_tListRoot.GetChild(i);
 				if (child.GetComponent<T>() != null)
 				{
 					Object.Destroy(child.gameObject);
