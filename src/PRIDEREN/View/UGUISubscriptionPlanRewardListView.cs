@@ -183,9 +183,9 @@ namespace PRIDEREN.View
 		{
 			UGUISubscriptionPlanRewardItemView uGUISubscriptionPlanRewardItemView = CreateItem();
 			// Amounts of zero or less display as 1.
-			int num = Mathf.Max(1, pRewardData.Amount);
+			int amount = Mathf.Max(1, pRewardData.Amount);
 			string rewardTypeName = GameUtility.GetRewardTypeName(pRewardData.RewardType, pRewardData.ProductId);
-			string text = $"<color=#29A8CDFF>{num}</color> {rewardTypeName}";
+			string text = $"<color=#29A8CDFF>{amount}</color> {rewardTypeName}";
 			if (!string.IsNullOrEmpty(sFormat))
 			{
 				// The reward text is passed as both {0} and {1}, so a format may use either
