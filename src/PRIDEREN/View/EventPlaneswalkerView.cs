@@ -99,12 +99,12 @@ namespace PRIDEREN.View
 			}
 			fValue = 1f - fValue;
 			RectTransform rectTransform = m_tDisabledMask.parent as RectTransform;
-			float num = rectTransform.GetHeight();
-			float num2 = fValue * num;
+			float parentHeight = rectTransform.GetHeight();
+			float uncoveredHeight = fValue * parentHeight;
 			Vector2 sizeDelta = m_tDisabledMask.sizeDelta;
 			// A negative sizeDelta shrinks the mask relative to its anchors by the uncovered
 			// height.
-			sizeDelta.y = 0f - num2;
+			sizeDelta.y = -uncoveredHeight;
 			m_tDisabledMask.sizeDelta = sizeDelta;
 		}
 	}
