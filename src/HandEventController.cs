@@ -53,14 +53,14 @@ public class HandEventController : MonoBehaviour
 	{
 		if (this._tweenControlSwitch != null && this._target != null)
 		{
-			float num = Mathf.Abs(this._origin.x - this._target.localPosition.x);
+			float dragDistance = Mathf.Abs(this._origin.x - this._target.localPosition.x);
 			// Opens only past 300 units and only in the direction that matches the control's
 			// Inverse flag for this hand; moves between 10 and 300 units do neither.
-			if ((this._tweenControlSwitch.CurrentControl.Inverse && num > 300f && playerHand) || (!this._tweenControlSwitch.CurrentControl.Inverse && num > 300f && !playerHand))
+			if ((this._tweenControlSwitch.CurrentControl.Inverse && dragDistance > 300f && playerHand) || (!this._tweenControlSwitch.CurrentControl.Inverse && dragDistance > 300f && !playerHand))
 			{
 				base.StartCoroutine(this.OnShowOpenHand(playerHand));
 			}
-			else if (num < 10f)
+			else if (dragDistance < 10f)
 			{
 				base.StartCoroutine(this.OnCloseHand(playerHand));
 			}
