@@ -413,7 +413,7 @@ namespace PRIDEREN.Service
 				{
 					// Refill timestamps are in milliseconds, so this gives epoch seconds.
 					var ts = eventKeyValueRefillHour[eventPointsFull[i]] / 1000;
-					if (utcTime < (double) ts)
+					if (utcTime < ts)
 					{
 						// The id is 7 plus RawId with no modulo, so it can fall on other fixed ids
 						// such as 8 to 11.
