@@ -515,7 +515,7 @@ namespace PRIDEREN.View
 				float fEvaluation = m_pLoopCurve.Evaluate(Time.unscaledTime);
 				// The curve value is wrapped into [0, 1), so the bob repeats between minus and
 				// plus the max distance.
-				float fDist = Mathf.Lerp(0f - m_fLoopMaxDistance, m_fLoopMaxDistance, fEvaluation % 1f);
+				float fDist = Mathf.Lerp(-m_fLoopMaxDistance, m_fLoopMaxDistance, fEvaluation % 1f);
 				m_pTapToContinueText.rectTransform.anchoredPosition = vStartPosition + Vector2.up * fDist;
 				yield return null;
 			}
