@@ -686,12 +686,12 @@ public class DeckBuildingFilterController : BaseFilterController<UGUIDeckBuildin
 		View.CancelButton.gameObject.SetActive(false);
 	}
 
-	void OnInputFieldValueChange(string arg0)
+	void OnInputFieldValueChange(string searchText)
 	{
 		IsChanged = true;
 		// Typing text always shows the clear buttons; clearing the text only hides them when no
 		// toggle filter is set either.
-		if (arg0 != string.Empty)
+		if (searchText != string.Empty)
 		{
 			View.ClearFilters.gameObject.SetActive(true);
 			View.ClearFiltersButton.gameObject.SetActive(true);
