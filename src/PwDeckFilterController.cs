@@ -708,13 +708,13 @@ public class PwDeckFilterController : BaseFilterController<UGUIPwDeckFilterView>
         View.CancelButton.gameObject.SetActive(false);
     }
 
-    private void OnInputFieldValueChange(string arg0)
+    private void OnInputFieldValueChange(string searchText)
     {
         IsChanged = true;
 
         // Any non-empty search text shows the clear controls. Empty text hides them only when no
         // toggle filter is active either.
-        if (arg0 != string.Empty)
+        if (searchText != string.Empty)
         {
             View.ClearFilters.gameObject.SetActive(true);
             View.ClearFiltersButton.gameObject.SetActive(true);
