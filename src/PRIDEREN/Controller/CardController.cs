@@ -734,7 +734,7 @@ namespace PRIDEREN.Controller
         /// Called from Graveyard.OnCardAdded and also directly when cards leave the graveyard. It
         /// only marks the view dirty.
         /// </summary>
-        public void OnGraveyardChange( Card arg0 )
+        public void OnGraveyardChange( Card card )
         {
             m_bUpdateGraveyard = true;
         }
@@ -744,7 +744,7 @@ namespace PRIDEREN.Controller
             CardHandView.SetCardsInLocation( LocationType.Graveyard, Player.Graveyard.GetCards( ) );
         }
 
-        public void OnExileChange( Card arg0 )
+        public void OnExileChange( Card card )
         {
             m_bUpdateExile = true;
         }
