@@ -116,17 +116,17 @@ namespace PRIDEREN.Service
             }
         }
 
-        private void OnSceneLoaded(Scene arg0, LoadSceneMode arg1)
+        private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
         {
-            if(arg0.name == m_sLoadingSceneName)
+            if(scene.name == m_sLoadingSceneName)
             {
                 m_bIsLoadingScene = true;
             }
         }
 
-        private void OnSceneUnloaded(Scene arg0)
+        private void OnSceneUnloaded(Scene scene)
         {
-            if (arg0.name == m_sLoadingSceneName)
+            if (scene.name == m_sLoadingSceneName)
             {
                 m_bIsLoadingScene = false;
             }
