@@ -246,7 +246,7 @@ namespace PRIDEREN.View
                     {
                         bFirstMana = false;
 
-                        mover.OnReachDestination.AddListener((GameObject arg0) =>
+                        mover.OnReachDestination.AddListener((GameObject obj) =>
                         {
                             UGUIDamageText manaText = SingletonBehaviour<UGUIViewFactory>.Instance.CreateManaText(eGemType);
                             Vector3 textPosition = destination;
