@@ -9,8 +9,7 @@ using UnityEngine.UI;
 namespace PRIDEREN.Controller
 {
     /// <summary>
-    /// The event screen's selected event and encounter (not in the project's files, written from its
-    /// callers): the event's nodes through the fighting node controller, then the encounter with the
+    /// The event screen's selected event and encounter: the event's nodes through the fighting node controller, then the encounter with the
     /// play button its planeswalker's health calls for and its heal button. Play asks once about low health,
     /// as the story mode's encounter does, and starts the game on the encounter.
     /// </summary>

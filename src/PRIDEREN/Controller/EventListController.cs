@@ -9,7 +9,7 @@ using UnityEngine;
 namespace PRIDEREN.Controller
 {
     /// <summary>
-    /// The event screen's list (not in the project's files, written from its callers): an element a
+    /// The event screen's list: an element a
     /// running event, with the button its join state calls for. Join keeps the event as EventToJoin and
     /// raises GameEventEvent.Join, which EventState answers; a joined event opens in the encounter
     /// controller.

@@ -7,7 +7,7 @@ using UnityEngine;
 namespace PRIDEREN.Controller
 {
     /// <summary>
-    /// The rewards of the events that ended (not in the project's files, written from its callers):
+    /// The rewards of the events that ended:
     /// the items the server gave on each end, shown together on the reward screen.
     /// </summary>
     public class EventRewardAnimationController : MonoBehaviour

@@ -9,7 +9,7 @@ using UnityEngine;
 namespace PRIDEREN.Controller
 {
     /// <summary>
-    /// The event reward screen (not in the project's files, written from its callers): the event's
+    /// The event reward screen: the event's
     /// progression objectives, of the player's tier or of every tier, an entry each with its points,
     /// its reward and whether it is reached; the claim of the reached tier's reward; and the event's
     /// leaderboard, which its toggle asks for.

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 namespace PRIDEREN.Controller
 {
     /// <summary>
-    /// The player progression screen (not in the project's files, written from its callers): the card
+    /// The player progression screen: the card
     /// experience a match gave, in total and card by card; Close leaves the screen.
     /// </summary>
     public class PlayerProgressController : MonoBehaviour

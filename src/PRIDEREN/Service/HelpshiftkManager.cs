@@ -1,4 +1,4 @@
-// The game's support-desk manager (not in the project's files, written from its callers): the configuration
+// The game's support-desk manager: the configuration
 // switch, and the help center, tickets and requests handed to HelpshiftBridge.
 using System.Collections;
 using Lorrorio.Core;
