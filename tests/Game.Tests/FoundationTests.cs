@@ -10,7 +10,7 @@ namespace Game.Tests
 {
     public class FoundationTests
     {
-        // DestroyTimer (first commit) on a scene object, its _time set as the inspector would: Update counts frames of
+        // DestroyTimer on a scene object, its _time set as the inspector would: Update counts frames of
         // game time and destroys the object once _time has passed, not before.
         [Fact]
         public void DestroyTimerDestroysItsObjectAfterItsTime()
