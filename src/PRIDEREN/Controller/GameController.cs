@@ -1315,7 +1315,7 @@ namespace PRIDEREN.Controller {
 
             // Index 0 is the human and index 1 the opponent, matching the PLAYER_INDEX and
             // OPPONENT_INDEX order used above.
-            yield return StartCoroutine (SendEncounterStatistics (_playerControllers[0], _playerControllers[1]));
+            yield return StartCoroutine (SendEncounterStatistics (_playerControllers[GameConstants.PLAYER_INDEX], _playerControllers[GameConstants.OPPONENT_INDEX]));
             // This loop never ends, so the coroutine that called DoGameOver stays suspended here.
             // Nothing after the game-over call in DoCheckAlive, or in whichever turn step awaited
             // it, ever runs.
@@ -1979,7 +1979,7 @@ namespace PRIDEREN.Controller {
             if (_vsScreenController != null) {
                 StopCountTurn (winner);
                 _vsScreenController.gameObject.SetActive (true);
-                yield return StartCoroutine (_vsScreenController.DoShowVSScreen (_playerControllers[0], _playerControllers[1], showEndResults, winner));
+                yield return StartCoroutine (_vsScreenController.DoShowVSScreen (_playerControllers[GameConstants.PLAYER_INDEX], _playerControllers[GameConstants.OPPONENT_INDEX], showEndResults, winner));
             }
 
             yield break;
