@@ -119,7 +119,7 @@ namespace PRIDEREN.Context
 				Dispatcher.OnCastPlaneswalkerAbility.AddListener(OnCastPlaneswalkerAbility);
             }
 
-			CombatLog.Instance.LogStartGame(_playerControllers[0].Player, _playerControllers[1].Player);
+			CombatLog.Instance.LogStartGame(_playerControllers[GameConstants.PLAYER_INDEX].Player, _playerControllers[GameConstants.OPPONENT_INDEX].Player);
 			for (int i = 0; i < _playerControllers.Length; i++)
 			{
 				CoreTask task = CoreTask.Wrap(_playerControllers[i].CardController.DoDrawStartingHand());
