@@ -523,7 +523,7 @@ namespace PRIDEREN.Controller
                 DeckView          view = item.GetComponent<DeckView>();
                 Deck         deck = item.data as Deck;
 
-                if (forceDisplayAllPrefightTutorial && deck.Cards.Count >= 10 && !_eventDeckMode)
+                if (forceDisplayAllPrefightTutorial && deck.Cards.Count >= Constants.kMaxCardsInDeck && !_eventDeckMode)
                 {
                     _initialDeck = deck;
                     forceDisplayAllPrefightTutorial = false;
