@@ -199,7 +199,7 @@ namespace Torvavo.Drawing
                     vertex = vertex + _position;
 
                     GL.Vertex3(vertex.x, vertex.y, vertex.z);
-                    if (i <= 50)
+                    if (i <= kPoints)
                     {
                         GL.Vertex3(_position.x, _position.y, _position.z);
                     }
@@ -295,7 +295,7 @@ namespace Torvavo.Drawing
                     vertex = vertex + _position;
 
                     GL.Vertex3(vertex.x, vertex.y, vertex.z);
-                    if (i <= 50)
+                    if (i <= kPoints)
                     {
                         GL.Vertex3(_position.x, _position.y, _position.z);
                     }
