@@ -50,7 +50,7 @@ namespace Lorrorio.Unity.PresentationManager
                         SceneManager.LoadSceneAsync(_levelName);
                 }
                 // Port 1 is Ports.Exit.
-                yield return Next(status, 1);
+                yield return Next(status, (int)Ports.Exit);
 
             }
         }
