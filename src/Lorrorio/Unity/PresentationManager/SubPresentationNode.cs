@@ -55,7 +55,7 @@ namespace Lorrorio.Unity.PresentationManager
                 // + i.
                 for (var i = 0; i < keys.Count; i++)
                 {
-                    status = VisitChild(status, 2 + i);
+                    status = VisitChild(status, (int)Ports.Keys + i);
                     if (status.IsBreak)
                     {
                         // A break from the child leaves that parameter null, which HasParameter
@@ -83,7 +83,7 @@ namespace Lorrorio.Unity.PresentationManager
                 else
                 {
                     var exitPort = _exitNames.IndexOf(exitOutputName);
-                    yield return Next(status, 2 + keys.Count + exitPort);
+                    yield return Next(status, (int)Ports.Keys + keys.Count + exitPort);
                 }
             }
         }
