@@ -33,7 +33,7 @@ namespace Lorrorio.Unity.Flow
             }
             // The index is only checked at the first pull. A port with no matching key throws
             // there.
-            var index = portId - 1;
+            var index = portId - (int)Ports.Queries;
             while (true)
             {
                 yield return status.SetReady();
