@@ -39,7 +39,7 @@ namespace Lorrorio.Unity.PresentationManager
                     default:
                         // Port 1 (Keys) reads parameter 0; each higher port id reads the parameter
                         // one below it.
-                        int index = portId - 1;
+                        int index = portId - (int)Ports.Keys;
                         yield return status.SetReturn(host.Presentation.Parameters[index]);
                         break;
                 }
