@@ -78,7 +78,7 @@ namespace Lorrorio.Unity.PresentationManager
                 {
                     // Output ports start at 2 (Gates), so event 0 leaves through port 2 and event
                     // 3 through port 5.
-                    int nextPortId = gateId + 2;
+                    int nextPortId = gateId + (int)Ports.Gates;
                     gateId = -1;
                     yield return Next(status, nextPortId);
                 }
