@@ -134,14 +134,14 @@ namespace PRIDEREN.Service
 				delay = (dateNow.AddHours(8).AddDays(1) - currentTs).TotalSeconds;
 			}
 
-			PostNotification(2, 2, "Notification_Daily_Title", "Notification_Daily_Desc", delay, "reward");
+			PostNotification((int)NotificationSchedules.Reward, 2, "Notification_Daily_Title", "Notification_Daily_Desc", delay, "reward");
 
 			// Retention reminders land at 19h local time, 3, 6, 14 and 30 days after today's date,
 			// not counted from the current hour.
-			PostNotification(3, 3, "Notification_Retention_72H_Title", "Notification_Retention_72H_Desc", (typeDt.AddDays(3) - currentTs).TotalSeconds, "retention");
-			PostNotification(4, 3, "Notification_Retention_144H_Title", "Notification_Retention_144H_Desc", (typeDt.AddDays(6) - currentTs).TotalSeconds, "retention");
-			PostNotification(5, 3, "Notification_Retention_336H_Title", "Notification_Retention_336H_Desc", (typeDt.AddDays(14) - currentTs).TotalSeconds, "retention");
-			PostNotification(6, 3, "Notification_Retention_720H_Title", "Notification_Retention_720H_Desc", (typeDt.AddDays(30) - currentTs).TotalSeconds, "retention");
+			PostNotification((int)NotificationSchedules.Retention_1, 3, "Notification_Retention_72H_Title", "Notification_Retention_72H_Desc", (typeDt.AddDays(3) - currentTs).TotalSeconds, "retention");
+			PostNotification((int)NotificationSchedules.Retention_2, 3, "Notification_Retention_144H_Title", "Notification_Retention_144H_Desc", (typeDt.AddDays(6) - currentTs).TotalSeconds, "retention");
+			PostNotification((int)NotificationSchedules.Retention_3, 3, "Notification_Retention_336H_Title", "Notification_Retention_336H_Desc", (typeDt.AddDays(14) - currentTs).TotalSeconds, "retention");
+			PostNotification((int)NotificationSchedules.Retention_4, 3, "Notification_Retention_720H_Title", "Notification_Retention_720H_Desc", (typeDt.AddDays(30) - currentTs).TotalSeconds, "retention");
 
 			// 日本ローカライズ版 パーティ機能 ギルドリーダー向け 放置通知
 			PostGuildRetentionNotifications();
@@ -179,7 +179,7 @@ namespace PRIDEREN.Service
 										var value = values[i];
 										var delay = RenrenorGeneralUtility.StringTimeToSeconds(value);
 
-										var notificationId = 990;
+										var notificationId = (int)NotificationSchedules.GuildLeaderRetention;
 										// Guild leader reminders use ids 990 upward, one per
 										// configured value, in list order.
 										notificationId += i;
@@ -197,7 +197,7 @@ namespace PRIDEREN.Service
 			// range.
 			if (!isPosted)
 			{
-				var notificationId = 990;
+				var notificationId = (int)NotificationSchedules.GuildLeaderRetention;
 				var count = 10;
 				for (var i = 0; i < count; ++i)
 				{
@@ -242,7 +242,7 @@ namespace PRIDEREN.Service
 			{
 				// Integer division drops the fraction, e.g. 90500 ms gives 90 seconds.
 				double delay = (timeRemaining) / 1000;//Here we need seconds
-				PostNotification(1, 1, "Notification_Energy_Title", "Notification_Energy_Desc", delay, "energy");
+				PostNotification((int)NotificationSchedules.Energy, 1, "Notification_Energy_Title", "Notification_Energy_Desc", delay, "energy");
 			}
 		}
 
@@ -274,7 +274,7 @@ namespace PRIDEREN.Service
 							// Each product with a running timer gets id 1000 plus its index in the
 							// server list, so a change in list order can move a notification to a
 							// different id.
-							PostNotification(1000 + i, 2, "Notification_Booster_Timer_Title", "Notification_Booster_Timer_Desc", timer - utcTime, "booster");
+							PostNotification((int)NotificationSchedules.Booster_Timer + i, 2, "Notification_Booster_Timer_Title", "Notification_Booster_Timer_Desc", timer - utcTime, "booster");
 						}
 					}
 				}
@@ -417,7 +417,7 @@ namespace PRIDEREN.Service
 					{
 						// The id is 7 plus RawId with no modulo, so it can fall on other fixed ids
 						// such as 8 to 11.
-						PostNotification(7 + eventPointsFull[i].RawId, 3, "Notification_Event_Full_Title", "Notification_Event_Full_Desc", ts - utcTime, "event", Localization.GetString(eventPointsFull[i].Name));
+						PostNotification((int)NotificationSchedules.EventFull + eventPointsFull[i].RawId, 3, "Notification_Event_Full_Title", "Notification_Event_Full_Desc", ts - utcTime, "event", Localization.GetString(eventPointsFull[i].Name));
 					}
 				}
 			}
@@ -453,7 +453,7 @@ namespace PRIDEREN.Service
 			if (hadReward == false)
 			{
 				//Schedule forgot reward notification for daily rewards
-				PostNotification(8, 2, "Notification_Reward_Forgotten_Title", "Notification_Reward_Forgotten_Desc", 5, "reward", Localization.GetString("Daily_reward"));
+				PostNotification((int)NotificationSchedules.DailyRewardForgotten, 2, "Notification_Reward_Forgotten_Title", "Notification_Reward_Forgotten_Desc", 5, "reward", Localization.GetString("Daily_reward"));
 			}
 		}
 
@@ -464,7 +464,7 @@ namespace PRIDEREN.Service
 			if (vipReward)
 			{
 				// 購読ロイヤリティで受け取っていないものがあるか
-				PostNotification(9, 2, "Subscription_Push_NotClaimed", "Subscription_Push_NotClaimed", 24 * 60 * 60, "reward");
+				PostNotification((int)NotificationSchedules.VIPRewardForgotten, 2, "Subscription_Push_NotClaimed", "Subscription_Push_NotClaimed", 24 * 60 * 60, "reward");
 			}
 		}
 
@@ -492,7 +492,7 @@ namespace PRIDEREN.Service
 					if (nowDateTime.Day == startDateTime.Day)
 					{
 						// 購読開始から３０日目が継続確認期間であることの通知
-						PostNotification(11, 3, "Subscription_Push_RenewConfirm", "Subscription_Push_RenewConfirm", 5, "retention");
+						PostNotification((int)NotificationSchedules.NewVIPPeriodStarted, 3, "Subscription_Push_RenewConfirm", "Subscription_Push_RenewConfirm", 5, "retention");
 					}
 				}
 			}
@@ -507,12 +507,12 @@ namespace PRIDEREN.Service
 				if (timeSpan.Days > 3)
 				{
 					TimeSpan waitSpan = timeSpan.Subtract(TimeSpan.FromDays(3));
-					PostNotification(10, 3, "Subscription_Push_RenewOff", "Subscription_Push_RenewOff", waitSpan.TotalSeconds, "retention");
+					PostNotification((int)NotificationSchedules.VIPIsNotAutoRenew, 3, "Subscription_Push_RenewOff", "Subscription_Push_RenewOff", waitSpan.TotalSeconds, "retention");
 				}
 				else
 				{
 					// check 残り３日で通知
-					PostNotification(10, 3, "Subscription_Push_RenewOff", "Subscription_Push_RenewOff", vip.GetRemainingTime(), "retention");
+					PostNotification((int)NotificationSchedules.VIPIsNotAutoRenew, 3, "Subscription_Push_RenewOff", "Subscription_Push_RenewOff", vip.GetRemainingTime(), "retention");
 				}
 			}
 		}
