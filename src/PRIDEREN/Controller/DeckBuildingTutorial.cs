@@ -34,28 +34,28 @@ namespace PRIDEREN.Controller
 		public void DeckBuildingTutorialStart()
 		{
 			GameObject tuto = GameObject.Instantiate(_tutorialGenericConfirmPopup, Vector3.zero, Quaternion.identity);
-			View.UGUITutorialPopupGenericView monomer = tuto.GetComponentInChildren<View.UGUITutorialPopupGenericView>();
+			View.UGUITutorialPopupGenericView popupView = tuto.GetComponentInChildren<View.UGUITutorialPopupGenericView>();
 
-			if (monomer != null)
+			if (popupView != null)
 			{
-				monomer.SetTitle("Tuto_Menu_Deck1_Title");
-				monomer.SetText("Tuto_Menu_Deck1_Text");
-				monomer.HasApprovalPopup = true;
-				monomer.Completed.AddListener(OnWelcomeDone);
+				popupView.SetTitle("Tuto_Menu_Deck1_Title");
+				popupView.SetText("Tuto_Menu_Deck1_Text");
+				popupView.HasApprovalPopup = true;
+				popupView.Completed.AddListener(OnWelcomeDone);
 			}
 		}
 
 		void OnWelcomeDone()
 		{
 			GameObject tuto = GameObject.Instantiate(_tutorialDeckPanelPopup, Vector3.zero, Quaternion.identity);
-			View.UGUITutorialPopupGenericView monomer = tuto.GetComponentInChildren<View.UGUITutorialPopupGenericView>();
+			View.UGUITutorialPopupGenericView popupView = tuto.GetComponentInChildren<View.UGUITutorialPopupGenericView>();
 
-			if (monomer != null)
+			if (popupView != null)
 			{
-				monomer.SetTitle("Tuto_Menu_Deck2_Title");
-				monomer.SetText("Tuto_Menu_Deck2_Text");
-				monomer.HasApprovalPopup = true;
-				monomer.Completed.AddListener(OnDeckPanelDone);
+				popupView.SetTitle("Tuto_Menu_Deck2_Title");
+				popupView.SetText("Tuto_Menu_Deck2_Text");
+				popupView.HasApprovalPopup = true;
+				popupView.Completed.AddListener(OnDeckPanelDone);
 			}
 		}
 
@@ -103,11 +103,11 @@ namespace PRIDEREN.Controller
 		public void ShowThemedDeckTutorial()
 		{
 			GameObject tuto = UnityEngine.Object.Instantiate(_tutorialPopupThemedDecks, Vector3.zero, Quaternion.identity);
-			View.UGUITutorialPopupGenericView monomer = tuto.GetComponentInChildren<View.UGUITutorialPopupGenericView>();
+			View.UGUITutorialPopupGenericView popupView = tuto.GetComponentInChildren<View.UGUITutorialPopupGenericView>();
 
-			if (monomer != null)
+			if (popupView != null)
 			{
-				monomer.Completed.AddListener(ThemedDeckPopupClosed);
+				popupView.Completed.AddListener(ThemedDeckPopupClosed);
 			}
 		}
 
