@@ -340,20 +340,20 @@ namespace Export.FlatJson
             // Skips the opening brace found above, so depth starts at 1 inside it.
             index++; 
 
-            int pulse = 1;
+            int depth = 1;
 
             for (; index < buffer.Length; index++)
             {
                 if (buffer[index] == '{')
                 {
-                    pulse++;
+                    depth++;
                 }
                 if(buffer[index] == '}')
                 {
-                    pulse--;
+                    depth--;
                 }
 
-                if (pulse == 0)
+                if (depth == 0)
                 {
                     return index;
                 }
