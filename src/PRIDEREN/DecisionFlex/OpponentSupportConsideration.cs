@@ -14,7 +14,7 @@ namespace PRIDEREN.DecisionFlex
 
 		protected override float MakeConsideration (PlayerController player, PlayerController opponent, BoardController board, GemSwapOutcome gemSwapOutcome)
 		{
-			int supportFromAllyCount = 0;
+			int opponentSupportCount = 0;
 
 			for (int r = 0; r < gemSwapOutcome.MatchResults.Count; r++)
 			{
@@ -28,13 +28,13 @@ namespace PRIDEREN.DecisionFlex
 						Support supporter = board.Board.GetGem(match.Gems[g].X, match.Gems[g].Y).Support;
 						if (null != supporter && supporter.Card.Controller == opponent)
 						{
-							supportFromAllyCount++;
+							opponentSupportCount++;
 						}
 					}
 				}
 			}
 
-			return supportFromAllyCount * _value;
+			return opponentSupportCount * _value;
 		}
     }
 }
