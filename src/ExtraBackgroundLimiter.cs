@@ -28,14 +28,14 @@ public class ExtraBackgroundLimiter : MonoBehaviour
             null != m_pDummyCanvas)
         {
             Rect screenRect = m_pDummyCanvas.pixelRect;
-            float answer = screenRect.y;
+            float borderOffset = screenRect.y;
 
             Vector2 offsetMax = m_tMainContentRect.offsetMax;
-            offsetMax.y = -answer;
+            offsetMax.y = -borderOffset;
             m_tMainContentRect.offsetMax = offsetMax;
 
             Vector2 offsetMin = m_tMainContentRect.offsetMin;
-            offsetMin.y = answer;
+            offsetMin.y = borderOffset;
             m_tMainContentRect.offsetMin = offsetMin;
         }
     }
