@@ -22,10 +22,10 @@ namespace GALROTEC.Flow
 
         public override Vector2 GetItemDelta(IContainer container, RectTransform item)
         {
-            Vector2 pattern = base.GetItemDelta(container, item);
+            Vector2 itemDelta = base.GetItemDelta(container, item);
             // Spacing is added on top of the base per-item step.
-            pattern += _spacing;
-            return pattern;
+            itemDelta += _spacing;
+            return itemDelta;
         }
 
         public override void PlaceElement(ItemBase item, IndexInterval visibleElements, IndexInterval displayedElements, int visibleIndexOffset, float offset)
