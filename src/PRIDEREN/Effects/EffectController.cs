@@ -495,7 +495,7 @@ namespace PRIDEREN.Effects
                                     continue;
                                 }
 
-                                var data2 = new AbilityEventData
+                                var eventData = new AbilityEventData
                                 {
                                     SourceController = pSourceController,
                                     SourceCard = card
@@ -503,7 +503,7 @@ namespace PRIDEREN.Effects
 
                                 // Conditions are evaluated with this card as SourceCard and the
                                 // given controller as SourceController.
-                                if (!ConditionRunner.Check(data2, data.Conditions, data.HasOptionalConditions, true))
+                                if (!ConditionRunner.Check(eventData, data.Conditions, data.HasOptionalConditions, true))
                                 {
                                     toRemove.Add(effectData.Value);
                                     continue;
