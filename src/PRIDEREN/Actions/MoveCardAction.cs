@@ -218,8 +218,8 @@ namespace PRIDEREN.Actions
 			}
 			for (int c = 0; c < targetCards.Count; c++)
 			{
-				Card card2 = targetCards[c];
-				LocationType locationType = card2.Location;
+				Card targetCard = targetCards[c];
+				LocationType locationType = targetCard.Location;
 				// Battlefield cards stay where they are, because the move pass handles them
 				// directly.
 				if (locationType == LocationType.Battlefield)
@@ -230,18 +230,18 @@ namespace PRIDEREN.Actions
 				// the art is loaded first.
 				if (actionData.LocationType == LocationType.Graveyard && locationType == LocationType.Library)
 				{
-					card2.Owner.CardController.LoadCardArt(card2);
+					targetCard.Owner.CardController.LoadCardArt(targetCard);
 				}
 				// The hand mini view is hidden only while the discard effect plays and is then
 				// shown again, so the hand layout does not jump mid-animation.
 				if (locationType == LocationType.Hand)
 				{
-					UGUIMiniCardView cardView = card2.Controller.CardController.MiniCardHandView.GetMiniCardView(card2);
+					UGUIMiniCardView cardView = targetCard.Controller.CardController.MiniCardHandView.GetMiniCardView(targetCard);
 					if (cardView != null)
 					{
 						cardView.Hide(true);
 					}
-					CoreTask task = CoreTask.Wrap(VFXFactory.Instance.DoDiscardVFX(card2, 0f));
+					CoreTask task = CoreTask.Wrap(VFXFactory.Instance.DoDiscardVFX(targetCard, 0f));
 					if (task.Prime())
 					{
 						yield return CoroutineHelper.Instance.StartCoroutine(task);
@@ -254,7 +254,7 @@ namespace PRIDEREN.Actions
 				// Every non-battlefield target is parked in its owner's staging zone before any
 				// move starts. The move pass below only acts on cards found in staging or on the
 				// battlefield.
-				card2.Owner.Player.Staging.AddCard(card2);
+				targetCard.Owner.Player.Staging.AddCard(targetCard);
 			}
 			for (int k = 0; k < targetGroup.Creatures.Count; k++)
 			{
@@ -291,14 +291,14 @@ namespace PRIDEREN.Actions
 			CoreTask pMoveCardTask;
 			for (int c = 0; c < targetCards.Count; c++)
 			{
-				Card card2 = targetCards[c];
+				Card targetCard = targetCards[c];
 				// Only cards in staging or on the battlefield are moved. Anything else was
 				// filtered out earlier and is skipped apart from the library refill check.
-				if (card2.Location == LocationType.Staging || card2.Location == LocationType.Battlefield)
+				if (targetCard.Location == LocationType.Staging || targetCard.Location == LocationType.Battlefield)
 				{
 					// A support that can't be destroyed is never moved by this action, whatever
 					// the destination.
-					if (card2.IsSupport && card2.HasCantBeDestroyed)
+					if (targetCard.IsSupport && targetCard.HasCantBeDestroyed)
 					{
 						continue;
 					}
@@ -307,18 +307,18 @@ namespace PRIDEREN.Actions
 					{
 						bShouldExile = true;
 					}
-					else if (actionData.LocationType == LocationType.Library && (card2.IsToken || card2.IsCopy))
+					else if (actionData.LocationType == LocationType.Library && (targetCard.IsToken || targetCard.IsCopy))
 					{
 						bShouldExile = true;
 					}
 					if (bShouldExile)
 					{
-						if (card2.HasCantBeExiled)
+						if (targetCard.HasCantBeExiled)
 						{
 							continue;
 						}
-						lMoveData.Add(new MoveCardAction.MoveData(card2, LocationType.Exile));
-						pMoveCardTask = CoreTask.Wrap(card2.Owner.CardController.DoMoveCardToExile(card2, null, false, true));
+						lMoveData.Add(new MoveCardAction.MoveData(targetCard, LocationType.Exile));
+						pMoveCardTask = CoreTask.Wrap(targetCard.Owner.CardController.DoMoveCardToExile(targetCard, null, false, true));
 						if (pMoveCardTask.Prime())
 						{
 							yield return CoroutineHelper.Instance.StartCoroutine(pMoveCardTask);
@@ -326,8 +326,8 @@ namespace PRIDEREN.Actions
 					}
 					else if (actionData.LocationType == LocationType.Graveyard)
 					{
-						lMoveData.Add(new MoveCardAction.MoveData(card2, LocationType.Graveyard));
-						pMoveCardTask = CoreTask.Wrap(card2.Owner.CardController.DoMoveCardToGraveyard(card2, actionData.PositionInStack, true, true));
+						lMoveData.Add(new MoveCardAction.MoveData(targetCard, LocationType.Graveyard));
+						pMoveCardTask = CoreTask.Wrap(targetCard.Owner.CardController.DoMoveCardToGraveyard(targetCard, actionData.PositionInStack, true, true));
 						if (pMoveCardTask.Prime())
 						{
 							yield return CoroutineHelper.Instance.StartCoroutine(pMoveCardTask);
@@ -335,15 +335,15 @@ namespace PRIDEREN.Actions
 					}
 					else if (actionData.LocationType == LocationType.Library)
 					{
-						lMoveData.Add(new MoveCardAction.MoveData(card2, LocationType.Library));
-						pMoveCardTask = CoreTask.Wrap(card2.Owner.CardController.DoMoveCardToLibrary(card2, actionData.PositionInStack));
+						lMoveData.Add(new MoveCardAction.MoveData(targetCard, LocationType.Library));
+						pMoveCardTask = CoreTask.Wrap(targetCard.Owner.CardController.DoMoveCardToLibrary(targetCard, actionData.PositionInStack));
 						if (pMoveCardTask.Prime())
 						{
 							yield return CoroutineHelper.Instance.StartCoroutine(pMoveCardTask);
 						}
-						if (card2.gameObject != null && card2.IsCreature)
+						if (targetCard.gameObject != null && targetCard.IsCreature)
 						{
-							Creature creature = card2.GetComponent<Creature>();
+							Creature creature = targetCard.GetComponent<Creature>();
 							creature.Heal();
 							DoubleSidedBase transformEffect = creature.GetComponent<DoubleSidedBase>();
 							if (transformEffect != null)
@@ -354,8 +354,8 @@ namespace PRIDEREN.Actions
 					}
 					else if (actionData.LocationType == LocationType.Hand)
 					{
-						int iHandCount = card2.Owner.Player.Hand.Count;
-						bool isToken = card2.IsToken;
+						int iHandCount = targetCard.Owner.Player.Hand.Count;
+						bool isToken = targetCard.IsToken;
 						// A forced action ignores the hand-size limit, but tokens are still
 						// skipped, because the inner check runs after the limit test.
 						if (actionData.ForcedAction || (iHandCount < Constants.kMaxHandSize && !isToken))
@@ -364,11 +364,11 @@ namespace PRIDEREN.Actions
 							{
 								continue;
 							}
-							lMoveData.Add(new MoveCardAction.MoveData(card2, LocationType.Hand));
-							CardController ownerCardController = card2.Owner.CardController;
-							if (actionData.TargetFilter.LocationType == LocationType.Battlefield && card2.IsCreature)
+							lMoveData.Add(new MoveCardAction.MoveData(targetCard, LocationType.Hand));
+							CardController ownerCardController = targetCard.Owner.CardController;
+							if (actionData.TargetFilter.LocationType == LocationType.Battlefield && targetCard.IsCreature)
 							{
-								CoreTask task = CoreTask.Wrap(VFXFactory.DoReturnToHand(card2));
+								CoreTask task = CoreTask.Wrap(VFXFactory.DoReturnToHand(targetCard));
 								if (task.Prime())
 								{
 									yield return CoroutineHelper.Instance.StartCoroutine(task);
@@ -377,14 +377,14 @@ namespace PRIDEREN.Actions
 							// The fetch flag tells the hand move that the card came from the
 							// library.
 							bool triggerFetch = actionData.TargetFilter.LocationType == LocationType.Library;
-							pMoveCardTask = CoreTask.Wrap(card2.Owner.CardController.DoMoveCardToHand(card2, actionData.ExtraBoolValue, triggerFetch));
+							pMoveCardTask = CoreTask.Wrap(targetCard.Owner.CardController.DoMoveCardToHand(targetCard, actionData.ExtraBoolValue, triggerFetch));
 							if (pMoveCardTask.Prime())
 							{
 								yield return CoroutineHelper.Instance.StartCoroutine(pMoveCardTask);
 							}
-							if (card2.gameObject != null && card2.IsCreature)
+							if (targetCard.gameObject != null && targetCard.IsCreature)
 							{
-								Creature component = card2.GetComponent<Creature>();
+								Creature component = targetCard.GetComponent<Creature>();
 								component.Heal();
 								DoubleSidedBase doubleSidedBase = component.GetComponent<DoubleSidedBase>();
 								if (doubleSidedBase != null)
@@ -404,15 +404,15 @@ namespace PRIDEREN.Actions
 							}
 							ownerCardController.UpdateView(true);
 						}
-						else if (card2.IsSupport && card2.Location == LocationType.Battlefield)
+						else if (targetCard.IsSupport && targetCard.Location == LocationType.Battlefield)
 						{
-							if (card2.IsSupport && card2.HasCantBeDestroyed)
+							if (targetCard.IsSupport && targetCard.HasCantBeDestroyed)
 							{
 								continue;
 							}
-							lMoveData.Add(new MoveCardAction.MoveData(card2, LocationType.Battlefield));
-							yield return VFXFactory.CreateDestroyTrail(GetTrailOrigin(abilityEventData), VFXFactory.GetCardPosition(card2));
-							pMoveCardTask = CoreTask.Wrap(card2.Controller.CardController.DoMoveCardToGraveyard(card2, StackPosition.Last, true, true));
+							lMoveData.Add(new MoveCardAction.MoveData(targetCard, LocationType.Battlefield));
+							yield return VFXFactory.CreateDestroyTrail(GetTrailOrigin(abilityEventData), VFXFactory.GetCardPosition(targetCard));
+							pMoveCardTask = CoreTask.Wrap(targetCard.Controller.CardController.DoMoveCardToGraveyard(targetCard, StackPosition.Last, true, true));
 							if (pMoveCardTask.Prime())
 							{
 								yield return CoroutineHelper.Instance.StartCoroutine(pMoveCardTask);
@@ -423,20 +423,20 @@ namespace PRIDEREN.Actions
 					{
 						if (actionData.LocationType == LocationType.Swap)
 						{
-							card2.Controller.CardController.Player.MoveCardToSwap(card2);
+							targetCard.Controller.CardController.Player.MoveCardToSwap(targetCard);
 						}
 						else if (actionData.LocationType == LocationType.OutOfGame)
 						{
-							card2.Controller.CardController.Player.MoveCardToOutOfGame(card2);
+							targetCard.Controller.CardController.Player.MoveCardToOutOfGame(targetCard);
 						}
 					}
 					else
 					{
-						lMoveData.Add(new MoveCardAction.MoveData(card2, LocationType.Battlefield));
-						bool doCastAbility = card2.IsSpell;
-						if (card2.IsCreature)
+						lMoveData.Add(new MoveCardAction.MoveData(targetCard, LocationType.Battlefield));
+						bool doCastAbility = targetCard.IsSpell;
+						if (targetCard.IsCreature)
 						{
-							Creature component = card2.GetComponent<Creature>();
+							Creature component = targetCard.GetComponent<Creature>();
 							component.Heal();
 							DoubleSidedBase doubleSidedBase = component.GetComponent<DoubleSidedBase>();
 							if (doubleSidedBase != null)
@@ -445,19 +445,19 @@ namespace PRIDEREN.Actions
 							}
 						}
 						// Mana is cleared only for cards returning from the graveyard.
-						bool clearMana = card2.PreviousLocation == LocationType.Graveyard;
+						bool clearMana = targetCard.PreviousLocation == LocationType.Graveyard;
 						// ExtraBoolValue set means the card keeps its current state and is not
 						// cleared before it is cast.
 						if (!actionData.ExtraBoolValue)
 						{
-							pMoveCardTask = CoreTask.Wrap(card2.Owner.CardController.DoClearCard(card2, clearMana));
+							pMoveCardTask = CoreTask.Wrap(targetCard.Owner.CardController.DoClearCard(targetCard, clearMana));
 							if (pMoveCardTask.Prime())
 							{
 								yield return CoroutineHelper.Instance.StartCoroutine(pMoveCardTask);
 							}
 						}
-						card2.Owner.CardController.LoadCardArt(card2);
-						pMoveCardTask = CoreTask.Wrap(card2.Owner.CardController.DoCastCard(card2, true, doCastAbility, true, actionData.GetReinforcementCountParameter()));
+						targetCard.Owner.CardController.LoadCardArt(targetCard);
+						pMoveCardTask = CoreTask.Wrap(targetCard.Owner.CardController.DoCastCard(targetCard, true, doCastAbility, true, actionData.GetReinforcementCountParameter()));
 						if (pMoveCardTask.Prime())
 						{
 							yield return CoroutineHelper.Instance.StartCoroutine(pMoveCardTask);
@@ -465,11 +465,11 @@ namespace PRIDEREN.Actions
 					}
 					// Any card that left the graveyard through this pass fires its own
 					// leave-graveyard trigger, with itself as the trigger card.
-					LocationType previousLocation = card2.PreviousLocation;
+					LocationType previousLocation = targetCard.PreviousLocation;
 					if (previousLocation == LocationType.Graveyard)
 					{
 						AbilityEventData pTriggerEvent = abilityEventData.Clone();
-						pTriggerEvent.TriggerCard = card2;
+						pTriggerEvent.TriggerCard = targetCard;
 						pMoveCardTask = CoreTask.Wrap(GameController.Instance.DoTriggeredAbilities(pTriggerEvent, TriggerType.OnLeaveGraveyard, true));
 						if (pMoveCardTask.Prime())
 						{
@@ -479,9 +479,9 @@ namespace PRIDEREN.Actions
 				}
 				// The library is refilled after each card taken from it, so later filter searches
 				// still have candidates.
-				if (card2.Controller.Player.Library.ShouldReplenishLibrary(actionData.TargetFilter, actionData.Count, null, abilityEventData) && card2.PreviousLocation == LocationType.Library)
+				if (targetCard.Controller.Player.Library.ShouldReplenishLibrary(actionData.TargetFilter, actionData.Count, null, abilityEventData) && targetCard.PreviousLocation == LocationType.Library)
 				{
-					card2.Controller.Player.GenerateLibraryCards();
+					targetCard.Controller.Player.GenerateLibraryCards();
 				}
 			}
 			bool destroyedCard = false;
