@@ -39,12 +39,12 @@ namespace PRIDEREN
                     Constants.kUseManaPool = true;
 
                     //show all manacontrollers
-                    ManaController[] managers0 = GameObject.FindObjectsOfType<ManaController>();
+                    ManaController[] manaControllersToShow = GameObject.FindObjectsOfType<ManaController>();
                     // Only ManaController objects active in the loaded scenes are found, so
                     // controllers created later keep whatever visibility they start with.
-                    for (int i = 0; i < managers0.Length; ++i)
+                    for (int i = 0; i < manaControllersToShow.Length; ++i)
                     {
-                        managers0[i].SetVisible(true);
+                        manaControllersToShow[i].SetVisible(true);
                     }
 
                     break;
@@ -53,10 +53,10 @@ namespace PRIDEREN
                     Constants.kUseManaPool = false;
 
                     //hide all manacontrollers
-                    ManaController[] managers1 = GameObject.FindObjectsOfType<ManaController>();
-                    for (int i = 0; i < managers1.Length; ++i)
+                    ManaController[] manaControllersToHide = GameObject.FindObjectsOfType<ManaController>();
+                    for (int i = 0; i < manaControllersToHide.Length; ++i)
                     {
-                        managers1[i].SetVisible(false);
+                        manaControllersToHide[i].SetVisible(false);
                     }
                     break;
                 default:
