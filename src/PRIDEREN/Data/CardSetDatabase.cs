@@ -38,8 +38,8 @@ namespace PRIDEREN.Data
             foreach (Entity entity in _dbGroup.Entities)
             {
                 CardSetGroupData cardSetGroupData = entity.GetComponent<CardSetGroupData>();
-                Dictionary<SeriesType, CardSetData> dictionary = new Dictionary<SeriesType, CardSetData>();
-                Dictionary<FormatType, List<CardSetData>> dictionary2 = new Dictionary<FormatType, List<CardSetData>>();
+                Dictionary<SeriesType, CardSetData> seriesMap = new Dictionary<SeriesType, CardSetData>();
+                Dictionary<FormatType, List<CardSetData>> formatMap = new Dictionary<FormatType, List<CardSetData>>();
 
                 if (cardSetGroupData != null)
                 {
@@ -47,27 +47,27 @@ namespace PRIDEREN.Data
                     {
                         // The indexer throws when a group refers to a card set id not in the card
                         // set file.
-                        CardSetData cardSetData2 = dCardSets[cardSetRef];
+                        CardSetData cardSetData = dCardSets[cardSetRef];
 
-                        if (cardSetData2 == null)
+                        if (cardSetData == null)
                         {
                             continue;
                         }
 
                         // One card set per series per group; a later reference with the same
                         // series replaces the earlier one.
-                        dictionary[cardSetData2.Series] = cardSetData2;
+                        seriesMap[cardSetData.Series] = cardSetData;
 
                         List<CardSetData> list;
-                        if (dictionary2.TryGetValue(cardSetData2.Format, out list))
+                        if (formatMap.TryGetValue(cardSetData.Format, out list))
                         {
-                            list.Add(cardSetData2);
+                            list.Add(cardSetData);
                         }
                         else
                         {
-                            dictionary2.Add(cardSetData2.Format, new List<CardSetData>
+                            formatMap.Add(cardSetData.Format, new List<CardSetData>
                             {
-                                cardSetData2
+                                cardSetData
                             });
                         }
                     }
@@ -75,8 +75,8 @@ namespace PRIDEREN.Data
 
                 // Added even for groups without CardSetGroupData, so list positions stay aligned
                 // with group entity order.
-                m_lGroupSeriesMap.Add(dictionary);
-                m_lGroupFormatMap.Add(dictionary2);
+                m_lGroupSeriesMap.Add(seriesMap);
+                m_lGroupFormatMap.Add(formatMap);
             }
 
             Initialized = true;
