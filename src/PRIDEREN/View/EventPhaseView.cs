@@ -29,20 +29,20 @@ namespace PRIDEREN.View
 		public void SetPhase(Phase ePhase)
 		{
 			bool active = false;
-			bool flag = false;
+			bool isCurrent = false;
 			switch (ePhase)
 			{
 			case Phase.Past:
 				active = true;
-				flag = false;
+				isCurrent = false;
 				break;
 			case Phase.Current:
 				active = true;
-				flag = true;
+				isCurrent = true;
 				break;
 			case Phase.Future:
 				active = false;
-				flag = false;
+				isCurrent = false;
 				break;
 			}
 			if (m_pBackground != null)
@@ -51,7 +51,7 @@ namespace PRIDEREN.View
 			}
 			if (m_pContent != null)
 			{
-				if (flag)
+				if (isCurrent)
 				{
 					m_pContent.alpha = 1f;
 				}
