@@ -1419,27 +1419,27 @@ public class DeckEditController : MonoBehaviour
     public static List<CollectionCard> FilterElligibleCollection(List<CollectionCard> all, ElligibilityData elligibilityData, ManaData pPWManaData = null)
     {
         //Create a copy of the array to avoid filtering the list that was passed in parameter.
-        var all2 = new List<CollectionCard>(all);
+        var eligibleCards = new List<CollectionCard>(all);
 
         if (elligibilityData == null)
         {
-            return all2;
+            return eligibleCards;
         }
 
         if (elligibilityData.FilterRarity || elligibilityData.FilterFormats || elligibilityData.FilterSeries || elligibilityData.FilterSubTypes
 	        || elligibilityData.FilterColors(pPWManaData))
         {
-            for (var i = all2.Count - 1; i >= 0; i--)
+            for (var i = eligibleCards.Count - 1; i >= 0; i--)
             {
-                var collectionCard = all2[i];
+                var collectionCard = eligibleCards[i];
                 if(!elligibilityData.CardIsValid(collectionCard, pPWManaData))
                 {
-                    all2.RemoveAt(i);
+                    eligibleCards.RemoveAt(i);
                 }
             }
         }
 
-        return all2;
+        return eligibleCards;
     }
 
     /// <summary>
@@ -1448,11 +1448,11 @@ public class DeckEditController : MonoBehaviour
     private List<CollectionCard> FilterCollection(IList<CollectionCard> all, CollectionCardFilter filter)
     {
         //Create a copy of the array to avoid filtering the list that was passed in parameter.
-        var all2 = new List<CollectionCard>(all);
+        var filteredCards = new List<CollectionCard>(all);
 
-        FilterUtilities.ApplyFilterOnCollectionCards(all2, filter, false);
+        FilterUtilities.ApplyFilterOnCollectionCards(filteredCards, filter, false);
 
-        return _filterController.SynchronousSearch(all2);
+        return _filterController.SynchronousSearch(filteredCards);
     }
     #region DECK EDITS ACTIONS
 
