@@ -220,10 +220,10 @@ namespace PRIDEREN.Controller
 
                             case "DeckEditState":
                                 DeckEditContext decBuildingContext = FindObjectOfType<DeckEditContext>();
-                                DeckBuildingFilterController filterController2 = FindObjectOfType<DeckBuildingFilterController>();
-                                if (filterController2 != null && filterController2.IsOpened)
+                                DeckBuildingFilterController deckBuildingFilterController = FindObjectOfType<DeckBuildingFilterController>();
+                                if (deckBuildingFilterController != null && deckBuildingFilterController.IsOpened)
                                 {
-                                    filterController2.HideFilter();
+                                    deckBuildingFilterController.HideFilter();
                                 }
                                 else
                                 {
