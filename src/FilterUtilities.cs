@@ -1184,11 +1184,11 @@ public class FilterUtilities
                         {
                             var foundType = false;
 
-                            foreach (var ability2 in ability.Actions)
+                            foreach (var action in ability.Actions)
                             {
                                 // Only GainAdditionalActionTrigger actions are checked against the
                                 // additional trigger types.
-                                if (ability2.ActionType == ActionType.GainAdditionalActionTrigger && filter.AdditionalTriggerType.Contains(ability2.AdditionalTriggerType))
+                                if (action.ActionType == ActionType.GainAdditionalActionTrigger && filter.AdditionalTriggerType.Contains(action.AdditionalTriggerType))
                                 {
                                     foundType = true;
                                     break;
