@@ -50,7 +50,7 @@ namespace PRIDEREN.Abilities
             int power = abilityData.Filter.Power.Value;
             int toughness = abilityData.Filter.Toughness.Value;
             int trap = 0;
-            int inspire = 0;
+            int adapt = 0;
 
             // Counters and ConvertedCost are optional. A missing one counts as zero and prints
             // nothing. The counter value only switches "Trapped" on; its number is never shown.
@@ -60,7 +60,7 @@ namespace PRIDEREN.Abilities
             }
             if (abilityData.Filter.ConvertedCost != null)
             {
-                inspire = abilityData.Filter.ConvertedCost.Value;
+                adapt = abilityData.Filter.ConvertedCost.Value;
             }
             // Each fragment prints only when above zero and ends with a comma. For example, Count
             // 2 and Power 3 give "T:<colors> Suspend 2, Amount 3,".
@@ -84,9 +84,9 @@ namespace PRIDEREN.Abilities
             {
                 stringBuilder.AppendFormat(" Trapped,");
             }
-            if (inspire > 0)
+            if (adapt > 0)
             {
-                stringBuilder.AppendFormat(" Adapt {0},", inspire);
+                stringBuilder.AppendFormat(" Adapt {0},", adapt);
             }
             if (abilityData.Conditions != null && abilityData.Conditions.Count > 0)
             {
