@@ -317,7 +317,7 @@ public class EventState : PresentationStateImplementation
                                     ServiceRequestFactory.CreateFactory(
                                         () => EventService.JoinEvent(eventListController.EventToJoin.Id));
 
-                                var runRegen =
+                                var joinRun =
                                     RunSubPresentation.Create(_genericBackendServiceRequestPresentation)
                                         .AddParameter("RequestFactory", factory)
                                         .AddParameter("Text", Localization.GetString("Service_Event_JoinEvent"))
@@ -325,10 +325,10 @@ public class EventState : PresentationStateImplementation
                                         .AddParameter("ShowWaitingPopup", true)
                                         .Run("GenericBackendServiceRequestState");
 
-                                yield return status.SetWait(runRegen);
+                                yield return status.SetWait(joinRun);
 
                                 var serviceRequestStatusEvent =
-                                    runRegen.Current.GetData<IServiceRequestStatus>("ServiceRequestStatus");
+                                    joinRun.Current.GetData<IServiceRequestStatus>("ServiceRequestStatus");
 
                                 if (serviceRequestStatusEvent.State == ServiceRequestStatusState.Success)
                                 {
