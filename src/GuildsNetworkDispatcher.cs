@@ -114,9 +114,9 @@ public class GuildsNetworkDispatcher
 		yield break;
 	}
 
-	public static IEnumerator ModifyGuildLeaderRequest(int guildId, int playerToKickId, Action<ModifyGuildResponse> successCallback = null, Action<int> failureCallback = null)
+	public static IEnumerator ModifyGuildLeaderRequest(int guildId, int playerId, Action<ModifyGuildResponse> successCallback = null, Action<int> failureCallback = null)
 	{
-		IServiceRequestFactory factory = ServiceRequestFactory.CreateFactory(() => GuildService.ModifyGuildLeaderRequest(guildId, playerToKickId));
+		IServiceRequestFactory factory = ServiceRequestFactory.CreateFactory(() => GuildService.ModifyGuildLeaderRequest(guildId, playerId));
 		int requestId = GuildsNetworkDispatcher.BackendService.QueueBackendServiceRequest(Lorrorio.Localization.Localization.GetString("Guilds_Updating"), factory, new BackendServiceRequestSettings
 		{
 			AllowCancelOnError = true,
