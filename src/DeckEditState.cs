@@ -133,24 +133,24 @@ public class DeckEditState : PresentationStateImplementation
 					// An unlisted validity value gives a null key, which is passed unchanged to
 					// Localization.GetString.
 					string sTextKey = TranslateDeckValidity(eValidity);
-					IEnumerator<Target> run6 = RunSubPresentation.Create(_genericPopupPrensentation).AddParameter("Layout", "ErrorRetry").AddParameter("Title", Localization.GetString("General_DeckInvalidPopup_Header")).AddParameter("Desc", Localization.GetString(sTextKey)).AddParameter("Button0", Localization.GetString("General_Done"))
+					IEnumerator<Target> pDeckInvalidPopup = RunSubPresentation.Create(_genericPopupPrensentation).AddParameter("Layout", "ErrorRetry").AddParameter("Title", Localization.GetString("General_DeckInvalidPopup_Header")).AddParameter("Desc", Localization.GetString(sTextKey)).AddParameter("Button0", Localization.GetString("General_Done"))
 						.Run(new string[] { "GenericPopupState" });
-					yield return status.SetWait(run6);
+					yield return status.SetWait(pDeckInvalidPopup);
 					break;
 				}
 				case DeckEditEvents.InvalidDeckName:
 				{
-					IEnumerator<Target> run5 = RunSubPresentation.Create(_genericPopupPrensentation).AddParameter("Layout", "ErrorRetry").AddParameter("Title", Localization.GetString("General_Deck_Invalid_Title")).AddParameter("Desc", Localization.GetString("General_Deck_Invalid_Text")).AddParameter("Button0", Localization.GetString("General_Done"))
+					IEnumerator<Target> pInvalidDeckNamePopup = RunSubPresentation.Create(_genericPopupPrensentation).AddParameter("Layout", "ErrorRetry").AddParameter("Title", Localization.GetString("General_Deck_Invalid_Title")).AddParameter("Desc", Localization.GetString("General_Deck_Invalid_Text")).AddParameter("Button0", Localization.GetString("General_Done"))
 						.Run(new string[] { "GenericPopupState" });
-					yield return status.SetWait(run5);
+					yield return status.SetWait(pInvalidDeckNamePopup);
 					break;
 				}
 				case DeckEditEvents.CancelEdit:
 				{
-					IEnumerator<Target> run4 = RunSubPresentation.Create(_genericPopupPrensentation).AddParameter("Layout", "ConfirmSmallPopup").AddParameter("Title", Localization.GetString("General_DeckCancelPopup_Title")).AddParameter("Desc", Localization.GetString("General_DeckCancelPopup_Text")).AddParameter("Button0", Localization.GetString("General_CancelButton"))
+					IEnumerator<Target> pCancelEditPopup = RunSubPresentation.Create(_genericPopupPrensentation).AddParameter("Layout", "ConfirmSmallPopup").AddParameter("Title", Localization.GetString("General_DeckCancelPopup_Title")).AddParameter("Desc", Localization.GetString("General_DeckCancelPopup_Text")).AddParameter("Button0", Localization.GetString("General_CancelButton"))
 						.AddParameter("Button1", Localization.GetString("General_ConfirmButton"))
 						.Run(new string[] { "GenericPopupState" });
-					yield return status.SetWait(run4);
+					yield return status.SetWait(pCancelEditPopup);
 					// Button0 is Cancel, so pressing it sends false; any other result, Confirm
 					// included, sends true.
 					if (_genericPopupPrensentation.Presentation.ActiveTargetName == GenericPopupEvents.Button0.ToString())
@@ -180,12 +180,12 @@ public class DeckEditState : PresentationStateImplementation
 					}
 					// Waits one frame before opening the popup.
 					yield return status.SetWaitFrame(1);
-					IEnumerator<Target> run3 = RunSubPresentation.Create(_genericPopupPrensentation).AddParameter("Layout", "ConfirmPopup").AddParameter("Title", Localization.GetString("General_DeckSelect_Invalid_Title")).AddParameter("Desc", Localization.GetString("General_DeckSelect_Invalid_Text"))
+					IEnumerator<Target> pConfirmSelectionPopup = RunSubPresentation.Create(_genericPopupPrensentation).AddParameter("Layout", "ConfirmPopup").AddParameter("Title", Localization.GetString("General_DeckSelect_Invalid_Title")).AddParameter("Desc", Localization.GetString("General_DeckSelect_Invalid_Text"))
 						.AddParameter("Button0", Localization.GetString("General_CancelButton"))
 						.AddParameter("Button1", Localization.GetString("General_ConfirmButton"))
 						.AddParameter("Image", "Invalid")
 						.Run(new string[] { "GenericPopupState" });
-					yield return status.SetWait(run3);
+					yield return status.SetWait(pConfirmSelectionPopup);
 					if (_genericPopupPrensentation.Presentation.ActiveTargetName == GenericPopupEvents.Button0.ToString())
 					{
 						// On Cancel, ParameterObject is set to array[0] without reloading.
@@ -203,12 +203,12 @@ public class DeckEditState : PresentationStateImplementation
 				case DeckEditEvents.BreakDeckSource:
 				{
 					System.Action actionCallback = _eventDispatcher.ParameterObject as System.Action;
-					IEnumerator<Target> run2 = RunSubPresentation.Create(_genericPopupPrensentation).AddParameter("Layout", "ConfirmPopup").AddParameter("Title", Localization.GetString("General_DeckEdit_BreakSource_Title")).AddParameter("Desc", Localization.GetString("General_DeckEdit_BreakSource_Text"))
+					IEnumerator<Target> pBreakSourcePopup = RunSubPresentation.Create(_genericPopupPrensentation).AddParameter("Layout", "ConfirmPopup").AddParameter("Title", Localization.GetString("General_DeckEdit_BreakSource_Title")).AddParameter("Desc", Localization.GetString("General_DeckEdit_BreakSource_Text"))
 						.AddParameter("Button0", Localization.GetString("General_CancelButton"))
 						.AddParameter("Button1", Localization.GetString("General_ConfirmButton"))
 						.AddParameter("Image", "Chandra")
 						.Run(new string[] { "GenericPopupState" });
-					yield return status.SetWait(run2);
+					yield return status.SetWait(pBreakSourcePopup);
 					if (_genericPopupPrensentation.Presentation.ActiveTargetName == GenericPopupEvents.Button1.ToString())
 					{
 						// Only an explicit Confirm runs the callback; any other close of the popup
