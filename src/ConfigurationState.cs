@@ -51,7 +51,7 @@ public class ConfigurationState : PresentationStateImplementation
 				if (needsClientDeploymentNotification)
 				{
 					Debug.Log("[ConfigurationState] ServiceNeedsClientDeploymentNotification=[true], checking killswitch");
-					IKillSwitchService killSwitchService = (IKillSwitchService)ApplicationContextProxy.ServiceLocator.Get<IKillSwitchService>();
+					IKillSwitchService killSwitchService = ApplicationContextProxy.ServiceLocator.Get<IKillSwitchService>();
 					IServiceRequestFactory killSwitchFactory = killSwitchService.KillSwitchFactory();
 					// No "ErrorRetry" layout is passed for this request, unlike the other backend
 					// requests.
