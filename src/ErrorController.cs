@@ -108,7 +108,7 @@ public class ErrorController : MonoBehaviour
 	{
 		// Stored errors are moved into the queue only when the collector's send rule allows it;
 		// they are then wiped from storage.
-		if (m_pCollector == null || !((DataCollectorBase)m_pCollector).SendRule.CanSend) return;
+		if (m_pCollector == null || !m_pCollector.SendRule.CanSend) return;
 		
 			foreach (var pair in m_pCollector.RequestStatList)
 			{
@@ -124,7 +124,7 @@ public class ErrorController : MonoBehaviour
 				m_bUpdate = true;
 			}
 
-			((DataCollectorBase)m_pCollector).ClearSave();
+			m_pCollector.ClearSave();
 	}
 	public void TrackError(string sErrorType, string sErrorTitle, string sErrorMessage, string sErrorCode, string sErrorAction)
 	{
