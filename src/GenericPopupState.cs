@@ -89,7 +89,7 @@ public class GenericPopupState : PresentationStateImplementation
 	            _expires = null;
 	
 				var layout_context = _contextRepo.GetContext<GenericPopupLayoutContext>();
-				var genericLayoutView = (((UnityEngine.Component)layout_context).GetComponent<UGUIGenericPopupView> ());
+				var genericLayoutView = layout_context.GetComponent<UGUIGenericPopupView> ();
 	
 				//Set popup headers
 				if (Presentation.HasParameter ("Title"))
