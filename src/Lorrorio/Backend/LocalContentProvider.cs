@@ -10,8 +10,8 @@ namespace Lorrorio.Backend
         /// </summary>
         private static string AssetFilePath(string filePath)
         {
-            var fileExtension = System.IO.Path.GetDirectoryName(filePath);
-            return fileExtension + (string.IsNullOrEmpty(fileExtension) ? string.Empty : "/") + System.IO.Path.GetFileNameWithoutExtension(filePath);
+            var directory = System.IO.Path.GetDirectoryName(filePath);
+            return directory + (string.IsNullOrEmpty(directory) ? string.Empty : "/") + System.IO.Path.GetFileNameWithoutExtension(filePath);
         }
 
         /// <summary>
