@@ -61,10 +61,10 @@ namespace Lorrorio.UI
 				_kickMemberEvent.Invoke(playerTokick);
 		}
 
-		public void PromoteMember(int playerTokick)
+		public void PromoteMember(int playerToPromote)
 		{
 			if (m_pPromoteMemberEvent != null)
-				m_pPromoteMemberEvent.Invoke(playerTokick);
+				m_pPromoteMemberEvent.Invoke(playerToPromote);
 		}
 
 		public bool PlayerIsCurrentGuildLeader()
