@@ -17,16 +17,16 @@ namespace Lorrorio.Unity.Flow
 
         public static object Get(PropertyInfoSignature signature, object thisObject)
         {
-            PropertyInfo methodInfo = null;
+            PropertyInfo propertyInfo = null;
 
-            if (!_cache.TryGetValue(signature, out methodInfo))
+            if (!_cache.TryGetValue(signature, out propertyInfo))
             {
-                methodInfo = signature.GetPropertyInfo();
+                propertyInfo = signature.GetPropertyInfo();
 
-                _cache.Add(signature, methodInfo);
+                _cache.Add(signature, propertyInfo);
             }
 
-            var v = methodInfo.GetValue(thisObject, null);
+            var v = propertyInfo.GetValue(thisObject, null);
 
             return v;
         }
@@ -38,16 +38,16 @@ namespace Lorrorio.Unity.Flow
 
         public static void Set(PropertyInfoSignature signature, object thisObject, object obj)
         {
-            PropertyInfo methodInfo = null;
+            PropertyInfo propertyInfo = null;
 
-            if (!_cache.TryGetValue(signature, out methodInfo))
+            if (!_cache.TryGetValue(signature, out propertyInfo))
             {
-                methodInfo = signature.GetPropertyInfo();
+                propertyInfo = signature.GetPropertyInfo();
 
-                _cache.Add(signature, methodInfo);
+                _cache.Add(signature, propertyInfo);
             }
 
-            methodInfo.SetValue(thisObject, obj, null);
+            propertyInfo.SetValue(thisObject, obj, null);
         }
     }
 }
