@@ -867,14 +867,14 @@ namespace PRIDEREN.Abilities {
             /// Holds the action runners in ability order, and the index of a runner matches the
             /// index of its action.
             /// </summary>
-            private List<ActionRunner> _actionGroups = new List<ActionRunner>();
+            private List<ActionRunner> _actionRunners = new List<ActionRunner>();
 
             public ActionGroup(ActionExecutionType executionType) {
                 _executionType = executionType;
             }
 
             public List<ActionRunner> ActionRunners {
-                get { return _actionGroups; }
+                get { return _actionRunners; }
             }
 
             public ActionExecutionType ExecutionType {
