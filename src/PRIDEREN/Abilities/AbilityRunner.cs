@@ -561,11 +561,11 @@ namespace PRIDEREN.Abilities {
                 // Force a non optional ability
                 if (filterMatch && !currentAbility.Data.OptionalForCasting) {
                     validAbilitiesNB++;
-                    bool bValidConditions = false;
+                    bool bInvalidConditions = false;
 
                     // Check ability conditions
                     if (currentAbility.Data.Conditions != null && !ConditionRunner.Check(m_pAbilityEventData, currentAbility.Data.Conditions, currentAbility.Data.HasOptionalConditions, true)) {
-                        bValidConditions = true;
+                        bInvalidConditions = true;
                     }
                     int validActionsWithoutTargetNB = 0;
                     bool bIsPrecedentChained = false;
@@ -606,7 +606,7 @@ namespace PRIDEREN.Abilities {
                     bool bCouldFindNoValidTargetForAction = validActionsWithoutTargetNB >= currentAbility.Data.Actions.Count;
                     // Make sure the conditions was satisfied or that there is an action that can target something.
                     // Invalid abilities can be because the source card is in the wrong location or there is confliction rules.
-                    if (bValidConditions || bCouldFindNoValidTargetForAction) {
+                    if (bInvalidConditions || bCouldFindNoValidTargetForAction) {
                         validAbilitiesWithoutTargetNB++;
                         if (currentAbility.Data.LinkedToOtherAbilities) {
                             return false;
