@@ -1207,12 +1207,12 @@ namespace Lorrorio.Unity.BuildTools {
 		/// </summary>
 		static public string AppGameId {
 			get {
-				var connectId = AppName;
+				var gameId = AppName;
 
 				if(BuildInfo.GameInfo.BuildIsEnabled) {
-					connectId += "_" + BuildInfo.GameInfo.BuildId;
+					gameId += "_" + BuildInfo.GameInfo.BuildId;
 				}
-				return connectId;
+				return gameId;
 				
 				
 			}
