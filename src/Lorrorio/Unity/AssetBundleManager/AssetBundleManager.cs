@@ -160,12 +160,12 @@ namespace Lorrorio.Unity.AssetBundleManager
         private void AddS3AuthorizationHeaders(HTTPRequest httpRequest, string resourceRelativePath)
         {
             var accessKey = BuildInfo.ApiAccessKey;
-            var encodingAscii = new UTF8Encoding();
-            var signature = new HMACSHA1(encodingAscii.GetBytes(BuildInfo.ApiSecretKey));
+            var encodingUtf8 = new UTF8Encoding();
+            var signature = new HMACSHA1(encodingUtf8.GetBytes(BuildInfo.ApiSecretKey));
             string dateNow = DateTime.UtcNow.ToString("R");
             string resourcePath = string.Join("/", new[] { _path, resourceRelativePath });
             string toSign = "GET\n\n\n" + dateNow + "\n" + resourcePath;
-            var signBytes = encodingAscii.GetBytes(toSign);
+            var signBytes = encodingUtf8.GetBytes(toSign);
             var signBytesHash = signature.ComputeHash(signBytes);
             var signature64 = Convert.ToBase64String(signBytesHash);
             var signatureAreString = signature64;
