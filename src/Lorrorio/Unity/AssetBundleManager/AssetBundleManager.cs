@@ -168,8 +168,7 @@ namespace Lorrorio.Unity.AssetBundleManager
             var signBytes = encodingUtf8.GetBytes(toSign);
             var signBytesHash = signature.ComputeHash(signBytes);
             var signature64 = Convert.ToBase64String(signBytesHash);
-            var signatureAreString = signature64;
-            var authorization = string.Format("AWS {0}:{1}", accessKey, signatureAreString);
+            var authorization = string.Format("AWS {0}:{1}", accessKey, signature64);
             httpRequest.AddHeader("Authorization", authorization);
             httpRequest.AddHeader("Date", dateNow);
         }
