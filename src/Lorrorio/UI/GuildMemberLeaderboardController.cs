@@ -16,8 +16,8 @@ namespace Lorrorio.UI
 		{
 			if (item is GuildMemberLeaderboardItem)
 			{
-				GuildMemberLeaderboardItem guildMemberListItem = item as GuildMemberLeaderboardItem;
-				guildMemberListItem.SetGuildMember(_data[index], index);
+				GuildMemberLeaderboardItem guildMemberLeaderboardItem = item as GuildMemberLeaderboardItem;
+				guildMemberLeaderboardItem.SetGuildMember(_data[index], index);
 			}
 		}
 	}
