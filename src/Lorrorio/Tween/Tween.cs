@@ -265,8 +265,8 @@ namespace Lorrorio.Tween
 				_tweenInstance.SetOffsetMin (offsetMin);
 				break;
 			case PropertyType.motionCurve:
-				Vector3 _motionCurveTime = MotionCurve (tweenData.motionCurve, tweenData.FromVector3, tweenData.ToVector3, tweenData.amplitude, value);
-				_tweenInstance.SetLocalPosition (_motionCurveTime);
+				Vector3 _motionCurvePosition = MotionCurve (tweenData.motionCurve, tweenData.FromVector3, tweenData.ToVector3, tweenData.amplitude, value);
+				_tweenInstance.SetLocalPosition (_motionCurvePosition);
 				break;
 			default:
 				break;
