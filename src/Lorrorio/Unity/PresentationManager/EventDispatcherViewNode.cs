@@ -61,7 +61,7 @@ namespace Lorrorio.Unity.PresentationManager
                 for (int i = 0; _gates != null && i < _gates.Length; i++)
                     if (_gates[i])
                     {
-                        gateId = (int)i;
+                        gateId = i;
                         break;
                     }
 
