@@ -501,7 +501,7 @@ namespace Lorrorio.Tween
             // The delay is waited in scaled seconds and is not divided by speed.
             yield return new WaitForSeconds(delay);
 
-            float time = (float)startTime;
+            float time = startTime;
 
             if (startTime < stopTime)
             {
