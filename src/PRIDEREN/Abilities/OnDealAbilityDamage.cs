@@ -132,10 +132,10 @@ namespace PRIDEREN.Abilities{
             {
                 bool hasCreature = pFilterData.CardTypeFilter.CardTypes.Contains(CardType.Creature);
                 bool hasSupport = pFilterData.CardTypeFilter.CardTypes.Contains(CardType.Support);
-                bool hasTap = pFilterData.CardTypeFilter.CardTypes.Contains(CardType.Spell);
+                bool hasSpell = pFilterData.CardTypeFilter.CardTypes.Contains(CardType.Spell);
 
                 if (pFilterData.CardTypeFilter.CardTypes.Count == 0) return true;
-                else return (hasCreature || hasTap || hasSupport);
+                else return (hasCreature || hasSpell || hasSupport);
             }
             return false;
         }
