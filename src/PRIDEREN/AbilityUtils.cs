@@ -100,9 +100,9 @@ namespace PRIDEREN
                     {
                         lCards.AddRange(pAbilityEventData.SourceController.Player.Battlefield.Creatures.GetCards());
                         lCards.AddRange(pAbilityEventData.SourceController.Player.Battlefield.Supports.GetCards());
-                        PlayerController pAnimOpponentPlayerController = pGameController.GetNextPlayerController(pAbilityEventData.SourceController.Player.Id);
-                        lCards.AddRange(pAnimOpponentPlayerController.Player.Battlefield.Creatures.GetCards());
-                        lCards.AddRange(pAnimOpponentPlayerController.Player.Battlefield.Supports.GetCards());
+                        PlayerController pOpponentPlayerController = pGameController.GetNextPlayerController(pAbilityEventData.SourceController.Player.Id);
+                        lCards.AddRange(pOpponentPlayerController.Player.Battlefield.Creatures.GetCards());
+                        lCards.AddRange(pOpponentPlayerController.Player.Battlefield.Supports.GetCards());
                     }
                 }
                 else if (pFilterData.LocationType == LocationType.Hand)
@@ -113,14 +113,14 @@ namespace PRIDEREN
                     }
                     else if (pFilterData.ControlType == ControlType.DontControl)
                     {
-                        PlayerController pAnimOpponentPlayerController = pGameController.GetNextPlayerController(pAbilityEventData.SourceController.Player.Id);
-                        lCards.AddRange(pAnimOpponentPlayerController.Player.Hand.GetCards());
+                        PlayerController pOpponentPlayerController = pGameController.GetNextPlayerController(pAbilityEventData.SourceController.Player.Id);
+                        lCards.AddRange(pOpponentPlayerController.Player.Hand.GetCards());
                     }
                     else
                     {
                         lCards.AddRange(pAbilityEventData.SourceController.Player.Hand.GetCards());
-                        PlayerController pAnimOpponentPlayerController = pGameController.GetNextPlayerController(pAbilityEventData.SourceController.Player.Id);
-                        lCards.AddRange(pAnimOpponentPlayerController.Player.Hand.GetCards());
+                        PlayerController pOpponentPlayerController = pGameController.GetNextPlayerController(pAbilityEventData.SourceController.Player.Id);
+                        lCards.AddRange(pOpponentPlayerController.Player.Hand.GetCards());
                     }
                 }
                 else if (pFilterData.LocationType == LocationType.Graveyard)
