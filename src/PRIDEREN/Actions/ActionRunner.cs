@@ -422,12 +422,12 @@ namespace PRIDEREN.Actions
                     selection = SingletonBehaviour<SelectionCache>.Instance.Get(_actionData);
                     if (selection == null)
                     {
-                        int minLocation = 1;
-                        int maxLocation = 1;
+                        int minPickValue = 1;
+                        int maxPickValue = 1;
                         // Count.Value throws if the filter's count is unset, so One, Another and
                         // PickOne filters need a count.
                         int numCardsRequired = _actionData.TargetFilter.Count.Value;
-                        selection = selector.SelectOne(_actionData.TargetFilter, _abilityEventData.SourceController, _abilityEventData.SourceCard, _actionData, false, minLocation, maxLocation, numCardsRequired, true, title, description, planeswalkerAbilityTitle, true);
+                        selection = selector.SelectOne(_actionData.TargetFilter, _abilityEventData.SourceController, _abilityEventData.SourceCard, _actionData, false, minPickValue, maxPickValue, numCardsRequired, true, title, description, planeswalkerAbilityTitle, true);
                     }
 
                     _targetGroup.Direct = true;
@@ -439,11 +439,11 @@ namespace PRIDEREN.Actions
                     selection = SingletonBehaviour<SelectionCache>.Instance.Get(_actionData);
                     if (selection == null)
                     {
-                        int minLocation = 1;
-                        int maxLocation = 1;
+                        int minPickValue = 1;
+                        int maxPickValue = 1;
                         int numCardsRequired = _actionData.TargetFilter.Count.Value;
                         // Same as One, but the true argument is passed for the Another case.
-                        selection = selector.SelectOne(_actionData.TargetFilter, _abilityEventData.SourceController, _abilityEventData.SourceCard, _actionData, true, minLocation, maxLocation, numCardsRequired, true, title, description, planeswalkerAbilityTitle, true);
+                        selection = selector.SelectOne(_actionData.TargetFilter, _abilityEventData.SourceController, _abilityEventData.SourceCard, _actionData, true, minPickValue, maxPickValue, numCardsRequired, true, title, description, planeswalkerAbilityTitle, true);
                     }
                     break;
                 }
@@ -503,10 +503,10 @@ namespace PRIDEREN.Actions
                     selection = SingletonBehaviour<SelectionCache>.Instance.Get(_actionData);
                     if (selection == null)
                     {
-                        int minLocation = 1;
-                        int maxLocation = 1;
+                        int minPickValue = 1;
+                        int maxPickValue = 1;
                         int numCardsRequired = _actionData.TargetFilter.Count.Value;
-                        selection = selector.SelectPickOne(_actionData.TargetFilter, _abilityEventData.SourceController, _abilityEventData.SourceCard, _actionData, minLocation, maxLocation, numCardsRequired, true, title, description, planeswalkerAbilityTitle);
+                        selection = selector.SelectPickOne(_actionData.TargetFilter, _abilityEventData.SourceController, _abilityEventData.SourceCard, _actionData, minPickValue, maxPickValue, numCardsRequired, true, title, description, planeswalkerAbilityTitle);
                     }
 
                     _targetGroup.Direct = true;
@@ -518,8 +518,8 @@ namespace PRIDEREN.Actions
                     selection = SingletonBehaviour<SelectionCache>.Instance.Get(_actionData);
                     if (selection == null)
                     {
-                        int minLocation = 0;
-                        int maxLocation = _actionData.TargetFilter.Count.Value;
+                        int minPickValue = 0;
+                        int maxPickValue = _actionData.TargetFilter.Count.Value;
                         // The library path always asks for 4 cards; the player may keep anywhere
                         // from 0 up to the filter count.
                         int numCardsRequired = 4;
@@ -530,7 +530,7 @@ namespace PRIDEREN.Actions
                             // cards for this filter.
                             controllingPlayer.GenerateLibraryCards(false);
                         }
-                        selection = selector.SelectPickOne(_actionData.TargetFilter, _abilityEventData.SourceController, _abilityEventData.SourceCard, _actionData, minLocation, maxLocation, numCardsRequired, true, title, description, planeswalkerAbilityTitle);
+                        selection = selector.SelectPickOne(_actionData.TargetFilter, _abilityEventData.SourceController, _abilityEventData.SourceCard, _actionData, minPickValue, maxPickValue, numCardsRequired, true, title, description, planeswalkerAbilityTitle);
                     }
 
                     _targetGroup.Direct = true;
