@@ -52,8 +52,8 @@ namespace PRIDEREN.Actions
 
                     for (int i = 0; i < playerList.Count; i++)
                     {
-                        var gemType = playerList[i].GetComponent<Mana>().Colors;
-                        List<GemType> gemTypes = Gem.ManaColorToGemTypesList(gemType);
+                        var manaColors = playerList[i].GetComponent<Mana>().Colors;
+                        List<GemType> gemTypes = Gem.ManaColorToGemTypesList(manaColors);
                         // A colorless player contributes one random non-Planeswalker gem type.
                         // This can add a duplicate, because only this branch skips the Contains
                         // check.
