@@ -144,28 +144,28 @@ namespace PRIDEREN.Actions
                 // shorter list sets the count.
                 if (pActionData.ActionFilter.GemFilter.GiveMana && lManaDrained.Count > 0)
                 {
-                    Mana contextMana = null;
+                    Mana sourceMana = null;
                     if (abilityEventData.SourceCard != null)
                     {
-                        contextMana = abilityEventData.SourceCard.GetComponent<Mana>();
+                        sourceMana = abilityEventData.SourceCard.GetComponent<Mana>();
                     }
                     else
                     {
-                        contextMana = abilityEventData.SourceController.Player.Mana;
+                        sourceMana = abilityEventData.SourceController.Player.Mana;
                     }
 
-                    if (contextMana != null)
+                    if (sourceMana != null)
                     {
                         if (Constants.kUseManaColorlessOnly)
                         {
-                            Mana.AddMana(contextMana.Accumulated, contextMana.Cost, ManaColor.Colorless, lManaDrained[0]);
+                            Mana.AddMana(sourceMana.Accumulated, sourceMana.Cost, ManaColor.Colorless, lManaDrained[0]);
                         }
                         else
                         {
                             ManaColorFilterData pManaColorFilter = pActionData.ActionFilter.ManaColorFilter;
                             for (int i = 0; i < pManaColorFilter.ManaColors.Count && i < lManaDrained.Count; i++)
                             {
-                                Mana.AddMana(contextMana.Accumulated, contextMana.Cost, pManaColorFilter.ManaColors[i], lManaDrained[i]);
+                                Mana.AddMana(sourceMana.Accumulated, sourceMana.Cost, pManaColorFilter.ManaColors[i], lManaDrained[i]);
                             }
                         }
                     }
