@@ -83,14 +83,14 @@ namespace PRIDEREN.Actions
                         }
                         break;
                     case ControlType.DontControl:
-                        string oOtherPlayerId = string.Empty;
+                        string oSourcePlayerId = string.Empty;
                         if (pAbilityEventData.SourceController != null && pAbilityEventData.SourceController.Player != null)
                         {
-                            oOtherPlayerId = pAbilityEventData.SourceController.Player.Id;
+                            oSourcePlayerId = pAbilityEventData.SourceController.Player.Id;
                         }
-                        if (!string.IsNullOrEmpty(oOtherPlayerId))
+                        if (!string.IsNullOrEmpty(oSourcePlayerId))
                         {
-                            pTarget = GameController.GetNextPlayerController(oOtherPlayerId);
+                            pTarget = GameController.GetNextPlayerController(oSourcePlayerId);
                         }
                         break;
                 }
