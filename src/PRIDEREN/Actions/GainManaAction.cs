@@ -194,8 +194,8 @@ namespace PRIDEREN.Actions
 							}
 						}
 					}
-					bool tapForMana = actionData.ExtraBoolValue;
-					manaGainedByCard = GameUtility.AddManaToCard(pCard, ManaColor.Colorless, count, tapForMana);
+					bool storeSpectacle = actionData.ExtraBoolValue;
+					manaGainedByCard = GameUtility.AddManaToCard(pCard, ManaColor.Colorless, count, storeSpectacle);
 					CoroutineHelper.Instance.StartCoroutine(GameController.Instance.DoTriggeredAbilities(abilityEventData, TriggerType.OnCardGainMana, true));
 				}
 				
