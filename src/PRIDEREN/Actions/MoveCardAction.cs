@@ -707,28 +707,28 @@ namespace PRIDEREN.Actions
 			// graveyard and battlefield sources.
 			for (int k = 0; k < targetGroup.Creatures.Count; k++)
 			{
-				Creature pCard = targetGroup.Creatures[k];
-				if (pCard.Card.Location != LocationType.Staging)
+				Creature pCreature = targetGroup.Creatures[k];
+				if (pCreature.Card.Location != LocationType.Staging)
 				{
 					continue;
 				}
 				switch (actionData.TargetFilter.LocationType)
 				{
 				case LocationType.Library:
-					lMoveData.Add(new MoveCardAction.MoveData(pCard.Card, LocationType.Library));
-					pCard.Card.Owner.Player.MoveCardToLibrary(pCard.Card, StackPosition.Last);
+					lMoveData.Add(new MoveCardAction.MoveData(pCreature.Card, LocationType.Library));
+					pCreature.Card.Owner.Player.MoveCardToLibrary(pCreature.Card, StackPosition.Last);
 					break;
 				case LocationType.Hand:
-					lMoveData.Add(new MoveCardAction.MoveData(pCard.Card, LocationType.Hand));
-					pCard.Card.Owner.Player.MoveCardToHand(pCard.Card);
+					lMoveData.Add(new MoveCardAction.MoveData(pCreature.Card, LocationType.Hand));
+					pCreature.Card.Owner.Player.MoveCardToHand(pCreature.Card);
 					break;
 				case LocationType.Graveyard:
-					lMoveData.Add(new MoveCardAction.MoveData(pCard.Card, LocationType.Graveyard));
-					pCard.Card.Owner.Player.MoveCardToGraveyard(pCard.Card, StackPosition.Last);
+					lMoveData.Add(new MoveCardAction.MoveData(pCreature.Card, LocationType.Graveyard));
+					pCreature.Card.Owner.Player.MoveCardToGraveyard(pCreature.Card, StackPosition.Last);
 					break;
 				case LocationType.Battlefield:
-					lMoveData.Add(new MoveCardAction.MoveData(pCard.Card, LocationType.Battlefield));
-					pCard.Card.Owner.Player.MoveCardToGraveyard(pCard.Card, StackPosition.Last);
+					lMoveData.Add(new MoveCardAction.MoveData(pCreature.Card, LocationType.Battlefield));
+					pCreature.Card.Owner.Player.MoveCardToGraveyard(pCreature.Card, StackPosition.Last);
 					break;
 				}
 			}
