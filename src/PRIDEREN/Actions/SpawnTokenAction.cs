@@ -307,17 +307,17 @@ namespace PRIDEREN.Actions
 
                 for (int i = 0; i < contextData.Count; i++)
                 {
-                    bool isMissing = false;
+                    bool hasSupport = false;
                     foreach (var support in lSupports)
                     {
                         if (contextData[i].ContextString == support.Card.StaticID)
                         {
-                            isMissing = true;
+                            hasSupport = true;
                             lSupportsToCompare.Add(support);
                         }
                     }
 
-                    if (!isMissing)
+                    if (!hasSupport)
                     {
                         pRes = contextData[i];
                         return pRes;
