@@ -639,8 +639,8 @@ namespace PRIDEREN
         /// </summary>
         public static Rect GetClippedRect(float targetRatio, float texRatio, float heightRatio, float focus)
         {
-            float height = targetRatio / texRatio * heightRatio;
-            return new Rect(focus - height / 2f, 0f, height, heightRatio);
+            float width = targetRatio / texRatio * heightRatio;
+            return new Rect(focus - width / 2f, 0f, width, heightRatio);
         }
 
         public static void Dump()
