@@ -20,7 +20,7 @@ namespace PRIDEREN.Conditions
 		{
 			FilterData filterData = conditionData.Filter;
 
-			FilterData filterDataOriginal = conditionData.FilterDataExtra;
+			FilterData filterDataExtra = conditionData.FilterDataExtra;
 
 			// A missing filter or Count means nothing is constrained, so the condition passes.
 			if (null == filterData || null == filterData.Count) 
@@ -37,7 +37,7 @@ namespace PRIDEREN.Conditions
 
 			if (bResult) 
 			{
-				if (null != filterDataOriginal) 
+				if (null != filterDataExtra) 
 				{
 					// The subset is capped by GetValue, which can differ from Count.Value.
 					// Example: 5 matches with a value of 3 keeps the first 3 before the second
@@ -48,11 +48,11 @@ namespace PRIDEREN.Conditions
 						cards.RemoveRange (max, cards.Count - max);
 					}
 
-					ApplyFilter (cards, pAbilityEventData, filterDataOriginal);
+					ApplyFilter (cards, pAbilityEventData, filterDataExtra);
 	
 					// FilterDataExtra's Count is read without a null check, so it must be set
 					// whenever FilterDataExtra is.
-					bResult = filterDataOriginal.Count.Check (cards.Count);
+					bResult = filterDataExtra.Count.Check (cards.Count);
 				}
 			}
 
@@ -62,7 +62,7 @@ namespace PRIDEREN.Conditions
 		public override string GetDescription (CardData cardData, ConditionData conditionData)
 		{
 			FilterData filterData = conditionData.Filter;
-			FilterData filterDataOriginal = conditionData.FilterDataExtra;
+			FilterData filterDataExtra = conditionData.FilterDataExtra;
 
 			if (null == filterData.Count) 
 			{
@@ -94,12 +94,12 @@ namespace PRIDEREN.Conditions
 			AppendFilterText (sb, filterData);
 
 
-			if (null != filterDataOriginal) 
+			if (null != filterDataExtra) 
 			{
 				sb.Append (", and these are");
-				// This passes filterDataOriginal, so the second clause describes the
+				// This passes filterDataExtra, so the second clause describes the
 				// extra filter's text.
-				AppendFilterText (sb, filterDataOriginal);
+				AppendFilterText (sb, filterDataExtra);
 			}
 
 			switch (filterData.LocationType) 
