@@ -179,10 +179,10 @@ namespace PRIDEREN.Conditions
             {
                 hasEvergreen = true;
 
-                ICountedEffect constantEffect = component as ICountedEffect;
-                if (constantEffect != null)
+                ICountedEffect countedEffect = component as ICountedEffect;
+                if (countedEffect != null)
                 {
-                    hasEvergreen = pConditionData.Filter.Count.Check(constantEffect.GetCount());
+                    hasEvergreen = pConditionData.Filter.Count.Check(countedEffect.GetCount());
                 }
             }
 
