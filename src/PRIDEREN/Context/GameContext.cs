@@ -501,9 +501,9 @@ namespace PRIDEREN.Context
 
                 var aiObj = new GameObject("AI");
                 aiObj.transform.SetParent(obj.transform, false);
-                var aiInputController = obj.AddComponent<UserInputController>();
-                aiInputController.Dispatcher = dispatcher;
-                aiInputController.GemSwapResolver = SingletonBehaviour<AIFactory>.Instance.GetGemSwapResolver(string.Empty);
+                var userInputController = obj.AddComponent<UserInputController>();
+                userInputController.Dispatcher = dispatcher;
+                userInputController.GemSwapResolver = SingletonBehaviour<AIFactory>.Instance.GetGemSwapResolver(string.Empty);
             }
 
             // @Controller-Mana
