@@ -355,14 +355,14 @@ namespace PRIDEREN.Controller
         {
             // The number of creatures able to block this attacker is counted first and passed to
             // CanBlockMenace for its menace rule.
-            int iPeacekeepersNotBlocking = 0;
+            int iPossibleBlockerCount = 0;
             List<Creature> creatures = player.Battlefield.GetCreatures();
 
             for (int i = 0; i < creatures.Count; ++i) 
             {
                 if ( creatures[i].CanBlock(attacker) )
                 {
-                    ++iPeacekeepersNotBlocking;
+                    ++iPossibleBlockerCount;
                 }
             }
 
@@ -371,7 +371,7 @@ namespace PRIDEREN.Controller
             for (int i = 0; i < creatures.Count; ++i) 
             {
                 // First check for unblockable menace creatures
-                if ( creatures[i].CanBlockMenace(attacker, iPeacekeepersNotBlocking) )
+                if ( creatures[i].CanBlockMenace(attacker, iPossibleBlockerCount) )
                 {
                     return creatures[i];
                 }
