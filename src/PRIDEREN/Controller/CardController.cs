@@ -2019,8 +2019,8 @@ namespace PRIDEREN.Controller
                                 // A non-negative iKeepReinforcements means the card keeps the
                                 // reinforcements it carried. A negative value, the default -1,
                                 // discards them.
-                                var numKeptReinforcements = iKeepReinforcements >= 0;
-                                if ( numKeptReinforcements )
+                                var bKeepReinforcements = iKeepReinforcements >= 0;
+                                if ( bKeepReinforcements )
                                 {
                                     numReinforces = pReinforcedTracker.GetReinforcements( );
                                     Debug.Log( numReinforces );
