@@ -59,7 +59,7 @@ namespace PRIDEREN.Mission
                                 Card lSourceCard = lEntry.SourceCard;
                                 
                                 // Check the conditions
-                                bool lCardDeckCondition = lSourcePlayer != null && lSourcePlayer == pPlayerController.Player &&
+                                bool lSourcePlayerCondition = lSourcePlayer != null && lSourcePlayer == pPlayerController.Player &&
                                                           SatisfiesFilter(lSourcePlayer, pObjectiveCondition);
                                 // The first test accepts entries whose source player is this
                                 // player and passes the filter. This one accepts opponent hits
@@ -69,7 +69,7 @@ namespace PRIDEREN.Mission
                                                           lEntry.TargetPlayer != pPlayerController.Player && 
                                                           lEntry.TargetDamage > 0 &&
                                                           SatisfiesFilter(lSourceCard, pObjectiveCondition);
-                                if (lCardDeckCondition || lOpponentCondition)
+                                if (lSourcePlayerCondition || lOpponentCondition)
                                 {
                                     // This repeats the opponent and damage test, so an entry adds
                                     // only when it hits another player for positive damage. For
