@@ -11,7 +11,7 @@ namespace PRIDEREN.DecisionFlex
         [SerializeField]
         private bool m_bValidateWithScore = false;
 
-        private CastCardContextFactory _targetContextFactory;
+        private CastCardContextFactory _castCardContextFactory;
 
         public SpellConfirmationResolver()
         {
@@ -23,7 +23,7 @@ namespace PRIDEREN.DecisionFlex
 
             // May be null when no such factory is on the same object; SetSourceCard then does
             // nothing.
-            _targetContextFactory = this.GetComponent<CastCardContextFactory>();
+            _castCardContextFactory = this.GetComponent<CastCardContextFactory>();
         }
 
         public bool Execute()
@@ -60,9 +60,9 @@ namespace PRIDEREN.DecisionFlex
 
         public void SetSourceCard(Card pCard)
         {
-            if (_targetContextFactory != null)
+            if (_castCardContextFactory != null)
             {
-                _targetContextFactory.SetSource(pCard);
+                _castCardContextFactory.SetSource(pCard);
             }
         }
     }
