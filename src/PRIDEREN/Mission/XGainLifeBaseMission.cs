@@ -72,9 +72,9 @@ namespace PRIDEREN.Mission
             {
                 // Reads the figure the subclass picks. pEncounter must be
                 // non-null.
-                int maxDrawCount = GetProgressValue(pMissionProgress);
+                int lifeGained = GetProgressValue(pMissionProgress);
 
-                if (pObjectiveCondition.Value.Check(maxDrawCount))
+                if (pObjectiveCondition.Value.Check(lifeGained))
                 {
                     result = true;
                 }
