@@ -70,9 +70,9 @@ namespace PRIDEREN.Mission
             {
                 // pMissionProgress is not checked for null. pEncounter must be non-null even
                 // though it is not read.
-                int maxDrawCount = pMissionProgress.MaxProgress;
+                int maxMoveCount = pMissionProgress.MaxProgress;
 
-                if (pObjectiveCondition.Value.Check(maxDrawCount))
+                if (pObjectiveCondition.Value.Check(maxMoveCount))
                 {
                     result = true;
                 }
