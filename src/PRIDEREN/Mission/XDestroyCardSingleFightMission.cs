@@ -22,9 +22,9 @@ namespace PRIDEREN.Mission
                 pObjectiveCondition.Value != null &&
                 pEncounter != null)
             {
-                int maxDealDamage = pMissionProgress.GetTotalProgress();
+                int destroyedCount = pMissionProgress.GetTotalProgress();
 
-                if (pObjectiveCondition.Value.Check(maxDealDamage))
+                if (pObjectiveCondition.Value.Check(destroyedCount))
                 {
                     result = true;
                 }
