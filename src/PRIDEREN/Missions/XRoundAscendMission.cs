@@ -49,8 +49,8 @@ namespace PRIDEREN.Missions
                 pEncounter != null)
             {
                 // Completion checks MaxProgress, the same figure GetProgress returns.
-                int maxCardsPlayed = pMissionProgress.MaxProgress;
-                result = pObjectiveCondition.Value.Check(maxCardsPlayed);
+                int maxRound = pMissionProgress.MaxProgress;
+                result = pObjectiveCondition.Value.Check(maxRound);
             }
 
             return result;
