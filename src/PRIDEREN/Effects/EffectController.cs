@@ -385,7 +385,7 @@ namespace PRIDEREN.Effects
                     }
                     else
                     {
-                        (pEffect as IEffect).NumTurnsDuration -= 1;
+                        pEffect.NumTurnsDuration -= 1;
                     }
                 }
             }          
@@ -687,7 +687,7 @@ namespace PRIDEREN.Effects
                         }
                         else if (pUntilEndOfTurnEffect == pEffectToRemove)
                         {
-                            (pUntilEndOfTurnEffect as IEffect).NumTurnsDuration -= 1;
+                            pUntilEndOfTurnEffect.NumTurnsDuration -= 1;
                         }
                     }
                 }
@@ -713,7 +713,7 @@ namespace PRIDEREN.Effects
                         }
                         else if (pUntilBeginningOfTurn == pEffectToRemove)
                         {
-                            (pUntilBeginningOfTurn as IEffect).NumTurnsDuration -= 1;
+                            pUntilBeginningOfTurn.NumTurnsDuration -= 1;
                         }
                     }
                 }
@@ -739,7 +739,7 @@ namespace PRIDEREN.Effects
                         }
                         else if (pOnlyThisAbility == pEffectToRemove)
                         {
-                            (pOnlyThisAbility as IEffect).NumTurnsDuration -= 1;
+                            pOnlyThisAbility.NumTurnsDuration -= 1;
                         }
                     }
                 }
