@@ -1053,10 +1053,10 @@ namespace PRIDEREN.Model
 				// component.
 				case VariableCountType.ConvertedCost:
 				{
-					Mana managementComponent = GetComponent<Mana>();
-					if ( managementComponent != null )
+					Mana manaComponent = GetComponent<Mana>();
+					if ( manaComponent != null )
 					{
-						return bUseBaseStats? managementComponent.Data.GetConvertedCastingCost() : managementComponent.ConvertedCastingCost;
+						return bUseBaseStats? manaComponent.Data.GetConvertedCastingCost() : manaComponent.ConvertedCastingCost;
 					}
 				}
 				return 0;
