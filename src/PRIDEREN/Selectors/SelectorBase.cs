@@ -1223,7 +1223,7 @@ public abstract class SelectorBase: CoreMonoBehaviour {
 	}
 
 	/// <summary>
-	/// Returns a new list. hasNonTreasure ends up false as soon as one non-treasure exists, and
+	/// Returns a new list. onlyTreasures ends up false as soon as one non-treasure exists, and
 	/// only then are the treasures removed.
 	/// </summary>
 	public List<Support> RemoveTreasuresIfNeeded(List<Support> lSupports)
@@ -1231,15 +1231,15 @@ public abstract class SelectorBase: CoreMonoBehaviour {
 		var tempList = new List<Support>();
 		if (lSupports != null) {
 			tempList.AddRange (lSupports);
-			bool hasNonTreasure = true;
+			bool onlyTreasures = true;
 			foreach (var supp in tempList) {
 				if (!supp.IsTreasure) {
-					hasNonTreasure = false;
+					onlyTreasures = false;
 					break;
 				}
 			}
 
-			if (!hasNonTreasure) {
+			if (!onlyTreasures) {
 				for (int i = tempList.Count-1; i >= 0 ; --i) {	
 					if (tempList[i].IsTreasure) {
 						tempList.RemoveAt(i);
