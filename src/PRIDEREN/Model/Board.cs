@@ -871,7 +871,7 @@ namespace PRIDEREN.Model
 				// Changes the desired amount of candidates to random gems among the board gems
 				for (int i = 0; i < lCandidateGems.Count && i < iCount; i++)
 				{
-					GemType gemNewType = lCandidateGems[i].Type;
+					GemType gemOldType = lCandidateGems[i].Type;
 					List<GemType> convertTypes = new List<GemType>(lConvertToTypes);
 					// When several target types are allowed, the gem's current type is removed so
 					// that the recolour always changes it. With a single type, the gem may keep
@@ -879,9 +879,9 @@ namespace PRIDEREN.Model
 					if (convertTypes.Count > 1)
 					{
 						// if there are more options than the base type: remove it, to guarantee a variation useful to force new matches
-						if (convertTypes.Contains(gemNewType))
+						if (convertTypes.Contains(gemOldType))
 						{
-							convertTypes.Remove(gemNewType);
+							convertTypes.Remove(gemOldType);
 						}
 					}
 					// shuffle off the available new gem types
@@ -891,7 +891,7 @@ namespace PRIDEREN.Model
 					if (!HasPossibleSwaps()) {
 
 						// If it fails, set back the previous gem type and drop this candidate gem
-						lCandidateGems[i].Type = gemNewType;
+						lCandidateGems[i].Type = gemOldType;
 						lCandidateGems.RemoveAt(i--);
 					}
 				}
@@ -908,21 +908,21 @@ namespace PRIDEREN.Model
 						{
 							continue;
 						}
-						GemType gemNewType = lCandidateGems[j].Type;
+						GemType gemOldType = lCandidateGems[j].Type;
 						List<GemType> convertTypes = new List<GemType>(lConvertToTypes);
 						if (convertTypes.Count > 1)
 						{
 							// if there are more options than the base type: remove it, to guarantee a variation useful to force new matches
-							if (convertTypes.Contains(gemNewType))
+							if (convertTypes.Contains(gemOldType))
 							{
-								convertTypes.Remove(gemNewType);
+								convertTypes.Remove(gemOldType);
 							}
 						}
 						lCandidateGems[j].Type = RandomEngine.FromList(convertTypes);
-						Debug.Log(string.Format("[Board]: Change gem from type {0} to {1}", gemNewType.ToString(), lCandidateGems[j].Type.ToString()));
+						Debug.Log(string.Format("[Board]: Change gem from type {0} to {1}", gemOldType.ToString(), lCandidateGems[j].Type.ToString()));
 
 						if (!HasPossibleSwaps()) {
-							lCandidateGems[j].Type = gemNewType;
+							lCandidateGems[j].Type = gemOldType;
 							lCandidateGems.RemoveAt(j--);
 						}
 						else
