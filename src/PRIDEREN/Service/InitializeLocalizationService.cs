@@ -487,11 +487,11 @@ namespace PRIDEREN.Service
         /// </summary>
         private static string GetUrlValueBegin(string sParam)
         {
-            string localCode = string.Empty;
+            string localUrlValue = string.Empty;
 
-            localCode = string.Format("<b><u><link={0}>", sParam);
+            localUrlValue = string.Format("<b><u><link={0}>", sParam);
             
-            return localCode;
+            return localUrlValue;
         }
 
         private static string GetUrlValueEnd()
