@@ -491,7 +491,7 @@ namespace PRIDEREN.Model
 
             if (this.Card.IsCreature)
             {
-                var creature = ((Component)this.Card).GetComponent<Creature>();
+                var creature = this.Card.GetComponent<Creature>();
                 m_iRecordedToughness = creature.CurrentToughness;
             }
             else
