@@ -380,8 +380,8 @@ namespace PRIDEREN.Model
 				{
 					if (ApplicationContextProxy.ApplicationContext != null && ApplicationContextProxy.StaticDatabaseLocator != null)
 					{
-						Entity planeswalker2 = ApplicationContextProxy.StaticDatabaseLocator.Get<IPlaneswalkerDatabase>().GetPlaneswalker(current.StaticId);
-						this._ownedPlaneswalkers.Add(new Planeswalker(planeswalker2, current, false));
+						Entity planeswalkerEntity = ApplicationContextProxy.StaticDatabaseLocator.Get<IPlaneswalkerDatabase>().GetPlaneswalker(current.StaticId);
+						this._ownedPlaneswalkers.Add(new Planeswalker(planeswalkerEntity, current, false));
 					}
 				}
 				else
@@ -488,8 +488,8 @@ namespace PRIDEREN.Model
 							// The placeholder custom deck is taken from the first entry of
 							// DefaultCustomDecks; cards the player owns go into the deck and the
 							// rest into its wishlist.
-							Entity deck = iDeckDatabase.GetDeck(planeswalker4.Data.DefaultCustomDecks[0]);
-							if (deck == null)
+							Entity deckEntity = iDeckDatabase.GetDeck(planeswalker4.Data.DefaultCustomDecks[0]);
+							if (deckEntity == null)
 							{
 								Debug.LogErrorFormat("Missing deck for PW <{0}>", new object[]
 								{
@@ -498,13 +498,13 @@ namespace PRIDEREN.Model
 								this._unownedPlaneswalkers.Add(allPlaneswalkers[i]);
 								continue;
 							}
-							DeckData component2 = deck.GetComponent<DeckData>();
+							DeckData component2 = deckEntity.GetComponent<DeckData>();
 							DeckInfo deckInfo = new DeckInfo
 							{
 								Cards = new List<string>(),
 								Wishlist = new List<string>(),
 								IsThemeDeck = false,
-								StaticId = deck.Id,
+								StaticId = deckEntity.Id,
 								Completed = false,
 								PlaneswalkerId = planeswalker4.StaticId
 							};
@@ -523,10 +523,10 @@ namespace PRIDEREN.Model
 							// A deck counts as completed only when the owned cards fill exactly
 							// kMaxCardsInDeck slots.
 							deckInfo.Completed = (deckInfo.Cards.Count == Constants.kMaxCardsInDeck);
-							Deck deck2 = new Deck(deck, deckInfo);
-							deck2.MarkAsFake(true);
-							deck2.SetPlaneswalker(planeswalker4);
-							planeswalker4.CustomDecks.Add(deck2);
+							Deck fakeDeck = new Deck(deckEntity, deckInfo);
+							fakeDeck.MarkAsFake(true);
+							fakeDeck.SetPlaneswalker(planeswalker4);
+							planeswalker4.CustomDecks.Add(fakeDeck);
 							// A locked hero without theme deck data is logged and left out of the
 							// unowned list.
 							this._unownedPlaneswalkers.Add(allPlaneswalkers[i]);
@@ -661,8 +661,8 @@ namespace PRIDEREN.Model
 		private Deck CreateFakeDeckData(Planeswalker planeswalker, string deckId)
 		{
 			IDeckDatabase iDeckDatabase = ApplicationContextProxy.StaticDatabaseLocator.Get<IDeckDatabase>();
-			Entity deck = iDeckDatabase.GetDeck(deckId);
-			if (deck == null)
+			Entity deckEntity = iDeckDatabase.GetDeck(deckId);
+			if (deckEntity == null)
 			{
 				Debug.LogErrorFormat("Missing deck for PW <{0}>", new object[]
 				{
@@ -670,7 +670,7 @@ namespace PRIDEREN.Model
 				});
 				return null;
 			}
-			DeckData component = deck.GetComponent<DeckData>();
+			DeckData component = deckEntity.GetComponent<DeckData>();
 			if (component.Cards == null)
 			{
 				Debug.LogErrorFormat("Missing deck cards for PW <{0}> Deck: {1}", new object[]
@@ -684,7 +684,7 @@ namespace PRIDEREN.Model
 				Cards = new List<string>(),
 				Wishlist = new List<string>(),
 				IsThemeDeck = true,
-				StaticId = deck.Id,
+				StaticId = deckEntity.Id,
 				PlaneswalkerId = planeswalker.StaticId
 			};
 			if (component.Cards != null)
@@ -703,10 +703,10 @@ namespace PRIDEREN.Model
 				}
 			}
 			deckInfo.Completed = (deckInfo.Cards.Count == Constants.kMaxCardsInDeck);
-			Deck deck2 = new Deck(deck, deckInfo);
-			deck2.MarkAsFake(true);
-			deck2.SetPlaneswalker(planeswalker);
-			return deck2;
+			Deck fakeDeck = new Deck(deckEntity, deckInfo);
+			fakeDeck.MarkAsFake(true);
+			fakeDeck.SetPlaneswalker(planeswalker);
+			return fakeDeck;
 		}
 
 		/// <summary>
