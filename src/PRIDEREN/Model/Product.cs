@@ -394,8 +394,8 @@ namespace PRIDEREN.Model
 			RewardsData component = _entity.GetComponent<RewardsData>();
 			if (component != null)
 			{
-				List<RewardData> list2 = component.Rewards.FindAll((RewardData x) => x.RewardType == RewardType.UniqueCard);
-				foreach (RewardData item in list2)
+				List<RewardData> uniqueCardRewards = component.Rewards.FindAll((RewardData x) => x.RewardType == RewardType.UniqueCard);
+				foreach (RewardData item in uniqueCardRewards)
 				{
 					list.Add(item.ProductId);
 				}
@@ -548,9 +548,9 @@ namespace PRIDEREN.Model
 				{
 					// Each claimable id is wrapped in a new Product so its own rewards, box and
 					// claimables are checked the same way.
-					Entity product = staticDatabaseLocator.Get<IProductDatabase>().GetProduct(claimableProductIDs[i]);
-					Product product2 = new Product(_iapDatabase, _boxDatabase, _boosterDatabase, product);
-					if (product2.CanGrantCard(id))
+					Entity productEntity = staticDatabaseLocator.Get<IProductDatabase>().GetProduct(claimableProductIDs[i]);
+					Product claimableProduct = new Product(_iapDatabase, _boxDatabase, _boosterDatabase, productEntity);
+					if (claimableProduct.CanGrantCard(id))
 					{
 						return true;
 					}
