@@ -150,8 +150,7 @@ namespace PRIDEREN.Service
                 // them.
                 if(!encounter.IsTutorial)
                 {
-                    PlayerProgressParameters params1 = CreatePlayerProgressParameters(payload.XpChanges, payload.Inventory);
-                    encounterResult.PlayerProgressParameters = params1;
+                    encounterResult.PlayerProgressParameters = CreatePlayerProgressParameters(payload.XpChanges, payload.Inventory);
                 }
                 
                 status = ServiceRequestStatus.CreateSuccess(encounterResult);
@@ -177,10 +176,10 @@ namespace PRIDEREN.Service
 		/// </summary>
 		public static PlayerProgressParameters CreatePlayerProgressParameters(List<ServerExpItem> lExpChanges, List<ServerItem> lInventory)
 		{
-			PlayerProgressParameters params1 = null;
+			PlayerProgressParameters progressParameters = null;
 			if(lExpChanges != null && lExpChanges.Count > 0)
 			{
-				params1 = new PlayerProgressParameters();
+				progressParameters = new PlayerProgressParameters();
 				foreach(ServerExpItem currentItem in lExpChanges)
 				{
 					// Only the card-XP source contributes; other XP sources are ignored.
@@ -196,8 +195,8 @@ namespace PRIDEREN.Service
 							data.m_iExpEarned = iExpReceived;
 							// Example: sources of 30 and 20 XP give m_iTotalExp 50 and two card
 							// entries.
-							params1.m_iTotalExp += iExpReceived;
-							params1.m_lCardsProgress.Add(data);
+							progressParameters.m_iTotalExp += iExpReceived;
+							progressParameters.m_lCardsProgress.Add(data);
 						}
 					}
 				}
@@ -213,7 +212,7 @@ namespace PRIDEREN.Service
 						string sStaticId = currentItem.Static_id;
 						if(currentItem.Type == "card")
 						{
-							if(params1.m_lCardsProgress.Exists(obj => obj.m_sId == sStaticId) == false)
+							if(progressParameters.m_lCardsProgress.Exists(obj => obj.m_sId == sStaticId) == false)
 							{
 								CollectionCard collectionCard = ApplicationContextProxy.UserProfile.Collection.GetCardByStaticId(sStaticId);
 								int iCardXp = collectionCard.Xp;
@@ -223,7 +222,7 @@ namespace PRIDEREN.Service
 									CardsExpData cardsProgress = new CardsExpData();
 									cardsProgress.m_bMastered = true;
 									cardsProgress.m_sId = sStaticId;
-									params1.m_lCardsProgress.Add(cardsProgress);
+									progressParameters.m_lCardsProgress.Add(cardsProgress);
 								}
 							}
 						}
@@ -231,7 +230,7 @@ namespace PRIDEREN.Service
 				}
 			}
 
-			return params1;
+			return progressParameters;
 		}
 
 		/// <summary>
