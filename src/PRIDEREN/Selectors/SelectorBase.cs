@@ -1308,9 +1308,9 @@ public abstract class SelectorBase: CoreMonoBehaviour {
 
 	protected void AddSupportFilterResult (PlayerController pPlayerController, List<Support> lSupports, FilterData pFilterData, ActionData pActionData) {
 		List<Support> addedResults = GetSupportsWithFilter (pPlayerController, pFilterData, pActionData);
-		foreach (Support addedCard in addedResults) {
-			if (!lSupports.Contains (addedCard)) {
-				lSupports.Add (addedCard);
+		foreach (Support addedSupport in addedResults) {
+			if (!lSupports.Contains (addedSupport)) {
+				lSupports.Add (addedSupport);
 			}
 		}
 		
