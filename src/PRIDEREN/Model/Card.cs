@@ -423,13 +423,13 @@ public class Card : DataModelBase<CardData>, PRIDEREN.Selectors.ISortableTarget
         return true;
     }
 
-    public bool SatisfiesFilter(ReadyToCastFilterType eAutoCastFilterType)
+    public bool SatisfiesFilter(ReadyToCastFilterType eReadyToCastFilterType)
     {
-        if (eAutoCastFilterType == ReadyToCastFilterType.ReadyToCast)
+        if (eReadyToCastFilterType == ReadyToCastFilterType.ReadyToCast)
         {
             return this.Castable.IsReadyToCast && this.Castable.HasValidTarget;
         }
-        else if(eAutoCastFilterType == ReadyToCastFilterType.NotReadyToCast)
+        else if(eReadyToCastFilterType == ReadyToCastFilterType.NotReadyToCast)
         {
             return !this.Castable.IsReadyToCast || !this.Castable.HasValidTarget;
         }
