@@ -766,12 +766,12 @@ namespace PRIDEREN.Model
                 // SOUND: Creature was dealt damage
                 GameSFXFactory.Instance.PlayDamage(iDamageFinalAmount);
 
-                UGUIDamageText damageTakenCreature = null;
+                UGUIDamageText damageText = null;
                 
                 // Instanciate effect text
-                damageTakenCreature = UGUIViewFactory.Instance.CreateDamageText(false);
-				damageTakenCreature.transform.position = VFXFactory.GetCardPosition(Card);
-				damageTakenCreature.SetText(string.Format("-{0}", iDamageFinalAmount));
+                damageText = UGUIViewFactory.Instance.CreateDamageText(false);
+				damageText.transform.position = VFXFactory.GetCardPosition(Card);
+				damageText.SetText(string.Format("-{0}", iDamageFinalAmount));
 
                 UpdateView(false);
 
@@ -846,12 +846,12 @@ namespace PRIDEREN.Model
 				_damageTaken = 0;
 			}
 
-			UGUIDamageText damageTakenCreature = null;
+			UGUIDamageText damageText = null;
 
 			// Instanciate effect text
-			damageTakenCreature = UGUIViewFactory.Instance.CreateHealText();
-			damageTakenCreature.transform.position = VFXFactory.GetCardPosition(Card);
-			damageTakenCreature.SetText(string.Format("{0}", amount));
+			damageText = UGUIViewFactory.Instance.CreateHealText();
+			damageText.transform.position = VFXFactory.GetCardPosition(Card);
+			damageText.SetText(string.Format("{0}", amount));
 
 			// SOUND: Creature was healed
 			GameSFXFactory.Instance.PlayHeal();
