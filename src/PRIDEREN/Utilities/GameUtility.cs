@@ -1000,7 +1000,7 @@ namespace PRIDEREN.Utilities
         /// </summary>
         public static void RemoveNonDisplayEvergreens(Card pCard, List<IEvergreenBase> lEvergreenBase)
         {
-            bool bIsLegendaryCard = false;
+            bool bIsVanguardCard = false;
             IEvergreenBase iEvergreenBaseStoredForLegendary = null;
 
             // The list is walked backwards so RemoveAt(i) does not shift entries not yet visited.
@@ -1030,7 +1030,7 @@ namespace PRIDEREN.Utilities
                 }
                 else if (evergreenType == typeof(VanguardEffect))
                 {
-                    bIsLegendaryCard = true;
+                    bIsVanguardCard = true;
                 }
                 else if (evergreenType == typeof(LegendaryEvergreen))
                 {
@@ -1040,7 +1040,7 @@ namespace PRIDEREN.Utilities
 
             // Legendary is hidden only when the card also has Vanguard, mirroring
             // MayDisplayEvergreen. It is removed after the loop so the scan order does not matter.
-            if (bIsLegendaryCard && iEvergreenBaseStoredForLegendary != null)
+            if (bIsVanguardCard && iEvergreenBaseStoredForLegendary != null)
             {
                 lEvergreenBase.Remove(iEvergreenBaseStoredForLegendary);
             }
