@@ -266,7 +266,7 @@ namespace PRIDEREN.View
 		protected IEnumerator AnimateSizeChange(Rect from, Rect to, float duration, Vector2 fromSize, Vector2 toSize, TweenGroup tween = null, float delayBeforeAnim = 0f, Transform target = null )
 		{
 			RectTransform rect = (RectTransform)transform;
-			Rect rectTransform = new Rect();
+			Rect maskRect = new Rect();
 
 			float timer = 0f;
 			float normalizeTime = 0f;
@@ -299,12 +299,12 @@ namespace PRIDEREN.View
 
 				_currentSize = size;
 
-				rectTransform.x = from.x + (to.x - from.x) * easedTime;
-				rectTransform.y = from.y + (to.y - from.y) * easedTime;
-				rectTransform.height = from.height + (to.height - from.height) * easedTime;
-				rectTransform.width = from.width + (to.width - from.width) * easedTime;
+				maskRect.x = from.x + (to.x - from.x) * easedTime;
+				maskRect.y = from.y + (to.y - from.y) * easedTime;
+				maskRect.height = from.height + (to.height - from.height) * easedTime;
+				maskRect.width = from.width + (to.width - from.width) * easedTime;
 
-				SetMaskingSize(rectTransform);
+				SetMaskingSize(maskRect);
 
 				yield return null;
 			}
