@@ -234,8 +234,8 @@ namespace PRIDEREN.View
 				// Earlier runtime listeners are cleared so repeated refreshes on the same view
 				// keep at most one.
 				view.CollectEvent.RemoveAllListeners();
-				bool justCollectedFromToday = dRewardData.Index == ApplicationContextProxy.UserProfile.DailyRewardIndex && !_alreadyCollectedToday;
-				if(justCollectedFromToday)
+				bool canCollectToday = dRewardData.Index == ApplicationContextProxy.UserProfile.DailyRewardIndex && !_alreadyCollectedToday;
+				if(canCollectToday)
 				{
 					view.SetToCollect();
 
