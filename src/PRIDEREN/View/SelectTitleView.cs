@@ -93,10 +93,10 @@ namespace PRIDEREN.View
             int iNumberOfTitles = 0;
             foreach (CustomizationItem pCustomizationItem in lItems)
             {
-                Transform pPinTransform = m_pTitleSpawnPool.Spawn(m_pTitleViewPrefab.transform);
-                pPinTransform.SetParent(m_pContentRoot, false);
-                pPinTransform.localScale = Vector3.one;
-                TitleView pTitleView = pPinTransform.GetComponent<TitleView>();
+                Transform pTitleTransform = m_pTitleSpawnPool.Spawn(m_pTitleViewPrefab.transform);
+                pTitleTransform.SetParent(m_pContentRoot, false);
+                pTitleTransform.localScale = Vector3.one;
+                TitleView pTitleView = pTitleTransform.GetComponent<TitleView>();
                 TitleView.RequestTextForTitleView(pTitleView, pCustomizationItem);
                 bool bUnlocked = pCustomizationItem.IsUnlocked();
                 pTitleView.SetLockState(!bUnlocked);
