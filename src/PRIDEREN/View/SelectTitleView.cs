@@ -247,11 +247,11 @@ namespace PRIDEREN.View
             CustomizationItem pCustomizationItem = m_pSelectedTitleView.CustomizationItem;
             ProfileCustomizationItemData pProfileItem = pCustomizationItem.GetData();
             string sTitle = pProfileItem.DisplayTitleKeyName;
-            string sAvatarId = pCustomizationItem.GetEntityId();
+            string sTitleId = pCustomizationItem.GetEntityId();
             if (pCustomizationItem.GetData().CardType != CardType.Planeswalker)
             {
                 string sTitleType = "CardTitle";
-                SingletonBehaviour<MixpanelManager>.Instance.TrackTitleSelected(sTitleType, sTitle, sAvatarId);
+                SingletonBehaviour<MixpanelManager>.Instance.TrackTitleSelected(sTitleType, sTitle, sTitleId);
             }
             else
             {
