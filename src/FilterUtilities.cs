@@ -94,19 +94,19 @@ public class FilterUtilities
         }
         else if (pElligibilityData.FilterFormats)
         {
-            // Despite its name, this list holds the formats whose sets are accepted. An empty
-            // include list means every format, less the excluded ones.
-            var ignoreFormats = pElligibilityData.IncludeFormats;
+            // This list holds the formats whose sets are accepted. An empty include list means
+            // every format, less the excluded ones.
+            var acceptedFormats = pElligibilityData.IncludeFormats;
 
-            if (ignoreFormats == null || ignoreFormats.Count <= 0)
+            if (acceptedFormats == null || acceptedFormats.Count <= 0)
             {
-                ignoreFormats = PRIDEREN.Constants.AllFormatTypes;
+                acceptedFormats = PRIDEREN.Constants.AllFormatTypes;
 
                 if (pElligibilityData.ExcludeFormats != null)
                 {
                     for (var i = 0; i < pElligibilityData.ExcludeFormats.Count; i++)
                     {
-                        ignoreFormats.Remove(pElligibilityData.ExcludeFormats[i]);
+                        acceptedFormats.Remove(pElligibilityData.ExcludeFormats[i]);
                     }
                 }
             }
@@ -127,7 +127,7 @@ public class FilterUtilities
                 {
                     // Each series is added only once, even when several of its sets match the
                     // accepted formats.
-                    if (ignoreFormats.Contains(cardSetData.Format) && !allowedSeries.Contains(cardSetData.Series))
+                    if (acceptedFormats.Contains(cardSetData.Format) && !allowedSeries.Contains(cardSetData.Series))
                     {
                         allowedSeries.Add(cardSetData.Series);
                     }
