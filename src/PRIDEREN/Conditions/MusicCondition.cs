@@ -10,8 +10,7 @@ using Lorrorio.Core;
 namespace PRIDEREN.Conditions
 {
     /// <summary>
-    /// Holds when the audio controller reports music on; the local is named muted but holds the
-    /// IsMXOn result.
+    /// Holds when the audio controller reports music on.
     /// </summary>
     [ConditionResolver(ConditionType.Music)]
     public class MusicCondition : ConditionBase
@@ -24,8 +23,8 @@ namespace PRIDEREN.Conditions
                 return false;
             }
 
-            bool bIsMuted = SingletonBehaviour<AudioController>.Instance.IsMXOn();
-            return bIsMuted;
+            bool bIsMusicOn = SingletonBehaviour<AudioController>.Instance.IsMXOn();
+            return bIsMusicOn;
         }
         
         public override string GetDescription(CardData pCard, ConditionData pConditionData)
