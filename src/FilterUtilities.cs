@@ -549,50 +549,50 @@ public class FilterUtilities
 
             if (!remove)
             {
-                // matchColorFilter set to true means "remove". A card stays only if it shares at
+                // noColorMatch set to true means "remove". A card stays only if it shares at
                 // least one color the filter selects, or is colorless while the filter selects
                 // Colorless. When the filter selects no colored mana at all, colored cards are
                 // kept by this check.
-                bool matchColorFilter = true;
+                bool noColorMatch = true;
 
                 if (ManaUtilities.GetCMC(filter.Colors) == 0)
                 {
-                    matchColorFilter = false;
+                    noColorMatch = false;
                 }
                 else
                 {
                     if (filter.Colors.Black > 0 && mana.Black > 0)
                     {
-                        matchColorFilter = false;
+                        noColorMatch = false;
                     }
 
                     if (filter.Colors.Blue > 0 && mana.Blue > 0)
                     {
-                        matchColorFilter = false;
+                        noColorMatch = false;
                     }
 
                     if (filter.Colors.Red > 0 && mana.Red > 0)
                     {
-                        matchColorFilter = false;
+                        noColorMatch = false;
                     }
 
                     if (filter.Colors.Green > 0 && mana.Green > 0)
                     {
-                        matchColorFilter = false;
+                        noColorMatch = false;
                     }
 
                     if (filter.Colors.White > 0 && mana.White > 0)
                     {
-                        matchColorFilter = false;
+                        noColorMatch = false;
                     }
                 }
                 // This test runs even when the colored-mana check above was skipped, so selecting
                 // Colorless alone keeps colorless cards and removes every colored one.
                 if (filter.Colors.Colorless > 0 && ManaUtilities.IsColorless(mana))
                 {
-                    matchColorFilter = false;
+                    noColorMatch = false;
                 }
-                if (matchColorFilter)
+                if (noColorMatch)
                 {
                     remove = true;
                 }
@@ -1385,37 +1385,37 @@ public class FilterUtilities
                 continue;
             }
 
-            // found set to true means "remove". The first color the filter and the card share
+            // noColorMatch set to true means "remove". The first color the filter and the card share
             // clears it, so colors are OR-ed. A filter with no colors selected removes every card
             // here.
-            bool found = true;
+            bool noColorMatch = true;
 
             if (filter.Colors.Black > 0 && mana.Black > 0)
             {
-                found = false;
+                noColorMatch = false;
             }
             else if (filter.Colors.Blue > 0 && mana.Blue > 0)
             {
-                found = false;
+                noColorMatch = false;
             }
             else if (filter.Colors.Red > 0 && mana.Red > 0)
             {
-                found = false;
+                noColorMatch = false;
             }
             else if (filter.Colors.Green > 0 && mana.Green > 0)
             {
-                found = false;
+                noColorMatch = false;
             }
             else if (filter.Colors.White > 0 && mana.White > 0)
             {
-                found = false;
+                noColorMatch = false;
             }
             else if (filter.Colors.Colorless > 0 && ManaUtilities.IsColorless(mana))
             {
-                found = false;
+                noColorMatch = false;
             }
 
-            if (found)
+            if (noColorMatch)
             {
                 filteredOutCards.Add(collectionCard);
             }
