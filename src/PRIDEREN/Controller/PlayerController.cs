@@ -455,11 +455,11 @@ namespace PRIDEREN.Controller
 
 			// The draw comes after upkeep and after the upkeep tutorial, but before the begin-turn
 			// tutorial events.
-			CoreTask bookPageHPTask;
-			bookPageHPTask = CoreTask.Wrap(this.DoDrawStep());
-			if (bookPageHPTask.Prime())
+			CoreTask drawStepTask;
+			drawStepTask = CoreTask.Wrap(this.DoDrawStep());
+			if (drawStepTask.Prime())
 			{
-				yield return this.StartCoroutine(bookPageHPTask);
+				yield return this.StartCoroutine(drawStepTask);
 			}
 
 			onboardingTask = CoreTask.Wrap(this.GameController.TutorialController.OnBeginTurnTutorialEvent(this));
