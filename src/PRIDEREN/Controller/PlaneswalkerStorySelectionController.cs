@@ -266,8 +266,8 @@ namespace PRIDEREN.Controller
 		/// </summary>
 		private void OnPlaneswalkerChanged()
 		{
-			GameObject index = _fullscreenView.GetGameObjectAtCurrentIndex();
-            PRIDEREN.View.UGUIPlaneswalkerSelectionItemView view = index.GetComponent<PRIDEREN.View.UGUIPlaneswalkerSelectionItemView>();
+			GameObject cell = _fullscreenView.GetGameObjectAtCurrentIndex();
+            PRIDEREN.View.UGUIPlaneswalkerSelectionItemView view = cell.GetComponent<PRIDEREN.View.UGUIPlaneswalkerSelectionItemView>();
             ApplicationContextProxy.UserProfile.SetCurrentPlaneswalker(view.GetComponent<UISelectionListItem>().data as Planeswalker);
             CurrentPlaneswalker = ApplicationContextProxy.UserProfile.CurrentPlaneswalker;
 			
