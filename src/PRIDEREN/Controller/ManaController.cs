@@ -277,10 +277,10 @@ namespace PRIDEREN.Controller
 					excessTriggerData.ContextController = PlayerController;
 					// An active replacement trigger runs its Instead commands and the card
 					// receives no mana from this match.
-					var wouldEnterWithModifiersTrigger = card.GetActiveReplacementTrigger< WouldGainManaReplacementTrigger >();
-					if ( null != wouldEnterWithModifiersTrigger && totalManaLeftToAdd > 0 )
+					var wouldGainManaTrigger = card.GetActiveReplacementTrigger< WouldGainManaReplacementTrigger >();
+					if ( null != wouldGainManaTrigger && totalManaLeftToAdd > 0 )
 					{
-						var commands = wouldEnterWithModifiersTrigger.Instead;
+						var commands = wouldGainManaTrigger.Instead;
 						foreach ( var command in commands )
 						{
 							if ( ConditionRunner.Check( excessTriggerData, command.Conditions, command.HasOptionalConditions ) )
@@ -445,10 +445,10 @@ namespace PRIDEREN.Controller
 					excessTriggerData.ContextCard = sourceCard;
 					excessTriggerData.ContextController = sourceCard == null ? GameController.Instance.GetCurrentPlayerController() : sourceCard.Owner;
 					excessTriggerData.SourcePlaneswalkerAbilityData = pSourceAbilityData;
-					var wouldEnterWithModifiersTrigger = card.GetActiveReplacementTrigger< WouldGainManaReplacementTrigger >();
-					if ( null != wouldEnterWithModifiersTrigger  && totalManaLeftToAdd > 0 )
+					var wouldGainManaTrigger = card.GetActiveReplacementTrigger< WouldGainManaReplacementTrigger >();
+					if ( null != wouldGainManaTrigger  && totalManaLeftToAdd > 0 )
 					{
-						var commands = wouldEnterWithModifiersTrigger.Instead;
+						var commands = wouldGainManaTrigger.Instead;
 						foreach ( var command in commands )
 						{
 							if ( ConditionRunner.Check( excessTriggerData, command.Conditions, command.HasOptionalConditions ) )
