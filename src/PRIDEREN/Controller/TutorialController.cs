@@ -570,12 +570,12 @@ namespace PRIDEREN.Controller
 
 								if (playerController.CardController.IsAscendActive())
 								{
-									List<EvergreenType> vUnsupportedAbilitiesList = new List<EvergreenType>
+									List<EvergreenType> vRequiredAbilitiesList = new List<EvergreenType>
 									{
 										EvergreenType.Ascend
 									};
 
-									if (card.ContainsAnyEvergreenType(vUnsupportedAbilitiesList, false))
+									if (card.ContainsAnyEvergreenType(vRequiredAbilitiesList, false))
 										bValid = true;
 								}
 							}
