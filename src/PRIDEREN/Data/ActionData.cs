@@ -2143,9 +2143,9 @@ namespace PRIDEREN.Data
                 field.ID = 0x2a;
                 oprot.WriteFieldBegin(field);
                 oprot.WriteListBegin(new TList(TType.Struct, this.Conditions.Count));
-                foreach (ConditionData data2 in this.Conditions)
+                foreach (ConditionData condition in this.Conditions)
                 {
-                    data2.Write(oprot);
+                    condition.Write(oprot);
                 }
                 oprot.WriteListEnd();
                 oprot.WriteFieldEnd();
@@ -2193,9 +2193,9 @@ namespace PRIDEREN.Data
                 field.ID = 0x2f;
                 oprot.WriteFieldBegin(field);
                 oprot.WriteListBegin(new TList(TType.Struct, this.AdditionalActions.Count));
-                foreach (ActionData data3 in this.AdditionalActions)
+                foreach (ActionData additionalAction in this.AdditionalActions)
                 {
-                    data3.Write(oprot);
+                    additionalAction.Write(oprot);
                 }
                 oprot.WriteListEnd();
                 oprot.WriteFieldEnd();
@@ -2295,9 +2295,9 @@ namespace PRIDEREN.Data
                 field.ID = 0x39;
                 oprot.WriteFieldBegin(field);
                 oprot.WriteListBegin(new TList(TType.Struct, this.LocalizationVarLink.Count));
-                foreach (LocalizationVarLinkData data4 in this.LocalizationVarLink)
+                foreach (LocalizationVarLinkData link in this.LocalizationVarLink)
                 {
-                    data4.Write(oprot);
+                    link.Write(oprot);
                 }
                 oprot.WriteListEnd();
                 oprot.WriteFieldEnd();
