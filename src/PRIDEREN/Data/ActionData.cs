@@ -2378,634 +2378,634 @@ namespace PRIDEREN.Data
             StringBuilder builder = new StringBuilder("ActionData(");
             // The flag stays true until the first field is appended. Only later fields get the ",
             // " separator in front of them.
-            bool flag = true;
+            bool first = true;
             if (this.__isset.targetType)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("TargetType: ");
                 builder.Append(this.TargetType);
             }
             if ((this.TargetFilter != null) && this.__isset.targetFilter)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("TargetFilter: ");
                 builder.Append((this.TargetFilter == null) ? "<null>" : this.TargetFilter.ToString());
             }
             if (this.__isset.actionType)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("ActionType: ");
                 builder.Append(this.ActionType);
             }
             if ((this.ActionFilter != null) && this.__isset.actionFilter)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("ActionFilter: ");
                 builder.Append((this.ActionFilter == null) ? "<null>" : this.ActionFilter.ToString());
             }
             if (this.__isset.count)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("Count: ");
                 builder.Append(this.Count);
             }
             if (this.__isset.power)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("Power: ");
                 builder.Append(this.Power);
             }
             if (this.__isset.toughness)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("Toughness: ");
                 builder.Append(this.Toughness);
             }
             if (this.__isset.durationType)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("DurationType: ");
                 builder.Append(this.DurationType);
             }
             if (this.__isset.locationType)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("LocationType: ");
                 builder.Append(this.LocationType);
             }
             if (this.__isset.evergreenType)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("EvergreenType: ");
                 builder.Append(this.EvergreenType);
             }
             if (this.__isset.replacementTriggerType)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("ReplacementTriggerType: ");
                 builder.Append(this.ReplacementTriggerType);
             }
             if ((this.Action != null) && this.__isset.action)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("Action: ");
                 builder.Append(this.Action);
             }
             if ((this.ContextString != null) && this.__isset.contextString)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("ContextString: ");
                 builder.Append(this.ContextString);
             }
             if (this.__isset.variableCount)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("VariableCount: ");
                 builder.Append(this.VariableCount);
             }
             if (this.__isset.variableCountMultiplier)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("VariableCountMultiplier: ");
                 builder.Append(this.VariableCountMultiplier);
             }
             if (this.__isset.actionConsiderationType)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("ActionConsiderationType: ");
                 builder.Append(this.ActionConsiderationType);
             }
             if (this.__isset.destroyEffectConditionFail)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("DestroyEffectConditionFail: ");
                 builder.Append(this.DestroyEffectConditionFail);
             }
             if ((this.TargetResolver != null) && this.__isset.targetResolver)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("TargetResolver: ");
                 builder.Append(this.TargetResolver);
             }
             if (this.__isset.effectIsStackable)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("EffectIsStackable: ");
                 builder.Append(this.EffectIsStackable);
             }
             if (this.__isset.showCastConfirmationPopup)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("ShowCastConfirmationPopup: ");
                 builder.Append(this.ShowCastConfirmationPopup);
             }
             if (this.__isset.variablePower)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("VariablePower: ");
                 builder.Append(this.VariablePower);
             }
             if (this.__isset.variablePowerMultiplier)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("VariablePowerMultiplier: ");
                 builder.Append(this.VariablePowerMultiplier);
             }
             if (this.__isset.variableToughness)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("VariableToughness: ");
                 builder.Append(this.VariableToughness);
             }
             if (this.__isset.variableToughnessMultiplier)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("VariableToughnessMultiplier: ");
                 builder.Append(this.VariableToughnessMultiplier);
             }
             if (this.__isset.positionInStack)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("PositionInStack: ");
                 builder.Append(this.PositionInStack);
             }
             if (this.__isset.additionalTriggerType)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("AdditionalTriggerType: ");
                 builder.Append(this.AdditionalTriggerType);
             }
             if (this.__isset.destroyEffectWithCard)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("DestroyEffectWithCard: ");
                 builder.Append(this.DestroyEffectWithCard);
             }
             if (this.__isset.targetPriority)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("TargetPriority: ");
                 builder.Append(this.TargetPriority);
             }
             if (this.__isset.reverseEffect)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("ReverseEffect: ");
                 builder.Append(this.ReverseEffect);
             }
             if (this.__isset.executeOnTakeDamage)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("ExecuteOnTakeDamage: ");
                 builder.Append(this.ExecuteOnTakeDamage);
             }
             if ((this.VariableCountData != null) && this.__isset.variableCountData)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("VariableCountData: ");
                 builder.Append(this.VariableCountData);
             }
             if ((this.VariablePowerData != null) && this.__isset.variablePowerData)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("VariablePowerData: ");
                 builder.Append(this.VariablePowerData);
             }
             if ((this.VariableToughnessData != null) && this.__isset.variableToughnessData)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("VariableToughnessData: ");
                 builder.Append(this.VariableToughnessData);
             }
             if (this.__isset.subType)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("SubType: ");
                 builder.Append(this.SubType);
             }
             if ((this.AdditionalFilter != null) && this.__isset.additionalFilter)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("AdditionalFilter: ");
                 builder.Append((this.AdditionalFilter == null) ? "<null>" : this.AdditionalFilter.ToString());
             }
             if (this.__isset.instant)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("Instant: ");
                 builder.Append(this.Instant);
             }
             if ((this.ContextData != null) && this.__isset.contextData)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("ContextData: ");
                 builder.Append(this.ContextData);
             }
             if (this.__isset.editLocked)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("EditLocked: ");
                 builder.Append(this.EditLocked);
             }
             if (this.__isset.multiplierType)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("MultiplierType: ");
                 builder.Append(this.MultiplierType);
             }
             if (this.__isset.variablePowerMultiplierType)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("VariablePowerMultiplierType: ");
                 builder.Append(this.VariablePowerMultiplierType);
             }
             if (this.__isset.variableToughnessMultiplierType)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("VariableToughnessMultiplierType: ");
                 builder.Append(this.VariableToughnessMultiplierType);
             }
             if ((this.Conditions != null) && this.__isset.conditions)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("Conditions: ");
                 builder.Append(this.Conditions);
             }
             if (this.__isset.hasOptionalConditions)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("HasOptionalConditions: ");
                 builder.Append(this.HasOptionalConditions);
             }
             if (this.__isset.hasMatchBonusLimit)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("HasMatchBonusLimit: ");
                 builder.Append(this.HasMatchBonusLimit);
             }
             if (this.__isset.matchBonusLimit)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("MatchBonusLimit: ");
                 builder.Append(this.MatchBonusLimit);
             }
             if (this.__isset.forcedAction)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("ForcedAction: ");
                 builder.Append(this.ForcedAction);
             }
             if ((this.AdditionalActions != null) && this.__isset.additionalActions)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("AdditionalActions: ");
                 builder.Append(this.AdditionalActions);
             }
             if (this.__isset.numTurnsDuration)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("NumTurnsDuration: ");
                 builder.Append(this.NumTurnsDuration);
             }
             if (this.__isset.keepReinforcements)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("KeepReinforcements: ");
                 builder.Append(this.KeepReinforcements);
             }
             if ((this.SubTypeTargets != null) && this.__isset.subTypeTargets)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("SubTypeTargets: ");
                 builder.Append(this.SubTypeTargets);
             }
             if (this.__isset.extraBoolValue)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("ExtraBoolValue: ");
                 builder.Append(this.ExtraBoolValue);
             }
             if ((this.ClampVariableData != null) && this.__isset.clampVariableData)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("ClampVariableData: ");
                 builder.Append(this.ClampVariableData);
             }
             if (this.__isset.maxKeepReinforcementsCount)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("MaxKeepReinforcementsCount: ");
                 builder.Append(this.MaxKeepReinforcementsCount);
             }
             if ((this.TargetFilterAdditive != null) && this.__isset.targetFilterAdditive)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("TargetFilterAdditive: ");
                 builder.Append((this.TargetFilterAdditive == null) ? "<null>" : this.TargetFilterAdditive.ToString());
             }
             if (this.__isset.controlType)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("ControlType: ");
                 builder.Append(this.ControlType);
             }
             if (this.__isset.executionPriority)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("ExecutionPriority: ");
                 builder.Append(this.ExecutionPriority);
             }
             if ((this.LocalizationVarLink != null) && this.__isset.localizationVarLink)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("LocalizationVarLink: ");
                 builder.Append(this.LocalizationVarLink);
             }
             if ((this.ClampPowerData != null) && this.__isset.clampPowerData)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("ClampPowerData: ");
                 builder.Append(this.ClampPowerData);
             }
             if ((this.ClampToughnessData != null) && this.__isset.clampToughnessData)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("ClampToughnessData: ");
                 builder.Append(this.ClampToughnessData);
             }
             if (this.__isset.triggerDraw)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("TriggerDraw: ");
                 builder.Append(this.TriggerDraw);
             }
             if (this.__isset.DontActivateEnterBattlefield)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("DontActivateEnterBattlefield: ");
                 builder.Append(this.DontActivateEnterBattlefield);
             }
             if ((this.TargetResolverParameters != null) && this.__isset.targetResolverParameters)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("TargetResolverParameters: ");
                 builder.Append(this.TargetResolverParameters);
             }
             if ((this.CustomAbilityName != null) && this.__isset.customAbilityName)
             {
-                if (!flag)
+                if (!first)
                 {
                     builder.Append(", ");
                 }
-                flag = false;
+                first = false;
                 builder.Append("CustomAbilityName: ");
                 builder.Append(this.CustomAbilityName);
             }
