@@ -76,9 +76,9 @@ namespace PRIDEREN.Controller
 		#endregion //Update
 		
 		#region Public methods
-		public void SetVisible( bool flag )
+		public void SetVisible( bool visible )
 		{
-			if (this.ManaPoolView != null) this.ManaPoolView.gameObject.SetActive(flag);
+			if (this.ManaPoolView != null) this.ManaPoolView.gameObject.SetActive(visible);
 		}
 
 
