@@ -841,10 +841,10 @@ namespace PRIDEREN.Controller
 				AbilityEventData abilityPreventEventData = new AbilityEventData();
 				abilityPreventEventData.TriggerController = this;
 				abilityPreventEventData.DamageTaken = damage.InitialAmount;
-				CoreTask createPreventDamageText = CoreTask.Wrap(GameController.Instance.DoTriggeredAbilities(abilityPreventEventData, TriggerType.OnPreventDamage, false));
-				if (createPreventDamageText.Prime())
+				CoreTask preventDamageTask = CoreTask.Wrap(GameController.Instance.DoTriggeredAbilities(abilityPreventEventData, TriggerType.OnPreventDamage, false));
+				if (preventDamageTask.Prime())
 				{
-					yield return StartCoroutine(createPreventDamageText);
+					yield return StartCoroutine(preventDamageTask);
 				}
 			}
 
