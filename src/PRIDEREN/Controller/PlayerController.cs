@@ -853,10 +853,10 @@ namespace PRIDEREN.Controller
 			AbilityEventData abilityEventData = new AbilityEventData();
 			abilityEventData.TriggerController = this;
 			abilityEventData.DamageTaken = damage.FinalAmount;
-			CoreTask aboutToDoDamageTask = CoreTask.Wrap(this.GameController.DoTriggeredAbilities(abilityEventData, TriggerType.OnIsAboutToTakeDamage, false));
-			if (aboutToDoDamageTask.Prime())
+			CoreTask aboutToTakeDamageTask = CoreTask.Wrap(this.GameController.DoTriggeredAbilities(abilityEventData, TriggerType.OnIsAboutToTakeDamage, false));
+			if (aboutToTakeDamageTask.Prime())
 			{
-				yield return this.StartCoroutine(aboutToDoDamageTask);
+				yield return this.StartCoroutine(aboutToTakeDamageTask);
 			}
 
 			CombatLog.Instance.LogTakeDamage(this.Player, damage);
