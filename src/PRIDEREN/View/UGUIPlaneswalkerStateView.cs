@@ -125,9 +125,9 @@ namespace PRIDEREN.View
 			UITapRecognizer tapRecognizer = m_pBackdrop.GetComponent<UITapRecognizer>();
 			tapRecognizer.OnGestureValid.RemoveAllListeners();
 			tapRecognizer.OnGestureValid.AddListener(DismissFullscreenEvent);
-			UITapRecognizer backdropTap = m_pCardView.GetComponent<UITapRecognizer>();
-			backdropTap.OnGestureValid.RemoveAllListeners();
-			backdropTap.OnGestureValid.AddListener(DismissFullscreenEvent);
+			UITapRecognizer cardViewTap = m_pCardView.GetComponent<UITapRecognizer>();
+			cardViewTap.OnGestureValid.RemoveAllListeners();
+			cardViewTap.OnGestureValid.AddListener(DismissFullscreenEvent);
 		}
 
 
