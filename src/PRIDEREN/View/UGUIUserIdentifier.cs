@@ -89,15 +89,15 @@ namespace PRIDEREN.View
 
         private string GetGuestId()
         {
-            string sServiceId;
             string sGuestId;
+            string sGuestPassword;
 
             // The first out value is the one displayed. If nothing is found, the result is an
             // empty string.
-            bool bFound = KeyChainBinding.GetKeyChainData(out sServiceId, out sGuestId, null);
+            bool bFound = KeyChainBinding.GetKeyChainData(out sGuestId, out sGuestPassword, null);
             if (true == bFound)
             {
-                return sServiceId;
+                return sGuestId;
             }
 
             return string.Empty;
