@@ -368,10 +368,10 @@ namespace PRIDEREN.View
 
         public UGUITargetSelectionView CreateTargetSelectionView()
         {
-            GameObject player = new GameObject("TargetSelectionView");
-            ReparentUIObject(player, Vector3.zero);
+            GameObject targetSelection = new GameObject("TargetSelectionView");
+            ReparentUIObject(targetSelection, Vector3.zero);
 
-            return player.AddComponent<UGUITargetSelectionView>();
+            return targetSelection.AddComponent<UGUITargetSelectionView>();
         }
 
         /// <summary>
