@@ -101,9 +101,9 @@ namespace PRIDEREN.View
                     _currentLerpTime = _jaugeAnimTime;
                     _isAnimatingJauge = false;
 
-                    GameObject blastRewardPrefab = Instantiate(_blastTierUpPrefab);
-                    blastRewardPrefab.transform.SetParent(_blastTierUpContainer.transform.parent, false);
-                    blastRewardPrefab.transform.localPosition = _blastTierUpContainer.transform.localPosition;
+                    GameObject blastTierUp = Instantiate(_blastTierUpPrefab);
+                    blastTierUp.transform.SetParent(_blastTierUpContainer.transform.parent, false);
+                    blastTierUp.transform.localPosition = _blastTierUpContainer.transform.localPosition;
 
                     _currentJauge.SetTierImage(++_tierAtAnimBegin);
                     _currentJauge.SetSliderValue(0);
