@@ -23,8 +23,8 @@ namespace Thrift.Collections
 
             IEnumerator firstEnumerator = first.GetEnumerator();
             IEnumerator secondEnumerator = second.GetEnumerator();
-            bool first2 = firstEnumerator.MoveNext(), second2 = secondEnumerator.MoveNext();
-            while (first2 && second2)
+            bool firstHasNext = firstEnumerator.MoveNext(), secondHasNext = secondEnumerator.MoveNext();
+            while (firstHasNext && secondHasNext)
             {
                 var fCItem = firstEnumerator.Current as IEnumerable;
                 var sCItem = secondEnumerator.Current as IEnumerable;
@@ -50,12 +50,12 @@ namespace Thrift.Collections
                     }
                 }
 
-                first2 = firstEnumerator.MoveNext();
-                second2 = secondEnumerator.MoveNext();
+                firstHasNext = firstEnumerator.MoveNext();
+                secondHasNext = secondEnumerator.MoveNext();
             }
 
             // Equal only if both ran out together, meaning the lengths match.
-            return first2 == second2;
+            return firstHasNext == secondHasNext;
         }
 
         public static int GetHashCode(IEnumerable enumerable)
