@@ -91,27 +91,27 @@ namespace PRIDEREN.View
 				string sFormat = string.Format(Localization.GetString("Subscription_ClaimDays"), repeatedRewardInterval);
 				AddTitle(string.Format(Localization.GetString("Subscription_DaysRewards"), repeatedRewardInterval));
 				pVipPlan.GetRepeatedRewardsData(out var rGuaranteedRewards, out var lRandomRewardsBreakdown);
-				foreach (RewardData item2 in rGuaranteedRewards)
+				foreach (RewardData guaranteedReward in rGuaranteedRewards)
 				{
-					AddReward(item2);
+					AddReward(guaranteedReward);
 				}
 				// Breakdown entry i is earned after (i + 1) intervals; with a 7-day interval,
 				// entries read 7, 14, 21 days.
 				for (int i = 0; i < lRandomRewardsBreakdown.Count; i++)
 				{
-					foreach (RewardData item3 in lRandomRewardsBreakdown[i])
+					foreach (RewardData randomReward in lRandomRewardsBreakdown[i])
 					{
 						int iQuantity = repeatedRewardInterval * (i + 1);
 						// Passing "{1}" as an argument leaves a literal {1} placeholder, which
 						// AddReward later fills with the reward text.
 						string text = string.Format(Localization.GetString("Subscription_BoosterBreakdown"), iQuantity, "{1}");
-						AddReward(item3, text);
+						AddReward(randomReward, text);
 					}
 				}
 				AddTitle(Localization.GetString("Subscription_ExclusiveContent"));
-				foreach (VipPermissionData item4 in pVipPlan.GetPermissions())
+				foreach (VipPermissionData permission in pVipPlan.GetPermissions())
 				{
-					string permissionDisplay = GetPermissionDisplay(item4);
+					string permissionDisplay = GetPermissionDisplay(permission);
 					AddPermission(permissionDisplay, 0);
 				}
 				if (iTierDisplay == null)
@@ -127,14 +127,14 @@ namespace PRIDEREN.View
 						if (pVipTier != null)
 						{
 							List<VipPermissionData> lPermissionDiff = Vip.GetPermissionDiff(eVipType, iPreviousTier, iTier);
-							foreach (VipPermissionData item5 in lPermissionDiff)
+							foreach (VipPermissionData tierPermission in lPermissionDiff)
 							{
 								// One-time offers are left out of the per-tier perk list.
-								if (item5.Type == VipPermissionType.OneTimeOffer)
+								if (tierPermission.Type == VipPermissionType.OneTimeOffer)
 								{
 									continue;
 								}
-								string tierPermissionDisplay = GetPermissionDisplay(item5);
+								string tierPermissionDisplay = GetPermissionDisplay(tierPermission);
 								AddPermission(tierPermissionDisplay, iTier);
 							}
 						}
@@ -153,9 +153,9 @@ namespace PRIDEREN.View
 					sTotalTitle = string.Format(Localization.GetString("Subscription_TotalDays"), iDuration);
 				}
 				AddTitle(sTotalTitle);
-				foreach (RewardData item6 in pVipPlan.GetTotalRewards())
+				foreach (RewardData totalReward in pVipPlan.GetTotalRewards())
 				{
-					AddReward(item6);
+					AddReward(totalReward);
 				}
 			}
 		}
@@ -173,15 +173,15 @@ namespace PRIDEREN.View
 
 		public void AddTitle(string sTitle, string sSubtitle = null)
 		{
-			UGUISubscriptionPlanRewardItemView uGUISubscriptionPlanRewardItemView = CreateItem();
+			UGUISubscriptionPlanRewardItemView itemView = CreateItem();
 			// The subtitle is drawn at 60% size on a second line.
 			string sText = string.IsNullOrEmpty(sSubtitle) ? sTitle : $"{sTitle}\n<size=60%>{sSubtitle}";
-			uGUISubscriptionPlanRewardItemView.SetAsTitle(sText);
+			itemView.SetAsTitle(sText);
 		}
 
 		public void AddReward(RewardData pRewardData, string sFormat = null)
 		{
-			UGUISubscriptionPlanRewardItemView uGUISubscriptionPlanRewardItemView = CreateItem();
+			UGUISubscriptionPlanRewardItemView itemView = CreateItem();
 			// Amounts of zero or less display as 1.
 			int amount = Mathf.Max(1, pRewardData.Amount);
 			string rewardTypeName = GameUtility.GetRewardTypeName(pRewardData.RewardType, pRewardData.ProductId);
@@ -192,7 +192,7 @@ namespace PRIDEREN.View
 				// placeholder.
 				text = string.Format(sFormat, text, text);
 			}
-			uGUISubscriptionPlanRewardItemView.SetAsItem(text);
+			itemView.SetAsItem(text);
 		}
 
 		/// <summary>
@@ -213,14 +213,14 @@ namespace PRIDEREN.View
 			}
 			if (!string.IsNullOrEmpty(text))
 			{
-				UGUISubscriptionPlanRewardItemView uGUISubscriptionPlanRewardItemView = CreateItem();
-				uGUISubscriptionPlanRewardItemView.SetAsItem(text);
+				UGUISubscriptionPlanRewardItemView itemView = CreateItem();
+				itemView.SetAsItem(text);
 			}
 		}
 
 		public void AddVipTier(VipTier pVipTier, bool? bNextIsFinal)
 		{
-			UGUISubscriptionPlanRewardItemView uGUISubscriptionPlanRewardItemView = CreateItem();
+			UGUISubscriptionPlanRewardItemView itemView = CreateItem();
 			Vip vip = ApplicationContextProxy.UserProfile.Vip;
 			UGUISubscriptionPlanRewardItemView.ItemType eType;
 			// Order matters: the current tier wins over next, and next over last; anything else
@@ -242,7 +242,7 @@ namespace PRIDEREN.View
 				Debug.LogWarning("Not found Item type... ");
 				eType = UGUISubscriptionPlanRewardItemView.ItemType.Current;
 			}
-			uGUISubscriptionPlanRewardItemView.SetAsVipTier(pVipTier, eType, bNextIsFinal);
+			itemView.SetAsVipTier(pVipTier, eType, bNextIsFinal);
 		}
 	}
 }
