@@ -373,8 +373,8 @@ namespace PRIDEREN.View
                 // When the planeswalker is locked, custom decks count as complete. The completed
                 // number is coloured unless every listed deck is complete. Example: 2 complete out
                 // of 3 shows a coloured 2 then /3.
-                int completedCardCount = totalDeck.Count(d => d.IsCompleted || Planeswalker.Locked && !d.IsThemeDeck);
-                string completedCount = completedCardCount == totalDeck.Count ? completedCardCount.ToString() : TextUtil.Colorize(completedCardCount, _incompleteDeckColor);
+                int completedDeckCount = totalDeck.Count(d => d.IsCompleted || Planeswalker.Locked && !d.IsThemeDeck);
+                string completedCount = completedDeckCount == totalDeck.Count ? completedDeckCount.ToString() : TextUtil.Colorize(completedDeckCount, _incompleteDeckColor);
                 _deckCountLabel.text = string.Format("{0}/{1}", completedCount, totalDeck.Count);
             }
         }
