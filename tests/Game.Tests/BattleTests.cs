@@ -172,6 +172,54 @@ namespace Game.Tests
             }
         }
 
+        // Destroyed and moved cards count as CombatLog logs them: XDestroyCardSingleTurn keeps the best single turn, so
+        // an opposing creature destroyed in each of two turns is short of 2 until two go in one turn, while
+        // XMoveCardFromGraveyardToHandOrBattlefieldSingleFight adds up the fight, so a card back from the graveyard in
+        // each of two turns reaches 2.
+        [Fact]
+        public void MissionObjectivesCountDestroyedCardsPerTurnAndMovedCardsPerFight()
+        {
+            CombatLog previous = CombatLog.Instance;
+            var go = new GameObject("battle-test-mission-cards");
+            try
+            {
+                CombatLog log = CombatLog.Instance = go.AddComponent<CombatLog>();
+                PlayerController human = CreatePlayer(go), ai = CreatePlayer(go);
+                var encounter = (Encounter)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(Encounter));
+                var two = new ComparisonValue { ComparisonType = ComparisonType.GreaterEqual, Value = 2 };
+                var destroy = new ObjectiveCondition { Id = "battle-test-destroy", ObjectiveType = ObjectiveType.XDestroyCardSingleTurn, Value = two };
+                var move = new ObjectiveCondition { Id = "battle-test-move", ObjectiveType = ObjectiveType.XMoveCardFromGraveyardToHandOrBattlefieldSingleFight, Value = two };
+                var runner = new MissionRunner();
+                log.LogStartGame(human.Player, ai.Player);
+                GameStats stats = log.CurrentGameStatByPlayer[human.Player];
+                Action<int> destroyed = power => { Creature c = CreateCreature(power, power); c.Card.Owner = ai; log.LogCreatureDied(ai.Player, c, human.Player); };
+                Func<ObjectiveCondition, int> progress = condition => runner.GetProgress(stats, log.GetTurn(log.TurnsCount - 1), human, encounter, condition);
+
+                for (int turn = 0; turn < 2; turn++)
+                {
+                    log.LogNextTurn(human.Player);
+                    log.LogStartPhase(Phase.Beginning);
+                    destroyed(2);
+                    log.LogMoveCard(CreateCreature(1, 1).Card, human.Player, LocationType.Graveyard, LocationType.Hand);
+                    Assert.Equal(1, progress(destroy));
+                    Assert.Equal(turn + 1, progress(move));
+                }
+                Assert.False(runner.IsComplete(stats, human, encounter, destroy));
+                Assert.True(runner.IsComplete(stats, human, encounter, move));
+                log.LogNextTurn(human.Player);
+                log.LogStartPhase(Phase.Beginning);
+                destroyed(3);
+                destroyed(4);
+                Assert.Equal(2, progress(destroy));
+                Assert.True(runner.IsComplete(stats, human, encounter, destroy));
+            }
+            finally
+            {
+                UnityEngine.Object.DestroyImmediate(go);
+                CombatLog.Instance = previous;
+            }
+        }
+
         // A creature card as CardFactory makes it from its static entity: CardData of type Creature and its StatsData.
         static Creature CreateCreature(int power, int toughness)
         {

@@ -7,8 +7,8 @@ using PRIDEREN.Service;
 namespace PRIDEREN.Mission
 {
     /// <summary>
-    /// Registered for XDestroyCardSingleTurn. As in the fight variant, completion and the returned
-    /// value both read GetTotalProgress.
+    /// Registered for XDestroyCardSingleTurn. Unlike the fight variant, completion and the returned
+    /// value both read MaxProgress, the best single turn.
     /// </summary>
     [MissionResolver(new[] { ObjectiveType.XDestroyCardSingleTurn })]
     public class XDestroyCardSingleTurnMission : MissionBase
@@ -23,7 +23,7 @@ namespace PRIDEREN.Mission
             {
                 // pMissionProgress is not checked for null. pEncounter must be non-null even
                 // though it is not read.
-                result = pObjectiveCondition.Value.Check(pMissionProgress.GetTotalProgress());
+                result = pObjectiveCondition.Value.Check(pMissionProgress.MaxProgress);
             }
 
             return result;
@@ -69,10 +69,10 @@ namespace PRIDEREN.Mission
                 }
 
                 // Reload in case the maximum amount has been reached
-                value = pMissionProgress.GetTotalProgress(); ;
+                value = pMissionProgress.MaxProgress; ;
             }
 
-            // Returns GetTotalProgress, the same figure IsComplete checks.
+            // Returns MaxProgress, the same figure IsComplete checks.
             return value;
         }
 

@@ -6,7 +6,7 @@ namespace PRIDEREN.Mission
 {
     /// <summary>
     /// Registered for XMoveCardFromGraveyardToHandOrBattlefieldSingleFight. Completion and the
-    /// returned value come from the base class, which reads MaxProgress.
+    /// returned value come from the base class, which reads GetTotalProgress.
     /// </summary>
     [MissionResolver(new[] { ObjectiveType.XMoveCardFromGraveyardToHandOrBattlefieldSingleFight})]
     public class XMoveCardFromGraveyardToHandOrBattlefield : XMoveCardToFromBase

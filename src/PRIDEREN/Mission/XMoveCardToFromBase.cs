@@ -9,7 +9,7 @@ namespace PRIDEREN.Mission
 {
     /// <summary>
     /// Shared counter for card moves, with subclasses supplying Verify. Progress and completion
-    /// both read MaxProgress.
+    /// both read GetTotalProgress, the sum over the fight.
     /// </summary>
     public abstract class XMoveCardToFromBase : IMissionBase
     {
@@ -47,15 +47,15 @@ namespace PRIDEREN.Mission
                 }
             }
 
-            // A null turn leaves value at 0, so AddProgress is skipped and the stored MaxProgress
-            // is still returned.
+            // A null turn leaves value at 0, so AddProgress is skipped and the stored total is
+            // still returned.
             if (value > 0)
             {
                 pMissionProgress.AddProgress(pBattleLogTurn.Turn, value);
             }
 
             // Reload in case the maximum amount has been reached
-            value = pMissionProgress.MaxProgress;
+            value = pMissionProgress.GetTotalProgress();
 
             return value;
         }
@@ -70,9 +70,9 @@ namespace PRIDEREN.Mission
             {
                 // pMissionProgress is not checked for null. pEncounter must be non-null even
                 // though it is not read.
-                int maxMoveCount = pMissionProgress.MaxProgress;
+                int moveCount = pMissionProgress.GetTotalProgress();
 
-                if (pObjectiveCondition.Value.Check(maxMoveCount))
+                if (pObjectiveCondition.Value.Check(moveCount))
                 {
                     result = true;
                 }
