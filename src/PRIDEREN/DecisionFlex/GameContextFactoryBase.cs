@@ -252,8 +252,9 @@ namespace PRIDEREN.DecisionFlex
                 {
                     context.SetContext(string.Format("{0}.{1}", ReferenceName, "IsVulnerable"), (null == creature ? false : Card.Controller.BattlefieldController.IsCreatureVulnerable(creature)));
 
-                    // Filled from the same vulnerability check as IsVulnerable.
-                    context.SetContext(string.Format("{0}.{1}", ReferenceName, "HasEvergreen"), (null == creature ? false : Card.Controller.BattlefieldController.IsCreatureVulnerable(creature)));
+                    // Whether the creature has any evergreen; a target context replaces it with
+                    // whether the target has the action's evergreen.
+                    context.SetContext(string.Format("{0}.{1}", ReferenceName, "HasEvergreen"), (null == creature ? false : null != Card.GetComponent<PRIDEREN.Effects.IEvergreenBase>()));
                 }
 
                 context.SetContext(string.Format("{0}.{1}", ReferenceName, "IsReinforced"), (null != creature && Card.HasAnyEvergreens(new List<EvergreenType>() { EvergreenType.Reinforced })));
