@@ -40,7 +40,7 @@ namespace PRIDEREN.Abilities
             StringBuilder stringBuilder = new StringBuilder();
             var filter = abilityData.Filter;
             stringBuilder.AppendFormat("Whenever {0}", DescriptionGenerator.GetSubject(filter, "card"));
-            stringBuilder.AppendFormat(" blocked,");
+            stringBuilder.AppendFormat(" blocks,");
 
             if (abilityData.Conditions != null && abilityData.Conditions.Count > 0)
             {
