@@ -602,5 +602,40 @@ namespace Game.Tests
                 end();
             }
         }
+
+        // An ability of any source fires only for the card its filter picks, as its rules text says: the trigger's resolver,
+        // found by its type as AbilityRunner finds it, lets a creature of yours that blocks, becomes blocked, reads a chapter
+        // or is sacrificed fire the ability whose filter is a creature you control, and not the one whose filter is an artifact.
+        [Theory]
+        [InlineData(TriggerType.OnCreatureBlock, "Whenever a creature card you control blocks,")]
+        [InlineData(TriggerType.OnCreatureBlocked, "Whenever a creature card you control becomes blocked,")]
+        [InlineData(TriggerType.OnChapterRead, "Whenever a creature card you control reads a chapter,")]
+        [InlineData(TriggerType.OnSacrificeCard, "whenever you sacrifice a creature card you control,")]
+        public void AnySourceTriggerFiresOnlyForTheCardsItsFilterPicks(TriggerType type, string text)
+        {
+            var go = new GameObject("battle-test-trigger");
+            Creature creature = CreateCreature(2, 2), source = CreateCreature(3, 3);
+            try
+            {
+                PlayerController you = CreatePlayer(go);
+                var resolvers = (Dictionary<TriggerType, PRIDEREN.Abilities.TriggerBase>)typeof(PRIDEREN.Abilities.AbilityRunner)
+                    .GetField("_triggerResolvers", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null);
+                Func<CardType, AbilityData> ability = cardType => new AbilityData { TriggerType = type, SourceType = SourceType.Any, Filter = new FilterData {
+                    ControlType = ControlType.Control, Power = new ComparisonValue(), Toughness = new ComparisonValue(),
+                    ManaColorFilter = new ManaColorFilterData { ManaColors = new List<ManaColor>() },
+                    CardTypeFilter = new CardTypeFilterData { CardTypes = new List<CardType> { cardType } } } };
+                var fired = new PRIDEREN.Abilities.AbilityEventData { TriggerController = you, TriggerCard = creature.Card, SourceController = you, SourceCard = source.Card };
+
+                Assert.True(resolvers[type].Check(fired, ability(CardType.Creature)));
+                Assert.False(resolvers[type].Check(fired, ability(CardType.Artifact)));
+                Assert.Equal(text, resolvers[type].GetDescription(null, ability(CardType.Creature)));
+            }
+            finally
+            {
+                UnityEngine.Object.DestroyImmediate(go);
+                UnityEngine.Object.DestroyImmediate(creature.gameObject);
+                UnityEngine.Object.DestroyImmediate(source.gameObject);
+            }
+        }
     }
 }

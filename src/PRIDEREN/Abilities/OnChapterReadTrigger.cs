@@ -16,13 +16,16 @@ namespace PRIDEREN.Abilities
         { return true; }
 
         /// <summary>
-        /// Only the controller is checked here. With no filter, or ControlType.None, every chapter
+        /// The reading card must match the filter and its controller. With no filter every chapter
         /// read fires the ability.
         /// </summary>
         protected override bool CheckAny(AbilityEventData abilityEventData, AbilityData abilityData)
         {
             if (abilityData.Filter != null)
             {
+                if (!CardMatchesFilter(abilityEventData.TriggerCard, abilityData.Filter))
+                { return false; }
+
                 switch (abilityData.Filter.ControlType)
                 {
                     case ControlType.Control:
@@ -57,8 +60,6 @@ namespace PRIDEREN.Abilities
         {
             StringBuilder stringBuilder = new StringBuilder();
             var filter = abilityData.Filter;
-            // The subject is worded from the filter even though CheckAny tests only ControlType,
-            // so the card text can be narrower than the real check.
             stringBuilder.AppendFormat("Whenever {0}", DescriptionGenerator.GetSubject(filter, "card"));
             stringBuilder.AppendFormat(" reads a chapter,");
             if (abilityData.Conditions != null && abilityData.Conditions.Count > 0)

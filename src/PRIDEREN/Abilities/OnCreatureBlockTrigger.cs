@@ -16,10 +16,14 @@ namespace PRIDEREN.Abilities
         { return true; }
 
         /// <summary>
-        /// Any block fires the ability; the filter is used only for the card text.
+        /// With a filter, the blocking creature must match it; with none, every block fires the
+        /// ability.
         /// </summary>
         protected override bool CheckAny(AbilityEventData abilityEventData, AbilityData abilityData)
         {
+            if (abilityData.Filter != null && !CardMatchesFilter(abilityEventData.TriggerCard, abilityData.Filter))
+            { return false; }
+
             return true;
         }
 

@@ -16,10 +16,14 @@ namespace PRIDEREN.Abilities
         { return true; }
 
         /// <summary>
-        /// Every "becomes blocked" event passes, whatever the filter says.
+        /// With a filter, the blocked creature must match it; with none, every blocked creature fires the
+        /// ability.
         /// </summary>
         protected override bool CheckAny(AbilityEventData abilityEventData, AbilityData abilityData)
         {
+            if (abilityData.Filter != null && !CardMatchesFilter(abilityEventData.TriggerCard, abilityData.Filter))
+            { return false; }
+
             return true;
         }
 

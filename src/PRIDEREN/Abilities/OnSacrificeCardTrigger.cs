@@ -20,9 +20,12 @@ namespace PRIDEREN.Abilities
 
         protected override bool CheckAny(AbilityEventData abilityEventData, AbilityData abilityData)
 		{
-            // The sacrificed card never triggers its own "any card" ability; no filter is checked
-            // here, so any other sacrifice fires it.
+            // The sacrificed card never triggers its own "any card" ability; any other sacrifice
+            // fires it when the card matches the filter.
             if (abilityEventData.SourceCard == abilityEventData.TriggerCard)
+                return false;
+
+            if (abilityData.Filter != null && !CardMatchesFilter(abilityEventData.TriggerCard, abilityData.Filter))
                 return false;
 
 			return true;
