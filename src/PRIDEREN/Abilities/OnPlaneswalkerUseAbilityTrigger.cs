@@ -5,8 +5,8 @@ using PRIDEREN.Model;
 namespace PRIDEREN.Abilities
 {
 	/// <summary>
-	/// Self form is unsupported: CheckThis always fails and its text says so. CheckAny fires on
-	/// every planeswalker ability use, so ControlType affects only the text.
+	/// Self form is unsupported: CheckThis always fails and its text says so. CheckAny accepts
+	/// every planeswalker ability use; the filter's ControlType is checked by TriggerBase.Check.
 	/// </summary>
 	[TriggerResolver(PRIDEREN.Data.TriggerType.OnPlaneswalkerUseAbility)]
 	public class OnPlaneswalkerUseAbilityTrigger : TriggerBase
