@@ -180,6 +180,33 @@ namespace Game.Tests
             }
         }
 
+        // The game gateway answers the guest's and the Facebook init with no account (a game service not running): each login
+        // ends in an error instead of waiting on.
+        [Fact]
+        public void LoginFailsWhenTheInitCarriesNoAccount()
+        {
+            AsNewGuest(() =>
+            {
+                int port = FreePort();
+                var gateway = new HttpListener();
+                gateway.Prefixes.Add("http://127.0.0.1:" + port + "/");
+                gateway.Start();
+                System.Threading.Tasks.Task.Run(() => { while (gateway.IsListening) gateway.GetContext().Response.Close(); });
+                try
+                {
+                    SettingsAt(port);
+                    Assert.Equal(ServiceRequestStatusState.Error, Done(LoginService.LoginGuest("id", "password")).State);
+                    ApplicationContextProxy.UserProfile.InitAsFacebookUser("token", DateTime.UtcNow.AddDays(1), "id");
+                    Assert.Equal(ServiceRequestStatusState.Error, Done(LoginService.LoginFacebook()).State);
+                }
+                finally
+                {
+                    gateway.Stop();
+                    SettingsAt(ServerPort);
+                }
+            });
+        }
+
         // Healing a planeswalker (ProfileService) uses one of the profile's three potions; with none left the server refuses,
         // and the potion popup's product (NetworkPurchaseService) bought with gems gives its potions back.
         [Fact]

@@ -48,8 +48,6 @@ namespace PRIDEREN.Service
 
             // Create a promise and add callbacks
             Backend.ServerPromise<ServiceResponseInit> promise = ApplicationContextProxy.Backend.PlayerInitGuest(id, password);
-            // If the account is null, status is never set, so this coroutine keeps yielding Active
-            // and never finishes.
             promise.AddFulfilled((ServiceResponseInit payload) =>
             {
                 ServerAccount account = payload.Account;
@@ -57,6 +55,7 @@ namespace PRIDEREN.Service
                 {
                     string sErr = "Request for Account info was [null], this may indicate that a game service is not running.";
                     Debug.LogError(sErr);
+                    status = ServiceRequestStatus.CreateError(sErr);
                 }
                 else
                 {
@@ -141,11 +140,14 @@ namespace PRIDEREN.Service
 
             // Create a promise and add callbacks
             Backend.ServerPromise<ServiceResponseInit> promise = ApplicationContextProxy.Backend.PlayerInitFacebook(ApplicationContextProxy.UserProfile.FbId, ApplicationContextProxy.UserProfile.FbToken);
-            // Unlike the guest path, there is no null check on the account here; a null account
-            // would throw inside the callback, and status would stay Active.
             promise.AddFulfilled((ServiceResponseInit payload) =>
             {
                 ServerAccount account = payload.Account;
+                if (account == null)
+                {
+                    status = ServiceRequestStatus.CreateError(null, "Login_Facebook_Error");
+                    return;
+                }
                 ApplicationContextProxy.UserProfile.CompleteFacebookUserInformation(account.Account_id.ToString(), account.Token);
                 ApplicationContextProxy.UserProfile.Identifier = account.Identifier;
 
