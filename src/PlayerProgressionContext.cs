@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.Events;
 
 /// <summary>
-/// Waits until Parameters is assigned before showing progress.
+/// Waits one frame so the state can assign Parameters before showing progress.
 /// </summary>
 public class PlayerProgressionContext : PresentationStateContext
 {
@@ -18,8 +18,7 @@ public class PlayerProgressionContext : PresentationStateContext
 
 	private IEnumerator Start()
 	{
-		while (Parameters == null)
-			yield return null;
+		yield return null;
 
 		// If Parameters is not a PlayerProgressParameters, null is passed.
 		_controller.ShowProgress(Parameters as PlayerProgressParameters);

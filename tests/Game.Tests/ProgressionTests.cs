@@ -71,6 +71,18 @@ namespace Game.Tests
             (Action)(() => { soft = ApplicationContextProxy.UserProfile.Currency.Soft; planeswalker = ApplicationContextProxy.Encounter.SelectedPlaneswalker.StaticId; Win(); }), "wait 2000");
         }
 
+        // The progression screen raised with no parameters (in the first trial) shows no progress but its close button still closes it.
+        [Fact]
+        public void ProgressionScreenWithoutParametersCloses()
+        {
+            NewGuest(() => Assert.Null(UnityEngine.Object.FindObjectOfType<PlayerProgressionContext>()),
+                (Action)(() =>
+                {
+                    ApplicationContextProxy.ApplicationEventDispatcher.ParameterObject = null;
+                    ApplicationContextProxy.ApplicationEventDispatcher.TriggerEvent(PRIDEREN.Events.ApplicationEvents.ShowPlayerProgression);
+                }), "wait 300", (Action)(() => Assert.NotNull(UnityEngine.Object.FindObjectOfType<PlayerProgressionContext>())), "click ProgressionCloseButton", "wait 300");
+        }
+
         // The first plane's last encounter, ENC_03, won from story mode after the trials unlocks the second plane (the data set's
         // planeUnlocks): locked before (its item enters nothing), entered after the win.
         [Fact]
