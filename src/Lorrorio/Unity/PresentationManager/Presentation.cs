@@ -205,9 +205,7 @@ namespace Lorrorio.Unity.PresentationManager
             _transitionsMap.Clear();
             for (var i = 0; i < _transitions.Count; i++)
             {
-                // This is keyed by the state guid at the same index, so it expects at least as
-                // many states as transitions.
-                _transitionsMap.Add(_states[i].Guid, _transitions[i]);
+                _transitionsMap.Add(_transitions[i].Guid, _transitions[i]);
             }
             for (var i = 0; i < _transitions.Count; i++)
             {
