@@ -51,8 +51,8 @@ namespace Lorrorio.Localization.Transcoder
         }
 
         /// <summary>
-        /// Handles *.json files in this folder, then recurses into subfolders. Only locale codes
-        /// are merged from subfolders, not their strings.
+        /// Handles *.json files in this folder, then recurses into subfolders and merges their
+        /// strings into the locales of the same code.
         /// </summary>
         public override LocalizationData ParseDirectoryToLocalizationData(string path)
         {
@@ -66,16 +66,15 @@ namespace Lorrorio.Localization.Transcoder
             foreach (FileInfo fileInfo in fileInfos)
             {
                 string langCode = LocalizationDataUtils.FormatToFourCharsCode(Path.GetFileNameWithoutExtension(fileInfo.Name));
-                // Returns null for a language already present. The parsed strings below are never
-                // attached to this locale.
-                locData.CreateAndAddNewLocale(langCode);
+                // Returns null for a language already present.
+                Locale locale = locData.CreateAndAddNewLocale(langCode);
 
                 var reader = new StreamReader(fileInfo.FullName);
                 string jsonString = reader.ReadToEnd();
                 reader.Close();
 
                 Dictionary<string, string> keyValuePairs = JsonConvert.DeserializeObject<Dictionary<string, string>>(jsonString);
-                LocalizationDataUtils.FromKeyValueDictionary(keyValuePairs);
+                locale.Data = LocalizationDataUtils.FromKeyValueDictionary(keyValuePairs);
             }
 
 
@@ -85,9 +84,13 @@ namespace Lorrorio.Localization.Transcoder
                 for (int i = 0; i < subDirLocData.LocaleMap.Count; i++)
                 {
                     var pair = subDirLocData.LocaleMap.ElementAt(i);
-                    // A code already taken from an earlier file or folder is skipped, because
-                    // CreateAndAddNewLocale returns null for it.
-                    locData.CreateAndAddNewLocale(pair.Key);
+                    // A code already taken from an earlier file or folder gets this folder's strings
+                    // added to its locale, because CreateAndAddNewLocale returns null for it.
+                    Locale locale = locData.CreateAndAddNewLocale(pair.Key) ?? locData.LocaleMap[pair.Key];
+                    foreach (string key in pair.Value.Data.GetKeys())
+                    {
+                        locale.Data.Add(key, pair.Value.Data.GetString(key));
+                    }
                 }
             }
 
