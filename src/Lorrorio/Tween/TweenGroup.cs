@@ -81,14 +81,10 @@ namespace Lorrorio.Tween
                 if (_uniqueSequenceIDs.Contains(param.sequenceId))
                     continue;
 
-                // A new id goes to the front only when it is smaller than the current first id;
-                // otherwise it is appended. For example, ids met as 2, 0, 1 give the play order 0,
-                // 2, 1.
-                if (_uniqueSequenceIDs.Count > 0 && _uniqueSequenceIDs[0] > param.sequenceId)
-                    _uniqueSequenceIDs.Insert(0, param.sequenceId);
-                else
-                    _uniqueSequenceIDs.Add(param.sequenceId);
+                _uniqueSequenceIDs.Add(param.sequenceId);
             }
+            // Sequences play in ascending id order, whatever the order the parameters are listed in.
+            _uniqueSequenceIDs.Sort();
 
             CalculateMaxDuration();
             _isInit = true;
