@@ -201,9 +201,7 @@ namespace PRIDEREN.Controller
 
         public void OnOrientationChange(bool landscape)
         {
-            // The aspect is always set to portrait, so the landscape branches elsewhere are not
-            // reached from here.
-            _aspect = Aspect.Portrait;
+            _aspect = landscape ? Aspect.Landscape : Aspect.Portrait;
 
             if (landscape)
             {
