@@ -478,6 +478,7 @@ namespace PRIDEREN.Controller
                 if (!ApplicationContextProxy.UserProfile.Tutorials.ClaimedFirstBoosterPack)
                 {
                     ApplicationContextProxy.UserProfile.Tutorials.ClaimedFirstBoosterPack = true;
+                    ApplicationContextProxy.UserProfile.Save();
                     _shouldUpdateModifiedTutorialFlag = true;
 
                     _boosterTutorial.OnClaimedProduct();
