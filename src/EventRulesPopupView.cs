@@ -329,7 +329,7 @@ public class EventRulesPopupView : UGUIGenericPopupView
             {
                 _duration.text = string.Format(Localization.GetString("Event_IsOver_Title"), Localization.GetString(_selectedEvent.Name));
             }
-            else if (_selectedEvent.DisplayData.EventEnd == EventEndType.NoEnd || (_selectedEvent.IsJoinable() && !_selectedEvent.IsStarted()))
+            else if (_selectedEvent.DisplayData.EventEnd == EventEndType.Time || (_selectedEvent.IsJoinable() && !_selectedEvent.IsStarted()))
             {
                 TimerUI.SetTimer(_selectedEvent, _duration, false);
             }

@@ -54,7 +54,7 @@ public class RulesPopupView : MonoBehaviour
 			{
 				Duration.text = string.Format(Lorrorio.Localization.Localization.GetString("Event_IsOver_Title"), Lorrorio.Localization.Localization.GetString(SelectedEvent.Name));
 			}
-			else if (SelectedEvent.DisplayData.EventEnd == EventEndType.None || (SelectedEvent.IsJoinable() && !SelectedEvent.IsStarted()))
+			else if (SelectedEvent.DisplayData.EventEnd == EventEndType.Time || (SelectedEvent.IsJoinable() && !SelectedEvent.IsStarted()))
 			{
 				TimerUI.SetTimer(SelectedEvent, Duration, false);
 			}

@@ -16,7 +16,7 @@ namespace Game.Tests
 
         // A returning player, named as the events ask a new guest, joins the event from its list; its fight's deck is assigned through
         // the prefight, and a fight won as the result screen saves it (EventService), its damage kept by the planeswalker. Launched
-        // again, the rank button's leaderboard ranks the event's players by points, the reward screen's claim button claims the
+        // again, the rules show the event's time left, the rank button's leaderboard ranks the event's players by points, the reward screen's claim button claims the
         // reached tier, whose reward lands once (a second claim is refused), and the quick battle's play button matchmakes the
         // fight (the fighting node controller) against the data set's player who joined the event with the nearest points; its
         // view ranks the player in the event's room.
@@ -52,6 +52,7 @@ namespace Game.Tests
                 string text = log.ToString();
                 // The row's rules button opens the event's rules (closed, the rank button is reached).
                 Assert.Contains("_rulesText text=\"Win fights in Arena to score.\"", text);
+                Assert.Contains("_duration text=\"Ends in 6 days\"", text); // the running event's time left
                 // The rank button's leaderboard: the event's room ranked by points, the player third with its win's 10.
                 Assert.Contains("_rankButtonText text=\"3\"", text);
                 Assert.Equal(new[] { "Mira 1 40", "Oren 2 20", "Arena1 3 10", "Tamsin 4 0" }, Regex.Matches(text,
