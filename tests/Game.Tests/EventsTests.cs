@@ -19,7 +19,7 @@ namespace Game.Tests
         // again, the rules show the event's time left, the rank button's leaderboard ranks the event's players by points, the reward screen's claim button claims the
         // reached tier, whose reward lands once (a second claim is refused), and the quick battle's play button matchmakes the
         // fight (the fighting node controller) against the data set's player who joined the event with the nearest points; its
-        // view ranks the player in the event's room.
+        // view ranks the player in the event's room; a deck transferred onto a saved event deck asks first, and a cancel keeps it.
         [Fact]
         public void EventFightIsMatchedAgainstADataSetPlayerAndAReachedTierIsClaimedOnce()
         {
@@ -43,11 +43,18 @@ namespace Game.Tests
                 Done(EventService.EndEventEncounter(new GameStats() { Win = true, DamagesTaken = 2 }, false));
                 Assert.Equal(hurt + 2, ApplicationContextProxy.UserProfile.CurrentPlaneswalker.DamageTaken);
                 int soft = profile.Currency.Soft;
+                // A saved one-card event deck of Sun Warden (kept in the persistent folder), which the prefight's transfer below asks to replace.
+                string folder = UnityEngine.EngineLoop.PersistentFolder;
+                UnityEngine.EngineLoop.PersistentFolder = persistent;
+                profile.EventDecks.SetDeck(arena, "EVT_ARENA_1", "PW_SUN", new List<string> { "W01" });
+                profile.PersistEventDecks();
+                UnityEngine.EngineLoop.PersistentFolder = folder;
 
                 var log = new System.Text.StringBuilder();
                 ScreensTests.Play("wait 1000\nclick EventsButton\nwait 400\nclick _rulesButton\nwait 100\nscreen\nclick EventRulesPopupClose\nwait 100\nclick _rankButton\nwait 300\nscreen\nclick RewardsCloseButton\nwait 100\n" +
                     "click _rewardsButton\nwait 100\nclick ClaimButton\nwait 100\nclick ClaimButton\nwait 100\n" +
-                    "click Cancel\nwait 100\nclick RewardsCloseButton\nwait 100\nclick _joinedButton\nwait 100\nclick _playButton\nwait 300\nscreen\nquit\n",
+                    "click Cancel\nwait 100\nclick RewardsCloseButton\nwait 100\nclick _joinedButton\nwait 100\nclick _playButton\nwait 300\nscreen\n" +
+                    "click _playButtonSwitchDeck\nwait 300\nclick PrefightPlaneswalker(Clone)#1\nwait 300\nclick Deck_smallTransferButton\nwait 100\nclick DeckItem(Clone)#1\nwait 300\nscreen\nclick Cancel\nwait 300\nquit\n",
                     log, "--server", url, "--persistent", persistent);
                 string text = log.ToString();
                 // The row's rules button opens the event's rules (closed, the rank button is reached).
@@ -66,6 +73,9 @@ namespace Game.Tests
                 // The quick battle's rank among the event's room: the data set's three players and the player.
                 Assert.Contains("_rank text=\"Rank 3/4\"", text);
                 Assert.DoesNotContain("_finishedRank", text);
+                // A transfer onto the saved event deck asks first; cancelled, the saved deck is kept.
+                Assert.Contains("_title text=\"Replace the event deck?\"", text);
+                Assert.Single(ApplicationContextProxy.UserProfile.EventDecks.GetDeck(ApplicationContextProxy.UserProfile.JoinedEvents[0], "EVT_ARENA_1", "PW_SUN").Cards);
             }
             finally
             {

@@ -825,11 +825,10 @@ namespace PRIDEREN.Controller
             DeckInfo info = ApplicationContextProxy.UserProfile.EventDecks.GetDeck(Parameters.GameEvent, Parameters.Encounter.Id, SelectedPlaneswalker.StaticId);
             if (info != null)
             {
-                // The overwrite prompt receives the callbacks, but onValidateChoice still runs
-                // immediately afterwards, so both branches perform it.
+                // The overwrite prompt runs onValidateChoice on confirm and only reselects the
+                // planeswalker on cancel.
                 _dispatcher.ParameterObject = new[] { onValidateChoice, (Action) OnPlaneswalkerSelected };
                 _dispatcher.TriggerEvent(PreFightEvents.OverwriteDeck);
-                onValidateChoice();
             }
             else
             {
