@@ -110,8 +110,8 @@ namespace PRIDEREN.Model
         }
 
         /// <summary>
-        /// Returns true only when a promotion type is passed and matches; with no type given the
-        /// result is always false, even for an active event in range.
+        /// Returns true for an active event in range whose type matches the one passed; with no
+        /// type given any active event in range is enabled.
         /// </summary>
         public bool IsEnabled(PromotionType? ePromotionType = null)
         {
@@ -125,7 +125,7 @@ namespace PRIDEREN.Model
                 {
                     //IGNORED
                 }
-                else if ((ePromotionType.HasValue == true) && (this.Data.Type == ePromotionType.Value))
+                else if ((ePromotionType.HasValue == false) || (this.Data.Type == ePromotionType.Value))
                 {
                     bIsEnabled = true;
                 }
