@@ -221,8 +221,8 @@ public class EventRulesPopupView : UGUIGenericPopupView
             {
                 for (int i = 0; i < elligibility.ExcludeRarities.Count; i++)
                 {
-                    // This removes entries from the list held in Constants.DefaultRarities itself,
-                    // not from a copy, so excluded rarities stay missing from it for later calls.
+                    // Constants.DefaultRarities builds a new list on each read, so this removes
+                    // entries from this call's copy only.
                     includedRarities.Remove(elligibility.ExcludeRarities[i]);
                 }
             }
